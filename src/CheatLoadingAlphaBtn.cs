@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CheatLoadingAlphaBtn : MonoBehaviour {
+
+	void CheatLoadingAlphaBtnClick()
+	{
+	}
+
+	void CheatLoadingAlphaBtnLongPress()
+	{
+	}
+}

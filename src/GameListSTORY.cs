@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// All behaviour comes from GameList.
+/// </summary>
+public class GameListSTORY : GameList
+{
+}

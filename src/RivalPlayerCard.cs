@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to BattleCard; Awake only forwards to the base.
+/// </summary>
+public class RivalPlayerCard : BattleCard 
+{
+    public override void Awake()
+    {
+        base.Awake();
+    }
+}

@@ -1,0 +1,25 @@
+using System.Runtime.InteropServices;
+using System.IO;
+using MSG_COMMAND = MsgCommands.eCommands;
+using MSG_GAME = MsgGame.eGame_;
+using MAT_USER = MsgAccount.eAccount_;
+[StructLayout(LayoutKind.Sequential, Pack=1)]
+public class SC_Club_Item_List_Login {
+	public MsgBase msgBase;
+	public int count;
+	#region 생성자 (C,C++ 포팅을 위해 배열 기능만들때는 사용금지)
+	public SC_Club_Item_List_Login(){
+	}
+	#endregion
+
+	#region 바이트배열로 전달된 메시지를 구조체로 해석하는 인터페이스
+	public static object Parse(BinaryReader br){
+		// Only the header and count are read. This parser consumes no items, whatever count holds.
+		return new SC_Club_Item_List_Login(){
+			msgBase = (MsgBase)MsgBase.Parse(br),
+			count = br.ReadInt32()
+		};
+
+	}
+	#endregion
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Lowers action speed of the targeted cards by a fraction taken from the skill's data and level.
+/// </summary>
+public class SK_Eff_DecRateActionSpeed : SK_Eff_Base
+{
+	
+	public SK_Eff_DecRateActionSpeed () : base()
+	{
+	}
+
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, int index, int SkillLv)
+	{
+		List<Card> TargetList = new List<Card>();
+		_CardSkill.SkillTarget.GetTargetList(_CardSkill, ref TargetList);
+		ExecuteSkillEffect(_CardSkill, TargetList, index, SkillLv);
+	}
+	
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, User player, int index, int SkillLv)
+	{
+	}
+	
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
+	{
+		ExeEffDecreaseRateActionSpeed(_CardSkill, TargetList, index, SkillLv);
+	}
+
+	void ExeEffDecreaseRateActionSpeed(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
+	{
+		Skill _Skill = SingletonBehaviour<DBManager>.Instance.GetSkill(_CardSkill.SkillId);
+
+		// Negated, then turned from percent to a fraction: a calculated 20 gives -0.2.
+		float value = - NumValCalculator.CalcSkillEffectValue(_Skill, index, _CardSkill.CardLevel, SkillLv);
+		value = value/100;
+
+		eSKEFFECT eType = eSKEFFECT.SK_Eff_DecRateActionSpeed;
+		
+		foreach (Card c in TargetList)
+		{
+			float EffectValue = value;
+
+			EffectValue = GetEffectValueByPassiveTypeSkill(c, _Skill.ePassiveType, EffectValue);
+
+			bool IsMaintained = true;
+			
+			SKCardEffect preValue = null;
+			preValue = AddDecCardSkillEffect(ref IsMaintained, _CardSkill, c, _Skill, eType, EffectValue, SkillLv);
+			
+			// AddDecCardSkillEffect can clear IsMaintained through ref; the card then gets no new
+			// entry.
+			if (IsMaintained == false)
+			{
+				// no more action on card
+			}
+			else
+			{
+				AddCardSkillEffect(preValue, c, eType, EffectValue);
+			}
+		}
+	}
+}

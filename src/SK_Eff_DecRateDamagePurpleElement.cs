@@ -1,0 +1,66 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Lowers purple element damage on the targeted cards by a fraction from skill data and level.
+/// </summary>
+public class SK_Eff_DecRateDamagePurpleElement : SK_Eff_Base
+{
+	
+	public SK_Eff_DecRateDamagePurpleElement () : base()
+	{
+	}
+
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, int index, int SkillLv)
+	{
+		List<Card> TargetList = new List<Card>();
+		_CardSkill.SkillTarget.GetTargetList(_CardSkill, ref TargetList);
+		ExecuteSkillEffect(_CardSkill, TargetList, index, SkillLv);
+	}
+	
+	/// <summary>
+	/// Player targets are ignored.
+	/// </summary>
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, User player, int index, int SkillLv)
+	{
+	}
+	
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
+	{
+		ExeEffDecRateDamagePurpleElement(_CardSkill, TargetList, index, SkillLv);
+	}
+
+	void ExeEffDecRateDamagePurpleElement(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
+	{
+		Skill _Skill = SingletonBehaviour<DBManager>.Instance.GetSkill(_CardSkill.SkillId);
+		
+		// Percent to negative fraction: a calculated 5 gives -0.05.
+		float value = - NumValCalculator.CalcSkillEffectValue(_Skill, index, _CardSkill.CardLevel, SkillLv);
+		value = value/100;
+		
+		eSKEFFECT eType = eSKEFFECT.SK_Eff_DecRateDamagePurpleElement;
+		
+		foreach (Card c in TargetList)
+		{
+			float EffectValue = value;
+
+			// Each card starts from the shared value, so passive adjustments stay separate per
+			// target.
+			EffectValue = GetEffectValueByPassiveTypeSkill(c, _Skill.ePassiveType, EffectValue);
+
+			bool IsMaintained = true;
+			
+			SKCardEffect preValue = null;
+			preValue = AddDecCardSkillEffect(ref IsMaintained, _CardSkill, c, _Skill, eType, EffectValue, SkillLv);
+			
+			if (IsMaintained == false)
+			{
+				// no more action on card
+			}
+			else
+			{
+				AddCardSkillEffect(preValue, c, eType, EffectValue);
+			}
+		}
+	}
+}

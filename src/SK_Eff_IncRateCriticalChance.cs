@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Records a critical-chance rate bonus per target. No stat is written here.
+/// </summary>
+public class SK_Eff_IncRateCriticalChance : SK_Eff_Base
+{
+    public SK_Eff_IncRateCriticalChance()
+    {
+    }
+
+    public override void ExecuteSkillEffect(CardSkill _CardSkill, int index, int SkillLv)
+    {
+        List<Card> targetList = new List<Card>();
+        _CardSkill.SkillTarget.GetTargetList(_CardSkill, ref targetList);
+        ExecuteSkillEffect(_CardSkill, targetList, index, SkillLv);
+    }
+
+    public override void ExecuteSkillEffect(CardSkill _CardSkill, User player, int index, int SkillLv)
+    {
+    }
+
+    public override void ExecuteSkillEffect(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
+    {
+        ExeEffIncreaseRateCriticalChance(_CardSkill, TargetList, index, SkillLv);
+    }
+
+    private void ExeEffIncreaseRateCriticalChance(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
+    {
+        Skill skill = SingletonBehaviour<DBManager>.Instance.GetSkill(_CardSkill.SkillId);
+        float efVal = NumValCalculator.CalcSkillEffectValue(skill, index, _CardSkill.CardLevel, SkillLv);
+        // Table percent to fraction, so 8 becomes 0.08 before passive adjustment.
+        efVal /= 100f;
+        eSKEFFECT efName = eSKEFFECT.SK_Eff_IncRateCriticalChance;
+        foreach (Card card in TargetList)
+        {
+            float maxDamage = efVal;
+            maxDamage = GetEffectValueByPassiveTypeSkill(card, skill.ePassiveType, maxDamage);
+            bool isApplied = true;
+            SKCardEffect sKCardEffect = null;
+            // A false isApplied skips the card, and nothing is recorded.
+            sKCardEffect = AddIncCardSkillEffect(ref isApplied, _CardSkill, card, skill, efName, maxDamage, SkillLv);
+            if (!isApplied)
+            {
+                continue;
+            }
+            AddCardSkillEffect(sKCardEffect, card, efName, maxDamage);
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Raises each target's damage against the purple element by a percentage taken from the skill
+/// data.
+/// </summary>
+public class SK_Eff_IncRateDamagePurpleElement : SK_Eff_Base
+{
+	public SK_Eff_IncRateDamagePurpleElement()
+	{
+	}
+
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, int index, int SkillLv)
+	{
+		List<Card> li = new List<Card>();
+		_CardSkill.SkillTarget.GetTargetList(_CardSkill, ref li);
+		ExecuteSkillEffect(_CardSkill, li, index, SkillLv);
+	}
+
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, User player, int index, int SkillLv)
+	{
+	}
+
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
+	{
+		ExeEffIncRateDamagePurpleElement(_CardSkill, TargetList, index, SkillLv);
+	}
+
+	private void ExeEffIncRateDamagePurpleElement(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
+	{
+		Skill skillByID = SingletonBehaviour<DBManager>.Instance.GetSkill(_CardSkill.SkillId);
+		float num = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
+		// Percent to fraction, so 20 in the data becomes 0.2.
+		num /= 100f;
+		eSKEFFECT eSKEFFECT = eSKEFFECT.SK_Eff_IncRateDamagePurpleElement;
+		for (int num2 = 0; num2 < TargetList.Count; num2++)
+		{
+			Card target = TargetList[num2];
+			float effectValue = num;
+			// The passive-type adjustment works on a fresh copy of the base value for each target.
+			effectValue = GetEffectValueByPassiveTypeSkill(target, skillByID.ePassiveType, effectValue);
+			bool flag = true;
+            SKCardEffect sKCardEffect = null;
+            sKCardEffect = AddIncCardSkillEffect(ref flag, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
+			// Skip recording when AddIncCardSkillEffect reports false.
+			if (!flag)
+			{
+				continue;
+			}
+			AddCardSkillEffect(sKCardEffect, target, eSKEFFECT, effectValue);
+		}
+	}
+}

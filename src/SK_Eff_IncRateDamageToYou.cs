@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Percentage boost recorded on each target under SK_Eff_IncRateDamageToYou, scaled from the skill
+/// data.
+/// </summary>
+public class SK_Eff_IncRateDamageToYou : SK_Eff_Base
+{
+	public SK_Eff_IncRateDamageToYou()
+	{
+	}
+
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, int index, int SkillLv)
+	{
+		List<Card> li = new List<Card>();
+		_CardSkill.SkillTarget.GetTargetList(_CardSkill, ref li);
+		ExecuteSkillEffect(_CardSkill, li, index, SkillLv);
+	}
+
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, User player, int index, int SkillLv)
+	{
+	}
+
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
+	{
+		ExeEffIncreaseRateDamage(_CardSkill, TargetList, index, SkillLv);
+	}
+
+	private void ExeEffIncreaseRateDamage(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
+	{
+		Skill skillByID = SingletonBehaviour<DBManager>.Instance.GetSkill(_CardSkill.SkillId);
+		float num = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
+		// Percent to fraction, so 10 in the data becomes 0.1.
+		num /= 100f;
+		eSKEFFECT eSKEFFECT = eSKEFFECT.SK_Eff_IncRateDamageToYou;
+		for (int num2 = 0; num2 < TargetList.Count; num2++)
+		{
+			Card target = TargetList[num2];
+			// Reset for each target so passive adjustments never accumulate across the list.
+			float effectValue = num;
+			effectValue = GetEffectValueByPassiveTypeSkill(target, skillByID.ePassiveType, effectValue);
+			bool flag = true;
+            SKCardEffect sKCardEffect = null;
+            sKCardEffect = AddIncCardSkillEffect(ref flag, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
+			// A false flag skips recording the effect on this target.
+			if (!flag)
+			{
+				continue;
+			}
+			AddCardSkillEffect(sKCardEffect, target, eSKEFFECT, effectValue);
+		}
+	}
+}

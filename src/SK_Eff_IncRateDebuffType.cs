@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Skill effect for SK_Eff_IncRateDebuffType; the scaled value is passed to AddIncCardSkillEffect
+/// for each target.
+/// </summary>
+public class SK_Eff_IncRateDebuffType : SK_Eff_Base
+{
+	public SK_Eff_IncRateDebuffType()
+	{
+	}
+
+	/// <summary>
+	/// Targets come from the skill's own target rule before the list overload runs.
+	/// </summary>
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, int index, int SkillLv)
+	{
+		List<Card> li = new List<Card>();
+		_CardSkill.SkillTarget.GetTargetList(_CardSkill, ref li);
+		ExecuteSkillEffect(_CardSkill, li, index, SkillLv);
+	}
+
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, User player, int index, int SkillLv)
+	{
+	}
+
+	public override void ExecuteSkillEffect(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
+	{
+		ExeEffIncreaseRateDebuffType(_CardSkill, TargetList, index, SkillLv);
+	}
+
+	private void ExeEffIncreaseRateDebuffType(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
+	{
+		Skill skillByID = SingletonBehaviour<DBManager>.Instance.GetSkill(_CardSkill.SkillId);
+		float num = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
+		// Data values are percentages, so 20 becomes 0.2.
+		num /= 100f;
+		eSKEFFECT eSKEFFECT = eSKEFFECT.SK_Eff_IncRateDebuffType;
+		for (int num2 = 0; num2 < TargetList.Count; num2++)
+		{
+			Card target = TargetList[num2];
+			// Reset for each target so one card's passive adjustment never reaches the next.
+			float effectValue = num;
+			effectValue = GetEffectValueByPassiveTypeSkill(target, skillByID.ePassiveType, effectValue);
+			bool flag = true;
+            SKCardEffect sKCardEffect = null;
+            sKCardEffect = AddIncCardSkillEffect(ref flag, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
+		}
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing; this step runs on TutorialState alone.
+/// </summary>
+public class STEP_ENCHANT8 : TutorialState
+{
+}

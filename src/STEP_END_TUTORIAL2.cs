@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no code of its own; any behaviour comes from TutorialState.
+/// </summary>
+public class STEP_END_TUTORIAL2 : TutorialState
+{
+
+}

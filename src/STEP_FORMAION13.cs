@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class STEP_FORMAION13 : TutorialState
+{
+	void Awake()
+	{
+		Transform rootTrans = SingletonBehaviour<TutorialManager>.Instance.transform.parent;
+		Transform subSceneCardmanage = rootTrans.Find("SubScene_CardManage");
+		// Does nothing until the card manage sub-scene is open. After that, the whole panel path
+		// below must exist.
+		if(subSceneCardmanage == null) return;
+
+
+		Transform scrollPanel = subSceneCardmanage.Find("CardManagePanel").Find("FormationTap").Find("TopCtrlsParent").Find("ScrollPanel");
+
+		Transform scrollGrid = scrollPanel.Find("Grid").Find("1");
+
+		// Turns off every collider in grid "1" except MF1, so only MF1 can be tapped.
+		foreach(Transform childCardList in scrollGrid)
+		{
+			if(childCardList.GetComponent<BoxCollider>() != null)  childCardList.GetComponent<BoxCollider>().enabled = false;
+		}
+		scrollGrid.Find("MF1").GetComponent<BoxCollider>().enabled = true;
+	}
+}

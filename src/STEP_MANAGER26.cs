@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to TutorialState and exists only as a step.
+/// </summary>
+public class STEP_MANAGER26 : TutorialState
+{
+}

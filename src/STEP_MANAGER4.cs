@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no code of its own beyond TutorialState.
+/// </summary>
+public class STEP_MANAGER4 : TutorialState
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty step; any behaviour is inherited from TutorialState.
+/// </summary>
+public class STEP_MANAGER5 : TutorialState
+{
+}

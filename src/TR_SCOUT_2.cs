@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour of its own; only the base TutorialState members apply.
+/// </summary>
+public class TR_SCOUT_2 : TutorialState
+{
+
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Unlocks background dragging every tick, undoing TR_SCOUT_3's lock.
+/// </summary>
+public class TR_SCOUT_4 : TutorialState
+{
+    void FixedUpdate()
+    {
+        if (MenuMain.instance != null)
+        {
+            MenuMain.instance.background.GetComponent<UIDraggablePanel>().enabled = true;
+        }
+    }
+}

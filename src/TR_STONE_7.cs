@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class TR_STONE_7 : TutorialState
+{
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Opens a 120 by 120 clickable area over the pass command position.
+/// </summary>
+public class TT_Command_Pass : TT_Common
+{
+    public override void StartScript()
+    {
+        Vector3 vec;
+
+        vec = new Vector3(415.0f, -238.0f, -1.0f);
+        SingletonBehaviour<TutorialManager>.Instance.SetPossibleBG(vec, 120.0f, 120.0f);
+    }
+}

@@ -1,0 +1,36 @@
+/// <summary>
+/// Values are implicit, counting up from NONE = 0, so inserting or reordering a member renumbers
+/// every member after it.
+/// </summary>
+public enum eSUBSCENE
+{
+	NONE,
+	MAIL,
+	COLLECTION,
+	TRANSFER_MARKET,
+	FRIEND,
+	PROFILE,
+	SPONSOR,
+	MANAGEMENT,
+	MANAGEMENT_SELECTION,
+	ALLSTAR,
+	CARDMANAGE,
+	GACHA,
+	TEAM_PREVIEW,
+	PACKAGE_BONUS,
+	PACKAGE_MONTHLY,
+	PACKAGE_DAILY,
+	PVP,
+	SPECIAL_SCHEDULE,
+	MATCHINFO,
+	PACKAGE_1YEAR,
+	PACKAGE_30DAYS,
+	SKIN_STORE,
+	CLUB,
+	RECALL,
+	MAIN_STORE,
+	SELECT_ITEM,
+	PACKAGE_BEGINNER,
+	SUIT_EQUIP_SELECTION,
+	PACKAGE_RELEASE,
+}
