@@ -4030,7 +4030,7 @@ public class BattleCard : MonoBehaviour
 	{
 		if (!SingletonBehaviour<TutorialManager>.Instance.IsProgressTutorial(eTutorialType.NORMAL))
 		{
-			if (BattlePlayManager.Instance.StageResult != eStageResult.NONE)
+			if (BattlePlayManager.Instance.StageResult != eSTAGERESULT.NOTHING)
 			{
 				return;
 			}

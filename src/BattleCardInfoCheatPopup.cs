@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SKILL;
 
 /// <summary>
 /// Declares no members, so attaching it adds no behaviour.

@@ -93,7 +93,7 @@ public class BattleGoalEffect : MonoBehaviour
 
         // The reward box shows only in DEFAULT or SPECIAL content, and only for the user's goals.
         // Otherwise m_bShowReward stays false.
-        if (Singleton<BattleInfo>.Instance.m_eContentType == eCONTENT.DEFAULT
+        if (Singleton<BattleInfo>.Instance.m_eContentType == eCONTENT.NORMAL
             || Singleton<BattleInfo>.Instance.m_eContentType == eCONTENT.SPECIAL)
         {
             if (m_GoalInCard.IsUserPlayerCard())

@@ -143,7 +143,7 @@ public class BattleMenuPopup : MonoBehaviour
             ReqData.match_id = Singleton<ColosseumManager>.Instance.BattleMatchId;
             ReqData.point = (int)0;
             ReqData.lose_point = (int)0;
-            ReqData.score = (uint)0;
+            ReqData.score = (int)0;
             ReqData.first_score = (uint)0;
             ReqData.team_id = (byte)(Singleton<BattleInfo>.Instance.SelectedTeamIdx - 1);
 

@@ -147,7 +147,7 @@ public class BattlePanelManager : MonoBehaviour
   }
 
   //카운터 어택
-  public void		      ShowSpecialCounterAttack(bool bAttackCounter)
+  public void		      ShowSpecialCounterAttack(bool bAttackCounter = true)
   {
     // Does nothing unless the counter-attack flag is already set. With bAttackCounter true the
     // target card becomes the attacker.
@@ -707,7 +707,7 @@ public class BattlePanelManager : MonoBehaviour
   }
 
   // 액티브 스킬 정보
-  public void ShowActiveSkillInfo(bool bShow, Card CardInfo)
+  public void ShowActiveSkillInfo(bool bShow, Card CardInfo = null)
   {
     m_ActiveSkillInfo.SetShow(bShow, CardInfo);
   }
@@ -792,7 +792,7 @@ public class BattlePanelManager : MonoBehaviour
   }
 
   // 보결, 키퍼 활동 기술 - 보결 방어 설정 정보
-  public void ShowGKActiveGuardReserveInfo(bool bShow, Card GKCardInfo)
+  public void ShowGKActiveGuardReserveInfo(bool bShow, Card GKCardInfo = null)
   {
     // The object is always activated; Show decides what is visible.
     m_ReserveGKGuard.gameObject.SetActive(true);

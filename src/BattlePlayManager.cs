@@ -682,7 +682,7 @@ public class BattlePlayManager : MonoBehaviour
 
 		eCONTENT eContentType = Singleton<BattleInfo>.Instance.m_eContentType;
 		// Rival cards only qualify outside PVE, SPECIAL and COLOSSEUM content.
-		if (eContentType != eCONTENT.PVE && eContentType != eCONTENT.SPECIAL && eContentType != eCONTENT.COLOSSEUM)
+		if (eContentType != eCONTENT.NORMAL && eContentType != eCONTENT.SPECIAL && eContentType != eCONTENT.COLOSSEUM)
 		{
 			if (CardInfo.data.CharInfo.Ch_Value == 1)
 				return false;

@@ -91,7 +91,7 @@ public class BattleResultPopup : MonoBehaviour
         {
             string strText = SingletonBehaviour<DBManager>.Instance.GetText(Singleton<BattleInfo>.Instance.BattleMatch.match_na_id_Symbol);
 
-            if (Singleton<ColosseumManager>.Instance.ChampType == eCOLOSSEUM.RANKING)
+            if (Singleton<ColosseumManager>.Instance.ChampType == eCOLOSSEUM.NORMAL)
             {
                 LblStage.text = "[" + SingletonBehaviour<DBManager>.Instance.GetText("ui_arena_main_title") + "]" + strText;
             }

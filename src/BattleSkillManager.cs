@@ -207,7 +207,7 @@ public class BattleSkillManager : MonoBehaviour
     public void CreateBattleAceSkill(User player)
     {
         Card AceCardInfo = player.GetAceCard();
-        if ( AceCardInfo == null || AceCardInfo.data.AceSkill == null || AceCardInfo.data.AceSkill.Sk_Type != (int)eSkType.ace)
+        if ( AceCardInfo == null || AceCardInfo.data.AceSkill == null || AceCardInfo.data.AceSkill.Sk_Type != eSkType.ace)
         {
             return;
         }
@@ -220,7 +220,7 @@ public class BattleSkillManager : MonoBehaviour
 		// With no valid match ace skill this returns without applying anything. Falling back to
 		// the card's own ace skill is left to the caller.
 		Skill MatchAceSkillData = SingletonBehaviour<DBManager>.Instance.GetSkill(MatchAceSkillId);
-		if(MatchAceSkillData == null || MatchAceSkillData.Sk_Type != (int)eSkType.ace)
+		if(MatchAceSkillData == null || MatchAceSkillData.Sk_Type != eSkType.ace)
 		{
 			return;
 		}
@@ -258,7 +258,7 @@ public class BattleSkillManager : MonoBehaviour
         }
         
         Card FriendCard = player.GetFriendCard();
-        if (FriendCard == null || FriendCard.data.AceSkill == null || FriendCard.data.AceSkill.Sk_Type != (int)eSkType.ace)
+        if (FriendCard == null || FriendCard.data.AceSkill == null || FriendCard.data.AceSkill.Sk_Type != eSkType.ace)
         {
             return;
         }
@@ -268,7 +268,7 @@ public class BattleSkillManager : MonoBehaviour
 	public void CreateBattleActiveSkill(BattleCard BattleCardInfo, Skill SkillData, User OwnUser)
 	{
         // Only active-type skills are applied. The targeted variant below does not check the type.
-        if (SkillData.Sk_Type != (int)eSkType.active)
+        if (SkillData.Sk_Type != eSkType.active)
         {
             return;
         }
@@ -376,7 +376,7 @@ public class BattleSkillManager : MonoBehaviour
                 {
                     continue;
                 }
-                if (SkillData.Sk_Type != (int)eSkType.passive)
+                if (SkillData.Sk_Type != eSkType.passive)
                 {
                     continue;
                 }
@@ -457,7 +457,7 @@ public class BattleSkillManager : MonoBehaviour
                     {
                         continue;
                     }
-                    if (SkillDate.Sk_Type != (int)eSkType.item)
+                    if (SkillDate.Sk_Type != eSkType.item)
                     {
                         continue;
                     }
@@ -506,7 +506,7 @@ public class BattleSkillManager : MonoBehaviour
 				{
 					continue;
 				}
-				if(SkillData.Sk_Type != (int)eSkType.job)
+				if(SkillData.Sk_Type != eSkType.job)
 				{
 					continue;
 				}
@@ -571,7 +571,7 @@ public class BattleSkillManager : MonoBehaviour
 			// The team affection skill must exist in the DB, or Sk_Type throws. If it is not of
 			// love type, every card is skipped.
 			Skill SkillData			= SingletonBehaviour<DBManager>.Instance.GetSkill(c_nTeamAffectionSkill);
-			if(SkillData.Sk_Type != (int)eSkType.love)
+			if(SkillData.Sk_Type != eSkType.love)
 			{
 				continue;
 			}
@@ -611,7 +611,7 @@ public class BattleSkillManager : MonoBehaviour
 			int cardLove = CardInfo.data.RivalCardLove;
 
 			Skill SkillData			= SingletonBehaviour<DBManager>.Instance.GetSkill(c_nTeamAffectionSkill);
-			if(SkillData.Sk_Type != (int)eSkType.love)
+			if(SkillData.Sk_Type != eSkType.love)
 			{
 				continue;
 			}
@@ -830,7 +830,7 @@ public class BattleSkillManager : MonoBehaviour
     }
 
     // null 이 아니면 회복을 해준다.
-	public SK_Con_Base IsAutoPlayAfterActiveSkill(Skill SkillData, BattleCard BattleSkillCard)
+	public SK_Con_Base IsAutoPlayAfterActiveSkill(Skill SkillData, BattleCard BattleSkillCard = null)
 	{
 		if(SkillData == null)
 		{
@@ -861,7 +861,7 @@ public class BattleSkillManager : MonoBehaviour
 			return false;
 		}
 
-		if(SkillData.Sk_Type == (int)eSkType.passive)
+		if(SkillData.Sk_Type == eSkType.passive)
 		{
             if (IsTimingCheckConditionSkill(SkillData))
             {
@@ -869,11 +869,11 @@ public class BattleSkillManager : MonoBehaviour
             }
             return false;
 		}
-		else if(SkillData.Sk_Type == (int)eSkType.ace)
+		else if(SkillData.Sk_Type == eSkType.ace)
 		{
 			return false;
 		}
-		else if(SkillData.Sk_Type == (int)eSkType.active)
+		else if(SkillData.Sk_Type == eSkType.active)
 		{
 			SK_Con_Base stSkillCondition1	= Instance.IsAutoPlayAfterActiveSkill(SkillData, null);
 			if(stSkillCondition1 != null)
@@ -2269,7 +2269,7 @@ public class BattleSkillManager : MonoBehaviour
     /// </summary>
     public bool IsActiveIncHPSkill(Skill SkillData)
     {
-        if (SkillData.Sk_Type != (int)eSkType.active)
+        if (SkillData.Sk_Type != eSkType.active)
         {
             return false;
         }
@@ -2457,7 +2457,7 @@ public class BattleSkillManager : MonoBehaviour
         {
             return;
         }
-        if (SkillData.Sk_Type != (int)eSkType.weather)
+        if (SkillData.Sk_Type != eSkType.weather)
         {
             return;
         }
@@ -2492,7 +2492,7 @@ public class BattleSkillManager : MonoBehaviour
         {
             return;
         }
-        if (SkillData.Sk_Type != (int)eSkType.weather)
+        if (SkillData.Sk_Type != eSkType.weather)
         {
             return;
         }
@@ -2547,7 +2547,7 @@ public class BattleSkillManager : MonoBehaviour
                     continue;
                 }
 
-                if (SkillData.Sk_Type != (int)eSkType.weather)
+                if (SkillData.Sk_Type != eSkType.weather)
                 {
                     continue;
                 }
@@ -3270,7 +3270,7 @@ public class BattleSkillManager : MonoBehaviour
     /// </summary>
     public bool IsActiveSkillPassType(Skill SkillData)
     {
-        if (SkillData.Sk_Type == (int)eSkType.active)
+        if (SkillData.Sk_Type == eSkType.active)
         {
             if (IsHaveConditionSkill(SkillData, eSKCONDITION.SK_Con_ActivePass) ||
                 IsHaveConditionSkill(SkillData, eSKCONDITION.SK_Con_ActiveLongPass))

@@ -24,7 +24,7 @@ public class BattleState_LongPassMove : BattleState
 		int formationCardCont = ballOwner.GetFormationCardCont (longPassLine);
 		ballOwner.GetFormationTotalCount (longPassLine - 1);
 		// The user's cards use the NORMAL_1P layout and the rival's use NORMAL_2P.
-		eCARDPLAYERINDEX activeCardIndex = (ballOwner == Singleton<BattleInfo>.Instance.UserPlayer) ? eCARDPLAYERINDEX.NORMAL_1P : eCARDPLAYERINDEX.NORMAL_2P;
+		eCARDPLAYERINDEX activeCardIndex = (ballOwner == Singleton<BattleInfo>.Instance.UserPlayer) ? eCARDPLAYERINDEX.IDX_USER : eCARDPLAYERINDEX.IDX_RIVAL;
 		float firstPosX = CardPanelManager.Instance.GetFirstPosX (activeCardIndex, formationCardCont);
 		// The zoom target uses the same enter-position calculation as the cards, with the found
 		// index and detail position, so it lands on the receiver's slot.

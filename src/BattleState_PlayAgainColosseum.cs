@@ -11,11 +11,11 @@ public class BattleState_PlayAgainColosseum : BattleState
     //////////////////////////////////////////////////////////////////////////////////////////////////
     // Member Variable
     private FriendInfo      Friend = null;
-    private CMatch          CMatchData = null;
+    protected CMatch        CMatchData = null;
 
     //////////////////////////////////////////////////////////////////////////////////////////////////
     // Awake, Destroy
-    void Awake()
+    protected virtual void Awake()
 	{
 		BackGroundPanelManager.Instance.LoadBackgroundTexture();
 
@@ -47,7 +47,7 @@ public class BattleState_PlayAgainColosseum : BattleState
     /// <summary>
     /// 콜로세움 다시하기
     /// </summary>
-    private void SetPlayAgainColosseum()
+    protected void SetPlayAgainColosseum()
     {
         // Must run before ResetPlayerCards, because its card fills the FRIEND helper slot.
         SetFriend();
@@ -109,7 +109,7 @@ public class BattleState_PlayAgainColosseum : BattleState
         // The helper is built from the match hero and its level, with handle 0L. Rival cards get
         // generated handles instead.
         Friend = new FriendInfo(new InvenCard(0L, CMatchData.match_hero, (ushort)CMatchData.match_hero_lv, 0, (ushort)0, (ushort)0, (ushort)0, (ushort)0, (ushort)0, (byte)0, skillLvList, (long[])null, (byte)0, (byte)0, (ushort)0, 0, 0L, false)
-             , FriendInfo.FriendState.NORMAL);
+             , FriendInfo.FriendState.VIRTUAL_NORMAL);
     }
 
     void ResetPlayerCards()

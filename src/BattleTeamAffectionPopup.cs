@@ -296,11 +296,11 @@ public class BattleTeamAffectionPopup : MonoBehaviour
 
     Card GetTeamEventCardInfo(int nNumberCardId)
     {
-        foreach (var CurCard in Singleton<BattleInfo>.Instance.UserPlayer.m_CardList)
+        foreach (Card CurCard in Singleton<BattleInfo>.Instance.UserPlayer.m_CardList)
         {
             if (CurCard.data.CharInfo.Ch_Number == nNumberCardId)
             {
-                if (CurCard.eHelpCard == eHELP_CARD.NONE)
+                if (CurCard.eHelpCard == eHELPCARD.NOTHING)
                     return CurCard;
             }
         }

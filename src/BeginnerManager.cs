@@ -32,7 +32,7 @@ public class BeginnerManager : Singleton<BeginnerManager>
 		// At most one arrow exists. A new one is made only after the reference is cleared.
 		if(BattleArrowObject != null) return;
 
-		BattleArrowObject = Instantiate(Resources.Load("Prefab/Tutorial/TP_GuideArrow")) as GameObject;
+		BattleArrowObject = Object.Instantiate(Resources.Load("Prefab/Tutorial/TP_GuideArrow")) as GameObject;
 		BattleArrowObject.name = "BeginnerArrow";
 
 		GameObject mainParentObj = MenuMain.instance.background.GetComponent<MainBackground>().m_ContentObjs[1];

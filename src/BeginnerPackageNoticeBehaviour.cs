@@ -60,7 +60,7 @@ public class BeginnerPackageNoticeBehaviour : MonoBehaviour
 		}
 
 		Beginner beginnerInfo = SingletonBehaviour<DBManager>.Instance.GetBeginnerPackage(packageID);
-		if (beginnerInfo == null || Singleton<CashPriceManager>.Instance.BeginnerPackageBuyState == BeginnerBuyState.Buy)
+		if (beginnerInfo == null || Singleton<CashPriceManager>.Instance.BeginnerPackageBuyState == (byte)BeginnerBuyState.Buy)
 		{
 			Stop();
 			return;

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using C2SHub2Plugin;
+using DRATADEXHub2Plugin;
 
 public class C2SInAppPurchaseManager : SingletonBehaviour<C2SInAppPurchaseManager>
 {
@@ -533,7 +533,7 @@ public class C2SInAppPurchaseManager : SingletonBehaviour<C2SInAppPurchaseManage
     {
         if (IsBillingTargetLebi)
         {
-            return InAppPlugin.iapRequestBalance(SingletonBehaviour<C2SHubManager>.Instance.UID);
+            return InAppPlugin.iapRequestBalance(SingletonBehaviour<DRATADEXHubManager>.Instance.UID);
         }
         else
         {
@@ -581,7 +581,7 @@ public class C2SInAppPurchaseManager : SingletonBehaviour<C2SInAppPurchaseManage
             if (!string.IsNullOrEmpty(SelectedPID))
             {
                 SingletonBehaviour<NetworkManager>.Instance.TurnOnWaitUI(true, eWaitID.PURCHASE);
-                InAppPlugin.iapBuyItem(SelectedPID, 1, SingletonBehaviour<C2SHubManager>.Instance.UID, OrderKey);
+                InAppPlugin.iapBuyItem(SelectedPID, 1, SingletonBehaviour<DRATADEXHubManager>.Instance.UID, OrderKey);
             }
             else
             {
@@ -764,6 +764,6 @@ public class C2SInAppPurchaseManager : SingletonBehaviour<C2SInAppPurchaseManage
     {
         CancelInvoke("OnInitializeTimeOver");
         Invoke("OnInitializeTimeOver", 10);
-        InAppPlugin.iapInitialize(BillingTarget, IsBillingTargetLebi ? null : ItemPIDList, C2SHub2Plugin.C2SHub.APP_ID, IsAutoVerify);
+        InAppPlugin.iapInitialize(BillingTarget, IsBillingTargetLebi ? null : ItemPIDList, DRATADEXHub2Plugin.DRATADEXHub.APP_ID, IsAutoVerify);
     }
 }

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using VoiceInfo = DataInfo.VoiceInfo;
-using GameDB = GameDataBase;
 
 using UnityEngine;
 

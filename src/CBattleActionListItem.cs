@@ -1,6 +1,4 @@
 using System;
-using VoiceInfo = DataInfo.VoiceInfo;
-using GameDB = GameDataBase;
 
 using UnityEngine;
 using Random = UnityEngine.Random;

@@ -1,4 +1,3 @@
-using CustomData;
 using UnityEngine;
 
 public class CCardInfoSpeechBubble : MonoBehaviour

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using CustomData;
 using UnityEngine;
 
 [RequireComponent(typeof(UITexture))]

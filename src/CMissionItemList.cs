@@ -1,4 +1,3 @@
-using CustomData;
 using UnityEngine;
 
 public class CMissionItemList : MissionItemList
@@ -25,7 +24,7 @@ public class CMissionItemList : MissionItemList
 
         for (int idx = 0; idx < Singleton<SponsorManager>.Instance.CMissionList.Count; ++idx)
         {
-            if (Singleton<SponsorManager>.Instance.CMissionList[idx].status == (int)Mission_State.SUCCESS)
+            if (Singleton<SponsorManager>.Instance.CMissionList[idx].status == (int)eMissionStatus.COMPLTE)
             {
                 Reward = 1;
             }
@@ -49,27 +48,27 @@ public class CMissionItemList : MissionItemList
 	/// </summary>
 	private int SortChainMissionList( BasicChainMission A, BasicChainMission B )
 	{
-		if ( A.status == ( int )Mission_State.SUCCESS && B.status == ( int )Mission_State.SUCCESS )
+		if ( A.status == ( int )eMissionStatus.COMPLTE && B.status == ( int )eMissionStatus.COMPLTE )
 		{
 			return SortChainMissionListById( A, B );
 		}
-		else if ( A.status == ( int )Mission_State.SUCCESS )
+		else if ( A.status == ( int )eMissionStatus.COMPLTE )
 		{
 			return -1;
 		}
-		else if ( B.status == ( int )Mission_State.SUCCESS )
+		else if ( B.status == ( int )eMissionStatus.COMPLTE )
 		{
 			return 1;
 		}
-		else if ( A.status == ( int )Mission_State.RECEIVED && B.status == ( int )Mission_State.RECEIVED )
+		else if ( A.status == ( int )eMissionStatus.COMPLTE_RECEIVE && B.status == ( int )eMissionStatus.COMPLTE_RECEIVE )
 		{
 			return SortChainMissionListById( A, B );
 		}
-		else if ( A.status == ( int )Mission_State.RECEIVED )
+		else if ( A.status == ( int )eMissionStatus.COMPLTE_RECEIVE )
 		{
 			return 1;
 		}
-		else if ( B.status == ( int )Mission_State.RECEIVED )
+		else if ( B.status == ( int )eMissionStatus.COMPLTE_RECEIVE )
 		{
 			return -1;
 		}

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System;
 using System.IO;
 
-public class CNetConverter
+public static class CNetConverter
 {
 	/// <summary>
 	/// size, when given, replaces the marshalled size of the object.
@@ -32,7 +32,7 @@ public class CNetConverter
 		return ByteArray;
 	}
 
-	public static T ByteArrayToObject<T>(byte[] RawData, int nStartIndex = 0, int? size = null)
+	public static T ByteArrayToObject<T>(this byte[] RawData, int nStartIndex = 0, int? size = null)
 	{
 		int nSize = (size == null ? Marshal.SizeOf(typeof(T)) : (int)size);
 		IntPtr pnt = Marshal.AllocHGlobal(nSize);

@@ -554,6 +554,7 @@ return packet;
 
 [global::System.Runtime.InteropServices.StructLayout ( global::System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 1 )]
 public class CS_UpdatePassive {
+	public enum PacketType { SPECIALIZE, RESET }
 	public	MsgBase		msgBase;
 	public		int				type;
 	public		long			card_sid;

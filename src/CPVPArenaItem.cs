@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Net;
-using Protocol;
 
 /// <summary>
 /// One arena opponent entry. result 0 means not yet challenged, 1 a win, and any other value a

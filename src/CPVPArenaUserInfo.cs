@@ -1,5 +1,4 @@
 using UnityEngine;
-using AssetBundles;
 
 /// <summary>
 /// Player panel for the arena win-streak bonus.

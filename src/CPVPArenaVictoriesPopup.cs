@@ -1,5 +1,4 @@
 using UnityEngine;
-using QuickStart;
 
 /// <summary>
 /// Win-streak popup: shows the current streak, the bonus it earns and the time left on the streak

@@ -1,5 +1,4 @@
 using UnityEngine;
-using QuickStart;
 
 public class CPVPGlobeShopPopup : MonoBehaviour
 {

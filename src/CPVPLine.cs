@@ -1,5 +1,4 @@
 using UnityEngine;
-using QuickStart;
 
 /// <summary>
 /// Colors the bracket lines of one match. Once the step is finished, the winner's side and the

@@ -1,5 +1,4 @@
 using UnityEngine;
-using QuickStart;
 
 /// <summary>
 /// One bracket match card. It shows both players once the step is reached; before that it shows a

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using QuickStart;
 
 /// <summary>
 /// Queue of popups shown one at a time. The most recently added entry is shown first.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using QuickStart;
 
 /// <summary>
 /// One ranking row. It is filled either from a server rank entry or from the local player's own

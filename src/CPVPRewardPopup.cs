@@ -123,7 +123,7 @@ public class CPVPRewardPopup : MonoBehaviour
             case 1: //Gold
                 UILabel gold = parent.Find("LabelText").GetComponent<UILabel>();
                 gold.text = string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_profile_pvp_arena_gold"), amount);
-                LoadBuff((int)eBuffType.GOLD, GoldBuffItem, plusType);
+                LoadBuff((int)eBuffType.GOLDB, GoldBuffItem, plusType);
                 break;
 
             case 2: //SpiritStone
@@ -167,7 +167,7 @@ public class CPVPRewardPopup : MonoBehaviour
             }
 
             buffItem.gameObject.SetActive(true);
-            if (buffType == (int)eBuffType.GOLD)
+            if (buffType == (int)eBuffType.GOLDB)
             {
                 GoldBuffOffItemObj.SetActive(false);
             }
@@ -176,7 +176,7 @@ public class CPVPRewardPopup : MonoBehaviour
         else
         {
             buffItem.gameObject.SetActive(false);
-            if (buffType == (int)eBuffType.GOLD)
+            if (buffType == (int)eBuffType.GOLDB)
             {
                 GoldBuffOffItemObj.SetActive(true);
             }

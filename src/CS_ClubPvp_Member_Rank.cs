@@ -1,8 +1,5 @@
 using System.Runtime.InteropServices;
 using System.IO;
-using MSG_COMMAND = MsgCommands.eCommands;
-using MSG_GAME = MsgGame.eGame_;
-using MAT_USER = MsgAccount.eAccount_;
 /// <summary>
 /// The body layout is the same as CS_ClubPvp_Reward, a single Int32 club_sid. Only the command in
 /// msgBase tells the two apart.

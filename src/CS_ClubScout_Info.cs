@@ -1,8 +1,5 @@
 using System.Runtime.InteropServices;
 using System.IO;
-using MSG_COMMAND = MsgCommands.eCommands;
-using MSG_GAME = MsgGame.eGame_;
-using MAT_USER = MsgAccount.eAccount_;
 
 /// <summary>
 /// Pack=1 with sequential layout leaves no padding, so the size set below is the MsgBase size plus

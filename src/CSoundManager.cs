@@ -1,5 +1,4 @@
 using UnityEngine;
-using CustomData;
 using System.Collections.Generic;
 
 /// <summary>

@@ -19,7 +19,7 @@ public class Card
     public CardPosition position = CardPosition.grid;
     public bool isAce = false;            // ace 카드 인지
     public bool IsGK { get; set; }               // 골키퍼 카드 인지
-    public eHELPCARD eHelpCard = eHELPCARD.NONE;// help 카드 인지
+    public eHELPCARD eHelpCard = eHELPCARD.NOTHING;// help 카드 인지
     public bool IsSkillCreate { get; set; } // 체인지 스킬 생성 되었는지 체크
     public bool IsSkillShow { get; set; }   // 호출된 스킬이 보여지고 있는지 체크
 

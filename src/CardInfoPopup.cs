@@ -1,9 +1,6 @@
-using io.nascent.combatDTO;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using UI.Common;
-using UI.TeamAffection;
 using UnityEngine;
 
 public class CardInfoPopup : MonoBehaviour
@@ -1059,7 +1056,7 @@ public class CardInfoPopup : MonoBehaviour
         {
             Skill skill = card.GetSpecializedSkill(idx);
             int skLv = card.GetSpecializeLv(idx);
-            slot.SetData(skill, skLv, card.Lv, false, null);
+            slot.SetData(skill, (byte)skLv, card.Lv, false, null);
             // The first slot that has a skill is selected automatically. If no slot has one, the
             // current-skill panel, its spin effect and the specialize button stay hidden.
             if (selectedFirstSlot == false && slot.SkillInfo != null)
@@ -1558,7 +1555,7 @@ public class CardInfoPopup : MonoBehaviour
         // match info and carry a passive condition are applied to the stat card. Other skill types
         // leave the shown stats unchanged.
         if ((skillInfo.Sk_Type == eSkType.passive || skillInfo.Sk_Type == eSkType.item)
-            && skLv >= 1 && skillInfo.Sk_Target_Section == (int)eSkTarget.matchinfo && skillInfo.IsHaveConditionSkill(eSKCONDITION.SK_Con_Passive) && skillInfo.Sk_sustainment_time == -1)
+            && skLv >= 1 && skillInfo.Sk_Target_Section == (int)eSKTARGET.SK_Tar_Me && skillInfo.IsHaveConditionSkill(eSKCONDITION.SK_Con_Passive) && skillInfo.Sk_sustainment_time == -1)
         {
             CardSkill cardSkill = new CardSkill();
             cardSkill.CreatePassiveSkill(m_CardForCalcGameStat, skillInfo, null);

@@ -295,7 +295,7 @@ public class CardListUIContent : MonoBehaviour
         }
         if (m_TextLabelFlicker == null || cloverCntBySkin == 0)
         {
-            if (m_TextLabelFlicker != null) m_TextLabelFlicker.Stop(bResetToFirst: false);
+            if (m_TextLabelFlicker != null) m_TextLabelFlicker.Stop(bPrintFirstValue: false);
             PrintText(string.Format("#[B7FB04]{0}", cloverCnt));
             return;
         }
@@ -377,7 +377,7 @@ public class CardListUIContent : MonoBehaviour
     {
         // Stops any flicker first so it cannot overwrite the new text.
         if (m_TextLabelFlicker != null)
-            m_TextLabelFlicker.Stop(bResetToFirst: false);
+            m_TextLabelFlicker.Stop(bPrintFirstValue: false);
         m_TextLabel.text = txt;
     }
 

@@ -53,7 +53,7 @@ public class CardManagePopupUI : MonoBehaviour
     /// <summary>
     /// Also updates the slide tween's end point so later open animations stop at the chosen spot.
     /// </summary>
-    public void ResetPos(bool bCoverCardListMode)
+    public void ResetPos(bool bCoverCardListMode = false)
     {
         m_BgObj.transform.localPosition = (bCoverCardListMode ? m_BgPosAtCoverCardList : new Vector3(0, 0, 0));
         m_BoxObj.transform.localPosition = (bCoverCardListMode ? m_BoxPosAtCoverCardList : new Vector3(0, 0, 0));

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Enums.MsgOverScenes;
 using System.Collections.Generic;
 
 /// <summary>

@@ -102,7 +102,7 @@ public class CardRewardBehaviour : BaseRewardBehaviour
         var elementValues = System.Enum.GetValues(typeof(eChElement));
         foreach (eChElement element in elementValues)
         {
-            if (element == eChElement.None || element == eChElement.MAX) continue;
+            if (element == eChElement.nothing || element == eChElement.MAX) continue;
 
             m_ElementFontDic.Add(element, Singleton<ResourceManager>.Instance.GetElementNumFont(element));
             m_ElementColorDic.Add(element, Singleton<ResourceManager>.Instance.GetElementColor(element));

@@ -15,12 +15,12 @@ public class CardSkillEffectIconInfoPopup : MonoBehaviour
 	private void Start()
 	{
 		int cnt = 0;
-        // Walks enum values 0 to 29 and skips NONE, so ItemList is filled in order and needs one
+        // Walks enum values 0 to 29 and skips NOTHING, so ItemList is filled in order and needs one
         // entry for every other value in that range.
         for (int i = 0; i < c_IconTypeCount; i++)
 		{
             eSKEFFECT_ICON IconType = (eSKEFFECT_ICON)i;
-            if (IconType == eSKEFFECT_ICON.NONE)
+            if (IconType == eSKEFFECT_ICON.NOTHING)
                 continue;
 			ItemList[cnt].SetItem(this, IconType);
 			cnt++;

@@ -92,7 +92,7 @@ public class CashListItem : MonoBehaviour
     void OnClickBuyBtn()
     {
         // lebi 일 경우, 상점 구입 불가능 (ban_lebi_billing)
-        if (SingletonBehaviour<DRATADEXInAppPurchaseManager>.Instance.IsBillingTargetLebi
+        if (SingletonBehaviour<C2SInAppPurchaseManager>.Instance.IsBillingTargetLebi
             && SingletonBehaviour<PlayerAssetManager>.Instance.IsIngEventSchedule(eSCHEDULE.BAN_LEBI_BILLING, SingletonBehaviour<NetworkManager>.Instance.GetNowServerTime()))
         {
             MsgBoxManager.Instance.MsgBoxNotice.Open(null, "ui_ch_skin_notice", "ui_crystal_zh_cn_error");

@@ -339,7 +339,7 @@ public class CashPriceManager : Singleton<CashPriceManager>
 	/// The beginner end time is made absolute from remain_second, like the gift box cooldown. With
 	/// bUpdateUI false, the data is only stored.
 	/// </summary>
-	public void SetBeginnerPackageInfo(ref Beginner_Package info, bool bUpdateUI)
+	public void SetBeginnerPackageInfo(ref Beginner_Package info, bool bUpdateUI = true)
 	{
 		BeginnerPackageID = info.index;
 		BeginnerPackageBuyState = info.is_buy;
@@ -357,7 +357,7 @@ public class CashPriceManager : Singleton<CashPriceManager>
 			}
 
 			//Main popup store
-			if(MenuMain.instance.MsgBoxMainStore != null && MenuMain.instance.MsgBoxMainStore.CurCategory == MsgBoxMainContents.PACKAGE)
+			if(MenuMain.instance.MsgBoxMainStore != null && MenuMain.instance.MsgBoxMainStore.CurCategory == eMainStoreCategory.PACKAGE)
 				MenuMain.instance.MsgBoxMainStore.RefreshContents();
 		}
 	}

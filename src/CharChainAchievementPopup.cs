@@ -57,7 +57,7 @@ public class CharChainAchievementPopup : MonoBehaviour
     {
         m_CharChainPopup.StartTopEffectIconPerform();
 
-        SingletonBehaviour<AssetBundleManager>.Instance.ExecutePlaySoundAssetLoad(CSoundManager.Instance.GetDefaultSource(), "snd_achievement");
+        SingletonBehaviour<AssetBundleManager>.Instance.ExecutePlaySoundAssetLoad(CSoundManager.Instance.GetDefaultSource(), "snd_achievement", typeof(AudioClip));
 
         if (m_IsClickedScreen == true)
         {

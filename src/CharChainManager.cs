@@ -197,7 +197,7 @@ public class CharChainManager : Singleton<CharChainManager>
                 if(bFoundChar == true && bFoundCompanion == true)
                 {
                     var cs = new CS_CharacterChain();
-                    cs.chain_command = (byte)eChainCommand.USE;
+                    cs.chain_command = (byte)eCHAINCOMMAND.USE;
                     cs.chain_position = CurChainPosition;
                     cs.card_base_id = CurChainCharBaseID;
                     SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(cs, false); 

@@ -183,7 +183,7 @@ public class CharChainPopupBehaviour : MonoBehaviour
 		EffectInfo = chInfo.GetMissionInfo(Position -1);
 
 		// mission 이 없는 chapter 의 경우... 단순정보보기용으로 동작시키면 보상이 없다.
-		if (EffectInfo == null || EffectInfo.Effect == eCnEffect.NA || EffectInfo.Characters[0] == 0)	return; 
+		if (EffectInfo == null || EffectInfo.Effect == eCnEffect.NONE || EffectInfo.Characters[0] == 0)	return; 
 
 		//팝업을 활성화 시키고 필요정보 초기화
 		gameObject.SetActive(true);

@@ -221,7 +221,7 @@ public class CharSkinManager : Singleton<CharSkinManager>
     {
         if (msg.error_code == 0)
         {
-            SkinInfo_Pack[] packSkinInfo = msg.skin_info;
+            BasicSkinDetailInfo[] packSkinInfo = msg.skin_info;
             for (int i = 0; i < packSkinInfo.Length; ++i)
             {
                 if (packSkinInfo[i].skin_id != 0)

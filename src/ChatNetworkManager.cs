@@ -4,7 +4,7 @@ using System.IO;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using UnityEngine;
-using Cipher;
+using static Cipher;
 
 public class ChatNetworkManager : SingletonBehaviour<ChatNetworkManager>
 {

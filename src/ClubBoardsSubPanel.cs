@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using TCPSimpleNetwork;
 using System.Linq;
 
 /// <summary>
@@ -10,7 +9,15 @@ using System.Linq;
 public enum eBBSListType
 {
 	NORMAL,	// 일반
-	ARER	// 홀수
+	ARER,	// 홀수
+	ODD = NORMAL,
+	EVEN = ARER,
+	Sun = NORMAL,
+	Sat = ARER,
+	// tinted rows are value 0, as ClubBoardListItem reads it
+	BEST = NORMAL,
+	ME = NORMAL,
+	NOTICE = NORMAL
 }
 
 /// <summary>
@@ -20,7 +27,8 @@ public enum eBBSDataType
 {
 	NORM,
 	MORE,
-	NOMORE
+	NOMORE,
+	BEST
 }
 
 public class ClubBoardData : BBSData

@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 /// <summary>
 /// Main club screen with three tabs (club list, my club, club match). Club info, previous-season
@@ -712,7 +712,7 @@ public class ClubMainPanel : MonoBehaviour {
         if (Singleton<ClubManager>.Instance.IsMyClubExist) {
             m_ClubMainInfo.SetClubData(Singleton<ClubManager>.Instance.MyClub.Club);
         } else {
-            m_ClubMainInfo.SetClubData();
+            m_ClubMainInfo.SetClubData(null);
         }
     }
 

@@ -344,7 +344,7 @@ public class ClubManager : Singleton<ClubManager> {
 
             // A slot counts as empty when it is null, has no CharInfo, or has Ch_ID 0.
             if ((TargetTeam[i] == null) || (TargetTeam[i].CharInfo == null) || (TargetTeam[i].CharInfo.Ch_ID == 0)) {
-                TargetTeam[i] = Singleton<TeamFormationManager>.Instance.CreateExceptitonExtra(i == 10 ? eChPosition.MID : eCurChPos, aceChar.Lv, aceChar.CharInfo.Ch_Elements[0]);
+                TargetTeam[i] = Singleton<TeamFormationManager>.Instance.CreateExceptitonExtra(i == 10 ? eChPosition.MF : eCurChPos, aceChar.Lv, aceChar.CharInfo.Ch_Elements[0]);
             }
         }
 
@@ -381,7 +381,7 @@ public class ClubManager : Singleton<ClubManager> {
             }
 
             if ((AllyTeam[i] == null) || (AllyTeam[i].CharInfo == null) || (AllyTeam[i].CharInfo.Ch_ID == 0)) {
-                AllyTeam[i] = Singleton<TeamFormationManager>.Instance.CreateExceptitonExtra(i == 10 ? eChPosition.MID : eCurChPos, supportChar.Lv, supportChar.CharInfo.Ch_Elements[0]);
+                AllyTeam[i] = Singleton<TeamFormationManager>.Instance.CreateExceptitonExtra(i == 10 ? eChPosition.MF : eCurChPos, supportChar.Lv, supportChar.CharInfo.Ch_Elements[0]);
             }
         }
 

@@ -90,7 +90,7 @@ public class ClubMatchContents : MonoBehaviour {
             // With no free time left, the end is set one second in the past, so free selection is
             // already over.
             DateTime cooltimeFreeEnd = DateTime.Now + new TimeSpan(0, 0, msg.mem_select_free_remain_second > 0 ? msg.mem_select_free_remain_second : -1);
-            m_ClubMatchMain.Open((int)msg.rank, m_PVPMembers, cooltimeFreeEnd);
+            m_ClubMatchMain.Open(msg.rank, m_PVPMembers, cooltimeFreeEnd);
         } else if (msg.result_type == 2) {
             Club_Pvp_MatchInfo m_PVPMatchInfo = CNetConverter.ByteArrayToObject<Club_Pvp_MatchInfo>(SingletonBehaviour<NetworkManager>.Instance.RecvBuf, attachedInfoStartOffset);
             Singleton<ClubManager>.Instance.IsPreSeason = msg.free_season;
@@ -125,7 +125,7 @@ public class ClubMatchContents : MonoBehaviour {
                 SingletonBehaviour<NetworkManager>.Instance.RegMsgReceiver(MSG_COMMAND.SC_CLUB_PVP_MATCH_COMPLETE, this);
                 SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(msg_n, false); // 패배 처리용 메시지 발송
             } else {
-                m_ClubMatchMain.Open((int)msg.rank, m_PVPMatchInfo);
+                m_ClubMatchMain.Open(msg.rank, m_PVPMatchInfo);
             }
         } else {
             // 에러 처리 && 팝업 표시

@@ -263,38 +263,38 @@ public class ClubMemberInfoPopup : MonoBehaviour
 
         switch (msg.result)
         {
-            case (short)eFriendRequestResult.Success:
+            case (byte)eFriendRequestResult.Success:
                 {
                     title = "ui_friend_requestnotice2";
                     desc = "ui_friend_requestnotice3";
                 }
                 break;
-            case (short)eFriendRequestResult.Fail:
+            case (byte)eFriendRequestResult.Fail:
                 {
                     desc = "Fail";
                 }
                 break;
-            case (short)eFriendRequestResult.OverLap:
+            case (byte)eFriendRequestResult.OverLap:
                 {
                     desc = "ui_friend_overlap_error";
                 }
                 break;
-            case (short)eFriendRequestResult.FriendFull:
+            case (byte)eFriendRequestResult.FriendFull:
                 {
                     desc = "ui_friend_full_error";
                 }
                 break;
-            case (short)eFriendRequestResult.ReceiveFull:
+            case (byte)eFriendRequestResult.ReceiveFull:
                 {
                     desc = "ui_friend_full_list_error";
                 }
                 break;
-            case (short)eFriendRequestResult.RequestFull:
+            case (byte)eFriendRequestResult.RequestFull:
                 {
                     desc = "ui_friend_full_apply_error";
                 }
                 break;
-            case (short)eFriendRequestResult.RequestOverLap:
+            case (byte)eFriendRequestResult.RequestOverLap:
                 {
                     desc = "ch_chat_friend_apply_overlap";
                 }

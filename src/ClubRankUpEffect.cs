@@ -98,7 +98,7 @@ public class ClubRankUpEffect : RankUpEffect
 		}
 	}
 
-	public void StartClubBuildEffect(eCLUBBUILD eBuild, int rank, Action onEndFunc)
+	public void StartClubBuildEffect(eCLUBBUILD eBuild, int rank, Action onEndFunc = null)
 	{
 		Init();
 
@@ -131,7 +131,7 @@ public class ClubRankUpEffect : RankUpEffect
 		CSoundManager.Instance.PlaySound("snd_upgrade_rankup", true);
 	}
 
-	public void StartClubLevelupEffect(int rank, Action onEndFunc)
+	public void StartClubLevelupEffect(int rank, Action onEndFunc = null)
 	{
 		Init();
 

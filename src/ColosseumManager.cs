@@ -237,7 +237,7 @@ public class ColosseumManager : Singleton<ColosseumManager>
         get
         {
             // Any nonzero isChamp value means champion mode.
-            return ChampMatch != 0 ? eCOLOSSEUM.CHAMP : eCOLOSSEUM.NORMAL;
+            return ChampMatch != 0 ? eCOLOSSEUM.CHAMPION : eCOLOSSEUM.NORMAL;
         }
     }
 

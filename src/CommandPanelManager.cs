@@ -96,7 +96,7 @@ public class CommandPanelManager : MonoBehaviour {
         bool enabled = true;
         if (BattlePlayManager.Instance.BallOwnCard.m_Owner == Singleton<BattleInfo>.Instance.UserPlayer)  { //액션 카드가 공격일때
 		    // A forward with no selected targets gets breakthrough shown but disabled.
-		    if(Singleton<BattleInfo>.Instance.UserPlayer.m_CurrentPosition == BATTLE_POSITION.FORWARD && CardPanelManager.Instance.m_TargetObjectList.Count == 0) {
+		    if(Singleton<BattleInfo>.Instance.UserPlayer.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_FW && CardPanelManager.Instance.m_TargetObjectList.Count == 0) {
 			    CommandAttack.SetEnable(false, "ui_ch_match_breakthrough", "AttackCommandClick");
 		    } else {
 			    CommandAttack.SetEnable(true, "ui_ch_match_breakthrough", "AttackCommandClick");
@@ -119,7 +119,7 @@ public class CommandPanelManager : MonoBehaviour {
             //슛
             bool bShootEnabled = false;
             // Shoot is offered only when the acting card's owner currently plays as forward.
-            if (m_ActionCard.m_Owner.m_CurrentPosition == BATTLE_POSITION.FORWARD) {
+            if (m_ActionCard.m_Owner.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_FW) {
                 bShootEnabled = true;
             }
 

@@ -10,7 +10,7 @@ public class FOXManager : Singleton<FOXManager>
 
 	public void Init()
 	{
-		FoxPlugin.sendConversion( C2SHub2Plugin.C2SHub.APP_ID + "://" );
+		FoxPlugin.sendConversion( DRATADEXHub2Plugin.DRATADEXHub.APP_ID + "://" );
 	}
 
 	public void SendPayment(string itemName, string currencyCode, double price)
@@ -29,6 +29,6 @@ public class FOXManager : Singleton<FOXManager>
 
 	private string GetUID()
 	{
-		return C2SHubManager.Instance.DID;
+		return DRATADEXHubManager.Instance.DID;
 	}
 }

@@ -190,7 +190,7 @@ public class FormationUIContent : CardListUIContent
 		ClearChainEff();
 		if( CardInfo != null )
 		{
-			CardInfo.CalcChainEff( team );
+			CardInfo.CalcChainEff( team, null, null, true );
 
             Transform chainTrans = m_ChainEffGrid.transform;
             foreach (EffectDB effDB in CardInfo.ChainEffList)

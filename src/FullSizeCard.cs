@@ -232,7 +232,7 @@ public class FullSizeCard : MonoBehaviour
 
         string TexFileName = Singleton<ResourceManager>.Instance.GetCardImageCSName(CardInfo);
  
-        SingletonBehaviour<AssetBundleManager>.Instance.ExecutePlayTextureAssetLoad(m_ImgTexture.gameObject, TexFileName);
+        SingletonBehaviour<AssetBundleManager>.Instance.ExecutePlayTextureAssetLoad(m_ImgTexture.gameObject, TexFileName, typeof(UITexture));
 
         if (m_NameLabel != null)
         {

@@ -60,7 +60,7 @@ using UnityEngine;
                  return;
              }
  
-             EventDate eventInfo = SingletonBehaviour<PlayerAssetManager>.Instance.GetEventDateInfo((m_Type == eNameCategory.NICKNAME) ? eSCHEDULE.NICKNAME : eSCHEDULE.CLUBNAME);
+             EventDate eventInfo = SingletonBehaviour<PlayerAssetManager>.Instance.GetEventDateInfo((m_Type == eNameCategory.NICKNAME) ? eSCHEDULE.CHANGE_NICKNAME_COOLTIME : eSCHEDULE.CHANGE_CLUBNAME_COOLTIME);
              // No schedule entry means no cooldown is running, so the button is enabled at once.
              if (eventInfo == null)
              {

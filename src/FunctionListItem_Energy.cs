@@ -21,6 +21,6 @@ using UnityEngine;
         protected override void OnClickBuyBtn()
         {
             // Buys a single unit of stamina or battle points.
-            MsgBoxManager.Instance.MsgBoxYN_Shop.OpenBuyOther((m_Type == eEnergyType.ST) ? eShopCategory.STAMINA : eShopCategory.BP, 1);
+            MsgBoxManager.Instance.MsgBoxYN_Shop.OpenBuyOther((m_Type == eEnergyType.ST) ? eShopCategory.ST : eShopCategory.BP, 1);
         }
     }

@@ -72,7 +72,7 @@ public class GameGuidePopup : MonoBehaviour
         {
             GameGuide tableData = SingletonBehaviour<DBManager>.Instance.GameGuideList[i];
             // BTN records are tab buttons and are never added as pages.
-            if (tableData.GG_Type == GameGuide.RECORD.eTYPE.BTN)
+            if (tableData.GG_Type == eGG_Type.CATEGORYBTN)
                 continue;
 
             if (tableData.GG_Category == nCategory)
@@ -116,7 +116,7 @@ public class GameGuidePopup : MonoBehaviour
             GameGuide tableData = SingletonBehaviour<DBManager>.Instance.GameGuideList[i];
             if (tableData.GG_Category >= c_nStartInfoCategory)
                 continue;
-            if(tableData.GG_Type != GameGuide.RECORD.eTYPE.BTN)
+            if(tableData.GG_Type != eGG_Type.CATEGORYBTN)
                 continue;
 
             int attrTable = tableData.GG_Category / 10000;

@@ -49,7 +49,7 @@ public class GameListCLUB : GameList
         {
             // The step moves to MATCHINFO only after the sub-scene has actually loaded.
             eLeagueStep = eSTEP.MATCHINFO;
-            MatchInfo.SetMainMatchInfo(this, null, eCONTENT.PVP, eCHAPTER.CLUB, 0);
+            MatchInfo.SetMainMatchInfo(this, null, eCONTENT.PVP, eCHAPTER.CLUB, 0, 0);
             // home btn은 비활성화 한다.
             MatchInfo.DisableHomeButton();
         }

@@ -321,7 +321,7 @@ public class GameListCOLOSSEUM : GameList
 
             // The opponent card is wrapped as a FriendInfo in the Friend state so the match flow
             // can use it like a chosen friend.
-            FriendInfo = new FriendInfo(new InvenCard(0, match.match_hero, (ushort)match.match_hero_lv, 0, 0, 0, 0, 0, 0, 0, skillLv, null, 0, 0, 0, 0, 0, false), FriendInfo.FriendState.Friend);
+            FriendInfo = new FriendInfo(new InvenCard(0, match.match_hero, (ushort)match.match_hero_lv, 0, 0, 0, 0, 0, 0, 0, skillLv, null, 0, 0, 0, 0, 0, false), FriendInfo.FriendState.ALREADY_FRIEND);
 
         }
         else
@@ -339,7 +339,7 @@ public class GameListCOLOSSEUM : GameList
             }
 
             // The level comes from ChampMatchLv rather than from the match row.
-            FriendInfo = new FriendInfo(new InvenCard(0, match2.match_hero, (ushort)Singleton<ColosseumManager>.Instance.ChampMatchLv, 0, 0, 0, 0, 0, 0, 0, skillLv, null, 0, 0, 0, 0, 0, false), FriendInfo.FriendState.Friend);
+            FriendInfo = new FriendInfo(new InvenCard(0, match2.match_hero, (ushort)Singleton<ColosseumManager>.Instance.ChampMatchLv, 0, 0, 0, 0, 0, 0, 0, skillLv, null, 0, 0, 0, 0, 0, false), FriendInfo.FriendState.ALREADY_FRIEND);
         }
 
         Singleton<MatchManager>.Instance.m_PlayStartContent = eCONTENT.COLOSSEUM;

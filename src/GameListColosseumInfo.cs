@@ -222,9 +222,9 @@ public class GameListColosseumInfo : MonoBehaviour
     {
         // 비활성화 상태로 변경
         Transform trFlag = ParentBattleInfo.Find("GroupFlag");
-        // This relies on eCOLOSSEUM being contiguous from REGULAR to CHAMPION, and on GroupFlag
+        // This relies on eCOLOSSEUM being contiguous from NORMAL to CHAMPION, and on GroupFlag
         // having one child named after each value.
-        for (int i = (int)eCOLOSSEUM.REGULAR; i <= (int)eCOLOSSEUM.CHAMPION; ++i)
+        for (int i = (int)eCOLOSSEUM.NORMAL; i <= (int)eCOLOSSEUM.CHAMPION; ++i)
         {            
             trFlag.Find(((eCOLOSSEUM)i).ToString()).gameObject.SetActive(false);
         }
@@ -254,7 +254,7 @@ public class GameListColosseumInfo : MonoBehaviour
             UISprite SprEnemy = trFlag.Find("SprEnemy").GetComponent<UISprite>();                                 
             Singleton<ResourceManager>.Instance.SetCharThumbnailImgSpr(SprEnemy, CharData, 0);            
         }
-        else if (ColosseumManager.Instance.ChampType == eCOLOSSEUM.REGULAR)
+        else if (ColosseumManager.Instance.ChampType == eCOLOSSEUM.NORMAL)
         {
             UILabel LabelRound = trFlag.Find("LabelRound").GetComponent<UILabel>();
             LabelRound.text = string.Format(DBManager.Instance.GetText("ui_arena_order_game"), CMatchData.match_number);

@@ -60,7 +60,7 @@ public class GameListNORMALData : GameListData
     /// <summary>
     /// _Count is stored as nIndex. All values are assigned as given, with no checks.
     /// </summary>
-    public GameListNORMALData( int _Count, Transform _Parent, eCONTENT _Content, eCHAPTER _Chapter, Chapter _ChapterData, DateTime? _EndTime, Action _ActCreate)
+    public GameListNORMALData( int _Count, Transform _Parent, eCONTENT _Content, eCHAPTER _Chapter, Chapter _ChapterData, DateTime? _EndTime = null, Action _ActCreate = null)
     {
         nIndex = _Count;
         Parent = _Parent;
@@ -88,7 +88,7 @@ public class GameListSPECIALData : GameListData
     /// Identical to the normal stage constructor. Only the class type tells a special entry from a
     /// normal one.
     /// </summary>
-    public GameListSPECIALData( int _Count, Transform _Parent, eCONTENT _Content, eCHAPTER _Chapter, Chapter _ChapterData, DateTime? _EndTime, Action _ActCreate)
+    public GameListSPECIALData( int _Count, Transform _Parent, eCONTENT _Content, eCHAPTER _Chapter, Chapter _ChapterData, DateTime? _EndTime = null, Action _ActCreate = null)
     {
         nIndex = _Count;
         Parent = _Parent;

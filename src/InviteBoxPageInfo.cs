@@ -16,7 +16,7 @@ public class FriendInviteContent : MonoBehaviour
 	private void OnClickInviteBtn()
 	{
 		// Invites the friend whose uid was last passed to SetData.
-		SingletonBehaviour<C2SHubManager>.Instance.RequestFBAppInvitation(UID);
+		SingletonBehaviour<DRATADEXHubManager>.Instance.RequestFBAppInvitation(UID);
 	}
 
 	public void SetData(JSONObject jsonFriendObj)
@@ -209,7 +209,7 @@ public class InvitePageBehaviour : MonoBehaviour
 
 	private void OnClickFacebookInviteBtn()
 	{
-		SingletonBehaviour<C2SHubManager>.Instance.RequestFBInviteDialog(OnResponseFBInviteDialog);
+		SingletonBehaviour<DRATADEXHubManager>.Instance.RequestFBInviteDialog(OnResponseFBInviteDialog);
 	}
 
 	private void OnClickFacebookRadioBtn()

@@ -11,11 +11,11 @@ public class MATEventManager : SingletonBehaviour<MATEventManager>
     }
 	
 	/// <summary>
-	/// The device id from C2SHubManager identifies the user in every event.
+	/// The device id from DRATADEXHubManager identifies the user in every event.
 	/// </summary>
 	private string GetUID()
 	{
-		return C2SHubManager.Instance.DID;
+		return DRATADEXHubManager.Instance.DID;
 	}
 
 	/// <summary>

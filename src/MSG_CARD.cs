@@ -1,7 +1,6 @@
 using System.IO;
 using System.Runtime.InteropServices;
 
-using MAT.Network;
 
 [StructLayout(LayoutKind.Sequential, Pack = 1)]
 public class CS_CardLock

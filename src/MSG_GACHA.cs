@@ -1,6 +1,5 @@
 using System.IO;
 using System.Runtime.InteropServices;
-using MAT.Network;
 
 [StructLayout(LayoutKind.Sequential, Pack = 1)]
 public class CS_Gacha_Page

@@ -133,7 +133,7 @@ public class MailManager : Singleton<MailManager>
 
     public void UpdateMail(BasicMailUpdate info)
     {
-        if (info.seal == (int)eMailSealState.DELETED)
+        if (info.seal == (int)eMailSealState.DELETE)
         {
             RemoveMail(info.handle);
         }

@@ -114,7 +114,7 @@ public class Mail_ReadTab : MonoBehaviour
 		// Only NOT_READ changes locally. Mail without a reward goes straight to READ_AND_GET
 		// because there is nothing left to claim; other mail stays READ until its reward is
 		// claimed.
-		if (this.m_CurClickItem.Mail.SealState == eMailSealState.NOT_READ)
+		if (this.m_CurClickItem.Mail.SealState == eMailSealState.NEW)
 		{
 			this.m_CurClickItem.Mail.SealState = ((this.m_CurClickItem.Mail.RewardType == eRewardType.NONE) ? eMailSealState.READ_AND_GET : eMailSealState.READ);
 		}
@@ -380,7 +380,7 @@ public class Mail_ReadTab : MonoBehaviour
 		for (int i = 0; i < Singleton<MailManager>.Instance.MailList.Count; i++)
 		{
 			MailData mailData = Singleton<MailManager>.Instance.MailList[i];
-			if (mailData.SealState == eMailSealState.NOT_READ || mailData.SealState == eMailSealState.READ)
+			if (mailData.SealState == eMailSealState.NEW || mailData.SealState == eMailSealState.READ)
 			{
 				if (mailData.RewardType == eRewardType.CARD || mailData.RewardType == eRewardType.CARDBOX)
 				{

@@ -272,7 +272,7 @@ public class MainBattleTeamFormationView : SimpleComeOutBehaviour
 		SetPanel(m_ParentLeftPanel, AceCard);
 		// Virtual heroes are labelled as team help and everyone else as friend help. SetPanel also
 		// writes this into BattleInfo.
-		SetPanel(m_ParentRightPanel, m_Friend.CardInfo, m_Friend.State == FriendInfo.FriendState.VIRTUAL_HERO ? eHELPCARD.TEAM : eHELPCARD.FRIEND, m_Friend);
+		SetPanel(m_ParentRightPanel, m_Friend.CardInfo, m_Friend.State == FriendInfo.FriendState.VIRTUAL_HERO ? eHELPCARD.HERO : eHELPCARD.FRIEND, m_Friend);
 
 		// Cleared until a start request sets it again.
 		Singleton<MatchManager>.Instance.PlayMatchId = 0;
@@ -2078,7 +2078,7 @@ public class MainBattleTeamFormationView : SimpleComeOutBehaviour
 			}
 			else
 			{
-				SetPanel(m_ParentRightPanel, m_Friend.CardInfo, m_Friend.State == FriendInfo.FriendState.VIRTUAL_HERO ? eHELPCARD.TEAM : eHELPCARD.FRIEND, m_Friend);
+				SetPanel(m_ParentRightPanel, m_Friend.CardInfo, m_Friend.State == FriendInfo.FriendState.VIRTUAL_HERO ? eHELPCARD.HERO : eHELPCARD.FRIEND, m_Friend);
 			}
 			
 			m_ShowPlayer = ePLAYER.PLAYER_USER;
@@ -2404,7 +2404,7 @@ public class MainBattleTeamFormationView : SimpleComeOutBehaviour
 		SMatch pRestrictMatchInfo = m_Match as SMatch;
 		if (pRestrictMatchInfo == null) return;
 
-		if (pRestrictMatchInfo.match_limit_type != (int)eLIMITMATCHTYPE.NONE)
+		if (pRestrictMatchInfo.match_limit_type != (int)eRESTRICTMATCH.NOTHING)
 		{
 			ParentRestrict.gameObject.SetActive(true);
 			SprStart.gameObject.SetActive(false);
@@ -2675,7 +2675,7 @@ public class MainBattleTeamFormationView : SimpleComeOutBehaviour
 			Singleton<ColosseumManager>.Instance.BattleMatchId = Singleton<ColosseumManager>.Instance.Match;
 			Singleton<ColosseumManager>.Instance.BattleChamp = (Singleton<ColosseumManager>.Instance.ChampMatch != 0) ? true : false;
 			Singleton<ColosseumManager>.Instance.BattleChampMatchId = Singleton<ColosseumManager>.Instance.ChampMatch;
-			Singleton<BattleInfo>.Instance.m_eHelpCard = (Singleton<ColosseumManager>.Instance.BattleChamp) ? eHELPCARD.TEAM : eHELPCARD.FRIEND;
+			Singleton<BattleInfo>.Instance.m_eHelpCard = (Singleton<ColosseumManager>.Instance.BattleChamp) ? eHELPCARD.HERO : eHELPCARD.FRIEND;
 			Singleton<BattleInfo>.Instance.m_eFriendState = FriendInfo.FriendState.ALREADY_FRIEND;
 		}
 		else if (m_eGameType == eCONTENT.COLOSSEUM && m_eChapterType == eCHAPTER.COLOSSEUMEXT)

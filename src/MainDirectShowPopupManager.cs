@@ -6,6 +6,21 @@ using UnityEngine;
 /// </summary>
 public class MainDirectShowPopupManager : SingletonBehaviour<MainDirectShowPopupManager>
 {
+	/// <summary>
+	/// Priorities beside the literal ones of the callers: packages 0, FP 2, match reward 6 (as
+	/// NetworkManager.7 passes it), new-user reward 10.
+	/// </summary>
+	public enum ePopupIndex
+	{
+		MATCH_REWARD = 6,
+		RANKUP_REWARD = 8
+	}
+
+	public static class MainShowPopupOrder
+	{
+		public const int DailyEvent = 4;
+	}
+
 	private class PopupObjectData
 	{
 		public GameObject PopupObject;

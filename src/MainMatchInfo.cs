@@ -294,7 +294,7 @@ public class MainMatchInfo : MonoBehaviour
             {
                 // Any other ChampType leaves the name without a prefix and keeps the label's
                 // current color.
-                if (Singleton<ColosseumManager>.Instance.ChampType == eCOLOSSEUM.MAIN_TOURNAMENT)
+                if (Singleton<ColosseumManager>.Instance.ChampType == eCOLOSSEUM.NORMAL)
                 {
                     string Text = "[" + DBManager.Instance.GetText("ui_arena_main_title") + "]" + strName;
                     LabelName.text = Text;

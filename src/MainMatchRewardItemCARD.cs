@@ -20,7 +20,7 @@ public class MainMatchRewardItemCARD : MainMatchRewardItemBASE
 	{
 		base.SetReward(data);
 		// Level and clover are cast to ushort, so values outside 0 to 65535 wrap.
-		InvenCard card = new InvenCard(0L, m_data.Value[0], (ushort)m_data.Value[2], 0, 0, 0, 0, 0, 0, 0, null, null, 0, 0, (ushort)m_data.Value[3], 0, 0L, is_locked: false);
+		InvenCard card = new InvenCard(0L, m_data.Value[0], (ushort)m_data.Value[2], 0, 0, 0, 0, 0, 0, 0, null, null, 0, 0, (ushort)m_data.Value[3], 0, 0L, false);
 		NewInvenCard = card;
 		if (m_data.Value[4] == 1)
 		{
@@ -59,11 +59,11 @@ public class MainMatchRewardItemCARD : MainMatchRewardItemBASE
 		{
 			if (m_data.Value[4] == 1)
 			{
-				MsgBoxManager.Instance.CardInfoPopup.Open(NewInvenCard, is_show_getpopup: true, is_curcard_popup: true, null, is_system_popup: false, is_review_only: false, is_main_benefit: true, is_main_mission: false, is_multi_reward: true);
+				MsgBoxManager.Instance.CardInfoPopup.Open(NewInvenCard, true, true);
 			}
 			else
 			{
-				MsgBoxManager.Instance.CardInfoPopup.Open(NewInvenCard, is_show_getpopup: false, is_curcard_popup: true, null, is_system_popup: false, is_review_only: false, is_main_benefit: true, is_main_mission: false, is_multi_reward: true);
+				MsgBoxManager.Instance.CardInfoPopup.Open(NewInvenCard, false, true);
 			}
 		}
 	}

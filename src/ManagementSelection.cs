@@ -143,8 +143,8 @@ public class ManagementSelection : SimpleComeOutBehaviour
         m_BaseNoticeBarObj.SetActive(true);
         m_BaseStatCtrls.gameObject.SetActive(false);
         
-        m_ActiveSkillInfo.SetSkill(null);
-        m_PassiveSkillInfo.SetSkill(null);
+        m_ActiveSkillInfo.SetSkill(null, 0, 0);
+        m_PassiveSkillInfo.SetSkill(null, 0, 0);
         m_ActiveSkillCoolTimeLabel.text = string.Empty;
 
         m_SelectionBtn.SetEnableWithLabel(false, isInit);
@@ -302,7 +302,7 @@ public class ManagementSelection : SimpleComeOutBehaviour
 
         // Main slots fill the first half of the array and sub slots the second. Example: a 6-entry
         // array, position MANAGER+1, SUB gives 1 + 3 = 4.
-        int targetIdx = (int)m_Position - (int)eChPosition.MANAGER + ((m_Type == eManagerType.SUB) ? sendMsg.manager_card.Length / 2 : 0);
+        int targetIdx = (int)m_Position - (int)eChPosition.SP + ((m_Type == eManagerType.SUB) ? sendMsg.manager_card.Length / 2 : 0);
 
         // Handle 0 empties the slot.
         sendMsg.manager_card[targetIdx] = bUnselect ? 0 : m_BaseContent.CardInfo.Handle;

@@ -3,11 +3,11 @@ using System;
 public static class eManagerTypeExt
 {
 	/// <summary>
-	/// Maps MONEY to KICKPOINT and every other type to MONEY.
+	/// Maps MAIN to SUB and every other type to MAIN.
 	/// </summary>
 	public static eManagerType Reverse(this eManagerType type)
 	{
-		return type == eManagerType.MONEY ? eManagerType.KICKPOINT : eManagerType.MONEY;
+		return type == eManagerType.MAIN ? eManagerType.SUB : eManagerType.MAIN;
 	}
 }
 

@@ -92,7 +92,7 @@ public class MatchInfoBattleFREE : MatchInfoBattle
 		// Statuses of {COMPLETE, other, COMPLETE} give 2 stars.
 		for (int i = 0; i < matchInfo.sMission.MissionStatus.Length; i++)
 		{
-			if (matchInfo.sMission.MissionStatus[i] == (int)eMissionStatus.COMPLETE)
+			if (matchInfo.sMission.MissionStatus[i] == (int)eMissionStatus.COMPLTE_RECEIVE)
 			{
 				completeCount++;
 			}

@@ -84,18 +84,18 @@ public class MatchManager : Singleton<MatchManager>
         // The tables are indexed by eWEATHER value, so every weather value must be below
         // MaxWeatherCount. NONE has no immunity skill and stores 0.
         m_arWeatherSkillList[(int)eWEATHER.NONE] = 1000000;
-        m_arWeatherSkillList[(int)eWEATHER.SUN] = 1000001;
+        m_arWeatherSkillList[(int)eWEATHER.HOT] = 1000001;
         m_arWeatherSkillList[(int)eWEATHER.RAIN] = 1000002;
-        m_arWeatherSkillList[(int)eWEATHER.SNOW] = 1000003;
-        m_arWeatherSkillList[(int)eWEATHER.HEATWAVE] = 1000004;
-        m_arWeatherSkillList[(int)eWEATHER.COLDWAVE] = 1000005;
+        m_arWeatherSkillList[(int)eWEATHER.GRAVITY] = 1000003;
+        m_arWeatherSkillList[(int)eWEATHER.WIND] = 1000004;
+        m_arWeatherSkillList[(int)eWEATHER.GRAVE] = 1000005;
 
         m_arWeatherImmunitySkillList[(int)eWEATHER.NONE] = 0;
-        m_arWeatherImmunitySkillList[(int)eWEATHER.SUN] = 1100001;
+        m_arWeatherImmunitySkillList[(int)eWEATHER.HOT] = 1100001;
         m_arWeatherImmunitySkillList[(int)eWEATHER.RAIN] = 1100002;
-        m_arWeatherImmunitySkillList[(int)eWEATHER.SNOW] = 1100003;
-        m_arWeatherImmunitySkillList[(int)eWEATHER.HEATWAVE] = 1100004;
-        m_arWeatherImmunitySkillList[(int)eWEATHER.COLDWAVE] = 1100005;
+        m_arWeatherImmunitySkillList[(int)eWEATHER.GRAVITY] = 1100003;
+        m_arWeatherImmunitySkillList[(int)eWEATHER.WIND] = 1100004;
+        m_arWeatherImmunitySkillList[(int)eWEATHER.GRAVE] = 1100005;
 
         // Assigning by enum index ties each key to its eSTORYMODE value, whatever order the
         // initializer uses.
@@ -1012,7 +1012,7 @@ public class MatchManager : Singleton<MatchManager>
         // Stored results are resent only after the tutorial has reached Finish_Tutorial. Nothing
         // is cleared here, so the stored data stays until InitSendFailCompleteMsg or a new save
         // replaces it.
-        if (SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Tutorial != (int)eTutorialStep.Finish_Tutorial)
+        if (SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Tutorial != TutorialManager.c_nCompleteStep)
             return;
 
         string strFailMsg = PlayerPrefs.GetString(OptionManager.Instance.GetPlayerPrefsKey(c_SaveSendFailMatch));

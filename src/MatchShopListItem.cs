@@ -182,7 +182,7 @@ public class MatchShopListItem : MonoBehaviour
 
         m_CardImgTexture.enabled = false;
         AssetBundleManager.Instance.ExecutePlayTextureAssetLoad(m_CardImgTexture.gameObject, imgPath, typeof(UITexture));
-        ResourceManager.Instance.AdjustPositionFriendListCardImg(m_CardImgTexture.transform, character);
+        ResourceManager.Instance.AdjustPositionFriendListCardImg(m_CardImgTexture.transform, character, null);
 
         m_SprCardBg.spriteName = ResourceManager.Instance.GetCardFrameBackSpriteName(character.Ch_Element, character.Ch_Value);
     }

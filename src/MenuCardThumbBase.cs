@@ -152,7 +152,7 @@ public class MenuCardThumbBase : MonoBehaviour
     void OpenInfoPopup()
     {
         if (m_bUser)
-            MsgBoxManager.Instance.CardInfoPopup.Open(m_InvenCard, false, true, openTeamSetting:true);
+            MsgBoxManager.Instance.CardInfoPopup.Open(m_InvenCard, false, true);
         else
             MsgBoxManager.Instance.CardInfoPopup.Open(m_InvenCard, false, true, null, true, false, false, false, m_bForum, false, m_bAce ? m_MatchInfo : null);
     }

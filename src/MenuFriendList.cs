@@ -7,7 +7,7 @@ public class MenuFriendList : MonoBehaviour {
 	public GameObject listPanel;
 	public GameObject grid;
 	
-	private GameContentType mGameType;
+	private eCONTENT mGameType;
 	private Chapter mChapter;
 	private Match mMatch;
 	private ArrayList mItemObjs;

@@ -151,7 +151,7 @@ public class MenuFriendListItem : MonoBehaviour
 	private string m_AceEffName = null;
 	private string m_AceEffDesc = null;
 
-	private BasicEventScout2 m_EventMileageInfo = null;
+	private BasicEventScout2 m_EventMileageInfo;
 	private ClubScoutItemInfo m_ClubScoutItemInfo = null;
 	private DateTime? m_EndTime = null;
 

@@ -81,7 +81,7 @@ public class MsgBoxClubItemUse : MonoBehaviour
 		gameObject.SetActive(false);
 	}
 
-	public void OpenItem(bool isMaster, string iconSprName, string itemTypeTxtID, string titleNameTxtID, string descTxtID, int cnt, Action onClickUseBtnFunc)
+	public void OpenItem(bool isMaster, string iconSprName, string itemTypeTxtID, string titleNameTxtID, string descTxtID, int cnt, Action onClickUseBtnFunc = null)
 	{
 		gameObject.SetActive(true);
 

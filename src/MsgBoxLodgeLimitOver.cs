@@ -238,7 +238,7 @@ public class MsgBoxLodgeLimitOver : MsgBoxMultiBtnBahviour
         {
             // 스카웃 페이지일 경우 메인으로 페이지 이동
             if (MenuMain.instance != null
-                && MenuMain.instance.CurPage == eMAINPAGE.SCOUT && MenuMain.instance.rightArrow.activeSelf)
+                && MenuMain.instance.CurPage == eMAINPAGE.BATTLE && MenuMain.instance.rightArrow.activeSelf)
             {
                 MenuMain.instance.RightArrowClick();
             }

@@ -281,12 +281,12 @@ public class MsgBoxMainStore : MonoBehaviour
 
             // Paired with iapStoreEnd below. Leaving the tab unchecks it in the radio group, which
             // runs this handler with false.
-            SingletonBehaviour<DRATADEXInAppPurchaseManager>.Instance.InAppPlugin.iapStoreStart();
+            SingletonBehaviour<C2SInAppPurchaseManager>.Instance.InAppPlugin.iapStoreStart();
 		}
 
 		else
 		{
-			SingletonBehaviour<DRATADEXInAppPurchaseManager>.Instance.InAppPlugin.iapStoreEnd();
+			SingletonBehaviour<C2SInAppPurchaseManager>.Instance.InAppPlugin.iapStoreEnd();
 		}
 
 		OnActivateRadioBtn(isChecked, m_CrystalRadioBtn.transform);

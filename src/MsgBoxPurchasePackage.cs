@@ -34,7 +34,7 @@ public class MsgBoxPurchasePackage : MonoBehaviour
 	public void Open(int packageID)
 	{
 		//◆ 인앱 체크
-		DRATADEXInAppPurchaseManager.Instance.CheckInitialized(() =>
+		C2SInAppPurchaseManager.Instance.CheckInitialized(() =>
 		{
 			ConfirmOpen(packageID);
 		});
@@ -113,7 +113,7 @@ public class MsgBoxPurchasePackage : MonoBehaviour
 			SingletonBehaviour<DBManager>.Instance.GetText("login_guest_purchase"),
 			SingletonBehaviour<DBManager>.Instance.GetText("login_guest_continue_play"),
 			SingletonBehaviour<DBManager>.Instance.GetText("login_galrarex_hub_title"),
-			() => { SingletonBehaviour<DRATADEXInAppPurchaseManager>.Instance.BuyItem(pid); }, 
+			() => { SingletonBehaviour<C2SInAppPurchaseManager>.Instance.BuyItem(pid); }, 
 			() => { SingletonBehaviour<NetworkManager>.Instance.HubGuestBind(); },
 			null);
 		}
@@ -121,7 +121,7 @@ public class MsgBoxPurchasePackage : MonoBehaviour
 		{
 			#region
 			// 모바일 구매
-			SingletonBehaviour<DRATADEXInAppPurchaseManager>.Instance.BuyItem(pid);
+			SingletonBehaviour<C2SInAppPurchaseManager>.Instance.BuyItem(pid);
 			#endregion
 		}
 

@@ -624,7 +624,7 @@ public class MsgBoxRecall : MonoBehaviour
         sendMsg.recall_id = m_SelectedRecallInfo.RecallID;
         sendMsg.target_base_id = m_SelectedRewardBaseID;
 
-        NetworkManager.Instance.ReqSendMsg(sendMsg, exclude_error: false);
+        NetworkManager.Instance.ReqSendMsg(sendMsg);
     }
 
     private void OnClickMsgBoxBuyCloseBtn()
@@ -641,7 +641,7 @@ public class MsgBoxRecall : MonoBehaviour
         {
             // On success the recall is marked done and the top-bar recall button refreshed before
             // the result is shown.
-            RecallManager.Instance.SetRecalled(msg.recall_id);
+            RecallManager.Instance.SetRecalled(msg.recall_id, true);
             MenuMain.instance.MainTopUserInfo.GetComponent<TopUserInfo>().RefreshRecallBtn();
             SetState(eRecallState.RESULT);
         }

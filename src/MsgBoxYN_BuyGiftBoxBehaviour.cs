@@ -18,7 +18,7 @@ public class MsgBoxYN_BuyGiftBoxBehaviour : MsgBoxYNBehaviour
     /// </summary>
     public void Open()
     {
-        DRATADEXInAppPurchaseManager.Instance.CheckInitialized(ConfirmOpen);
+        C2SInAppPurchaseManager.Instance.CheckInitialized(ConfirmOpen);
     }
 
     private void ConfirmOpen()
@@ -54,12 +54,12 @@ public class MsgBoxYN_BuyGiftBoxBehaviour : MsgBoxYNBehaviour
            DBManager.Instance.GetText("login_guest_purchase"),
            DBManager.Instance.GetText("login_guest_continue_play"),
            DBManager.Instance.GetText("login_galrarex_hub_title"),
-           () => { DRATADEXInAppPurchaseManager.Instance.BuyItem(pid); },
+           () => { C2SInAppPurchaseManager.Instance.BuyItem(pid); },
            () => { NetworkManager.Instance.HubGuestBind(); });
         }
         else
         {
-            DRATADEXInAppPurchaseManager.Instance.BuyItem(pid);
+            C2SInAppPurchaseManager.Instance.BuyItem(pid);
         }           
     }
 }

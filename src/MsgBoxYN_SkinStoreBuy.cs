@@ -23,7 +23,7 @@ public class MsgBoxYN_SkinStoreBuy : MsgBoxYNBehaviour
 
         // The thumbnail index is one-based here: idx 0 requests thumbnail 1. The byte cast keeps
         // only the low 8 bits.
-        Singleton<ResourceManager>.Instance.SetCharThumbnailImgSpr(m_SkinImg, SingletonBehaviour<DBManager>.Instance.GetCharacter(charBaseID), idx: (byte)(idx + 1));
+        Singleton<ResourceManager>.Instance.SetCharThumbnailImgSpr(m_SkinImg, SingletonBehaviour<DBManager>.Instance.GetCharacter(charBaseID), equipSpecialSkinIdx: (byte)(idx + 1));
 
 
         CharacterSkin skinInfo = SingletonBehaviour<DBManager>.Instance.GetCharacterSkin(skinID);

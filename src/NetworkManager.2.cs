@@ -84,7 +84,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
         m_ServiceIps.Add( eServer.review,						"qa-jp-spirits.example" );
         m_ServiceIps.Add( eServer.qa_ko,						"spirits-qa.example" );
         m_ServiceIps.Add( eServer.qa_global,					"spirits-gb-qa.example" );
-        m_ServiceIps.Add( eServer.cn_panho,						"staging2-gb-spirits.example" );
+        m_ServiceIps.Add( eServer.cn_renbeza,						"staging2-gb-spirits.example" );
 		
         // The japanese stages are added after the others, but insertion order does not matter for
         // keyed lookup. An eServer value that is never added here has no host at all.

@@ -1,5 +1,5 @@
-using Cipher;
-using C2SHub2Plugin;
+using static Cipher;
+using DRATADEXHub2Plugin;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -850,7 +850,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 		{
 			TurnOnWaitUI(true);
 
-			C2SHub.plugin.AsyncRequest("user/me", string.Empty, this.gameObject, "UserMeCallback");
+			DRATADEXHub.plugin.AsyncRequest("user/me", string.Empty, this.gameObject, "UserMeCallback");
 
 			return;
 		}
@@ -865,17 +865,17 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 		var reqMsg = new CS_XignCodeLogin();
 
 		// Encoding.ASCII turns any non-ASCII character into '?'.
-		byte[] arID = Encoding.ASCII.GetBytes(SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.IsGuest ? C2SHubManager.Instance.GuestUID : C2SHubManager.Instance.UID);
-		byte[] arDID = Encoding.ASCII.GetBytes(C2SHubManager.Instance.DID);
-		byte[] arSessionKey = Encoding.ASCII.GetBytes(C2SHubManager.Instance.SessionKey);
+		byte[] arID = Encoding.ASCII.GetBytes(SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.IsGuest ? DRATADEXHubManager.Instance.GuestUID : DRATADEXHubManager.Instance.UID);
+		byte[] arDID = Encoding.ASCII.GetBytes(DRATADEXHubManager.Instance.DID);
+		byte[] arSessionKey = Encoding.ASCII.GetBytes(DRATADEXHubManager.Instance.SessionKey);
 		byte[] arCountry = Encoding.ASCII.GetBytes(Country);
 		byte[] arLanguage = Encoding.ASCII.GetBytes(Util.GetISO639_2LangCode(Application.systemLanguage).ToUpper());
-		byte[] arMacAddress = Encoding.ASCII.GetBytes(C2SHubManager.Instance.MacAddress);
-		Debug.Log("LoginData" + (SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.IsGuest ? C2SHubManager.Instance.GuestUID : C2SHubManager.Instance.UID) + " " + C2SHubManager.Instance.DID);
+		byte[] arMacAddress = Encoding.ASCII.GetBytes(DRATADEXHubManager.Instance.MacAddress);
+		Debug.Log("LoginData" + (SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.IsGuest ? DRATADEXHubManager.Instance.GuestUID : DRATADEXHubManager.Instance.UID) + " " + DRATADEXHubManager.Instance.DID);
 
 		byte iMarket = 1;
 
-		Util.XigncodeSetUserInfo(C2SHubManager.Instance.UID);
+		Util.XigncodeSetUserInfo(DRATADEXHubManager.Instance.UID);
 		string xigncode_key_string = Util.XigncodeGetCookie2(m_XigncodeCookieSeed);
 		byte[] arXigncodeKeyString = Encoding.ASCII.GetBytes(xigncode_key_string);
 		CNetConverter.ByteCopy(arXigncodeKeyString, reqMsg.xigncode_key_string, arXigncodeKeyString.Length);
@@ -903,7 +903,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 		CNetConverter.ByteCopy(arEmail, reqMsg.szEmail, arEmail.Length);
 		CNetConverter.ByteCopy(arMacAddress, reqMsg.szMacAddr, arMacAddress.Length);
 		// int.Parse throws if GAME_INDEX is not an integer string.
-		reqMsg.game_index = int.Parse(C2SHub.GAME_INDEX);
+		reqMsg.game_index = int.Parse(DRATADEXHub.GAME_INDEX);
 		reqMsg.game_language = (byte)Singleton<OptionManager>.Instance.KnownLanguage;
 
 		ReqSendMsg(reqMsg);
@@ -916,17 +916,17 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 		{
 			TurnOnWaitUI(true);
 
-			C2SHub.plugin.AsyncRequest("user/me", string.Empty, this.gameObject, "UserMeCallback");
+			DRATADEXHub.plugin.AsyncRequest("user/me", string.Empty, this.gameObject, "UserMeCallback");
 
 			return;
 		}
 
-		byte[] arID = Encoding.ASCII.GetBytes(SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.IsGuest ? C2SHubManager.Instance.GuestUID : C2SHubManager.Instance.UID);
-		byte[] arDID = Encoding.ASCII.GetBytes(C2SHubManager.Instance.DID);
-		byte[] arSessionKey = Encoding.ASCII.GetBytes(C2SHubManager.Instance.SessionKey);
+		byte[] arID = Encoding.ASCII.GetBytes(SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.IsGuest ? DRATADEXHubManager.Instance.GuestUID : DRATADEXHubManager.Instance.UID);
+		byte[] arDID = Encoding.ASCII.GetBytes(DRATADEXHubManager.Instance.DID);
+		byte[] arSessionKey = Encoding.ASCII.GetBytes(DRATADEXHubManager.Instance.SessionKey);
 		byte[] arCountry = Encoding.ASCII.GetBytes(Country);
 		byte[] arLanguage = Encoding.ASCII.GetBytes(Util.GetISO639_2LangCode(Application.systemLanguage).ToUpper());
-		byte[] arMacAddress = Encoding.ASCII.GetBytes(C2SHubManager.Instance.MacAddress);
+		byte[] arMacAddress = Encoding.ASCII.GetBytes(DRATADEXHubManager.Instance.MacAddress);
 
 		byte iMarket = 1;
 		byte[] arModel = Encoding.ASCII.GetBytes(SystemInfo.deviceModel);
@@ -948,7 +948,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 		CNetConverter.ByteCopy(arHubID, reqMsg.szHubID, arHubID.Length);
 		CNetConverter.ByteCopy(arEmail, reqMsg.szEmail, arEmail.Length);
 		CNetConverter.ByteCopy(arMacAddress, reqMsg.szMacAddr, arMacAddress.Length);
-		reqMsg.game_index = int.Parse(C2SHub.GAME_INDEX);
+		reqMsg.game_index = int.Parse(DRATADEXHub.GAME_INDEX);
 		reqMsg.game_language = (byte)Singleton<OptionManager>.Instance.KnownLanguage;
 		Debug.Log("CS_DummyLogin");
 		ReqSendMsg(reqMsg);

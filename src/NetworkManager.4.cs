@@ -8,13 +8,6 @@ using System.Security.Cryptography;
 
 public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 {
-    string m_XigncodeCookieSeed;
-    TcpClient m_TcpClient = null;
-    NetworkStream m_NetworkStream = null;
-
-    MsgBoxYNBehaviour m_ExceptionMsgBox;
-    MsgBoxNetworkRetry m_RetryMsgBox;
-
     void AddWaitLoginMsgs(object msg)
     {
         // Serializing to bytes and reading them back as MsgBase is how the command header of an
@@ -337,21 +330,21 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 
 
         // 8차 공식 리그 결과
-        MatchManager.Instance.PlayerStoryModeLeagueResult[(int)eSTORYMODE.LEAGUE] = SCAllBasicData.accountInfo.iLeague_Result_My;
+        MatchManager.Instance.PlayerStoryModeLeagueResult[(int)eSTORYMODE.NORMAL] = SCAllBasicData.accountInfo.iLeague_Result_My;
         // Slots 0 to 2 hold rival teams T1 to T3 for each story mode.
-        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.LEAGUE][0] = SCAllBasicData.accountInfo.iLeague_Result_T1;
-        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.LEAGUE][1] = SCAllBasicData.accountInfo.iLeague_Result_T2;
-        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.LEAGUE][2] = SCAllBasicData.accountInfo.iLeague_Result_T3;
+        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.NORMAL][0] = SCAllBasicData.accountInfo.iLeague_Result_T1;
+        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.NORMAL][1] = SCAllBasicData.accountInfo.iLeague_Result_T2;
+        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.NORMAL][2] = SCAllBasicData.accountInfo.iLeague_Result_T3;
         // 8차 히스토리 리그 결과
-        MatchManager.Instance.PlayerStoryModeLeagueResult[(int)eSTORYMODE.H_LEAGUE] = SCAllBasicData.accountInfo.iHLeague_Result_My;
-        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.H_LEAGUE][0] = SCAllBasicData.accountInfo.iHLeague_Result_T1;
-        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.H_LEAGUE][1] = SCAllBasicData.accountInfo.iHLeague_Result_T2;
-        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.H_LEAGUE][2] = SCAllBasicData.accountInfo.iHLeague_Result_T3;
+        MatchManager.Instance.PlayerStoryModeLeagueResult[(int)eSTORYMODE.CHALLENGE] = SCAllBasicData.accountInfo.iHLeague_Result_My;
+        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.CHALLENGE][0] = SCAllBasicData.accountInfo.iHLeague_Result_T1;
+        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.CHALLENGE][1] = SCAllBasicData.accountInfo.iHLeague_Result_T2;
+        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.CHALLENGE][2] = SCAllBasicData.accountInfo.iHLeague_Result_T3;
         //9차 찬스 리그 결과.
-        MatchManager.Instance.PlayerStoryModeLeagueResult[(int)eSTORYMODE.H2_LEAGUE] = SCAllBasicData.accountInfo.iH2League_Result_My;
-        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.H2_LEAGUE][0] = SCAllBasicData.accountInfo.iH2League_Result_T1;
-        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.H2_LEAGUE][1] = SCAllBasicData.accountInfo.iH2League_Result_T2;
-        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.H2_LEAGUE][2] = SCAllBasicData.accountInfo.iH2League_Result_T3;
+        MatchManager.Instance.PlayerStoryModeLeagueResult[(int)eSTORYMODE.HELL] = SCAllBasicData.accountInfo.iH2League_Result_My;
+        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.HELL][0] = SCAllBasicData.accountInfo.iH2League_Result_T1;
+        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.HELL][1] = SCAllBasicData.accountInfo.iH2League_Result_T2;
+        MatchManager.Instance.RivalTeamLeagueResult[(int)eSTORYMODE.HELL][2] = SCAllBasicData.accountInfo.iH2League_Result_T3;
 
         // Free gacha times are absolute moments on the local clock. Changing the device clock
         // moves them.
@@ -624,7 +617,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
                     // 카드강화를 통해서 카드 정보팝업이 열려있는 경우 슬롯에도 업데이트 해준다.
                     if (CardInfoPopup.Instance != null && CardInfoPopup.Instance.gameObject.activeSelf)
                     {
-                        CardInfoPopup.Instance.Open(invenCard, false, false, onCloseHandler: null, bOtherUserCard: false, bTryCardParamLimit: false, bIsNormalCard: true, bIsShowHoloEffect: false, bIsCollectionItemPopup: true, bIsShowHolopowerRenewalAnimation: false);
+                        CardInfoPopup.Instance.Open(invenCard, false, false);
                         CardInfoPopup.Instance.InitCollectionCardInfo();
                         CardInfoPopup.Instance.RefreshSpiritStone();
                     }

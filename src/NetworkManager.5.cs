@@ -278,8 +278,6 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 		}
 	}
 
-	private DateTime? m_NextTmReqMainPageMsgs = null;
-
 	// 이 함수가 메인 페이지 패킷은 60초에 한 번만 서버에 요청하도록 하게 하는 역할을 한다
 	public void ResetTmReqMainPageMsgs()
 	{
@@ -535,7 +533,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 			onRecvTemp();
 		}
 		else if (MenuMain.instance != null &&
-				 MenuMain.instance.CurPage == eMAINPAGE.STAGE)
+				 MenuMain.instance.CurPage == eMAINPAGE.BATTLE)
 		{
 			if (MenuMain.instance.eGameContent == eCONTENT.NOTHING)
 			{
@@ -573,7 +571,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 		}
 				
 		if (MenuMain.instance != null &&
-			MenuMain.instance.CurPage == eMAINPAGE.STAGE)
+			MenuMain.instance.CurPage == eMAINPAGE.BATTLE)
 		{
 			if (MenuMain.instance.eGameContent == eCONTENT.NOTHING)
 			{
@@ -809,7 +807,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 			if (string.IsNullOrEmpty(SingletonBehaviour<PlayerAssetManager>.Instance.NickName))
 				LoginManager.Instance.OpenInputBox();
 			else
-				SingletonBehaviour<C2SMercuryManager>.Instance.ShowEvent();
+				SingletonBehaviour<DRATADEXMercuryManager>.Instance.ShowEvent();
 		}
 
 	}

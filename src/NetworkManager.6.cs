@@ -659,7 +659,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 			CSoundManager.Instance.PlaySound("snd_cashshop_st");
 			if (isPackageCash && MenuMain.instance != null)
 			{
-				MenuMain.instance.PackageNotice.StopAndReqInfo();
+				MenuMain.instance.PackageNotice.StopAndReqInfo(true);
 			}
 
 			if (purchaseCash.IsBonusPackage)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using MTUnityVersion;
 
 public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 {
@@ -248,7 +247,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
       {
         BasicCash cashPriceInfo = Singleton<CashPriceManager>.Instance.GetCashPriceInfo(package.package_number1);
         if (cashPriceInfo != null)
-          MsgBoxManager.Instance.MsgBoxReward.OpenMissionReward(eMissionRewardType.CRY, (int) cashPriceInfo.bonus, (Sprite) null, (Action) null);
+          MsgBoxManager.Instance.MsgBoxReward.OpenMissionReward(eMissionRewardType.CRY, (int) cashPriceInfo.bonus, (Action) null);
       }
       // The notice banner is refreshed only while the main page is showing.
       if (MenuMain.instance.CurPage != eMAINPAGE.MAIN)
@@ -277,7 +276,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
       // updated only on the login screen.
       if (!((UnityEngine.Object) LoginManager.Instance != (UnityEngine.Object) null))
         return;
-      SingletonBehaviour<C2SMercuryManager>.Instance.ShowEvent(false);
+      SingletonBehaviour<DRATADEXMercuryManager>.Instance.ShowEvent(false);
       LoginManager.Instance.m_ScreenBtnObj.SetActive(true);
     }
     else
@@ -352,7 +351,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
     if (info != null)
       info.reward = 1;
     if ((UnityEngine.Object) MenuMain.instance != (UnityEngine.Object) null)
-      MsgBoxManager.Instance.MsgBoxReward.OpenCollectionReward(msg, (Sprite) null);
+      MsgBoxManager.Instance.MsgBoxReward.OpenCollectionReward(msg);
     MenuMain.instance.CollectionPanel.OpenPage(new eColElement?());
     Singleton<MissionRewardManager>.Instance.ShowMissionRewardPopup();
   }
@@ -374,7 +373,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
     // example, a trigger_reward_type of 3 opens reward type (eMissionRewardType)2.
     eMissionRewardType rewardType = (eMissionRewardType) (msg.trigger_reward_type - (byte) 1);
     if ((UnityEngine.Object) MenuMain.instance != (UnityEngine.Object) null)
-      MsgBoxManager.Instance.MsgBoxReward.OpenMissionReward(rewardType, (int) msg.trigger_reward_value, (Sprite) null, (Action) null);
+      MsgBoxManager.Instance.MsgBoxReward.OpenMissionReward(rewardType, (int) msg.trigger_reward_value, (Action) null);
   }
 
   private void OnRecv_SC_Display(SC_Display msg, int attachedInfoStartOffset)

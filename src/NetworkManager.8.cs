@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using NetCommon;
 using UnityEngine;
 
 #pragma warning disable 0108
@@ -33,7 +32,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
         {
             GameObject rewardUI = MenuMain.instance.CreateMainMatchRewardPopup();
             rewardUI.GetComponent<MainMatchRewardPopup>().SetMatchComplete(msg);
-            SingletonBehaviour<MainDirectShowPopupManager>.Instance.AddObject(rewardUI, (int)eMAIN_DIRECTSHOW_POPUP_PRIORITY.MAIN_REWARD);
+            SingletonBehaviour<MainDirectShowPopupManager>.Instance.AddObject(rewardUI, (int)MainDirectShowPopupManager.ePopupIndex.MATCH_REWARD);
             SingletonBehaviour<MainDirectShowPopupManager>.Instance.PlayShowPopup();
         }
     }
@@ -224,11 +223,11 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
             int iPowerupPackageIndex = -1;
             for (int i = 0; i < msg.package.Length; i++)
             {
-                if (msg.package[i] == (int)EPackageType.ePackageType_FiveStar && iSuperbPackageIndex == -1)
+                if (msg.package[i] == (int)PackageID.PACKAGE_SUPERB && iSuperbPackageIndex == -1)
                     iSuperbPackageIndex = i;
-                else if (msg.package[i] == (int)EPackageType.ePackageType_SixStar && iLegendPackageIndex == -1)
+                else if (msg.package[i] == (int)PackageID.PACKAGE_LEGEND && iLegendPackageIndex == -1)
                     iLegendPackageIndex = i;
-                else if (msg.package[i] == (int)EPackageType.ePackageType_PowerUp && iPowerupPackageIndex == -1)
+                else if (msg.package[i] == (int)PackageID.PACKAGE_POWERUP && iPowerupPackageIndex == -1)
                     iPowerupPackageIndex = i;
             }
 
@@ -265,7 +264,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
             // The open release popup is updated only for the ChampionBox package, and only when it
             // shows a different id, so an unchanged popup is not rebuilt.
             if (MenuMain.instance.MsgBoxReleasePackage != null && MenuMain.instance.MsgBoxReleasePackage.gameObject.activeSelf == true
-                && Singleton<CashPriceManager>.Instance.ReleasePackageID == (int)EPackageType.ePackageType_ChampionBox && MenuMain.instance.MsgBoxReleasePackage.PackageID != Singleton<CashPriceManager>.Instance.ReleasePackageID)
+                && Singleton<CashPriceManager>.Instance.ReleasePackageID == MsgBoxReleasePackage.RELEASE_PACK_2_ID && MenuMain.instance.MsgBoxReleasePackage.PackageID != Singleton<CashPriceManager>.Instance.ReleasePackageID)
             {
                 MenuMain.instance.MsgBoxReleasePackage.UpdateDataSafe(Singleton<CashPriceManager>.Instance.ReleasePackageID, Singleton<CashPriceManager>.Instance.ReleasePackageEndTime);
             }
@@ -525,7 +524,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
             // slots.
             Singleton<BattleInfo>.Instance.SetBattleRewardID(new byte[5]{ 0, 0, 0, 0, 0 }, new int[5]{ 0, 0, 0, 0, 0 },
                                                              new byte[5]{ 0, 0, 0, 0, 0 }, new byte[5] { 0, 0, 0, 0, 0 }, new byte[5] { 0, 0, 0, 0, 0 },
-                                                             new byte[5] { 0, 0, 0, 0, 0 });
+                                                             new byte[5] { 0, 0, 0, 0, 0 }, 0);
         }
     
         // The main menu takes precedence. The battle scene handler runs only when no main menu
@@ -601,7 +600,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
         {
             GameObject rewardUI = MenuMain.instance.CreateMainMatchRewardPopup();
             rewardUI.GetComponent<MainMatchRewardPopup>().SetMatchComplete(msg);
-            SingletonBehaviour<MainDirectShowPopupManager>.Instance.AddObject(rewardUI, (int)eMAIN_DIRECTSHOW_POPUP_PRIORITY.MAIN_REWARD);
+            SingletonBehaviour<MainDirectShowPopupManager>.Instance.AddObject(rewardUI, (int)MainDirectShowPopupManager.ePopupIndex.MATCH_REWARD);
             SingletonBehaviour<MainDirectShowPopupManager>.Instance.PlayShowPopup();
         }
     }

@@ -7,12 +7,6 @@ using Random = UnityEngine.Random;
 
 public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 {
-	private string m_XigncodeCookieSeed = "";
-	private string guestUid = null;
-	private JSONObject m_jsonBind = null;
-
-	private bool saveUseGuest = false;
-
 	private void OnRecv_SC_Club_Search_List(SC_Club_Search_List msg, int attachedInfoStartOffset)	//	검색결과
 	{
 		int nBasicClubSizeWON = CNetConverter.GetSize<BasicClubOther>();

@@ -30,8 +30,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 		{
 			MsgBoxManager.Instance.MsgBoxNotice.Open(null,
 													 "ui_pvp_setting_error_title",
-													 errorStr,
-													 paramArray);
+													 errorStr);
 		}
 
 		// pvp 지니아 세팅을 토너먼트에 했을 경우 오픈되지 않았으므로 다시 세팅한다.
@@ -120,7 +119,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 				GameObject createObj = MenuMain.instance.CreateMainMatchRewardPopup();
 				createObj.GetComponent<MainMatchRewardPopup>().SetMatchComplete(msg);
 
-				SingletonBehaviour<MainDirectShowPopupManager>.Instance.AddObject(createObj, (int)eSHOWPOPUP_TYPE.PVP);
+				SingletonBehaviour<MainDirectShowPopupManager>.Instance.AddObject(createObj, (int)MainDirectShowPopupManager.ePopupIndex.MATCH_REWARD);
 				SingletonBehaviour<MainDirectShowPopupManager>.Instance.PlayShowPopup();
 			}
 		}

@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using Net;
-using Protocol;
-using eCONNECTURL = Net.NetworkManager.eCONNECTURL;
 using System.IO;
 /// <summary>
 /// Options popup. Language and server choices take effect only after a restart through the login

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using UniRx;
-using MAT;
 
 /// <summary>
 /// On/off options are stored in PlayerPrefs as "on"/"off" strings, and a missing key counts as on.
@@ -239,7 +237,7 @@ public class OptionManager : Singleton<OptionManager>
 		WeatherEffect = IsOn( PlayerPrefs.GetString( c_SaveWeatherEffect ) );
 
 		// The push manager's live state replaces the saved push option and is written back.
-		bool bPushOn = SingletonBehaviour<C2SPushManager>.Instance.GetOnOffState();
+		bool bPushOn = SingletonBehaviour<DRATADEXPushManager>.Instance.GetOnOffState();
 		PlayerPrefs.SetString( c_SavePushOn, GetSave( bPushOn ) );
 		PushOn = IsOn( PlayerPrefs.GetString( c_SavePushOn ) );
 	}

@@ -464,7 +464,7 @@ public class PopupPanelManager : MonoBehaviour
 		TransformColoExtResult.gameObject.SetActive(bShow);
 	}
 
-	public void ShowBattleCardInfoPopup(bool bShow)
+	public void ShowBattleCardInfoPopup(bool bShow = true)
 	{
 		gameObject.SetActive(true);
 		TransformBattleCardInfo.gameObject.SetActive(bShow);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LitJson;
 
 public class PurchaseBottomNoticeBar : MonoBehaviour {
 

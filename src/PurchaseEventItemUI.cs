@@ -121,7 +121,7 @@ public class PurchaseEventItemUI : MonoBehaviour
 		case ePurchaseEventItemType.BUFF:
 			BuffItem buffItem = SingletonBehaviour<DBManager>.Instance.GetBuffItem (id);
 
-			if (buffItem.buff_type == (int)eBuffItemType.EXP) {								
+			if (buffItem.buff_type == (int)eBuffType.EXPB) {								
 				desc = SingletonBehaviour<DBManager>.Instance.GetText ("ui_cashshop_vipstore_eboost");
 			} else
 				desc = SingletonBehaviour<DBManager>.Instance.GetText ("ui_cashshop_vipstore_gboost");

@@ -60,7 +60,7 @@ public class QuietDailyEventPopup : MonoBehaviour
         tweenComp.Reset();
 
         // 메인 자동 팝업 큐에 넣음
-        SingletonBehaviour<MainDirectShowPopupManager>.Instance.AddObject(this.gameObject, (int)MAIN_POPUP_EVENT_ORDER.QUIETDAILY_EVENT);
+        SingletonBehaviour<MainDirectShowPopupManager>.Instance.AddObject(this.gameObject, MainDirectShowPopupManager.MainShowPopupOrder.DailyEvent);
         SingletonBehaviour<MainDirectShowPopupManager>.Instance.PlayShowPopup();
     }
 

@@ -82,7 +82,7 @@ public class RankupRewardNoticeItem : MonoBehaviour {
 		case eRewardType.BUFF:
 			BuffItem buffItem = SingletonBehaviour<DBManager>.Instance.GetBuffItem (count);
 
-			if (buffItem.buff_type == (int)eBuffItemType.EXP) {
+			if (buffItem.buff_type == (int)eBuffType.EXPB) {
 				// The child name becomes BUFFEXP or BUFFGOLD.
 				childName += "EXP";
 				desc = SingletonBehaviour<DBManager>.Instance.GetText ("ui_cashshop_vipstore_eboost");

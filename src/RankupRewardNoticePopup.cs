@@ -77,7 +77,7 @@ public class RankupRewardNoticePopup : MonoBehaviour
         SaveRankupReward();
 
         // 메인 자동 팝업 큐에 넣음
-        SingletonBehaviour<MainDirectShowPopupManager>.Instance.AddObject(this.gameObject, (int)MAIN_POPUP_EVENT_ORDER.RANKUP_REWARD);
+        SingletonBehaviour<MainDirectShowPopupManager>.Instance.AddObject(this.gameObject, (int)MainDirectShowPopupManager.ePopupIndex.RANKUP_REWARD);
         SingletonBehaviour<MainDirectShowPopupManager>.Instance.PlayShowPopup();
     }
 

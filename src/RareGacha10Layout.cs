@@ -20,7 +20,7 @@ public class RareGacha10Layout : MonoBehaviour
     void OnEnable()
     {
         // Only NORMAL and COLOR show the cash price. Every other tab shows the friend price.
-        if (m_TabType == GachaSceneTab.eTabType.NORMAL || m_TabType == GachaSceneTab.eTabType.COLOR) {
+        if (m_TabType == GachaSceneTab.eTabType.RARE || m_TabType == GachaSceneTab.eTabType.COLOR) {
             FriendOnOff(false);
             NormalCashOnOff(true);
             return;

@@ -55,7 +55,7 @@ public class RareGacha1Layout : MonoBehaviour
 			return;
 		}
 
-        if (m_TabType == GachaSceneTab.eTabType.NORMAL) {
+        if (m_TabType == GachaSceneTab.eTabType.RARE) {
             // Priority on the NORMAL tab: full mileage first, then tickets, then cash.
             if (GachaScenePanel.Mileage >= GachaSceneTab.GachaFullSavedPoint) {
                 // Layouts are turned off before the chosen one is turned on. FriendOnOff and
@@ -199,12 +199,12 @@ public class RareGacha1Layout : MonoBehaviour
 			m_ValueLabel.gameObject.SetActive(true);
 		}
 
-        DateTime freeTime = m_TabType == GachaSceneTab.eTabType.NORMAL 
+        DateTime freeTime = m_TabType == GachaSceneTab.eTabType.RARE 
 			? GachaScenePanel.FreeGachaTime : GachaScenePanel.FreeFriendGachaTime;
 		// 72 시간 / 24 시간
-		uint freeInterval = (uint)(m_TabType == GachaSceneTab.eTabType.NORMAL 
+		uint freeInterval = (uint)(m_TabType == GachaSceneTab.eTabType.RARE 
 			? 259200 : 86400);
-		bool bFree = m_TabType == GachaSceneTab.eTabType.NORMAL 
+		bool bFree = m_TabType == GachaSceneTab.eTabType.RARE 
 			? GachaScenePanel.IsFreeGachaTime : GachaScenePanel.IsFreeFriendGachaTime;
 		
 		// 튜토리얼 중이면 프로그래스 미출력
@@ -221,10 +221,10 @@ public class RareGacha1Layout : MonoBehaviour
 
 			// 무료 뽑기 아이콘 표시후 5초간 텍스트 문구 교체
 			m_FreeIconObj.SetActive(true);
-			m_FreeIconLabel.text = SingletonBehaviour<DBManager>.Instance.GetText(m_TabType == GachaSceneTab.eTabType.NORMAL ? "ui_pull_free_3_5" : "ui_pull_free_2_5");
+			m_FreeIconLabel.text = SingletonBehaviour<DBManager>.Instance.GetText(m_TabType == GachaSceneTab.eTabType.RARE ? "ui_pull_free_3_5" : "ui_pull_free_2_5");
 			m_FreeIconTw.Play(true);
 			m_FreeIconTw.Reset();
-			if( m_TabType == GachaSceneTab.eTabType.NORMAL 
+			if( m_TabType == GachaSceneTab.eTabType.RARE 
 				&& GachaScenePanel.IsFullPatPat == true ) {
 				// 3 회차 강제 뽑기일 경우는 가챠 버튼 연출 하지 않음
 				m_FreeIconTw.transform.Find("Top").gameObject.SetActive(false);

@@ -243,7 +243,7 @@ public class ResourceManager : Singleton<ResourceManager>
 		SetCharThumbnailImgSpr(target, charInfo, 0, false, null, 0, skinIdx);
 	}
 
-	public void SetCharThumbnailImgSpr(UISprite target, Character charInfo, int upgValueCnt, bool bAttachRarityStars = true, Transform starParent = null, byte equipBasicSkinIdx = 0, byte equipSpecialSkinIdx = 0 )
+	public void SetCharThumbnailImgSpr(UISprite target, Character charInfo, int upgValueCnt = 0, bool bAttachRarityStars = true, Transform starParent = null, byte equipBasicSkinIdx = 0, byte equipSpecialSkinIdx = 0 )
 	{
 		if(charInfo == null)
 		{
@@ -968,7 +968,7 @@ public class ResourceManager : Singleton<ResourceManager>
 	{
 		return GetCardImageCSName(card.CharInfo, card.EquipBasicSkinIdx, card.EquipSpecialSkinIdx);
 	}
-	public string GetCardImageCSName(Character CharacterInfo, byte equipBasicSkinIdx, byte equipSpecialSkinIdx)
+	public string GetCardImageCSName(Character CharacterInfo, byte equipBasicSkinIdx = 0, byte equipSpecialSkinIdx = 0)
 	{
 		return GetCardImageName(CharacterInfo, "_CS", equipBasicSkinIdx, equipSpecialSkinIdx);
 	}

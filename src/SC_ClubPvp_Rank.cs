@@ -1,8 +1,5 @@
 using System.Runtime.InteropServices;
 using System.IO;
-using MSG_COMMAND = MsgCommands.eCommands;
-using MSG_GAME = MsgGame.eGame_;
-using MAT_USER = MsgAccount.eAccount_;
 [StructLayout(LayoutKind.Sequential, Pack=1)]
 public class SC_ClubPvp_Rank {
 	public MsgBase msgBase;

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using js.macr;
-using js.mavl;
-using js;
 
 /// <summary>
 /// One skill effect applied to a card: its value, its lifetime (LivedATB and EffectCount) and the
@@ -97,10 +94,10 @@ public class SKCardEffect
         for (int i = 0; i < SkillData.SkSkConditionInfoList.Length; i++)
         {
             SkConditionInfo SkConInfo = SkillData.SkSkConditionInfoList[i];
-            if (SkConInfo.Sk_condition != (int)eSKCONDITION.NONE)
+            if (SkConInfo.Sk_condition != (int)eSKCONDITION.NOTHING)
             {
                 // The condition class is found by reflection from the enum member name. Each
-                // eSKCONDITION value other than NONE needs an SK_Con_Base subclass with exactly
+                // eSKCONDITION value other than NOTHING needs an SK_Con_Base subclass with exactly
                 // that name that Type.GetType can resolve, so renaming either side breaks the
                 // lookup.
                 conCreateInfo = (SK_Con_Base)System.Activator.CreateInstance(System.Type.GetType(((eSKCONDITION)SkConInfo.Sk_condition).ToString()));

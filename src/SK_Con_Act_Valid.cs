@@ -1,4 +1,3 @@
-using js.macr;
 
 
 public class SK_Con_Act_Valid : SK_Con_Base
@@ -19,7 +18,7 @@ public class SK_Con_Act_Valid : SK_Con_Base
         // A skill aimed inside the team needs at least two live cards on that side plus a valid
         // pass target. One aimed at the other side needs at least one live enemy card. Any other
         // target section passes.
-        if (SkillData.Sk_Target_Section == (int)eSK_TG_Sec.USRIN)
+        if (SkillData.Sk_Target_Section == (int)eSKTARGET.SK_Tar_OwnerTarget)
         {
             if (CardPanelManager.Instance.LiveBattleCardCount(BattleSkillCard.m_Owner) <= 1)
                 return false;
@@ -28,7 +27,7 @@ public class SK_Con_Act_Valid : SK_Con_Base
             if (TargetBattleCard == null)
                 return false;
         }
-        else if (SkillData.Sk_Target_Section == (int)eSK_TG_Sec.USROUT)
+        else if (SkillData.Sk_Target_Section == (int)eSKTARGET.SK_Tar_EnemyTarget)
         {
             User EnemyUser = BattlePlayManager.Instance.GetEnemyUser(BattleSkillCard.m_Owner);
             if (CardPanelManager.Instance.LiveBattleCardCount(EnemyUser) <= 0)

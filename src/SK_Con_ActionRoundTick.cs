@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using js;
 
 /// <summary>
 /// Trigger-target conditions always pass themselves. What matters is the cards they append to

@@ -1,5 +1,3 @@
-using js.macr;
-using js;
 
 /// <summary>
 /// Conditions with no element or type filter always pass and never read Target.

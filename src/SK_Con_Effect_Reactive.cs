@@ -1,7 +1,4 @@
 using UnityEngine;
-using js.mavl;
-using js;
-using js.macr;
 
 
 /// <summary>

@@ -97,20 +97,20 @@ public class SMissionItemList : MissionItemList {
 	/// </summary>
 	int SortSponsorMissionList(SMissionItemListData A, SMissionItemListData B)
 	{
-		if (A.status == (int)eMissionStatus.REWARD_AVAIL && B.status == (int)eMissionStatus.REWARD_AVAIL)
+		if (A.status == (int)eMissionStatus.COMPLTE && B.status == (int)eMissionStatus.COMPLTE)
 			return SortSponsorMissionListById(A, B);
 
-		if (A.status == (int)eMissionStatus.REWARD_AVAIL)
+		if (A.status == (int)eMissionStatus.COMPLTE)
 			return -1;
-		if (B.status == (int)eMissionStatus.REWARD_AVAIL)
+		if (B.status == (int)eMissionStatus.COMPLTE)
 			return 1;
 
-		if (A.status == (int)eMissionStatus.COMPLETE && B.status == (int)eMissionStatus.COMPLETE)
+		if (A.status == (int)eMissionStatus.COMPLTE_RECEIVE && B.status == (int)eMissionStatus.COMPLTE_RECEIVE)
 			return SortSponsorMissionListById(A, B);
 
-		if (A.status == (int)eMissionStatus.COMPLETE)
+		if (A.status == (int)eMissionStatus.COMPLTE_RECEIVE)
 			return 1;
-		if (B.status == (int)eMissionStatus.COMPLETE)
+		if (B.status == (int)eMissionStatus.COMPLTE_RECEIVE)
 			return -1;
 
 		return SortSponsorMissionListById(A, B);

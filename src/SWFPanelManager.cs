@@ -1,4 +1,3 @@
-using Enum_Message;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

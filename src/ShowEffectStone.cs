@@ -21,7 +21,7 @@ public class ShowEffectStone : MonoBehaviour {
     /// <summary>
     /// Shared by all instances and filled on the first colour lookup.
     /// </summary>
-    static Dictionary<global::CommonData.eChElement, Color> m_RuneColorDic = new System.Collections.Generic.Dictionary<global::CommonData.eChElement, Color>();
+    static Dictionary<eChElement, Color> m_RuneColorDic = new System.Collections.Generic.Dictionary<eChElement, Color>();
 
     public ShowEffect m_Effect = null;
     bool m_bStarted = false;
@@ -82,15 +82,15 @@ public class ShowEffectStone : MonoBehaviour {
         SetRarityStar(StoneInfo.ItemInfo.It_Value);
     }
 
-    Color GetRuneColor(CommonData.eChElement element)
+    Color GetRuneColor(eChElement element)
     {
         if ( m_RuneColorDic.Count == 0 )
         {
-            m_RuneColorDic.Add( CommonData.eChElement.fire,       new Color(1f, 0f, 0f) );
-            m_RuneColorDic.Add( CommonData.eChElement.wind,       new Color(0.72156864f, 1f, 0.1254902f) );
-            m_RuneColorDic.Add( CommonData.eChElement.electric,   new Color(0.12156863f, 0.8235294f, 1f) );
-            m_RuneColorDic.Add( CommonData.eChElement.light,      new Color(1f, 0.7294118f, 0f) );
-            m_RuneColorDic.Add( CommonData.eChElement.darkness,   new Color(0.75686276f, 0.1764706f, 1f) );
+            m_RuneColorDic.Add( eChElement.fire,       new Color(1f, 0f, 0f) );
+            m_RuneColorDic.Add( eChElement.wind,       new Color(0.72156864f, 1f, 0.1254902f) );
+            m_RuneColorDic.Add( eChElement.electric,   new Color(0.12156863f, 0.8235294f, 1f) );
+            m_RuneColorDic.Add( eChElement.light,      new Color(1f, 0.7294118f, 0f) );
+            m_RuneColorDic.Add( eChElement.darkness,   new Color(0.75686276f, 0.1764706f, 1f) );
         }
         // Only five elements have colours. Any other element makes the indexer throw
         // KeyNotFoundException.

@@ -21,7 +21,7 @@ public class SimpleComeOutBehaviour : MonoBehaviour {
     System.Action m_OnEndFunc;
 
 
-    protected void Awake()
+    protected virtual void Awake()
     {
         TweenPosition posTween = GetComponent<TweenPosition>();
         // When the tween ends, the cover is released and the pending callback fires.
@@ -31,7 +31,7 @@ public class SimpleComeOutBehaviour : MonoBehaviour {
         };
     }
 
-    protected void Start()
+    protected virtual void Start()
     {
         if (!IsOpen) {
             TweenPosition position = GetComponent<TweenPosition>();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using js;
 
 public class SkillBarInfoPopup : MonoBehaviour {
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CommonData;
 
 /// <summary>
 /// Fills a skill panel. Every label except m_DescLabel is optional and null-checked.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CommonData;
 
 /// <summary>
 /// Skill detail popup. It is registered with the back-button manager while enabled, so the back

@@ -149,7 +149,7 @@ public class SpecialScheduleItem : MonoBehaviour {
         this.LabelRemain_D.gameObject.SetActive(!this.m_bIngChapter);
 
         // 에이스
-        string resPath = Singleton<ResourceManager>.Instance.GetCardImageCOName(CharacterData, 0);
+        string resPath = Singleton<ResourceManager>.Instance.GetCardImageCOName(CharacterData, 0, 0);
         AssetBundleManager.Instance.ExecutePlayTextureAssetLoad(this.TexCard.gameObject, resPath, typeof(UITexture), eASSETSHADER.NONE);
 
         // 이벤트 데이트

@@ -17,7 +17,7 @@ public class SubScene_Collection : SubScene
 			// The panel is handed to the menu before Open runs, and OnUnload clears it.
 			MenuMain.instance.CollectionPanel = this.m_CollectionPanel;
 		}
-		m_CollectionPanel.Open();
+		m_CollectionPanel.Open(true);
     }
 
 	public override void OnUnload()

@@ -18,7 +18,7 @@ public class SubScene_Mail : SubScene
 			MenuMain.instance.MailPanel = this.m_MailPanel;
 		}
 
-		m_MailPanel.Open();
+		m_MailPanel.Open(true);
     }
 
 	public override void OnUnload()

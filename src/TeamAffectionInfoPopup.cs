@@ -1,4 +1,3 @@
-using NewResource.Jalrotia.Const;
 using UnityEngine;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using BuildingStore;
 
 /// <summary>
 /// Top bar for player info. Awake fills the labels and bars once and adds the animators. The

@@ -375,7 +375,7 @@ public class TransferMarketPanel : MonoBehaviour
 				int price = item.remain_count;
 
 				m_PlayerListItems[i].InitTransferMarketSlot(i,
-					(item.remain_count > 0) ? eTransferMarketSlotState.IS_USABLE : eTransferMarketSlotState.USE_ALL,
+					(item.remain_count > 0) ? eTransferMarketSlotState.AVAILABLE_EVENT : eTransferMarketSlotState.EMPTY_EVENT,
 					new InvenCard(0, item.card_id, 1),
 					null,
 					item.price,
@@ -439,7 +439,7 @@ public class TransferMarketPanel : MonoBehaviour
 			{
 				BasicEventScout2 item = msg.list[i];
 
-				if (item.type == (int)eTransferMarketItemType.BLANK
+				if (item.type == (int)eRewardType.NONE
 					|| bFake == true)
 				{
 					m_PlayerListItems[i].gameObject.SetActive(false);
@@ -450,7 +450,7 @@ public class TransferMarketPanel : MonoBehaviour
 					m_PlayerListItems[i].gameObject.SetActive(true);
 
 					m_PlayerListItems[i].InitTransferMarketSlot(i,
-						(item.remain_count > 0) ? eTransferMarketSlotState.IS_USABLE2 : eTransferMarketSlotState.USE_ALL2,
+						(item.remain_count > 0) ? eTransferMarketSlotState.AVAILABLE_EVENT2 : eTransferMarketSlotState.EMPTY_EVENT2,
 						item
 					);
 				}
@@ -542,23 +542,23 @@ public class TransferMarketPanel : MonoBehaviour
 			eTransferMarketSlotState slotState;
 			
 			// Indices below msg.slot are unlocked, and an unlocked slot with transfer_id 0 is
-			// empty. With slot 3, index 3 and up are NOT_OPENED.
+			// empty. With slot 3, index 3 and up are LOCK.
 			if (msg.slot > i)
 				slotState = (msg.transfer_id[i] > 0) ? eTransferMarketSlotState.AVAILABLE : eTransferMarketSlotState.EMPTY;
 			else
-				slotState = eTransferMarketSlotState.NOT_OPENED;
+				slotState = eTransferMarketSlotState.LOCK;
 
 			eTransferMarketHoldState holdState;
-			// hold_slot is 1-based and 0 means no hold. hold_slot 2 marks index 1 as WAIT_COL and
-			// every other slot as WAIT_EXCEPT_COL.
+			// hold_slot is 1-based and 0 means no hold. hold_slot 2 marks index 1 as HOLDING and
+			// every other slot as HOLDABLE.
 			if (msg.hold_slot > 0)
-				holdState = msg.hold_slot == i + 1 ? eTransferMarketHoldState.WAIT_COL : eTransferMarketHoldState.WAIT_EXCEPT_COL;
+				holdState = msg.hold_slot == i + 1 ? eTransferMarketHoldState.HOLDING : eTransferMarketHoldState.HOLDABLE;
 			else
 				holdState = eTransferMarketHoldState.EMPTY;
 
 			// An empty or locked slot is never treated as the held one.
-			if (slotState == eTransferMarketSlotState.EMPTY || slotState == eTransferMarketSlotState.NOT_OPENED)
-				holdState = eTransferMarketHoldState.WAIT_EXCEPT_COL;
+			if (slotState == eTransferMarketSlotState.EMPTY || slotState == eTransferMarketSlotState.LOCK)
+				holdState = eTransferMarketHoldState.HOLDABLE;
 
 			InvenCard invenCard = null;
 			SpiritStone spiritStone = null;
@@ -581,7 +581,7 @@ public class TransferMarketPanel : MonoBehaviour
 
 				itemPrice = transferMarketInfo.Trans_Price;
 			}
-			else if(slotState == eTransferMarketSlotState.NOT_OPENED)
+			else if(slotState == eTransferMarketSlotState.LOCK)
 			{
 				// With 3 default slots, index 3 costs 40 and index 4 costs 80.
 				itemPrice = (i - TransferMarketPanel.DefaultSlotCnt + 1) * TransferMarketPanel.CryCostPerSlot;
@@ -659,15 +659,15 @@ public class TransferMarketPanel : MonoBehaviour
 			OnConfirmRefresh((int)eTransferMarketReloadType.RELOAD_TYPE_FREE);
 			// Direct refreshes move the tutorial to TS_10. The dialog path goes to TS_9, and
 			// confirming then moves it to TS_10 in OnConfirmRefresh.
-			if (SingletonBehaviour<TutorialManager>.Instance.IsTriggerState((uint)eTutorialStepTrigger.TS_8_ScoutPage_Button))
-				SingletonBehaviour<TutorialManager>.Instance.SetTutorialStep(eTutorialType.TRIGGER, (uint)eTutorialStepTrigger.TS_10_ScoutPage_Update);
+			if (SingletonBehaviour<TutorialManager>.Instance.IsTriggerState((int)eTutorialStepTrigger.TS_8_ScoutPage_Button))
+				SingletonBehaviour<TutorialManager>.Instance.SetTutorialStep(eTutorialType.TRIGGER, (int)eTutorialStepTrigger.TS_10_ScoutPage_Update);
 		}
 		else if (PlayerPrefs.GetInt("UsedCashForTransferSlotRefresh", 0) == 1)
 		{
 			OnConfirmRefresh((int)eTransferMarketReloadType.RELOAD_TYPE_USE_CASH);
 
-			if (SingletonBehaviour<TutorialManager>.Instance.IsTriggerState((uint)eTutorialStepTrigger.TS_8_ScoutPage_Button))
-				SingletonBehaviour<TutorialManager>.Instance.SetTutorialStep(eTutorialType.TRIGGER, (uint)eTutorialStepTrigger.TS_10_ScoutPage_Update);
+			if (SingletonBehaviour<TutorialManager>.Instance.IsTriggerState((int)eTutorialStepTrigger.TS_8_ScoutPage_Button))
+				SingletonBehaviour<TutorialManager>.Instance.SetTutorialStep(eTutorialType.TRIGGER, (int)eTutorialStepTrigger.TS_10_ScoutPage_Update);
 		}
 		else
 		{
@@ -675,8 +675,8 @@ public class TransferMarketPanel : MonoBehaviour
 			{
 				OnConfirmRefresh((int)eTransferMarketReloadType.RELOAD_TYPE_USE_CASH, true);
 			}, "ui_transfer_refresh_title", "ui_transfer_refresh", null, null, false);
-			if (SingletonBehaviour<TutorialManager>.Instance.IsTriggerState((uint)eTutorialStepTrigger.TS_8_ScoutPage_Button))
-				SingletonBehaviour<TutorialManager>.Instance.SetTutorialStep(eTutorialType.TRIGGER, (uint)eTutorialStepTrigger.TS_9_ScoutPage_Initial_MessageBox);
+			if (SingletonBehaviour<TutorialManager>.Instance.IsTriggerState((int)eTutorialStepTrigger.TS_8_ScoutPage_Button))
+				SingletonBehaviour<TutorialManager>.Instance.SetTutorialStep(eTutorialType.TRIGGER, (int)eTutorialStepTrigger.TS_9_ScoutPage_Initial_MessageBox);
 		}
 	}
 
@@ -692,8 +692,8 @@ public class TransferMarketPanel : MonoBehaviour
 		if (bRecordUsedCash)
 			PlayerPrefs.SetInt("UsedCashForTransferSlotRefresh", 1);
 
-		if (SingletonBehaviour<TutorialManager>.Instance.IsTriggerState((uint)eTutorialStepTrigger.TS_9_ScoutPage_Initial_MessageBox))
-			SingletonBehaviour<TutorialManager>.Instance.SetTutorialStep(eTutorialType.TRIGGER, (uint)eTutorialStepTrigger.TS_10_ScoutPage_Update);
+		if (SingletonBehaviour<TutorialManager>.Instance.IsTriggerState((int)eTutorialStepTrigger.TS_9_ScoutPage_Initial_MessageBox))
+			SingletonBehaviour<TutorialManager>.Instance.SetTutorialStep(eTutorialType.TRIGGER, (int)eTutorialStepTrigger.TS_10_ScoutPage_Update);
 	}
 
 	public void UpdateRefreshBtn(bool bEnable)
@@ -757,7 +757,7 @@ public class TransferMarketPanel : MonoBehaviour
 	public void AppBackButtonClick()
 	{
 		MenuMain.instance.onGotoBack();
-		if (SingletonBehaviour<TutorialManager>.Instance.IsTriggerState((uint)eTutorialStepTrigger.TS_13_ScoutPage_2))
+		if (SingletonBehaviour<TutorialManager>.Instance.IsTriggerState((int)eTutorialStepTrigger.TS_13_ScoutPage_2))
 			SingletonBehaviour<TutorialManager>.Instance.SetNextStep();
 	}
 }

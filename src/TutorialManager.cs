@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using GameDB;
 using DIC = System.Collections.Generic.Dictionary<System.Collections.Generic.KeyValuePair<string, string>, string>;
 
 /// <summary>
@@ -25,6 +24,9 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
     /// into the next trigger's range.
     /// </summary>
     public const int c_nTriggerJumpKey = 100;
+
+    public enum TutoState { Temp }
+    public enum eTrigger { CLICK_GO_TO_GP_SCOUT }
 
     Transform m_transform = null;
     public GameObject m_ParentCurObject;
@@ -278,7 +280,7 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
         // rebuilt.
         if (StateMap.Count == 0)
         {
-			for( int i = 0; i < (int)eTutorialStep.MAX; ++i )
+			for( int i = 0; i < (int)eTutorialStep.TT_MAX_STEP; ++i )
 			{
             	StateMap.Add((eTutorialStep)i, ((eTutorialStep)i).ToString());
 			}
@@ -293,21 +295,21 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
             int nJump =  c_nTriggerJumpKey * (int) eTrigger;
             // Local steps start at 1, so key nJump + 0 never exists. Overlapping ranges would make
             // Add throw on a duplicate key.
-            for (int i = 1; i < (int)eTRIGGERSTEP_STONE.MAX; ++i )
+            for (int i = 1; i < (int)eTRIGGERSTEP_STONE.TR_STONE_MAX; ++i )
             {
                 TriggerStateMap.Add(nJump + i, ((eTRIGGERSTEP_STONE)i).ToString());
             }
 
             eTrigger = eTUTORIAL_TRIGGER.MANAGER;
             nJump = c_nTriggerJumpKey * (int)eTrigger;
-            for (int i = 1; i < (int)eTRIGGERSTEP_MANAGER.MAX; ++i)
+            for (int i = 1; i < (int)eTRIGGERSTEP_MANAGER.TR_MANAGER_MAX; ++i)
             {
                 TriggerStateMap.Add(nJump + i, ((eTRIGGERSTEP_MANAGER)i).ToString());
             }
 
             eTrigger = eTUTORIAL_TRIGGER.SCOUT;
             nJump = c_nTriggerJumpKey * (int)eTrigger;
-            for (int i = 1; i < (int)eTRIGGERSTEP_SCOUT.MAX; ++i)
+            for (int i = 1; i < (int)eTRIGGERSTEP_SCOUT.TR_SCOUT_MAX; ++i)
             {
                 TriggerStateMap.Add(nJump + i, ((eTRIGGERSTEP_SCOUT)i).ToString());
             }
@@ -682,6 +684,11 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
     {
         int nTriggerStep = GetTriggerTutorialStateStep(nStep);
         return m_TriggerCurrentStep == nTriggerStep;
+    }
+
+    public bool IsTriggerState(Enum eStep)
+    {
+        return IsTriggerState(Convert.ToInt32(eStep));
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ public class TutorialState : MonoBehaviour
     /// <summary>
     /// Shows or hides the manager's current object, not this component.
     /// </summary>
-    public virtual void ShowState(bool bShow)
+    public virtual void ShowState(bool bShow = true)
     {
         SingletonBehaviour<TutorialManager>.Instance.SetActiveCurrentObject(bShow);
     }

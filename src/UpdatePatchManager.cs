@@ -252,7 +252,7 @@ public class UpdatePatchManager : MonoBehaviour {
 		m_MsgBoxYN.gameObject.SetActive(false);
 		m_MsgBoxNotice.gameObject.SetActive(false);
 
-		if (Singleton<OptionManager>.Instance.Language != eLang.KO)
+		if (Singleton<OptionManager>.Instance.Language != eLanguage.ko)
 		{
 			m_LogoObject.SetActive(false);
 			m_LogoBgObj.SetActive(false);
@@ -668,7 +668,7 @@ public class UpdatePatchManager : MonoBehaviour {
 			else if (nServerAppVersion < nLocalAppVersion) {
 				Debug.Log("ServerAppVersion : " + nServerAppVersion);
 				Debug.Log("LocalAppVersion : " + nLocalAppVersion);
-				Singleton<OptionManager>.Instance.SpecServer = (int)eServer.dev;
+				Singleton<OptionManager>.Instance.SpecServer = (int)eServer.dev_ja;
 				nServerStop = 0;
 			}
 
@@ -1232,7 +1232,7 @@ public class UpdatePatchManager : MonoBehaviour {
 			return;
 
 		eServer eDefaultServer = Singleton<OptionManager>.Instance.DefaultServer;
-		if (Singleton<OptionManager>.Instance.Language != eLang.KO)
+		if (Singleton<OptionManager>.Instance.Language != eLanguage.ko)
 		{
 			eDefaultServer = eServer.live_global;
 		}

@@ -11,5 +11,6 @@ public enum eChPosition
 	SP = 5,
 	TR = 6,
 	CT = 7,
-	PVP = 8
+	PVP = 8,
+	MAX = 9
 }

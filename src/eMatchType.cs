@@ -4,5 +4,6 @@ public enum eMatchType
 	/// TRA is 1 and MAT follows at 2, so 0 is unnamed.
 	/// </summary>
 	TRA = 1,
-	MAT
+	MAT,
+	LOBBY
 }

@@ -28,5 +28,6 @@ public enum eSCHEDULE
 	/// <summary>
 	/// This member follows the 1000 value, so it is 1001.
 	/// </summary>
-	CHANGE_CLUBNAME_COOLTIME
+	CHANGE_CLUBNAME_COOLTIME,
+	CHANGE_NICK_180DAYS_COOLTIME
 }

@@ -1,7 +1,7 @@
 public enum eSKCONDITION
 {
 	/// <summary>
-	/// The values are set explicitly and are contiguous from 0 to 69.
+	/// The values are set explicitly and are contiguous from 0 to 70.
 	/// </summary>
 	NOTHING = 0,
 	SK_Con_Act_Valid = 1,
@@ -75,5 +75,6 @@ public enum eSKCONDITION
 	SK_Con_AtShootAttackedToYou = 66,
 	SK_Con_AtAttackAttackedToYou = 67,
 	SK_Con_AtStealAttackedToYou = 68,
-	SK_Con_PositionGK = 69
+	SK_Con_PositionGK = 69,
+	SK_Con_ActMinATBValueMax = 70
 }

@@ -1,6 +1,6 @@
 /// <summary>
 /// NOTHING is 0 and SK_Eff_IncHP is 1. After that, members count up implicitly until
-/// SK_Eff_ActionSpeedZero.
+/// SK_Eff_PassiveBallDecRandom.
 /// </summary>
 public enum eSKEFFECT
 {
@@ -129,6 +129,10 @@ public enum eSKEFFECT
 	SK_Eff_Over2IncRateCriticalDamage,
 	SK_Eff_Over2IncRateCounterChance,
 	SK_Eff_ActionSpeedZero,
+	SK_Eff_IncrementReceiveHP,
+	SK_Eff_IncrementDealHP,
+	SK_Eff_GoalBallDecRandom,
+	SK_Eff_PassiveBallDecRandom,
 	/// <summary>
 	/// Explicit values start the groups at 501, 1101, 1121, 1123, 1130, 1133 and 1151.
 	/// </summary>

@@ -119,7 +119,11 @@ public enum eTutorialStep
 	STEP_END_TUTORIAL1,				// Tutorial 종료 1
 	STEP_END_TUTORIAL2,				// Tutorial 종료 2
 	/// <summary>
-	/// TT_MAX_STEP is the last value and marks the finished tutorial. New steps must go before it.
+	/// TT_MAX_STEP ends the steps and marks the finished tutorial. New steps must go before it;
+	/// the names after it are not steps.
 	/// </summary>
 	TT_MAX_STEP,					// Tutorial 종료
+	MatchList_Normal,
+	Ch5_Select_Firso_Tap,
+	Ch5_Swipe_to_Return,
 }

@@ -1,0 +1,6 @@
+/// <summary>
+/// A story scene's music (played by SE_BGM).
+/// </summary>
+public class BGM
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// SWF state while no effect plays.
+/// </summary>
+public class BattleSWFState_Normal : BattleSWFState
+{
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// Lowers the slider on this object from the start value to the end value over fTime seconds,
+/// after fDelayTime seconds, and removes itself, so a running decrease can be told by the component
+/// being there. The bar stops at empty: then the empty action runs; the end action runs whenever it
+/// stops.
+/// </summary>
+public class CSmoothDecreaseUISlider : MonoBehaviour {
+    private UISlider m_Slider;
+    private float m_fStartValue;
+    private float m_fEndValue;
+    private float m_fTotalTime;
+    private float m_fDelayTime;
+    private float m_fLocalTime;
+    private System.Action m_EmptyAction;
+    private System.Action m_EndAction;
+
+    private void Awake() {
+        m_Slider = transform.GetComponent<UISlider>();
+    }
+
+    public void SetParam(float StartValue, float EndValue, float fTime, float fDelayTime = 0f) {
+        m_fStartValue = StartValue;
+        m_fEndValue = EndValue;
+        m_fTotalTime = fTime;
+        m_fDelayTime = fDelayTime;
+        m_fLocalTime = 0f;
+        m_Slider.sliderValue = Mathf.Max(0f, StartValue);
+    }
+
+    public void SetEndAction(System.Action EmptyAction, System.Action EndAction = null) {
+        m_EmptyAction = EmptyAction;
+        m_EndAction = EndAction;
+    }
+
+    private void FixedUpdate() {
+        m_fLocalTime += Time.fixedDeltaTime;
+        if (m_fLocalTime < m_fDelayTime) {
+            return;
+        }
+
+        float fRate = m_fTotalTime > 0f ? Mathf.Clamp01((m_fLocalTime - m_fDelayTime) / m_fTotalTime) : 1f;
+        float fValue = Mathf.Lerp(m_fStartValue, m_fEndValue, fRate);
+        if (fValue <= 0f) {
+            fValue = 0f;
+            fRate = 1f;
+        }
+        m_Slider.sliderValue = fValue;
+
+        if (fRate >= 1f) {
+            Destroy(this);
+            if (fValue <= 0f && m_EmptyAction != null) {
+                m_EmptyAction();
+            }
+            if (m_EndAction != null) {
+                m_EndAction();
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// SC_DefaultCard.result.
+/// </summary>
+public enum DefaultCardAck
+{
+	SUCCESS,
+	UNKNOWN_CARD_ERROR,
+}

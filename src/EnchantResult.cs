@@ -1,0 +1,7 @@
+/// <summary>
+/// SC_SpecialEnchant.error_code.
+/// </summary>
+public enum EnchantResult
+{
+	Success,
+}

@@ -1,0 +1,14 @@
+using System.Runtime.InteropServices;
+
+[StructLayout(LayoutKind.Sequential, Pack = 1)]
+public class SC_EventScoutInfo
+{
+	public MsgBase msgBase;
+	[MarshalAs(UnmanagedType.I1)]
+	public bool isOpen;
+	public int icon;
+	public int total_second;
+	public int remain_second;
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+	public BasicEventScout[] list;
+}

@@ -1,0 +1,7 @@
+using System.Runtime.InteropServices;
+
+[StructLayout(LayoutKind.Sequential, Pack = 1)]
+public class SC_SellCard
+{
+	public MsgBase msgBase;
+}

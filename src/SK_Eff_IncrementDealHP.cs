@@ -1,0 +1,10 @@
+/// <summary>
+/// Ability skill effect (BattleSkillManager.IsAbilitySkill); no battle rule of the client reads
+/// it, so in a battle it does nothing and all behaviour comes from SK_Eff_Base.
+/// </summary>
+public class SK_Eff_IncrementDealHP : SK_Eff_Base
+{
+	public SK_Eff_IncrementDealHP()
+	{
+	}
+}

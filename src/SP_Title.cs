@@ -1,0 +1,6 @@
+/// <summary>
+/// A story's title object; its alpha tween moves the title out before the first scene.
+/// </summary>
+public class SP_Title : SP_Common
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A card shown in a story scene.
+/// </summary>
+public class SceneCard
+{
+	public int ID { get; set; }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// SC_TransferBuy.result.
+/// </summary>
+public enum TransferBuyAck
+{
+	SUCCESS,
+	COST_SHORTAGE,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// SC_GalaxyInfoError.error_code.
+/// </summary>
+public enum eGalaxyInfoError
+{
+	SURPPORT_ERROR = 1,
+	DECK_ERROR,
+	TOURNAMENT_ERROR,
+}

@@ -1,0 +1,40 @@
+// Stands in for UnityEngine.AssetBundle: a bundle made from bytes (empty bytes make none, as bad data
+// does in Unity). The engine's bundle format isn't rebuilt; the bundle's main asset is a TextAsset
+// holding the bytes.
+namespace UnityEngine
+{
+	public class AssetBundle : Object
+	{
+		readonly byte[] m_Bytes;
+		Object m_MainAsset;
+
+		internal AssetBundle(byte[] bytes) { m_Bytes = bytes; }
+
+		internal static AssetBundle FromBytes(byte[] bytes) { return bytes == null || bytes.Length == 0 ? null : new AssetBundle(bytes); }
+
+		public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)
+		{
+			return new AssetBundleCreateRequest { m_Bundle = FromBytes(binary), m_Progress = 1f };
+		}
+
+		public Object mainAsset
+		{
+			get
+			{
+				if (m_Destroyed) return null;
+				return m_MainAsset ?? (m_MainAsset = new TextAsset(m_Bytes) { name = name });
+			}
+		}
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			if (unloadAllLoadedObjects && m_MainAsset != null) m_MainAsset.m_Destroyed = true;
+			m_Destroyed = true;
+		}
+	}
+
+	public class AssetBundleCreateRequest : AsyncOperation
+	{
+		internal AssetBundle m_Bundle;
+		public AssetBundle assetBundle { get { return m_Bundle; } }
+	}
+}

@@ -1,0 +1,48 @@
+// Stands in for UnityEngine.Color and Color32: RGBA colours (floats 0..1, or bytes) with Unity's
+// arithmetic and conversions.
+namespace UnityEngine
+{
+	public struct Color
+	{
+		public float r, g, b, a;
+
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color(float r, float g, float b) : this(r, g, b, 1f) {}
+
+		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
+		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
+		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+		public static Color grey { get { return gray; } }
+
+		public static Color Lerp(Color a, Color b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+
+		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
+		public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
+		public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
+		public static Color operator *(Color a, float d) { return new Color(a.r * d, a.g * d, a.b * d, a.a * d); }
+		public static Color operator *(float d, Color a) { return a * d; }
+		public static Color operator /(Color a, float d) { return new Color(a.r / d, a.g / d, a.b / d, a.a / d); }
+		public static bool operator ==(Color a, Color b) { return (Vector4)a == (Vector4)b; }
+		public static bool operator !=(Color a, Color b) { return !(a == b); }
+		public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
+		public static implicit operator Color(Vector4 v) { return new Color(v.x, v.y, v.z, v.w); }
+		public override bool Equals(object other) { return other is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a); }
+		public override int GetHashCode() { return ((Vector4)this).GetHashCode(); }
+		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+	}
+
+	public struct Color32
+	{
+		public byte r, g, b, a;
+
+		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+		public static implicit operator Color32(Color c)
+		{
+			return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
+		}
+		static byte ToByte(float f) { return (byte)Mathf.Clamp(Mathf.RoundToInt(f * 255f), 0, 255); }
+		public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
+	}
+}

@@ -1,0 +1,660 @@
+// Stands in for the engine's player loop, which this stand-in exposes to a host program and to tests:
+// Frame() runs one frame (scene loads, Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate,
+// end-of-frame destruction, WaitForEndOfFrame, Quit); the scripts' callbacks are found by name, as
+// Unity does, and an exception in one is logged and the loop goes on. Scenes aren't written: the host
+// sets SceneLoader, which gets the name of each level the code loads and creates its root objects
+// with CreateSceneObject, whose unassigned serialized references get blank placeholders.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+#pragma warning disable SYSLIB0050 // [Serializable] / [NonSerialized] are how Unity marks what it serializes
+
+namespace UnityEngine
+{
+	public static class PlayerLoop
+	{
+		/// <summary>Game time per frame (Time.deltaTime), fixed so runs are deterministic.</summary>
+		public static float FrameTime = 1f / 30f;
+		/// <summary>Called with a level's name when the code loads it, to create that scene's objects.</summary>
+		public static Action<string> SceneLoader;
+		/// <summary>Exceptions thrown by callbacks and coroutines (logged, then the loop went on).</summary>
+		public static readonly List<Exception> LoggedExceptions = new List<Exception>();
+		/// <summary>Set by Application.Quit; at the end of that frame OnApplicationQuit is sent, everything is destroyed, and the Run methods return.</summary>
+		public static bool QuitRequested { get; private set; }
+
+		const int PlaceholderDepth = 3;
+		const BindingFlags InstanceMembers = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		static readonly Assembly s_Engine = typeof(Object).Assembly;
+		static readonly List<GameObject> s_Objects = new List<GameObject>();
+		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
+		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
+		static readonly List<Invocation> s_Invokes = new List<Invocation>();
+		static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
+		static readonly List<AsyncOperation> s_Loads = new List<AsyncOperation>();
+		static readonly Dictionary<string, int> s_LevelIndex = new Dictionary<string, int>();
+		static readonly List<GameObject> s_Suppressed = new List<GameObject>();
+		static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+		static readonly Dictionary<(Type, string), MethodInfo[]> s_Methods = new Dictionary<(Type, string), MethodInfo[]>();
+		static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
+		static double s_Time, s_FixedTime;
+		static int s_FixedSteps, s_Suppress;
+		static bool s_HasQuit;
+
+		class Invocation
+		{
+			public MonoBehaviour Owner;
+			public string Name;
+			public float Time, Repeat;
+		}
+
+		// ---- driving the loop ----
+
+		public static void Frame()
+		{
+			if (s_HasQuit) return;
+			Time.s_FrameCount++;
+			s_Time += FrameTime;
+			Time.s_Time = (float)s_Time;
+			ProcessLoads();
+			RunStarts();
+			while (s_FixedTime + Time.fixedDeltaTime <= s_Time + 1e-6)
+			{
+				s_FixedTime += Time.fixedDeltaTime;
+				Time.s_FixedTime = (float)s_FixedTime;
+				s_FixedSteps++;
+				Time.s_InFixedUpdate = true;
+				try
+				{
+					CallAll("FixedUpdate");
+					ResumeCoroutines(co => co.m_Wait is WaitForFixedUpdate && s_FixedSteps > co.m_WaitFixedStep);
+				}
+				finally { Time.s_InFixedUpdate = false; }
+			}
+			RunStarts();
+			CallAll("Update");
+			RunInvokes();
+			ResumeCoroutines(ReadyAfterUpdate);
+			CallAll("LateUpdate");
+			foreach (var entry in s_DestroyQueue.ToArray())
+			{
+				if (entry.Value > Time.s_Time + 1e-5f) continue;
+				s_DestroyQueue.Remove(entry);
+				DestroyNow(entry.Key);
+			}
+			ResumeCoroutines(co => co.m_Wait is WaitForEndOfFrame);
+			if (QuitRequested)
+			{
+				foreach (MonoBehaviour b in s_Behaviours.ToArray()) if (!b.m_Destroyed) Send(b, "OnApplicationQuit");
+				DestroyAll();
+				s_HasQuit = true;
+			}
+			s_Objects.RemoveAll(go => go.m_Destroyed);
+			s_Behaviours.RemoveAll(b => b.m_Destroyed);
+		}
+
+		/// <summary>Runs frames until `frames` have run or the code quit; realTime paces them to FrameTime.</summary>
+		public static void Run(int frames, bool realTime = false)
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			for (int i = 1; i <= frames && !s_HasQuit; i++)
+			{
+				Frame();
+				if (!realTime) continue;
+				int wait = (int)(i * FrameTime * 1000 - clock.ElapsedMilliseconds);
+				if (wait > 0) System.Threading.Thread.Sleep(wait);
+			}
+		}
+
+		/// <summary>Runs `seconds` of game time.</summary>
+		public static void RunSeconds(float seconds, bool realTime = false) { Run(Mathf.CeilToInt(seconds / FrameTime - 1e-4f), realTime); }
+
+		/// <summary>Runs frames until the condition holds (checked before each frame) or maxFrames ran; returns it.</summary>
+		public static bool RunUntil(Func<bool> condition, int maxFrames, bool realTime = false)
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			for (int i = 1; i <= maxFrames && !s_HasQuit; i++)
+			{
+				if (condition()) return true;
+				Frame();
+				int wait = realTime ? (int)(i * FrameTime * 1000 - clock.ElapsedMilliseconds) : 0;
+				if (wait > 0) System.Threading.Thread.Sleep(wait);
+			}
+			return condition();
+		}
+
+		/// <summary>Destroys every object (with OnDisable/OnDestroy) and clears time, coroutines, invokes and loads.</summary>
+		public static void Reset()
+		{
+			DestroyAll();
+			s_Objects.Clear();
+			s_Behaviours.Clear();
+			s_Coroutines.Clear();
+			s_Invokes.Clear();
+			s_DestroyQueue.Clear();
+			s_Loads.Clear();
+			s_LevelIndex.Clear();
+			s_Suppressed.Clear();
+			s_Suppress = 0;
+			s_Time = s_FixedTime = 0;
+			s_FixedSteps = 0;
+			Time.s_Time = Time.s_FixedTime = 0f;
+			Time.s_FrameCount = 0;
+			QuitRequested = s_HasQuit = false;
+			LoggedExceptions.Clear();
+		}
+
+		/// <summary>Creates a scene object: a GameObject with these components, each unassigned serialized reference
+		/// filled with a blank placeholder (placeholder components on new child GameObjects), null arrays and lists
+		/// with empty ones. Awake/OnEnable run once it is built, or at the end of the load when made in SceneLoader.</summary>
+		public static GameObject CreateSceneObject(string name, params Type[] components)
+		{
+			s_Suppress++;
+			try
+			{
+				GameObject go = new GameObject(name);
+				foreach (Type t in components) go.AddComponent(t);
+				FillPlaceholders(go, 0, new List<Type>());
+				return go;
+			}
+			finally { EndSuppress(); }
+		}
+		public static T CreateSceneObject<T>(string name) where T : Component { return CreateSceneObject(name, typeof(T)).GetComponent<T>(); }
+
+		// ---- objects ----
+
+		internal static void Register(GameObject go)
+		{
+			s_Objects.Add(go);
+			if (s_Suppress > 0) s_Suppressed.Add(go);
+		}
+		internal static void Register(Component c)
+		{
+			if (c is MonoBehaviour b) s_Behaviours.Add(b);
+		}
+
+		static void EndSuppress()
+		{
+			if (--s_Suppress > 0) return;
+			GameObject[] built = s_Suppressed.ToArray();
+			s_Suppressed.Clear();
+			foreach (GameObject go in built) if (!go.m_Destroyed) RefreshTree(go);
+		}
+
+		internal static void RefreshTree(GameObject go)
+		{
+			foreach (Component c in go.m_Components.ToArray()) RefreshComponent(c);
+			foreach (Transform child in go.transform.m_Children.ToArray()) RefreshTree(child.m_GameObject);
+		}
+
+		// Awake the first time the object is active; OnEnable/OnDisable as it becomes live or not; leaving an
+		// active hierarchy stops the coroutines.
+		internal static void RefreshComponent(Component c)
+		{
+			if (c.m_Destroyed || c.m_GameObject == null) return;
+			if (s_Suppress > 0) { s_Suppressed.Add(c.m_GameObject); return; }
+			MonoBehaviour b = c as MonoBehaviour;
+			if (!c.m_GameObject.activeInHierarchy)
+			{
+				if (c.m_OnEnabled) { c.m_OnEnabled = false; if (b != null) Send(b, "OnDisable"); }
+				if (b != null) StopCoroutines(b, null);
+				return;
+			}
+			if (!c.m_Awoken)
+			{
+				c.m_Awoken = true;
+				if (b != null) Send(b, "Awake");
+				if (c.m_Destroyed || !c.m_GameObject.activeInHierarchy) return;
+			}
+			bool live = !(c is Behaviour) || ((Behaviour)c).m_Enabled;
+			if (live == c.m_OnEnabled) return;
+			c.m_OnEnabled = live;
+			if (b != null) Send(b, live ? "OnEnable" : "OnDisable");
+		}
+
+		internal static void QueueDestroy(Object obj, float t) { s_DestroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
+
+		internal static void DestroyNow(Object obj)
+		{
+			if (obj.m_Destroyed) return;
+			if (obj is GameObject go) DestroyGameObject(go);
+			else if (obj is Transform) Debug.LogError("Destroying the transform component is not allowed.");
+			else if (obj is Component c) { DestroyComponent(c); c.m_GameObject.m_Components.Remove(c); }
+			else obj.m_Destroyed = true;
+		}
+
+		static void DestroyGameObject(GameObject go)
+		{
+			if (go.m_Destroyed || go.m_Destroying) return;
+			go.m_Destroying = true;
+			foreach (Component c in go.m_Components.ToArray()) DestroyComponent(c);
+			foreach (Transform child in go.transform.m_Children.ToArray()) DestroyGameObject(child.m_GameObject);
+			Transform parent = go.transform.m_Parent;
+			if (parent != null) parent.m_Children.Remove(go.transform);
+			go.m_Destroyed = true;
+		}
+
+		static void DestroyComponent(Component c)
+		{
+			if (c.m_Destroyed) return;
+			if (c is MonoBehaviour b)
+			{
+				if (c.m_OnEnabled) { c.m_OnEnabled = false; Send(b, "OnDisable"); }
+				if (c.m_Awoken) Send(b, "OnDestroy");
+				StopCoroutines(b, null);
+				CancelInvoke(b, null);
+			}
+			c.m_Destroyed = true;
+		}
+
+		static void DestroyAll()
+		{
+			foreach (GameObject go in s_Objects.ToArray())
+				if (!go.m_Destroyed && go.transform.m_Parent == null) DestroyGameObject(go);
+		}
+
+		internal static List<Object> FindObjects(Type type)
+		{
+			List<Object> found = new List<Object>();
+			foreach (GameObject go in s_Objects.ToArray())
+			{
+				if (go.m_Destroyed || !go.activeInHierarchy) continue;
+				if (type.IsInstanceOfType(go)) found.Add(go);
+				foreach (Component c in go.m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) found.Add(c);
+			}
+			return found;
+		}
+
+		// A component class by name, the game's assembly (Assembly-CSharp) first.
+		internal static Type FindType(string name)
+		{
+			if (s_Types.TryGetValue(name, out Type found)) return found;
+			IEnumerable<Assembly> assemblies = AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a.GetName().Name == "Assembly-CSharp" ? 0 : 1);
+			foreach (Assembly a in assemblies)
+			{
+				Type[] types;
+				try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+				found = types.FirstOrDefault(t => (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t));
+				if (found != null) break;
+			}
+			return s_Types[name] = found;
+		}
+
+		// ---- Instantiate ----
+
+		internal static Object Clone(Object original)
+		{
+			if (!(original is GameObject) && !(original is Component))
+			{
+				Object copy = original.CloneAsset();
+				copy.name = original.name + "(Clone)";
+				return copy;
+			}
+			GameObject src = original as GameObject ?? ((Component)original).gameObject;
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			s_Suppress++;
+			try
+			{
+				GameObject root = CloneTree(src, null, map);
+				root.transform.localPosition = src.transform.position;
+				root.transform.localRotation = src.transform.rotation;
+				foreach (KeyValuePair<Object, Object> pair in map.ToArray())
+					if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
+				root.name = src.name + "(Clone)";
+			}
+			finally { EndSuppress(); }
+			return map[original];
+		}
+
+		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
+		{
+			GameObject dst = new GameObject(src.name) { layer = src.layer };
+			dst.m_ActiveSelf = src.m_ActiveSelf;
+			map[src] = dst;
+			map[src.transform] = dst.transform;
+			if (parent != null) dst.transform.SetParent(parent, false);
+			dst.transform.localPosition = src.transform.localPosition;
+			dst.transform.localRotation = src.transform.localRotation;
+			dst.transform.localScale = src.transform.localScale;
+			foreach (Component c in src.m_Components)
+			{
+				if (c is Transform || c.m_Destroyed) continue;
+				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				dst.Attach(copy);
+				map[c] = copy;
+			}
+			foreach (Transform child in src.transform.m_Children) CloneTree(child.m_GameObject, dst.transform, map);
+			return dst;
+		}
+
+		// The serialized fields (all fields of the engine's own components), references into the copied
+		// hierarchy pointing at the copies.
+		static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
+		{
+			if (src is Behaviour sb) ((Behaviour)dst).m_Enabled = sb.m_Enabled;
+			bool engine = src.GetType().Assembly == s_Engine;
+			foreach (FieldInfo f in Fields(src.GetType(), !engine))
+				if (engine || IsSerializable(f.FieldType)) f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
+		}
+
+		static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
+		{
+			if (value == null || value is string || value.GetType().IsValueType) return value;
+			if (value is Object o) return map.TryGetValue(o, out Object copy) ? copy : o;
+			Type t = value.GetType();
+			if (value is Array a)
+			{
+				Array arr = Array.CreateInstance(t.GetElementType(), a.Length);
+				for (int i = 0; i < a.Length; i++) arr.SetValue(CopyValue(a.GetValue(i), map, depth), i);
+				return arr;
+			}
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				IList list = (IList)Activator.CreateInstance(t);
+				foreach (object item in (IList)value) list.Add(CopyValue(item, map, depth));
+				return list;
+			}
+			if ((t.Attributes & TypeAttributes.Serializable) == 0 || t.Assembly == s_Engine || depth >= 7) return value;
+			object obj = RuntimeHelpers.GetUninitializedObject(t);
+			foreach (FieldInfo f in Fields(t, true))
+				f.SetValue(obj, IsSerializable(f.FieldType) ? CopyValue(f.GetValue(value), map, depth + 1) : f.GetValue(value));
+			return obj;
+		}
+
+		static bool IsSerializable(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.Assembly == s_Engine) return true;
+			if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializable(t.GetElementType());
+			if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && IsSerializable(t.GetGenericArguments()[0]);
+			return (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Delegate).IsAssignableFrom(t) && !t.IsAbstract;
+		}
+
+		// The instance fields a type declares below the engine's base classes: only the serialized ones
+		// (public, or [SerializeField]; not readonly or [NonSerialized]) when `serializedOnly`.
+		static FieldInfo[] Fields(Type type, bool serializedOnly)
+		{
+			if (serializedOnly && s_Fields.TryGetValue(type, out FieldInfo[] cached)) return cached;
+			List<FieldInfo> list = new List<FieldInfo>();
+			for (Type t = type; t != null && t != typeof(object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(InstanceMembers))
+					if (!serializedOnly || (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))))
+						list.Add(f);
+			FieldInfo[] fields = list.ToArray();
+			if (serializedOnly) s_Fields[type] = fields;
+			return fields;
+		}
+
+		// ---- placeholders for scene objects ----
+
+		static void FillPlaceholders(GameObject go, int depth, List<Type> chain)
+		{
+			foreach (Component c in go.m_Components.ToArray())
+			{
+				if (c is Transform) continue;
+				chain.Add(c.GetType());
+				foreach (FieldInfo f in Fields(c.GetType(), true))
+				{
+					Type ft = f.FieldType;
+					object value = f.GetValue(c);
+					if (ft.IsArray && value == null) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && value == null) f.SetValue(c, Activator.CreateInstance(ft));
+					else if (typeof(Object).IsAssignableFrom(ft) && (Object)value == null && depth < PlaceholderDepth && !chain.Contains(ft))
+					{
+						Object p = Placeholder(ft, f.Name, c.transform, depth + 1, chain);
+						if (p != null) f.SetValue(c, p);
+					}
+				}
+				chain.RemoveAt(chain.Count - 1);
+			}
+		}
+
+		static Object Placeholder(Type type, string name, Transform parent, int depth, List<Type> chain)
+		{
+			if (type.IsAbstract || type == typeof(Object)) return null;
+			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			{
+				GameObject go = new GameObject(name);
+				go.transform.SetParent(parent, false);
+				if (type == typeof(GameObject)) return go;
+				Component c = type == typeof(Transform) ? go.transform : go.AddComponent(type);
+				FillPlaceholders(go, depth, chain);
+				return c;
+			}
+			if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+			Object asset = (Object)Activator.CreateInstance(type, true);
+			asset.name = name;
+			return asset;
+		}
+
+		// ---- messages ----
+
+		// Methods of that name with at most one parameter, declared by the script's classes, most derived first.
+		static MethodInfo[] Methods(Type type, string name)
+		{
+			if (s_Methods.TryGetValue((type, name), out MethodInfo[] found)) return found;
+			List<MethodInfo> list = new List<MethodInfo>();
+			for (Type t = type; t != null && t.Assembly != s_Engine; t = t.BaseType)
+				foreach (MethodInfo m in t.GetMethods(InstanceMembers))
+					if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1) list.Add(m);
+			return s_Methods[(type, name)] = list.ToArray();
+		}
+
+		internal static object CallMethod(MonoBehaviour target, string name, object value, bool hasValue, out bool found)
+		{
+			MethodInfo[] methods = Methods(target.GetType(), name);
+			found = methods.Length > 0;
+			if (!found) return null;
+			MethodInfo method = null;
+			if (hasValue && value != null)
+				method = methods.FirstOrDefault(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(value));
+			method = method ?? methods.FirstOrDefault(m => m.GetParameters().Length == 0) ?? methods[0];
+			object[] args = null;
+			ParameterInfo[] ps = method.GetParameters();
+			if (ps.Length == 1)
+			{
+				Type pt = ps[0].ParameterType;
+				args = new[] { value ?? (ps[0].HasDefaultValue ? ps[0].DefaultValue : pt.IsValueType ? Activator.CreateInstance(pt) : null) };
+			}
+			try { return method.Invoke(target, args); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+			catch (Exception e) { Debug.LogException(e); }
+			return null;
+		}
+
+		// A message: the method by name, started as a coroutine when it is one.
+		static bool Send(MonoBehaviour target, string name, object value = null, bool hasValue = false)
+		{
+			object result = CallMethod(target, name, value, hasValue, out bool found);
+			if (result is IEnumerator routine) StartCoroutine(target, routine, null);
+			return found;
+		}
+
+		// Messages reach the scripts of active objects only.
+		internal static bool SendMessage(GameObject go, string name, object value)
+		{
+			bool received = false;
+			if (!go.activeInHierarchy) return false;
+			foreach (Component c in go.m_Components.ToArray())
+				if (c is MonoBehaviour b && !b.m_Destroyed) received |= Send(b, name, value, true);
+			return received;
+		}
+
+		static void CallAll(string name)
+		{
+			foreach (MonoBehaviour b in s_Behaviours.ToArray())
+				if (!b.m_Destroyed && b.m_OnEnabled && b.m_Started && Methods(b.GetType(), name).Length > 0) Send(b, name);
+		}
+
+		static void RunStarts()
+		{
+			for (bool again = true; again; )
+			{
+				again = false;
+				foreach (MonoBehaviour b in s_Behaviours.ToArray())
+				{
+					if (b.m_Destroyed || !b.m_OnEnabled || b.m_Started) continue;
+					b.m_Started = again = true;
+					Send(b, "Start");
+				}
+			}
+		}
+
+		// ---- scenes and quitting ----
+
+		internal static AsyncOperation RequestLoad(string name, bool additive)
+		{
+			AsyncOperation op = new AsyncOperation { m_Level = name, m_Additive = additive };
+			s_Loads.Add(op);
+			return op;
+		}
+
+		internal static void RequestQuit() { QuitRequested = true; }
+
+		// A load is ready (progress 0.9) a frame after it was asked for, and done when activation is allowed.
+		static void ProcessLoads()
+		{
+			foreach (AsyncOperation op in s_Loads.ToArray())
+			{
+				if (op.m_Progress < 0.9f) op.m_Progress = 0.9f;
+				if (!op.allowSceneActivation) continue;
+				s_Loads.Remove(op);
+				LoadScene(op.m_Level, op.m_Additive);
+				op.m_Progress = 1f;
+			}
+		}
+
+		static void LoadScene(string name, bool additive)
+		{
+			if (!additive)
+				foreach (GameObject go in s_Objects.ToArray())
+					if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_DontDestroy) DestroyGameObject(go);
+			if (!s_LevelIndex.TryGetValue(name, out int level)) s_LevelIndex[name] = level = s_LevelIndex.Count;
+			s_Suppress++;
+			try { SceneLoader?.Invoke(name); }
+			catch (Exception e) { Debug.LogException(e); }
+			finally { EndSuppress(); }
+			foreach (MonoBehaviour b in s_Behaviours.ToArray())
+				if (!b.m_Destroyed && b.gameObject.activeInHierarchy) Send(b, "OnLevelWasLoaded", level, true);
+		}
+
+		// ---- coroutines ----
+
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		{
+			if (routine == null) return null;
+			if (!owner.gameObject.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				return null;
+			}
+			Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine, m_Name = name };
+			co.m_Stack.Push(routine);
+			s_Coroutines.Add(co);
+			Step(co);
+			return co;
+		}
+
+		// Runs the coroutine to its next yield; a yielded IEnumerator runs nested, a finished Coroutine goes on at once.
+		static void Step(Coroutine co)
+		{
+			if (co.m_Running) return;
+			co.m_Running = true;
+			try
+			{
+				while (!co.m_Done)
+				{
+					IEnumerator top = co.m_Stack.Peek();
+					bool more;
+					try { more = top.MoveNext(); }
+					catch (Exception e) { Debug.LogException(e); Finish(co); break; }
+					if (co.m_Done) break;
+					if (!more)
+					{
+						co.m_Stack.Pop();
+						if (co.m_Stack.Count == 0) { Finish(co); break; }
+						continue;
+					}
+					object wait = top.Current;
+					if (wait is IEnumerator nested) { co.m_Stack.Push(nested); continue; }
+					if (wait is Coroutine c && c.m_Done) continue;
+					co.m_Wait = wait;
+					co.m_WaitFrame = Time.frameCount;
+					co.m_WaitFixedStep = s_FixedSteps;
+					if (wait is WaitForSeconds w) co.m_WaitUntil = Time.time + w.m_Seconds;
+					break;
+				}
+			}
+			finally { co.m_Running = false; }
+		}
+
+		static void Finish(Coroutine co)
+		{
+			co.m_Done = true;
+			foreach (Coroutine waiting in s_Coroutines.ToArray())
+				if (waiting.m_Wait == co && !waiting.m_Done && !waiting.m_Owner.m_Destroyed && waiting.m_Owner.gameObject.activeInHierarchy) Step(waiting);
+		}
+
+		static bool ReadyAfterUpdate(Coroutine co)
+		{
+			object wait = co.m_Wait;
+			if (wait is WaitForFixedUpdate || wait is WaitForEndOfFrame || Time.frameCount <= co.m_WaitFrame) return false;
+			if (wait is WaitForSeconds) return Time.time + 1e-5f >= co.m_WaitUntil;
+			if (wait is Coroutine c) return c.m_Done;
+			if (wait is WWW www) return www.isDone;
+			if (wait is AsyncOperation op) return op.isDone;
+			return true;
+		}
+
+		static void ResumeCoroutines(Func<Coroutine, bool> ready)
+		{
+			foreach (Coroutine co in s_Coroutines.ToArray())
+			{
+				if (co.m_Done || co.m_Running) continue;
+				if (co.m_Owner.m_Destroyed || !co.m_Owner.gameObject.activeInHierarchy) { co.m_Done = true; continue; }
+				if (ready(co)) Step(co);
+			}
+			s_Coroutines.RemoveAll(co => co.m_Done);
+		}
+
+		// key: null for all of the owner's, a name (coroutines started by name), an IEnumerator or a Coroutine.
+		internal static void StopCoroutines(MonoBehaviour owner, object key)
+		{
+			foreach (Coroutine co in s_Coroutines)
+				if (co.m_Owner == (object)owner && (key == null || key.Equals(co.m_Name) || key == co.m_Routine || key == co))
+					co.m_Done = true;
+		}
+
+		// ---- Invoke ----
+
+		internal static void AddInvoke(MonoBehaviour owner, string name, float time, float repeat)
+		{
+			s_Invokes.Add(new Invocation { Owner = owner, Name = name, Time = Time.time + time, Repeat = repeat });
+		}
+
+		internal static void CancelInvoke(MonoBehaviour owner, string name)
+		{
+			s_Invokes.RemoveAll(i => i.Owner == (object)owner && (name == null || i.Name == name));
+		}
+
+		internal static bool IsInvoking(MonoBehaviour owner, string name)
+		{
+			return s_Invokes.Exists(i => i.Owner == (object)owner && (name == null || i.Name == name));
+		}
+
+		static void RunInvokes()
+		{
+			foreach (Invocation inv in s_Invokes.ToArray())
+			{
+				if (!s_Invokes.Contains(inv) || inv.Time > Time.time + 1e-5f) continue;
+				if (inv.Repeat < 0f) s_Invokes.Remove(inv);
+				else inv.Time += inv.Repeat;
+				if (inv.Owner.m_Destroyed) continue;
+				CallMethod(inv.Owner, inv.Name, null, false, out bool found);
+				if (!found) Debug.LogError("Trying to Invoke method: " + inv.Owner.GetType().Name + "." + inv.Name + " couldn't be called.");
+			}
+		}
+	}
+}
