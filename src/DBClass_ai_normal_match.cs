@@ -2,7 +2,8 @@ using System.IO;
 using System.Collections.Generic;
 
 /// <summary>
-/// Match record keyed by match_id. Write emits 49 little-endian int32 values and two
+/// Match record keyed by match_id. Write emits 49 little-endian 4-byte values (all int32 but the
+/// float match_time_boost) and two
 /// length-prefixed strings, so each record is 196 bytes plus the strings. A three-character ASCII
 /// string takes 4 bytes: one length byte, then the characters.
 /// </summary>
@@ -132,7 +133,7 @@ match_goal_reward_lv = br.ReadInt32(),
 match_goal_reward = br.ReadInt32(),
 match_item_id = br.ReadInt32(),
 match_open = br.ReadInt32(),
-match_time_boost = br.ReadInt32(),
+match_time_boost = br.ReadSingle(),
 match_number = br.ReadInt32(),
 match_req_bp = br.ReadInt32(),
 match_hero_lv = br.ReadInt32(),
@@ -212,7 +213,7 @@ match_goal_reward_lv = br.ReadInt32(),
 match_goal_reward = br.ReadInt32(),
 match_item_id = br.ReadInt32(),
 match_open = br.ReadInt32(),
-match_time_boost = br.ReadInt32(),
+match_time_boost = br.ReadSingle(),
 match_number = br.ReadInt32(),
 match_req_bp = br.ReadInt32(),
 match_hero_lv = br.ReadInt32(),
@@ -287,7 +288,7 @@ match_goal_reward_lv = br.ReadInt32(),
 match_goal_reward = br.ReadInt32(),
 match_item_id = br.ReadInt32(),
 match_open = br.ReadInt32(),
-match_time_boost = br.ReadInt32(),
+match_time_boost = br.ReadSingle(),
 match_number = br.ReadInt32(),
 match_req_bp = br.ReadInt32(),
 match_hero_lv = br.ReadInt32(),
@@ -444,7 +445,7 @@ public class C2MatchA : C2Match
 		temp.match_goal_reward = br.ReadInt32();
 		temp.match_item_id = br.ReadInt32();
 		temp.match_open = br.ReadInt32();
-		temp.match_time_boost = br.ReadInt32();
+		temp.match_time_boost = br.ReadSingle();
 		temp.match_number = br.ReadInt32();
 		temp.match_req_bp = br.ReadInt32();
 		// match_hero_lv and match_hero are skipped, so in this layout match_player_exp directly
@@ -595,7 +596,7 @@ public class C2MatchB : C2Match
 		temp.match_goal_reward = br.ReadInt32();
 		temp.match_item_id = br.ReadInt32();
 		temp.match_open = br.ReadInt32();
-		temp.match_time_boost = br.ReadInt32();
+		temp.match_time_boost = br.ReadSingle();
 		temp.match_number = br.ReadInt32();
 		temp.match_req_bp = br.ReadInt32();
 		temp.match_player_exp = br.ReadInt32();

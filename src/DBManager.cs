@@ -2341,9 +2341,10 @@ public class DBManager : SingletonBehaviour<DBManager> {
             MethodInfo methodInfo = type.GetMethod("Read");
 
             using (BinaryReader binary = new BinaryReader(ms)) {
-                // Rows are read until the stream is exhausted. T must have a public static
-                // Read(BinaryReader), found by reflection, that consumes exactly one row.
-                while (binary.PeekChar() != -1) {
+                // Rows are read until the stream is exhausted (by position: PeekChar decodes the
+                // row's bytes as UTF-8 and throws on some of them on .NET). T must have a public
+                // static Read(BinaryReader), found by reflection, that consumes exactly one row.
+                while (binary.BaseStream.Position < binary.BaseStream.Length) {
                     outList.Add((T)methodInfo.Invoke(null, new object[] { binary }));
                 
                 }
@@ -2392,7 +2393,7 @@ public class DBManager : SingletonBehaviour<DBManager> {
             MethodInfo methodInfo = type.GetMethod("Read");
 
             using (BinaryReader binary = new BinaryReader(ms)) {
-                while (binary.PeekChar() != -1) {
+                while (binary.BaseStream.Position < binary.BaseStream.Length) {
                     T data = (T)methodInfo.Invoke(null, new object[] { binary });
                     outDic.Add(data.Key, data);
                 }
@@ -2428,7 +2429,7 @@ public class DBManager : SingletonBehaviour<DBManager> {
 
         using (BinaryReader binary = new BinaryReader(ms))
         {
-            while (binary.PeekChar() != -1)
+            while (binary.BaseStream.Position < binary.BaseStream.Length)
             {
                 outList.Add((T)methodInfo.Invoke(null, new object[] { binary }));
             }
@@ -2453,7 +2454,7 @@ public class DBManager : SingletonBehaviour<DBManager> {
         MethodInfo methodInfo = type.GetMethod("Read");
 
         using (BinaryReader binary = new BinaryReader(ms)) {
-            while (binary.PeekChar() != -1) {
+            while (binary.BaseStream.Position < binary.BaseStream.Length) {
                 T data = (T)methodInfo.Invoke(null, new object[] { binary });
                 outDic.Add(data.Key, data);
             }
