@@ -1,7 +1,7 @@
 // Makes the shipped tables again from src/Resources/DB/jp/*.xml with the game's own converter:
 // DBManager.AllLoadResourceXml in CREATE_AND_LOAD mode (each record's Write) writes them under
-// Application.dataPath/DB/jp/Bin; they are copied as jp_<Name>.scab to <patch>/ver1/DB, and the patch
-// lists (PatchLiveJP.xml, PatchReviewJP.xml) are written with the MD5 of every file under <patch>/ver1.
+// Application.dataPath/DB/jp/Bin; they are copied as jp_<Name>.scab to <patch>/ver1.001/DB, and the patch
+// lists (PatchLiveJP.xml, PatchReviewJP.xml) are written with the MD5 of every file under <patch>/ver1.001.
 // Usage: MakeTables <patch folder, e.g. data/patch/Android/JP>
 using System.IO;
 using System.Text;
@@ -9,6 +9,9 @@ using UnityEngine;
 
 public static class MakeTables
 {
+	// The patch version; the game keeps three decimals of it (UpdatePatchManager.SendLocalSavePatchVersion).
+	const string Version = "1.001";
+
 	public static void Main(string[] args)
 	{
 		string patchDir = Path.GetFullPath(args[0]);
@@ -18,7 +21,7 @@ public static class MakeTables
 		}
 		DBManager.Instance.AllLoadResourceXml(eBinaryLoad.CREATE_AND_LOAD);
 
-		string dbDir = Path.Combine(patchDir, "ver1", "DB");
+		string dbDir = Path.Combine(patchDir, "ver" + Version, "DB");
 		Directory.CreateDirectory(dbDir);
 		foreach (string file in Directory.GetFiles(binDir, "*.scab")) {
 			string name = Path.GetFileName(file);
@@ -26,12 +29,12 @@ public static class MakeTables
 		}
 
 		StringBuilder list = new StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<PatchFiles>\n");
-		foreach (string dir in Directory.GetDirectories(Path.Combine(patchDir, "ver1"))) {
+		foreach (string dir in Directory.GetDirectories(Path.Combine(patchDir, "ver" + Version))) {
 			string[] files = Directory.GetFiles(dir, "*.scab");
 			System.Array.Sort(files, System.StringComparer.Ordinal);
 			foreach (string file in files) {
-				list.AppendFormat("\t<PatchFile BundleVersion=\"\" Version=\"1\" Path=\"{0}\" FileName=\"{1}\" HashValue=\"{2}\" />\n",
-					Path.GetFileName(dir), Path.GetFileNameWithoutExtension(file), Util.GetMD5Value(File.ReadAllBytes(file)));
+				list.AppendFormat("\t<PatchFile BundleVersion=\"\" Version=\"{0}\" Path=\"{1}\" FileName=\"{2}\" HashValue=\"{3}\" />\n",
+					Version, Path.GetFileName(dir), Path.GetFileNameWithoutExtension(file), Util.GetMD5Value(File.ReadAllBytes(file)));
 			}
 		}
 		list.Append("</PatchFiles>\n");

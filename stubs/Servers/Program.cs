@@ -1,0 +1,76 @@
+// Stands in for the game's servers on this machine (they are not rebuilt): starts the game server, the
+// chat server and the patch/geo-ip web server on loopback and runs until stopped. The host names the
+// client uses reach 127.0.0.1 through /etc/hosts (hosts.sh beside this file).
+// Usage: Servers [--game-port 16230] [--chat-port 9700] [--http-port 80] [--data data/patch]
+//                [--nickname NAME ("" = a new account, asked for one)] [--country JP]
+using System;
+using System.Threading;
+
+namespace Servers
+{
+	public class Settings
+	{
+		public int GamePort = 16230;
+		public int ChatPort = 9700;
+		public int HttpPort = 80;
+		public string DataDir = "data/patch";
+		public string NickName = "Player";
+		public string Country = "JP";
+
+		public static Settings Parse(string[] args)
+		{
+			Settings s = new Settings();
+			for (int i = 0; i + 1 < args.Length; i += 2)
+			{
+				switch (args[i])
+				{
+				case "--game-port": s.GamePort = int.Parse(args[i + 1]); break;
+				case "--chat-port": s.ChatPort = int.Parse(args[i + 1]); break;
+				case "--http-port": s.HttpPort = int.Parse(args[i + 1]); break;
+				case "--data": s.DataDir = args[i + 1]; break;
+				case "--nickname": s.NickName = args[i + 1]; break;
+				case "--country": s.Country = args[i + 1]; break;
+				default: throw new ArgumentException("unknown option " + args[i]);
+				}
+			}
+			return s;
+		}
+	}
+
+	public class LoopbackServers : IDisposable
+	{
+		public GameServer Game, Chat;
+		public PatchServer Patch;
+
+		public static LoopbackServers Start(Settings settings)
+		{
+			LoopbackServers servers = new LoopbackServers
+			{
+				Game = new GameServer(settings, settings.GamePort, false),
+				Chat = new GameServer(settings, settings.ChatPort, true),
+				Patch = new PatchServer(settings)
+			};
+			servers.Game.Start();
+			servers.Chat.Start();
+			servers.Patch.Start();
+			return servers;
+		}
+
+		public void Dispose()
+		{
+			Game.Stop();
+			Chat.Stop();
+			Patch.Stop();
+		}
+
+		static void Main(string[] args)
+		{
+			Settings settings = Settings.Parse(args);
+			using (LoopbackServers servers = Start(settings))
+			{
+				Console.WriteLine("game :{0}, chat :{1}, http :{2} (data {3})", settings.GamePort, settings.ChatPort, servers.Patch.Port, settings.DataDir);
+				Thread.Sleep(Timeout.Infinite);
+			}
+		}
+	}
+}

@@ -1,0 +1,21 @@
+// The device back key (issue 8): AppBackButtonManager and the popups that register with it.
+using UnityEngine;
+using Xunit;
+
+public class BackButtonTests
+{
+	[Fact]
+	public void BackClosesTheLastPopupShownThenTheOneBelow()
+	{
+		PlayerLoop.Reset();
+		MsgBoxPatPatHelp help = PlayerLoop.CreateSceneObject<MsgBoxPatPatHelp>("MsgBoxPatPatHelp");
+		DefiniteInfoPopup info = PlayerLoop.CreateSceneObject<DefiniteInfoPopup>("DefiniteInfoPopup");
+
+		AppBackButtonManager.Instance.ExecuteBack();	// what Update does on the back key
+		Assert.False(info.gameObject.activeSelf);
+		Assert.True(help.gameObject.activeSelf);
+
+		AppBackButtonManager.Instance.ExecuteBack();
+		Assert.False(help.gameObject.activeSelf);
+	}
+}

@@ -1,0 +1,25 @@
+// The sponsor and mission managers (issue 8): SponsorManager filled by the server's message and read
+// back by the main menu.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MissionTests
+{
+	[Fact]
+	public void ChainMissionsArriveSortedAndLightTheRewardBadge()
+	{
+		PlayerLoop.Reset();
+		NetworkManager net = TestNet.Offline();
+		Singleton<SponsorManager>.Instance.SMissionList.Clear();
+		MainMenus menus = PlayerLoop.CreateSceneObject<MainMenus>("MainMenus");
+
+		// Received (2), in progress (0), reward to collect (1).
+		TestNet.Receive(net, new SC_ChainMissionList { chain_mission_count = 3 },
+			new BasicChainMission { mission_id = 3, status = 2 }, new BasicChainMission { mission_id = 7 }, new BasicChainMission { mission_id = 5, status = 1 });
+		menus.SetEnableNewMissionReward();
+
+		Assert.Equal(new[] { 5, 7, 3 }, Singleton<SponsorManager>.Instance.CMissionList.Select(m => m.mission_id));
+		Assert.True(menus.m_ParentNewMissionReward.gameObject.activeSelf);
+	}
+}
