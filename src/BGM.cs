@@ -3,4 +3,6 @@
 /// </summary>
 public class BGM
 {
+	// Name of the music clip.
+	public string ID { get; set; }
 }

@@ -3,4 +3,6 @@
 /// </summary>
 public class Background
 {
+	// Name of the picture.
+	public string ID { get; set; }
 }

@@ -94,4 +94,9 @@ public class ClubMatchWeatherSelectPopup : MonoBehaviour {
 		// Disabling runs OnDisable, which submits any changed weather.
 		gameObject.SetActive(false);
 	}
+
+	public void AppBackButtonClick()
+	{
+		OnClickClose();
+	}
 }

@@ -65,6 +65,14 @@ public class GachaScenePanel : MonoBehaviour
 	public void Start()
 	{
 		RefrshData();
+
+		// A draw made by a manager's skill (GachaBySkill) is shown here once the screen is up.
+		Singleton<MsgOverScenesManager>.Instance.PopAllMsg(gameObject);
+	}
+
+	void GachaBySkill(SC_Gacha msg)
+	{
+		OnRecvGacha(msg);
 	}
 
 	/// <summary>

@@ -131,6 +131,25 @@ public class MenuMain : MonoBehaviour
 		{
 			MsgBoxManager.Instance.MsgBoxFP.Open();
 		}
+
+		// What other scenes left for the main page (OpenBuyCashPage, CheckInventory, ...).
+		Singleton<MsgOverScenesManager>.Instance.PopAllMsg(gameObject);
+	}
+
+	/// <summary>
+	/// Left by the battle result: shows the storage box if the cards are over the limit.
+	/// </summary>
+	void CheckInventory()
+	{
+		MsgBoxManager.Instance.MsgBoxLodgeLimitOver.Open();
+	}
+
+	/// <summary>
+	/// Left by the battle result when a powerful enemy appeared: opens the room creation for it.
+	/// </summary>
+	void StartAllStarMatchCreate()
+	{
+		AllStarRoomPanelExt.OpenForCreateRoomSafe(AllStarRoomPanel, Singleton<FlagManager>.Instance.PowerfulEnemyMatchID, Singleton<FlagManager>.Instance.RaidLevel, Singleton<FlagManager>.Instance.IsEntryHero);
 	}
 
 	#region Pages

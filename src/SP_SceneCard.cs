@@ -7,6 +7,7 @@ using UnityEngine;
 /// </summary>
 public class SP_SceneCard : SP_Common
 {
+	public UITexture TexCard;
 	public UISprite SprCardBlack;
 
 	public SceneCard m_SceneCardData;

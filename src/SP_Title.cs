@@ -3,4 +3,6 @@
 /// </summary>
 public class SP_Title : SP_Common
 {
+	public UILabel LabelMainTitle;
+	public UILabel LabelSubTitle;
 }

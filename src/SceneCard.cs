@@ -4,4 +4,5 @@
 public class SceneCard
 {
 	public int ID { get; set; }
+	public eSE_SCENECARD_POS Pos { get; set; }
 }
