@@ -3,7 +3,6 @@
 // replies. Needs the host names on 127.0.0.1 (stubs/Servers/hosts.sh) and the ports free.
 using System;
 using System.IO;
-using System.Reflection;
 using Servers;
 using UnityEngine;
 using Xunit;
@@ -26,7 +25,7 @@ public class NetworkLoginTests
 			SingletonBehaviour<DRATADEXHubManager>.Instance.GuestLogin(() => hubDone = true, false);
 			Assert.True(PlayerLoop.RunUntil(() => hubDone, 10));
 
-			NetworkManager net = WithMsgBoxes();
+			NetworkManager net = SingletonBehaviour<NetworkManager>.Instance;
 			// As LoginManager.OnClickGuest joins.
 			net.IsActivated = true;
 			Singleton<OptionManager>.Instance.Initialize();
@@ -41,20 +40,5 @@ public class NetworkLoginTests
 			Assert.Equal("Tester", SingletonBehaviour<PlayerAssetManager>.Instance.NickName);
 			net.Disconnect(false);
 		}
-	}
-
-	// NetworkManager.Start makes its error and retry boxes from prefabs Resources doesn't hold here
-	// (TestNet.Offline gives its spinner): the same components, closed, are handed over.
-	static NetworkManager WithMsgBoxes()
-	{
-		NetworkManager net = TestNet.Offline();
-		MsgBoxYNBehaviour error = PlayerLoop.CreateSceneObject<MsgBoxYNBehaviour>("NetworkMsgBox");
-		MsgBoxNetworkRetry retry = PlayerLoop.CreateSceneObject<MsgBoxNetworkRetry>("NetworkMsgBoxRetry");
-		error.gameObject.SetActive(false);
-		retry.gameObject.SetActive(false);
-		BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-		typeof(NetworkManager).GetField("m_ExceptionMsgBox", flags).SetValue(net, error);
-		typeof(NetworkManager).GetField("m_RetryMsgBox", flags).SetValue(net, retry);
-		return net;
 	}
 }

@@ -1,5 +1,5 @@
-// What the tests need of the game's NetworkManager with no server: the wait spinner its Start would
-// make from a prefab that Resources doesn't hold, a server message put through its own receive path
+// What the tests need of the game's NetworkManager with no server (its Start makes its wait spinner and
+// message boxes from the prefabs in Resources): a server message put through its own receive path
 // (ProcMsgs: framing, the handler found by name, attached records read from RecvBuf), and the
 // requests it holds back (m_WaitLoginMsgs) while it is not connected.
 using System;
@@ -15,10 +15,7 @@ static class TestNet
 	public static NetworkManager Offline()
 	{
 		NetworkManager net = SingletonBehaviour<NetworkManager>.Instance;
-		GameObject spin = new GameObject("NetworkWaitPanel");
-		spin.SetActive(false);
-		typeof(NetworkManager).GetField("m_WaitUIObj", Private).SetValue(net, spin);
-		typeof(NetworkManager).GetProperty("IsStarted").SetValue(net, true);
+		PlayerLoop.Run(1);	// its Start
 		return net;
 	}
 

@@ -1,6 +1,7 @@
 // Stands in for UnityEngine.AssetBundle: a bundle made from bytes (empty bytes make none, as bad data
-// does in Unity). The engine's bundle format isn't rebuilt; the bundle's main asset is a TextAsset
-// holding the bytes.
+// does in Unity). The engine's bundle format isn't rebuilt: missing art is shipped as a blank
+// placeholder's text (PlayerLoop.LoadPlaceholder: a GameObject with the components it names, e.g. a
+// UIAtlas, or an AudioClip / Texture2D), which is then the main asset; other bytes give a TextAsset.
 namespace UnityEngine
 {
 	public class AssetBundle : Object
@@ -22,7 +23,7 @@ namespace UnityEngine
 			get
 			{
 				if (m_Destroyed) return null;
-				return m_MainAsset ?? (m_MainAsset = new TextAsset(m_Bytes) { name = name });
+				return m_MainAsset ?? (m_MainAsset = PlayerLoop.LoadPlaceholder(name, m_Bytes) ?? new TextAsset(m_Bytes) { name = name });
 			}
 		}
 		public void Unload(bool unloadAllLoadedObjects)

@@ -11,6 +11,7 @@ namespace UnityEngine
 		internal bool m_ActiveSelf = true;
 		internal bool m_DontDestroy;
 		internal bool m_Destroying;
+		internal bool m_Asset;
 		Transform m_Transform;
 
 		public GameObject() : this("New Game Object") {}

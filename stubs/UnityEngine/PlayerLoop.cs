@@ -11,6 +11,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text;
 #pragma warning disable SYSLIB0050 // [Serializable] / [NonSerialized] are how Unity marks what it serializes
 
 namespace UnityEngine
@@ -41,7 +42,7 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo[]> s_Methods = new Dictionary<(Type, string), MethodInfo[]>();
 		static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
 		static double s_Time, s_FixedTime;
-		static int s_FixedSteps, s_Suppress;
+		static int s_FixedSteps, s_Suppress, s_Asset;
 		static bool s_HasQuit;
 
 		class Invocation
@@ -138,7 +139,7 @@ namespace UnityEngine
 			s_Loads.Clear();
 			s_LevelIndex.Clear();
 			s_Suppressed.Clear();
-			s_Suppress = 0;
+			s_Suppress = s_Asset = 0;
 			s_Time = s_FixedTime = 0;
 			s_FixedSteps = 0;
 			Time.s_Time = Time.s_FixedTime = 0f;
@@ -166,14 +167,16 @@ namespace UnityEngine
 
 		// ---- objects ----
 
+		// Objects built as assets (LoadPlaceholder) stay out of the scene.
 		internal static void Register(GameObject go)
 		{
+			if (s_Asset > 0) { go.m_Asset = true; return; }
 			s_Objects.Add(go);
 			if (s_Suppress > 0) s_Suppressed.Add(go);
 		}
 		internal static void Register(Component c)
 		{
-			if (c is MonoBehaviour b) s_Behaviours.Add(b);
+			if (c is MonoBehaviour b && !c.m_GameObject.m_Asset) s_Behaviours.Add(b);
 		}
 
 		static void EndSuppress()
@@ -194,7 +197,7 @@ namespace UnityEngine
 		// active hierarchy stops the coroutines.
 		internal static void RefreshComponent(Component c)
 		{
-			if (c.m_Destroyed || c.m_GameObject == null) return;
+			if (c.m_Destroyed || c.m_GameObject == null || c.m_GameObject.m_Asset) return;
 			if (s_Suppress > 0) { s_Suppressed.Add(c.m_GameObject); return; }
 			MonoBehaviour b = c as MonoBehaviour;
 			if (!c.m_GameObject.activeInHierarchy)
@@ -400,6 +403,13 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					object value = f.GetValue(c);
 					if (ft.IsArray && value == null) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()) && depth < PlaceholderDepth && !chain.Contains(ft.GetElementType()))
+					{
+						// A sized array the script made (new Transform[3]): each empty slot is an unassigned reference too.
+						Array slots = (Array)value;
+						for (int i = 0; i < slots.Length; i++)
+							if ((Object)slots.GetValue(i) == null) slots.SetValue(Placeholder(ft.GetElementType(), f.Name + i, c.transform, depth + 1, chain), i);
+					}
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && value == null) f.SetValue(c, Activator.CreateInstance(ft));
 					else if (typeof(Object).IsAssignableFrom(ft) && (Object)value == null && depth < PlaceholderDepth && !chain.Contains(ft))
 					{
@@ -427,6 +437,56 @@ namespace UnityEngine
 			Object asset = (Object)Activator.CreateInstance(type, true);
 			asset.name = name;
 			return asset;
+		}
+
+		// ---- blank placeholder assets (prefabs, art in bundles) ----
+
+		/// <summary>A blank placeholder asset described by a short text: one line naming an engine asset type
+		/// (AudioClip, Texture2D) gives that asset; else the first line names the components of a GameObject,
+		/// a line "field: components" puts components on the object in that serialized field, and "inactive" on
+		/// a line makes that object start inactive. The GameObject, its other references blank placeholders,
+		/// is an asset outside the scene (no Awake or Update, not found, left by scene loads) until Instantiate
+		/// copies it into the scene. Null when the bytes are no such text.</summary>
+		internal static Object LoadPlaceholder(string name, byte[] bytes)
+		{
+			if (bytes.Length > 1024) return null;
+			string[] lines = Encoding.UTF8.GetString(bytes).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+			if (lines.Length == 0) return null;
+			Type asset = lines.Length == 1 ? s_Engine.GetType("UnityEngine." + lines[0]) : null;
+			if (asset != null && typeof(Object).IsAssignableFrom(asset) && asset != typeof(GameObject) && !typeof(Component).IsAssignableFrom(asset))
+			{
+				Object o = (Object)Activator.CreateInstance(asset, true);
+				o.name = name;
+				return o;
+			}
+			var parts = new List<(string Field, Type[] Types, bool Inactive)>();
+			for (int i = 0; i < lines.Length; i++)
+			{
+				string[] field = i == 0 ? new[] { "", lines[0] } : lines[i].Split(':', 2);
+				if (field.Length < 2) return null;
+				string[] words = field[1].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				Type[] types = words.Where(w => w != "inactive").Select(FindType).ToArray();
+				if (types.Contains(null)) return null;
+				parts.Add((field[0].Trim(), types, words.Contains("inactive")));
+			}
+			s_Asset++;
+			try
+			{
+				GameObject go = CreateSceneObject(name, parts[0].Types);
+				go.m_ActiveSelf = !parts[0].Inactive;
+				foreach (var part in parts.Skip(1))
+				{
+					FieldInfo f = null;
+					Component owner = go.m_Components.First(c => (f = c.GetType().GetField(part.Field, InstanceMembers & ~BindingFlags.DeclaredOnly)) != null);
+					object value = f.GetValue(owner);
+					GameObject target = value as GameObject ?? ((Component)value).gameObject;
+					foreach (Type t in part.Types) target.AddComponent(t);
+					target.m_ActiveSelf = !part.Inactive;
+					FillPlaceholders(target, 1, new List<Type>());
+				}
+				return go;
+			}
+			finally { s_Asset--; }
 		}
 
 		// ---- messages ----

@@ -1,6 +1,7 @@
 // Stands in for UnityEngine.Resources: assets read from the Resources folder beside the program
 // (AppContext.BaseDirectory/Resources), by path without extension. .xml/.txt/.bytes files load as
-// TextAsset; nothing there gives null, as in Unity.
+// TextAsset; a .prefab file is a blank placeholder's text (PlayerLoop.LoadPlaceholder: the components of
+// a GameObject outside the scene); nothing there gives null, as in Unity.
 using System;
 using System.IO;
 
@@ -19,6 +20,8 @@ namespace UnityEngine
 				if (File.Exists(basePath + ext) && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
 					return new TextAsset(File.ReadAllBytes(basePath + ext)) { name = Path.GetFileName(path) };
 			}
+			if (File.Exists(basePath + ".prefab") && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
+				return PlayerLoop.LoadPlaceholder(Path.GetFileName(path), File.ReadAllBytes(basePath + ".prefab"));
 			return null;
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { m_Progress = 1f }; }

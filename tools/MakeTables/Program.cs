@@ -1,7 +1,8 @@
 // Makes the shipped tables again from src/Resources/DB/jp/*.xml with the game's own converter:
 // DBManager.AllLoadResourceXml in CREATE_AND_LOAD mode (each record's Write) writes them under
 // Application.dataPath/DB/jp/Bin; they are copied as jp_<Name>.scab to <patch>/ver1.001/DB, and the patch
-// lists (PatchLiveJP.xml, PatchReviewJP.xml) are written with the MD5 of every file under <patch>/ver1.001.
+// lists (PatchLiveJP.xml, PatchReviewJP.xml) are written with the MD5 of every file under <patch>/ver1.001
+// (with the blank placeholder bundles kept there: Atlas/*.scab, Sound/*.scab).
 // Usage: MakeTables <patch folder, e.g. data/patch/Android/JP>
 using System.IO;
 using System.Text;
@@ -29,7 +30,10 @@ public static class MakeTables
 		}
 
 		StringBuilder list = new StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<PatchFiles>\n");
-		foreach (string dir in Directory.GetDirectories(Path.Combine(patchDir, "ver" + Version))) {
+		// Every folder's files: the tables and the blank placeholder bundles shipped beside them (Atlas, Sound).
+		string[] dirs = Directory.GetDirectories(Path.Combine(patchDir, "ver" + Version));
+		System.Array.Sort(dirs, System.StringComparer.Ordinal);
+		foreach (string dir in dirs) {
 			string[] files = Directory.GetFiles(dir, "*.scab");
 			System.Array.Sort(files, System.StringComparer.Ordinal);
 			foreach (string file in files) {
