@@ -195,7 +195,7 @@ public class BattleInfo : Singleton< BattleInfo>
 
     public byte GetRewardType(int GoalIndex)
     {
-        if (GoalIndex - 1 > m_arRewardType.Length)
+        if (GoalIndex > m_arRewardType.Length - 1)
         {
             return m_arRewardType[m_arRewardType.Length - 1];
         }
@@ -203,7 +203,7 @@ public class BattleInfo : Singleton< BattleInfo>
     }
     public int GetRewardID(int GoalIndex)
     {
-        if (GoalIndex - 1 > m_arRewardID.Length)
+        if (GoalIndex > m_arRewardID.Length - 1)
         {
             return (int)m_arRewardID[m_arRewardID.Length - 1];
         }
@@ -227,7 +227,7 @@ public class BattleInfo : Singleton< BattleInfo>
     }
     public byte GetRewardPlusType(int GoalIndex)
     {
-        if (GoalIndex - 1 > m_arRewardPlusType.Length)
+        if (GoalIndex > m_arRewardPlusType.Length - 1)
         {
             return m_arRewardPlusType[m_arRewardPlusType.Length - 1];
         }
@@ -244,7 +244,7 @@ public class BattleInfo : Singleton< BattleInfo>
             return 0;
         }
 
-        if (GoalIndex - 1 > m_arRewardIsNew.Length)
+        if (GoalIndex > m_arRewardIsNew.Length - 1)
         {
             return m_arRewardIsNew[m_arRewardIsNew.Length - 1];
         }
@@ -253,7 +253,7 @@ public class BattleInfo : Singleton< BattleInfo>
 
     public byte GetRewardGetType(int GoalIndex)
     {
-        if (GoalIndex - 1 > m_arRewardGetType.Length)
+        if (GoalIndex > m_arRewardGetType.Length - 1)
         {
             return m_arRewardGetType[m_arRewardGetType.Length - 1];
         }
@@ -262,7 +262,7 @@ public class BattleInfo : Singleton< BattleInfo>
 
     public byte GetRewardClover(int Index)
     {
-        if (Index - 1 > m_arClover.Length)
+        if (Index > m_arClover.Length - 1)
         {
             return m_arClover[m_arClover.Length - 1];
         }

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A sprite animation that plays once while enabled: Reset plays it from the first frame; after the
-/// last frame it disables itself and calls OnFinished. With no frames it is over at once.
+/// A sprite animation that plays once while enabled: Reset shows it and plays it from the first frame;
+/// after the last frame it disables itself and calls OnFinished. With no frames it is over at once.
 /// </summary>
 public class UISpriteAnimationInstant : UISpriteAnimation
 {
@@ -25,6 +25,7 @@ public class UISpriteAnimationInstant : UISpriteAnimation
 
 	public override void Reset()
 	{
+		gameObject.SetActive(true);
 		base.Reset();
 		enabled = true;
 	}

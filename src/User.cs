@@ -286,7 +286,8 @@ public class User
 	#region Every tick
 
 	/// <summary>
-	/// Dead cards count down to their return; a card that returns gets its HP back.
+	/// Dead cards count down to their return; a card that returns gets its HP back. The others'
+	/// skill gauges fill by one tick (MaxSkillATB counts the cool time in ticks).
 	/// </summary>
 	public void IncCardsHPByATBTick()
 	{
@@ -294,6 +295,8 @@ public class User
 		{
 			if (!card.IsAlive())
 				card.ProcRebirth();
+			else
+				card.SkillATB++;
 		}
 	}
 

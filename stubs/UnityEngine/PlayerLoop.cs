@@ -443,8 +443,10 @@ namespace UnityEngine
 
 		/// <summary>A blank placeholder asset described by a short text: one line naming an engine asset type
 		/// (AudioClip, Texture2D) gives that asset; else the first line names the components of a GameObject,
-		/// a line "field: components" puts components on the object in that serialized field, and "inactive" on
-		/// a line makes that object start inactive. The GameObject, its other references blank placeholders,
+		/// a line "field: components" puts components on the object in that serialized field (its only element
+		/// for a list or array; with no such field, on the child at that path), "member=value" after a component
+		/// sets that field or property of it (enabled=false), and "inactive" on a line makes that object start
+		/// inactive. The GameObject, its other references blank placeholders,
 		/// is an asset outside the scene (no Awake or Update, not found, left by scene loads) until Instantiate
 		/// copies it into the scene. Null when the bytes are no such text.</summary>
 		internal static Object LoadPlaceholder(string name, byte[] bytes)
@@ -459,34 +461,73 @@ namespace UnityEngine
 				o.name = name;
 				return o;
 			}
-			var parts = new List<(string Field, Type[] Types, bool Inactive)>();
+			var parts = new List<(string Field, Type[] Types, bool Inactive, string[] Words)>();
 			for (int i = 0; i < lines.Length; i++)
 			{
 				string[] field = i == 0 ? new[] { "", lines[0] } : lines[i].Split(':', 2);
 				if (field.Length < 2) return null;
 				string[] words = field[1].Split(' ', StringSplitOptions.RemoveEmptyEntries);
-				Type[] types = words.Where(w => w != "inactive").Select(FindType).ToArray();
+				Type[] types = words.Where(w => w != "inactive" && !w.Contains('=')).Select(FindType).ToArray();
 				if (types.Contains(null)) return null;
-				parts.Add((field[0].Trim(), types, words.Contains("inactive")));
+				parts.Add((field[0].Trim(), types, words.Contains("inactive"), words));
 			}
 			s_Asset++;
 			try
 			{
 				GameObject go = CreateSceneObject(name, parts[0].Types);
 				go.m_ActiveSelf = !parts[0].Inactive;
+				SetMembers(go, parts[0].Words);
 				foreach (var part in parts.Skip(1))
 				{
 					FieldInfo f = null;
-					Component owner = go.m_Components.First(c => (f = c.GetType().GetField(part.Field, InstanceMembers & ~BindingFlags.DeclaredOnly)) != null);
-					object value = f.GetValue(owner);
-					GameObject target = value as GameObject ?? ((Component)value).gameObject;
+					Component owner = go.m_Components.FirstOrDefault(c => (f = c.GetType().GetField(part.Field, InstanceMembers & ~BindingFlags.DeclaredOnly)) != null);
+					object value = owner == null ? null : f.GetValue(owner);
+					IList list = value as IList;
+					GameObject target = owner == null ? Child(go.transform, part.Field) : list != null ? new GameObject(part.Field) : value as GameObject ?? ((Component)value).gameObject;
 					foreach (Type t in part.Types) target.AddComponent(t);
+					if (list != null)
+					{
+						// A list or array field: the object is its only element.
+						target.transform.SetParent(go.transform, false);
+						Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+						object item = element == typeof(GameObject) ? target : (object)target.GetComponent(element);
+						if (f.FieldType.IsArray) { Array one = Array.CreateInstance(element, 1); one.SetValue(item, 0); f.SetValue(owner, one); }
+						else list.Add(item);
+					}
 					target.m_ActiveSelf = !part.Inactive;
 					FillPlaceholders(target, 1, new List<Type>());
+					SetMembers(target, part.Words);
 				}
 				return go;
 			}
 			finally { s_Asset--; }
+		}
+
+		// "member=value" words set a field or property of the component named before them.
+		static void SetMembers(GameObject go, string[] words)
+		{
+			Component c = null;
+			foreach (string word in words)
+			{
+				string[] kv = word.Split('=', 2);
+				if (kv.Length == 1) { Type t = FindType(word); if (t != null) c = go.GetComponent(t); continue; }
+				FieldInfo f = c.GetType().GetField(kv[0], InstanceMembers & ~BindingFlags.DeclaredOnly);
+				PropertyInfo p = f == null ? c.GetType().GetProperty(kv[0]) : null;
+				Type type = f != null ? f.FieldType : p.PropertyType;
+				object value = Convert.ChangeType(kv[1], type, System.Globalization.CultureInfo.InvariantCulture);
+				if (f != null) f.SetValue(c, value); else p.SetValue(c, value);
+			}
+		}
+
+		static GameObject Child(Transform parent, string path)
+		{
+			foreach (string name in path.Split('/'))
+			{
+				Transform next = parent.Find(name);
+				if (next == null) (next = new GameObject(name).transform).SetParent(parent, false);
+				parent = next;
+			}
+			return parent.m_GameObject;
 		}
 
 		// ---- messages ----
