@@ -310,7 +310,7 @@ public class ManagementManager : Singleton<ManagementManager>
 
 	/// <summary>
 	/// Expects main entries in the first half and sub entries in the second, each ordered by
-	/// position starting at CT. Example: 6 entries give CT, CT+1 and CT+2, with main from 0..2 and
+	/// position starting at SP. Example: 6 entries give SP, TR and CT, with main from 0..2 and
 	/// sub from 3..5. With an odd length the last entry is ignored.
 	/// </summary>
 	public void FromServerData(ref Manager[] managerList)
@@ -318,7 +318,7 @@ public class ManagementManager : Singleton<ManagementManager>
 		int listSlotCount = (managerList.Length) / 2;
 		for(int i = 0; i < listSlotCount; ++i)
 		{
-			eChPosition pos = (eChPosition)(eChPosition.CT + i);
+			eChPosition pos = (eChPosition)(eChPosition.SP + i);
 			SetSlot(pos, eManagerType.MAIN, managerList[i].manager_card_handle, managerList[i].remain_cooltime);
 			SetSlot(pos, eManagerType.SUB, managerList[i + listSlotCount].manager_card_handle, managerList[i + listSlotCount].remain_cooltime);
 		}
@@ -327,7 +327,7 @@ public class ManagementManager : Singleton<ManagementManager>
 	/// <summary>
 	/// Main handles fill [0, n) and sub handles fill [n, 2n), in enum order. Example: with 3
 	/// manager positions the sub handle of the second position lands at index 4. FromServerData
-	/// reads this layout back only if the manager positions are consecutive from CT.
+	/// reads this layout back.
 	/// </summary>
 	public void ToServerData(out long[] outManagerHandleList)
 	{
