@@ -2805,7 +2805,7 @@ public class BattleSkillManager : MonoBehaviour
     {
         for (int i = 0; i < retEffectValues.Length; i++)
         {
-            retEffectValues[i] = NumValCalculator.CalcSkillEffectValue(SkillData, 0, CardLevel, SkillLevel);
+            retEffectValues[i] = NumValCalculator.CalcSkillEffectValue(SkillData, i, CardLevel, SkillLevel);
         }
     }
 

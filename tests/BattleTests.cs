@@ -1,6 +1,6 @@
 // The battle (issue 9): a match played by the game's own state machine (BattleSceneManager), play
 // manager and AI on the shipped tables, from the kick-off to the result it reports; and rules the
-// match rests on: the skill gauge per tick, the goal rewards, the instant effects that chain its steps.
+// match rests on: the skill gauge per tick, the skill effect values, the goal rewards, the instant effects that chain its steps.
 using System.Collections;
 using System.Linq;
 using UnityEngine;
@@ -42,6 +42,19 @@ public class BattleTests : System.IDisposable
 		Assert.False(card.IsValidSkillATB());
 		user.IncCardsHPByATBTick();
 		Assert.True(card.IsValidSkillATB());
+	}
+
+	[Fact]
+	public void EachSkillEffectGetsItsOwnValueForTheBattleLog()
+	{
+		PlayerLoop.Reset();
+		BattleSkillManager skills = PlayerLoop.CreateSceneObject<BattleSkillManager>("BattleSkillManager");
+		Skill skill = new Skill { Sk_Effect_Value1 = 10, Sk_Effect_Value2 = 20, Sk_Level_Growth2 = 1 };
+		float[] values = new float[skill.SkEffectInfoList.Length];
+
+		skills.GetSkillEffectValues(skill, ref values, 1, 3);
+
+		Assert.Equal(new[] { 10f, 22f, 0f, 0f, 0f }, values);
 	}
 
 	[Fact]
