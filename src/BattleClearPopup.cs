@@ -192,8 +192,7 @@ public class BattleClearPopup : MonoBehaviour
 		{
 			bPlusMark = (Singleton<ColosseumManager>.Instance.CompleteMsg.exp_plus & 4) != 0;
 		}
-
-		if (Singleton<BattleInfo>.Instance.m_eContentType == eCONTENT.COLOSSEUM &&
+		else if (Singleton<BattleInfo>.Instance.m_eContentType == eCONTENT.COLOSSEUM &&
 			Singleton<BattleInfo>.Instance.m_eChapterType == eCHAPTER.COLOSSEUMEXT)
 		{
 			if (buffType == 1)

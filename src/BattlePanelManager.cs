@@ -528,8 +528,8 @@ public class BattlePanelManager : MonoBehaviour
     TweenScale BallScale = m_ParentBallShootBall.GetComponent<TweenScale>();
     BallScale.from = new Vector3(fScale, fScale, 1f);
     BallScale.to = new Vector3(fScaleTarget, fScaleTarget, 1f);
-    ShootBallMove.Play(true);
-    ShootBallMove.Reset();
+    BallScale.Play(true);
+    BallScale.Reset();
 
     // The success and fail effects are placed 20 units above the ball's landing point. Initialize
     // resets this to zero, so those effects sit at the origin unless this method ran first.

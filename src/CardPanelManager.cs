@@ -842,7 +842,7 @@ public class CardPanelManager : MonoBehaviour {
 		// 있다면 가장 앞으로 순서
 		if(A.IsLinePushCard()) return -1;
 		// Precedence, highest first: a line-push card, then higher Priority, then GK, then the
-		// smaller ActionSpeed value.
+		// higher ActionSpeed value.
 		if(B.IsLinePushCard()) return 1;
 		if(A.IsLinePushCard() && B.IsLinePushCard()) return 0; // A, B 가 모두 linePush card 일 경우는 없겠지만.
 
@@ -858,8 +858,8 @@ public class CardPanelManager : MonoBehaviour {
 		if(B.IsGK) return 1;
 		
 		// 행동 속도가 빠를수록 앞으로 순서
-		if(ASpead < BSpead) return -1;
-		if(ASpead > BSpead) return 1;
+		if(ASpead > BSpead) return -1;
+		if(ASpead < BSpead) return 1;
 		
 		return 0;
 	}

@@ -26,8 +26,8 @@ public class CashPriceManager : Singleton<CashPriceManager>
 		get
 		{
 			return (!IsPackagePopupOpened && ((OneYearPackageID != 0 && OneYearPackageRemainCnt > 0) 
-				|| (DailyPackageID != 0 && DailyPackageRemainCnt > 0) || (BonusPackageID != 0 && BonusPackageRemainCnt > 0) || (MonthlyPackageID != 0 && MonthlyPackageRemainCnt > 0)))
-				|| (ReleasePackageID != 0 && ReleasePackageRemainCnt > 0);
+				|| (DailyPackageID != 0 && DailyPackageRemainCnt > 0) || (BonusPackageID != 0 && BonusPackageRemainCnt > 0) || (MonthlyPackageID != 0 && MonthlyPackageRemainCnt > 0)
+				|| (ReleasePackageID != 0 && ReleasePackageRemainCnt > 0)));
 		}
 	}
 

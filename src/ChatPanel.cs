@@ -696,7 +696,7 @@ public class ChatPanel : MonoBehaviour
 
     void OnRecv_SC_Club_Item_Use_Megaphone(SC_Club_Item_Use_Megaphone msg)
     {
-        SingletonBehaviour<NetworkManager>.Instance.RegMsgReceiver(MSG_COMMAND.SC_CLUB_ITEM_USE_MEGAPHONE, this);
+        SingletonBehaviour<NetworkManager>.Instance.DeregMsgReceiver(MSG_COMMAND.SC_CLUB_ITEM_USE_MEGAPHONE, this);
         
         if (GetNotice() != null)
         {
@@ -736,7 +736,7 @@ public class ChatPanel : MonoBehaviour
 
     void OnRecv_SC_Club_Item_Use(SC_Club_Item_Use msg)
     {
-        SingletonBehaviour<NetworkManager>.Instance.RegMsgReceiver(MSG_COMMAND.SC_CLUB_ITEM_USE, this);
+        SingletonBehaviour<NetworkManager>.Instance.DeregMsgReceiver(MSG_COMMAND.SC_CLUB_ITEM_USE, this);
 
         if (GetNotice() != null)
         {

@@ -341,7 +341,7 @@ public class ClubBoardPanel : MonoBehaviour {
 		// limit is 30.
 		if (newOrder.Count > MATCH_CNT)
 		{
-			newOrder.RemoveRange(MATCH_CNT - 1, newOrder.Count - MATCH_CNT);
+			newOrder.RemoveRange(MATCH_CNT, newOrder.Count - MATCH_CNT);
 		}
 		
 		// update data

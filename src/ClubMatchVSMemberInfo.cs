@@ -81,7 +81,7 @@ public class ClubMatchVSMemberInfo : MonoBehaviour {
 				}
 			}
 
-			int rank = myClub.club_rank;
+			int rank = myClub.clubpvp_rank;
 			SetClubRanking(rank);
 		}
 	}

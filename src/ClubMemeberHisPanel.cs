@@ -579,7 +579,7 @@ public class ClubMemeberHisPanel : MonoBehaviour
 		int maxCnt = m_ContentCnt+10;
 		if(contents.Count>maxCnt)
 		{
-			contents.RemoveRange(maxCnt-1, contents.Count-maxCnt);
+			contents.RemoveRange(maxCnt, contents.Count-maxCnt);
 		}
 		
 		m_ClubHistoryContents.Clear();

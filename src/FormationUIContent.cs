@@ -107,8 +107,8 @@ public class FormationUIContent : CardListUIContent
 			if(m_IsStarted == false)
 			{
 				Start();
-				m_LockIcon.gameObject.SetActive( value );
 			}
+			m_LockIcon.gameObject.SetActive( value );
 		}
 	}
 

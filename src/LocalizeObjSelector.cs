@@ -90,8 +90,8 @@ public class LocalizeObjSelector : UIWidget
 			case eLanguage.en:		ShowObject(enObj);			break;
 			case eLanguage.fr:		ShowObject(frObj);			break;
 			case eLanguage.de:		ShowObject(deObj);			break;
-			// ja, es, pt and ru all show the English object.
-			case eLanguage.ja:		ShowObject(enObj);			break;
+			case eLanguage.ja:		ShowObject(jaObj);			break;
+			// es, pt and ru show the English object.
 			case eLanguage.es:		ShowObject(enObj);			break;
 			case eLanguage.pt:		ShowObject(enObj);			break;
 			case eLanguage.ru:		ShowObject(enObj);			break;

@@ -64,7 +64,7 @@ public class PackageListItem_Beginner : PackageListItem
 	/// <summary>
 	/// Polls once per fixed update and stops the first time UpdateEndTime returns true.
 	/// </summary>
-	protected virtual IEnumerator UpdateEndTimeRoutine()
+	protected override IEnumerator UpdateEndTimeRoutine()
 	{
 		for (; ; )
 		{

@@ -7,7 +7,7 @@ public class BackButtonTests
 	[Fact]
 	public void BackClosesTheLastPopupShownThenTheOneBelow()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		MsgBoxPatPatHelp help = PlayerLoop.CreateSceneObject<MsgBoxPatPatHelp>("MsgBoxPatPatHelp");
 		DefiniteInfoPopup info = PlayerLoop.CreateSceneObject<DefiniteInfoPopup>("DefiniteInfoPopup");
 

@@ -13,7 +13,7 @@ public class BattleTests : System.IDisposable
 	[Fact]
 	public void AutoPlayedMatchReportsTheResultOfItsScore()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		// The special chapter allows auto play; the player left it on.
 		PlayerPrefs.SetInt("AutoAI_SPECIAL", 1);
 		NetworkManager net = BattleScene.Start(eCONTENT.SPECIAL, eCHAPTER.SPECIAL, 301, 40101);
@@ -47,7 +47,7 @@ public class BattleTests : System.IDisposable
 	[Fact]
 	public void EachSkillEffectGetsItsOwnValueForTheBattleLog()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		BattleSkillManager skills = PlayerLoop.CreateSceneObject<BattleSkillManager>("BattleSkillManager");
 		Skill skill = new Skill { Sk_Effect_Value1 = 10, Sk_Effect_Value2 = 20, Sk_Level_Growth2 = 1 };
 		float[] values = new float[skill.SkEffectInfoList.Length];
@@ -69,7 +69,7 @@ public class BattleTests : System.IDisposable
 	[Fact]
 	public void InstantEffectShowsWhenPlayedAndReportsItsEnd()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		UISpriteAnimationInstant effect = PlayerLoop.CreateSceneObject<UISpriteAnimationInstant>("Effect");
 		effect.gameObject.SetActive(false);
 		bool finished = false;

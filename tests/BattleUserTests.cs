@@ -8,7 +8,7 @@ public class BattleUserTests
 	[Fact]
 	public void MatchPointsComeFromTheSidesThreeBestCards()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		BattlePlayManager play = PlayerLoop.CreateSceneObject<BattlePlayManager>("BattlePlayManager");
 		play.SetMatchMaxPoint(1000);
 		ArrayList cards = new ArrayList();

@@ -31,7 +31,7 @@ public class DataTests : IDisposable
 	// own XML reader (as CheckServerInfo does) and its hashes handed to ResourceDownLoadManager.
 	static DBManager PlaceTables()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		foreach (string file in Directory.GetFiles(Path.Combine(Patch, "Android/JP"), "jp_*.scab", SearchOption.AllDirectories))
 			NGUITools.Save(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
 		InfoXmlDBHandler<PatchFile> patchList = new InfoXmlDBHandler<PatchFile>();

@@ -9,7 +9,7 @@ public class MainPageTests
 	[Fact]
 	public void ShowCollectionLoadsItsSubSceneAndBackClosesIt()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		List<string> loaded = new List<string>();
 		PlayerLoop.SceneLoader = name => { loaded.Add(name); if (name == "collection") PlayerLoop.CreateSceneObject<SubScene_Collection>(name); };
 		SubSceneManager subScenes = PlayerLoop.CreateSceneObject<SubSceneManager>("SubSceneManager");
@@ -31,7 +31,7 @@ public class MainPageTests
 	[Fact]
 	public void HomePageShowsTheHeroineOfTheDefaultCard()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		MenuMain menu = PlayerLoop.CreateSceneObject<MenuMain>("MenuMain");
 		foreach (string name in new[] { "MAN", "WOMAN", "EVENT" })
 			new GameObject(name).transform.parent = menu.centerMenuCharacter.transform;

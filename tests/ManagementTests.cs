@@ -7,7 +7,7 @@ public class ManagementTests
 	[Fact]
 	public void ServerManagersLandInTheirPositionsAndGoBackInTheSameOrder()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		NetworkManager net = TestNet.Offline();
 		InvenCard scouter = new InvenCard { Handle = 7001 };
 		Singleton<Inventory>.Instance.AddCard(scouter);
@@ -21,6 +21,5 @@ public class ManagementTests
 		long[] sent;
 		Singleton<ManagementManager>.Instance.ToServerData(out sent);
 		Assert.Equal(scouter.Handle, sent[2]);
-		Singleton<Inventory>.Instance.RemoveCard(scouter.Handle);
 	}
 }

@@ -9,7 +9,7 @@ public class MissionTests
 	[Fact]
 	public void ChainMissionsArriveSortedAndLightTheRewardBadge()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		NetworkManager net = TestNet.Offline();
 		Singleton<SponsorManager>.Instance.SMissionList.Clear();
 		MainMenus menus = PlayerLoop.CreateSceneObject<MainMenus>("MainMenus");

@@ -12,7 +12,7 @@ public class NetworkLoginTests
 	[Fact]
 	public void GuestLoginCompletes()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		string data = Path.Combine(AppContext.BaseDirectory, "../../../../data/patch");
 		using (LoopbackServers.Start(new Settings { DataDir = data, NickName = "Tester" }))
 		{

@@ -7,7 +7,7 @@ public class NguiTests
 	[Fact]
 	public void SparkEffectEndsWhenItsScaleTweenFinishes()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		SparkEffect spark = PlayerLoop.CreateSceneObject<SparkEffect>("SparkEffect");
 		spark.m_TwScale.to = new Vector3(2f, 2f, 2f);
 		spark.m_TwScale.duration = 0.5f;
@@ -28,7 +28,7 @@ public class NguiTests
 	[Fact]
 	public void MultiButtonBoxRunsTheClickedButtonsAction()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		MsgBoxMultiBtnBahviour box = PlayerLoop.CreateSceneObject<MsgBoxMultiBtnBahviour>("MsgBoxMultiBtn");
 		for (int i = 0; i < 2; i++)
 		{

@@ -9,7 +9,7 @@ public class PurchaseTests
 	[Fact]
 	public void PurchaseEndsUnpaidAndCancelsTheServerTransaction()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		NetworkManager net = TestNet.Offline();
 		C2SInAppPurchaseManager shop = SingletonBehaviour<C2SInAppPurchaseManager>.Instance;
 		PlayerLoop.Run(1);	// Start: the store is chosen and its products asked for

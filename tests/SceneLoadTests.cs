@@ -9,7 +9,7 @@ public class SceneLoadTests
 	[Fact]
 	public void LoadScene_goes_through_the_loading_scene_to_the_target()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		List<string> loaded = new List<string>();
 		PlayerLoop.SceneLoader = name => loaded.Add(name);
 

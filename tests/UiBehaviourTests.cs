@@ -7,7 +7,7 @@ public class UiBehaviourTests
 	[Fact]
 	public void HeatWaveBackgroundPlaysItsTweensInTurnAndLoops()
 	{
-		PlayerLoop.Reset();
+		TestGame.Reset();
 		GameObject root = new GameObject("BattleWeatherEffHOT");
 		root.SetActive(false);
 		BattleWeatherEffHOT hot = root.AddComponent<BattleWeatherEffHOT>();

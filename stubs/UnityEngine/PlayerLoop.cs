@@ -253,10 +253,12 @@ namespace UnityEngine
 			c.m_Destroyed = true;
 		}
 
+		// Objects made while others are torn down (a singleton asked for in OnDisable) go too.
 		static void DestroyAll()
 		{
-			foreach (GameObject go in s_Objects.ToArray())
-				if (!go.m_Destroyed && go.transform.m_Parent == null) DestroyGameObject(go);
+			for (int pass = 0; pass < 10 && s_Objects.Exists(go => !go.m_Destroyed); pass++)
+				foreach (GameObject go in s_Objects.ToArray())
+					if (!go.m_Destroyed && go.transform.m_Parent == null) DestroyGameObject(go);
 		}
 
 		internal static List<Object> FindObjects(Type type)

@@ -1,0 +1,27 @@
+// The battle's effect panel (issue 9): the ball of a shot flies at the defending side and shrinks or
+// grows with it, as the panel sets it up for each shot.
+using UnityEngine;
+using Xunit;
+
+public class BattlePanelManagerTests : System.IDisposable
+{
+	public void Dispose() { System.Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null); }
+
+	[Fact]
+	public void UserShotShrinksTheBallInFlight()
+	{
+		TestGame.Reset();
+		BattleScene.Start(eCONTENT.SPECIAL, eCHAPTER.SPECIAL, 301, 40101);
+		PlayerLoop.Run(2);
+		BattlePanelManager panel = BattlePanelManager.Instance;
+		// The ball's scale tween is idle, as an earlier shot leaves it.
+		TweenScale ballScale = panel.m_ParentBallShootBall.GetComponent<TweenScale>();
+		ballScale.enabled = false;
+		BattleCard shooter = CardPanelManager.Instance.GetPlayerCardsParent(Singleton<BattleInfo>.Instance.UserPlayer).GetChild(0).GetComponent<BattleCard>();
+
+		panel.SetShootBallMove(shooter, shooter.transform.localPosition, null);
+		PlayerLoop.RunSeconds(ballScale.duration + 0.1f);
+
+		Assert.Equal(0.8f, panel.m_ParentBallShootBall.localScale.x, 3);
+	}
+}
