@@ -1123,7 +1123,7 @@ public class ChatNetworkManager : SingletonBehaviour<ChatNetworkManager>
 				SingletonBehaviour<TutorialManager>.Instance.IsProgressTutorial(eTutorialType.TRIGGER))
 				return;
 
-			if (cm.ChatType == eChatType.NORMAL && cm.ChatSystemType == eChatSystemType.GET && cm.IsMine == true)
+			if (cm.ChatType == eChatType.SYSTEM && cm.ChatSystemType == eChatSystemType.GET && cm.IsMine == true)
 				return;
 
 			var text = NGUITools.FindActive<UIAnchor>();

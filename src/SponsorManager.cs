@@ -33,12 +33,13 @@ public class SponsorManager : Singleton<SponsorManager>
 	}
 
 	/// <summary>
-	/// Replaces the stored entry with the same sponsor id.
+	/// Replaces the stored entry with the same sponsor id. It is written in place, without marking
+	/// the list changed, because NetworkManager calls this from inside a foreach over the list.
 	/// </summary>
 	public void SetSMission(BasicSponsorMission mission)
 	{
 		int idx = SMissionList.FindIndex(m => m.sponsor_id == mission.sponsor_id);
-		if (idx >= 0) SMissionList[idx] = mission;
+		if (idx >= 0) System.Runtime.InteropServices.CollectionsMarshal.AsSpan(SMissionList)[idx] = mission;
 	}
 
 	public BasicChainMission? GetCMission(int missionId)

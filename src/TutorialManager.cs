@@ -837,13 +837,13 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
         m_Match = SingletonBehaviour<DBManager>.Instance.GetGameMatch(TutorialManager.c_nMatchId);
 
         // Create Card
-        m_UserPosInvenCardList = new List<InvenCard>[(int)eChPosition.MAX];
+        m_UserPosInvenCardList = new List<InvenCard>[(int)eBATTLEPLAY_POSITION.MAX_POS];
 
         // Cards per position list: 3, 3, 3 and 1, so 10 cards before the friend. List index i maps
-        // to eChPosition i + 1, and this array needs (int)eChPosition.GK + 1 entries.
+        // to eChPosition i + 1.
         int[] arPosCardNum = new int[] { 3, 3, 3, 1 };
 
-        for (int i = 0; i <= (int)eChPosition.GK; ++i)
+        for (int i = 0; i <= (int)eBATTLEPLAY_POSITION.POS_GK; ++i)
         {
             m_UserPosInvenCardList[i] = new List<InvenCard>();
 
@@ -902,7 +902,7 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
 					newCard.isAce = true;
 				}
 
-                if (i == (int)eChPosition.GK)
+                if (i == (int)eBATTLEPLAY_POSITION.POS_GK)
                 {
                     newCard.IsGK = true;
                 }
@@ -912,7 +912,7 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
 				newCard.eFormationPos = (eBATTLEPLAY_POSITION)i;
 				newCard.eSkillEffPos = (eSKILL_EFF_POS)i;
 
-				if( i == (int)eChPosition.GK )
+				if( i == (int)eBATTLEPLAY_POSITION.POS_GK )
 				{
 					newCard.eSkillEffPos = eSKILL_EFF_POS.DF;
 				}

@@ -22,4 +22,23 @@ public class MissionTests
 		Assert.Equal(new[] { 5, 7, 3 }, Singleton<SponsorManager>.Instance.CMissionList.Select(m => m.mission_id));
 		Assert.True(menus.m_ParentNewMissionReward.gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void SponsorChangeUpdatesTheDailySponsorsMissions()
+	{
+		TestGame.Reset();
+		NetworkManager net = TestNet.Offline();
+		TestNet.Receive(net, new SC_SponsorList { daily = Sponsor(1, 0), season = Sponsor(101, 0) });
+
+		TestNet.Receive(net, new SC_SponsorChange { using_sponsor = Sponsor(1, 5) });
+
+		Assert.Equal(new[] { 5, 0 }, Singleton<SponsorManager>.Instance.SMissionList.Select(m => m.val[0]));
+	}
+
+	static BasicSponsorMission Sponsor(int id, int firstVal)
+	{
+		BasicSponsorMission m = new BasicSponsorMission { sponsor_id = id, status = new byte[18], val = new int[18] };
+		m.val[0] = firstVal;
+		return m;
+	}
 }
