@@ -11,6 +11,5 @@ public enum eChPosition
 	SP = 5,
 	TR = 6,
 	CT = 7,
-	PVP = 8,
-	MAX = 9
+	PVP = 8
 }
