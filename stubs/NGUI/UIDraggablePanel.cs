@@ -5,6 +5,7 @@
 // follow it and move it. It also remembers where it started (OriginPos) to go back there.
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIDraggablePanel : MonoBehaviour
 {
 	public delegate void OnDragFinished();
