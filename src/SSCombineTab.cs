@@ -6,18 +6,17 @@ using System.Collections.Generic;
 /// more are its materials (CS_Item_Combine). Favourite and equipped stones cannot be picked. The new
 /// stone is shown when the server answers.
 /// </summary>
-public class SSCombineTab : MonoBehaviour
+public class SSCombineTab : SSSelectTab
 {
 	public static SSCombineTab Instance { get; private set; }
 
-	public SpiritStoneListUI m_SpiritStoneListUI;
 	/// <summary>
 	/// Slot 0 shows the main stone, the others the materials.
 	/// </summary>
 	public List<SpiritStoneBehaviour> m_SlotList = new List<SpiritStoneBehaviour>();
 	public UIButton m_CombineBtn;
 
-	private List<SpiritStone> m_SelectList = new List<SpiritStone>();
+	protected override int MaxSelectCnt { get { return m_SlotList.Count; } }
 
 	void Awake()
 	{
@@ -29,69 +28,14 @@ public class SSCombineTab : MonoBehaviour
 		Instance = null;
 	}
 
-	void OnEnable()
-	{
-		m_SpiritStoneListUI.OnClickContentFunc = OnClickContent;
-		Clear();
-		if (m_SpiritStoneListUI.IsLoaded) OnRefreshFavorite();
-	}
-
-	void OnDisable()
-	{
-		Clear();
-		m_SpiritStoneListUI.UncheckAll();
-	}
-
-	/// <summary>
-	/// Stones that became favourites leave the selection.
-	/// </summary>
-	public void OnRefreshFavorite()
-	{
-		foreach (SpiritStone stone in m_SelectList.FindAll(s => s.Favorite))
-		{
-			stone.SSListRenderData.SelectNum = 0;
-			m_SelectList.Remove(stone);
-		}
-		Refresh();
-		m_SpiritStoneListUI.CheckSelectedAndFavorite();
-	}
-
-	private void Clear()
-	{
-		foreach (SpiritStone stone in m_SelectList)
-		{
-			stone.SSListRenderData.SelectNum = 0;
-		}
-		m_SelectList.Clear();
-		Refresh();
-	}
-
-	private void Refresh()
+	protected override void Refresh()
 	{
 		for (int i = 0; i < m_SlotList.Count; i++)
 		{
 			m_SlotList[i].StoneInfo = i < m_SelectList.Count ? m_SelectList[i] : null;
 		}
-		for (int i = 0; i < m_SelectList.Count; i++)
-		{
-			m_SelectList[i].SSListRenderData.SelectNum = i + 1;
-		}
+		base.Refresh();
 		m_CombineBtn.isEnabled = m_SelectList.Count >= 2;
-	}
-
-	private void OnClickContent(SpiritStoneListUIContent content)
-	{
-		SpiritStone stone = content.StoneInfo;
-		if (m_SelectList.Contains(stone))
-		{
-			m_SelectList.Remove(stone);
-			stone.SSListRenderData.SelectNum = 0;
-		}
-		else if (!content.IsUsed && m_SelectList.Count < m_SlotList.Count)
-		{
-			m_SelectList.Add(stone);
-		}
-		Refresh();
 	}
 
 	private void OnClickCombineBtn()
@@ -107,9 +51,7 @@ public class SSCombineTab : MonoBehaviour
 
 	public void OnRecvCombine(SpiritStone newStone)
 	{
-		m_SelectList.Clear();
-		m_SpiritStoneListUI.LoadFromInven(false);
-		OnRefreshFavorite();
+		ReloadList();
 		MsgBoxManager.Instance.MsgBoxReward.OpenSpiritStoneReward(newStone, "ui_item_combine_title");
 	}
 }
