@@ -9,18 +9,19 @@ using UnityEngine;
 
 static class BattleScene
 {
-	public static NetworkManager Start(eCONTENT content, eCHAPTER chapter, int chapterId, int matchId)
+	/// <summary>
+	/// The game as the first scene, LoginManager and the login leave it: the tables; the account (at
+	/// this tutorial step), cards 1001-1010 and team, as the servers' stand-in sends them.
+	/// </summary>
+	public static NetworkManager LogIn(ushort tutorial)
 	{
-		// As the first scene and LoginManager leave it before the login (the push manager starts the next frame).
+		// The push manager starts the next frame.
 		PlayerLoop.CreateSceneObject<CSoundManager>("SoundManager");
 		SingletonBehaviour<DBManager>.Instance.AllLoadResourceXml();
-		// No server: the reconnects the game tries while its messages are held find nothing.
-		System.Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "patch-cdn.example=127.0.0.1:1");
 		NetworkManager net = TestNet.Offline();
 		Singleton<OptionManager>.Instance.Initialize();
 		PlayerLoop.Run(1);
 
-		// The login's account (tutorial done), cards 1001-1010 and team, as the servers' stand-in sends them.
 		List<object> cards = new List<object>();
 		long[] handles = new long[11];
 		for (int i = 0; i < 10; i++)
@@ -29,9 +30,17 @@ static class BattleScene
 			cards.Add(new BasicCard { iHandle = i + 1, iId = 1001 + i, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iCreate_Date = i + 1 });
 		}
 		Account account = new Account { iUserHandle = 1, iMaxStamina = 31, iStamina = 31, iMaxSpirit = 11, iSpirit = 11, iGold = 10000, iHomeLv = 1,
-			iHomeMaxExp = 100, iMaxInven = 100, iMaxItemInven = 100, iCost = 105, iMaxFriend = 21, iTutorial = (ushort)TutorialManager.c_nCompleteStep };
+			iHomeMaxExp = 100, iMaxInven = 100, iMaxItemInven = 100, iCost = 105, iMaxFriend = 21, iTutorial = tutorial };
 		TestNet.Receive(net, new SC_AllBasicData { accountInfo = account, card_count = cards.Count }, cards.ToArray());
 		TestNet.Receive(net, new SC_AllTeamData { main_team_index = 0, TeamCount = 1 }, new Team { iTeamId = 0, iCardHandle = handles, iAceIndex = 1 });
+		return net;
+	}
+
+	public static NetworkManager Start(eCONTENT content, eCHAPTER chapter, int chapterId, int matchId)
+	{
+		// No server: the reconnects the game tries while its messages are held find nothing.
+		System.Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "patch-cdn.example=127.0.0.1:1");
+		NetworkManager net = LogIn((ushort)TutorialManager.c_nCompleteStep);
 
 		// A helper from the recommended list, as the friend list sends it.
 		TestNet.Receive(net, new SC_FriendAndRecommend { count = 1 }, new BasicFriendInfo { friend_info = new BasicRecommendFriendInfo { card_id = 1011, card_lv = 1, skill_lv = 1 } });
