@@ -59,7 +59,7 @@ public static class UIUtil
 		if (bMinSec)
 			return string.Format("{0:d2}:{1:d2}", nSec / 60, nSec % 60);
 
-		return string.Format("{0:d2}:{1:d2}:{2:d2}", nSec / 3600, nSec / 60 % 60, nSec % 60);
+		return FormatHourMinSec(TimeSpan.FromSeconds(nSec));
 	}
 
 	/// <summary>
