@@ -98,17 +98,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Runs frames until `frames` have run or the code quit; realTime paces them to FrameTime.</summary>
-		public static void Run(int frames, bool realTime = false)
-		{
-			Stopwatch clock = Stopwatch.StartNew();
-			for (int i = 1; i <= frames && !s_HasQuit; i++)
-			{
-				Frame();
-				if (!realTime) continue;
-				int wait = (int)(i * FrameTime * 1000 - clock.ElapsedMilliseconds);
-				if (wait > 0) System.Threading.Thread.Sleep(wait);
-			}
-		}
+		public static void Run(int frames, bool realTime = false) { RunUntil(() => false, frames, realTime); }
 
 		/// <summary>Runs `seconds` of game time.</summary>
 		public static void RunSeconds(float seconds, bool realTime = false) { Run(Mathf.CeilToInt(seconds / FrameTime - 1e-4f), realTime); }
