@@ -1,9 +1,11 @@
 // The start: plays the Unity player's part for the game's code and no more. It makes the scenes the code
-// loads (their root classes; the scenes themselves aren't in the sources, so the engine stand-in gives
-// their serialized references blank placeholders), runs the engine stand-in's frame loop paced to real
-// time until Application.Quit or for the seconds given, and stands in for the touch screen: a line
-// "<object or component name> <message>" on standard input sends that message as the button wired to
-// it would; "screen" prints the active objects with the texts of their labels, since nothing is drawn.
+// loads from the scene table (Scenes*.cs: their root classes, what their serialized fields hold and the
+// objects under them; the scenes themselves aren't in the sources, so the engine stand-in gives the rest
+// blank placeholders), runs the engine stand-in's frame loop paced to real time until Application.Quit
+// or for the seconds given, and stands in for the touch screen and the keyboard: a line
+// "<object or component name>[#n] <message> [text]" on standard input sends that message as the button
+// wired to it would (with the text as its one argument, as typed into the game's input); "screen" prints
+// the active objects with the texts of their labels, since nothing is drawn.
 // Usage: player [seconds]
 using System;
 using System.Collections;
@@ -15,52 +17,10 @@ using System.Threading;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-public static class Player
+public static partial class UnityPlayer
 {
-	const string FirstScene = "patch";
-
-	// Each scene's root objects, one a class, named after it (Awake in this order at the end of the load).
-	static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
-	{
-		{ FirstScene, new[] { "CSoundManager", "UpdatePatchManager" } },
-		{ "loading", new[] { "Loading" } },
-		{ "Login", new[] { "LoginManager" } },
-		{ "main", new[] { "MenuMain", "SubSceneManager", "MsgBoxManager" } },
-		{ "Battle", new[] { "BattleSceneManager", "BattlePlayManager", "BattleSkillManager", "CardPanelManager",
-			"CommandPanelManager", "BattlePanelManager", "SWFPanelManager", "BackGroundPanelManager", "BackBarPanelManager",
-			"SkillPanelManager", "BattleLogManager", "BattleAutoAIManager", "PopupPanelManager", "BattleSubSceneManager" } },
-	};
-
-	static readonly object Inactive = new object();
-
-	// What the scenes set in their objects' serialized fields ("Class.field field ...", "Class.*" for all
-	// its object fields): a value; With(classes): an object holding those components and the field's own
-	// (for an array: one in each empty slot, or one when it has none); or Inactive: the object there
-	// starts inactive (closed popups).
-	static readonly Dictionary<string, object> SceneValues = new Dictionary<string, object>
-	{
-		{ "UpdatePatchManager.m_MsgBoxOption", Inactive },
-		{ "Loading.m_arImageTipObjects", new With() },
-		{ "Loading.m_arLoadLoginBackgroundImages", new With() },
-		{ "LoginManager.m_IsOnline", true },
-		{ "LoginManager.m_LoginBtns", new With("TweenAlpha") },
-		{ "LoginManager.m_ScreenBtnObj", new With("UIButtonMessage") },
-		{ "LoginManager.m_InputBox m_ErrorBox m_2BtnBox m_hubBtnBox m_MovieNoticeObj", Inactive },
-		{ "MenuMain.background", new With("MainBackground", "UIDraggablePanel") },
-		{ "MenuMain.pageObj", new With("MainPage") },
-		{ "MenuMain.centerMenus", new With("MainMenus", "TweenPosition") },
-		{ "MenuMain.gameContents", new With("MenuContents") },
-		{ "MenuMain.m_MatchRankingPopup m_DailyEventPopup m_QuietDailyEventPopup m_NewuserRewardNoticePopup m_RankupRewardNoticePopup", Inactive },
-		{ "MsgBoxManager.*", Inactive },
-	};
-
-	sealed class With
-	{
-		public readonly string[] Classes;
-		public With(params string[] classes) { Classes = classes; }
-	}
-
-	const string Usage = "Player: type \"screen\" (what is shown) or \"<object or component> <message>\" (a tap)";
+	const string Usage = "Player: type \"screen\" (what is shown) or \"<object or component>[#n] <message> [text]\" (a tap, or typed text)";
+	const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
 	static readonly Assembly Game = typeof(UILabel).Assembly;
 	static readonly ConcurrentQueue<string> Input = new ConcurrentQueue<string>();
 
@@ -77,7 +37,9 @@ public static class Player
 		return 0;
 	}
 
-	static void LoadScene(string name)
+	/// <summary>The engine's scene load (PlayerLoop.SceneLoader): the scene's root objects from the table, their
+	/// values and layout; a sub-scene name gives the class SubSceneManager's own table names for it.</summary>
+	public static void LoadScene(string name)
 	{
 		Console.WriteLine("Player: scene " + name);
 		string[] classes;
@@ -87,20 +49,40 @@ public static class Player
 			if (subScene == null) { Debug.LogError("Player: no scene named " + name); return; }
 			classes = new[] { subScene.Name };
 		}
+		List<Transform> roots = new List<Transform>();
 		foreach (string cls in classes)
 		{
 			Type type = Game.GetType(cls);
 			if (type == null) { Debug.LogError("Player: no class " + cls + " for scene " + name); continue; }
 			Component c = PlayerLoop.CreateSceneObject(cls, type).GetComponent(type);
-			const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-			foreach (KeyValuePair<string, object> v in SceneValues)
+			roots.Add(c.transform);
+			foreach (KeyValuePair<string, object> v in Parts<Dictionary<string, object>>("Values").SelectMany(d => d))
 			{
 				if (!v.Key.StartsWith(cls + ".")) continue;
 				string names = v.Key.Substring(cls.Length + 1);
-				foreach (FieldInfo f in names == "*" ? type.GetFields(fields | BindingFlags.DeclaredOnly).Where(f => typeof(Object).IsAssignableFrom(f.FieldType)) : names.Split(' ').Select(n => type.GetField(n, fields)))
+				foreach (FieldInfo f in names == "*" ? type.GetFields(Fields | BindingFlags.DeclaredOnly).Where(f => typeof(Object).IsAssignableFrom(f.FieldType)) : names.Split(' ').Select(n => type.GetField(n, Fields)))
 					SetField(c, f, v.Value);
 			}
 		}
+		foreach (string line in Parts<string[]>("Layout").SelectMany(l => l))
+			if (roots.Exists(r => r.name == line.TrimStart('!').Split('/', ':')[0])) Add(roots, line);
+		// Prefabs are assets, not live in the scene: their placeholders go under an inactive object.
+		GameObject assets = null;
+		foreach (Transform root in roots)
+			foreach (MonoBehaviour script in root.GetComponentsInChildren<MonoBehaviour>(true))
+				foreach (FieldInfo field in script.GetType().GetFields(Fields))
+					if (field.FieldType == typeof(GameObject) && field.Name.Contains("Prefab") && field.GetValue(script) != null)
+					{
+						if (assets == null) (assets = new GameObject("Prefabs")).SetActive(false);
+						((GameObject)field.GetValue(script)).transform.parent = assets.transform;
+					}
+	}
+
+	// Each area's file adds its own parts of the table: static fields of that type whose names end so.
+	static IEnumerable<T> Parts<T>(string suffix)
+	{
+		return typeof(UnityPlayer).GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+			.Where(f => f.FieldType == typeof(T) && f.Name.EndsWith(suffix)).Select(f => (T)f.GetValue(null));
 	}
 
 	static void SetField(Component owner, FieldInfo field, object value)
@@ -141,6 +123,76 @@ public static class Player
 		return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
 	}
 
+	// A layout line (see Scenes.cs): expands {a,b} and Name#n in one path element, then makes each object
+	// on the way and puts the components on the last.
+	static void Add(List<Transform> roots, string line)
+	{
+		string[] parts = line.Split(':');
+		string[] names = parts[0].Trim().TrimStart('!').Split('/');
+		for (int i = 0; i < names.Length; i++)
+		{
+			string[] alternatives = Expand(names[i]);
+			if (alternatives.Length == 1 && alternatives[0] == names[i]) continue;
+			foreach (string alternative in alternatives)
+			{
+				names[i] = alternative;
+				Add(roots, (line[0] == '!' ? "!" : "") + string.Join("/", names) + (parts.Length > 1 ? ":" + parts[1] : ""));
+			}
+			return;
+		}
+		Transform root = roots.Find(r => r.name == names[0]), t = root;
+		for (int i = 1; i < names.Length && names[i].Length > 0; i++)
+		{
+			Transform next = t.Find(names[i].TrimStart('^'));
+			// ^name: the root's placeholder of that name sits here in the scene.
+			if (next == null && names[i][0] == '^') (next = root.Find(names[i].Substring(1))).parent = t;
+			if (next == null) (next = new GameObject(names[i]).transform).parent = t;
+			t = next;
+		}
+		bool script = false;
+		Component c = null;
+		foreach (string word in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
+		{
+			string[] list = word.Split('#', '>', '=');
+			if (word.Contains('='))
+			{
+				// member=value: a field or property of the component named before it.
+				FieldInfo field = c.GetType().GetField(list[0], Fields);
+				PropertyInfo property = c.GetType().GetProperty(list[0]);
+				Type type = field != null ? field.FieldType : property.PropertyType;
+				object value = type.IsEnum ? Enum.Parse(type, list[1]) : Convert.ChangeType(list[1], type, System.Globalization.CultureInfo.InvariantCulture);
+				if (field != null) field.SetValue(c, value); else property.SetValue(c, value);
+				continue;
+			}
+			Type added = Game.GetType(list[0]) ?? typeof(BoxCollider).Assembly.GetType("UnityEngine." + list[0]);
+			if (added == null) { Debug.LogError("Player: no component " + list[0] + " in layout line " + line); return; }
+			c = word.Contains('>') ? t.gameObject.AddComponent(added) : t.GetComponent(added) ?? t.gameObject.AddComponent(added);
+			script |= !added.Name.StartsWith("UI") && !typeof(UITweener).IsAssignableFrom(added);
+			// Type>field: a component of its own for that field of the object's scripts.
+			if (word.Contains('>'))
+				foreach (MonoBehaviour owner in t.GetComponents<MonoBehaviour>())
+					owner.GetType().GetField(list[1], Fields)?.SetValue(owner, c);
+			if (!word.Contains('#')) continue;
+			// CListTween#n: its list of n position tweens, waiting to be played.
+			UITweener[] tweens = ((CListTween)c).TweenList = new UITweener[int.Parse(list[1])];
+			for (int i = 0; i < tweens.Length; i++) (tweens[i] = t.gameObject.AddComponent<TweenPosition>()).enabled = false;
+		}
+		// As in a scene object, the game's scripts get blank placeholders for the references the scene
+		// doesn't set (NGUI's widgets and tweens keep their optional ones empty).
+		if (script) PlayerLoop.FillPlaceholders(t.gameObject);
+		if (line[0] == '!') t.gameObject.SetActive(false);
+	}
+
+	static string[] Expand(string name)
+	{
+		int hash = name.IndexOf('#');
+		if (hash > 0) { string[] numbered = new string[int.Parse(name.Substring(hash + 1))]; for (int i = 0; i < numbered.Length; i++) numbered[i] = name.Substring(0, hash) + i; return numbered; }
+		int open = name.IndexOf('{');
+		if (open < 0) return new[] { name };
+		int close = name.IndexOf('}');
+		return Array.ConvertAll(name.Substring(open + 1, close - open - 1).Split(','), a => name.Substring(0, open) + a + name.Substring(close + 1));
+	}
+
 	// An additive sub-scene: the class SubSceneManager's own table gives for that scene name.
 	static Type SubSceneType(string name)
 	{
@@ -154,36 +206,60 @@ public static class Player
 		return null;
 	}
 
-	// A line of the touch screen, run on the loop thread.
-	static void Tap(string line)
+	/// <summary>A line of the touch screen and keyboard, run on the loop thread: "screen", or
+	/// "<object or component>[#n] <message> [text]" (the n-th of that name in screen's order, from 1).</summary>
+	public static void Tap(string line)
 	{
-		string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		string[] words = line.Trim().Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 1 && words[0] == "screen") { PrintScreen(); return; }
-		if (words.Length != 2) { Console.WriteLine(Usage); return; }
-		GameObject target = Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().FirstOrDefault(go => go.name == words[0])
-			?? Object.FindObjectsOfType(typeof(Component)).Cast<Component>().FirstOrDefault(c => c.GetType().Name == words[0])?.gameObject;
+		if (words.Length < 2) { Console.WriteLine(Usage); return; }
+		string[] name = words[0].Split('#');
+		int n = name.Length > 1 && int.TryParse(name[1], out int k) ? k : 1;
+		GameObject target = Shown().Where(go => go.name == name[0] || go.GetComponents<Component>().Any(c => c.GetType().Name == name[0])).Skip(n - 1).FirstOrDefault();
 		if (target == null) { Console.WriteLine("Player: no active object or component " + words[0]); return; }
-		Console.WriteLine("Player: " + target.name + " <- " + words[1]);
-		target.SendMessage(words[1], SendMessageOptions.RequireReceiver);
+		Console.WriteLine("Player: " + target.name + " <- " + words[1] + (words.Length > 2 ? " \"" + words[2] + "\"" : ""));
+		if (words.Length == 2) { target.SendMessage(words[1], SendMessageOptions.RequireReceiver); return; }
+		// Typed text (\n ends it, as the Enter key): the argument of the message's one parameter.
+		string text = System.Text.RegularExpressions.Regex.Unescape(words[2]);
+		Type type = target.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods(Fields))
+			.Where(m => m.Name == words[1] && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault() ?? typeof(string);
+		target.SendMessage(words[1], type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture), SendMessageOptions.RequireReceiver);
+	}
+
+	// The active objects in screen's order: each root, then its children depth first.
+	static IEnumerable<GameObject> Shown()
+	{
+		return Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(go => go.transform.parent == null).SelectMany(go => Shown(go.transform));
+	}
+
+	static IEnumerable<GameObject> Shown(Transform t)
+	{
+		if (!t.gameObject.activeSelf) yield break;
+		yield return t.gameObject;
+		for (int i = 0; i < t.childCount; i++)
+			foreach (GameObject go in Shown(t.GetChild(i))) yield return go;
 	}
 
 	static void PrintScreen()
 	{
-		foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject)))
-			if (go.transform.parent == null) Print(go.transform, 0);
-	}
-
-	static void Print(Transform t, int depth)
-	{
-		if (!t.gameObject.activeSelf) return;
-		UILabel label = t.GetComponent<UILabel>();
-		Component[] components = t.GetComponents<Component>().Where(c => !(c is Transform)).ToArray();
-		// The messages the buttons on this object would send it (its scripts' OnClick... methods).
-		string[] taps = components.SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-			.Where(m => m.Name.StartsWith("OnClick") && m.GetParameters().Length <= 1).Select(m => m.Name).Distinct().ToArray();
-		Console.WriteLine(new string(' ', depth * 2) + t.name + (components.Length > 0 ? " [" + string.Join(", ", components.Select(c => c.GetType().Name)) + "]" : "")
-			+ (label != null && label.enabled && label.text.Length > 0 ? " \"" + label.text + "\"" : "")
-			+ (taps.Length > 0 ? " taps: " + string.Join(" ", taps) : ""));
-		for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), depth + 1);
+		Dictionary<string, int> seen = new Dictionary<string, int>();
+		List<GameObject> shown = Shown().ToList();
+		HashSet<string> repeated = new HashSet<string>(shown.GroupBy(go => go.name).Where(g => g.Count() > 1).Select(g => g.Key));
+		foreach (GameObject go in shown)
+		{
+			Transform t = go.transform;
+			int depth = 0;
+			for (Transform p = t.parent; p != null; p = p.parent) depth++;
+			seen[go.name] = seen.TryGetValue(go.name, out int count) ? count + 1 : 1;
+			UILabel label = t.GetComponent<UILabel>();
+			Component[] components = t.GetComponents<Component>().Where(c => !(c is Transform)).ToArray();
+			// The messages the buttons on this object would send it (its scripts' OnClick... methods).
+			string[] taps = components.SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				.Where(m => m.Name.StartsWith("OnClick") && m.GetParameters().Length <= 1).Select(m => m.Name).Distinct().ToArray();
+			Console.WriteLine(new string(' ', depth * 2) + go.name + (repeated.Contains(go.name) ? "#" + seen[go.name] : "")
+				+ (components.Length > 0 ? " [" + string.Join(", ", components.Select(c => c.GetType().Name)) + "]" : "")
+				+ (label != null && label.enabled && label.text.Length > 0 ? " \"" + label.text + "\"" : "")
+				+ (taps.Length > 0 ? " taps: " + string.Join(" ", taps) : ""));
+		}
 	}
 }

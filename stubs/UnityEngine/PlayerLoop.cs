@@ -384,6 +384,9 @@ namespace UnityEngine
 
 		// ---- placeholders for scene objects ----
 
+		/// <summary>Gives a scene object's scripts blank placeholders for the references still unassigned (components added after CreateSceneObject).</summary>
+		public static void FillPlaceholders(GameObject go) { FillPlaceholders(go, 0, new List<Type>()); }
+
 		static void FillPlaceholders(GameObject go, int depth, List<Type> chain)
 		{
 			foreach (Component c in go.m_Components.ToArray())

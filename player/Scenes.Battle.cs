@@ -1,0 +1,63 @@
+// The scene table's Battle scene (see Scenes.cs): what the battle's code finds under its root objects
+// and their placeholders. A card's content is in the card prefabs and in the spare keepers' cards.
+using System.Linq;
+
+public static partial class UnityPlayer
+{
+	static readonly string[] BattleCard = {
+		": TweenPosition UIButtonMessage", "ATKInfo/{Label,LabelValue}: UILabel", "ActiveGoalKeeperGuard: CActiveGoalKeeperGuard", "BallOwn/SprAnim: UISprite UISpriteAnimation",
+		"BrokenFlash/SprAnimEffect: UISprite UISpriteAnimationInstant", "ClubWarSuit", "Damage/Parent/LabelDamage: UILabel", "Damage/Parent/SprDamage: UISprite",
+		"Damage/Parent/ParentAnimEffect/SprAnimEffect: UISprite UISpriteAnimationInstant", "DamageCritical/Parent/LabelDamage0: UILabel",
+		"DamageCritical/Parent/LabelDamage1: UILabel CSwitchOnOffLabel Destory=false", "DamageCritical/Parent/SprAnimCriticalTxt: UISprite UISpriteAnimation",
+		"DamageCritical/Parent/ParentAnimEffect/SprAnimEffect: UISprite UISpriteAnimationInstant", "EffectByBlock: CEffectByBlock", "EffectByPass: CEffectByPass",
+		"Elements/Element0/Icon: UISprite", "{ImgBack,SprGray}: UISprite", "{EnableSelect,FightFlash,Frame}: UISprite TweenAlpha", "EnableTarget: CSprAnimInstantEffect",
+		"EnableTarget/Effect: UISprite TweenScale TweenAlpha", "GK/SprElement: UISprite", "ImgEnableSkill: UISprite UISpriteAnimation", "ImgTexture: UITexture ResourceLoadAssetCheck",
+		"InvalidDEF/Label: UILabel", "InvalidDEF/SprInvalidDef: UISprite UIPauseSpriteAnimation", "LabelHP: UILabel", "PassTypeEffect: TweenAlphaGroup", "PassTypeEffect/Active",
+		"PassTypeEffect/{SprBG,SprIcon}: UISprite", "ProgressATB: UISlider", "ProgressATB/SprAnimMaxATB: UISprite UISpriteAnimation",
+		"ProgressHP: UISlider CSmoothIncreaseUISlider CSmoothDecreaseUISlider", "ProgressHP/Foreground: UISprite", "ProgressHPRed: UISlider CSmoothDecreaseUISlider",
+		"ProgressHPRed/Foreground: UISprite TweenAlpha", "SkillEffect/Effect", "SkillEffect/EffectIcon", "SkillEffect/EffectIconBG/SprEffectIconBG: UISprite",
+		"SkillEffectIcon/SprIcon#4: UISprite TweenAlpha", "StatusBlackOut", "StatusDie", "StatusGK/{warning,chance}: TweenAlpha", "Teamwork/SprTeamwork: UISprite UIPauseSpriteAnimation",
+		"Teamwork/LabelTeamwork: UILabel",
+	};
+
+	static readonly string[] BattleLayout = new[] {
+		"!PopupPanelManager/{CardInfoPopupObject,MsgBoxAlreadyFriend,MsgBoxReqFriend,MsgBoxNotice,MsgBoxYN,MsgBoxShop,PresentSituationPopup}",
+		"CardPanelManager/{Player,Rival}Cards/BattleCard#5: BattleCard BoxCollider CIncATBCompo UIButtonMessage",
+		"CardPanelManager/PlayerLinePushCard/BattleCard0: BattleCard BoxCollider UIButtonMessage", "CardPanelManager/RivalLinePushCard/BattleCard0: BattleCard BoxCollider UIButtonMessage",
+		"CardPanelManager/{Player,Rival}KickOffCard/BattleCard0: BattleCard BoxCollider UIButtonMessage TweenPosition",
+		"CardPanelManager/PlayerTempGK/BattleCard: BattleCard BoxCollider UIButtonMessage", "CardPanelManager/RivalTempGK/BattleCard: BattleCard BoxCollider UIButtonMessage",
+		"CardPanelManager/{Player,Rival}AllCards: TweenPosition", "CardPanelManager/SkillEffectIconPrefab: CardSkillEffectIcon", "CardPanelManager/BattleEnterCardPrefab: BattleEnterCard",
+		"CardPanelManager/BattleEnterCardPrefab/{Frame,ImgBack}: UISprite", "CardPanelManager/BattleEnterCardPrefab/Elements/Element0/Icon: UISprite",
+		"CardPanelManager/BattleEnterCardPrefab/ImgTexture: UITexture ResourceLoadAssetCheck", "CardPanelManager/BattleEnterCardPrefab/ClubWarSuit", "CardPanelManager/m_MessengerAlpha: UIPanel",
+		"CardPanelManager/m_BallMove: TweenPosition>TwPosCardToCard TweenPosition>TwPosPutGround1 TweenPosition>TwPosPutGround2",
+		"CommandPanelManager/Command/Command{Attack,LongPass,Pass,Shoot,Skill,Wait}: CBattleCommand",
+		"BackBarPanelManager/m_BackPanel/{User,Rival}Player/CommandBGPanel: TweenPosition", "BackBarPanelManager/m_BackPanel/{User,Rival}Player/CommandBGPanel/BG",
+		"BackBarPanelManager/m_BackPanel/{User,Rival}Player/CommandBGPanel/ImgTexture: UITexture", "BackBarPanelManager/m_BackPanel/{User,Rival}Player/Log",
+		"BackBarPanelManager/m_BackPanel/{User,Rival}Player/StatusGK: TweenAlpha UIPanel", "BackBarPanelManager/m_ParentStatusGK/{User,Rival}Player: TweenAlpha UIPanel",
+		"BackBarPanelManager/m_BackKickOff: TweenScale TweenAlpha", "BackBarPanelManager/{Auto,Menu}", "BackBarPanelManager/m_Parent{User,Rival}SkillInfo: TweenPosition",
+		"BackBarPanelManager/{Player,Rival}SkillInfo: TweenPosition", "BackBarPanelManager/{Player,Rival}SkillInfo/{Left,Right}Info/SprCard: UISprite",
+		"BackBarPanelManager/{Player,Rival}SkillInfo/{Left,Right}Info/LabelInfo/LabelInfo{Title,Desc}: UILabel TweenAlpha",
+		"BackBarPanelManager/{Player,Rival}SkillInfo/SprText/{Left,Right}SprText: UISprite",
+		"BackBarPanelManager/m_Parent{User,Rival}Spirits: UISlider", "BackBarPanelManager/m_Parent{User,Rival}SpiritsEffs#3: UISprite UISpriteAnimation",
+		"BackGroundPanelManager/m_BG{Left,Right}: ResourceLoadAssetCheck", "BackGroundPanelManager/ListTwPosBackGround: CListTween#4 enabled=false",
+		"BattleAutoAIManager/m_BtnAutoAI/Enable", "BattleAutoAIManager/m_BtnAutoAI/Disable",
+		"BattlePanelManager/BG: UISprite CFadeInOut TweenAlpha>FadeIn TweenAlpha>FadeOut", "BattlePanelManager/FightEffect",
+		"BattlePanelManager/ShootEffect/^m_ParentBallShoot: TweenPosition", "BattlePanelManager/m_BallShootEffect/ParentBallShoot: TweenPosition",
+		"BattlePanelManager/m_ParentBallShootBall: UIPanel TweenScale TweenAlpha", "BattlePanelManager/m_ParentBallShootBall/SprBall: UISprite",
+		"BattlePanelManager/m_ParentShoot{Success,Fail}/SprAnimEffect: UISprite UISpriteAnimationInstant", "BattlePanelManager/m_ParentShootSuccessEffect: TweenScale",
+		"BattlePanelManager/m_ParentMinimap: TweenPosition", "BattlePanelManager/m_ParentMinimap/ClipMap: UIPanel CPanelClippingMove",
+		"BattlePanelManager/m_ParentMinimap/ClipMap/Frame{User,Rival}",
+		"BattlePanelManager/m_ParentFight{Back,Front}Effect/SprAnimEffect: UISprite UISpriteAnimationInstant", "BattlePanelManager/m_ReserveGKGuard: TweenPosition",
+		"PopupPanelManager/PresentSituationPopup/PrefabPresentSituation: CBattlePresentSituationItem", "PopupPanelManager/PresentSituationPopup/PrefabPresentSituation/ParentSort: TweenAlpha",
+		"PopupPanelManager/PresentSituationPopup/arSkillCoolTimeObject#7/{LabelTime,LabelTimeType}: UILabel", "PopupPanelManager/PresentSituationPopup/arSkillCoolTimeObject#7/SprThumbnail: UISprite",
+		"SkillPanelManager/ParentLeftBattleSkillCard/BattleSkill: CBattleSkill", "SkillPanelManager/ParentRightBattleSkillCard/BattleSkillReverse: CBattleSkill",
+		"SkillPanelManager/ParentLeftBattleSkillCard/BattleSkill/TwPosListTween: CListTween#2", "SkillPanelManager/ParentRightBattleSkillCard/BattleSkillReverse/TwPosListTween: CListTween#2",
+		"SkillPanelManager/ActiveSkillEffectIconPrefab: ActiveCardSkillEffectIcon",
+		"!SWFPanelManager/m_Battle{GoalEffect,CompeteEffect,CompeteGreat}", "SWFPanelManager/m_BattleGoalEffect/BallListTween: CListTween#3",
+		"SWFPanelManager/m_BattleCompeteEffect/BattleBall: TweenAlpha CListTween#2", "SWFPanelManager/m_BattleCompeteEffect/{ParentLeft,SprBattleBallHit2}: CListTween#1",
+		"SWFPanelManager/m_BattleCompeteEffect/ParentBackEffect: TweenAlpha", "SWFPanelManager/m_BattleCompeteEffect/FlashSwitchOnOff2: UISprite CSwitchOnOff2 Destory=false",
+		"SWFPanelManager/m_BattleCompeteEffect/Tex{Left,Right}CardFlash: CFadeInOut TweenAlpha>FadeIn TweenAlpha>FadeOut", "SWFPanelManager/m_BattleCompeteEffect/Label{Left,Right}HP: TweenScale TweenPosition TweenAlpha",
+		"SWFPanelManager/m_BattleKickoff/SprBlackBG: CSwitchPosition enabled=false Destory=false", "SWFPanelManager/m_BattleKickoff/ParentKickoffText: TweenScale TweenAlphaGroup",
+	}.Concat(new[] { "CardPanelManager/BattleCardPrefab", "CardPanelManager/KickOffBattleCardPrefab", "CardPanelManager/LinePushBattleCardPrefab",
+		"CardPanelManager/PlayerTempGK/BattleCard/BattleCard", "CardPanelManager/RivalTempGK/BattleCard/BattleCard" }.SelectMany(path => BattleCard.Select(line => path + "/" + line))).ToArray();
+}

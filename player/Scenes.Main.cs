@@ -1,0 +1,15 @@
+// The scene table's main scene (see Scenes.cs): the main page and its boxes.
+using System.Collections.Generic;
+
+public static partial class UnityPlayer
+{
+	static readonly Dictionary<string, object> MainValues = new Dictionary<string, object>
+	{
+		{ "MenuMain.background", new With("MainBackground", "UIDraggablePanel") },
+		{ "MenuMain.pageObj", new With("MainPage") },
+		{ "MenuMain.centerMenus", new With("MainMenus", "TweenPosition") },
+		{ "MenuMain.gameContents", new With("MenuContents") },
+		{ "MenuMain.m_MatchRankingPopup m_DailyEventPopup m_QuietDailyEventPopup m_NewuserRewardNoticePopup m_RankupRewardNoticePopup", Inactive },
+		{ "MsgBoxManager.*", Inactive },
+	};
+}

@@ -1,0 +1,50 @@
+// The scene table: each scene's root objects (one a class, named after it; Awake in this order at the
+// end of the load) and, in each area's file (Scenes.<Area>.cs), what the scene holds:
+// - "<Area>Values": what the scenes set in their objects' serialized fields ("Class.field field ...",
+//   "Class.*" for all its object fields): a value; With(classes): an object holding those components and
+//   the field's own (for an array: one in each empty slot, or one when it has none); or Inactive: the
+//   object there starts inactive (closed popups).
+// - "<Area>Layout": the objects under the root objects and their placeholders, as the code finds them,
+//   a line each, "Root/path: components". In a path Name#n is Name0 .. Name{n-1}, {a,b} both, ^name
+//   the root's placeholder moved there, !path an object that starts inactive; after a component,
+//   member=value sets it, Type>field is a component of its own for that field of the object's scripts,
+//   CListTween#n has n tweens. Lines apply in order, after the values, when their root is loaded.
+// A sub-scene's root is the class SubSceneManager's table names for it. Prefab fields' objects are
+// moved under an inactive "Prefabs" object (assets, not live in the scene).
+using System.Collections.Generic;
+
+public static partial class UnityPlayer
+{
+	const string FirstScene = "patch";
+
+	static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
+	{
+		{ FirstScene, new[] { "CSoundManager", "UpdatePatchManager" } },
+		{ "loading", new[] { "Loading" } },
+		{ "Login", new[] { "LoginManager" } },
+		{ "main", new[] { "MenuMain", "SubSceneManager", "MsgBoxManager" } },
+		{ "Battle", new[] { "BattleSceneManager", "BattlePlayManager", "BattleSkillManager", "CardPanelManager",
+			"CommandPanelManager", "BattlePanelManager", "SWFPanelManager", "BackGroundPanelManager", "BackBarPanelManager",
+			"SkillPanelManager", "BattleLogManager", "BattleAutoAIManager", "PopupPanelManager", "BattleSubSceneManager" } },
+	};
+
+	static readonly object Inactive = new object();
+
+	sealed class With
+	{
+		public readonly string[] Classes;
+		public With(params string[] classes) { Classes = classes; }
+	}
+
+	// The start's scenes: patch, loading, login.
+	static readonly Dictionary<string, object> StartValues = new Dictionary<string, object>
+	{
+		{ "UpdatePatchManager.m_MsgBoxOption", Inactive },
+		{ "Loading.m_arImageTipObjects", new With() },
+		{ "Loading.m_arLoadLoginBackgroundImages", new With() },
+		{ "LoginManager.m_IsOnline", true },
+		{ "LoginManager.m_LoginBtns", new With("TweenAlpha") },
+		{ "LoginManager.m_ScreenBtnObj", new With("UIButtonMessage") },
+		{ "LoginManager.m_InputBox m_ErrorBox m_2BtnBox m_hubBtnBox m_MovieNoticeObj", Inactive },
+	};
+}
