@@ -10,6 +10,8 @@ namespace Servers
 {
 	public class Settings
 	{
+		/// <summary>The patch version data/patch holds (its tables are in ver{Version}/DB).</summary>
+		public const string Version = "1.001";
 		public int GamePort = 16230;
 		public int ChatPort = 9700;
 		public int HttpPort = 80;
@@ -41,13 +43,16 @@ namespace Servers
 	{
 		public GameServer Game, Chat;
 		public PatchServer Patch;
+		public World World;
 
 		public static LoopbackServers Start(Settings settings)
 		{
+			World world = new World();
 			LoopbackServers servers = new LoopbackServers
 			{
-				Game = new GameServer(settings, settings.GamePort, false),
-				Chat = new GameServer(settings, settings.ChatPort, true),
+				World = world,
+				Game = new GameServer(settings, world, settings.GamePort, false),
+				Chat = new GameServer(settings, world, settings.ChatPort, true),
 				Patch = new PatchServer(settings)
 			};
 			servers.Game.Start();
