@@ -213,9 +213,7 @@ public static partial class UnityPlayer
 		string[] words = line.Trim().Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 1 && words[0] == "screen") { PrintScreen(); return; }
 		if (words.Length < 2) { Console.WriteLine(Usage); return; }
-		string[] name = words[0].Split('#');
-		int n = name.Length > 1 && int.TryParse(name[1], out int k) ? k : 1;
-		GameObject target = Shown().Where(go => go.name == name[0] || go.GetComponents<Component>().Any(c => c.GetType().Name == name[0])).Skip(n - 1).FirstOrDefault();
+		GameObject target = Find(words[0]);
 		if (target == null) { Console.WriteLine("Player: no active object or component " + words[0]); return; }
 		Console.WriteLine("Player: " + target.name + " <- " + words[1] + (words.Length > 2 ? " \"" + words[2] + "\"" : ""));
 		if (words.Length == 2) { target.SendMessage(words[1], SendMessageOptions.RequireReceiver); return; }
@@ -224,6 +222,14 @@ public static partial class UnityPlayer
 		Type type = target.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods(Fields))
 			.Where(m => m.Name == words[1] && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault() ?? typeof(string);
 		target.SendMessage(words[1], type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture), SendMessageOptions.RequireReceiver);
+	}
+
+	/// <summary>The active object of that name, or holding a component of that class: "name#n" the n-th in screen's order (from 1).</summary>
+	public static GameObject Find(string name)
+	{
+		string[] parts = name.Split('#');
+		int n = parts.Length > 1 && int.TryParse(parts[1], out int k) ? k : 1;
+		return Shown().Where(go => go.name == parts[0] || go.GetComponents<Component>().Any(c => c.GetType().Name == parts[0])).Skip(n - 1).FirstOrDefault();
 	}
 
 	// The active objects in screen's order: each root, then its children depth first.
