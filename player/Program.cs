@@ -151,16 +151,43 @@ public static partial class UnityPlayer
 		}
 		bool script = false;
 		Component c = null;
+		List<KeyValuePair<Component, FieldInfo>> empty = new List<KeyValuePair<Component, FieldInfo>>();
 		foreach (string word in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
 		{
 			string[] list = word.Split('#', '>', '=');
+			if (word[0] == '@')
+			{
+				// @field: this object, or its component of the field's (element) type, in that field of the
+				// nearest script that has it (its own, else its parents', else all its children's); a list gets it added.
+				string name = word.Substring(1);
+				MonoBehaviour[] holders = new MonoBehaviour[0];
+				for (Transform p = t; p != null && holders.Length == 0; p = p.parent)
+					holders = p.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetField(name, Fields) != null).Take(1).ToArray();
+				if (holders.Length == 0) holders = t.GetComponentsInChildren<MonoBehaviour>(true).Where(m => m.GetType().GetField(name, Fields) != null).ToArray();
+				foreach (MonoBehaviour holder in holders)
+				{
+					FieldInfo target = holder.GetType().GetField(name, Fields);
+					bool isList = target.FieldType.IsGenericType && target.FieldType.GetGenericTypeDefinition() == typeof(List<>);
+					Type want = isList ? target.FieldType.GetGenericArguments()[0] : target.FieldType;
+					object item = want == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(want);
+					if (isList) ((IList)target.GetValue(holder)).Add(item);
+					else target.SetValue(holder, item);
+				}
+				continue;
+			}
+			if (word.EndsWith("="))
+			{
+				// member= : a reference the scene leaves empty (after the placeholders below).
+				empty.Add(new KeyValuePair<Component, FieldInfo>(c, c.GetType().GetField(list[0], Fields)));
+				continue;
+			}
 			if (word.Contains('='))
 			{
 				// member=value: a field or property of the component named before it.
 				FieldInfo field = c.GetType().GetField(list[0], Fields);
 				PropertyInfo property = c.GetType().GetProperty(list[0]);
 				Type type = field != null ? field.FieldType : property.PropertyType;
-				object value = type.IsEnum ? Enum.Parse(type, list[1]) : Convert.ChangeType(list[1], type, System.Globalization.CultureInfo.InvariantCulture);
+				object value = Value(list[1], type);
 				if (field != null) field.SetValue(c, value); else property.SetValue(c, value);
 				continue;
 			}
@@ -180,7 +207,31 @@ public static partial class UnityPlayer
 		// As in a scene object, the game's scripts get blank placeholders for the references the scene
 		// doesn't set (NGUI's widgets and tweens keep their optional ones empty).
 		if (script) PlayerLoop.FillPlaceholders(t.gameObject);
+		foreach (KeyValuePair<Component, FieldInfo> e in empty)
+		{
+			Object placeholder = e.Value.GetValue(e.Key) as Object;
+			GameObject go = placeholder as GameObject ?? (placeholder as Component)?.gameObject;
+			if (go != null && go.transform.parent == t) Object.DestroyImmediate(go);
+			e.Value.SetValue(e.Key, null);
+		}
 		if (line[0] == '!') t.gameObject.SetActive(false);
+	}
+
+	// A layout value: an enum member, a named value of the type (Color.white), a number or text; for an
+	// array, its elements separated by commas.
+	static object Value(string text, Type type)
+	{
+		if (type.IsArray)
+		{
+			string[] items = text.Split(',');
+			Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+			for (int i = 0; i < items.Length; i++) array.SetValue(Value(items[i], type.GetElementType()), i);
+			return array;
+		}
+		if (type.IsEnum) return Enum.Parse(type, text);
+		PropertyInfo named = type.GetProperty(text, BindingFlags.Public | BindingFlags.Static);
+		if (named != null && named.PropertyType == type) return named.GetValue(null);
+		return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	static string[] Expand(string name)

@@ -121,7 +121,16 @@ public class GachaScenePanel : MonoBehaviour
 		InvenCard card = Singleton<Inventory>.Instance.GetCard(info.card_sid)
 			?? new InvenCard(info.card_sid, info.card_id, 1, 0, 0, info.iPOWplusCnt, info.iTECplusCnt, info.iPHYplusCnt, info.iSPDplusCnt);
 		card.IsNew = info.isnewcard != 0;
-		m_ShowEffect.StartCardAni(card, () => ShowCard(msg, idx + 1));
+		m_ShowEffect.StartCardAni(card, () => StartCoroutine(ShowNextCard(msg, idx + 1)));
+	}
+
+	/// <summary>
+	/// The effect resets itself after it calls back, so the next card starts a frame later.
+	/// </summary>
+	private System.Collections.IEnumerator ShowNextCard(SC_Gacha msg, int idx)
+	{
+		yield return null;
+		ShowCard(msg, idx);
 	}
 
 	/// <summary>

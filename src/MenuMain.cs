@@ -457,6 +457,22 @@ public class MenuMain : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Asks for the draw page; SC_Gacha_Page opens the gacha screen with it.
+	/// </summary>
+	public void GachaBtnClick()
+	{
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_Gacha_Page());
+	}
+
+	/// <summary>
+	/// Asks for the collection list; SC_CollectionList opens the collection screen with it.
+	/// </summary>
+	public void CollectionBtnClick()
+	{
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_CollectionList());
+	}
+
+	/// <summary>
 	/// The suit equip selection for the club suit suitKey, over the whole main scene.
 	/// </summary>
 	public void OpenSuitEquipSelection(int suitKey)

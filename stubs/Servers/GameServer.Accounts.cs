@@ -58,7 +58,7 @@ namespace Servers
 				strAccountId = Fixed(id, 20),
 				iUserHandle = handle,
 				iMaxStamina = 31, iStamina = 31, iMaxSpirit = 11, iSpirit = 11,
-				iStone = 100, iGold = 10000,
+				iStone = m_Settings.Crystals, iGold = 10000,
 				iHomeLv = 1, iHomeMaxExp = 100,
 				iMaxInven = 100, iMaxItemInven = 100, iCost = 105, iMaxFriend = 21,
 				iTutorial = (ushort)TutorialManager.c_nCompleteStep

@@ -1,0 +1,170 @@
+// The servers' stand-in's shop answers (see GameServer.cs): getting cards (gacha, transfer market,
+// event scouts, recall, collection) and the shop (store, refills, purchases, packages, VIP and skin
+// stores, gift boxes). The account's money is its Account record; cards drawn or bought join
+// User.Cards; prices and contents come from the shipped tables each request names.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Servers
+{
+	/// <summary>What the shop keeps of an account besides its Account record.</summary>
+	public partial class User
+	{
+		/// <summary>Gacha mileage: one a card drawn with crystals; the mileage draws spend it.</summary>
+		public int GachaMileage;
+		/// <summary>When the free premium and the free friend draw come back.</summary>
+		public DateTime FreeGachaTime, FreeFriendGachaTime;
+	}
+
+	public partial class GameServer
+	{
+		static readonly Random s_ShopRandom = new Random();
+
+		/// <summary>A shipped Propertys value, or def when the table has none.</summary>
+		int ShopProperty(string tag, int def)
+		{
+			Property p = Table<Property>("Propertys").Find(r => r.Property_tag_id == tag);
+			return p != null && int.TryParse(p.Property_value, out int v) ? v : def;
+		}
+
+		/// <summary>A new card of that character for the account, as the login's first team is made.</summary>
+		BasicCard ShopAddCard(User user, int id)
+		{
+			BasicCard card = new BasicCard { iHandle = user.NextCardHandle(), iId = id, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iCreate_Date = DateTimeOffset.Now.ToUnixTimeSeconds() };
+			user.Cards.Add(card);
+			return card;
+		}
+
+		void ShopSendMoney(Link link)
+		{
+			Send(link, MSG_COMMAND.SC_UPDATE_MONEY, new SC_UpdateMoney { gold = link.User.Account.iGold, stone = link.User.Account.iStone });
+		}
+
+		static int SecondsUntil(DateTime t) { return Math.Max(0, (int)Math.Ceiling((t - DateTime.Now).TotalSeconds)); }
+
+		// ---- gacha ----
+
+		/// <summary>The DrawLists row of today (its start and end days as yyyyMMdd, 0 for none), else the first.</summary>
+		DrawList ShopDrawList()
+		{
+			int today = int.Parse(DateTime.Now.ToString("yyyyMMdd"));
+			List<DrawList> rows = Table<DrawList>("DrawLists");
+			return rows.Find(r => (r.Draw_Start_Day == 0 || r.Draw_Start_Day <= today) && (r.Draw_End_Day == 0 || today <= r.Draw_End_Day)) ?? rows[0];
+		}
+
+		/// <summary>The characters of a draw box's drops (DrawBoxs, DrawDrops), each drop a list of character ids.</summary>
+		List<int[]> ShopDrawDrops(DrawList list, int boxIndex)
+		{
+			List<int[]> drops = new List<int[]>();
+			if (boxIndex < 0 || boxIndex >= list.Draw_Box_IDs.Length) return drops;
+			DrawBox box = Table<DrawBox>("DrawBoxs").Find(b => b.Draw_Box_id == list.Draw_Box_IDs[boxIndex]);
+			if (box == null) return drops;
+			foreach (int dropId in box.Draw_Box_Drop_IDs.TakeWhile(d => d != 0))
+			{
+				DrawDrop drop = Table<DrawDrop>("DrawDrops").Find(d => d.Draw_Drop_id == dropId);
+				if (drop != null && drop.Draw_Drop_Card_IDs[0] != 0) drops.Add(drop.Draw_Drop_Card_IDs.TakeWhile(c => c != 0).ToArray());
+			}
+			return drops;
+		}
+
+		/// <summary>The share of a box's drops whose first card has that rarity, in the page's thousandths of a percent.</summary>
+		int ShopDrawRate(DrawList list, int boxIndex, int rarity)
+		{
+			List<int[]> drops = ShopDrawDrops(list, boxIndex);
+			if (drops.Count == 0) return 0;
+			List<Character> characters = Table<Character>("Characters");
+			int n = drops.Count(d => characters.Find(c => c.Ch_ID == d[0])?.Ch_Value == rarity);
+			return n * 100000 / drops.Count;
+		}
+
+		// The page: today's draw list, the weekday or weekend box on the event tab (until the day or the
+		// weekend ends), the day's attribute box (2-6 in turn) on the colour tab, the free draws' waits.
+		[Answers(MSG_COMMAND.CS_GACHA_PAGE)]
+		void GachaPage(Link link, CS_Gacha_Page req)
+		{
+			DateTime now = DateTime.Now;
+			DrawList list = ShopDrawList();
+			bool weekend = now.DayOfWeek == DayOfWeek.Saturday || now.DayOfWeek == DayOfWeek.Sunday;
+			int eventTab = weekend ? 10 : 0, colorTab = 2 + now.DayOfYear % 5;
+			DateTime dayEnd = now.Date.AddDays(1);
+			DateTime eventEnd = weekend ? now.Date.AddDays(now.DayOfWeek == DayOfWeek.Saturday ? 2 : 1) : dayEnd;
+			Send(link, MSG_COMMAND.SC_GACHA_PAGE, new SC_Gacha_Page
+			{
+				index = list.Draw_index,
+				event_tab_type = eventTab,
+				color_tab_type = colorTab,
+				event_tab_remain_second = SecondsUntil(eventEnd),
+				color_tab_remain_second = SecondsUntil(dayEnd),
+				event_tab_remain_second_max = weekend ? 2 * 86400 : 86400,
+				color_tab_remain_second_max = 86400,
+				premium_free_remain_second = SecondsUntil(link.User.FreeGachaTime),
+				buddypoint_free_remain_second = SecondsUntil(link.User.FreeFriendGachaTime),
+				mile = link.User.GachaMileage,
+				event_tab_lv5 = ShopDrawRate(list, eventTab, 5),
+				event_tab_lv4 = ShopDrawRate(list, eventTab, 4),
+				color_tab_lv5 = ShopDrawRate(list, colorTab, 5),
+				color_tab_lv4 = ShopDrawRate(list, colorTab, 4),
+			});
+		}
+
+		// A draw of req.count cards from the box req.type of today's draw list, paid as req.cost_type says
+		// (0 crystals, 1 a ticket, 2 the free draw, 3 friend points, 4 mileage) at the client's prices
+		// (GachaSceneTab) and the mileage steps of the shipped Propertys (gacha_mileage1-3 for the boxes
+		// 7-9). Not enough: SC_GachaFail 2 (crystals), 3 (friend points), 1 (anything else).
+		[Answers(MSG_COMMAND.CS_GACHA)]
+		void Gacha(Link link, CS_Gacha req)
+		{
+			User user = link.User;
+			Account a = user.Account;
+			DrawList list = ShopDrawList();
+			List<int[]> drops = ShopDrawDrops(list, req.type);
+			int count = req.count == 10 ? 10 : 1;
+			int fail = 0;
+			int crystals = 0, points = 0, mileage = 0;
+			switch (req.cost_type)
+			{
+			case 0: crystals = GachaSceneTab.GachaCashCost * count; if (a.iStone < crystals) fail = 2; break;
+			case 1: if (count != 1 || a.iGachaTicket < 1) fail = 1; break;
+			case 2: if (count != 1 || DateTime.Now < (req.type == 1 ? user.FreeFriendGachaTime : user.FreeGachaTime)) fail = 1; break;
+			case 3: points = GachaSceneTab.GachaFPCost * count; if (a.iBuddyPoint < points) fail = 3; break;
+			case 4:
+				mileage = req.type >= 7 && req.type <= 9 ? ShopProperty("gacha_mileage" + (req.type - 6), 0) : 0;
+				if (count != 1 || mileage <= 0 || user.GachaMileage < mileage) fail = 1;
+				break;
+			default: fail = 1; break;
+			}
+			if (drops.Count == 0) fail = 1;
+			if (fail != 0)
+			{
+				Send(link, MSG_COMMAND.SC_GACHA_FAIL, new SC_GachaFail { result = fail });
+				return;
+			}
+
+			a.iStone -= crystals;
+			a.iBuddyPoint -= points;
+			user.GachaMileage += req.cost_type == 0 ? count : -mileage;
+			if (req.cost_type == 1) a.iGachaTicket--;
+			if (req.cost_type == 2 && req.type == 1) user.FreeFriendGachaTime = DateTime.Now.AddDays(1);
+			else if (req.cost_type == 2) user.FreeGachaTime = DateTime.Now.AddDays(1);
+			user.Account = a;
+
+			SC_Gacha reply = new SC_Gacha { gacha_type = 0, count = count, info = new BasicGacha[11] };
+			for (int i = 0; i < count; i++)
+			{
+				int[] drop = drops[s_ShopRandom.Next(drops.Count)];
+				int id = drop[s_ShopRandom.Next(drop.Length)];
+				bool isNew = !user.Cards.Any(c => c.iId == id);
+				BasicCard card = ShopAddCard(user, id);
+				Send(link, MSG_COMMAND.SC_CARD, new SC_Card { type = 0, card = card });
+				reply.info[i] = new BasicGacha { card_id = id, card_sid = card.iHandle, isnewcard = (byte)(isNew ? 1 : 0) };
+			}
+			reply.mile = user.GachaMileage;
+			ShopSendMoney(link);
+			if (points > 0) Send(link, MSG_COMMAND.SC_UPDATE_BUDDY_POINT, new SC_UpdateBuddyPoint { buddy_point = a.iBuddyPoint });
+			if (req.cost_type == 1) Send(link, MSG_COMMAND.SC_UPDATE_GACHA_TICKET, new SC_UpdateGachaTicket { ticket = a.iGachaTicket });
+			if (req.cost_type == 2) Send(link, MSG_COMMAND.SC_GACHA_COOLTIME_UPDATE, new SC_Gacha_Cooltime_Update { premium_free_remain_second = SecondsUntil(user.FreeGachaTime), buddypoint_free_remain_second = SecondsUntil(user.FreeFriendGachaTime) });
+			Send(link, MSG_COMMAND.SC_GACHA, reply);
+		}
+	}
+}

@@ -1,0 +1,96 @@
+// Getting cards and the shop (issue 17): each job from the README's start, through the login and the
+// player's scenes, with the servers' stand-in keeping the account.
+using System.Collections.Generic;
+using System.Linq;
+using Servers;
+using UnityEngine;
+using Xunit;
+
+public class ShopJobTests
+{
+	static string Label(string name) { return UnityPlayer.Find(name)?.GetComponent<UILabel>().text ?? ""; }
+
+	/// <summary>The title and text of the game's box of that name, as shown.</summary>
+	static string Box(string name)
+	{
+		MsgBoxYNBehaviour box = UnityPlayer.Find(name).GetComponent<MsgBoxYNBehaviour>();
+		return box.m_TitleLabel.text + "|" + box.m_DescLabel.text;
+	}
+
+	static Servers.User Account(LoopbackServers servers) { return servers.World.Users.Single(); }
+
+	static void Tap(string line) { TestPlayer.Type(line); PlayerLoop.RunSeconds(0.5f, true); }
+
+	// Taps through the reveal of each card drawn; the shown name is the drawn card's.
+	static void Reveal(Servers.User user, int count)
+	{
+		for (int i = count; i > 0; i--)
+		{
+			BasicCard card = user.Cards[user.Cards.Count - i];
+			TestPlayer.Until(() => UnityPlayer.Find("m_ShowEffect")?.GetComponent<UIButtonMessage>().functionName == "OnClickEnd" && Label("m_NameLabel").EndsWith(Singleton<Inventory>.Instance.GetCard(card.iHandle).CharName));
+			Tap("m_ShowEffect OnClickEnd");
+		}
+	}
+
+	[Fact]
+	public void GachaDrawsFromTheShippedBoxesIntoTheAccount()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Crystals = 1000 }))
+		{
+			Servers.User user = Account(servers);
+			PlayerLoop.LoggedExceptions.Clear();
+			PlayerAssetManager assets = SingletonBehaviour<PlayerAssetManager>.Instance;
+			TestPlayer.Type("MenuMain GachaBtnClick");
+			TestPlayer.Until(() => GachaScenePanel.Instance != null);
+			HashSet<int> shipped = new HashSet<int>(SingletonBehaviour<DBManager>.Instance.GetGachaTable(GachaScenePanel.DrawListInfo, GachaScenePanel.EventDrawListBoxIndex, 3, true).Select(c => c.Ch_ID));
+
+			// The free draw, then a paid one (confirmed), then one from the day's colour box.
+			Tap("m_RareTab OnClickGo1Btn");
+			Reveal(user, 1);
+			Assert.Equal(1000, assets.Cash);
+			Tap("m_RareTab OnClickGo1Btn");
+			Tap("MsgBoxYN OnClickYesBtn");
+			Reveal(user, 1);
+			Tap("m_ColorTab OnClickGo1Btn");
+			Tap("MsgBoxYN OnClickYesBtn");
+			Reveal(user, 1);
+			Assert.Equal(940, assets.Cash);
+			Assert.Equal(940, user.Account.iStone);
+			Assert.Equal(DrawList.BoxIndexToElement(GachaScenePanel.ColorDrawListBoxIndex), SingletonBehaviour<DBManager>.Instance.GetCharacter(user.Cards.Last().iId).Ch_Element);
+
+			// Ten at once from the event box: all of them shipped in it, all in the account and the inventory.
+			Tap("m_RareTab OnClickGo10Btn");
+			Tap("MsgBoxYN OnClickYesBtn");
+			Reveal(user, 10);
+			Assert.Equal(23, user.Cards.Count);
+			Assert.All(user.Cards, c => Assert.NotNull(Singleton<Inventory>.Instance.GetCard(c.iHandle)));
+			Assert.All(user.Cards.Skip(10).Take(2).Concat(user.Cards.Skip(13)), c => Assert.Contains(c.iId, shipped));
+			Assert.Equal(640, assets.Cash);
+
+			// Twelve cards bought with crystals fill the first mileage step: the page opened again pays with it.
+			Assert.Equal(12, GachaScenePanel.Mileage);
+			Tap("m_GachaScenePanel OnClickPrevSceneBtn");
+			TestPlayer.Type("MenuMain GachaBtnClick");
+			Tap("m_RareTab OnClickGo1Btn");
+			Assert.StartsWith("ui_gacha_japan_mileage_title|", Box("MsgBoxYN"));
+			Tap("MsgBoxYN OnClickYesBtn");
+			Reveal(user, 1);
+			Assert.Equal(2, GachaScenePanel.Mileage);
+			Assert.Equal(640, user.Account.iStone);
+
+			// The free friend draw; the friend box's card list.
+			Tap("m_FriendTab OnClickGo1Btn");
+			Reveal(user, 1);
+			Tap("m_FriendTab OnClickCardListBtn");
+			string threeStars = UnityPlayer.Find("m_MsgBoxFriendCardList").transform.Find("m_Content3StarObj/ListLabel").GetComponent<UILabel>().text;
+			Assert.All(SingletonBehaviour<DBManager>.Instance.GetGachaTable(GachaScenePanel.DrawListInfo, 1, 3), c => Assert.Contains(SingletonBehaviour<DBManager>.Instance.GetText(c.Ch_Name_ID), threeStars));
+			Tap("m_MsgBoxFriendCardList OnClickCloseBtn");
+
+			// Ten friend draws without the friend points: the game's own box, nothing sent.
+			Tap("m_FriendTab OnClickGo10Btn");
+			Assert.EndsWith("|error_0001", Box("MsgBoxNotice"));
+			Assert.Equal(25, user.Cards.Count);
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+}
