@@ -102,7 +102,7 @@ public static partial class UnityPlayer
 		else if (with != null)
 		{
 			GameObject placeholder = old as GameObject ?? (old as Component)?.gameObject;
-			if (placeholder != null) Object.Destroy(placeholder);
+			if (placeholder != null) Object.DestroyImmediate(placeholder);
 			value = ScenePart(owner, field.Name, field.FieldType, with);
 		}
 		field.SetValue(owner, value);
@@ -153,6 +153,7 @@ public static partial class UnityPlayer
 		Component c = null;
 		foreach (string word in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
 		{
+			if (word[0] == '+') { Append(t, word.Substring(1)); continue; }
 			string[] list = word.Split('#', '>', '=');
 			if (word.Contains('='))
 			{
@@ -181,6 +182,26 @@ public static partial class UnityPlayer
 		// doesn't set (NGUI's widgets and tweens keep their optional ones empty).
 		if (script) PlayerLoop.FillPlaceholders(t.gameObject);
 		if (line[0] == '!') t.gameObject.SetActive(false);
+	}
+
+	// +field: the object is the next element of that list or array field of the nearest script above it.
+	static void Append(Transform t, string name)
+	{
+		for (Transform p = t.parent; p != null; p = p.parent)
+			foreach (MonoBehaviour owner in p.GetComponents<MonoBehaviour>())
+			{
+				FieldInfo field = owner.GetType().GetField(name, Fields);
+				if (field == null) continue;
+				Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+				object item = element == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(element);
+				if (!field.FieldType.IsArray) { ((IList)field.GetValue(owner)).Add(item); return; }
+				Array old = (Array)field.GetValue(owner), grown = Array.CreateInstance(element, old.Length + 1);
+				old.CopyTo(grown, 0);
+				grown.SetValue(item, old.Length);
+				field.SetValue(owner, grown);
+				return;
+			}
+		Debug.LogError("Player: no list " + name + " above " + t.name);
 	}
 
 	static string[] Expand(string name)

@@ -12,4 +12,13 @@ public static partial class UnityPlayer
 		{ "MenuMain.m_MatchRankingPopup m_DailyEventPopup m_QuietDailyEventPopup m_NewuserRewardNoticePopup m_RankupRewardNoticePopup", Inactive },
 		{ "MsgBoxManager.*", Inactive },
 	};
+
+	static readonly string[] MainLayout = {
+		// The pages the background scrolls between, by page number (eMAINPAGE: BATTLE, MAIN, MANAGE).
+		"MenuMain/background/m_Grid/Page#3: +m_ContentObjs",
+		"MenuMain/m_ShopSubMenu/{m_CashList,m_TitleBar,m_MatchShopTitleBar}: TweenPosition",
+		// The daily login calendar's 28 days.
+		"MenuMain/m_DailyEventPopup/m_ParentList/DailyEventItem#28: DailyEventItem",
+		"MenuMain/m_DailyEventPopup/m_ParentBottom: TweenPosition",
+	};
 }

@@ -42,9 +42,11 @@ static class TestPlayer
 		}
 	}
 
-	/// <summary>A device of its own: a new persistent data folder (PlayerPrefs, downloads, the hub's guest).</summary>
+	/// <summary>A device of its own: a new persistent data folder (PlayerPrefs, downloads, the hub's guest), on
+	/// the real host names.</summary>
 	public static void NewDevice()
 	{
+		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory("player").FullName);
 	}
 

@@ -33,6 +33,9 @@ namespace Servers
 		public readonly List<BasicMatch> Matches = new List<BasicMatch>();
 		/// <summary>The teams' strength as the client last reported it (CS_TEAM_ABILITY), by team.</summary>
 		public int[] TeamAbility = new int[6];
+		/// <summary>The daily login event: the days logged in (the calendar's day), the last of them.</summary>
+		public int DailyTurn;
+		public DateTime LastLoginDay;
 
 		public int Handle { get { return Account.iUserHandle; } }
 		public string NickName
@@ -113,6 +116,23 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_CASH_LIST, new SC_CashList());
 			Send(link, MSG_COMMAND.SC_CHAIN_MISSION_LIST, new SC_ChainMissionList { chain_mission_count = 1 }, new BasicChainMission { mission_id = 1 });
 			SendServerDate(link);
+			SendDailyEvent(link);
+		}
+
+		// The daily login calendar (list A): a new day logged in is its next day; the event day ends at midnight.
+		void SendDailyEvent(Link link)
+		{
+			User user = link.User;
+			if (user.LastLoginDay != DateTime.Today)
+			{
+				user.LastLoginDay = DateTime.Today;
+				user.DailyTurn++;
+			}
+			Send(link, MSG_COMMAND.SC_PREPARE_DAILY_EVENT, new SC_PrepareDailyEvent
+			{
+				using_resource = 0, turn = user.DailyTurn,
+				remain_this_event = (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds
+			});
 		}
 
 		[Answers(MSG_COMMAND.CS_DUMMY_LOGIN)]
