@@ -102,7 +102,7 @@ public static partial class UnityPlayer
 		else if (with != null)
 		{
 			GameObject placeholder = old as GameObject ?? (old as Component)?.gameObject;
-			if (placeholder != null) Object.Destroy(placeholder);
+			if (placeholder != null) Object.DestroyImmediate(placeholder);
 			value = ScenePart(owner, field.Name, field.FieldType, with);
 		}
 		field.SetValue(owner, value);
@@ -154,11 +154,12 @@ public static partial class UnityPlayer
 		List<KeyValuePair<Component, FieldInfo>> empty = new List<KeyValuePair<Component, FieldInfo>>();
 		foreach (string word in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
 		{
+			if (word[0] == '+') { Append(t, word.Substring(1)); continue; }
 			string[] list = word.Split('#', '>', '=');
 			if (word[0] == '@')
 			{
-				// @field: this object, or its component of the field's (element) type, in that field of the
-				// nearest script that has it (its own, else its parents', else all its children's); a list gets it added.
+				// @field: this object, or its component of the field's type, is that field of the nearest script
+				// that has it (its own, else its parents'), else of all its children's that have it.
 				string name = word.Substring(1);
 				MonoBehaviour[] holders = new MonoBehaviour[0];
 				for (Transform p = t; p != null && holders.Length == 0; p = p.parent)
@@ -167,11 +168,7 @@ public static partial class UnityPlayer
 				foreach (MonoBehaviour holder in holders)
 				{
 					FieldInfo target = holder.GetType().GetField(name, Fields);
-					bool isList = target.FieldType.IsGenericType && target.FieldType.GetGenericTypeDefinition() == typeof(List<>);
-					Type want = isList ? target.FieldType.GetGenericArguments()[0] : target.FieldType;
-					object item = want == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(want);
-					if (isList) ((IList)target.GetValue(holder)).Add(item);
-					else target.SetValue(holder, item);
+					target.SetValue(holder, target.FieldType == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(target.FieldType));
 				}
 				continue;
 			}
@@ -215,6 +212,26 @@ public static partial class UnityPlayer
 			e.Value.SetValue(e.Key, null);
 		}
 		if (line[0] == '!') t.gameObject.SetActive(false);
+	}
+
+	// +field: the object is the next element of that list or array field of the nearest script above it.
+	static void Append(Transform t, string name)
+	{
+		for (Transform p = t.parent; p != null; p = p.parent)
+			foreach (MonoBehaviour owner in p.GetComponents<MonoBehaviour>())
+			{
+				FieldInfo field = owner.GetType().GetField(name, Fields);
+				if (field == null) continue;
+				Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+				object item = element == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(element);
+				if (!field.FieldType.IsArray) { ((IList)field.GetValue(owner)).Add(item); return; }
+				Array old = (Array)field.GetValue(owner), grown = Array.CreateInstance(element, old.Length + 1);
+				old.CopyTo(grown, 0);
+				grown.SetValue(item, old.Length);
+				field.SetValue(owner, grown);
+				return;
+			}
+		Debug.LogError("Player: no list " + name + " above " + t.name);
 	}
 
 	// A layout value: an enum member, a named value of the type (Color.white), a number or text; for an

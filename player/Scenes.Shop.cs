@@ -28,8 +28,8 @@ public static partial class UnityPlayer
 
 	static readonly string[] ShopLayout = new[] {
 		"SubScene_Gacha/m_GachaScenePanel: GachaScenePanel PlayerAssetUpdater m_BuffObjectList= m_UpdateGlobe= m_UpdateClubGlobe=", "SubScene_Gacha/m_GachaScenePanel/m_FriendTab: GachaSceneTab m_TabType=FRIEND m_SliderTime= m_SliderTimeLabel= m_BannerScorll=",
-		"SubScene_Gacha/m_GachaScenePanel/m_ColorTab: GachaSceneTab m_TabType=COLOR m_BannerScorll=", "SubScene_Gacha/m_GachaScenePanel/m_RareTab/m_BannerScorll/Banner#7: GachaBanner @m_BannerList @m_ObjList",
-		"SubScene_Gacha/m_GachaScenePanel/m_RareTab/Spots/Spot/Spot#7: UISprite @m_SpotOnList",
+		"SubScene_Gacha/m_GachaScenePanel/m_ColorTab: GachaSceneTab m_TabType=COLOR m_BannerScorll=", "SubScene_Gacha/m_GachaScenePanel/m_RareTab/m_BannerScorll/Banner#7: GachaBanner +m_BannerList +m_ObjList",
+		"SubScene_Gacha/m_GachaScenePanel/m_RareTab/Spots/Spot/Spot#7: UISprite +m_SpotOnList",
 		// The card lists: a block of text for each rarity, the friend box's special cards.
 		"SubScene_Gacha/m_GachaScenePanel/{m_MsgBoxCardList,m_MsgBoxFriendCardList}/{m_Content5StarObj,m_Content4StarObj,m_Content3StarObj}/{TitleLabel,ListLabel}: UILabel",
 		"SubScene_Gacha/m_GachaScenePanel/{m_MsgBoxCardList,m_MsgBoxFriendCardList}/{m_Content5StarObj,m_Content4StarObj,m_Content3StarObj}/Bg: UISprite",

@@ -9,9 +9,10 @@
 //   the root's placeholder moved there, !path an object that starts inactive; after a component,
 //   member=value sets it (an array: a,b,c; a named value of its type: white), member= leaves that
 //   reference empty, Type>field is a component of its own for that field of the object's scripts,
-//   CListTween#n has n tweens, @field puts the object (or its component of the field's type) in that
-//   field of the nearest script holding one (its own, else its parents', else all its children's; a list
-//   gets it added). Lines apply in order, after the values, when their root is loaded.
+//   CListTween#n has n tweens; +field makes the object the next element of that list or array field of
+//   the nearest script above it; @field makes it (or its component of the field's type) that field of
+//   the nearest script holding one (its own, else its parents', else all its children's). Lines apply in
+//   order, after the values, when their root is loaded.
 // A sub-scene's root is the class SubSceneManager's table names for it. Prefab fields' objects are
 // moved under an inactive "Prefabs" object (assets, not live in the scene).
 using System.Collections.Generic;
