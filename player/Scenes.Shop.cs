@@ -7,6 +7,8 @@ public static partial class UnityPlayer
 {
 	static readonly Dictionary<string, object> ShopValues = new Dictionary<string, object>
 	{
+		// The top bar: the money and gauges, and its buttons to the stores, the market and recall.
+		{ "MenuMain.MainTopUserInfo", new With("TopUserInfo") },
 	};
 
 	// A gacha tab: its buttons' tween, its banner, the 1x and 10x price layouts; the rare tab also has the
@@ -27,6 +29,13 @@ public static partial class UnityPlayer
 	};
 
 	static readonly string[] ShopLayout = new[] {
+		// The shop's sub menu: the categories' slide-in, the list items of the cash, gold and match pages.
+		"MenuMain/MainTopUserInfo/{SliderST,SliderBP}/Foreground: UISprite",
+		"MenuMain/MainTopUserInfo: PlayerAssetUpdater m_GoldLabel= m_CashLabel= m_GpLabel= m_STLabel= m_BPLabel= m_DimensionStoneLabel= m_BuffObjectList= m_UpdateGlobe= m_UpdateClubGlobe=",
+		"MenuMain/MainTopUserInfo/LabelGold: @m_GoldLabel", "MenuMain/MainTopUserInfo/LabelCash: @m_CashLabel", "MenuMain/MainTopUserInfo/LabelGP: @m_GpLabel",
+		"MenuMain/MainTopUserInfo/LabelST: @m_STLabel", "MenuMain/MainTopUserInfo/LabelBP: @m_BPLabel", "MenuMain/MainTopUserInfo/LabelDimensionStone: @m_DimensionStoneLabel",
+		"MenuMain/m_ShopSubMenu/m_CategoryListObj: TweenScale +m_ContentTwList", "MenuMain/m_ShopSubMenu/m_GoldListItemPrefab: GoldListItem",
+		"MenuMain/m_ShopSubMenu/m_CashListItemPrefab: CashListItem", "MenuMain/m_ShopSubMenu/m_MatchShopListItemPrefab: MatchShopListItem",
 		"SubScene_Gacha/m_GachaScenePanel: GachaScenePanel PlayerAssetUpdater m_BuffObjectList= m_UpdateGlobe= m_UpdateClubGlobe=", "SubScene_Gacha/m_GachaScenePanel/m_FriendTab: GachaSceneTab m_TabType=FRIEND m_SliderTime= m_SliderTimeLabel= m_BannerScorll=",
 		"SubScene_Gacha/m_GachaScenePanel/m_ColorTab: GachaSceneTab m_TabType=COLOR m_BannerScorll=", "SubScene_Gacha/m_GachaScenePanel/m_RareTab/m_BannerScorll/Banner#7: GachaBanner +m_BannerList +m_ObjList",
 		"SubScene_Gacha/m_GachaScenePanel/m_RareTab/Spots/Spot/Spot#7: UISprite +m_SpotOnList",

@@ -93,4 +93,55 @@ public class ShopJobTests
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
+	[Fact]
+	public void StoreBuysGoldAndSlotsAtTheShippedPricesAndRefusesARefillOfAFullGauge()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			Servers.User user = Account(servers);
+			PlayerLoop.LoggedExceptions.Clear();
+			PlayerAssetManager assets = SingletonBehaviour<PlayerAssetManager>.Instance;
+
+			// The gold page lists the shipped Golds rows; the first bought at its price.
+			Tap("m_ShopSubMenu Toggle");
+			Tap("m_ShopSubMenu OnClickGoldBtn");
+			List<Gold> golds = SingletonBehaviour<DBManager>.Instance.GetPurchaseGoldList();
+			Assert.True(golds.Count > 1);
+			for (int i = 0; i < golds.Count; i++)
+				Assert.Equal(UIUtil.ConvertToNumStrWithComma(golds[i].Gold_number), UnityPlayer.Find("CashListItem" + i).GetComponent<GoldListItem>().m_LabelCount.text);
+			Tap("CashListItem0 OnClickBuyBtn");
+			Tap("MsgBoxYN_Shop OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
+			Assert.Equal("ui_cashshop_gold_buy|ui_cashshop_chrono_complete", Box("MsgBoxNotice"));
+			Assert.Equal(10000 + golds[0].Gold_number, user.Account.iGold);
+			Assert.Equal(100 - golds[0].Gold_price, user.Account.iStone);
+			Assert.Equal(UIUtil.ConvertToNumStrWithComma(user.Account.iGold), Label("LabelGold"));
+			Assert.Equal((100 - golds[0].Gold_price).ToString(), Label("LabelCash"));
+			Tap("MsgBoxNotice OnClickYesBtn");
+
+			// The dearest without the crystals: the game's own box, nothing sent.
+			Tap("CashListItem" + (golds.Count - 1) + " OnClickBuyBtn");
+			Assert.Equal("ui_cashshop_gold_buy|ui_cashshop_chrono_shortage", Box("MsgBoxYN"));
+			Tap("MsgBoxYN OnClickCloseBtn");
+			Tap("m_ShopSubMenu OnClickBackBtn");
+			Assert.Equal(10000 + golds[0].Gold_number, user.Account.iGold);
+
+			// A stamina refill while the gauge is full is refused; five card slots for three crystals.
+			Tap("m_ShopSubMenu Toggle");
+			Tap("m_ShopSubMenu OnClickSTBtn");
+			Tap("MsgBoxYN_Shop OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
+			Assert.Equal("ui_cashshop_st_title|ui_cashshop_st_fail", Box("MsgBoxNotice"));
+			Tap("MsgBoxNotice OnClickYesBtn");
+			if (UnityPlayer.Find("m_CategoryListObj") == null) Tap("m_ShopSubMenu Toggle");
+			Tap("m_ShopSubMenu OnClickInvenBtn");
+			Tap("MsgBoxYN_Shop OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxIncResult") != null);
+			Assert.Equal(105, user.Account.iMaxInven);
+			Assert.Equal(105, assets.AssetInfo.MaxInven);
+			Assert.Equal(100 - golds[0].Gold_price - 3, assets.Cash);
+			Assert.Equal(100 - golds[0].Gold_price - 3, user.Account.iStone);
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
 }

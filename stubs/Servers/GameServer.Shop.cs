@@ -166,5 +166,82 @@ namespace Servers
 			if (req.cost_type == 2) Send(link, MSG_COMMAND.SC_GACHA_COOLTIME_UPDATE, new SC_Gacha_Cooltime_Update { premium_free_remain_second = SecondsUntil(user.FreeGachaTime), buddypoint_free_remain_second = SecondsUntil(user.FreeFriendGachaTime) });
 			Send(link, MSG_COMMAND.SC_GACHA, reply);
 		}
+
+		// ---- store, refills, soft-currency buys ----
+
+		// Gold for crystals at the shipped Golds row's price. 1: no such row, 2: not enough crystals.
+		[Answers(MSG_COMMAND.CS_BUY_GOLD)]
+		void BuyGold(Link link, CS_BuyGold req)
+		{
+			Gold row = Table<Gold>("Golds").Find(g => g.Gold_id == req.id);
+			Account a = link.User.Account;
+			int result = row == null ? 1 : a.iStone < row.Gold_price ? 2 : 0;
+			if (result == 0)
+			{
+				a.iStone -= row.Gold_price;
+				a.iGold += row.Gold_number;
+				link.User.Account = a;
+				ShopSendMoney(link);
+			}
+			Send(link, MSG_COMMAND.SC_BUY_GOLD, new SC_BuyGold { result = result, id = req.id });
+		}
+
+		// A full stamina (spirit) gauge for the shipped Propertys shop_st_price (shop_lp_price) crystals.
+		// 1: the gauge is full already, 2: not enough crystals.
+		[Answers(MSG_COMMAND.CS_SHOP_ST)]
+		void ShopST(Link link, CS_ShopST req)
+		{
+			Send(link, MSG_COMMAND.SC_SHOP_ST, new SC_ShopST { result = ShopRefill(link, true) });
+		}
+
+		[Answers(MSG_COMMAND.CS_SHOP_LP)]
+		void ShopLP(Link link, CS_ShopLP req)
+		{
+			Send(link, MSG_COMMAND.SC_SHOP_LP, new SC_ShopLP { result = ShopRefill(link, false) });
+		}
+
+		byte ShopRefill(Link link, bool stamina)
+		{
+			Account a = link.User.Account;
+			int price = ShopProperty(stamina ? "shop_st_price" : "shop_lp_price", 0);
+			if (stamina ? a.iStamina >= a.iMaxStamina : a.iSpirit >= a.iMaxSpirit) return 1;
+			if (price <= 0 || a.iStone < price) return 2;
+			a.iStone -= price;
+			if (stamina) a.iStamina = a.iMaxStamina; else a.iSpirit = a.iMaxSpirit;
+			link.User.Account = a;
+			ShopSendMoney(link);
+			Send(link, MSG_COMMAND.SC_UPDATE_STSP, new SC_UpdateSTSP { max_stamina = a.iMaxStamina, stamina = a.iStamina, max_spirit = a.iMaxSpirit, spirit = a.iSpirit });
+			return 0;
+		}
+
+		// Card (item) slots: count times five for count times three crystals, as the client's box says
+		// (MsgBoxYN_ShopBehaviour.OpenBuyOther). 2: not enough crystals.
+		[Answers(MSG_COMMAND.CS_EXTEND_INVEN)]
+		void ShopExtendInven(Link link, CS_ShopExtendInven req)
+		{
+			Account a = link.User.Account;
+			byte result = ShopExtend(ref a, req.count, ref a.iMaxInven);
+			if (result == 0) a.iExtendInven += (ushort)(req.count * 5);
+			link.User.Account = a;
+			Send(link, MSG_COMMAND.SC_EXTEND_INVEN, new SC_ShopExtendInven { result = result, limit = a.iMaxInven, remain_cost = a.iStone });
+		}
+
+		[Answers(MSG_COMMAND.CS_EXTEND_ITEM_INVEN)]
+		void ShopExtendItemInven(Link link, CS_ShopExtendItemInven req)
+		{
+			Account a = link.User.Account;
+			byte result = ShopExtend(ref a, req.count, ref a.iMaxItemInven);
+			link.User.Account = a;
+			Send(link, MSG_COMMAND.SC_EXTEND_ITEM_INVEN, new SC_ShopExtendItemInven { result = result, limit = a.iMaxItemInven, remain_cost = a.iStone });
+		}
+
+		static byte ShopExtend(ref Account a, ushort count, ref ushort limit)
+		{
+			if (count == 0) return 1;
+			if (a.iStone < count * 3) return 2;
+			a.iStone -= count * 3;
+			limit += (ushort)(count * 5);
+			return 0;
+		}
 	}
 }
