@@ -35,7 +35,7 @@ public static partial class UnityPlayer
 		"MenuMain/MainTopUserInfo/LabelGold: @m_GoldLabel", "MenuMain/MainTopUserInfo/LabelCash: @m_CashLabel", "MenuMain/MainTopUserInfo/LabelGP: @m_GpLabel",
 		"MenuMain/MainTopUserInfo/LabelST: @m_STLabel", "MenuMain/MainTopUserInfo/LabelBP: @m_BPLabel", "MenuMain/MainTopUserInfo/LabelDimensionStone: @m_DimensionStoneLabel",
 		"MenuMain/m_ShopSubMenu/m_CategoryListObj: TweenScale +m_ContentTwList", "MenuMain/m_ShopSubMenu/m_GoldListItemPrefab: GoldListItem",
-		"MenuMain/m_ShopSubMenu/m_CashListItemPrefab: CashListItem", "MenuMain/m_ShopSubMenu/m_MatchShopListItemPrefab: MatchShopListItem",
+		"MenuMain/m_ShopSubMenu/m_CashListItemPrefab: CashListItem", "MenuMain/m_ShopSubMenu/m_CashListItemPrefab/m_BonusFlashEff: FlashColorEffect m_ColorList=white,gray", "MenuMain/m_ShopSubMenu/m_MatchShopListItemPrefab: MatchShopListItem",
 		"SubScene_Gacha/m_GachaScenePanel: GachaScenePanel PlayerAssetUpdater m_BuffObjectList= m_UpdateGlobe= m_UpdateClubGlobe=", "SubScene_Gacha/m_GachaScenePanel/m_FriendTab: GachaSceneTab m_TabType=FRIEND m_SliderTime= m_SliderTimeLabel= m_BannerScorll=",
 		"SubScene_Gacha/m_GachaScenePanel/m_ColorTab: GachaSceneTab m_TabType=COLOR m_BannerScorll=", "SubScene_Gacha/m_GachaScenePanel/m_RareTab/m_BannerScorll/Banner#7: GachaBanner +m_BannerList +m_ObjList",
 		"SubScene_Gacha/m_GachaScenePanel/m_RareTab/Spots/Spot/Spot#7: UISprite +m_SpotOnList",

@@ -18,6 +18,7 @@ public class PurchaseTests
 		shop.BuyItem("crystal_100");
 		byte[] transaction = Encoding.ASCII.GetBytes("T-0001".PadRight(30, '\0'));
 		TestNet.Receive(net, new SC_PurchaseTransaction { transaction_id = transaction, type = PURCHASE_TRANSACTION_TYPE.TRANSACTION_BUY });
+		PlayerLoop.Run(2);	// the store answers a frame later
 
 		// The transaction asked for, then its cancel when the store answered unpaid; nothing bought.
 		List<object> sent = TestNet.Held(net);

@@ -144,4 +144,29 @@ public class ShopJobTests
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
+	[Fact]
+	public void CrystalPurchaseEndsUnpaidShowsItsFailureAndCreditsNothing()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			Servers.User user = Account(servers);
+			PlayerLoop.LoggedExceptions.Clear();
+			Tap("m_ShopSubMenu Toggle");
+			Tap("m_ShopSubMenu OnClickCashBtn");
+			// The crystal page lists the shipped crystal products with the crystals each gives.
+			CashListItem item = UnityPlayer.Find("CashListItem2").GetComponent<CashListItem>();
+			Assert.Equal(Singleton<CashPriceManager>.Instance.GetCashPriceInfo(2).stone.ToString(), item.m_CntLabel.text);
+			Tap("CashListItem2 OnClickBuyBtn");
+			Tap("MsgBoxYN_Shop OnClickYesBtn");
+
+			// The transaction is asked for, the store answers unpaid, the game cancels it and says so.
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 1 && !user.Purchases.Values.Single());
+			Assert.Equal("login_guest_purchase_fail_tiltle|login_guest_purchase_fail", Box("MsgBoxNotice"));
+			TestPlayer.Until(() => SingletonBehaviour<C2SInAppPurchaseManager>.Instance.CurTransaction == null);
+			Assert.Equal(100, user.Account.iStone);
+			Assert.Equal(100, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
+			Assert.Equal("100", Label("LabelCash"));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
 }

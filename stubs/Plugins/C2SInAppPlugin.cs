@@ -1,7 +1,7 @@
 // Stands in for the native in-app billing module behind DRATADEXInAppPluginInterface (what
 // C2SInAppPurchaseManager drives). There is no store account here and it takes no payment:
 // targeting picks Google Play, the store lists no products, every purchase answers BUY_FAILED
-// (unpaid), nothing is restored, the balance is 0 and a licence check always refuses. Only a
+// (unpaid, a frame later), nothing is restored, the balance is 0 and a licence check always refuses. Only a
 // test's own call of Callback.BUY_SUCCESS can make a purchase succeed.
 public class C2SInAppPlugin : DRATADEXInAppPluginInterface
 {
@@ -41,8 +41,15 @@ public class C2SInAppPlugin : DRATADEXInAppPluginInterface
 	{
 	}
 
+	// As the store's own screen does, it answers on a later frame.
 	public override void iapBuyItem(string pid, int quantity, string uid, string additionalInfo)
 	{
+		StartCoroutine(Unpaid(pid, quantity, uid, additionalInfo));
+	}
+
+	System.Collections.IEnumerator Unpaid(string pid, int quantity, string uid, string additionalInfo)
+	{
+		yield return null;
 		ErrorStateValue error = new ErrorStateValue();
 		error.errorMsg = "unpaid: this store takes no payment";
 		Callback.BUY_FAILED(pid, quantity, uid, additionalInfo, error);

@@ -113,7 +113,7 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_ALL_TEAM_DATA, new SC_AllTeamData { main_team_index = (byte)user.MainTeam, TeamCount = (byte)user.Teams.Count }, user.Teams.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_ALL_NORMAL_MATCH, new SC_AllNormalMatch { match_count = user.Matches.Count }, user.Matches.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_UPDATE_MANAGER, new SC_UpdateManager());
-			Send(link, MSG_COMMAND.SC_CASH_LIST, new SC_CashList());
+			ShopSendCashList(link);
 			Send(link, MSG_COMMAND.SC_CHAIN_MISSION_LIST, new SC_ChainMissionList { chain_mission_count = 1 }, new BasicChainMission { mission_id = 1 });
 			SendServerDate(link);
 			SendDailyEvent(link);

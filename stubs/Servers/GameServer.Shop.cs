@@ -15,6 +15,8 @@ namespace Servers
 		public int GachaMileage;
 		/// <summary>When the free premium and the free friend draw come back.</summary>
 		public DateTime FreeGachaTime, FreeFriendGachaTime;
+		/// <summary>The in-app purchase transactions asked for, by id: true while open, false once cancelled.</summary>
+		public readonly Dictionary<string, bool> Purchases = new Dictionary<string, bool>();
 	}
 
 	public partial class GameServer
@@ -242,6 +244,37 @@ namespace Servers
 			a.iStone -= count * 3;
 			limit += (ushort)(count * 5);
 			return 0;
+		}
+
+		// ---- in-app purchase ----
+
+		// The crystal products: the shipped crystals rows sold for money (crystal_type 1), each with the
+		// crystals the Propertys row crystal_stone_<id> gives. Sent at login.
+		void ShopSendCashList(Link link)
+		{
+			List<BasicCash> cash = Table<crystal>("crystals").Where(c => c.IsNormalCashItem)
+				.Select(c => new BasicCash { id = (ushort)c.crystal_id, stone = (uint)ShopProperty("crystal_stone_" + c.crystal_id, 0), card_id = new uint[10], card_cnt = new byte[10], card_box = new uint[3], card_box_count = new byte[3] }).ToList();
+			Send(link, MSG_COMMAND.SC_CASH_LIST, new SC_CashList { package = new int[8], remain_time = new int[8], package_remain_buy_cnt = new int[8], count = cash.Count }, cash.Cast<object>().ToArray());
+		}
+
+		// A purchase's transaction: asked for (a new id, open) before the store is asked, cancelled when
+		// the store doesn't pay. Nothing is credited here; an unknown or closed transaction: error 1.
+		[Answers(MSG_COMMAND.CS_PURCHASE_TRANSACTION)]
+		void PurchaseTransaction(Link link, CS_PurchaseTransaction req)
+		{
+			User user = link.User;
+			string id = Text(req.transaction_id);
+			byte error = 0;
+			if (req.type == PURCHASE_TRANSACTION_TYPE.TRANSACTION_BUY)
+			{
+				id = "T" + user.Handle + "-" + (user.Purchases.Count + 1);
+				user.Purchases[id] = true;
+			}
+			else if (req.type == PURCHASE_TRANSACTION_TYPE.TRANSACTION_CANCEL && user.Purchases.TryGetValue(id, out bool open) && open)
+				user.Purchases[id] = false;
+			else
+				error = 1;
+			Send(link, MSG_COMMAND.SC_PURCHASE_TRANSACTION, new SC_PurchaseTransaction { transaction_id = Fixed(id, 30), error_code = error, type = req.type });
 		}
 	}
 }
