@@ -168,10 +168,17 @@ public static partial class UnityPlayer
 			if (added == null) { Debug.LogError("Player: no component " + list[0] + " in layout line " + line); return; }
 			c = word.Contains('>') ? t.gameObject.AddComponent(added) : t.GetComponent(added) ?? t.gameObject.AddComponent(added);
 			script |= !added.Name.StartsWith("UI") && !typeof(UITweener).IsAssignableFrom(added);
-			// Type>field: a component of its own for that field of the object's scripts.
+			// Type>field: a component of its own for that field of the object's scripts, or for the slot
+			// that holds this object in that array field of its parent's scripts.
 			if (word.Contains('>'))
+			{
 				foreach (MonoBehaviour owner in t.GetComponents<MonoBehaviour>())
 					owner.GetType().GetField(list[1], Fields)?.SetValue(owner, c);
+				foreach (MonoBehaviour owner in t.parent.GetComponents<MonoBehaviour>())
+					if (owner.GetType().GetField(list[1], Fields)?.GetValue(owner) is Array slots)
+						for (int i = 0; i < slots.Length; i++)
+							if ((slots.GetValue(i) as Component)?.gameObject == t.gameObject) slots.SetValue(c, i);
+			}
 			if (!word.Contains('#')) continue;
 			// CListTween#n: its list of n position tweens, waiting to be played.
 			UITweener[] tweens = ((CListTween)c).TweenList = new UITweener[int.Parse(list[1])];

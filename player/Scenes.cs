@@ -7,7 +7,8 @@
 // - "<Area>Layout": the objects under the root objects and their placeholders, as the code finds them,
 //   a line each, "Root/path: components". In a path Name#n is Name0 .. Name{n-1}, {a,b} both, ^name
 //   the root's placeholder moved there, !path an object that starts inactive; after a component,
-//   member=value sets it, Type>field is a component of its own for that field of the object's scripts,
+//   member=value sets it, Type>field is a component of its own for that field of the object's scripts (or for
+//   the slot holding the object in that array field of its parent's scripts),
 //   CListTween#n has n tweens. Lines apply in order, after the values, when their root is loaded.
 // A sub-scene's root is the class SubSceneManager's table names for it. Prefab fields' objects are
 // moved under an inactive "Prefabs" object (assets, not live in the scene).
