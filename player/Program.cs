@@ -156,22 +156,37 @@ public static partial class UnityPlayer
 			string[] list = word.Split('#', '>', '=');
 			if (word.Contains('='))
 			{
-				// member=value: a field or property of the component named before it.
+				// member=value: a field or property of the component named before it (member=@path: the object
+				// at that path under the root, or its component of the member's type).
 				FieldInfo field = c.GetType().GetField(list[0], Fields);
 				PropertyInfo property = c.GetType().GetProperty(list[0]);
 				Type type = field != null ? field.FieldType : property.PropertyType;
-				object value = type.IsEnum ? Enum.Parse(type, list[1]) : Convert.ChangeType(list[1], type, System.Globalization.CultureInfo.InvariantCulture);
+				Transform at = list[1].StartsWith("@") ? root.Find(list[1].Substring(1)) : null;
+				object value = at != null ? (type == typeof(GameObject) ? at.gameObject : (object)at.GetComponent(type))
+					: type.IsEnum ? Enum.Parse(type, list[1]) : Convert.ChangeType(list[1], type, System.Globalization.CultureInfo.InvariantCulture);
+				// The blank placeholder the reference had goes.
+				GameObject placeholder = at == null ? null : (field?.GetValue(c) as GameObject ?? (field?.GetValue(c) as Component)?.gameObject);
+				if (placeholder != null && placeholder.transform.parent == c.transform) Object.Destroy(placeholder);
 				if (field != null) field.SetValue(c, value); else property.SetValue(c, value);
 				continue;
 			}
 			Type added = Game.GetType(list[0]) ?? typeof(BoxCollider).Assembly.GetType("UnityEngine." + list[0]);
 			if (added == null) { Debug.LogError("Player: no component " + list[0] + " in layout line " + line); return; }
-			c = word.Contains('>') ? t.gameObject.AddComponent(added) : t.GetComponent(added) ?? t.gameObject.AddComponent(added);
+			c = word.Contains('>') && added != typeof(Transform) ? t.gameObject.AddComponent(added) : t.GetComponent(added) ?? t.gameObject.AddComponent(added);
 			script |= !added.Name.StartsWith("UI") && !typeof(UITweener).IsAssignableFrom(added);
-			// Type>field: a component of its own for that field of the object's scripts.
-			if (word.Contains('>'))
-				foreach (MonoBehaviour owner in t.GetComponents<MonoBehaviour>())
-					owner.GetType().GetField(list[1], Fields)?.SetValue(owner, c);
+			// Type>field: a component of its own for that field of the object's scripts, or else of the nearest
+			// object above with such a field (added to it for a list; Transform>field: the object itself).
+			for (Transform up = t; word.Contains('>') && up != null; up = up.parent)
+			{
+				MonoBehaviour[] owners = up.GetComponents<MonoBehaviour>().Where(o => o.GetType().GetField(list[1], Fields) != null).ToArray();
+				foreach (MonoBehaviour owner in owners)
+				{
+					FieldInfo field = owner.GetType().GetField(list[1], Fields);
+					object value = field.FieldType == typeof(GameObject) || field.FieldType == typeof(List<GameObject>) ? c.gameObject : c;
+					if (field.GetValue(owner) is IList items && !field.FieldType.IsArray) items.Add(value); else field.SetValue(owner, value);
+				}
+				if (owners.Length > 0) break;
+			}
 			if (!word.Contains('#')) continue;
 			// CListTween#n: its list of n position tweens, waiting to be played.
 			UITweener[] tweens = ((CListTween)c).TweenList = new UITweener[int.Parse(list[1])];

@@ -7,7 +7,9 @@
 // - "<Area>Layout": the objects under the root objects and their placeholders, as the code finds them,
 //   a line each, "Root/path: components". In a path Name#n is Name0 .. Name{n-1}, {a,b} both, ^name
 //   the root's placeholder moved there, !path an object that starts inactive; after a component,
-//   member=value sets it, Type>field is a component of its own for that field of the object's scripts,
+//   member=value sets it (member=@path: the object at that path under the root, or its component of the
+//   member's type), Type>field is a component of its own for that field of the object's (or else the
+//   nearest object above's) scripts (added to a list field; Transform>field: the object itself),
 //   CListTween#n has n tweens. Lines apply in order, after the values, when their root is loaded.
 // A sub-scene's root is the class SubSceneManager's table names for it. Prefab fields' objects are
 // moved under an inactive "Prefabs" object (assets, not live in the scene).
@@ -28,7 +30,9 @@ public static partial class UnityPlayer
 			"SkillPanelManager", "BattleLogManager", "BattleAutoAIManager", "PopupPanelManager", "BattleSubSceneManager" } },
 	};
 
-	static readonly object Inactive = new object();
+	// A property: the area files' tables may be made before this file's static fields.
+	static object Inactive { get { return Marks.Inactive; } }
+	static class Marks { public static readonly object Inactive = new object(); }
 
 	sealed class With
 	{

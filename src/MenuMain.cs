@@ -474,6 +474,14 @@ public class MenuMain : MonoBehaviour
 		ManagerUseSkillPopup.Open(charID, charLv, skID, skLv);
 	}
 
+	/// <summary>
+	/// The card management menu (formation, enchant, evolution, sell, spirit stones) opens or closes.
+	/// </summary>
+	public void CardManageBtnClick()
+	{
+		m_CardManageSubMenu.Toggle();
+	}
+
 	public void OpenBuyCashPage()
 	{
 		m_ShopSubMenu.OpenBuyCashPage();

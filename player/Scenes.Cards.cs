@@ -1,0 +1,58 @@
+// The scene table's card screens (see Scenes.cs): the card management menu of the main page, the card
+// management sub-scene (formation, enchant, evolution and sell tabs over one card list), the card info
+// popup, the spirit stone screen and the manager screens.
+using System.Collections.Generic;
+using System.Linq;
+
+public static partial class UnityPlayer
+{
+	static readonly Dictionary<string, object> CardsValues = new Dictionary<string, object>
+	{
+		{ "MenuMain.m_CardManageSubMenu", Inactive },
+	};
+
+	// What a card's slot (CardListUIContent and its kinds) finds under it.
+	static IEnumerable<string> CardsSlot(string path)
+	{
+		return new[] { "m_SelectNumObj/Label: UILabel", "m_CostOverObj/ValueLabel: UILabel", "m_NoticeSpecializePointObj/Label: UILabel",
+			"m_DeployLabelObj: UILabel", "m_ParentWeatherImmunity/SprEffect: TweenAlpha", "m_TextLabelFlicker: TweenAlpha>m_Tweener" }.Select(line => path + "/" + line)
+			.Concat(new[] { "!" + path + "/{m_SelectNumObj,m_CostOverObj,m_NoticeSpecializePointObj,m_DeployLabelObj,m_IsNewObj}" });
+	}
+
+	// A card of a card list: a tap and a long press go to its list.
+	static IEnumerable<string> CardsListCard(string path)
+	{
+		return new[] { path + ": CardListUIContent>m_CardContentList UIButtonMessage functionName=OnClickContent UIButtonMessageForLongPress functionName=OnLongPressContent" }.Concat(CardsSlot(path));
+	}
+
+	// A team's slot on the formation tab: a tap goes to the tab.
+	static IEnumerable<string> CardsTeamSlot(string path)
+	{
+		string slot = path.Substring(path.LastIndexOf('/') + 1);
+		return new[] { path + ": FormationUIContent m_Position=" + slot.Substring(0, slot.Length - 1) + " m_Index=" + slot.Substring(slot.Length - 1)
+			+ " UIButtonMessage functionName=OnClickContent target=@m_CardManageMain/m_FormationTap", path + "/m_FocusOnObj: TweenAlpha", path + "/m_CostOverObj: TweenAlphaGroup" }.Concat(CardsSlot(path));
+	}
+
+	const string CardsManage = "SubScene_CardManage/m_CardManageMain";
+	const string CardsList = CardsManage + "/m_CardListUI";
+	const string CardsFormation = CardsManage + "/m_FormationTap";
+
+	static readonly string[] CardsLayout = new[] {
+		"MenuMain/m_CardManageSubMenu: TweenScale>m_ContentTwList",
+		CardsList + ": TweenPosition", CardsList + "/m_SortOptionListObj/ListBox/TitleLabel: UILabel",
+		CardsList + "/m_SortOptionListObj/ListBox/{FAVORITE,GET,ELEMENT,LV,POW,TEC,PHY,SPD,COST,RARITY,ROLE,SPECIAL,CLOVER,SUIT}/Label: UILabel",
+		CardsList + "/m_SortCategoryBtn/Label: UILabel", CardsList + "/m_SortCategoryBtn/Stars",
+		CardsList + "/m_ComeOut{PrimeFilterBtnRoot,FilterRadioBtnRoot}: TweenPosition BoxCollider",
+		CardsList + "/m_OpenPrimeFilterBtn: TweenPosition", CardsList + "/m_ScrollPanel: TweenPosition TweenAlpha",
+	}.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsListCard(CardsList + "/m_ScrollPanel/Card" + i)))
+	.Concat(new[] {
+		CardsFormation + ": FormationTap m_CardListUI=@m_CardManageMain/m_CardListUI UIPanel UIDraggablePanel",
+		"!" + CardsFormation + "/m_CardManagePopupUI: CardManagePopupUI m_CardListUI=@m_CardManageMain/m_CardListUI",
+		CardsFormation + "/m_CardManagePopupUI/m_BgObj: TweenAlpha", CardsFormation + "/m_CardManagePopupUI/m_BoxObj: TweenPosition",
+		CardsFormation + "/m_{LeftArrow,RightArrow}: UISprite TweenPosition", "!" + CardsFormation + "/{m_SelectMainTeamPopup,m_TeamRankInfoPopup,m_TeamCapacityPopup}",
+		CardsFormation + "/Spots/Spot#5: UISprite>m_TeamIdxSpots",
+		CardsFormation + "/m_Grid/{1,2,3,4,5}: Transform>m_TeamObjList",
+	}).Concat(CardsSlot(CardsFormation + "/m_CardManagePopupUI/m_CardContent"))
+	.Concat(new[] { "1", "2", "3", "4", "5" }.SelectMany(team => new[] { "FW0", "FW1", "FW2", "MF0", "MF1", "MF2", "DF0", "DF1", "DF2", "GK0", "PVP0" }
+		.SelectMany(slot => CardsTeamSlot(CardsFormation + "/m_Grid/" + team + "/" + slot)))).ToArray();
+}
