@@ -437,6 +437,15 @@ public class MenuMain : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Asks for the sponsors' missions; SC_SponsorList opens the sponsor screen with them.
+	/// </summary>
+	public void SponsorBtnClick()
+	{
+		Singleton<SponsorManager>.Instance.m_bReqShowPopup = true;
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_SponsorList());
+	}
+
 	public void ShowSponsorMissionPopup(bool bShow)
 	{
 		if (bShow)

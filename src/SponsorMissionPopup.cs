@@ -302,6 +302,13 @@ public class SponsorMissionPopup : SponsorPopup
     }
 
     //-----------------------------------------------------------------------------------------------
+    void ChangeBtnClick()
+    {
+        // The popup moves away; EndUnshow then shows the sponsor list to choose from.
+        Show( false );
+    }
+
+    //-----------------------------------------------------------------------------------------------
     void CloseBtnClick()
     {
         MenuMain.instance.ShowSponsorMissionPopup( false );

@@ -15,26 +15,35 @@ public class SponsorMissionUI : MonoBehaviour
 	private int m_SelectSponsorId = 0;
 
 	/// <summary>
-	/// The sponsor list is filled from the SMission table, one item per row.
+	/// The mission popup. It hides itself the first time it wakes (SponsorMissionPopup.Awake), so
+	/// the first show activates it again.
 	/// </summary>
 	public void Show(bool bShow)
 	{
-		if (bShow)
-		{
-			int cnt = Mathf.Min(m_SponsorItemList.Count, SingletonBehaviour<DBManager>.Instance.GetSMissionCount());
-			for (int i = 0; i < m_SponsorItemList.Count; i++)
-			{
-				m_SponsorItemList[i].gameObject.SetActive(i < cnt);
-				if (i < cnt)
-					m_SponsorItemList[i].SetSponsorListItem(SingletonBehaviour<DBManager>.Instance.GetSMissionIdx(i));
-			}
-		}
 		m_MissionPopup.SetActive(bShow);
+		if (bShow && !m_MissionPopup.activeSelf)
+			m_MissionPopup.SetActive(true);
 	}
 
+	/// <summary>
+	/// The sponsor list, filled from the SMission table, one item per row.
+	/// </summary>
 	public void ChangePopupShow(bool bShow)
 	{
 		m_ChangePopup.SetActive(bShow);
+		if (!bShow) return;
+
+		m_SelectSponsorId = 0;
+		int cnt = Mathf.Min(m_SponsorItemList.Count, SingletonBehaviour<DBManager>.Instance.GetSMissionCount());
+		for (int i = 0; i < m_SponsorItemList.Count; i++)
+		{
+			m_SponsorItemList[i].gameObject.SetActive(i < cnt);
+			if (i < cnt)
+			{
+				m_SponsorItemList[i].SetSponsorListItem(SingletonBehaviour<DBManager>.Instance.GetSMissionIdx(i));
+				m_SponsorItemList[i].SetSelect(false);
+			}
+		}
 	}
 
 	public void SponsorItemClick(int missionId)

@@ -114,7 +114,7 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_ALL_NORMAL_MATCH, new SC_AllNormalMatch { match_count = user.Matches.Count }, user.Matches.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_UPDATE_MANAGER, new SC_UpdateManager());
 			Send(link, MSG_COMMAND.SC_CASH_LIST, new SC_CashList());
-			Send(link, MSG_COMMAND.SC_CHAIN_MISSION_LIST, new SC_ChainMissionList { chain_mission_count = 1 }, new BasicChainMission { mission_id = 1 });
+			SendChainMissions(link);
 			SendServerDate(link);
 			SendDailyEvent(link);
 		}
@@ -127,6 +127,7 @@ namespace Servers
 			{
 				user.LastLoginDay = DateTime.Today;
 				user.DailyTurn++;
+				DailyEventReward(link);
 			}
 			Send(link, MSG_COMMAND.SC_PREPARE_DAILY_EVENT, new SC_PrepareDailyEvent
 			{
@@ -149,18 +150,6 @@ namespace Servers
 			{
 				year = (short)now.Year, month = (short)now.Month, day = (short)now.Day,
 				hour = (short)now.Hour, minute = (short)now.Minute, second = (short)now.Second
-			});
-		}
-
-		// The shipped SMissions table's sponsor 1 as the daily sponsor, no season sponsor.
-		[Answers(MSG_COMMAND.CS_SPONSOR_LIST)]
-		void SponsorList(Link link, CS_SponsorList req)
-		{
-			Send(link, MSG_COMMAND.SC_SPONSOR_LIST, new SC_SponsorList
-			{
-				daily = new BasicSponsorMission { sponsor_id = 1 },
-				season_remain_second = 7 * 86400,
-				season_total_second = 28 * 86400
 			});
 		}
 

@@ -140,7 +140,12 @@ namespace Servers
 			{
 				link.Msg = msg;
 				Type request = answer.GetParameters()[1].ParameterType;
-				try { answer.Invoke(this, new object[] { link, CNetConverter.ByteArrayToObject(msg, request) }); }
+				try
+				{
+					object req = CNetConverter.ByteArrayToObject(msg, request);
+					answer.Invoke(this, new object[] { link, req });
+					CountMissions(link, req);
+				}
 				catch (TargetInvocationException e) when (!(e.InnerException is IOException)) { Console.WriteLine("{0}    {1} {2}: {3}", m_Chat ? "chat" : "game", (int)cmd, cmd, e.InnerException); }
 			}
 		}

@@ -1,0 +1,32 @@
+// The scene table's missions, rewards, events, tutorials, options and guide (see Scenes.cs): the sponsor
+// screen (sub-scene "sponsor") and the reward box of the main scene.
+using System.Collections.Generic;
+
+public static partial class UnityPlayer
+{
+	static readonly Dictionary<string, object> MissionsValues = new Dictionary<string, object>
+	{
+	};
+
+	static readonly string[] MissionsLayout = {
+		// The sponsor screen: the mission popup (its logos: daily, season, challenge; its list of missions,
+		// a row each) over the sponsor list to choose the season sponsor from.
+		"!SubScene_Sponsor/m_SponsorMissionUI/m_MissionPopup: SponsorMissionPopup",
+		"SubScene_Sponsor/m_SponsorMissionUI/m_MissionPopup/Logo{Daily,Season,Challenge}: SponsorLogo +m_LogoList",
+		"SubScene_Sponsor/m_SponsorMissionUI/m_MissionPopup/m_ScrollParent: SMissionItemList CMissionItemList UIPanel UIDraggablePanel2>ItemListPanel",
+		"SubScene_Sponsor/m_SponsorMissionUI/m_MissionPopup/m_ScrollParent/ItemPrefab: CMissionListItem",
+		"!SubScene_Sponsor/m_SponsorMissionUI/m_ChangePopup: SponsorChangePopup",
+		"SubScene_Sponsor/m_SponsorMissionUI/m_ChangePopup/Sponsor#3: SponsorListItem +m_SponsorItemList",
+		"SubScene_Sponsor/m_SponsorMissionUI/m_ChangePopup/Sponsor#3/{Normal,Select}/LabelName: UILabel",
+		"SubScene_Sponsor/m_SponsorMissionUI/m_ChangePopup/Sponsor#3/Logo: UISprite UIAtlas>mAtlas",
+		// The reward box: its star effect, notice bar, and a row for each reward, showing the child named
+		// after the reward's kind.
+		"MsgBoxManager/MsgBoxReward/m_BackStar: ParticleSystem",
+		"MsgBoxManager/MsgBoxReward/m_NoticeBar: TweenPosition TweenAlpha",
+		"MsgBoxManager/MsgBoxReward/m_Grid/Reward#3: RewardListItem +m_RewardListItems",
+		"MsgBoxManager/MsgBoxReward/m_Grid/Reward#3/m_ContentObj/GOLD: GOLDRewardBehaviour",
+		"MsgBoxManager/MsgBoxReward/m_Grid/Reward#3/m_ContentObj/CASH: CRYRewardBehaviour",
+		"MsgBoxManager/MsgBoxReward/m_Grid/Reward#3/m_ContentObj/FP: FPRewardBehaviour",
+		"MsgBoxManager/MsgBoxReward/m_Grid/Reward#3/m_ContentObj/GP: GPRewardBehaviour",
+	};
+}

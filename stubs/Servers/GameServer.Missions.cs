@@ -1,0 +1,265 @@
+// The servers' stand-in's missions and rewards (see GameServer.cs): the sponsors' missions (the daily
+// sponsor, the shipped SMissions table's first row, its missions new each day; the season sponsor the
+// player picks, for the calendar month), the chain missions (the shipped CMissions table: those that
+// open with nothing before them, then each one opened by the one whose reward was taken), their
+// progress as the requests report what the player did, and their rewards from the same tables.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Servers
+{
+	public partial class User
+	{
+		/// <summary>The daily sponsor's missions (for MissionDay) and the season sponsor's (sponsor 0: none chosen).</summary>
+		public BasicSponsorMission DailySponsor, SeasonSponsor;
+		public DateTime MissionDay;
+		public readonly List<BasicChainMission> ChainMissions = new List<BasicChainMission>();
+	}
+
+	public partial class GameServer
+	{
+		const int SponsorSlots = 18;
+
+		static BasicSponsorMission Sponsor(int id)
+		{
+			return new BasicSponsorMission { sponsor_id = id, status = new byte[SponsorSlots], val = new int[SponsorSlots] };
+		}
+
+		/// <summary>The account's missions as of today: made at the first look, the daily sponsor's anew each day.</summary>
+		User Missions(User user)
+		{
+			if (user.DailySponsor.status == null)
+			{
+				user.SeasonSponsor = Sponsor(0);
+				user.ChainMissions.AddRange(Table<CMission>("CMissions").Where(m => m.cmission_open == 0).Select(m => new BasicChainMission { mission_id = m.cmission_id }));
+			}
+			if (user.MissionDay != DateTime.Today)
+			{
+				user.MissionDay = DateTime.Today;
+				user.DailySponsor = Sponsor(Table<SMission>("SMissions")[0].mission_id);
+			}
+			return user;
+		}
+
+		void SendChainMissions(Link link)
+		{
+			List<BasicChainMission> missions = Missions(link.User).ChainMissions;
+			Send(link, MSG_COMMAND.SC_CHAIN_MISSION_LIST, new SC_ChainMissionList { chain_mission_count = missions.Count }, missions.Cast<object>().ToArray());
+		}
+
+		// The season is the calendar month.
+		[Answers(MSG_COMMAND.CS_SPONSOR_LIST)]
+		void SponsorList(Link link, CS_SponsorList req)
+		{
+			User user = Missions(link.User);
+			DateTime month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1), next = month.AddMonths(1);
+			Send(link, MSG_COMMAND.SC_SPONSOR_LIST, new SC_SponsorList
+			{
+				daily = user.DailySponsor,
+				season = user.SeasonSponsor,
+				season_remain_second = (int)(next - DateTime.Now).TotalSeconds,
+				season_total_second = (int)(next - month).TotalSeconds
+			});
+		}
+
+		// The season sponsor: one of the table's sponsors, not the one already held (1) nor an unknown one (2).
+		// Its missions start anew; the list, then the change, tell the client.
+		[Answers(MSG_COMMAND.CS_SPONSOR_ADD)]
+		void SponsorAdd(Link link, CS_SponsorAdd req)
+		{
+			User user = Missions(link.User);
+			byte code = req.sponsor_id == user.SeasonSponsor.sponsor_id || req.sponsor_id == user.DailySponsor.sponsor_id ? (byte)1
+				: Table<SMission>("SMissions").Any(m => m.mission_id == req.sponsor_id) ? (byte)0 : (byte)2;
+			Send(link, MSG_COMMAND.SC_SPONSOR_ADD, new SC_SponsorAdd { return_code = code });
+			if (code != 0)
+				return;
+			user.SeasonSponsor = Sponsor(req.sponsor_id);
+			SponsorList(link, null);
+			Send(link, MSG_COMMAND.SC_SPONSOR_CHANGE, new SC_SponsorChange { using_sponsor = user.SeasonSponsor });
+		}
+
+		// fail_reason: 0 no such sponsor or slot, 1 not cleared, 2 already taken.
+		[Answers(MSG_COMMAND.CS_SPONSOR_MISSION_REWARD)]
+		void SponsorMissionReward(Link link, CS_SponsorMissionReward req)
+		{
+			User user = Missions(link.User);
+			BasicSponsorMission? held = HeldSponsor(user, req.sponsor_id);
+			SMission row = Table<SMission>("SMissions").Find(m => m.mission_id == req.sponsor_id);
+			int fail = held == null || row == null || req.index < 0 || req.index >= SponsorSlots || row.arMissionType[req.index] == eMissionType.NONE ? 0
+				: held.Value.status[req.index] == (byte)eMissionStatus.PROGRESS ? 1 : held.Value.status[req.index] == (byte)eMissionStatus.COMPLTE_RECEIVE ? 2 : -1;
+			if (fail >= 0)
+			{
+				Send(link, MSG_COMMAND.SC_SPONSOR_MISSION_REWARD_FAIL, new SC_SponsorMissionRewardFail { sponsor_id = req.sponsor_id, index = req.index, fail_reason = fail });
+				return;
+			}
+			held.Value.status[req.index] = (byte)eMissionStatus.COMPLTE_RECEIVE;
+			Send(link, MSG_COMMAND.SC_SPONSOR_MISSION_REWARD, new SC_SponsorMissionReward
+			{
+				sponsor_id = req.sponsor_id, index = req.index,
+				reward_type = (byte)(row.arMissionRewardType[req.index] + 1), reward_value = row.arMissionRewardRate[req.index]
+			});
+			Grant(link, row.arMissionRewardType[req.index], row.arMissionRewardRate[req.index]);
+		}
+
+		// Every cleared mission of the sponsor; none cleared is reason 1.
+		[Answers(MSG_COMMAND.CS_SPONSOR_MISSION_REWARD_ALL)]
+		void SponsorMissionRewardAll(Link link, CS_SponsorMissionRewardAll req)
+		{
+			User user = Missions(link.User);
+			BasicSponsorMission? held = HeldSponsor(user, req.sponsor_id);
+			SMission row = Table<SMission>("SMissions").Find(m => m.mission_id == req.sponsor_id);
+			if (held == null || row == null || !held.Value.status.Contains((byte)eMissionStatus.COMPLTE))
+			{
+				Send(link, MSG_COMMAND.SC_SPONSOR_MISSION_REWARD_FAIL, new SC_SponsorMissionRewardFail { sponsor_id = req.sponsor_id, fail_reason = held == null || row == null ? 0 : 1 });
+				return;
+			}
+			SC_SponsorMissionRewardAll reply = new SC_SponsorMissionRewardAll { sponsor_id = req.sponsor_id, reward_type = new byte[SponsorSlots], reward_value = new int[SponsorSlots] };
+			for (int i = 0; i < SponsorSlots; i++)
+			{
+				if (held.Value.status[i] != (byte)eMissionStatus.COMPLTE)
+					continue;
+				held.Value.status[i] = (byte)eMissionStatus.COMPLTE_RECEIVE;
+				reply.reward_type[i] = (byte)(row.arMissionRewardType[i] + 1);
+				reply.reward_value[i] = row.arMissionRewardRate[i];
+			}
+			Send(link, MSG_COMMAND.SC_SPONSOR_MISSION_REWARD_ALL, reply);
+			for (int i = 0; i < SponsorSlots; i++)
+				if (reply.reward_type[i] != 0)
+					Grant(link, row.arMissionRewardType[i], row.arMissionRewardRate[i]);
+		}
+
+		static BasicSponsorMission? HeldSponsor(User user, int id)
+		{
+			if (id != 0 && user.DailySponsor.sponsor_id == id) return user.DailySponsor;
+			if (id != 0 && user.SeasonSponsor.sponsor_id == id) return user.SeasonSponsor;
+			return null;
+		}
+
+		// error_code: 0 not held or not cleared, 1 already taken. The chain missions it opens come after it.
+		[Answers(MSG_COMMAND.CS_CHAIN_MISSION_REWARD)]
+		void ChainMissionReward(Link link, CS_ChainMissionReward req)
+		{
+			User user = Missions(link.User);
+			int i = user.ChainMissions.FindIndex(m => m.mission_id == req.chain_mission_id);
+			CMission row = Table<CMission>("CMissions").Find(m => m.cmission_id == req.chain_mission_id);
+			if (i < 0 || row == null || user.ChainMissions[i].status != (byte)eMissionStatus.COMPLTE)
+			{
+				byte code = i >= 0 && user.ChainMissions[i].status == (byte)eMissionStatus.COMPLTE_RECEIVE ? (byte)1 : (byte)0;
+				Send(link, MSG_COMMAND.SC_CHAIN_MISSION_REWARD_FAIL, new SC_ChainMissionRewardFail { chain_mission_id = req.chain_mission_id, error_code = code });
+				return;
+			}
+			BasicChainMission mission = user.ChainMissions[i];
+			mission.status = (byte)eMissionStatus.COMPLTE_RECEIVE;
+			user.ChainMissions[i] = mission;
+			Send(link, MSG_COMMAND.SC_CHAIN_MISSION_REWARD, new SC_ChainMissionReward
+			{
+				chain_mission_id = req.chain_mission_id, reward_type = (byte)(row.cmission_reword1 + 1), reward_value = row.cmission_rewordrate1
+			});
+			Grant(link, row.cmission_reword1, row.cmission_rewordrate1);
+			foreach (CMission next in Table<CMission>("CMissions").Where(m => m.cmission_open == row.cmission_id))
+			{
+				BasicChainMission added = new BasicChainMission { mission_id = next.cmission_id };
+				user.ChainMissions.Add(added);
+				Send(link, MSG_COMMAND.SC_ADD_CHAIN_MISSION, new SC_AddChainMission { added_mission = added });
+			}
+		}
+
+		// A new day of the daily login calendar (list A, the one SC_PrepareDailyEvent names): that day's row.
+		void DailyEventReward(Link link)
+		{
+			DailyeventA day = Table<DailyeventA>("DailyeventAs").Find(d => d.Index == link.User.DailyTurn);
+			if (day != null)
+				Grant(link, day.Content, day.Value);
+		}
+
+		/// <summary>A reward of a mission, event or notice into the account, with the update the client shows it by;
+		/// gold and friend points count for the missions that ask for them.</summary>
+		void Grant(Link link, eMissionRewardType type, int value)
+		{
+			Account a = link.User.Account;
+			switch (type)
+			{
+			case eMissionRewardType.GOLD:
+			case eMissionRewardType.CRY:
+				if (type == eMissionRewardType.GOLD) a.iGold += value; else a.iStone += value;
+				link.User.Account = a;
+				Send(link, MSG_COMMAND.SC_UPDATE_MONEY, new SC_UpdateMoney { gold = a.iGold, stone = a.iStone });
+				if (type == eMissionRewardType.GOLD) CountMission(link, eMissionType.GETGD, eCMISSION_TYPE.GETGD, value);
+				break;
+			case eMissionRewardType.FP:
+				a.iBuddyPoint += value;
+				link.User.Account = a;
+				Send(link, MSG_COMMAND.SC_UPDATE_BUDDY_POINT, new SC_UpdateBuddyPoint { buddy_point = a.iBuddyPoint });
+				CountMission(link, eMissionType.GETFP, eCMISSION_TYPE.GETFP, value);
+				break;
+			case eMissionRewardType.GP:
+				a.iGP += value;
+				link.User.Account = a;
+				Send(link, MSG_COMMAND.SC_UPDATE_GP, new SC_UpdateGP { GP = a.iGP });
+				CountMission(link, eMissionType.GETGP, eCMISSION_TYPE.GETGP, value);
+				break;
+			default:
+				Console.WriteLine("game    reward {0} {1} not kept", type, value);
+				break;
+			}
+		}
+
+		/// <summary>What a request reports the player did, for the missions that count it (called for every request).</summary>
+		void CountMissions(Link link, object req)
+		{
+			if (link.User == null)
+				return;
+			CS_MatchComplete match = req as CS_MatchComplete;
+			if (match != null)
+			{
+				CountMission(link, eMissionType.GOAL, eCMISSION_TYPE.CGOAL, match.point);
+				CountMission(link, eMissionType.MSCORE, eCMISSION_TYPE.MSCORE, match.point);
+				CountMission(link, eMissionType.WIN, eCMISSION_TYPE.CWIN, match.point > match.lose_point ? 1 : 0);
+				CountMission(link, eMissionType.NONE, eCMISSION_TYPE.CMATCH, 1);
+			}
+		}
+
+		/// <summary>Adds to the missions of that type still in progress; those that reach their target are cleared.
+		/// The client hears of each change.</summary>
+		void CountMission(Link link, eMissionType type, eCMISSION_TYPE chainType, int amount)
+		{
+			if (amount <= 0)
+				return;
+			User user = Missions(link.User);
+			foreach (BasicSponsorMission sponsor in new[] { user.DailySponsor, user.SeasonSponsor })
+			{
+				SMission row = Table<SMission>("SMissions").Find(m => m.mission_id == sponsor.sponsor_id);
+				if (row == null || type == eMissionType.NONE)
+					continue;
+				SC_UpdateSponsorMission update = new SC_UpdateSponsorMission
+				{
+					sponsor_mission_id = sponsor.sponsor_id, status = sponsor.status, apply_index = new sbyte[SponsorSlots], after_value = sponsor.val
+				};
+				for (int i = 0; i < SponsorSlots; i++)
+				{
+					if (row.arMissionType[i] != type || sponsor.status[i] != (byte)eMissionStatus.PROGRESS)
+						continue;
+					sponsor.val[i] = Math.Min(sponsor.val[i] + amount, row.arMissionTarget[i]);
+					if (sponsor.val[i] >= row.arMissionTarget[i])
+						sponsor.status[i] = (byte)eMissionStatus.COMPLTE;
+					update.apply_index[i] = 1;
+				}
+				if (update.apply_index.Any(a => a != 0))
+					Send(link, MSG_COMMAND.SC_UPDATE_SPONSOR_MISSION, update);
+			}
+			for (int i = 0; i < user.ChainMissions.Count; i++)
+			{
+				BasicChainMission mission = user.ChainMissions[i];
+				CMission row = Table<CMission>("CMissions").Find(m => m.cmission_id == mission.mission_id);
+				if (row == null || row.cmission_type1 != chainType || mission.status != (byte)eMissionStatus.PROGRESS)
+					continue;
+				mission.val = Math.Min(mission.val + amount, row.cmission_target1);
+				if (mission.val >= row.cmission_target1)
+					mission.status = (byte)eMissionStatus.COMPLTE;
+				user.ChainMissions[i] = mission;
+				Send(link, MSG_COMMAND.SC_UPDATE_CHAIN_MISSION, new SC_UpdateChainMission { chain_mission_id = mission.mission_id, status = mission.status, after_value = mission.val });
+			}
+		}
+	}
+}
