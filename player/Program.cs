@@ -102,7 +102,7 @@ public static partial class UnityPlayer
 		else if (with != null)
 		{
 			GameObject placeholder = old as GameObject ?? (old as Component)?.gameObject;
-			if (placeholder != null) Object.Destroy(placeholder);
+			if (placeholder != null) Object.DestroyImmediate(placeholder);
 			value = ScenePart(owner, field.Name, field.FieldType, with);
 		}
 		field.SetValue(owner, value);
@@ -153,6 +153,7 @@ public static partial class UnityPlayer
 		Component c = null;
 		foreach (string word in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
 		{
+			if (word[0] == '+') { Append(t, word.Substring(1)); continue; }
 			string[] list = word.Split('#', '>', '=');
 			if (word.Contains('='))
 			{
@@ -180,7 +181,40 @@ public static partial class UnityPlayer
 		// As in a scene object, the game's scripts get blank placeholders for the references the scene
 		// doesn't set (NGUI's widgets and tweens keep their optional ones empty).
 		if (script) PlayerLoop.FillPlaceholders(t.gameObject);
+		// A button calls the script on its way up that has its method, as the scene wires it.
+		foreach (UIButtonMessage button in t.GetComponents<UIButtonMessage>())
+			if (!string.IsNullOrEmpty(button.functionName) && !Receives(button.target, button.functionName))
+				for (Transform p = t; p != null; p = p.parent)
+					if (Receives(p.gameObject, button.functionName)) { button.target = p.gameObject; break; }
 		if (line[0] == '!') t.gameObject.SetActive(false);
+	}
+
+	static bool Receives(GameObject go, string method)
+	{
+		return go != null && go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod(method, Fields) != null);
+	}
+
+	// +field: the object is the next element of that list or array field of the nearest script above it
+	// (or that field's value, for a single reference).
+	static void Append(Transform t, string name)
+	{
+		for (Transform p = t.parent; p != null; p = p.parent)
+			foreach (MonoBehaviour owner in p.GetComponents<MonoBehaviour>())
+			{
+				FieldInfo field = owner.GetType().GetField(name, Fields);
+				if (field == null) continue;
+				bool single = !field.FieldType.IsArray && !typeof(IList).IsAssignableFrom(field.FieldType);
+				Type element = single ? field.FieldType : field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+				object item = element == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(element);
+				if (single) { field.SetValue(owner, item); return; }
+				if (!field.FieldType.IsArray) { ((IList)field.GetValue(owner)).Add(item); return; }
+				Array old = (Array)field.GetValue(owner), grown = Array.CreateInstance(element, old.Length + 1);
+				old.CopyTo(grown, 0);
+				grown.SetValue(item, old.Length);
+				field.SetValue(owner, grown);
+				return;
+			}
+		Debug.LogError("Player: no list " + name + " above " + t.name);
 	}
 
 	static string[] Expand(string name)
@@ -221,7 +255,9 @@ public static partial class UnityPlayer
 		string text = System.Text.RegularExpressions.Regex.Unescape(words[2]);
 		Type type = target.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods(Fields))
 			.Where(m => m.Name == words[1] && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault() ?? typeof(string);
-		target.SendMessage(words[1], type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture), SendMessageOptions.RequireReceiver);
+		// A drag's delta (OnDrag) is typed "x,y".
+		float[] xy = type == typeof(Vector2) ? Array.ConvertAll(text.Split(','), v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)) : null;
+		target.SendMessage(words[1], xy != null ? new Vector2(xy[0], xy[1]) : type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture), SendMessageOptions.RequireReceiver);
 	}
 
 	/// <summary>The active object of that name, or holding a component of that class: "name#n" the n-th in screen's order (from 1).</summary>

@@ -12,4 +12,9 @@ public static partial class UnityPlayer
 		{ "MenuMain.m_MatchRankingPopup m_DailyEventPopup m_QuietDailyEventPopup m_NewuserRewardNoticePopup m_RankupRewardNoticePopup", Inactive },
 		{ "MsgBoxManager.*", Inactive },
 	};
+
+	static readonly string[] MainLayout = {
+		// The pages the background scrolls between, named by page number (eMAINPAGE: BATTLE, MAIN, MANAGE).
+		"MenuMain/background/m_Grid/{0,1,2}: UIDragPanelContents +m_ContentObjs",
+	};
 }

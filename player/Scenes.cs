@@ -8,7 +8,10 @@
 //   a line each, "Root/path: components". In a path Name#n is Name0 .. Name{n-1}, {a,b} both, ^name
 //   the root's placeholder moved there, !path an object that starts inactive; after a component,
 //   member=value sets it, Type>field is a component of its own for that field of the object's scripts,
-//   CListTween#n has n tweens. Lines apply in order, after the values, when their root is loaded.
+//   CListTween#n has n tweens; +field makes the object the next element of that list or array field of
+//   the nearest script above it (or its value, for a single reference); a UIButtonMessage calls the
+//   nearest script on its path that has its functionName. Lines apply in order, after the values,
+//   when their root is loaded.
 // A sub-scene's root is the class SubSceneManager's table names for it. Prefab fields' objects are
 // moved under an inactive "Prefabs" object (assets, not live in the scene).
 using System.Collections.Generic;

@@ -122,6 +122,13 @@ namespace Servers
 			SendServerDate(link);
 		}
 
+		// Asked before a list that depends on the date (the story list, the shop's sale dates).
+		[Answers(MSG_COMMAND.CS_SERVERDATE)]
+		void ServerDate(Link link, CS_ServerDate req)
+		{
+			SendServerDate(link);
+		}
+
 		void SendServerDate(Link link)
 		{
 			DateTime now = DateTime.Now;
