@@ -225,10 +225,21 @@ public static partial class UnityPlayer
 			if (go != null && go.transform.parent == t) Object.DestroyImmediate(go);
 			e.Value.SetValue(e.Key, null);
 		}
+		// A button calls the script on its way up that has its method, as the scene wires it.
+		foreach (UIButtonMessage button in t.GetComponents<UIButtonMessage>())
+			if (!string.IsNullOrEmpty(button.functionName) && !Receives(button.target, button.functionName))
+				for (Transform p = t; p != null; p = p.parent)
+					if (Receives(p.gameObject, button.functionName)) { button.target = p.gameObject; break; }
 		if (line[0] == '!') t.gameObject.SetActive(false);
 	}
 
-	// +field: the object is the next element of that list or array field of the nearest script above it.
+	static bool Receives(GameObject go, string method)
+	{
+		return go != null && go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod(method, Fields) != null);
+	}
+
+	// +field: the object is the next element of that list or array field of the nearest script above it
+	// (or that field's value, for a single reference).
 	static void Append(Transform t, string name)
 	{
 		for (Transform p = t.parent; p != null; p = p.parent)
@@ -236,8 +247,10 @@ public static partial class UnityPlayer
 			{
 				FieldInfo field = owner.GetType().GetField(name, Fields);
 				if (field == null) continue;
-				Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+				bool single = !field.FieldType.IsArray && !typeof(IList).IsAssignableFrom(field.FieldType);
+				Type element = single ? field.FieldType : field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
 				object item = element == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(element);
+				if (single) { field.SetValue(owner, item); return; }
 				if (!field.FieldType.IsArray) { ((IList)field.GetValue(owner)).Add(item); return; }
 				Array old = (Array)field.GetValue(owner), grown = Array.CreateInstance(element, old.Length + 1);
 				old.CopyTo(grown, 0);
@@ -303,7 +316,9 @@ public static partial class UnityPlayer
 		string text = System.Text.RegularExpressions.Regex.Unescape(words[2]);
 		Type type = target.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods(Fields))
 			.Where(m => m.Name == words[1] && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault() ?? typeof(string);
-		target.SendMessage(words[1], type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture), SendMessageOptions.RequireReceiver);
+		// A drag's delta (OnDrag) is typed "x,y".
+		float[] xy = type == typeof(Vector2) ? Array.ConvertAll(text.Split(','), v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)) : null;
+		target.SendMessage(words[1], xy != null ? new Vector2(xy[0], xy[1]) : type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture), SendMessageOptions.RequireReceiver);
 	}
 
 	/// <summary>The active object of that name, or holding a component of that class: "name#n" the n-th in screen's order (from 1).</summary>

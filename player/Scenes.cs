@@ -12,9 +12,10 @@
 //   Type>field is a component of its own for that field of the object's (or else the nearest object
 //   above's) scripts (added to a list field; Transform>field: the object itself), CListTween#n has n
 //   tweens; +field makes the object the next element of that list or array field of the nearest script
-//   above it; @field makes it (or its component of the field's type) that field of the nearest script
-//   holding one (its own, else its parents', else all its children's). Lines apply in order, after the
-//   values, when their root is loaded.
+//   above it (or its value, for a single reference); @field makes it (or its component of the field's
+//   type) that field of the nearest script holding one (its own, else its parents', else all its
+//   children's). Lines apply in order, after the values, when their root is loaded. A UIButtonMessage
+//   calls the nearest script on its path that has its functionName.
 // A sub-scene's root is the class SubSceneManager's table names for it. Prefab fields' objects are
 // moved under an inactive "Prefabs" object (assets, not live in the scene).
 using System.Collections.Generic;
