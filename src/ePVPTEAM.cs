@@ -1,9 +1,10 @@
 /// <summary>
-/// Team index of the formation view: 0 is the current team, the saved teams count from 1.
+/// Team index of the formation view: the PvP views start on the PvP team (formation 5,
+/// PVPManager.c_nPVPTeamIndex); the saved teams count from 1.
 /// </summary>
 public enum ePVPTEAM
 {
-	CURRENT_TEAM = 0,
+	CURRENT_TEAM = 5,
 	TEAM_1 = 1,
 	TEAM_5 = 5
 }

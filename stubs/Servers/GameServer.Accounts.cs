@@ -46,9 +46,10 @@ namespace Servers
 	public partial class GameServer
 	{
 		// A new account: characters 1001-1010 of the shipped tables, a full team in formation order (FW, MF,
-		// DF, GK); rank 1 of the shipped Ranks table; tutorial done (TutorialManager.c_nCompleteStep); the
-		// first normal chapter's first match open, the next two locked. The first account takes the
-		// nickname setting, the others that name with their handle ("" leaves it to the game to ask).
+		// DF, GK), and 1011; rank 1 of the shipped Ranks table (or the level setting's row); tutorial done
+		// (TutorialManager.c_nCompleteStep); the first normal chapter's first match open, the next two
+		// locked. The first account takes the nickname setting, the others that name with their handle (""
+		// leaves it to the game to ask).
 		User NewUser(string id)
 		{
 			int handle = m_World.Users.Count + 1;
@@ -61,8 +62,12 @@ namespace Servers
 				iStone = 100, iGold = 10000,
 				iHomeLv = 1, iHomeMaxExp = 100,
 				iMaxInven = 100, iMaxItemInven = 100, iCost = 105, iMaxFriend = 21,
-				iTutorial = (ushort)TutorialManager.c_nCompleteStep
+				iTutorial = (ushort)TutorialManager.c_nCompleteStep,
+				// No PvP globes yet, the first refilling (GameServer.Pvp.cs).
+				globe_remain_next_refill_time = PlayerAssetManager.c_nGlobeRefillTime
 			};
+			if (m_Settings.Level > 1)
+				SetLevel(user, m_Settings.Level);
 			user.NickName = m_Settings.NickName.Length == 0 || handle == 1 ? m_Settings.NickName : m_Settings.NickName + handle;
 			long[] handles = new long[11];
 			for (int i = 0; i < 10; i++)
@@ -70,12 +75,26 @@ namespace Servers
 				handles[i] = i + 1;
 				user.Cards.Add(new BasicCard { iHandle = i + 1, iId = 1001 + i, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iCreate_Date = i + 1 });
 			}
+			// One card more, outside the team: the PvP team's eleventh (its support place).
+			user.Cards.Add(new BasicCard { iHandle = 11, iId = 1011, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iCreate_Date = 11 });
 			user.Teams.Add(new Team { iTeamId = 0, iCardHandle = handles, iAceIndex = 1 });
 			user.Matches.Add(Match(10101, eMATCHSTATUS.POSSIBLE));
 			user.Matches.Add(Match(10102, eMATCHSTATUS.IMPOSSIBLE));
 			user.Matches.Add(Match(10103, eMATCHSTATUS.IMPOSSIBLE));
 			m_World.Users.Add(user);
 			return user;
+		}
+
+		// The limits of that level's row of the shipped Ranks table, stamina and spirit full.
+		void SetLevel(User user, int level)
+		{
+			Rank rank = Table<Rank>("Ranks").Find(r => r.Pl_Level == level);
+			user.Account.iHomeLv = (ushort)level;
+			user.Account.iMaxStamina = user.Account.iStamina = rank.Pl_Max_St;
+			user.Account.iMaxSpirit = user.Account.iSpirit = rank.Pl_Max_Sp;
+			user.Account.iCost = (ushort)rank.Pl_Max_Cost;
+			user.Account.iMaxFriend = (ushort)rank.Pl_Max_Friend;
+			user.Account.iHomeMaxExp = (uint)rank.Pl_Req_Exp;
 		}
 
 		static BasicMatch Match(int id, eMATCHSTATUS status)

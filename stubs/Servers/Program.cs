@@ -2,7 +2,7 @@
 // chat server and the patch/geo-ip web server on loopback and runs until stopped. The host names the
 // client uses reach 127.0.0.1 through /etc/hosts (hosts.sh beside this file).
 // Usage: Servers [--game-port 16230] [--chat-port 9700] [--http-port 80] [--data data/patch]
-//                [--nickname NAME ("" = a new account, asked for one)] [--country JP]
+//                [--nickname NAME ("" = a new account, asked for one)] [--country JP] [--level 1]
 using System;
 using System.Threading;
 
@@ -18,6 +18,8 @@ namespace Servers
 		public string DataDir = "data/patch";
 		public string NickName = "Player";
 		public string Country = "JP";
+		/// <summary>New accounts' level (its row of the shipped Ranks table).</summary>
+		public int Level = 1;
 
 		public static Settings Parse(string[] args)
 		{
@@ -32,6 +34,7 @@ namespace Servers
 				case "--data": s.DataDir = args[i + 1]; break;
 				case "--nickname": s.NickName = args[i + 1]; break;
 				case "--country": s.Country = args[i + 1]; break;
+				case "--level": s.Level = int.Parse(args[i + 1]); break;
 				default: throw new ArgumentException("unknown option " + args[i]);
 				}
 			}

@@ -1,0 +1,87 @@
+// The scene table's PvP screens (see Scenes.cs): the PVP game list on the main page, and the PVP
+// sub-scene: GameListLEAGUEInfo on its root (CPVPRewardPopup finds it there), the arena and league
+// parts, the bracket of 16 and the popups it makes from its prefabs.
+using System.Collections.Generic;
+using System.Linq;
+
+public static partial class UnityPlayer
+{
+	static readonly Dictionary<string, object> PvpValues = new Dictionary<string, object>
+	{
+		{ "SubScene_PVP.PVPLeagueInfo", Inactive },
+	};
+
+	// One side of a bracket match (CPVPMatchItem.SetEnableChild).
+	static readonly string[] PvpMatchSide = {
+		"{ClubName,LabelName}: UILabel", "ClubRanking: ClubRankingHelper", "{SprThumb,SprWin,SprDie}: UISprite", "CountryIconParent/CountryIcon: UISprite",
+	};
+
+	// A ranking row (CPVPRankItem): the top three's own rows, the others' row, what both show.
+	static readonly string[] PvpRankItem = {
+		": CPVPRankItem", "ParentHigh/Rank#3/LabelRank: UILabel", "ParentNormal/LabelRank: UILabel", "ClubName: UILabel",
+	};
+
+	// A reward list row (CPVPRewardInfoItem): its three reward panels, one a PVPRewardType.
+	static readonly string[] PvpRewardInfoItem = {
+		": CPVPRewardInfoItem", "LabelLeague: CTogglePosition", "Types/{Win,Promote,Season}: +RewardTypes",
+		"Types/Promote/Cry/Label: UILabel +RewardPromoteCry", "Types/Promote/DS/Label: UILabel +RewardPromoteDS", "Types/Season/VS/Label: UILabel +LabelVS",
+	};
+
+	// The arena's bonus rows (CPVPArenaUserInfo, CPVPArenaVictoriesPopup).
+	static readonly string[] PvpIncrease = { "{ParentIncEff,ParentIncGP,ParentIncGold}/Label: UILabel TweenAlpha", "{ParentIncEff,ParentIncGP,ParentIncGold}/Symbol: UISprite TweenAlpha",
+		"!{ParentIncEff,ParentIncGP,ParentIncGold}/LabelInvaild: UILabel" };
+
+	static readonly string[] PvpLayout = new[] {
+		"MenuMain/gameList/PVP: GameListLEAGUE",
+
+		// SubScene_PVP's own references to its league info and title bar are to the one object of the
+		// scene; their placeholders are put aside.
+		"SubScene_PVP: GameListLEAGUEInfo>PVPLeagueInfo", "SubScene_PVP/PVPLeagueInfo/SubScene_PVP/^ParentTitleBar", "SubScene_PVP/ParentTitleBar: TweenPosition",
+		"!SubScene_PVP/{BtnRadioArena,BtnRadioLeague}", "SubScene_PVP/Tabs/BtnRadioArena: UICheckbox +BtnRadioArena", "SubScene_PVP/Tabs/BtnRadioLeague: UICheckbox startsChecked=false +BtnRadioLeague",
+		"SubScene_PVP/{SprArenaGrayBar,SprLeagueGrayBar}: TweenAlpha",
+
+		// The league: its stage and the two sides of the next match, the bracket, its popups; the points on top.
+		"SubScene_PVP/ParentPVPLeague/{^ParentLeagueInfo,^ParentMatchList,^ParentLeaguePopup}",
+		"SubScene_PVP/ParentPVPLeague/ParentLeagueInfo/{LabelLeague,LabelStage}: UILabel", "SubScene_PVP/ParentPVPLeague/ParentLeagueInfo/{SprLeague,BackgroundLayer}: UISprite", "SubScene_PVP/ParentPVPLeague/ParentLeagueInfo/GroupReset",
+		"SubScene_PVP/ParentPVPLeague/ParentLeagueInfo/GroupStart/BattleInfo/{LeftInfo,RightInfo}/LabelName: UILabel", "SubScene_PVP/ParentPVPLeague/ParentLeagueInfo/GroupStart/BattleInfo/{LeftInfo,RightInfo}/{SprThumb,SprTeamCapacity}: UISprite",
+		"SubScene_PVP/ParentTopInfo/{LabelLeague,LabelPoint}: UILabel",
+		"SubScene_PVP/ParentPVPLeague/ParentMatchList: UIPanel UIDraggablePanel",
+		"SubScene_PVP/ParentPVPLeague/ParentMatchList/Group16/MatchList#8/PVPMatchItem: CPVPMatchItem nMatchItemStep=16", "SubScene_PVP/ParentPVPLeague/ParentMatchList/Group8/MatchList#4/PVPMatchItem: CPVPMatchItem nMatchItemStep=8",
+		"SubScene_PVP/ParentPVPLeague/ParentMatchList/Group4/MatchList#2/PVPMatchItem: CPVPMatchItem nMatchItemStep=4", "SubScene_PVP/ParentPVPLeague/ParentMatchList/Group2/MatchList0/PVPMatchItem: CPVPMatchItem nMatchItemStep=2",
+		"SubScene_PVP/ParentPVPLeague/ParentMatchList/GroupLine16/MatchListLine#8/PVPLineLeft: CPVPLine nMatchItemStep=16", "SubScene_PVP/ParentPVPLeague/ParentMatchList/GroupLine8/MatchListLine#4/PVPLineLeft: CPVPLine nMatchItemStep=8",
+		"SubScene_PVP/ParentPVPLeague/ParentMatchList/GroupLine4/MatchListLine#2/PVPLineLeft: CPVPLine nMatchItemStep=4",
+		"SubScene_PVP/ParentPVPLeague/ParentMatchList/GroupLine16/MatchListLine#8/PVPLineLeft/{Left,Right,Win}: UISprite", "SubScene_PVP/ParentPVPLeague/ParentMatchList/GroupLine8/MatchListLine#4/PVPLineLeft/{Left,Right,Win}: UISprite",
+		"SubScene_PVP/ParentPVPLeague/ParentMatchList/GroupLine4/MatchListLine#2/PVPLineLeft/{Left,Right,Win}: UISprite",
+
+		// The arena: the player, the targets (one shown), its popups.
+		"SubScene_PVP/ParentPVPArena/{^PVPArenaUserInfo,^ParentArenaPopup}",
+		"SubScene_PVP/ParentPVPArena/Item0: CPVPArenaItem +PVPArenaItemList", "SubScene_PVP/ParentPVPArena/Item0/{ParentTryGold,ParentTryGP}/Label: UILabel",
+
+		// The popups' prefabs.
+		"SubScene_PVP/PrefabRankingPopup: CPVPRankingPopup",
+		"SubScene_PVP/PrefabRewardInfoPopup: CPVPRewardInfoPopup", "!SubScene_PVP/PrefabRewardInfoPopup/{m_WinRadioBtn,m_PromoteRadioBtn,m_SeasonRadioBtn}",
+		"SubScene_PVP/PrefabRewardInfoPopup/Tabs/m_WinRadioBtn: UICheckbox +m_WinRadioBtn", "SubScene_PVP/PrefabRewardInfoPopup/Tabs/{m_PromoteRadioBtn,m_SeasonRadioBtn}: UICheckbox startsChecked=false",
+		"SubScene_PVP/PrefabRewardInfoPopup/Tabs/m_PromoteRadioBtn: +m_PromoteRadioBtn", "SubScene_PVP/PrefabRewardInfoPopup/Tabs/m_SeasonRadioBtn: +m_SeasonRadioBtn",
+		"SubScene_PVP/PrefabRewardInfoPopup/Extra/{Win,Promote,Season}: +m_ExtraInfos", "SubScene_PVP/PrefabRewardInfoPopup/Notice/{Win,Promote,Season}: +m_Notices",
+		"SubScene_PVP/PrefabGlobeShopPopup: CPVPGlobeShopPopup",
+		"SubScene_PVP/PrefabRewardPopup: CPVPRewardPopup", "SubScene_PVP/PrefabRewardPopup/{ParentGetPoint,ParentTotalPoint}/LabelPoint: UILabel",
+		"SubScene_PVP/PrefabRewardPopup/RewardSelect/Rewards/{GP,Gold,Stone}: UILabel +PVPRewards", "SubScene_PVP/PrefabRewardPopup/RewardSelect/Jackpots/{GP,Gold,Stone}: +PVPRewardJackpots",
+		"SubScene_PVP/PrefabRewardPopup/Results/{GP,Gold,Stone}: +PVPRewardResults", "SubScene_PVP/PrefabRewardPopup/Results/GP/LabelGPText: UILabel",
+		"SubScene_PVP/PrefabRewardPopup/Results/Gold/LabelText: UILabel", "SubScene_PVP/PrefabRewardPopup/Results/Stone/Stone0/SpiritStone: SpiritStoneBehaviour",
+		"SubScene_PVP/PrefabPromoteRewardPopup: PVPPromoteRewardPopup",
+		"SubScene_PVP/PrefabAwayWinPopup: CPVPAwayWinPopup",
+		"SubScene_PVP/PrefabArenaVictoriesPopup: CPVPArenaVictoriesPopup",
+	}.Concat(new[] { "Group16/MatchList#8", "Group8/MatchList#4", "Group4/MatchList#2", "Group2/MatchList0" }.SelectMany(list => new[] {
+		"SubScene_PVP/ParentPVPLeague/ParentMatchList/" + list + "/PVPMatchItem/Enable/SprUserFrame: UISprite", "SubScene_PVP/ParentPVPLeague/ParentMatchList/" + list + "/PVPMatchItem/Disable/Label: UILabel" }
+		.Concat(PvpMatchSide.Select(line => Under("SubScene_PVP/ParentPVPLeague/ParentMatchList/" + list + "/PVPMatchItem/Enable/{LeftInfo,RightInfo}", line)))))
+	.Concat(new[] { "SubScene_PVP/PrefabRankingPopup/ParentUserRankItem/PVPRankItem", "SubScene_PVP/PrefabRankingPopup/ParentRankItems/Item#5/PVPRankItem" }.SelectMany(path => PvpRankItem.Select(line => Under(path, line))))
+	.Concat(PvpRewardInfoItem.Select(line => Under("SubScene_PVP/PrefabRewardInfoPopup/m_Items/Item#7/PVPRewardInfoItem", line)))
+	.Concat(new[] { "SubScene_PVP/ParentPVPArena/PVPArenaUserInfo", "SubScene_PVP/PrefabArenaVictoriesPopup" }.SelectMany(path => PvpIncrease.Select(line => Under(path, line))))
+	.ToArray();
+
+	// A layout line of a part under path (an inactive one keeps its '!' first).
+	static string Under(string path, string line)
+	{
+		return line[0] == '!' ? "!" + path + "/" + line.Substring(1) : path + "/" + line;
+	}
+}
