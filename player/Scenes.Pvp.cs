@@ -32,18 +32,21 @@ public static partial class UnityPlayer
 		"!{ParentIncEff,ParentIncGP,ParentIncGold}/LabelInvaild: UILabel" };
 
 	static readonly string[] PvpLayout = new[] {
-		"MenuMain/gameList/PVP: GameListLEAGUE",
+		"!MenuMain/gameList/PVP: GameListLEAGUE",
 
 		// SubScene_PVP's own references to its league info and title bar are to the one object of the
 		// scene; their placeholders are put aside.
 		"SubScene_PVP: GameListLEAGUEInfo>PVPLeagueInfo", "SubScene_PVP/PVPLeagueInfo/SubScene_PVP/^ParentTitleBar", "SubScene_PVP/ParentTitleBar: TweenPosition",
 		"!SubScene_PVP/{BtnRadioArena,BtnRadioLeague}", "SubScene_PVP/Tabs/BtnRadioArena: UICheckbox +BtnRadioArena", "SubScene_PVP/Tabs/BtnRadioLeague: UICheckbox startsChecked=false +BtnRadioLeague",
-		"SubScene_PVP/{SprArenaGrayBar,SprLeagueGrayBar}: TweenAlpha",
+		"SubScene_PVP/{SprArenaGrayBar,SprLeagueGrayBar}: TweenAlpha", "SubScene_PVP/ParentTitleBar/BtnBack: UIButtonMessage functionName=BackBtnClick",
 
 		// The league: its stage and the two sides of the next match, the bracket, its popups; the points on top.
 		"SubScene_PVP/ParentPVPLeague/{^ParentLeagueInfo,^ParentMatchList,^ParentLeaguePopup}",
 		"SubScene_PVP/ParentPVPLeague/ParentLeagueInfo/{LabelLeague,LabelStage}: UILabel", "SubScene_PVP/ParentPVPLeague/ParentLeagueInfo/{SprLeague,BackgroundLayer}: UISprite", "SubScene_PVP/ParentPVPLeague/ParentLeagueInfo/GroupReset",
 		"SubScene_PVP/ParentPVPLeague/ParentLeagueInfo/GroupStart/BattleInfo/{LeftInfo,RightInfo}/LabelName: UILabel", "SubScene_PVP/ParentPVPLeague/ParentLeagueInfo/GroupStart/BattleInfo/{LeftInfo,RightInfo}/{SprThumb,SprTeamCapacity}: UISprite",
+		"SubScene_PVP/ParentPVPLeague/ParentLeagueInfo/GroupStart/BtnBattleStart: UIButtonMessage functionName=BattleStartBtnClick",
+		"SubScene_PVP/ParentPVPLeague/ParentLeagueInfo/GroupReset/BtnReset: UIButtonMessage functionName=BattleResetBtnClick",
+		"SubScene_PVP/ParentPVPLeague/BtnRanking: UIButtonMessage functionName=ShowPVPRankingBtnClick", "SubScene_PVP/ParentPVPLeague/BtnReward: UIButtonMessage functionName=ShowRewardBtnClick",
 		"SubScene_PVP/ParentTopInfo/{LabelLeague,LabelPoint}: UILabel",
 		"SubScene_PVP/ParentPVPLeague/ParentMatchList: UIPanel UIDraggablePanel",
 		"SubScene_PVP/ParentPVPLeague/ParentMatchList/Group16/MatchList#8/PVPMatchItem: CPVPMatchItem nMatchItemStep=16", "SubScene_PVP/ParentPVPLeague/ParentMatchList/Group8/MatchList#4/PVPMatchItem: CPVPMatchItem nMatchItemStep=8",
@@ -56,21 +59,26 @@ public static partial class UnityPlayer
 		// The arena: the player, the targets (one shown), its popups.
 		"SubScene_PVP/ParentPVPArena/{^PVPArenaUserInfo,^ParentArenaPopup}",
 		"SubScene_PVP/ParentPVPArena/Item0: CPVPArenaItem +PVPArenaItemList", "SubScene_PVP/ParentPVPArena/Item0/{ParentTryGold,ParentTryGP}/Label: UILabel",
+		"SubScene_PVP/ParentPVPArena/Item0/ParentTry/BtnTry: UIButtonMessage functionName=TryBtnClick",
+		"SubScene_PVP/ParentPVPArena/BtnRefresh: UIButtonMessage functionName=ArenaRefreshBtnClick", "SubScene_PVP/ParentPVPArena/BtnVictories: UIButtonMessage functionName=VictoriesInfoBtnClick",
 
 		// The popups' prefabs.
-		"SubScene_PVP/PrefabRankingPopup: CPVPRankingPopup",
+		"SubScene_PVP/PrefabRankingPopup: CPVPRankingPopup", "SubScene_PVP/PrefabRankingPopup/BtnLeft: UIButtonMessage functionName=LeftPageBtnClick",
+		"SubScene_PVP/PrefabRankingPopup/BtnRight: UIButtonMessage functionName=RightPageBtnClick", "SubScene_PVP/PrefabRankingPopup/BtnClose: UIButtonMessage functionName=CloseBtnClick",
 		"SubScene_PVP/PrefabRewardInfoPopup: CPVPRewardInfoPopup", "!SubScene_PVP/PrefabRewardInfoPopup/{m_WinRadioBtn,m_PromoteRadioBtn,m_SeasonRadioBtn}",
 		"SubScene_PVP/PrefabRewardInfoPopup/Tabs/m_WinRadioBtn: UICheckbox +m_WinRadioBtn", "SubScene_PVP/PrefabRewardInfoPopup/Tabs/{m_PromoteRadioBtn,m_SeasonRadioBtn}: UICheckbox startsChecked=false",
 		"SubScene_PVP/PrefabRewardInfoPopup/Tabs/m_PromoteRadioBtn: +m_PromoteRadioBtn", "SubScene_PVP/PrefabRewardInfoPopup/Tabs/m_SeasonRadioBtn: +m_SeasonRadioBtn",
 		"SubScene_PVP/PrefabRewardInfoPopup/Extra/{Win,Promote,Season}: +m_ExtraInfos", "SubScene_PVP/PrefabRewardInfoPopup/Notice/{Win,Promote,Season}: +m_Notices",
-		"SubScene_PVP/PrefabGlobeShopPopup: CPVPGlobeShopPopup",
+		"SubScene_PVP/PrefabRewardInfoPopup/BtnClose: UIButtonMessage functionName=CloseBtnClick",
+		"SubScene_PVP/PrefabGlobeShopPopup: CPVPGlobeShopPopup", "SubScene_PVP/PrefabGlobeShopPopup/BtnOk: UIButtonMessage functionName=OkBtnClick",
+		"SubScene_PVP/PrefabGlobeShopPopup/BtnCancel: UIButtonMessage functionName=CancelBtnClick",
 		"SubScene_PVP/PrefabRewardPopup: CPVPRewardPopup", "SubScene_PVP/PrefabRewardPopup/{ParentGetPoint,ParentTotalPoint}/LabelPoint: UILabel",
+		"SubScene_PVP/PrefabRewardPopup/BtnReward: UIButtonMessage functionName=RewardBtnClick", "SubScene_PVP/PrefabRewardPopup/BtnReset: UIButtonMessage functionName=ResetBtnClick",
 		"SubScene_PVP/PrefabRewardPopup/RewardSelect/Rewards/{GP,Gold,Stone}: UILabel +PVPRewards", "SubScene_PVP/PrefabRewardPopup/RewardSelect/Jackpots/{GP,Gold,Stone}: +PVPRewardJackpots",
 		"SubScene_PVP/PrefabRewardPopup/Results/{GP,Gold,Stone}: +PVPRewardResults", "SubScene_PVP/PrefabRewardPopup/Results/GP/LabelGPText: UILabel",
 		"SubScene_PVP/PrefabRewardPopup/Results/Gold/LabelText: UILabel", "SubScene_PVP/PrefabRewardPopup/Results/Stone/Stone0/SpiritStone: SpiritStoneBehaviour",
-		"SubScene_PVP/PrefabPromoteRewardPopup: PVPPromoteRewardPopup",
-		"SubScene_PVP/PrefabAwayWinPopup: CPVPAwayWinPopup",
-		"SubScene_PVP/PrefabArenaVictoriesPopup: CPVPArenaVictoriesPopup",
+		"SubScene_PVP/PrefabPromoteRewardPopup: PVPPromoteRewardPopup", "SubScene_PVP/PrefabAwayWinPopup: CPVPAwayWinPopup", "SubScene_PVP/PrefabArenaVictoriesPopup: CPVPArenaVictoriesPopup",
+		"SubScene_PVP/{PrefabPromoteRewardPopup,PrefabAwayWinPopup,PrefabArenaVictoriesPopup}/BtnClose: UIButtonMessage functionName=CloseBtnClick",
 	}.Concat(new[] { "Group16/MatchList#8", "Group8/MatchList#4", "Group4/MatchList#2", "Group2/MatchList0" }.SelectMany(list => new[] {
 		"SubScene_PVP/ParentPVPLeague/ParentMatchList/" + list + "/PVPMatchItem/Enable/SprUserFrame: UISprite", "SubScene_PVP/ParentPVPLeague/ParentMatchList/" + list + "/PVPMatchItem/Disable/Label: UILabel" }
 		.Concat(PvpMatchSide.Select(line => Under("SubScene_PVP/ParentPVPLeague/ParentMatchList/" + list + "/PVPMatchItem/Enable/{LeftInfo,RightInfo}", line)))))
