@@ -3,6 +3,7 @@
 // client uses reach 127.0.0.1 through /etc/hosts (hosts.sh beside this file).
 // Usage: Servers [--game-port 16230] [--chat-port 9700] [--http-port 80] [--data data/patch]
 //                [--nickname NAME ("" = a new account, asked for one)] [--country JP] [--crystals 100]
+//                [--level 1]
 using System;
 using System.Threading;
 
@@ -20,6 +21,8 @@ namespace Servers
 		public string Country = "JP";
 		/// <summary>The crystals a new account starts with.</summary>
 		public long Crystals = 100;
+		/// <summary>New accounts' level (its row of the shipped Ranks table).</summary>
+		public int Level = 1;
 
 		public static Settings Parse(string[] args)
 		{
@@ -35,6 +38,7 @@ namespace Servers
 				case "--nickname": s.NickName = args[i + 1]; break;
 				case "--country": s.Country = args[i + 1]; break;
 				case "--crystals": s.Crystals = long.Parse(args[i + 1]); break;
+				case "--level": s.Level = int.Parse(args[i + 1]); break;
 				default: throw new ArgumentException("unknown option " + args[i]);
 				}
 			}
