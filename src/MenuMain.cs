@@ -437,6 +437,15 @@ public class MenuMain : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Asks for the sponsors' missions; SC_SponsorList opens the sponsor screen with them.
+	/// </summary>
+	public void SponsorBtnClick()
+	{
+		Singleton<SponsorManager>.Instance.m_bReqShowPopup = true;
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_SponsorList());
+	}
+
 	public void ShowSponsorMissionPopup(bool bShow)
 	{
 		if (bShow)
@@ -488,6 +497,14 @@ public class MenuMain : MonoBehaviour
 	public void OpenManagerUseSkillPopup(int charID, int charLv, int skID, int skLv)
 	{
 		ManagerUseSkillPopup.Open(charID, charLv, skID, skLv);
+	}
+
+	/// <summary>
+	/// The card management menu (formation, enchant, evolution, sell, spirit stones) opens or closes.
+	/// </summary>
+	public void CardManageBtnClick()
+	{
+		m_CardManageSubMenu.Toggle();
 	}
 
 	public void OpenBuyCashPage()
