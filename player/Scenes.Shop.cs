@@ -7,8 +7,6 @@ public static partial class UnityPlayer
 {
 	static readonly Dictionary<string, object> ShopValues = new Dictionary<string, object>
 	{
-		// The top bar: the money and gauges, and its buttons to the stores, the market and recall.
-		{ "MenuMain.MainTopUserInfo", new With("TopUserInfo") },
 	};
 
 	// A gacha tab: its buttons' tween, its banner, the 1x and 10x price layouts; the rare tab also has the
@@ -30,7 +28,8 @@ public static partial class UnityPlayer
 
 	static readonly string[] ShopLayout = new[] {
 		// The shop's sub menu: the categories' slide-in, the list items of the cash, gold and match pages.
-		"MenuMain/MainTopUserInfo/{SliderST,SliderBP}/Foreground: UISprite",
+		// The top bar: the money and gauges, and its buttons to the stores, the market and recall.
+		"MenuMain/MainTopUserInfo: TopUserInfo", "MenuMain/MainTopUserInfo/{SliderST,SliderBP}/Foreground: UISprite",
 		"MenuMain/MainTopUserInfo: PlayerAssetUpdater m_GoldLabel= m_CashLabel= m_GpLabel= m_STLabel= m_BPLabel= m_DimensionStoneLabel= m_BuffObjectList= m_UpdateGlobe= m_UpdateClubGlobe=",
 		"MenuMain/MainTopUserInfo/LabelGold: @m_GoldLabel", "MenuMain/MainTopUserInfo/LabelCash: @m_CashLabel", "MenuMain/MainTopUserInfo/LabelGP: @m_GpLabel",
 		"MenuMain/MainTopUserInfo/LabelST: @m_STLabel", "MenuMain/MainTopUserInfo/LabelBP: @m_BPLabel", "MenuMain/MainTopUserInfo/LabelDimensionStone: @m_DimensionStoneLabel",

@@ -40,6 +40,8 @@ public class ShopJobTests
 			Servers.User user = Account(servers);
 			PlayerLoop.LoggedExceptions.Clear();
 			PlayerAssetManager assets = SingletonBehaviour<PlayerAssetManager>.Instance;
+			int cards = user.Cards.Count;
+			long crystals = user.Account.iStone;
 			TestPlayer.Type("MenuMain GachaBtnClick");
 			TestPlayer.Until(() => GachaScenePanel.Instance != null);
 			HashSet<int> shipped = new HashSet<int>(SingletonBehaviour<DBManager>.Instance.GetGachaTable(GachaScenePanel.DrawListInfo, GachaScenePanel.EventDrawListBoxIndex, 3, true).Select(c => c.Ch_ID));
@@ -47,25 +49,25 @@ public class ShopJobTests
 			// The free draw, then a paid one (confirmed), then one from the day's colour box.
 			Tap("m_RareTab OnClickGo1Btn");
 			Reveal(user, 1);
-			Assert.Equal(1000, assets.Cash);
+			Assert.Equal(crystals, assets.Cash);
 			Tap("m_RareTab OnClickGo1Btn");
 			Tap("MsgBoxYN OnClickYesBtn");
 			Reveal(user, 1);
 			Tap("m_ColorTab OnClickGo1Btn");
 			Tap("MsgBoxYN OnClickYesBtn");
 			Reveal(user, 1);
-			Assert.Equal(940, assets.Cash);
-			Assert.Equal(940, user.Account.iStone);
+			Assert.Equal(crystals - 60, assets.Cash);
+			Assert.Equal(crystals - 60, user.Account.iStone);
 			Assert.Equal(DrawList.BoxIndexToElement(GachaScenePanel.ColorDrawListBoxIndex), SingletonBehaviour<DBManager>.Instance.GetCharacter(user.Cards.Last().iId).Ch_Element);
 
 			// Ten at once from the event box: all of them shipped in it, all in the account and the inventory.
 			Tap("m_RareTab OnClickGo10Btn");
 			Tap("MsgBoxYN OnClickYesBtn");
 			Reveal(user, 10);
-			Assert.Equal(23, user.Cards.Count);
+			Assert.Equal(cards + 13, user.Cards.Count);
 			Assert.All(user.Cards, c => Assert.NotNull(Singleton<Inventory>.Instance.GetCard(c.iHandle)));
-			Assert.All(user.Cards.Skip(10).Take(2).Concat(user.Cards.Skip(13)), c => Assert.Contains(c.iId, shipped));
-			Assert.Equal(640, assets.Cash);
+			Assert.All(user.Cards.Skip(cards).Take(2).Concat(user.Cards.Skip(cards + 3)), c => Assert.Contains(c.iId, shipped));
+			Assert.Equal(crystals - 360, assets.Cash);
 
 			// Twelve cards bought with crystals fill the first mileage step: the page opened again pays with it.
 			Assert.Equal(12, GachaScenePanel.Mileage);
@@ -76,7 +78,7 @@ public class ShopJobTests
 			Tap("MsgBoxYN OnClickYesBtn");
 			Reveal(user, 1);
 			Assert.Equal(2, GachaScenePanel.Mileage);
-			Assert.Equal(640, user.Account.iStone);
+			Assert.Equal(crystals - 360, user.Account.iStone);
 
 			// The free friend draw; the friend box's card list.
 			Tap("m_FriendTab OnClickGo1Btn");
@@ -88,8 +90,8 @@ public class ShopJobTests
 
 			// Ten friend draws without the friend points: the game's own box, nothing sent.
 			Tap("m_FriendTab OnClickGo10Btn");
-			Assert.EndsWith("|error_0001", Box("MsgBoxNotice"));
-			Assert.Equal(25, user.Cards.Count);
+			Assert.EndsWith("|" + SingletonBehaviour<DBManager>.Instance.GetText("error_0001"), Box("MsgBoxNotice"));
+			Assert.Equal(cards + 15, user.Cards.Count);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
@@ -101,6 +103,8 @@ public class ShopJobTests
 			Servers.User user = Account(servers);
 			PlayerLoop.LoggedExceptions.Clear();
 			PlayerAssetManager assets = SingletonBehaviour<PlayerAssetManager>.Instance;
+			long gold = user.Account.iGold, crystals = user.Account.iStone;
+			int slots = user.Account.iMaxInven;
 
 			// The gold page lists the shipped Golds rows; the first bought at its price.
 			Tap("m_ShopSubMenu Toggle");
@@ -113,10 +117,10 @@ public class ShopJobTests
 			Tap("MsgBoxYN_Shop OnClickYesBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
 			Assert.Equal("ui_cashshop_gold_buy|ui_cashshop_chrono_complete", Box("MsgBoxNotice"));
-			Assert.Equal(10000 + golds[0].Gold_number, user.Account.iGold);
-			Assert.Equal(100 - golds[0].Gold_price, user.Account.iStone);
+			Assert.Equal(gold + golds[0].Gold_number, user.Account.iGold);
+			Assert.Equal(crystals - golds[0].Gold_price, user.Account.iStone);
 			Assert.Equal(UIUtil.ConvertToNumStrWithComma(user.Account.iGold), Label("LabelGold"));
-			Assert.Equal((100 - golds[0].Gold_price).ToString(), Label("LabelCash"));
+			Assert.Equal((crystals - golds[0].Gold_price).ToString(), Label("LabelCash"));
 			Tap("MsgBoxNotice OnClickYesBtn");
 
 			// The dearest without the crystals: the game's own box, nothing sent.
@@ -124,7 +128,7 @@ public class ShopJobTests
 			Assert.Equal("ui_cashshop_gold_buy|ui_cashshop_chrono_shortage", Box("MsgBoxYN"));
 			Tap("MsgBoxYN OnClickCloseBtn");
 			Tap("m_ShopSubMenu OnClickBackBtn");
-			Assert.Equal(10000 + golds[0].Gold_number, user.Account.iGold);
+			Assert.Equal(gold + golds[0].Gold_number, user.Account.iGold);
 
 			// A stamina refill while the gauge is full is refused; five card slots for three crystals.
 			Tap("m_ShopSubMenu Toggle");
@@ -137,10 +141,10 @@ public class ShopJobTests
 			Tap("m_ShopSubMenu OnClickInvenBtn");
 			Tap("MsgBoxYN_Shop OnClickYesBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxIncResult") != null);
-			Assert.Equal(105, user.Account.iMaxInven);
-			Assert.Equal(105, assets.AssetInfo.MaxInven);
-			Assert.Equal(100 - golds[0].Gold_price - 3, assets.Cash);
-			Assert.Equal(100 - golds[0].Gold_price - 3, user.Account.iStone);
+			Assert.Equal(slots + 5, user.Account.iMaxInven);
+			Assert.Equal(slots + 5, assets.AssetInfo.MaxInven);
+			Assert.Equal(crystals - golds[0].Gold_price - 3, assets.Cash);
+			Assert.Equal(crystals - golds[0].Gold_price - 3, user.Account.iStone);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
@@ -151,6 +155,7 @@ public class ShopJobTests
 		{
 			Servers.User user = Account(servers);
 			PlayerLoop.LoggedExceptions.Clear();
+			long crystals = user.Account.iStone;
 			Tap("m_ShopSubMenu Toggle");
 			Tap("m_ShopSubMenu OnClickCashBtn");
 			// The crystal page lists the shipped crystal products with the crystals each gives.
@@ -163,9 +168,9 @@ public class ShopJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 1 && !user.Purchases.Values.Single());
 			Assert.Equal("login_guest_purchase_fail_tiltle|login_guest_purchase_fail", Box("MsgBoxNotice"));
 			TestPlayer.Until(() => SingletonBehaviour<C2SInAppPurchaseManager>.Instance.CurTransaction == null);
-			Assert.Equal(100, user.Account.iStone);
-			Assert.Equal(100, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
-			Assert.Equal("100", Label("LabelCash"));
+			Assert.Equal(crystals, user.Account.iStone);
+			Assert.Equal(crystals, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
+			Assert.Equal(crystals.ToString(), Label("LabelCash"));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
