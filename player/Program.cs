@@ -144,8 +144,9 @@ public static partial class UnityPlayer
 		for (int i = 1; i < names.Length && names[i].Length > 0; i++)
 		{
 			Transform next = t.Find(names[i].TrimStart('^'));
-			// ^name: the root's placeholder of that name sits here in the scene.
-			if (next == null && names[i][0] == '^') (next = root.Find(names[i].Substring(1))).parent = t;
+			// ^name: the placeholder of that name of the nearest object above (the root's, furthest up) sits here in the scene.
+			for (Transform above = t; next == null && names[i][0] == '^' && above != null; above = above.parent)
+				if ((next = above.Find(names[i].Substring(1))) != null) next.parent = t;
 			if (next == null) (next = new GameObject(names[i]).transform).parent = t;
 			t = next;
 		}
@@ -157,11 +158,13 @@ public static partial class UnityPlayer
 			string[] list = word.Split('#', '>', '=');
 			if (word.Contains('='))
 			{
-				// member=value: a field or property of the component named before it.
+				// member=value: a field or property of the component named before it; member=^name: the object
+				// of that name at or above this one (its component of the member's type).
 				FieldInfo field = c.GetType().GetField(list[0], Fields);
 				PropertyInfo property = c.GetType().GetProperty(list[0]);
 				Type type = field != null ? field.FieldType : property.PropertyType;
-				object value = type.IsEnum ? Enum.Parse(type, list[1]) : Convert.ChangeType(list[1], type, System.Globalization.CultureInfo.InvariantCulture);
+				object value = list[1].StartsWith('^') ? Above(t, list[1].Substring(1), type)
+					: type.IsEnum ? Enum.Parse(type, list[1]) : Convert.ChangeType(list[1], type, System.Globalization.CultureInfo.InvariantCulture);
 				if (field != null) field.SetValue(c, value); else property.SetValue(c, value);
 				continue;
 			}
@@ -182,6 +185,13 @@ public static partial class UnityPlayer
 		// doesn't set (NGUI's widgets and tweens keep their optional ones empty).
 		if (script) PlayerLoop.FillPlaceholders(t.gameObject);
 		if (line[0] == '!') t.gameObject.SetActive(false);
+	}
+
+	static object Above(Transform t, string name, Type type)
+	{
+		for (; t != null && t.name != name; t = t.parent) { }
+		if (t == null) Debug.LogError("Player: no object " + name + " above");
+		return t == null ? null : type == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(type);
 	}
 
 	// +field: the object is the next element of that list or array field of the nearest script above it.
@@ -238,11 +248,12 @@ public static partial class UnityPlayer
 		if (target == null) { Console.WriteLine("Player: no active object or component " + words[0]); return; }
 		Console.WriteLine("Player: " + target.name + " <- " + words[1] + (words.Length > 2 ? " \"" + words[2] + "\"" : ""));
 		if (words.Length == 2) { target.SendMessage(words[1], SendMessageOptions.RequireReceiver); return; }
-		// Typed text (\n ends it, as the Enter key): the argument of the message's one parameter.
+		// Typed text (\n ends it, as the Enter key): the argument of the message's one parameter; an object
+		// parameter (a button's own object) is the object of that name.
 		string text = System.Text.RegularExpressions.Regex.Unescape(words[2]);
 		Type type = target.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods(Fields))
 			.Where(m => m.Name == words[1] && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault() ?? typeof(string);
-		target.SendMessage(words[1], type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture), SendMessageOptions.RequireReceiver);
+		target.SendMessage(words[1], type == typeof(GameObject) ? Find(text) : type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture), SendMessageOptions.RequireReceiver);
 	}
 
 	/// <summary>The active object of that name, or holding a component of that class: "name#n" the n-th in screen's order (from 1).</summary>

@@ -1,11 +1,12 @@
 // The scene table's missions, rewards, events, tutorials, options and guide (see Scenes.cs): the sponsor
-// screen (sub-scene "sponsor") and the reward box of the main scene.
+// screen (sub-scene "sponsor"), the reward box, the options and the game guide of the main scene.
 using System.Collections.Generic;
 
 public static partial class UnityPlayer
 {
 	static readonly Dictionary<string, object> MissionsValues = new Dictionary<string, object>
 	{
+		{ "MenuMain.m_OptionInfoPopup m_GameGuidePopup", Inactive },
 	};
 
 	static readonly string[] MissionsLayout = {
@@ -28,5 +29,17 @@ public static partial class UnityPlayer
 		"MsgBoxManager/MsgBoxReward/m_Grid/Reward#3/m_ContentObj/CASH: CRYRewardBehaviour",
 		"MsgBoxManager/MsgBoxReward/m_Grid/Reward#3/m_ContentObj/FP: FPRewardBehaviour",
 		"MsgBoxManager/MsgBoxReward/m_Grid/Reward#3/m_ContentObj/GP: GPRewardBehaviour",
+		// The options: the popup hides itself when it has moved away; its switches (ItemList0..6), the
+		// languages and the servers each a radio group of checkboxes whose clicks tell the popup; the
+		// chat's broken-link notice that a return to the login resets.
+		"MenuMain/m_OptionInfoPopup: OptionInfoPopup m_Parent=^m_OptionInfoPopup",
+		"MenuMain/m_OptionInfoPopup/m_TwPosPopup/LabelVersion: UILabel",
+		"MenuMain/m_OptionInfoPopup/Langs/^LangItemList#7/LangCheck: UICheckbox startsChecked=false radioButtonRoot=^Langs UIButtonMessage functionName=OnActivateLang target=^m_OptionInfoPopup",
+		"MenuMain/m_OptionInfoPopup/Langs/^LangItemList#7/LangCheck/Label: UILabel",
+		"MenuMain/m_OptionInfoPopup/Servers/^ServerList#6/ServerCheck: UICheckbox startsChecked=false radioButtonRoot=^Servers UIButtonMessage functionName=OnActivateServer target=^m_OptionInfoPopup",
+		"MenuMain/m_OptionInfoPopup/Servers/^ServerList#6/ServerCheck/Label: UILabel",
+		"MenuMain/ChatServerBroken: TweenAlphaGroup",
+		// The game guide: its menu's buttons (named after their categories), the pages' pieces are prefabs.
+		"MenuMain/m_GameGuidePopup/ParentMenu/{10001,10002}: UIButtonMessage functionName=MenuBtnClick target=^m_GameGuidePopup",
 	};
 }

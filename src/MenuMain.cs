@@ -46,6 +46,8 @@ public class MenuMain : MonoBehaviour
 	public QuietDailyEventPopup m_QuietDailyEventPopup;
 	public NewuserRewardNoticePopup m_NewuserRewardNoticePopup;
 	public RankupRewardNoticePopup m_RankupRewardNoticePopup;
+	public OptionInfoPopup m_OptionInfoPopup;
+	public GameGuidePopup m_GameGuidePopup;
 
 	// Prefabs
 	public GameObject GameChapterListItem;
@@ -463,6 +465,23 @@ public class MenuMain : MonoBehaviour
 		sendMsg.target_sid = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle;
 		sendMsg.order_sid = sendMsg.target_sid;
 		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(sendMsg);
+	}
+
+	/// <summary>
+	/// The options: their parent object shows and the popup moves in.
+	/// </summary>
+	public void OptionBtnClick()
+	{
+		m_OptionInfoPopup.m_Parent.SetActive(true);
+		m_OptionInfoPopup.ShowOptionPopup(true);
+	}
+
+	/// <summary>
+	/// The game guide, on its menu of categories.
+	/// </summary>
+	public void GameGuideBtnClick()
+	{
+		m_GameGuidePopup.gameObject.SetActive(true);
 	}
 
 	/// <summary>

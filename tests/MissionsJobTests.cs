@@ -71,4 +71,69 @@ public class MissionsJobTests
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
+
+	[Fact]
+	public void OptionsAndGameGuide()
+	{
+		using (Servers.LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+
+			// The guide's pages: a category from its menu, the next and back, the page's info.
+			TestPlayer.Type("MenuMain GameGuideBtnClick");
+			TestPlayer.Type("10001 OnClick");
+			Assert.Equal(new[] { "Matches", "Cards" }, MenuMain.instance.m_GameGuidePopup.ParentGuideBtns.GetComponentsInChildren<GG_CATEGORYBTN>().Select(b => b.m_Label.text));
+			TestPlayer.Type("m_GameGuidePopup NextPageBtnClick");
+			Assert.Equal("Enchant cards with others to raise their level.", MenuMain.instance.m_GameGuidePopup.ParentGuideObjects.GetComponentInChildren<GG_TEXT>().m_Label.text);
+			TestPlayer.Type("m_GameGuidePopup PrevPageBtnClick");
+			TestPlayer.Type("GG_INFO(Clone) OnClick");
+			Assert.Equal("A match lasts two halves; the side with more goals wins.", MenuMain.instance.m_GameGuidePopup.ParentGuideInfoObjects.GetComponentInChildren<GG_TEXT>().m_Label.text);
+
+			// The switches, kept for the next start; the trailer.
+			TestPlayer.Type("MenuMain OptionBtnClick");
+			foreach (string line in new[] { "ItemList0 OffClickItem", "ItemList1 OffClickItem", "ItemList3 OnClickItem", "ItemList4 OffClickItem", "m_OptionInfoPopup OnClickPlayMovieBtn" })
+				TestPlayer.Type(line);
+			Assert.Equal(new[] { "off", "off", "on", "off" }, new[] { "OptionBgm", "OptionEff", "OptionPush", "OptionVibration" }.Select(k => PlayerPrefs.GetString(k)));
+
+			// Another server, then English: each needs the game's restart notice, and starts again at the login.
+			TestPlayer.Type("ServerCheck#2 OnClick");
+			Restart();
+			Assert.Equal(eServer.live_global, Singleton<OptionManager>.Instance.Server);
+			TestPlayer.Type("MenuMain OptionBtnClick");
+			Assert.Equal("ボイス", Text("LabelTitle#3"));
+			TestPlayer.Type("LangCheck#2 OnClick");
+			Restart();
+			TestPlayer.Type("MenuMain OptionBtnClick");
+			Assert.Equal("Voice", Text("LabelTitle#3"));
+
+			// The guest bound to the sign-in account: the same account logs in with that account's uid.
+			Servers.User account = servers.World.Users.Single();
+			TestPlayer.Type("m_OptionInfoPopup OnClickShowHubDialog");
+			TestPlayer.Until(() => UnityPlayer.Find("LoginManager") != null);
+			TestPlayer.Type("LoginManager OnClickScreen");
+			TestPlayer.Until(() => MenuMain.instance != null);
+			Assert.Equal(DRATADEXHubManager.Instance.UID, account.Id);
+			Assert.Single(servers.World.Users);
+			TestPlayer.Type("MenuMain OptionBtnClick");
+			Assert.False(Shown("m_GuestBind"));
+
+			// Logout, back to the login's buttons.
+			TestPlayer.Type("m_OptionInfoPopup LogoutBtnClick");
+			TestPlayer.Until(() => Shown("m_LoginBtns"));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	// Closing the options after a change: the notice, then the login scene and the main page again.
+	static void Restart()
+	{
+		TestPlayer.Type("m_OptionInfoPopup OnClickCloseBtn");
+		TestPlayer.Until(() => Shown("MsgBoxNotice"));
+		Assert.Equal(MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text, SingletonBehaviour<DBManager>.Instance.GetText("option_setup_restart"));
+		TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+		TestPlayer.Until(() => UnityPlayer.Find("LoginManager") != null && SingletonBehaviour<NetworkManager>.Instance.IsFormalLogined);
+		TestPlayer.Type("LoginManager OnClickScreen");
+		TestPlayer.Until(() => MenuMain.instance != null);
+		PlayerLoop.RunSeconds(1f, true);
+	}
 }
