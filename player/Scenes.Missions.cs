@@ -32,14 +32,14 @@ public static partial class UnityPlayer
 		// The options: the popup hides itself when it has moved away; its switches (ItemList0..6), the
 		// languages and the servers each a radio group of checkboxes whose clicks tell the popup; the
 		// chat's broken-link notice that a return to the login resets.
-		"MenuMain/m_OptionInfoPopup: OptionInfoPopup m_Parent=^m_OptionInfoPopup",
+		"MenuMain/m_OptionInfoPopup: OptionInfoPopup m_Parent=@m_OptionInfoPopup",
 		"MenuMain/m_OptionInfoPopup/m_TwPosPopup/LabelVersion: UILabel",
-		"MenuMain/m_OptionInfoPopup/Langs/^LangItemList#7/LangCheck: UICheckbox startsChecked=false radioButtonRoot=^Langs UIButtonMessage functionName=OnActivateLang target=^m_OptionInfoPopup",
+		"MenuMain/m_OptionInfoPopup/Langs/^LangItemList#7/LangCheck: UICheckbox startsChecked=false radioButtonRoot=@m_OptionInfoPopup/Langs UIButtonMessage functionName=OnActivateLang",
 		"MenuMain/m_OptionInfoPopup/Langs/^LangItemList#7/LangCheck/Label: UILabel",
-		"MenuMain/m_OptionInfoPopup/Servers/^ServerList#6/ServerCheck: UICheckbox startsChecked=false radioButtonRoot=^Servers UIButtonMessage functionName=OnActivateServer target=^m_OptionInfoPopup",
+		"MenuMain/m_OptionInfoPopup/Servers/^ServerList#6/ServerCheck: UICheckbox startsChecked=false radioButtonRoot=@m_OptionInfoPopup/Servers UIButtonMessage functionName=OnActivateServer",
 		"MenuMain/m_OptionInfoPopup/Servers/^ServerList#6/ServerCheck/Label: UILabel",
 		"MenuMain/ChatServerBroken: TweenAlphaGroup",
 		// The game guide: its menu's buttons (named after their categories), the pages' pieces are prefabs.
-		"MenuMain/m_GameGuidePopup/ParentMenu/{10001,10002}: UIButtonMessage functionName=MenuBtnClick target=^m_GameGuidePopup",
+		"MenuMain/m_GameGuidePopup/ParentMenu/{10001,10002}: UIButtonMessage functionName=MenuBtnClick",
 	};
 }

@@ -485,6 +485,22 @@ public class MenuMain : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Asks for the draw page; SC_Gacha_Page opens the gacha screen with it.
+	/// </summary>
+	public void GachaBtnClick()
+	{
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_Gacha_Page());
+	}
+
+	/// <summary>
+	/// Asks for the collection list; SC_CollectionList opens the collection screen with it.
+	/// </summary>
+	public void CollectionBtnClick()
+	{
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_CollectionList());
+	}
+
+	/// <summary>
 	/// The suit equip selection for the club suit suitKey, over the whole main scene.
 	/// </summary>
 	public void OpenSuitEquipSelection(int suitKey)
@@ -500,6 +516,14 @@ public class MenuMain : MonoBehaviour
 	public void OpenManagerUseSkillPopup(int charID, int charLv, int skID, int skLv)
 	{
 		ManagerUseSkillPopup.Open(charID, charLv, skID, skLv);
+	}
+
+	/// <summary>
+	/// The card management menu (formation, enchant, evolution, sell, spirit stones) opens or closes.
+	/// </summary>
+	public void CardManageBtnClick()
+	{
+		m_CardManageSubMenu.Toggle();
 	}
 
 	public void OpenBuyCashPage()
