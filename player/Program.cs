@@ -144,8 +144,9 @@ public static partial class UnityPlayer
 		for (int i = 1; i < names.Length && names[i].Length > 0; i++)
 		{
 			Transform next = t.Find(names[i].TrimStart('^'));
-			// ^name: the root's placeholder of that name sits here in the scene.
-			if (next == null && names[i][0] == '^') (next = root.Find(names[i].Substring(1))).parent = t;
+			// ^name: the placeholder of that name of the nearest object above (the root's, furthest up) sits here in the scene.
+			for (Transform above = t; next == null && names[i][0] == '^' && above != null; above = above.parent)
+				if ((next = above.Find(names[i].Substring(1))) != null) next.parent = t;
 			if (next == null) (next = new GameObject(names[i]).transform).parent = t;
 			t = next;
 		}
