@@ -160,18 +160,21 @@ public static partial class UnityPlayer
 				FieldInfo field = c.GetType().GetField(list[0], Fields);
 				PropertyInfo property = c.GetType().GetProperty(list[0]);
 				Type type = field != null ? field.FieldType : property.PropertyType;
-				object value = type.IsEnum ? Enum.Parse(type, list[1]) : Convert.ChangeType(list[1], type, System.Globalization.CultureInfo.InvariantCulture);
+				// An object's member takes the object at that path from the root (or its component of the member's type).
+				Transform at = typeof(Object).IsAssignableFrom(type) ? root.Find(list[1].Substring(list[1].IndexOf('/') + 1)) : null;
+				object value = at != null ? (type == typeof(GameObject) ? at.gameObject : (object)at.GetComponent(type))
+					: type.IsEnum ? Enum.Parse(type, list[1]) : Convert.ChangeType(list[1], type, System.Globalization.CultureInfo.InvariantCulture);
 				if (field != null) field.SetValue(c, value); else property.SetValue(c, value);
 				continue;
 			}
 			Type added = Game.GetType(list[0]) ?? typeof(BoxCollider).Assembly.GetType("UnityEngine." + list[0]);
 			if (added == null) { Debug.LogError("Player: no component " + list[0] + " in layout line " + line); return; }
-			c = word.Contains('>') ? t.gameObject.AddComponent(added) : t.GetComponent(added) ?? t.gameObject.AddComponent(added);
-			script |= !added.Name.StartsWith("UI") && !typeof(UITweener).IsAssignableFrom(added);
-			// Type>field: a component of its own for that field of the object's scripts.
+			// Type>field: a component of its own for that field of the object's scripts, or else of the nearest
+			// object's above it (GameObject>field: the object itself); an array or list field gets it added.
+			object held = added == typeof(GameObject) ? t.gameObject : c = word.Contains('>') ? t.gameObject.AddComponent(added) : t.GetComponent(added) ?? t.gameObject.AddComponent(added);
+			script |= !added.Name.StartsWith("UI") && !typeof(UITweener).IsAssignableFrom(added) && added != typeof(GameObject);
 			if (word.Contains('>'))
-				foreach (MonoBehaviour owner in t.GetComponents<MonoBehaviour>())
-					owner.GetType().GetField(list[1], Fields)?.SetValue(owner, c);
+				for (Transform up = t; up != null && !Hold(up, list[1], held); up = up.parent) { }
 			if (!word.Contains('#')) continue;
 			// CListTween#n: its list of n position tweens, waiting to be played.
 			UITweener[] tweens = ((CListTween)c).TweenList = new UITweener[int.Parse(list[1])];
@@ -181,6 +184,22 @@ public static partial class UnityPlayer
 		// doesn't set (NGUI's widgets and tweens keep their optional ones empty).
 		if (script) PlayerLoop.FillPlaceholders(t.gameObject);
 		if (line[0] == '!') t.gameObject.SetActive(false);
+	}
+
+	static bool Hold(Transform owner, string name, object c)
+	{
+		bool held = false;
+		foreach (MonoBehaviour script in owner.GetComponents<MonoBehaviour>())
+		{
+			FieldInfo field = script.GetType().GetField(name, Fields);
+			if (field == null) continue;
+			object old = field.GetValue(script);
+			if (old is IList items && !field.FieldType.IsArray) items.Add(c);
+			else if (old is Array slots) { Array more = Array.CreateInstance(field.FieldType.GetElementType(), slots.Length + 1); slots.CopyTo(more, 0); more.SetValue(c, slots.Length); field.SetValue(script, more); }
+			else field.SetValue(script, c);
+			held = true;
+		}
+		return held;
 	}
 
 	static string[] Expand(string name)

@@ -7,8 +7,10 @@
 // - "<Area>Layout": the objects under the root objects and their placeholders, as the code finds them,
 //   a line each, "Root/path: components". In a path Name#n is Name0 .. Name{n-1}, {a,b} both, ^name
 //   the root's placeholder moved there, !path an object that starts inactive; after a component,
-//   member=value sets it, Type>field is a component of its own for that field of the object's scripts,
-//   CListTween#n has n tweens. Lines apply in order, after the values, when their root is loaded.
+//   member=value sets it (a member holding an object: the one at that path from the root, or its
+//   component), Type>field is a component of its own for that field of the object's scripts (or of the
+//   nearest object's above it that have the field; GameObject>field the object itself; an array or list
+//   gets it added), CListTween#n has n tweens. Lines apply in order, after the values, when their root is loaded.
 // A sub-scene's root is the class SubSceneManager's table names for it. Prefab fields' objects are
 // moved under an inactive "Prefabs" object (assets, not live in the scene).
 using System.Collections.Generic;

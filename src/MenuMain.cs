@@ -457,6 +457,26 @@ public class MenuMain : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Opens the mail screen; its read tab asks for the mails.
+	/// </summary>
+	public void MailBtnClick()
+	{
+		OpenSubScene(eSUBSCENE.MAIL);
+	}
+
+	/// <summary>
+	/// Asks for the friend list; the friend screen opens on its list tab with it.
+	/// </summary>
+	public void FriendBtnClick()
+	{
+		Singleton<FriendListManager>.Instance.ReqFriendList(false, () =>
+		{
+			SubScene_Friend.OpenFunc = panel => panel.Open(true, FriendListPanel.FriendListState.MANAGEMENT);
+			OpenSubScene(eSUBSCENE.FRIEND);
+		});
+	}
+
+	/// <summary>
 	/// The suit equip selection for the club suit suitKey, over the whole main scene.
 	/// </summary>
 	public void OpenSuitEquipSelection(int suitKey)
@@ -494,7 +514,7 @@ public class MenuMain : MonoBehaviour
 
 		SingletonBehaviour<ChatNetworkManager>.Instance.InitChat(() =>
 		{
-			PopupPanelManager.Instance.ChatPanelPopup.Open(true, eClubWarItemType.MAX);
+			MsgBoxManager.Instance.ChatPopup.Open(true, eClubWarItemType.MAX);
 		});
 	}
 

@@ -1,6 +1,7 @@
 // A second player in a test: another guest that logs in to the same servers' stand-in over TCP with the
 // game's own message classes, framing and cipher (as NetworkManager does), so the game under test has
 // another account to meet (the game's NetworkManager, under test, names each reply's class). Send() sends a request; Receive<T>() waits for that reply and reads it.
+// Chat() is an account's chat link (plain, no login).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,7 +11,7 @@ using Xunit;
 
 sealed class TestClient : IDisposable
 {
-	readonly TcpClient m_Tcp = new TcpClient("127.0.0.1", 16230);
+	readonly TcpClient m_Tcp;
 	readonly NetworkStream m_Stream;
 	byte[] m_Key;
 	int m_SendPos, m_RecvPos;
@@ -18,10 +19,8 @@ sealed class TestClient : IDisposable
 	public int Handle;
 
 	/// <summary>Logs in as a new guest (its id) and keeps the account's handle.</summary>
-	public TestClient(string guestId)
+	public TestClient(string guestId) : this(16230)
 	{
-		m_Stream = m_Tcp.GetStream();
-		m_Stream.ReadTimeout = 10000;
 		SC_Encryption encryption = Receive<SC_Encryption>(out byte[] raw);
 		m_Key = Convert.FromBase64String(Encoding.ASCII.GetString(raw, raw.Length - encryption.key_length, encryption.key_length));
 		Send(new CS_XignCodeSeed());
@@ -35,6 +34,22 @@ sealed class TestClient : IDisposable
 		Assert.Equal(1, Receive<SC_Login>().result);
 		Handle = Receive<SC_AllBasicData>().accountInfo.iUserHandle;
 		Receive<SC_ServerDate>();
+	}
+
+	TestClient(int port)
+	{
+		m_Tcp = new TcpClient("127.0.0.1", port);
+		m_Stream = m_Tcp.GetStream();
+		m_Stream.ReadTimeout = 10000;
+	}
+
+	/// <summary>The chat link (plain) of the account with that handle, named with CS_Set_Player.</summary>
+	public static TestClient Chat(int handle)
+	{
+		TestClient chat = new TestClient(9700) { Handle = handle };
+		chat.Send(new CS_Set_Player { account_sid = handle });
+		Assert.Equal(0, chat.Receive<SC_Set_Player>().result);
+		return chat;
 	}
 
 	public void Send(object msg)

@@ -10,7 +10,7 @@ using System.Text;
 namespace Servers
 {
 	/// <summary>All accounts and the game links they are logged in on, shared by the game and chat servers.</summary>
-	public class World
+	public partial class World
 	{
 		public readonly List<User> Users = new List<User>();
 		public readonly List<GameServer.Link> Links = new List<GameServer.Link>();
@@ -148,6 +148,7 @@ namespace Servers
 		void SetNickName(Link link, CS_SetNickName req)
 		{
 			link.User.NickName = Text(req.nickname);
+			Recommended(link.User, Text(req.recommend));
 			Send(link, MSG_COMMAND.SC_SET_NICKNAME, new SC_SetNickName { nickname = req.nickname, result = 0 });
 		}
 

@@ -1,0 +1,217 @@
+// Friends, mail and chat (issue 18, jobs 1-3) from the README's start, with other accounts logged in to
+// the same servers' stand-in as test clients: the player's typed lines open each screen through the game's
+// own classes, the stand-in answers from the accounts it holds, and the replies' handlers show the result.
+using System;
+using System.IO;
+using System.Linq;
+using Servers;
+using UnityEngine;
+using Xunit;
+
+public class SocialJobTests
+{
+	/// <summary>The text of the label at that path under the shown object named first ("name[#n]/child/...").</summary>
+	static string Label(string path)
+	{
+		string[] names = path.Split('/', 2);
+		Transform t = UnityPlayer.Find(names[0]).transform;
+		return (names.Length > 1 ? t.Find(names[1]) : t).GetComponent<UILabel>().text;
+	}
+
+	static int PlayerHandle { get { return SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle; } }
+
+	static void Debugging()
+	{
+		string log = Environment.GetEnvironmentVariable("SOCIAL_LOG");
+		if (log != null) Console.SetOut(new StreamWriter(log) { AutoFlush = true });
+	}
+
+	[Fact]
+	public void FriendsFindRequestAnswerListDeleteAndInvites()
+	{
+		Debugging();
+		using (TestPlayer.StartToMain())
+		using (TestClient second = new TestClient("second-guest"))
+		using (TestClient third = new TestClient("third-guest"))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			third.Send(new CS_FriendRequest { target_account_sid = PlayerHandle });
+			Assert.Equal(0, third.Receive<SC_FriendRequest>().result);
+			TestPlayer.Type("MenuMain FriendBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("m_NoFriendObject") != null);
+			Assert.Equal("[9CD800]0[-] / 21", Label("m_JAFriendCounterObj/Label"));
+
+			// The search: nothing typed is the game's own box; then the second account's nickname.
+			TestPlayer.Type("m_JAFriendFindRadioBtn OnClick");
+			TestPlayer.Type("m_FriendListPanel OnClickFindBtn");
+			Assert.Equal("Nickname nickname input", Label("MsgBoxNotice/m_DescLabel"));
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("m_FindInput OnSelect true");
+			TestPlayer.Type("m_FindInput OnInput Tester2\\n");
+			TestPlayer.Type("m_FriendListPanel OnClickFindBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MenuFriendListItem") != null);
+			Assert.Equal("Tester2", Label("MenuFriendListItem/m_PlayerNameLabel"));
+			Assert.NotNull(UnityPlayer.Find("FIND_TARGET"));
+
+			// A request, refused on the second account; asked again, accepted there.
+			TestPlayer.Type("MenuFriendListItem OnClickReqFriendBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
+			Assert.Equal(1, second.Receive<SC_FriendRequestCount>().count);
+			second.Send(new CS_FriendResponse { target_account_sid = PlayerHandle, agree_ck = 2 });
+			Assert.Equal(0, second.Receive<SC_FriendResponse>().result);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("m_FindInput OnSelect true");
+			TestPlayer.Type("m_FindInput OnInput Tester2\\n");
+			TestPlayer.Type("m_FriendListPanel OnClickFindBtn");
+			TestPlayer.Type("MenuFriendListItem OnClickReqFriendBtn");
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			second.Send(new CS_FriendResponse { target_account_sid = PlayerHandle, agree_ck = 1 });
+			Assert.Equal(0, second.Receive<SC_FriendResponse>().result);
+
+			// The third account's request to the player: the request tab, accepted.
+			TestPlayer.Type("m_JAFriendReqRadioBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("REQUEST") != null);
+			Assert.Equal("Tester3", Label("MenuFriendListItem/m_PlayerNameLabel"));
+			TestPlayer.Type("MenuFriendListItem OnClickAcceptBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_NoFriendObject") != null);
+
+			// The friend list: both; the third deleted.
+			TestPlayer.Type("m_JAFriendListRadioBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("MenuFriendListItem#2") != null);
+			Assert.Equal("[9CD800]2[-] / 21", Label("m_JAFriendCounterObj/Label"));
+			Assert.Equal(new[] { "Tester2", "Tester3" }, new[] { 1, 2 }.Select(n => Label("m_PlayerNameLabel#" + n)));
+			TestPlayer.Type("MenuFriendListItem#2 OnClickDeleteBtn");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MenuFriendListItem#2") == null);
+			Assert.Equal("Tester2", Label("m_PlayerNameLabel"));
+
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void MailWriteListOpenReceiveAndDelete()
+	{
+		Debugging();
+		using (TestPlayer.StartToMain())
+		using (TestClient second = new TestClient("second-guest"))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			// The second account names the player as its recommender: the invite rewards come by mail. It asks the
+			// player to be friends, accepted on the friend screen, and writes.
+			second.Send(new CS_SetNickName { nickname = Util.GetBytes("Tester2").Concat(new byte[33]).ToArray(), recommend = Util.GetBytes("Tester").Concat(new byte[34]).ToArray() });
+			second.Receive<SC_SetNickName>();
+			second.Send(new CS_FriendRequest { target_account_sid = PlayerHandle });
+			second.Receive<SC_FriendRequest>();
+			TestPlayer.Type("MenuMain FriendBtnClick");
+			TestPlayer.Type("m_JAFriendReqRadioBtn OnClick");
+			TestPlayer.Type("MenuFriendListItem OnClickAcceptBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_NoFriendObject") != null);
+			TestPlayer.Type("MenuMain onGotoBack");
+			CS_MailWrite write = new CS_MailWrite { friend_sid = PlayerHandle };
+			byte[] text = Util.GetBytes("See you on the pitch");
+			text.CopyTo(write.content, 0);
+			write.len = (ushort)text.Length;
+			second.Send(write);
+			Assert.Equal(0, second.Receive<SC_MailWrite>().result);
+
+			// The list: the two rewards and the letter; the letter opened.
+			TestPlayer.Type("MenuMain MailBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("MailListItem#3") != null);
+			int letter = new[] { 1, 2, 3 }.First(n => Label("MailListItem#" + n + "/m_NicknameLabel") == "Tester2");
+			TestPlayer.Type("MailListItem#" + letter + " OnClickBody");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxOpenMail") != null);
+			Assert.Equal("See you on the pitch", Label("MsgBoxOpenMail/m_DescLabel"));
+			TestPlayer.Type("MsgBoxOpenMail OnClick2ndBtn");
+
+			// A reward received: the gold one; then the rest at once.
+			long gold = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Gold;
+			int reward = new[] { 1, 2, 3 }.First(n => UnityPlayer.Find("MailListItem#" + n).transform.Find("m_RewardObj/GOLD").gameObject.activeSelf);
+			TestPlayer.Type("MailListItem#" + reward + " OnClickReceiveBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxReward") != null);
+			Assert.Equal("*100", Label("GOLDRewardBehaviour/m_LabelValue"));
+			Assert.Equal(gold + 100, SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Gold);
+			Assert.False(UnityPlayer.Find("MailListItem#" + reward).transform.Find("m_ReceiveBtnObj").gameObject.activeSelf);
+			TestPlayer.Type("MsgBoxReward OnClickConfirmBtn");
+			long stone = SingletonBehaviour<PlayerAssetManager>.Instance.Cash;
+			TestPlayer.Type("m_ReadMailTab OnClickReceiveAllBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
+			Assert.Equal(stone + 10, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
+			Assert.Equal("Mail all get complete", Label("MsgBoxNotice/m_DescLabel"));
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+
+			// The letter deleted from its box; then the rest, all done with, at once.
+			TestPlayer.Type("MailListItem#" + letter + " OnClickBody");
+			TestPlayer.Type("MsgBoxOpenMail OnClick1stBtn");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MailListItem#3") == null);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("m_ReadMailTab OnClickDeleteAllBtn");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MailListItem") == null);
+			Assert.Equal("Mail all delete complete", Label("MsgBoxNotice/m_DescLabel"));
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+
+			// Writing to the friend: an empty mail is the game's own box; then the words go to the second account.
+			TestPlayer.Type("m_WriteMailRadioBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("WRITE_MAIL") != null);
+			TestPlayer.Type("MenuFriendListItem OnClickWriteMailSelectBtn");
+			TestPlayer.Type("MsgBoxWriteMail OnClick1stBtn");
+			Assert.Equal("Mail send fail", Label("MsgBoxNotice/m_DescLabel"));
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("m_Input OnSelect true");
+			TestPlayer.Type("m_Input OnInput Good game\\n");
+			TestPlayer.Type("MsgBoxWriteMail OnClick1stBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
+			Assert.Equal("Mail send complete", Label("MsgBoxNotice/m_DescLabel"));
+			Assert.Equal(1, second.Receive<SC_MailCount>().count);
+			second.Send(new CS_MailLoad());
+			second.Receive<SC_MailLoad>(out byte[] load);
+			BasicMailListNode mail = CNetConverter.ByteArrayToObject<BasicMailListNode>(load, CNetConverter.GetSize<SC_MailLoad>());
+			Assert.Equal(new[] { "Tester", "Good game" }, new[] { Util.GetStringTrimNull(mail.nickname), Util.GetStringTrimNull(mail.subject) });
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	static C2C_Talk Talk(string nickname, string words)
+	{
+		C2C_Talk talk = new C2C_Talk { type = (byte)Message.TALK_TYPE.NORMAL };
+		Util.GetBytes(nickname).CopyTo(talk.nickname, 0);
+		Util.GetBytes(words).CopyTo(talk.chat, 0);
+		return talk;
+	}
+
+	static string[] ChatLines() { return UnityPlayer.Find("ChatPopup").GetComponentsInChildren<ChatListItem>().Select(item => item.m_ChatMsg.text).ToArray(); }
+
+	[Fact]
+	public void ChatWorldLinesBetweenAccountsAndChannels()
+	{
+		Debugging();
+		using (TestPlayer.StartToMain())
+		using (TestClient second = new TestClient("second-guest"))
+		using (TestClient secondChat = TestClient.Chat(second.Handle))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			secondChat.Send(new CS_Talk_Switch { type = 0, on = 1 });
+			secondChat.Receive<SC_Talk_Switch>();
+			TestPlayer.Type("MenuMain ChatBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("ChatPopup") != null);
+			UnityPlayer.Tap("screen");
+
+			// A line typed on the player's chat reaches the second account; the second account's line shows here.
+			TestPlayer.Type("m_Write OnSelect true");
+			TestPlayer.Type("m_Write OnInput Hello pitch\\n");
+			C2C_Talk heard = secondChat.Receive<C2C_Talk>();
+			Assert.Equal(new[] { "Tester", "Hello pitch" }, new[] { Util.GetStringTrimNull(heard.nickname), Util.GetStringTrimNull(heard.chat) });
+			secondChat.Send(Talk("Tester2", "Hi from the second"));
+			TestPlayer.Until(() => ChatLines().Any(line => line.Contains("Hi from the second")));
+			UnityPlayer.Tap("screen");
+
+			// The club channel without a club: the game's own box.
+			TestPlayer.Type("m_ChatClubChk OnClick");
+			Assert.Equal("Club chat enter fail", Label("MsgBoxNotice/m_DescLabel"));
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+}
