@@ -485,6 +485,26 @@ public class MenuMain : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Opens the mail screen; its read tab asks for the mails.
+	/// </summary>
+	public void MailBtnClick()
+	{
+		OpenSubScene(eSUBSCENE.MAIL);
+	}
+
+	/// <summary>
+	/// Asks for the friend list; the friend screen opens on its list tab with it.
+	/// </summary>
+	public void FriendBtnClick()
+	{
+		Singleton<FriendListManager>.Instance.ReqFriendList(false, () =>
+		{
+			SubScene_Friend.OpenFunc = panel => panel.Open(true, FriendListPanel.FriendListState.MANAGEMENT);
+			OpenSubScene(eSUBSCENE.FRIEND);
+		});
+	}
+
+	/// <summary>
 	/// Asks for the draw page; SC_Gacha_Page opens the gacha screen with it.
 	/// </summary>
 	public void GachaBtnClick()
@@ -546,7 +566,7 @@ public class MenuMain : MonoBehaviour
 
 		SingletonBehaviour<ChatNetworkManager>.Instance.InitChat(() =>
 		{
-			PopupPanelManager.Instance.ChatPanelPopup.Open(true, eClubWarItemType.MAX);
+			MsgBoxManager.Instance.ChatPopup.Open(true, eClubWarItemType.MAX);
 		});
 	}
 
