@@ -144,8 +144,9 @@ public static partial class UnityPlayer
 		for (int i = 1; i < names.Length && names[i].Length > 0; i++)
 		{
 			Transform next = t.Find(names[i].TrimStart('^'));
-			// ^name: the root's placeholder of that name sits here in the scene.
-			if (next == null && names[i][0] == '^') (next = root.Find(names[i].Substring(1))).parent = t;
+			// ^name: the placeholder of that name under the nearest object above (the root's) sits here in the scene.
+			for (Transform above = t.parent; next == null && names[i][0] == '^'; above = above.parent)
+				if ((next = (above ?? root).Find(names[i].Substring(1))) != null || above == null) next.parent = t;
 			if (next == null) (next = new GameObject(names[i]).transform).parent = t;
 			t = next;
 		}
@@ -161,7 +162,11 @@ public static partial class UnityPlayer
 				FieldInfo field = c.GetType().GetField(list[0], Fields);
 				PropertyInfo property = c.GetType().GetProperty(list[0]);
 				Type type = field != null ? field.FieldType : property.PropertyType;
-				object value = type.IsEnum ? Enum.Parse(type, list[1]) : Convert.ChangeType(list[1], type, System.Globalization.CultureInfo.InvariantCulture);
+				// member=@path: the object at that path under the root (its component of the member's type).
+				Transform at = list[1][0] == '@' ? root.Find(list[1].Substring(1)) : null;
+				object value = at != null ? (type == typeof(GameObject) ? at.gameObject : (object)at.GetComponent(type))
+					: type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? Named(type, list[1].Split('|'))
+					: type.IsEnum ? Enum.Parse(type, list[1]) : Convert.ChangeType(list[1], type, System.Globalization.CultureInfo.InvariantCulture);
 				if (field != null) field.SetValue(c, value); else property.SetValue(c, value);
 				continue;
 			}
@@ -182,6 +187,20 @@ public static partial class UnityPlayer
 		// doesn't set (NGUI's widgets and tweens keep their optional ones empty).
 		if (script) PlayerLoop.FillPlaceholders(t.gameObject);
 		if (line[0] == '!') t.gameObject.SetActive(false);
+	}
+
+	// member=a|b|c on a list member: its elements, made with their class's constructor, named so (an atlas's sprites).
+	static IList Named(Type listType, string[] names)
+	{
+		IList list = (IList)Activator.CreateInstance(listType);
+		Type element = listType.GetGenericArguments()[0];
+		foreach (string name in names)
+		{
+			object item = Activator.CreateInstance(element);
+			element.GetField("name").SetValue(item, name);
+			list.Add(item);
+		}
+		return list;
 	}
 
 	// +field: the object is the next element of that list or array field of the nearest script above it.

@@ -18,4 +18,36 @@ public static partial class UnityPlayer
 		Profile + "ProfileItemInfo/m_RarityStarObj: UIGrid", Profile + "ProfileItemInfo/m_RarityStarObj/{0,1,2,3,4,5}/Bg: UISprite",
 		Profile + "ProfileItemInfo/m_AceEffNameLabel: TweenAlpha",
 	};
+
+	const string Club = "SubScene_Club/m_ClubMainPanel/";
+	const string ClubInfo = ": ClubInfoBehaviour";
+
+	// The club screen: the list of clubs (with the club shown on the left) and one's own club, the
+	// build panel, the popups (closed) and the club creation's four steps. The club war's parts start closed.
+	static readonly string[] ClubSceneLayout = {
+		Club + "{m_ClubMainInfo,m_ClubBuildPanel}: SimpleComeOutBehaviour TweenPosition +m_ComeOutObjList",
+		Club + "{m_ClubListContentsObj,m_MyClubCntsObj}/{INCLUB,OUTCLUB}", Club + "m_ClubMatchRadioBtn: BoxCollider", Club + "m_ClubMatchRadioBtn/Label: UILabel",
+		Club + "m_EmptyList/Notice: UIStaticLabel", Club + "m_JoiningCheck: UICheckbox startsChecked=false",
+		Club + "m_ClubMainInfo/{m_MyClub,m_OthersClub}" + ClubInfo, Club + "m_MyClubNotice" + ClubInfo,
+		Club + "m_ClubListContentsObj/List/Club#5: ClubListItem ClubInfoBehaviour UIButtonMessage target=@m_ClubMainPanel +m_ClubListItems",
+		Club + "m_ClubMainInfo/{m_MyClub,m_OthersClub}/m_ClubExpSlider/LabelPoint: UILabel", Club + "m_ClubMainInfo/{m_MyClub,m_OthersClub}/m_CountryParent/CountryIcon: UISprite",
+		Club + "m_MyClubNotice/m_ClubExpSlider/LabelPoint: UILabel", Club + "m_MyClubNotice/m_CountryParent/CountryIcon: UISprite",
+		Club + "m_ClubListContentsObj/List/Club#5/m_ClubExpSlider/LabelPoint: UILabel", Club + "m_ClubListContentsObj/List/Club#5/m_CountryParent/CountryIcon: UISprite",
+		Club + "m_ClubBuildPanel/BuildItemList#5: ClubBuildItem", Club + "m_ClubBuildPanel/ClubBuildInfoPopupObject: ClubBuildInfoPopup m_ClubMainPanel=@m_ClubMainPanel",
+		Club + "m_MyClubCntsObj/INCLUB/^m_MyInClubPanel: MyInClub m_ClubBuildPanel=@m_ClubMainPanel/m_ClubBuildPanel",
+		Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/ParentPointInfo/LabelPoint: UILabel",
+		Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/ImpossibleBtnAttendRewardObject/LabelRemainTime: UILabel",
+		Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/m_BtnBattleEmblem: EmblemBehaviour",
+		Club + "m_ClubMsg/YBtn/^m_YBtnLabel", Club + "m_ClubMsg/NBtn/^m_NBtnLabel", Club + "m_ClubMsg/m_Emblem: EmblemBehaviour",
+		Club + "m_ClubCreate/Mark: ClubCreate_EmblemMark m_ClubCreate=@m_ClubMainPanel/m_ClubCreate SelectedObj +m_ClubCreateOrder",
+		Club + "m_ClubCreate/Mark/m_Grid/Mark#4: SelectableObj", Club + "m_ClubCreate/Mark/m_MarkAtlas: UIAtlas spriteList=Club_flag_emblem_01|Club_flag_emblem_02|Club_flag_emblem_03|Club_flag_emblem_04",
+		Club + "m_ClubCreate/Flag: ClubCreate_EmblemFlag m_ClubCreate=@m_ClubMainPanel/m_ClubCreate SelectedObj +m_ClubCreateOrder",
+		Club + "m_ClubCreate/Flag/m_DragPanel: UIPanel UIDraggablePanel", Club + "m_ClubCreate/Flag/m_DragPanel/^m_Grid: UIGrid UICenterOnChild",
+		Club + "m_ClubCreate/Flag/m_DragPanel/m_Grid/Flag#4: SelectableObj", Club + "m_ClubCreate/Flag/m_MarkAtlas: UIAtlas spriteList=Club_flag_bg_01|Club_flag_bg_02|Club_flag_bg_03|Club_flag_bg_04",
+		Club + "m_ClubCreate/Name: ClubCreate_Name m_ClubCreate=@m_ClubMainPanel/m_ClubCreate +m_ClubCreateOrder",
+		Club + "m_ClubCreate/Name/m_JoinInvite: UICheckbox startsChecked=false", Club + "m_ClubCreate/Name/m_ClubName: UIInput maxChars=24",
+		Club + "m_ClubCreate/Complete: ClubCreate_Complete m_ClubCreate=@m_ClubMainPanel/m_ClubCreate +m_ClubCreateOrder", Club + "m_ClubCreate/Complete/JoinType#2: +m_JoinType",
+		"!" + Club + "{m_ClubCreate,m_ClubMsg,m_ClubNoticePopup,m_ClubMemberHisPanel,m_ClubBoardPanel,m_ClubRankUpEffect,m_ChatBrokenState,m_ClubMatch,m_ClubMemGet,m_ClubPrevSeason}",
+		"!" + Club + "m_ClubCreate/{Mark,Flag,Name,Complete}", "!" + Club + "m_ClubBuildPanel/ClubBuildInfoPopupObject", "!" + Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/m_ClubBuildPanel",
+	};
 }

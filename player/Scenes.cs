@@ -6,8 +6,9 @@
 //   object there starts inactive (closed popups).
 // - "<Area>Layout": the objects under the root objects and their placeholders, as the code finds them,
 //   a line each, "Root/path: components". In a path Name#n is Name0 .. Name{n-1}, {a,b} both, ^name
-//   the root's placeholder moved there, !path an object that starts inactive; after a component,
-//   member=value sets it, Type>field is a component of its own for that field of the object's scripts,
+//   the placeholder of that name under the nearest object above (the root's) moved there, !path an object that starts inactive; after a component,
+//   member=value sets it (member=@path: the object at that path under the root;
+//   member=a|b on a list: elements so named), Type>field is a component of its own for that field of the object's scripts,
 //   CListTween#n has n tweens; +field makes the object the next element of that list or array field of
 //   the nearest script above it. Lines apply in order, after the values, when their root is loaded.
 // A sub-scene's root is the class SubSceneManager's table names for it. Prefab fields' objects are

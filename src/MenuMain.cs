@@ -437,6 +437,14 @@ public class MenuMain : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Opens the club screen: the player's club, or the club list without one.
+	/// </summary>
+	public void ClubBtnClick()
+	{
+		ShowClub(true);
+	}
+
 	public void ShowSponsorMissionPopup(bool bShow)
 	{
 		if (bShow)
