@@ -448,6 +448,14 @@ public class MenuMain : MonoBehaviour
 		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_SponsorList());
 	}
 
+	/// <summary>
+	/// Opens the club screen: the player's club, or the club list without one.
+	/// </summary>
+	public void ClubBtnClick()
+	{
+		ShowClub(true);
+	}
+
 	public void ShowSponsorMissionPopup(bool bShow)
 	{
 		if (bShow)
