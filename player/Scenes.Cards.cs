@@ -33,12 +33,32 @@ public static partial class UnityPlayer
 			+ " UIButtonMessage functionName=OnClickContent target=@m_CardManageMain/m_FormationTap", path + "/m_FocusOnObj: TweenAlpha", path + "/m_CostOverObj: TweenAlphaGroup" }.Concat(CardsSlot(path));
 	}
 
+	// A tab's card popup (select, unselect, favourite, info), closed, over the card list.
+	static IEnumerable<string> CardsPopup(string tab)
+	{
+		string path = tab + "/m_CardManagePopupUI";
+		return new[] { "!" + path + ": CardManagePopupUI m_CardListUI=@m_CardManageMain/m_CardListUI", path + "/m_BgObj: TweenAlpha", path + "/m_BoxObj: TweenPosition" }
+			.Concat(CardsSlot(path + "/m_CardContent"));
+	}
+
+	// The new card's (or stone's) show: its light, rarity text and reward, ended by a tap when it is over.
+	static IEnumerable<string> CardsShowEffect(string path)
+	{
+		return new[] { ": UIButtonMessage BoxCollider", "/m_Elements: TweenScale TweenAlpha", "/m_{Zodiacs,MidLight,LegendIconParent,LegendTextParent}: TweenScale",
+			"/m_SlotParent/{CardSlot,StoneSlot}: TweenAlpha TweenScale", "/m_BackLight: TweenScale", "/m_BackLight/BackLightBG: TweenScale",
+			"/m_Reward/Card: ShowEffectCard", "/m_Reward/Stone: ShowEffectStone", "/m_StarSpread: ParticleSystem", "/m_RarityTextParent: TweenScale TweenPosition" }
+			.Select(line => path + line);
+	}
+
 	const string CardsManage = "SubScene_CardManage/m_CardManageMain";
 	const string CardsList = CardsManage + "/m_CardListUI";
 	const string CardsFormation = CardsManage + "/m_FormationTap";
+	const string CardsEnchant = CardsManage + "/m_EnchantTap";
 
 	static readonly string[] CardsLayout = new[] {
 		"MenuMain/m_CardManageSubMenu: TweenScale>m_ContentTwList",
+		CardsManage + "/m_{Formation,Enchant,Upgrade,Sell}RadioBtn: UICheckbox startsChecked=false radioButtonRoot=@m_CardManageMain",
+		"!" + CardsManage + "/{m_FormationTap,m_EnchantTap,m_UpgradeTap,m_SellTap}",
 		CardsList + ": TweenPosition", CardsList + "/m_SortOptionListObj/ListBox/TitleLabel: UILabel",
 		CardsList + "/m_SortOptionListObj/ListBox/{FAVORITE,GET,ELEMENT,LV,POW,TEC,PHY,SPD,COST,RARITY,ROLE,SPECIAL,CLOVER,SUIT}/Label: UILabel",
 		CardsList + "/m_SortCategoryBtn/Label: UILabel", CardsList + "/m_SortCategoryBtn/Stars",
@@ -47,12 +67,19 @@ public static partial class UnityPlayer
 	}.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsListCard(CardsList + "/m_ScrollPanel/Card" + i)))
 	.Concat(new[] {
 		CardsFormation + ": FormationTap m_CardListUI=@m_CardManageMain/m_CardListUI UIPanel UIDraggablePanel",
-		"!" + CardsFormation + "/m_CardManagePopupUI: CardManagePopupUI m_CardListUI=@m_CardManageMain/m_CardListUI",
-		CardsFormation + "/m_CardManagePopupUI/m_BgObj: TweenAlpha", CardsFormation + "/m_CardManagePopupUI/m_BoxObj: TweenPosition",
 		CardsFormation + "/m_{LeftArrow,RightArrow}: UISprite TweenPosition", "!" + CardsFormation + "/{m_SelectMainTeamPopup,m_TeamRankInfoPopup,m_TeamCapacityPopup}",
 		CardsFormation + "/Spots/Spot#5: UISprite>m_TeamIdxSpots",
 		CardsFormation + "/m_Grid/{1,2,3,4,5}: Transform>m_TeamObjList",
-	}).Concat(CardsSlot(CardsFormation + "/m_CardManagePopupUI/m_CardContent"))
+	}).Concat(CardsPopup(CardsFormation))
 	.Concat(new[] { "1", "2", "3", "4", "5" }.SelectMany(team => new[] { "FW0", "FW1", "FW2", "MF0", "MF1", "MF2", "DF0", "DF1", "DF2", "GK0", "PVP0" }
-		.SelectMany(slot => CardsTeamSlot(CardsFormation + "/m_Grid/" + team + "/" + slot)))).ToArray();
+		.SelectMany(slot => CardsTeamSlot(CardsFormation + "/m_Grid/" + team + "/" + slot))))
+	.Concat(new[] {
+		CardsEnchant + ": EnchantTap m_CardListUI=@m_CardManageMain/m_CardListUI",
+		"!" + CardsEnchant + "/m_BaseEnchantEffects/Tween: TweenScale>m_1stTweeners", "!" + CardsEnchant + "/m_BaseEnchantEffects/Effect: UISprite UISpriteAnimationInstant>m_2ndEffects",
+		CardsEnchant + "/m_ExpectedPlusBonusEffTw/Labels/ValueLabel: UILabel", "!" + CardsEnchant + "/{m_CardLvUpEffect,m_ScreenCoverBtnMsg,m_CardDisassemblePopup}",
+		CardsEnchant + "/m_CardLvUpEffect/m_LevelUp: UISpriteAnimation", CardsEnchant + "/m_CardLvUpEffect/m_LvLabel: TweenColor",
+		CardsEnchant + "/m_CardLvUpEffect/m_LightsObj: TweenAlphaGroup Tween360Rotation",
+		CardsEnchant + "/Materials/Material#5: CardListUIContentCopy>m_MatContentList TweenTransform EnchantMatPerfomBehaviour UIButtonMessage functionName=OnClickMatContent target=@m_CardManageMain/m_EnchantTap",
+		CardsEnchant + "/m_BaseContent: UIButtonMessage functionName=OnClickBaseContent target=@m_CardManageMain/m_EnchantTap",
+	}).Concat(CardsPopup(CardsEnchant)).Concat(CardsShowEffect(CardsEnchant + "/m_ShowEffect")).Concat(CardsSlot(CardsEnchant + "/m_BaseContent")).Concat(Enumerable.Range(0, 5).SelectMany(i => CardsSlot(CardsEnchant + "/Materials/Material" + i))).ToArray();
 }

@@ -8,7 +8,7 @@ using Xunit;
 
 public class CardsJobTests
 {
-	static string Text(string name) { return UnityPlayer.Find(name).GetComponent<UILabel>().text; }
+	static string Text(string name) { GameObject shown = UnityPlayer.Find(name); return shown == null ? null : shown.GetComponent<UILabel>().text; }
 
 	static void Open(string button)
 	{
@@ -53,6 +53,49 @@ public class CardsJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("m_MainTeamOnObj") != null);
 			Assert.Equal(1, user.MainTeam);
 			Assert.Equal(TeamFormationManager.Instance.GetFormation(2).CalcTeamCapacity().ToString(), Text("m_TeamCapacityLabel"));
+			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
+		}
+	}
+
+	[Fact]
+	public void EnchantFeedsReserveCardsToTwoTeamCards()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			int exceptions = PlayerLoop.LoggedExceptions.Count;
+			Servers.User user = servers.World.Users.Single();
+			long gold = user.Account.iGold;
+			Open("EnchantBtnClick");
+
+			// The first team card (1001, fire) takes a reserve keeper (2001, wind): (base exp 100 + level 1
+			// * 10) * level 1 = 110 exp, which passes level 1 of a value 3 card; 100 gold for a level 1 base.
+			TestPlayer.Type("Card9 OnClick");
+			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
+			TestPlayer.Until(() => Text("m_TextLabel#1") == "Lv 2", 30f);
+			BasicCard first = user.Cards.Single(c => c.iId == 1001);
+			Assert.Equal(110, first.iExp);
+			Assert.Equal(2, first.iLv);
+			Assert.Equal(gold - 100, PlayerAssetManager.Instance.Gold);
+			Assert.Null(Inventory.Instance.GetCard(15));
+
+			// The second: a value 5 card as material is asked about first (the game's box), and taken out.
+			TestPlayer.Type("m_BaseContent OnClick");
+			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			TestPlayer.Type("Card6 OnClick");
+			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			TestPlayer.Type("Card11 OnClick");
+			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
+			Assert.Equal("ui_guide_upg_2_error", Text("m_DescLabel"));
+			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
+			TestPlayer.Type("Material0 OnClick");
+			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
+			TestPlayer.Until(() => user.Cards.Count == 14);
+			Assert.Equal(110, user.Cards.Single(c => c.iId == 1002).iExp);
+			Assert.Equal(new long[] { 11, 12, 13, 14 }, user.Cards.Where(c => c.iHandle > 10).Select(c => c.iHandle));
+			TestPlayer.Until(() => Inventory.Instance.GetCard(2).Exp == 110 && PlayerAssetManager.Instance.Gold == gold - 200);
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}

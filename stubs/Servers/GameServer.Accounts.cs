@@ -71,6 +71,7 @@ namespace Servers
 				user.Cards.Add(new BasicCard { iHandle = i + 1, iId = 1001 + i, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iCreate_Date = i + 1 });
 			}
 			user.Teams.Add(new Team { iTeamId = 0, iCardHandle = handles, iAceIndex = 1 });
+			CardsNewAccount(user);
 			user.Matches.Add(Match(10101, eMATCHSTATUS.POSSIBLE));
 			user.Matches.Add(Match(10102, eMATCHSTATUS.IMPOSSIBLE));
 			user.Matches.Add(Match(10103, eMATCHSTATUS.IMPOSSIBLE));

@@ -1,6 +1,7 @@
 // The servers' stand-in's card answers (see GameServer.cs): the account's cards, teams, spirit stones and
 // managers, and what the card management screens ask of them (card list, formation, enchant, evolution,
 // sell, lock, specialize, spirit stones, managers).
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,6 +9,37 @@ namespace Servers
 {
 	public partial class GameServer
 	{
+		// What a new account holds besides its team: a reserve of two cards of each shipped character the
+		// team doesn't use (materials to enchant, evolve or sell).
+		void CardsNewAccount(User user)
+		{
+			foreach (Character ch in CardsCharacters().Where(c => !user.Cards.Any(card => card.iId == c.Ch_ID)).ToList())
+				for (int i = 0; i < 2; i++)
+					user.Cards.Add(CardsNew(user, ch.Ch_ID));
+		}
+
+		List<Character> CardsCharacters() { return Table<Character>("Characters").Concat(Table<Character>("Character2s")).ToList(); }
+		Character CardsCharacter(int id) { return CardsCharacters().Find(c => c.Ch_ID == id); }
+
+		static BasicCard CardsNew(User user, int id)
+		{
+			long handle = user.NextCardHandle();
+			return new BasicCard { iHandle = handle, iId = id, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iItemHandle = new long[5], iCreate_Date = handle };
+		}
+
+		static bool CardsInTeam(User user, long handle) { return user.Teams.Any(t => t.iCardHandle.Contains(handle)); }
+
+		void CardsSendMoney(Link link)
+		{
+			Send(link, MSG_COMMAND.SC_UPDATE_MONEY, new SC_UpdateMoney { gold = link.User.Account.iGold, stone = link.User.Account.iStone });
+		}
+
+		// A card changed (1), added (0) or gone (2), as SC_Card tells the client.
+		void CardsSend(Link link, int type, BasicCard card)
+		{
+			Send(link, MSG_COMMAND.SC_CARD, new SC_Card { type = type, card = card });
+		}
+
 		// The card management screen asks for the whole list once (call_client: the client then loads it).
 		[Answers(MSG_COMMAND.CS_CARD_LIST)]
 		void CardList(Link link, CS_CardList req)
@@ -44,6 +76,49 @@ namespace Servers
 			if (held)
 				user.MainTeam = req.team_id;
 			Send(link, MSG_COMMAND.SC_MAIN_TEAM, new SC_MainTeam { main_team_id = (byte)user.MainTeam, error_code = (byte)(held ? 0 : 1) });
+		}
+	
+		// Enchant: the materials (the account's, not the base, in no team, not locked) go into the base. Its
+		// exp grows by each material's enchant exp as the shipped Characters table gives it (base exp and
+		// level, a third of its exp, half again for the base's element), its level follows the exp, a card
+		// of the same character adds its limit breaks and one; the gold is the base's level times 100 for
+		// each material. Wrong materials or too little gold fail (SC_EnchantFail).
+		[Answers(MSG_COMMAND.CS_ENCHANT)]
+		void Enchant(Link link, CS_Enchant req)
+		{
+			User user = link.User;
+			int at = user.Cards.FindIndex(c => c.iHandle == req.enchant_card);
+			List<long> handles = req.resource_card.Where(h => h != 0).ToList();
+			List<BasicCard> mats = user.Cards.Where(c => handles.Contains(c.iHandle)).ToList();
+			bool valid = at >= 0 && handles.Count > 0 && handles.Distinct().Count() == handles.Count && mats.Count == handles.Count
+				&& !handles.Contains(req.enchant_card) && mats.All(m => m.iFavorite == 0 && !CardsInTeam(user, m.iHandle));
+			BasicCard card = valid ? user.Cards[at] : default(BasicCard);
+			Character ch = valid ? CardsCharacter(card.iId) : null;
+			int gold = valid ? mats.Sum(m => card.iLv * 100 + (CardsCharacter(m.iId).IsBonusMedium ? 5000 : 0)) : 0;
+			if (!valid || user.Account.iGold < gold)
+			{
+				Send(link, MSG_COMMAND.SC_ENCHANT_FAIL, new SC_EnchantFail { what_the_fuck = (byte)(valid ? 1 : 2) });
+				return;
+			}
+			foreach (BasicCard mat in mats)
+			{
+				Character mch = CardsCharacter(mat.iId);
+				bool same = !mch.IsNoneElemental && mch.Ch_Element == ch.Ch_Element;
+				if (!mch.IsBonusMedium)
+					card.iExp += (int)(((mch.Ch_Base_Exp + mat.iLv * 10) * mat.iLv + mat.iExp / 3.0f) * (same ? 1.5f : 1f));
+				if (mch.Ch_Number == ch.Ch_Number)
+					card.iSkillLv = (ushort)Math.Min(card.iSkillLv + mat.iSkillLv, NumValCalculator.MaxLimitBreakCnt + 1);
+				user.Cards.Remove(mat);
+				CardsSend(link, 2, mat);
+			}
+			int maxLv = NumValCalculator.CalcMaxLv(ch.Ch_Value + card.iSpecialEnchantLv, ch.IsRecallReward, ch.Ch_Sorttype_Enum);
+			card.iLv = (ushort)NumValCalculator.CalcLv(card.iExp, ch, card.iSpecialEnchantLv, maxLv, card.iLv);
+			card.iMaxExp = NumValCalculator.CalcReqExp(card.iLv, ch, card.iSpecialEnchantLv);
+			user.Cards[user.Cards.FindIndex(c => c.iHandle == card.iHandle)] = card;
+			user.Account.iGold -= gold;
+			CardsSend(link, 1, card);
+			CardsSendMoney(link);
+			Send(link, MSG_COMMAND.SC_ENCHANT, new SC_Enchant { enchanted_card = card.iHandle, iPOWplusCnt = card.iPOWplusCnt, iTECplusCnt = card.iTECplusCnt, iPHYplusCnt = card.iPHYplusCnt, iSPDplusCnt = card.iSPDplusCnt });
 		}
 	}
 }
