@@ -54,6 +54,7 @@ public static partial class UnityPlayer
 	const string CardsList = CardsManage + "/m_CardListUI";
 	const string CardsFormation = CardsManage + "/m_FormationTap";
 	const string CardsEnchant = CardsManage + "/m_EnchantTap";
+	const string CardsSell = CardsManage + "/m_SellTap";
 
 	static readonly string[] CardsLayout = new[] {
 		"MenuMain/m_CardManageSubMenu: TweenScale>m_ContentTwList",
@@ -81,5 +82,11 @@ public static partial class UnityPlayer
 		CardsEnchant + "/m_CardLvUpEffect/m_LightsObj: TweenAlphaGroup Tween360Rotation",
 		CardsEnchant + "/Materials/Material#5: CardListUIContentCopy>m_MatContentList TweenTransform EnchantMatPerfomBehaviour UIButtonMessage functionName=OnClickMatContent target=@m_CardManageMain/m_EnchantTap",
 		CardsEnchant + "/m_BaseContent: UIButtonMessage functionName=OnClickBaseContent target=@m_CardManageMain/m_EnchantTap",
-	}).Concat(CardsPopup(CardsEnchant)).Concat(CardsShowEffect(CardsEnchant + "/m_ShowEffect")).Concat(CardsSlot(CardsEnchant + "/m_BaseContent")).Concat(Enumerable.Range(0, 5).SelectMany(i => CardsSlot(CardsEnchant + "/Materials/Material" + i))).ToArray();
+	}).Concat(CardsPopup(CardsEnchant)).Concat(CardsShowEffect(CardsEnchant + "/m_ShowEffect")).Concat(CardsSlot(CardsEnchant + "/m_BaseContent")).Concat(Enumerable.Range(0, 5).SelectMany(i => CardsSlot(CardsEnchant + "/Materials/Material" + i)))
+	.Concat(new[] {
+		CardsSell + ": SellTap m_CardListUI=@m_CardManageMain/m_CardListUI",
+		CardsSell + "/Sold/Sold#10: CardListUIContentCopy>m_ContentList UIButtonMessage functionName=OnClickMatContent target=@m_CardManageMain/m_SellTap",
+		"!" + CardsSell + "/{m_GetGoldGpDisplay,m_ScreenCoverBtnMsg}", CardsSell + "/m_GetGoldGpDisplay: TweenAlpha",
+		CardsSell + "/m_GetGoldGpDisplay/Bg: TweenScale>m_BgTw", CardsSell + "/m_GetGoldGpDisplay/m_GoldObj: TweenAlphaGroup",
+	}).Concat(Enumerable.Range(0, 10).SelectMany(i => CardsSlot(CardsSell + "/Sold/Sold" + i))).ToArray();
 }

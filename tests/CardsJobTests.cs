@@ -99,4 +99,38 @@ public class CardsJobTests
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}
+
+	[Fact]
+	public void SellTakesTwoReserveCardsForTheirPrice()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			int exceptions = PlayerLoop.LoggedExceptions.Count;
+			Servers.User user = servers.World.Users.Single();
+			long gold = user.Account.iGold;
+			Open("SellBtnClick");
+
+			// Both reserve keepers (2001), then a value 4 card from the next page: the game asks about it
+			// (its own box), it is taken out again, and the two are sold for their shipped price and GP.
+			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("Card11 OnClick");
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("Card2 OnClick");
+			TestPlayer.Type("m_SellTap OnClickSellBtn");
+			Assert.Equal("ui_guide_sell_error", Text("m_DescLabel"));
+			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
+			Assert.Equal(16, user.Cards.Count);
+			TestPlayer.Type("Card2 OnClick");
+			TestPlayer.Type("m_SellTap OnClickSellBtn");
+			TestPlayer.Until(() => Text("m_GoldLabel") == "+200 Gold");
+			Assert.Equal("+20 GP", Text("m_GpLabel"));
+			Assert.Equal(gold + 200, user.Account.iGold);
+			Assert.Equal(gold + 200, PlayerAssetManager.Instance.Gold);
+			Assert.DoesNotContain(user.Cards, c => c.iId == 2001);
+			Assert.Null(Inventory.Instance.GetCard(15));
+			Assert.Null(Inventory.Instance.GetCard(16));
+			Assert.Equal("14[BFB6AB]/100[-]", Text("m_CardCntLabel"));
+			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
+		}
+	}
 }

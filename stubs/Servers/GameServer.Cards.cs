@@ -120,5 +120,27 @@ namespace Servers
 			CardsSendMoney(link);
 			Send(link, MSG_COMMAND.SC_ENCHANT, new SC_Enchant { enchanted_card = card.iHandle, iPOWplusCnt = card.iPOWplusCnt, iTECplusCnt = card.iTECplusCnt, iPHYplusCnt = card.iPHYplusCnt, iSPDplusCnt = card.iSPDplusCnt });
 		}
+	
+		// Sell: each card (the account's, in no team, not locked) goes for its shipped price in gold and its
+		// GP; a request naming any other card sells nothing.
+		[Answers(MSG_COMMAND.CS_SELL_CARD)]
+		void SellCard(Link link, CS_SellCard req)
+		{
+			User user = link.User;
+			List<long> handles = req.sell_card_handle.Where(h => h != 0).Distinct().ToList();
+			List<BasicCard> sold = user.Cards.Where(c => handles.Contains(c.iHandle) && c.iFavorite == 0 && !CardsInTeam(user, c.iHandle)).ToList();
+			if (sold.Count == handles.Count)
+				foreach (BasicCard card in sold)
+				{
+					Character ch = CardsCharacter(card.iId);
+					user.Account.iGold += ch.Ch_Price;
+					user.Account.iGP += ch.Ch_Base_Gp;
+					user.Cards.Remove(card);
+					CardsSend(link, 2, card);
+				}
+			Send(link, MSG_COMMAND.SC_UPDATE_GP, new SC_UpdateGP { GP = user.Account.iGP });
+			CardsSendMoney(link);
+			Send(link, MSG_COMMAND.SC_SELL_CARD, new SC_SellCard());
+		}
 	}
 }
