@@ -81,6 +81,7 @@ namespace Servers
 			// One card more, outside the team: the PvP team's eleventh (its support place).
 			user.Cards.Add(new BasicCard { iHandle = 11, iId = 1011, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iCreate_Date = 11 });
 			user.Teams.Add(new Team { iTeamId = 0, iCardHandle = handles, iAceIndex = 1 });
+			CardsNewAccount(user);
 			user.Matches.Add(Match(10101, eMATCHSTATUS.POSSIBLE));
 			user.Matches.Add(Match(10102, eMATCHSTATUS.IMPOSSIBLE));
 			user.Matches.Add(Match(10103, eMATCHSTATUS.IMPOSSIBLE));
