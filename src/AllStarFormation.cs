@@ -362,7 +362,8 @@ public class AllStarFormation : MonoBehaviour
 													   null,
 													   m_MatchInfo,
 													   m_FriendInfo,
-													   m_TeamFormationInfo);
+													   m_TeamFormationInfo,
+													   true);
 		}
 	}
 

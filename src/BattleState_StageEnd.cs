@@ -257,6 +257,18 @@ public class BattleState_StageEnd : BattleState
             // 캐쉬 가격 정책 즉시 지불 시간 캐쉬 가격 결정을 위해
             Singleton<CashPriceManager>.Instance.PrevPlayedMatchType = 2;
         }
+        else if (Singleton<BattleInfo>.Instance.m_eContentType == eCONTENT.ALLSTAR)
+        {
+            // The raid of the room the team view started (BattleInfo.AllStarRoomSID).
+            CS_AllStarMatchComplete kMsg = new CS_AllStarMatchComplete();
+            kMsg.room_sid = Singleton<BattleInfo>.Instance.AllStarRoomSID;
+            kMsg.match_id = Singleton<BattleInfo>.Instance.BattleMatch.match_id;
+            kMsg.point = (byte)UserContent.Score;
+            kMsg.lose_point = (byte)RivalContent.Score;
+
+            SingletonBehaviour<NetworkManager>.Instance.RegMsgReceiver(MSG_COMMAND.SC_ALLSTAR_MATCH_COMPLETE, this);
+            SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(kMsg, false);
+        }
 		else
 		{
             //친구 관련된 리스트는 를 숨겨준다.(서버쪽에서 보내준 자신에 등록 리스트, 치구가 가져온 리스트)
@@ -388,6 +400,13 @@ public class BattleState_StageEnd : BattleState
 		{
 			ShowPopupIllegalUser();
 		}
+
+        PopupPanelManager.Instance.ShowResultPopup(true);
+    }
+
+    void OnRecv_SC_AllStarMatchComplete(SC_AllStarMatchComplete msg)
+    {
+        SingletonBehaviour<NetworkManager>.Instance.DeregMsgReceiver(MSG_COMMAND.SC_ALLSTAR_MATCH_COMPLETE, this);
 
         PopupPanelManager.Instance.ShowResultPopup(true);
     }

@@ -4,8 +4,8 @@ using System.Collections;
 public class MenuContents : MonoBehaviour {
 
     /// <summary>
-    /// Buttons are laid out from x = -336 in 224-unit steps. Four created buttons sit at -336,
-    /// -112, 112 and 336.
+    /// Buttons are laid out from x = -336 in 224-unit steps. The five created buttons sit at -336,
+    /// -112, 112, 336 and 560.
     /// </summary>
     private const float c_fStartPosX = -336f;
     private const float c_fContentSize = 224f;
@@ -79,6 +79,7 @@ public class MenuContents : MonoBehaviour {
             case eCONTENT.SPECIAL:
             case eCONTENT.COLOSSEUM:
             case eCONTENT.PVP:
+            case eCONTENT.ALLSTAR:
                 return true;
             default:
                 return false;
@@ -91,6 +92,7 @@ public class MenuContents : MonoBehaviour {
             case eCONTENT.SPECIAL:
             case eCONTENT.COLOSSEUM:
             case eCONTENT.PVP:
+            case eCONTENT.ALLSTAR:
                 return true;
             default:
                 return false;
@@ -157,6 +159,10 @@ public class MenuContents : MonoBehaviour {
 
     public void onButtonPress_3(GameObject BtnObject) {
 		this.onButtonPress_0(BtnObject);
+    }
+
+    public void onButtonPress_4(GameObject BtnObject) {
+        this.onButtonPress_0(BtnObject);
     }
 
     public void AppBackButtonClick() {
