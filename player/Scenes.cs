@@ -7,9 +7,15 @@
 // - "<Area>Layout": the objects under the root objects and their placeholders, as the code finds them,
 //   a line each, "Root/path: components". In a path Name#n is Name0 .. Name{n-1}, {a,b} both, ^name
 //   the root's placeholder moved there, !path an object that starts inactive; after a component,
-//   member=value sets it, Type>field is a component of its own for that field of the object's scripts,
-//   CListTween#n has n tweens; +field makes the object the next element of that list or array field of
-//   the nearest script above it. Lines apply in order, after the values, when their root is loaded.
+//   member=value sets it (an array: a,b,c; a named value of its type: white; @path: the object at that
+//   path under the root, or its component of the member's type), member= leaves that reference empty,
+//   Type>field is a component of its own for that field of the object's (or else the nearest object
+//   above's) scripts (added to a list field; Transform>field: the object itself), CListTween#n has n
+//   tweens; +field makes the object the next element of that list or array field of the nearest script
+//   above it (or its value, for a single reference); @field makes it (or its component of the field's
+//   type) that field of the nearest script holding one (its own, else its parents', else all its
+//   children's). Lines apply in order, after the values, when their root is loaded. A UIButtonMessage
+//   calls the nearest script on its path that has its functionName.
 // A sub-scene's root is the class SubSceneManager's table names for it. Prefab fields' objects are
 // moved under an inactive "Prefabs" object (assets, not live in the scene).
 using System.Collections.Generic;
@@ -29,7 +35,9 @@ public static partial class UnityPlayer
 			"SkillPanelManager", "BattleLogManager", "BattleAutoAIManager", "PopupPanelManager", "BattleSubSceneManager" } },
 	};
 
-	static readonly object Inactive = new object();
+	// A property: the area files' tables may be made before this file's static fields.
+	static object Inactive { get { return Marks.Inactive; } }
+	static class Marks { public static readonly object Inactive = new object(); }
 
 	sealed class With
 	{
