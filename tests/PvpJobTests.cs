@@ -1,0 +1,112 @@
+// The PvP jobs (issue 15) from the README's start, through the login and the player's scenes: the PvP
+// button of the BATTLE page (level 10), the PvP screen's arena and league against the other accounts
+// logged in to the servers' stand-in (a second account, over TCP), each request answered from the
+// accounts it holds and each reply shown by the game's own handlers.
+using System.Linq;
+using Servers;
+using UnityEngine;
+using Xunit;
+
+public class PvpJobTests
+{
+	static Settings Level10() { return new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10 }; }
+
+	static string Label(string name) { return UnityPlayer.Find(name)?.GetComponent<UILabel>().text ?? ""; }
+
+	static string Label(string name, string path) { return UnityPlayer.Find(name)?.transform.Find(path)?.GetComponent<UILabel>().text ?? ""; }
+
+	static void Tap(string line) { TestPlayer.Type(line); PlayerLoop.RunSeconds(0.5f, true); }
+
+	// The BATTLE page (a drag of the home page to the right), its PvP button.
+	static void PvpButton()
+	{
+		Tap("1 OnPress true");
+		Tap("1 OnDrag 700,0");
+		Tap("1 OnPress false");
+		TestPlayer.Type("ContentButton_3 OnClick");
+	}
+
+	// The first time the PvP team (team 5) is empty: the game's box for it, whose yes opens card
+	// management on team 5; deployed there and saved, the PvP button opens the PvP screen.
+	static void EnterPvp()
+	{
+		PvpButton();
+		TestPlayer.Until(() => UnityPlayer.Find("MsgBoxPVPEnterNotice") != null);
+		Tap("MsgBoxPVPEnterNotice OnClickYesBtn");
+		Tap("m_FormationTap OnClickAutoDeployBtn");
+		Tap("MsgBoxYN OnClickYesBtn");
+		Tap("m_CardManageMain OnClickPrevSceneBtn");
+		TestPlayer.Until(() => UnityPlayer.Find("ContentButton_3") != null && UnityPlayer.Find("m_CardManageMain") == null);
+		TestPlayer.Type("ContentButton_3 OnClick");
+		TestPlayer.Until(() => UnityPlayer.Find("SubScene_PVP") != null);
+	}
+
+	[Fact]
+	public void LeagueAgainstAnotherAccountsTeam()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (TestClient rival = new TestClient("rival-guest"))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			Servers.User user = servers.World.Users[0];
+			EnterPvp();
+			Assert.Equal(11, user.Teams.Single(t => t.iTeamId == PVPManager.c_nPVPTeamIndex - 1).iCardHandle.Count(h => h != 0));
+
+			// The league: the bracket of the two accounts, the next match against the other.
+			Tap("BtnRadioLeague OnClick");
+			TestPlayer.Until(() => Label("LabelName#2") == "Tester2");
+			Assert.Equal("Tester", Label("LabelName#1"));
+			Assert.Equal("Pvp league Rank 1", Label("LabelLeague#1"));
+
+			// The ranking of every account, the league's rewards.
+			Tap("BtnRanking OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("PrefabRankingPopup(Clone)") != null);
+			Assert.Equal("1 / 1", Label("LabelPage"));
+			Tap("BtnClose OnClick");
+			Tap("BtnReward OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("RewardWinGP#7") != null);
+			Tap("BtnClose OnClick");
+
+			// No globe yet: the globe shop, bought for the crystals.
+			Tap("BtnBattleStart OnClick");
+			Tap("BtnOk OnClick");
+			TestPlayer.Until(() => Label("m_DescLabel") == "Pvp battleball complete");
+			Assert.Equal(PlayerAssetManager.c_nMaxGlobe, SingletonBehaviour<PlayerAssetManager>.Instance.Globe);
+			Assert.Equal(100 - PVPLeagueManager.c_nRechargeGlobeCrystal, user.Account.iStone);
+			Tap("MsgBoxNotice OnClickYesBtn");
+
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void ArenaAgainstAnotherAccount()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (TestClient rival = new TestClient("rival-guest"))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			EnterPvp();
+
+			// The arena first: the player, the other account as the target, its gold.
+			TestPlayer.Until(() => Label("LabelName#2") == "Tester2");
+			Assert.Equal("Tester", Label("LabelName#1"));
+			Assert.Equal("100", Label("Item0", "ParentTryGold/Label"));
+
+			// Trying with no globe: the globe shop instead of a match; cancelled.
+			Tap("BtnTry OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("PrefabGlobeShopPopup(Clone)") != null);
+			Tap("BtnCancel OnClick");
+
+			// The win streak and its bonus; a new list of targets.
+			Tap("BtnVictories OnClick");
+			TestPlayer.Until(() => Label("LabelVictoriesTxt") == "Pvp arena successive zero");
+			Tap("BtnClose OnClick");
+			Tap("BtnRefresh OnClick");
+			Tap("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => Label("LabelName#2") == "Tester2");
+
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+}
