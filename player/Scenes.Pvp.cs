@@ -31,6 +31,12 @@ public static partial class UnityPlayer
 	static readonly string[] PvpIncrease = { "{ParentIncEff,ParentIncGP,ParentIncGold}/Label: UILabel TweenAlpha", "{ParentIncEff,ParentIncGP,ParentIncGold}/Symbol: UISprite TweenAlpha",
 		"!{ParentIncEff,ParentIncGP,ParentIncGold}/LabelInvaild: UILabel" };
 
+	// The All-Star raid's button info (MatchButtonInfoALLSTAR) under path.
+	static readonly string[] PvpAllStarInfo = { ": MatchButtonInfoALLSTAR", "{m_CanCreateRoomCtrlsObj,m_MatchStartEffCtrlsObj}: TweenAlpha",
+		"m_MatchBtn: UIButtonMessage functionName=OnClickMatchBtn", "m_MatchBtn/Label: UILabel" };
+
+	const string PvpRoom = "SubScene_AllStar/m_AllStarRoomPanel", PvpRoomForm = PvpRoom + "/m_Formation", PvpRoomCards = PvpRoomForm + "/m_CardListUI";
+
 	static readonly string[] PvpLayout = new[] {
 		"!MenuMain/gameList/PVP: GameListLEAGUE",
 
@@ -85,6 +91,33 @@ public static partial class UnityPlayer
 	.Concat(new[] { "SubScene_PVP/PrefabRankingPopup/ParentUserRankItem/PVPRankItem", "SubScene_PVP/PrefabRankingPopup/ParentRankItems/Item#5/PVPRankItem" }.SelectMany(path => PvpRankItem.Select(line => Under(path, line))))
 	.Concat(PvpRewardInfoItem.Select(line => Under("SubScene_PVP/PrefabRewardInfoPopup/m_Items/Item#7/PVPRewardInfoItem", line)))
 	.Concat(new[] { "SubScene_PVP/ParentPVPArena/PVPArenaUserInfo", "SubScene_PVP/PrefabArenaVictoriesPopup" }.SelectMany(path => PvpIncrease.Select(line => Under(path, line))))
+	// The All-Star raid: its content button's info, the room list (its info above, the rooms), the room
+	// panel (sub-scene allstar) with the formation of the room: the player's cards, the team's places,
+	// the raid's supporter.
+	.Concat(PvpAllStarInfo.Select(line => Under("MenuMain/gameContents/contentPrefab/UnLockGroup/GroupALLSTAR", line)))
+	.Concat(new[] {
+		"!MenuMain/gameList/ALLSTAR: GameListALLSTAR", "MenuMain/gameList/ALLSTAR/GameListInfoObject: GameListInfo TweenPosition",
+		"MenuMain/gameList/ALLSTAR/DragPanel: UIPanel UIDraggablePanel +PanelObject", "MenuMain/gameList/ALLSTAR/DragPanel/Grid: UIGrid arrangement=Vertical cellHeight=100",
+		"!MenuMain/Assets", "MenuMain/Assets/^AllStarRoomListItem: MenuAllStarRoomListItem TweenPosition UIButtonMessage functionName=ItemClick",
+		"MenuMain/Assets/AllStarRoomListItem/m_StateCtrlsObj/{NONE_JOIN,JOIN_COMPLETE,WIN,LOSE,CANCEL}", "MenuMain/Assets/AllStarRoomListItem/Places/Place#10: UISprite +m_JoinSlots",
+		PvpRoom + "/ComeOut: TweenPosition SimpleComeOutBehaviour +m_ComeOutObjList",
+		PvpRoomCards + ": CardListUI TweenPosition", PvpRoomCards + "/m_SortOptionListObj/ListBox/TitleLabel: UILabel",
+		PvpRoomCards + "/m_SortOptionListObj/ListBox/{FAVORITE,GET,ELEMENT,LV,POW,TEC,PHY,SPD,COST,RARITY,ROLE,SPECIAL,CLOVER,SUIT}/Label: UILabel",
+		PvpRoomCards + "/m_SortCategoryBtn/Label: UILabel", PvpRoomCards + "/m_SortCategoryBtn/Stars",
+		PvpRoomCards + "/m_ComeOut{PrimeFilterBtnRoot,FilterRadioBtnRoot}: TweenPosition BoxCollider", PvpRoomCards + "/m_OpenPrimeFilterBtn: TweenPosition",
+		PvpRoomCards + "/m_ScrollPanel: TweenPosition TweenAlpha",
+		"!" + PvpRoomForm + "/m_CardManagePopupUI: CardManagePopupUI m_CardListUI=@m_AllStarRoomPanel/m_Formation/m_CardListUI",
+		PvpRoomForm + "/m_CardManagePopupUI/m_BgObj: TweenAlpha", PvpRoomForm + "/m_CardManagePopupUI/m_BoxObj: TweenPosition",
+		PvpRoomForm + "/m_PrevSceneBtn: UIButtonMessage functionName=BackBtnClick", PvpRoomForm + "/m_FriendContent: FormationFriendUIContent",
+	})
+	.Concat(PvpAllStarInfo.Select(line => Under("MenuMain/gameList/ALLSTAR/GameListInfoObject/ALLSTAR", line)))
+	.Concat(new[] { "MenuMain/gameList/ALLSTAR/GameListInfoObject/ALLSTAR: MatchButtonInfoALLSTAR m_IsGameListInfo=true" })
+	.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsListCard(PvpRoomCards + "/m_ScrollPanel/Card" + i)))
+	.Concat(CardsSlot(PvpRoomForm + "/m_CardManagePopupUI/m_CardContent")).Concat(CardsSlot(PvpRoomForm + "/m_FriendContent"))
+	.Concat(new[] { "FW0", "FW1", "FW2", "MF0", "MF1", "MF2", "DF0", "DF1", "DF2", "GK0" }.SelectMany(slot => new[] {
+		PvpRoomForm + "/m_FormationParentObj/" + slot + ": FormationUIContent m_Position=" + slot.Substring(0, 2) + " m_Index=" + slot.Substring(2) + " UIButtonMessage functionName=OnClickContent",
+		PvpRoomForm + "/m_FormationParentObj/" + slot + "/m_FocusOnObj: TweenAlpha", PvpRoomForm + "/m_FormationParentObj/" + slot + "/m_CostOverObj: TweenAlphaGroup" }
+		.Concat(CardsSlot(PvpRoomForm + "/m_FormationParentObj/" + slot))))
 	.ToArray();
 
 	// A layout line of a part under path (an inactive one keeps its '!' first).

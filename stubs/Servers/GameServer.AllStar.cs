@@ -78,15 +78,27 @@ namespace Servers
 			SendMyAllStar(link);
 		}
 
+		// The account's open room, else its powerful enemy (the time left to make a room for it: the day).
 		void SendMyAllStar(Link link)
 		{
-			AllStarRoom room = OpenRoom(link.User);
-			Send(link, MSG_COMMAND.SC_MY_ALLSTAR, new SC_MyAllStar
+			User user = link.User;
+			AllStarRoom room = OpenRoom(user);
+			SC_MyAllStar reply = new SC_MyAllStar { total_other_room_cnt = AllRooms().Count(r => r.Open && r.Owner != user) };
+			if (room != null)
 			{
-				room_sid = room == null ? 0 : room.Sid, total_other_room_cnt = AllRooms().Count(r => r.Open && r.Owner != link.User),
-				my_room_join_cnt = (byte)(room == null ? 0 : room.Places.Count), remain_time = room == null ? 0 : RoomInfo(room, link.User).expire_remain_time,
-				match_id = room == null ? 0 : room.MatchId, raid_level = room == null ? (byte)0 : room.RaidLevel
-			});
+				reply.room_sid = room.Sid;
+				reply.my_room_join_cnt = (byte)room.Places.Count;
+				reply.remain_time = RoomInfo(room, user).expire_remain_time;
+				reply.match_id = room.MatchId;
+				reply.raid_level = room.RaidLevel;
+			}
+			else if (user.RaidOpen)
+			{
+				reply.remain_time = (uint)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
+				reply.match_id = Raid().match_id;
+				reply.raid_level = (byte)user.Account.iHomeLv;
+			}
+			Send(link, MSG_COMMAND.SC_MY_ALLSTAR, reply);
 		}
 
 		// The owner's ace on its place makes the room; the powerful enemy's flags go. None without the raid
