@@ -1,5 +1,7 @@
 // The scene table's profile and club sub-scenes (see Scenes.cs): what the profile popup and the club
 // screens find under their roots.
+using System.Linq;
+
 public static partial class UnityPlayer
 {
 	const string Profile = "SubScene_Profile/m_ProfileInfoPopup/";
@@ -20,19 +22,22 @@ public static partial class UnityPlayer
 	};
 
 	const string Club = "SubScene_Club/m_ClubMainPanel/";
-	const string ClubInfo = ": ClubInfoBehaviour";
+
+	// A club's data shown (ClubInfoBehaviour) and the parts it finds.
+	static string[] ClubInfoLines(string path)
+	{
+		return new[] { Club + path + ": ClubInfoBehaviour", Club + path + "/m_ClubExpSlider/LabelPoint: UILabel",
+			Club + path + "/m_CountryParent/CountryIcon: UISprite", Club + path + "/m_ClubRankingHelper: ClubRankingHelper", Club + path + "/m_Emblem: EmblemBehaviour" };
+	}
 
 	// The club screen: the list of clubs (with the club shown on the left) and one's own club, the
 	// build panel, the popups (closed) and the club creation's four steps. The club war's parts start closed.
-	static readonly string[] ClubSceneLayout = {
+	static readonly string[] ClubSceneLayout = new[] {
 		Club + "{m_ClubMainInfo,m_ClubBuildPanel}: SimpleComeOutBehaviour TweenPosition +m_ComeOutObjList",
 		Club + "{m_ClubListContentsObj,m_MyClubCntsObj}/{INCLUB,OUTCLUB}", Club + "m_ClubMatchRadioBtn: BoxCollider", Club + "m_ClubMatchRadioBtn/Label: UILabel",
-		Club + "m_EmptyList/Notice: UIStaticLabel", Club + "m_JoiningCheck: UICheckbox startsChecked=false",
-		Club + "m_ClubMainInfo/{m_MyClub,m_OthersClub}" + ClubInfo, Club + "m_MyClubNotice" + ClubInfo,
+		Club + "{m_SprClubListBarGray,m_SprMyClubBarGray,m_SprClubMatch}: TweenAlpha", Club + "m_EmptyList/Notice: UIStaticLabel", Club + "m_JoiningCheck: UICheckbox startsChecked=false",
 		Club + "m_ClubListContentsObj/List/Club#5: ClubListItem ClubInfoBehaviour UIButtonMessage target=@m_ClubMainPanel +m_ClubListItems",
-		Club + "m_ClubMainInfo/{m_MyClub,m_OthersClub}/m_ClubExpSlider/LabelPoint: UILabel", Club + "m_ClubMainInfo/{m_MyClub,m_OthersClub}/m_CountryParent/CountryIcon: UISprite",
-		Club + "m_MyClubNotice/m_ClubExpSlider/LabelPoint: UILabel", Club + "m_MyClubNotice/m_CountryParent/CountryIcon: UISprite",
-		Club + "m_ClubListContentsObj/List/Club#5/m_ClubExpSlider/LabelPoint: UILabel", Club + "m_ClubListContentsObj/List/Club#5/m_CountryParent/CountryIcon: UISprite",
+	}.Concat(new[] { "m_ClubMainInfo/{m_MyClub,m_OthersClub}", "m_MyClubNotice", "m_ClubListContentsObj/List/Club#5", "m_ClubMemberHisPanel" }.SelectMany(ClubInfoLines)).Concat(new[] {
 		Club + "m_ClubBuildPanel/BuildItemList#5: ClubBuildItem", Club + "m_ClubBuildPanel/ClubBuildInfoPopupObject: ClubBuildInfoPopup m_ClubMainPanel=@m_ClubMainPanel",
 		Club + "m_MyClubCntsObj/INCLUB/^m_MyInClubPanel: MyInClub m_ClubBuildPanel=@m_ClubMainPanel/m_ClubBuildPanel",
 		Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/ParentPointInfo/LabelPoint: UILabel",
@@ -47,7 +52,19 @@ public static partial class UnityPlayer
 		Club + "m_ClubCreate/Name: ClubCreate_Name m_ClubCreate=@m_ClubMainPanel/m_ClubCreate +m_ClubCreateOrder",
 		Club + "m_ClubCreate/Name/m_JoinInvite: UICheckbox startsChecked=false", Club + "m_ClubCreate/Name/m_ClubName: UIInput maxChars=24",
 		Club + "m_ClubCreate/Complete: ClubCreate_Complete m_ClubCreate=@m_ClubMainPanel/m_ClubCreate +m_ClubCreateOrder", Club + "m_ClubCreate/Complete/JoinType#2: +m_JoinType",
+		// The members and history panel, its rows (prefabs) and the member's popup.
+		Club + "m_ClubMemberHisPanel/{m_JoinFree,m_JoinInvite}: UICheckbox startsChecked=false",
+		Club + "m_ClubMemberHisPanel/Frame: SimpleComeOutBehaviour TweenPosition +m_ComeOutObjList",
+		Club + "m_ClubMemberHisPanel/List: UIPanel UIDraggablePanel", Club + "m_ClubMemberHisPanel/List/^m_DragTable",
+		Club + "m_ClubMemberHisPanel/m_MemberItemPrefab: ClubMemberListItem UIButtonMessage functionName=OnClickMember",
+		Club + "m_ClubMemberHisPanel/m_MemberItemPrefab/m_CountryParent/CountryIcon: UISprite",
+		Club + "m_ClubMemberHisPanel/m_HistoryItemPrefab: ClubHistoryListItem UIButtonMessage", Club + "m_ClubMemberHisPanel/m_LinePrefab: ChatNoticeLine",
+		Club + "m_ClubMemberHisPanel/JoinType#2: UICheckbox +m_JoinTypeMaster",
+		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup: ClubMemberInfoPopup",
+		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/{m_MasterMandate,m_Intro,m_UserInfo,m_Friend,m_Withdraw,m_Deport}: UIButtonMessage",
+		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/m_Withdraw/Label: UIStaticLabel",
+		"!" + Club + "m_ClubMemberHisPanel/{m_MemberInfoPopup,m_JoinTypeMsgBox}",
 		"!" + Club + "{m_ClubCreate,m_ClubMsg,m_ClubNoticePopup,m_ClubMemberHisPanel,m_ClubBoardPanel,m_ClubRankUpEffect,m_ChatBrokenState,m_ClubMatch,m_ClubMemGet,m_ClubPrevSeason}",
 		"!" + Club + "m_ClubCreate/{Mark,Flag,Name,Complete}", "!" + Club + "m_ClubBuildPanel/ClubBuildInfoPopupObject", "!" + Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/m_ClubBuildPanel",
-	};
+	}).ToArray();
 }

@@ -423,12 +423,12 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_CLUB_MST_INVEST_RESET, new SC_Club_Mst_Invest_Reset { result = ok ? Done : Refused, remain_invest_point = club != null ? club.InvestPoint : (ushort)0, remain_gold = link.User.Account.iGold });
 		}
 
-		// The newest first, those older than sort_sid (the client starts from Int64.MaxValue), a page at a time.
+		// The newest first, those older than sort_sid (0: from the newest), a page at a time.
 		[Answers(MSG_COMMAND.CS_CLUB_HISTORY_LIST)]
 		void ClubHistoryList(Link link, CS_Club_History_List req)
 		{
 			Club club = m_World.All().FirstOrDefault(c => c.Sid == req.club_sid);
-			Club_History[] page = club == null ? new Club_History[0] : club.History.Where(h => h.club_history_sid < req.sort_sid).OrderByDescending(h => h.club_history_sid).Take(20).ToArray();
+			Club_History[] page = club == null ? new Club_History[0] : club.History.Where(h => req.sort_sid == 0 || h.club_history_sid < req.sort_sid).OrderByDescending(h => h.club_history_sid).Take(20).ToArray();
 			Send(link, MSG_COMMAND.SC_CLUB_HISTORY_LIST, new SC_Club_History_List { count = (byte)page.Length }, page.Cast<object>().ToArray());
 		}
 
@@ -436,7 +436,7 @@ namespace Servers
 		void ClubBoardList(Link link, CS_Club_BBS_List req)
 		{
 			Club club = m_World.All().FirstOrDefault(c => c.Sid == req.club_sid);
-			Club_BBS_List[] page = club == null ? new Club_BBS_List[0] : club.Board.Where(p => p.club_bbs_sid < req.sort_sid).OrderByDescending(p => p.club_bbs_sid).Take(20).ToArray();
+			Club_BBS_List[] page = club == null ? new Club_BBS_List[0] : club.Board.Where(p => req.sort_sid == 0 || p.club_bbs_sid < req.sort_sid).OrderByDescending(p => p.club_bbs_sid).Take(20).ToArray();
 			Send(link, MSG_COMMAND.SC_CLUB_BBS_LIST, new SC_Club_BBS_List { count = (byte)page.Length }, page.Cast<object>().ToArray());
 		}
 
