@@ -46,6 +46,8 @@ public class MenuMain : MonoBehaviour
 	public QuietDailyEventPopup m_QuietDailyEventPopup;
 	public NewuserRewardNoticePopup m_NewuserRewardNoticePopup;
 	public RankupRewardNoticePopup m_RankupRewardNoticePopup;
+	public OptionInfoPopup m_OptionInfoPopup;
+	public GameGuidePopup m_GameGuidePopup;
 
 	// Prefabs
 	public GameObject GameChapterListItem;
@@ -438,6 +440,15 @@ public class MenuMain : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Asks for the sponsors' missions; SC_SponsorList opens the sponsor screen with them.
+	/// </summary>
+	public void SponsorBtnClick()
+	{
+		Singleton<SponsorManager>.Instance.m_bReqShowPopup = true;
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_SponsorList());
+	}
+
+	/// <summary>
 	/// Opens the club screen: the player's club, or the club list without one.
 	/// </summary>
 	public void ClubBtnClick()
@@ -465,6 +476,59 @@ public class MenuMain : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The options: their parent object shows and the popup moves in.
+	/// </summary>
+	public void OptionBtnClick()
+	{
+		m_OptionInfoPopup.m_Parent.SetActive(true);
+		m_OptionInfoPopup.ShowOptionPopup(true);
+	}
+
+	/// <summary>
+	/// The game guide, on its menu of categories.
+	/// </summary>
+	public void GameGuideBtnClick()
+	{
+		m_GameGuidePopup.gameObject.SetActive(true);
+	}
+
+	/// <summary>
+	/// Opens the mail screen; its read tab asks for the mails.
+	/// </summary>
+	public void MailBtnClick()
+	{
+		OpenSubScene(eSUBSCENE.MAIL);
+	}
+
+	/// <summary>
+	/// Asks for the friend list; the friend screen opens on its list tab with it.
+	/// </summary>
+	public void FriendBtnClick()
+	{
+		Singleton<FriendListManager>.Instance.ReqFriendList(false, () =>
+		{
+			SubScene_Friend.OpenFunc = panel => panel.Open(true, FriendListPanel.FriendListState.MANAGEMENT);
+			OpenSubScene(eSUBSCENE.FRIEND);
+		});
+	}
+
+	/// <summary>
+	/// Asks for the draw page; SC_Gacha_Page opens the gacha screen with it.
+	/// </summary>
+	public void GachaBtnClick()
+	{
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_Gacha_Page());
+	}
+
+	/// <summary>
+	/// Asks for the collection list; SC_CollectionList opens the collection screen with it.
+	/// </summary>
+	public void CollectionBtnClick()
+	{
+		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_CollectionList());
+	}
+
+	/// <summary>
 	/// The suit equip selection for the club suit suitKey, over the whole main scene.
 	/// </summary>
 	public void OpenSuitEquipSelection(int suitKey)
@@ -480,6 +544,14 @@ public class MenuMain : MonoBehaviour
 	public void OpenManagerUseSkillPopup(int charID, int charLv, int skID, int skLv)
 	{
 		ManagerUseSkillPopup.Open(charID, charLv, skID, skLv);
+	}
+
+	/// <summary>
+	/// The card management menu (formation, enchant, evolution, sell, spirit stones) opens or closes.
+	/// </summary>
+	public void CardManageBtnClick()
+	{
+		m_CardManageSubMenu.Toggle();
 	}
 
 	public void OpenBuyCashPage()
@@ -502,7 +574,7 @@ public class MenuMain : MonoBehaviour
 
 		SingletonBehaviour<ChatNetworkManager>.Instance.InitChat(() =>
 		{
-			PopupPanelManager.Instance.ChatPanelPopup.Open(true, eClubWarItemType.MAX);
+			MsgBoxManager.Instance.ChatPopup.Open(true, eClubWarItemType.MAX);
 		});
 	}
 

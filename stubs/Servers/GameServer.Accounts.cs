@@ -10,7 +10,7 @@ using System.Text;
 namespace Servers
 {
 	/// <summary>All accounts and the game links they are logged in on, shared by the game and chat servers.</summary>
-	public class World
+	public partial class World
 	{
 		public readonly List<User> Users = new List<User>();
 		public readonly List<GameServer.Link> Links = new List<GameServer.Link>();
@@ -49,9 +49,10 @@ namespace Servers
 	public partial class GameServer
 	{
 		// A new account: characters 1001-1010 of the shipped tables, a full team in formation order (FW, MF,
-		// DF, GK); rank 1 of the shipped Ranks table; tutorial done (TutorialManager.c_nCompleteStep); the
-		// first normal chapter's first match open, the next two locked. The first account takes the
-		// nickname setting, the others that name with their handle ("" leaves it to the game to ask).
+		// DF, GK), and 1011; rank 1 of the shipped Ranks table (or the level setting's row); tutorial done
+		// (TutorialManager.c_nCompleteStep); the first normal chapter's first match open, the next two
+		// locked. The first account takes the nickname setting, the others that name with their handle (""
+		// leaves it to the game to ask).
 		User NewUser(string id)
 		{
 			int handle = m_World.Users.Count + 1;
@@ -61,11 +62,15 @@ namespace Servers
 				strAccountId = Fixed(id, 20),
 				iUserHandle = handle,
 				iMaxStamina = 31, iStamina = 31, iMaxSpirit = 11, iSpirit = 11,
-				iStone = 100, iGold = 10000,
+				iStone = m_Settings.Crystals, iGold = 10000,
 				iHomeLv = 1, iHomeMaxExp = 100,
 				iMaxInven = 100, iMaxItemInven = 100, iCost = 105, iMaxFriend = 21,
-				iTutorial = (ushort)TutorialManager.c_nCompleteStep
+				iTutorial = (ushort)TutorialManager.c_nCompleteStep,
+				// No PvP globes yet, the first refilling (GameServer.Pvp.cs).
+				globe_remain_next_refill_time = PlayerAssetManager.c_nGlobeRefillTime
 			};
+			if (m_Settings.Level > 1)
+				SetLevel(user, m_Settings.Level);
 			user.NickName = m_Settings.NickName.Length == 0 || handle == 1 ? m_Settings.NickName : m_Settings.NickName + handle;
 			long[] handles = new long[11];
 			for (int i = 0; i < 10; i++)
@@ -73,12 +78,27 @@ namespace Servers
 				handles[i] = i + 1;
 				user.Cards.Add(new BasicCard { iHandle = i + 1, iId = 1001 + i, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iCreate_Date = i + 1 });
 			}
+			// One card more, outside the team: the PvP team's eleventh (its support place).
+			user.Cards.Add(new BasicCard { iHandle = 11, iId = 1011, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iCreate_Date = 11 });
 			user.Teams.Add(new Team { iTeamId = 0, iCardHandle = handles, iAceIndex = 1 });
+			CardsNewAccount(user);
 			user.Matches.Add(Match(10101, eMATCHSTATUS.POSSIBLE));
 			user.Matches.Add(Match(10102, eMATCHSTATUS.IMPOSSIBLE));
 			user.Matches.Add(Match(10103, eMATCHSTATUS.IMPOSSIBLE));
 			m_World.Users.Add(user);
 			return user;
+		}
+
+		// The limits of that level's row of the shipped Ranks table, stamina and spirit full.
+		void SetLevel(User user, int level)
+		{
+			Rank rank = Table<Rank>("Ranks").Find(r => r.Pl_Level == level);
+			user.Account.iHomeLv = (ushort)level;
+			user.Account.iMaxStamina = user.Account.iStamina = rank.Pl_Max_St;
+			user.Account.iMaxSpirit = user.Account.iSpirit = rank.Pl_Max_Sp;
+			user.Account.iCost = (ushort)rank.Pl_Max_Cost;
+			user.Account.iMaxFriend = (ushort)rank.Pl_Max_Friend;
+			user.Account.iHomeMaxExp = (uint)rank.Pl_Req_Exp;
 		}
 
 		static BasicMatch Match(int id, eMATCHSTATUS status)
@@ -113,8 +133,8 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_ALL_TEAM_DATA, new SC_AllTeamData { main_team_index = (byte)user.MainTeam, TeamCount = (byte)user.Teams.Count }, user.Teams.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_ALL_NORMAL_MATCH, new SC_AllNormalMatch { match_count = user.Matches.Count }, user.Matches.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_UPDATE_MANAGER, new SC_UpdateManager());
-			Send(link, MSG_COMMAND.SC_CASH_LIST, new SC_CashList());
-			Send(link, MSG_COMMAND.SC_CHAIN_MISSION_LIST, new SC_ChainMissionList { chain_mission_count = 1 }, new BasicChainMission { mission_id = 1 });
+			ShopSendCashList(link);
+			SendChainMissions(link);
 			SendServerDate(link);
 			SendDailyEvent(link);
 		}
@@ -127,6 +147,7 @@ namespace Servers
 			{
 				user.LastLoginDay = DateTime.Today;
 				user.DailyTurn++;
+				DailyEventReward(link);
 			}
 			Send(link, MSG_COMMAND.SC_PREPARE_DAILY_EVENT, new SC_PrepareDailyEvent
 			{
@@ -142,6 +163,13 @@ namespace Servers
 			SendServerDate(link);
 		}
 
+		// Asked before a list that depends on the date (the story list, the shop's sale dates).
+		[Answers(MSG_COMMAND.CS_SERVERDATE)]
+		void ServerDate(Link link, CS_ServerDate req)
+		{
+			SendServerDate(link);
+		}
+
 		void SendServerDate(Link link)
 		{
 			DateTime now = DateTime.Now;
@@ -152,22 +180,11 @@ namespace Servers
 			});
 		}
 
-		// The shipped SMissions table's sponsor 1 as the daily sponsor, no season sponsor.
-		[Answers(MSG_COMMAND.CS_SPONSOR_LIST)]
-		void SponsorList(Link link, CS_SponsorList req)
-		{
-			Send(link, MSG_COMMAND.SC_SPONSOR_LIST, new SC_SponsorList
-			{
-				daily = new BasicSponsorMission { sponsor_id = 1 },
-				season_remain_second = 7 * 86400,
-				season_total_second = 28 * 86400
-			});
-		}
-
 		[Answers(MSG_COMMAND.CS_SET_NICKNAME)]
 		void SetNickName(Link link, CS_SetNickName req)
 		{
 			link.User.NickName = Text(req.nickname);
+			Recommended(link.User, Text(req.recommend));
 			Send(link, MSG_COMMAND.SC_SET_NICKNAME, new SC_SetNickName { nickname = req.nickname, result = 0 });
 		}
 
