@@ -18,6 +18,11 @@ public class ClubJobTests
 		return UnityPlayer.Find("MsgBoxNotice").transform.Find("m_DescLabel").GetComponent<UILabel>().text;
 	}
 
+	static string Text(string id)
+	{
+		return SingletonBehaviour<DBManager>.Instance.GetText(id);
+	}
+
 	static void NoException()
 	{
 		Assert.Empty(PlayerLoop.LoggedExceptions);
@@ -33,7 +38,7 @@ public class ClubJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("SubScene_Profile") != null);
 			Assert.Equal("Tester", Label("m_PlayerNameLabel"));
 			Assert.Equal("Rank 1", Label("m_RankLabel"));
-			Assert.Equal("10", Label("LabelValue#6"));	// the cards the account holds
+			Assert.Equal(Singleton<Inventory>.Instance.GetCardListSortedByDeployPriority().Count.ToString(), Label("LabelValue#6"));	// the cards the account holds
 
 			TestPlayer.Type("m_ProfileInfoPopup EditMemoBtnClick");
 			TestPlayer.Type("m_Input OnSelect true");
@@ -45,7 +50,7 @@ public class ClubJobTests
 			TestPlayer.Type("m_Input OnSelect true");
 			TestPlayer.Type("m_Input OnInput  badword\\n");
 			TestPlayer.Type("MsgBoxWriteMemo OnClick1stBtn");
-			Assert.Equal("ui_mail_send_fail_filtering", Notice());
+			Assert.Equal(Text("ui_mail_send_fail_filtering"), Notice());
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 
 			// Opened anew, the memo comes back from the stand-in.
@@ -71,7 +76,7 @@ public class ClubJobTests
 			TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
 			// No name: the game's own box, nothing sent.
 			TestPlayer.Type("ClubCreate_Name OnClickNext");
-			Assert.Equal("ui_club_information_popup_content1", Notice());
+			Assert.Equal(Text("ui_club_information_popup_content1"), Notice());
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 			TestPlayer.Type("m_ClubName#1 OnSelect true");
 			TestPlayer.Type("m_ClubName#1 OnInput BlueStars\\n");
@@ -106,11 +111,11 @@ public class ClubJobTests
 			// Check-in once a day: the second try shows the game's own box.
 			TestPlayer.Type("m_MyInClubPanel AttendRewardBtnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
-			Assert.Equal("ui_club_attendance_content", Notice());
+			Assert.Equal(Text("ui_club_attendance_content"), Notice());
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 			TestPlayer.Type("m_MyInClubPanel AttendRewardBtnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
-			Assert.Equal("ui_club_attendance_fail_content", Notice());
+			Assert.Equal(Text("ui_club_attendance_fail_content"), Notice());
 			NoException();
 		}
 	}
