@@ -144,8 +144,9 @@ public static partial class UnityPlayer
 		for (int i = 1; i < names.Length && names[i].Length > 0; i++)
 		{
 			Transform next = t.Find(names[i].TrimStart('^'));
-			// ^name: the root's placeholder of that name sits here in the scene.
-			if (next == null && names[i][0] == '^') (next = root.Find(names[i].Substring(1))).parent = t;
+			// ^name: the placeholder of that name of the nearest object above (the root's, furthest up) sits here in the scene.
+			for (Transform above = t; next == null && names[i][0] == '^' && above != null; above = above.parent)
+				if ((next = above.Find(names[i].Substring(1))) != null) next.parent = t;
 			if (next == null) (next = new GameObject(names[i]).transform).parent = t;
 			t = next;
 		}
@@ -186,7 +187,8 @@ public static partial class UnityPlayer
 				PropertyInfo property = c.GetType().GetProperty(list[0]);
 				Type type = field != null ? field.FieldType : property.PropertyType;
 				Transform at = list[1].StartsWith("@") ? root.Find(list[1].Substring(1)) : null;
-				object value = at != null ? (type == typeof(GameObject) ? at.gameObject : (object)at.GetComponent(type)) : Value(list[1], type);
+				object value = at != null ? (type == typeof(GameObject) ? at.gameObject : (object)at.GetComponent(type))
+					: type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? Named(type, list[1].Split('|')) : Value(list[1], type);
 				// The blank placeholder the reference had goes.
 				GameObject placeholder = at == null ? null : (field?.GetValue(c) as GameObject ?? (field?.GetValue(c) as Component)?.gameObject);
 				if (placeholder != null && placeholder.transform.parent == c.transform) Object.Destroy(placeholder);
@@ -236,6 +238,20 @@ public static partial class UnityPlayer
 	static bool Receives(GameObject go, string method)
 	{
 		return go != null && go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod(method, Fields) != null);
+	}
+
+	// member=a|b|c on a list member: its elements, made with their class's constructor, named so (an atlas's sprites).
+	static IList Named(Type listType, string[] names)
+	{
+		IList list = (IList)Activator.CreateInstance(listType);
+		Type element = listType.GetGenericArguments()[0];
+		foreach (string name in names)
+		{
+			object item = Activator.CreateInstance(element);
+			element.GetField("name").SetValue(item, name);
+			list.Add(item);
+		}
+		return list;
 	}
 
 	// +field: the object is the next element of that list or array field of the nearest script above it

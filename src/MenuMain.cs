@@ -46,6 +46,8 @@ public class MenuMain : MonoBehaviour
 	public QuietDailyEventPopup m_QuietDailyEventPopup;
 	public NewuserRewardNoticePopup m_NewuserRewardNoticePopup;
 	public RankupRewardNoticePopup m_RankupRewardNoticePopup;
+	public OptionInfoPopup m_OptionInfoPopup;
+	public GameGuidePopup m_GameGuidePopup;
 
 	// Prefabs
 	public GameObject GameChapterListItem;
@@ -446,6 +448,14 @@ public class MenuMain : MonoBehaviour
 		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_SponsorList());
 	}
 
+	/// <summary>
+	/// Opens the club screen: the player's club, or the club list without one.
+	/// </summary>
+	public void ClubBtnClick()
+	{
+		ShowClub(true);
+	}
+
 	public void ShowSponsorMissionPopup(bool bShow)
 	{
 		if (bShow)
@@ -463,6 +473,43 @@ public class MenuMain : MonoBehaviour
 		sendMsg.target_sid = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle;
 		sendMsg.order_sid = sendMsg.target_sid;
 		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(sendMsg);
+	}
+
+	/// <summary>
+	/// The options: their parent object shows and the popup moves in.
+	/// </summary>
+	public void OptionBtnClick()
+	{
+		m_OptionInfoPopup.m_Parent.SetActive(true);
+		m_OptionInfoPopup.ShowOptionPopup(true);
+	}
+
+	/// <summary>
+	/// The game guide, on its menu of categories.
+	/// </summary>
+	public void GameGuideBtnClick()
+	{
+		m_GameGuidePopup.gameObject.SetActive(true);
+	}
+
+	/// <summary>
+	/// Opens the mail screen; its read tab asks for the mails.
+	/// </summary>
+	public void MailBtnClick()
+	{
+		OpenSubScene(eSUBSCENE.MAIL);
+	}
+
+	/// <summary>
+	/// Asks for the friend list; the friend screen opens on its list tab with it.
+	/// </summary>
+	public void FriendBtnClick()
+	{
+		Singleton<FriendListManager>.Instance.ReqFriendList(false, () =>
+		{
+			SubScene_Friend.OpenFunc = panel => panel.Open(true, FriendListPanel.FriendListState.MANAGEMENT);
+			OpenSubScene(eSUBSCENE.FRIEND);
+		});
 	}
 
 	/// <summary>
@@ -527,7 +574,7 @@ public class MenuMain : MonoBehaviour
 
 		SingletonBehaviour<ChatNetworkManager>.Instance.InitChat(() =>
 		{
-			PopupPanelManager.Instance.ChatPanelPopup.Open(true, eClubWarItemType.MAX);
+			MsgBoxManager.Instance.ChatPopup.Open(true, eClubWarItemType.MAX);
 		});
 	}
 
