@@ -18,6 +18,8 @@ public class SocialJobTests
 		return (names.Length > 1 ? t.Find(names[1]) : t).GetComponent<UILabel>().text;
 	}
 
+	static byte[] Name(string name) { byte[] field = new byte[40]; Util.GetBytes(name).CopyTo(field, 0); return field; }
+
 	static int PlayerHandle { get { return SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle; } }
 
 	static void Debugging()
@@ -85,6 +87,12 @@ public class SocialJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("MenuFriendListItem#2") == null);
 			Assert.Equal("Tester2", Label("m_PlayerNameLabel"));
 
+			// The invite tab: the accounts that named the player as their recommender (the second one did).
+			second.Send(new CS_SetNickName { nickname = Name("Tester2"), recommend = Name("Tester") });
+			Assert.Equal(0, second.Receive<SC_SetNickName>().result);
+			TestPlayer.Type("m_FriendInviteRadioBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("m_InviteCountLabel") != null);
+			Assert.Equal("Friend invitation success 1", Label("m_InviteCountLabel"));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
@@ -99,7 +107,7 @@ public class SocialJobTests
 			PlayerLoop.LoggedExceptions.Clear();
 			// The second account names the player as its recommender: the invite rewards come by mail. It asks the
 			// player to be friends, accepted on the friend screen, and writes.
-			second.Send(new CS_SetNickName { nickname = Util.GetBytes("Tester2").Concat(new byte[33]).ToArray(), recommend = Util.GetBytes("Tester").Concat(new byte[34]).ToArray() });
+			second.Send(new CS_SetNickName { nickname = Name("Tester2"), recommend = Name("Tester") });
 			second.Receive<SC_SetNickName>();
 			second.Send(new CS_FriendRequest { target_account_sid = PlayerHandle });
 			second.Receive<SC_FriendRequest>();
@@ -196,7 +204,6 @@ public class SocialJobTests
 			secondChat.Receive<SC_Talk_Switch>();
 			TestPlayer.Type("MenuMain ChatBtnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("ChatPopup") != null);
-			UnityPlayer.Tap("screen");
 
 			// A line typed on the player's chat reaches the second account; the second account's line shows here.
 			TestPlayer.Type("m_Write OnSelect true");
@@ -204,8 +211,18 @@ public class SocialJobTests
 			C2C_Talk heard = secondChat.Receive<C2C_Talk>();
 			Assert.Equal(new[] { "Tester", "Hello pitch" }, new[] { Util.GetStringTrimNull(heard.nickname), Util.GetStringTrimNull(heard.chat) });
 			secondChat.Send(Talk("Tester2", "Hi from the second"));
-			TestPlayer.Until(() => ChatLines().Any(line => line.Contains("Hi from the second")));
-			UnityPlayer.Tap("screen");
+			TestPlayer.Until(() => ChatLines().Any(line => line.Contains("Tester2") && line.Contains("Hi from the second")));
+			Assert.Contains(ChatLines(), line => line.Contains("Tester") && line.Contains("Hello pitch"));
+
+			// Another channel: the second account's lines no longer reach the player until it comes there too.
+			TestPlayer.Type("ChatPopup OnSubmitChNum 2");
+			TestPlayer.Until(() => ChatLines().Any(line => line.Contains("Ch chat channel enter 2")));
+			secondChat.Send(Talk("Tester2", "Still in one"));
+			secondChat.Send(new CS_Channel_Join { channel = 2 });
+			Assert.Equal(0, secondChat.Receive<SC_Channel_Join>().result);
+			secondChat.Send(Talk("Tester2", "Now in two"));
+			TestPlayer.Until(() => ChatLines().Any(line => line.Contains("Now in two")));
+			Assert.DoesNotContain(ChatLines(), line => line.Contains("Still in one"));
 
 			// The club channel without a club: the game's own box.
 			TestPlayer.Type("m_ChatClubChk OnClick");

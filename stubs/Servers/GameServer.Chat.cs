@@ -1,7 +1,7 @@
 // The chat server's answers (see GameServer.cs): the chat link (no key exchange) names its account; each
 // link is in a channel (the first one until it asks for another) and has the world and club talk switched
 // on or off; a line goes to every link in its channel with world talk on, or to the links of the same club
-// with club talk on.
+// (User.Club) with club talk on, whose channel the client numbers below 0.
 using System.Linq;
 
 namespace Servers
@@ -39,7 +39,7 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_SET_PLAYER, new SC_Set_Player
 			{
 				account_sid = req.account_sid,
-				club_sid = link.User != null ? link.User.Account.Club_Short_Info.iClub_sid : 0,
+				club_sid = link.User != null && link.User.Club != null ? link.User.Club.Sid : 0,
 				nickname = Fixed(link.User != null ? link.User.NickName : "", 40),
 				result = link.User != null ? 0 : 1
 			});
@@ -57,6 +57,8 @@ namespace Servers
 			else
 				member.Club = req.on != 0;
 			Send(link, MSG_COMMAND.SC_TALK_SWITCH, new SC_Talk_Switch { type = req.type, on = req.on });
+			if (req.type == 1 && member.Club && link.User != null && link.User.Club != null)
+				Send(link, MSG_COMMAND.SC_CHANNEL_JOIN, new SC_Channel_Join { channel = -link.User.Club.Sid });
 		}
 
 		// Channels are numbered from 1.
@@ -82,14 +84,22 @@ namespace Servers
 			if (link.User == null)
 				return;
 			ChatMember from = Member(link);
-			int club = link.User.Account.Club_Short_Info.iClub_sid;
+			Club club = link.User.Club;
 			foreach (ChatMember to in m_World.ChatMembers())
 			{
 				bool hears = req.type == (byte)Message.TALK_TYPE.NORMAL ? to.Normal && to.Channel == from.Channel
-					: req.type == (byte)Message.TALK_TYPE.CLUB && club != 0 && to.Club && to.Link.User != null && to.Link.User.Account.Club_Short_Info.iClub_sid == club;
+					: req.type == (byte)Message.TALK_TYPE.CLUB && club != null && to.Club && to.Link.User != null && to.Link.User.Club == club;
 				if (hears)
 					Send(to.Link, MSG_COMMAND.C2C_TALK, new C2C_Talk { type = req.type, nickname = link.User.Account.strNickName, chat = req.chat });
 			}
+		}
+
+		/// <summary>The account joined or left a club (User.Club changed): its chat links hear it, and open or close
+		/// the club's channel.</summary>
+		void ClubChanged(User user)
+		{
+			foreach (ChatMember member in m_World.ChatMembers().Where(m => m.Link.User == user))
+				Send(member.Link, MSG_COMMAND.SC_CHANGE_CLUBINFO, new SC_Change_ClubInfo { account_sid = user.Handle, club_sid = user.Club != null ? user.Club.Sid : 0 });
 		}
 	}
 }

@@ -48,9 +48,9 @@ namespace Servers
 				country = Fixed(m_Settings.Country, 3),
 				pvp_score = user.Account.iPvpScore,
 				ability = user.TeamAbility[Math.Clamp(user.MainTeam, 0, user.TeamAbility.Length - 1)],
-				club_name = user.Account.Club_Short_Info.szClubName ?? new byte[60],
-				club_sid = user.Account.Club_Short_Info.iClub_sid,
-				emblem = user.Account.Club_Short_Info.iEmblem,
+				club_name = Fixed(user.Club != null ? user.Club.Name : "", 60),
+				club_sid = user.Club != null ? user.Club.Sid : 0,
+				emblem = user.Club != null ? user.Club.Emblem : 0,
 				iItemInfo = new BasicItemInfo[5]
 			};
 		}
