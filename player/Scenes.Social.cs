@@ -17,6 +17,8 @@ public static partial class UnityPlayer
 	};
 
 	static readonly string[] SocialLayout = new[] {
+		// A new account's nickname and its recommender (the invites), as long as the login's name check allows.
+		"LoginManager/{m_NickNameInput,m_RecommendInput}: UIInput maxChars=8",
 		// The JA tabs are the ones the panel uses (its Awake may come after the first Open wires them).
 		"SubScene_Friend/m_FriendListPanel: TweenPosition SimpleComeOutBehaviour>m_ComeOutObjList FriendListPanel m_FriendListRadioBtn=@m_FriendListPanel/m_JAFriendListRadioBtn"
 			+ " m_FriendReqRadioBtn=@m_FriendListPanel/m_JAFriendReqRadioBtn m_FriendFindRadioBtn=@m_FriendListPanel/m_JAFriendFindRadioBtn",
