@@ -81,6 +81,7 @@ namespace Servers
 			// One card more, outside the team: the PvP team's eleventh (its support place).
 			user.Cards.Add(new BasicCard { iHandle = 11, iId = 1011, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iCreate_Date = 11 });
 			user.Teams.Add(new Team { iTeamId = 0, iCardHandle = handles, iAceIndex = 1 });
+			CardsNewAccount(user);
 			user.Matches.Add(Match(10101, eMATCHSTATUS.POSSIBLE));
 			user.Matches.Add(Match(10102, eMATCHSTATUS.IMPOSSIBLE));
 			user.Matches.Add(Match(10103, eMATCHSTATUS.IMPOSSIBLE));
@@ -132,7 +133,7 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_ALL_TEAM_DATA, new SC_AllTeamData { main_team_index = (byte)user.MainTeam, TeamCount = (byte)user.Teams.Count }, user.Teams.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_ALL_NORMAL_MATCH, new SC_AllNormalMatch { match_count = user.Matches.Count }, user.Matches.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_UPDATE_MANAGER, new SC_UpdateManager());
-			Send(link, MSG_COMMAND.SC_CASH_LIST, new SC_CashList());
+			ShopSendCashList(link);
 			SendChainMissions(link);
 			SendServerDate(link);
 			SendDailyEvent(link);

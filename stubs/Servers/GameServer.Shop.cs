@@ -15,6 +15,8 @@ namespace Servers
 		public int GachaMileage;
 		/// <summary>When the free premium and the free friend draw come back.</summary>
 		public DateTime FreeGachaTime, FreeFriendGachaTime;
+		/// <summary>The in-app purchase transactions asked for, by id: true while open, false once cancelled.</summary>
+		public readonly Dictionary<string, bool> Purchases = new Dictionary<string, bool>();
 	}
 
 	public partial class GameServer
@@ -165,6 +167,114 @@ namespace Servers
 			if (req.cost_type == 1) Send(link, MSG_COMMAND.SC_UPDATE_GACHA_TICKET, new SC_UpdateGachaTicket { ticket = a.iGachaTicket });
 			if (req.cost_type == 2) Send(link, MSG_COMMAND.SC_GACHA_COOLTIME_UPDATE, new SC_Gacha_Cooltime_Update { premium_free_remain_second = SecondsUntil(user.FreeGachaTime), buddypoint_free_remain_second = SecondsUntil(user.FreeFriendGachaTime) });
 			Send(link, MSG_COMMAND.SC_GACHA, reply);
+		}
+
+		// ---- store, refills, soft-currency buys ----
+
+		// Gold for crystals at the shipped Golds row's price. 1: no such row, 2: not enough crystals.
+		[Answers(MSG_COMMAND.CS_BUY_GOLD)]
+		void BuyGold(Link link, CS_BuyGold req)
+		{
+			Gold row = Table<Gold>("Golds").Find(g => g.Gold_id == req.id);
+			Account a = link.User.Account;
+			int result = row == null ? 1 : a.iStone < row.Gold_price ? 2 : 0;
+			if (result == 0)
+			{
+				a.iStone -= row.Gold_price;
+				a.iGold += row.Gold_number;
+				link.User.Account = a;
+				ShopSendMoney(link);
+			}
+			Send(link, MSG_COMMAND.SC_BUY_GOLD, new SC_BuyGold { result = result, id = req.id });
+		}
+
+		// A full stamina (spirit) gauge for the shipped Propertys shop_st_price (shop_lp_price) crystals.
+		// 1: the gauge is full already, 2: not enough crystals.
+		[Answers(MSG_COMMAND.CS_SHOP_ST)]
+		void ShopST(Link link, CS_ShopST req)
+		{
+			Send(link, MSG_COMMAND.SC_SHOP_ST, new SC_ShopST { result = ShopRefill(link, true) });
+		}
+
+		[Answers(MSG_COMMAND.CS_SHOP_LP)]
+		void ShopLP(Link link, CS_ShopLP req)
+		{
+			Send(link, MSG_COMMAND.SC_SHOP_LP, new SC_ShopLP { result = ShopRefill(link, false) });
+		}
+
+		byte ShopRefill(Link link, bool stamina)
+		{
+			Account a = link.User.Account;
+			int price = ShopProperty(stamina ? "shop_st_price" : "shop_lp_price", 0);
+			if (stamina ? a.iStamina >= a.iMaxStamina : a.iSpirit >= a.iMaxSpirit) return 1;
+			if (price <= 0 || a.iStone < price) return 2;
+			a.iStone -= price;
+			if (stamina) a.iStamina = a.iMaxStamina; else a.iSpirit = a.iMaxSpirit;
+			link.User.Account = a;
+			ShopSendMoney(link);
+			Send(link, MSG_COMMAND.SC_UPDATE_STSP, new SC_UpdateSTSP { max_stamina = a.iMaxStamina, stamina = a.iStamina, max_spirit = a.iMaxSpirit, spirit = a.iSpirit });
+			return 0;
+		}
+
+		// Card (item) slots: count times five for count times three crystals, as the client's box says
+		// (MsgBoxYN_ShopBehaviour.OpenBuyOther). 2: not enough crystals.
+		[Answers(MSG_COMMAND.CS_EXTEND_INVEN)]
+		void ShopExtendInven(Link link, CS_ShopExtendInven req)
+		{
+			Account a = link.User.Account;
+			byte result = ShopExtend(ref a, req.count, ref a.iMaxInven);
+			if (result == 0) a.iExtendInven += (ushort)(req.count * 5);
+			link.User.Account = a;
+			Send(link, MSG_COMMAND.SC_EXTEND_INVEN, new SC_ShopExtendInven { result = result, limit = a.iMaxInven, remain_cost = a.iStone });
+		}
+
+		[Answers(MSG_COMMAND.CS_EXTEND_ITEM_INVEN)]
+		void ShopExtendItemInven(Link link, CS_ShopExtendItemInven req)
+		{
+			Account a = link.User.Account;
+			byte result = ShopExtend(ref a, req.count, ref a.iMaxItemInven);
+			link.User.Account = a;
+			Send(link, MSG_COMMAND.SC_EXTEND_ITEM_INVEN, new SC_ShopExtendItemInven { result = result, limit = a.iMaxItemInven, remain_cost = a.iStone });
+		}
+
+		static byte ShopExtend(ref Account a, ushort count, ref ushort limit)
+		{
+			if (count == 0) return 1;
+			if (a.iStone < count * 3) return 2;
+			a.iStone -= count * 3;
+			limit += (ushort)(count * 5);
+			return 0;
+		}
+
+		// ---- in-app purchase ----
+
+		// The crystal products: the shipped crystals rows sold for money (crystal_type 1), each with the
+		// crystals the Propertys row crystal_stone_<id> gives. Sent at login.
+		void ShopSendCashList(Link link)
+		{
+			List<BasicCash> cash = Table<crystal>("crystals").Where(c => c.IsNormalCashItem)
+				.Select(c => new BasicCash { id = (ushort)c.crystal_id, stone = (uint)ShopProperty("crystal_stone_" + c.crystal_id, 0), card_id = new uint[10], card_cnt = new byte[10], card_box = new uint[3], card_box_count = new byte[3] }).ToList();
+			Send(link, MSG_COMMAND.SC_CASH_LIST, new SC_CashList { package = new int[8], remain_time = new int[8], package_remain_buy_cnt = new int[8], count = cash.Count }, cash.Cast<object>().ToArray());
+		}
+
+		// A purchase's transaction: asked for (a new id, open) before the store is asked, cancelled when
+		// the store doesn't pay. Nothing is credited here; an unknown or closed transaction: error 1.
+		[Answers(MSG_COMMAND.CS_PURCHASE_TRANSACTION)]
+		void PurchaseTransaction(Link link, CS_PurchaseTransaction req)
+		{
+			User user = link.User;
+			string id = Text(req.transaction_id);
+			byte error = 0;
+			if (req.type == PURCHASE_TRANSACTION_TYPE.TRANSACTION_BUY)
+			{
+				id = "T" + user.Handle + "-" + (user.Purchases.Count + 1);
+				user.Purchases[id] = true;
+			}
+			else if (req.type == PURCHASE_TRANSACTION_TYPE.TRANSACTION_CANCEL && user.Purchases.TryGetValue(id, out bool open) && open)
+				user.Purchases[id] = false;
+			else
+				error = 1;
+			Send(link, MSG_COMMAND.SC_PURCHASE_TRANSACTION, new SC_PurchaseTransaction { transaction_id = Fixed(id, 30), error_code = error, type = req.type });
 		}
 	}
 }
