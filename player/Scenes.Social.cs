@@ -43,7 +43,7 @@ public static partial class UnityPlayer
 		// The chat box: its world and club switches, the input, the lines (a line's underline links its writer).
 		"MsgBoxManager/ChatPopup: TweenPosition SimpleComeOutBehaviour>m_ComeOutObjList TweenAlpha",
 		"MsgBoxManager/ChatPopup/m_DragPanel: TweenAlpha", "MsgBoxManager/ChatPopup/m_Write: UIInput maxChars=40",
-		"MsgBoxManager/ChatPopup/{m_ChatNormalJAChk,m_ChatClubChk}: UICheckbox startsChecked=false",
+		"MsgBoxManager/ChatPopup/{m_ChatNormalJAChk,m_ChatClubChk}: UICheckbox startsChecked=false radioButtonRoot=",
 		"MsgBoxManager/ChatPopup/m_ListItemPrefab: ChatListItem", "MsgBoxManager/ChatPopup/m_ListItemPrefab/m_ChatMsg: UILabel TweenColor",
 		"MsgBoxManager/ChatPopup/m_ListItemPrefab/m_UnderlinePrefab/Line: UISprite UIButtonMessage UIButtonMessageForLongPress TweenColor",
 	}.Concat(FriendSlot.Select(line => "SubScene_Friend/m_FriendListPanel/m_ListPanel/Friend#4" + (line[0] == ':' ? line.Replace(": MenuFriendListItem", ": MenuFriendListItem +m_FriendListItems") : "/" + line))).ToArray();

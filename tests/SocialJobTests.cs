@@ -20,6 +20,8 @@ public class SocialJobTests
 
 	static byte[] Name(string name) { byte[] field = new byte[40]; Util.GetBytes(name).CopyTo(field, 0); return field; }
 
+	static string Text(string id) { return SingletonBehaviour<DBManager>.Instance.GetText(id); }
+
 	static int PlayerHandle { get { return SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle; } }
 
 	static void Debugging()
@@ -46,7 +48,7 @@ public class SocialJobTests
 			// The search: nothing typed is the game's own box; then the second account's nickname.
 			TestPlayer.Type("m_JAFriendFindRadioBtn OnClick");
 			TestPlayer.Type("m_FriendListPanel OnClickFindBtn");
-			Assert.Equal("Nickname nickname input", Label("MsgBoxNotice/m_DescLabel"));
+			Assert.Equal(Text("ui_nickname_nickname_input"), Label("MsgBoxNotice/m_DescLabel"));
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 			TestPlayer.Type("m_FindInput OnSelect true");
 			TestPlayer.Type("m_FindInput OnInput Tester2\\n");
@@ -92,7 +94,7 @@ public class SocialJobTests
 			Assert.Equal(0, second.Receive<SC_SetNickName>().result);
 			TestPlayer.Type("m_FriendInviteRadioBtn OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("m_InviteCountLabel") != null);
-			Assert.Equal("Friend invitation success 1", Label("m_InviteCountLabel"));
+			Assert.Equal(string.Format(Text("friend_invitation_success"), 1), Label("m_InviteCountLabel"));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
@@ -145,7 +147,7 @@ public class SocialJobTests
 			TestPlayer.Type("m_ReadMailTab OnClickReceiveAllBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
 			Assert.Equal(stone + 10, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
-			Assert.Equal("Mail all get complete", Label("MsgBoxNotice/m_DescLabel"));
+			Assert.Equal(Text("ui_mail_all_get_complete"), Label("MsgBoxNotice/m_DescLabel"));
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 
 			// The letter deleted from its box; then the rest, all done with, at once.
@@ -157,7 +159,7 @@ public class SocialJobTests
 			TestPlayer.Type("m_ReadMailTab OnClickDeleteAllBtn");
 			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("MailListItem") == null);
-			Assert.Equal("Mail all delete complete", Label("MsgBoxNotice/m_DescLabel"));
+			Assert.Equal(Text("ui_mail_all_delete_complete"), Label("MsgBoxNotice/m_DescLabel"));
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 
 			// Writing to the friend: an empty mail is the game's own box; then the words go to the second account.
@@ -165,13 +167,13 @@ public class SocialJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("WRITE_MAIL") != null);
 			TestPlayer.Type("MenuFriendListItem OnClickWriteMailSelectBtn");
 			TestPlayer.Type("MsgBoxWriteMail OnClick1stBtn");
-			Assert.Equal("Mail send fail", Label("MsgBoxNotice/m_DescLabel"));
+			Assert.Equal(Text("ui_mail_send_fail"), Label("MsgBoxNotice/m_DescLabel"));
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 			TestPlayer.Type("m_Input OnSelect true");
 			TestPlayer.Type("m_Input OnInput Good game\\n");
 			TestPlayer.Type("MsgBoxWriteMail OnClick1stBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
-			Assert.Equal("Mail send complete", Label("MsgBoxNotice/m_DescLabel"));
+			Assert.Equal(Text("ui_mail_send_complete"), Label("MsgBoxNotice/m_DescLabel"));
 			Assert.Equal(1, second.Receive<SC_MailCount>().count);
 			second.Send(new CS_MailLoad());
 			second.Receive<SC_MailLoad>(out byte[] load);
@@ -189,10 +191,17 @@ public class SocialJobTests
 		return talk;
 	}
 
+	/// <summary>The next line the chat link hears with those words (its own and others' lines come back to it too).</summary>
+	static C2C_Talk Heard(TestClient chat, string words)
+	{
+		for (C2C_Talk talk; ; )
+			if (Util.GetStringTrimNull((talk = chat.Receive<C2C_Talk>()).chat) == words) return talk;
+	}
+
 	static string[] ChatLines() { return UnityPlayer.Find("ChatPopup").GetComponentsInChildren<ChatListItem>().Select(item => item.m_ChatMsg.text).ToArray(); }
 
 	[Fact]
-	public void ChatWorldLinesBetweenAccountsAndChannels()
+	public void ChatWorldAndClubLinesBetweenAccounts()
 	{
 		Debugging();
 		using (TestPlayer.StartToMain())
@@ -208,15 +217,14 @@ public class SocialJobTests
 			// A line typed on the player's chat reaches the second account; the second account's line shows here.
 			TestPlayer.Type("m_Write OnSelect true");
 			TestPlayer.Type("m_Write OnInput Hello pitch\\n");
-			C2C_Talk heard = secondChat.Receive<C2C_Talk>();
-			Assert.Equal(new[] { "Tester", "Hello pitch" }, new[] { Util.GetStringTrimNull(heard.nickname), Util.GetStringTrimNull(heard.chat) });
+			Assert.Equal("Tester", Util.GetStringTrimNull(Heard(secondChat, "Hello pitch").nickname));
 			secondChat.Send(Talk("Tester2", "Hi from the second"));
 			TestPlayer.Until(() => ChatLines().Any(line => line.Contains("Tester2") && line.Contains("Hi from the second")));
 			Assert.Contains(ChatLines(), line => line.Contains("Tester") && line.Contains("Hello pitch"));
 
 			// Another channel: the second account's lines no longer reach the player until it comes there too.
 			TestPlayer.Type("ChatPopup OnSubmitChNum 2");
-			TestPlayer.Until(() => ChatLines().Any(line => line.Contains("Ch chat channel enter 2")));
+			TestPlayer.Until(() => ChatLines().Any(line => line.Contains(string.Format(Text("ch_chat_channel_enter"), 2))));
 			secondChat.Send(Talk("Tester2", "Still in one"));
 			secondChat.Send(new CS_Channel_Join { channel = 2 });
 			Assert.Equal(0, secondChat.Receive<SC_Channel_Join>().result);
@@ -226,8 +234,39 @@ public class SocialJobTests
 
 			// The club channel without a club: the game's own box.
 			TestPlayer.Type("m_ChatClubChk OnClick");
-			Assert.Equal("Club chat enter fail", Label("MsgBoxNotice/m_DescLabel"));
+			Assert.Equal(Text("ui_club_chat_enter_fail"), Label("MsgBoxNotice/m_DescLabel"));
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("ChatPopup AppBackButtonClick");
+
+			// A club the player makes (open to join), joined by the second account: the club channel between them.
+			TestPlayer.Type("MenuMain ClubBtnClick");
+			TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
+			TestPlayer.Type("Mark1 OnClickSelectable");
+			TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
+			TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
+			TestPlayer.Type("m_ClubName#1 OnSelect true");
+			TestPlayer.Type("m_ClubName#1 OnInput BlueStars\\n");
+			TestPlayer.Type("m_ClubIntro OnSelect true");
+			TestPlayer.Type("m_ClubIntro OnInput Open to all\\n");
+			TestPlayer.Until(() => UnityPlayer.Find("m_JoinInvite").GetComponent<UICheckbox>().isStarted);
+			TestPlayer.Type("ClubCreate_Name OnClickNext");
+			TestPlayer.Type("ClubCreate_Name OnClickYesBtn");
+			TestPlayer.Type("ClubCreate_Complete OnClickNext");
+			TestPlayer.Until(() => Singleton<ClubManager>.Instance.IsMyClubExist);
+			second.Send(new CS_Club_Join { club_sid = Singleton<ClubManager>.Instance.MyClub.Club.club_sid });
+			Assert.Equal(0, second.Receive<SC_Club_Join>().result);
+			secondChat.Send(new CS_Talk_Switch { type = 1, on = 1 });
+			secondChat.Receive<SC_Talk_Switch>();
+			TestPlayer.Type("MenuMain ChatBtnClick");
+			TestPlayer.Type("m_ChatClubChk OnClick");
+			TestPlayer.Until(() => ChatLines().Any(line => line.Contains(Text("ui_club_chat_enter_success"))));
+			TestPlayer.Type("m_Write OnSelect true");
+			TestPlayer.Type("m_Write OnInput For the club\\n");
+			Assert.Equal((byte)Message.TALK_TYPE.CLUB, Heard(secondChat, "For the club").type);
+			C2C_Talk club = Talk("Tester2", "Club practice at nine");
+			club.type = (byte)Message.TALK_TYPE.CLUB;
+			secondChat.Send(club);
+			TestPlayer.Until(() => ChatLines().Any(line => line.Contains(string.Format(Text("ch_chat_writer_club"), "Tester2")) && line.Contains("Club practice at nine")));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}

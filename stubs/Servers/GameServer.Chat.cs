@@ -93,13 +93,5 @@ namespace Servers
 					Send(to.Link, MSG_COMMAND.C2C_TALK, new C2C_Talk { type = req.type, nickname = link.User.Account.strNickName, chat = req.chat });
 			}
 		}
-
-		/// <summary>The account joined or left a club (User.Club changed): its chat links hear it, and open or close
-		/// the club's channel.</summary>
-		void ClubChanged(User user)
-		{
-			foreach (ChatMember member in m_World.ChatMembers().Where(m => m.Link.User == user))
-				Send(member.Link, MSG_COMMAND.SC_CHANGE_CLUBINFO, new SC_Change_ClubInfo { account_sid = user.Handle, club_sid = user.Club != null ? user.Club.Sid : 0 });
-		}
 	}
 }
