@@ -37,7 +37,7 @@ public static partial class UnityPlayer
 	static IEnumerable<string> CardsPopup(string tab)
 	{
 		string path = tab + "/m_CardManagePopupUI";
-		return new[] { "!" + path + ": CardManagePopupUI m_CardListUI=@m_CardManageMain/m_CardListUI", path + "/m_BgObj: TweenAlpha", path + "/m_BoxObj: TweenPosition" }
+		return new[] { "!" + path + ": CardManagePopupUI m_CardListUI=@m_CardManageMain/m_CardListUI", path + "/m_BgObj: TweenAlpha", path + "/m_BoxObj: TweenPosition", path + "/m_NoticeSpecializePointObj/Label: UILabel" }
 			.Concat(CardsSlot(path + "/m_CardContent"));
 	}
 
@@ -49,6 +49,25 @@ public static partial class UnityPlayer
 			"/m_Reward/Card: ShowEffectCard", "/m_Reward/Stone: ShowEffectStone", "/m_StarSpread: ParticleSystem", "/m_RarityTextParent: TweenScale TweenPosition" }
 			.Select(line => path + line);
 	}
+
+	// The card info popup of the main scene's boxes: tabs (stats, skills, spirit stones, story), the card,
+	// lock, evolution, skills and specialize, spirit stone slots, skins.
+	const string CardsInfo = "MsgBoxManager/CardInfoPopup";
+	static readonly string[] CardsInfoLayout = new[] {
+		"/Weather/Icon: UISprite", ": CardInfoPopup m_WeatherIcon=@CardInfoPopup/Weather/Icon UIPanel", "/m_PlayVoiceBtn: BoxCollider", "/m_PlayVoiceBtn/tweenTarget: UISprite", "/m_FullSizeCard: TweenTransform TweenPosition", "/m_FullSizeCard/m_RarityStarObj: UIGrid",
+		"/m_PositionPointsObj/{FW0,FW1,FW2,MF0,MF1,MF2,DF0,DF1,DF2,GK0}/Point: UISprite", "/m_PositionPointsObj/{FW0,FW1,FW2,MF0,MF1,MF2,DF0,DF1,DF2,GK0}/Label: UILabel",
+		"/m_FullScreenCardBack{Normal,Evolution}RadioBtn: UICheckbox startsChecked=false BoxCollider", "/m_FullScreenCardBack{Normal,Evolution}RadioBtn/Label: UILabel",
+		"/m_{Stats,Skill,SpiritStone,Story}RadioBtn: UICheckbox startsChecked=false radioButtonRoot=@CardInfoPopup/m_RadioBtnsRootObj", "/m_StatsRadioBtn: UICheckbox startsChecked=true",
+		"!/m_SpecialCharInfoPopupObj: TweenPosition TweenAlpha BoxCollider", "/m_SpecialCharInfoPopupObj/Content/{CharType,Special}/Icon: UISprite",
+		"/m_SpecialCharInfoPopupObj/Content/{CharType,Special}/TitleLabel: UILabel", "/m_SpecialCharInfoPopupObj/Content/CharType/DescLabel: UILabel",
+		"/m_SpecialCharInfoPopupObj/Content/Special/DescLabel{0,1,2}: UILabel", "/m_SpecialCharBtnObj/Background: UISprite",
+		"/m_StatsContentObj/CharForumBtn: UIButton", "/m_EvolutionBtn/tweenTarget: TweenAlpha", "/m_FavoriteBtnObj/Icon: UISprite", "/TitleLabel: UILabel",
+		"/ParentTeamAffection/LabelEffect: UILabel", "/ParentTeamAffection/Heart/Enable{0,1,2,3,4}: UISprite",
+		"/m_{Attack,Steal,Pass,ActionSpeed,CriticalChance,CriticalDamage,Defence,HitPoint,Reflexes,Recovery,CounterResist,CriticalResist,DecDamage,Penetration}Label: TweenAlpha",
+		"/m_EvolutionObjTrans/Material#4: CardListUIContentCopy>m_MatContents", "/m_EvolutionObjTrans/Material{0,1,2,3}/m_TextLabel: UILabel TweenAlpha",
+		"!/{m_EvolutionPopup,m_SpecializePopup,m_StatInfoPopupObj,m_PrismSlotInfoPopupObj,m_SpiritStoneInfoPopupObj,m_CloverInfoPopupObj,m_CharChainPopup,m_SpiritEnchantPopup,m_SpiritManageMain,m_MsgBoxNotice,m_MsgBoxYN}",
+	}.Select(line => (line.StartsWith("!") ? "!" + CardsInfo + line.Substring(1) : CardsInfo + line))
+	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsInfo + "/m_EvolutionObjTrans/Material" + i))).ToArray();
 
 	const string CardsManage = "SubScene_CardManage/m_CardManageMain";
 	const string CardsList = CardsManage + "/m_CardListUI";

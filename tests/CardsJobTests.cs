@@ -10,6 +10,13 @@ public class CardsJobTests
 {
 	static string Text(string name) { GameObject shown = UnityPlayer.Find(name); return shown == null ? null : shown.GetComponent<UILabel>().text; }
 
+	// The enchant's reply has come and its show is over (the level-up, the cover): the base shows its level.
+	static void Enchanted(int cards, string level)
+	{
+		TestPlayer.Until(() => Inventory.Instance.Cards.Count == cards && UnityPlayer.Find("m_ScreenCoverBtnMsg") == null && UnityPlayer.Find("m_CardLvUpEffect") == null
+			&& Text("m_TextLabel#1") == level, 30f);
+	}
+
 	static void Open(string button)
 	{
 		TestPlayer.Type("MenuMain CardManageBtnClick");
@@ -36,7 +43,7 @@ public class CardsJobTests
 			TestPlayer.Type("m_FormationTap OnRightArrowClick");
 			TestPlayer.Type("Card0 OnClick");
 			TestPlayer.Type("FW0#2 OnClick");
-			TestPlayer.Type("Card1 OnClick");
+			TestPlayer.Type("Card3 OnClick");
 			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
 			TestPlayer.Type("m_FormationTap OnClickChooseAceBtn");
 			TestPlayer.Type("GK0#2 OnClick");
@@ -58,7 +65,7 @@ public class CardsJobTests
 	}
 
 	[Fact]
-	public void EnchantFeedsReserveCardsToTwoTeamCards()
+	public void EnchantFeedsTwoTeamCardsTheirTwins()
 	{
 		using (LoopbackServers servers = TestPlayer.StartToMain())
 		{
@@ -67,35 +74,43 @@ public class CardsJobTests
 			long gold = user.Account.iGold;
 			Open("EnchantBtnClick");
 
-			// The first team card (1001, fire) takes a reserve keeper (2001, wind): (base exp 100 + level 1
-			// * 10) * level 1 = 110 exp, which passes level 1 of a value 3 card; 100 gold for a level 1 base.
+			// The first team card (1001) takes its twin from the reserve (third page): (base exp 100 + level
+			// 1 * 10) * level 1 * 1.5 for the same element = 165 exp, past level 1 of a value 3 card; the
+			// twin breaks its limit once; 100 gold for a level 1 base.
 			TestPlayer.Type("Card9 OnClick");
 			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
 			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			TestPlayer.Until(() => Text("m_TextLabel#1") == "Lv 2", 30f);
-			BasicCard first = user.Cards.Single(c => c.iId == 1001);
-			Assert.Equal(110, first.iExp);
-			Assert.Equal(2, first.iLv);
+			Enchanted(35, "Lv 2");
+			BasicCard first = user.Cards.Single(c => c.iHandle == 1);
+			Assert.Equal(165, first.iExp);
+			Assert.Equal(2, first.iSkillLv);
+			InvenCard shown = Inventory.Instance.GetCard(1);
+			Assert.Equal(1, shown.LimitBreakCnt);
+			Assert.Equal("Next " + (NumValCalculator.CalcReqExp(2, shown.CharInfo, 0) - 165), Text("m_ReqExpLabel"));
 			Assert.Equal(gold - 100, PlayerAssetManager.Instance.Gold);
-			Assert.Null(Inventory.Instance.GetCard(15));
+			Assert.Null(Inventory.Instance.GetCard(12));
 
-			// The second: a value 5 card as material is asked about first (the game's box), and taken out.
+			// The second (1004): a value 4 card as material is asked about first (the game's box) and taken
+			// out again; its own twin (second page) goes in instead.
 			TestPlayer.Type("m_BaseContent OnClick");
 			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
-			TestPlayer.Type("Card6 OnClick");
+			TestPlayer.Type("Card3 OnClick");
 			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
-			TestPlayer.Type("Card11 OnClick");
+			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
 			Assert.Equal("ui_guide_upg_2_error", Text("m_DescLabel"));
 			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
 			TestPlayer.Type("Material0 OnClick");
-			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("Card4 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			TestPlayer.Until(() => user.Cards.Count == 14);
-			Assert.Equal(110, user.Cards.Single(c => c.iId == 1002).iExp);
-			Assert.Equal(new long[] { 11, 12, 13, 14 }, user.Cards.Where(c => c.iHandle > 10).Select(c => c.iHandle));
-			TestPlayer.Until(() => Inventory.Instance.GetCard(2).Exp == 110 && PlayerAssetManager.Instance.Gold == gold - 200);
+			Enchanted(34, "Lv 2");
+			Assert.Equal(165, user.Cards.Single(c => c.iHandle == 4).iExp);
+			Assert.Equal(34, user.Cards.Count);
+			Assert.Equal(gold - 200, user.Account.iGold);
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}
@@ -110,26 +125,28 @@ public class CardsJobTests
 			long gold = user.Account.iGold;
 			Open("SellBtnClick");
 
-			// Both reserve keepers (2001), then a value 4 card from the next page: the game asks about it
-			// (its own box), it is taken out again, and the two are sold for their shipped price and GP.
+			// Both reserve keepers (2001, second page), then a value 4 card (1005, first page): the game asks
+			// about it (its own box), it is taken out again, and the two are sold for their shipped price
+			// and GP.
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
 			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("Card11 OnClick");
-			TestPlayer.Type("m_CardListUI OnClickNextBtn");
-			TestPlayer.Type("Card2 OnClick");
+			TestPlayer.Type("m_CardListUI OnClickPrevBtn");
+			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_SellTap OnClickSellBtn");
 			Assert.Equal("ui_guide_sell_error", Text("m_DescLabel"));
 			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
-			Assert.Equal(16, user.Cards.Count);
-			TestPlayer.Type("Card2 OnClick");
+			Assert.Equal(36, user.Cards.Count);
+			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_SellTap OnClickSellBtn");
 			TestPlayer.Until(() => Text("m_GoldLabel") == "+200 Gold");
 			Assert.Equal("+20 GP", Text("m_GpLabel"));
 			Assert.Equal(gold + 200, user.Account.iGold);
 			Assert.Equal(gold + 200, PlayerAssetManager.Instance.Gold);
 			Assert.DoesNotContain(user.Cards, c => c.iId == 2001);
-			Assert.Null(Inventory.Instance.GetCard(15));
-			Assert.Null(Inventory.Instance.GetCard(16));
-			Assert.Equal("14[BFB6AB]/100[-]", Text("m_CardCntLabel"));
+			Assert.Null(Inventory.Instance.GetCard(35));
+			Assert.Null(Inventory.Instance.GetCard(36));
+			Assert.Equal("34[BFB6AB]/100[-]", Text("m_CardCntLabel"));
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}

@@ -9,11 +9,11 @@ namespace Servers
 {
 	public partial class GameServer
 	{
-		// What a new account holds besides its team: a reserve of two cards of each shipped character the
-		// team doesn't use (materials to enchant, evolve or sell).
+		// What a new account holds besides its team: a reserve of two cards of each shipped character
+		// (materials to enchant, evolve or sell; a team card's twin breaks its limit).
 		void CardsNewAccount(User user)
 		{
-			foreach (Character ch in CardsCharacters().Where(c => !user.Cards.Any(card => card.iId == c.Ch_ID)).ToList())
+			foreach (Character ch in CardsCharacters())
 				for (int i = 0; i < 2; i++)
 					user.Cards.Add(CardsNew(user, ch.Ch_ID));
 		}
