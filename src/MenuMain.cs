@@ -108,8 +108,20 @@ public class MenuMain : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
+		// Back from a PvP match: the BATTLE page, and the PvP screen again (arena or league, as left).
+		bool backFromPvp = Singleton<MatchManager>.Instance.IsDirectBattlePageByLeague();
+		if (backFromPvp)
+		{
+			CurPage = eMAINPAGE.BATTLE;
+			background.GetComponent<MainBackground>().page = (int)CurPage;
+		}
 		movePage(CurPage, null, false, null);
 		SetClubEmblem();
+		if (backFromPvp)
+		{
+			gameContents.GetComponent<MenuContents>().setClose();
+			Singleton<PVPManager>.Instance.SendPVPInfoMsg(gameList.transform.Find(eCONTENT.PVP.ToString()).GetComponent<GameList>());
+		}
 
 		TutorialManager tutorial = SingletonBehaviour<TutorialManager>.Instance;
 		if (tutorial.IsProgressTutorial(eTutorialType.NORMAL))
