@@ -241,7 +241,7 @@ namespace Servers
 					{
 						member.Account.iGold += Raid().match_gold;
 						foreach (Link l in m_World.LinksOf(member))
-							SendMoney(l);
+							SendGoldAndCrystals(l);
 					}
 				}
 			}

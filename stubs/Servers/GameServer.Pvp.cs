@@ -237,7 +237,7 @@ namespace Servers
 				PvpRewardLink row = Table<PvpRewardLink>("PvpRewardLinks")[after];
 				user.Account.iStone += row.Pr_Promote_Cry;
 				Send(link, MSG_COMMAND.SC_GALAXY_PROMOTE_REWARD, new SC_GalaxyPromoteReward { prev_league_index = before, cur_league_index = after, earn_crystal = row.Pr_Promote_Cry });
-				SendMoney(link);
+				SendGoldAndCrystals(link);
 			}
 			if (league.Ended)
 			{
@@ -274,7 +274,7 @@ namespace Servers
 			user.League.Reward = null;
 			if (req.type == 0) user.Account.iGP += reward[0]; else user.Account.iGold += reward[1];
 			Send(link, MSG_COMMAND.SC_GALAXY_EARN_MATCH_REWARD, new SC_GalaxyEarnMatchReward { type = req.type, amount = reward[req.type] });
-			if (req.type == 0) Send(link, MSG_COMMAND.SC_UPDATE_GP, new SC_UpdateGP { GP = user.Account.iGP }); else SendMoney(link);
+			if (req.type == 0) Send(link, MSG_COMMAND.SC_UPDATE_GP, new SC_UpdateGP { GP = user.Account.iGP }); else SendGoldAndCrystals(link);
 		}
 
 		// A new league once this one is over (the reset waits for nothing: remain_reset_time 0, free).
@@ -348,7 +348,7 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_UPDATE_GLOBE, new SC_UpdateGlobe { globe = link.User.Account.iGlobe, remain_next_refill_time = link.User.Account.globe_remain_next_refill_time });
 		}
 
-		void SendMoney(Link link)
+		void SendGoldAndCrystals(Link link)
 		{
 			Send(link, MSG_COMMAND.SC_UPDATE_MONEY, new SC_UpdateMoney { gold = link.User.Account.iGold, stone = link.User.Account.iStone });
 		}
@@ -365,7 +365,7 @@ namespace Servers
 				u.Account.iStone -= PVPLeagueManager.c_nRechargeGlobeCrystal;
 				u.Account.iGlobe = PlayerAssetManager.c_nMaxGlobe;
 				RefillGlobes(u);
-				SendMoney(link);
+				SendGoldAndCrystals(link);
 				SendGlobe(link);
 			}
 			Send(link, MSG_COMMAND.SC_SHOP_GLOBE, new SC_ShopGlobe { result = result });
@@ -455,7 +455,7 @@ namespace Servers
 					reply.earn_gp = PVPArenaManager.c_nWinGP + (bonus == null ? 0 : bonus.AB_Bonus_GP);
 					user.Account.iGold += reply.earn_gold;
 					user.Account.iGP += reply.earn_gp;
-					SendMoney(link);
+					SendGoldAndCrystals(link);
 					Send(link, MSG_COMMAND.SC_UPDATE_GP, new SC_UpdateGP { GP = user.Account.iGP });
 				}
 			}
