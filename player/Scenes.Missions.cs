@@ -29,6 +29,20 @@ public static partial class UnityPlayer
 		"MsgBoxManager/MsgBoxReward/m_Grid/Reward#3/m_ContentObj/CASH: CRYRewardBehaviour",
 		"MsgBoxManager/MsgBoxReward/m_Grid/Reward#3/m_ContentObj/FP: FPRewardBehaviour",
 		"MsgBoxManager/MsgBoxReward/m_Grid/Reward#3/m_ContentObj/GP: GPRewardBehaviour",
+		// The login's notices: the return event's fourteen days, the new player's gifts and the ranks'
+		// rewards (each showing the child named after its reward's kind); the buffs running (a child for
+		// each kind of buff), their box; the notices' banner.
+		"MenuMain/m_QuietDailyEventPopup/arQuietDailyEventItems#14: QuietDailyEventItem",
+		"MenuMain/m_QuietDailyEventPopup/arQuietDailyEventItems#14/SprType: UIAtlas>mAtlas",
+		"MenuMain/m_QuietDailyEventPopup/m_ParentBottom: TweenPosition",
+		"MenuMain/m_NewuserRewardNoticePopup/Item#4: NewuserRewardNoticeItem +m_NoticeItems",
+		"MenuMain/m_RankupRewardNoticePopup/Item#4: RankupRewardNoticeItem +m_NoticeItems",
+		"MenuMain/{m_NewuserRewardNoticePopup,m_RankupRewardNoticePopup}/Item#4/m_TypeParent/{GOLD,CASH,GP,BUFFEXP,BUFFGOLD}",
+		"MenuMain/BuffItemListObject: CMainBuffItemList",
+		"MenuMain/BuffItemListObject/arBuffItem#4: MainBuffItem",
+		"MenuMain/BuffItemListObject/arBuffItem#4/ParentType/{1,2}",
+		"MsgBoxManager/MsgBoxBuffPopup/ParentTopType/{1,2}",
+		"MenuMain/eventBanner/LabelNotice: TweenAlpha",
 		// The options: the popup hides itself when it has moved away; its switches (ItemList0..6), the
 		// languages and the servers each a radio group of checkboxes whose clicks tell the popup; the
 		// chat's broken-link notice that a return to the login resets.

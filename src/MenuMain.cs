@@ -110,6 +110,8 @@ public class MenuMain : MonoBehaviour
 	{
 		movePage(CurPage, null, false, null);
 		SetClubEmblem();
+		// The buffs running (they may have come before this scene).
+		SingletonBehaviour<PlayerAssetManager>.Instance.UpdateBuffItem();
 
 		TutorialManager tutorial = SingletonBehaviour<TutorialManager>.Instance;
 		if (tutorial.IsProgressTutorial(eTutorialType.NORMAL))
@@ -178,6 +180,11 @@ public class MenuMain : MonoBehaviour
 		case eMAINPAGE.MAIN:
 			centerMenus.GetComponent<MainMenus>().setUp();
 			SetMainHeroinSprite();
+			// The servers' notices, asked for again at most once a minute.
+			bool bCompleteCoolTm = SingletonBehaviour<NetworkManager>.Instance.IsTmReqMainPageMsgs();
+			NoticeBubble.RefreshNoticeList(bCompleteCoolTm);
+			if (bCompleteCoolTm)
+				SingletonBehaviour<NetworkManager>.Instance.ResetTmReqMainPageMsgs();
 			SingletonBehaviour<TutorialManager>.Instance.ExecuteTrigger();
 			break;
 		case eMAINPAGE.MANAGE:

@@ -508,6 +508,8 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 
     void OnRecv_SC_QuietReward(SC_QuietReward msg)
     {
+        // The return event's day (0: none), which the quiet daily popup shows.
+        SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.QuietDailyLogin = msg.turn;
     }
 
     void OnRecv_SC_Hope_Start(SC_Hope_Start msg)

@@ -136,4 +136,58 @@ public class MissionsJobTests
 		TestPlayer.Until(() => MenuMain.instance != null);
 		PlayerLoop.RunSeconds(1f, true);
 	}
+
+	[Fact]
+	public void DailyReturnNewUserAndRankRewardsBuffsAndNotices()
+	{
+		using (Servers.LoopbackServers servers = TestPlayer.StartToMain(new Servers.Settings { DataDir = TestPlayer.Data, NickName = "Tester", Notice = "Welcome to the new season\\.Double gold all week" }))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+
+			// The first day: the calendar's first day (100 gold), the welcome gift (an EXP boost for a day)
+			// and rank 1's reward (a gold boost for two), each buff with its time; the servers' notices.
+			Assert.Equal("Day 1 of the calendar: today's reward is yours", Text("LabelInfo"));
+			Assert.Equal("100 gold", MenuMain.instance.m_DailyEventPopup.m_ParentList.Find("DailyEventItem0").GetComponent<DailyEventItem>().LabelValue.text);
+			Assert.StartsWith("23:59:", Text("LabelDay#1"));
+			Assert.Equal(new[] { "x2", "1 days" }, new[] { Text("LabelDouble#1"), Text("LabelDay#2") });
+			TestPlayer.Until(() => MenuMain.instance.NoticeBubble.m_Label.text == "Welcome to the new season");
+			Assert.Equal(new[] { "Welcome to the new season", "Double gold all week" }, SingletonBehaviour<PlayerAssetManager>.Instance.EventBannerNoticeList);
+			TestPlayer.Type("m_DailyEventPopup CloseBtnClick");
+			Assert.Equal("Gold boost x2", Text("m_EtcSubDesc#1"));
+			TestPlayer.Type("m_RankupRewardNoticePopup CloseBtnClick");
+			Assert.Equal("EXP boost", Text("m_EtcSubDesc#1"));
+			TestPlayer.Type("m_NewuserRewardNoticePopup CloseBtnClick");
+			TestPlayer.Type("arBuffItem0 BuffItemClick");
+			Assert.Equal(new[] { "EXP x2", "1 days" }, new[] { MsgBoxManager.Instance.MsgBoxBuffPopup.LabelDouble.text, MsgBoxManager.Instance.MsgBoxBuffPopup.LabelTopDay.text });
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+
+			// Back after two weeks away: the return event's first day (200 gold) instead of the calendar.
+			Servers.User account = servers.World.Users.Single();
+			account.LastLoginDay = System.DateTime.Today.AddDays(-14);
+			long gold = account.Account.iGold;
+			Relaunch();
+			TestPlayer.Until(() => Shown("m_QuietDailyEventPopup"));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+			Assert.Equal("Day 1 back: today's reward is yours", MenuMain.instance.m_QuietDailyEventPopup.LabelBottomInfo.text);
+			Assert.Equal("200 gold", MenuMain.instance.m_QuietDailyEventPopup.arQuietDailyEventItems[0].LabelValue.text);
+			Assert.False(Shown("m_DailyEventPopup"));
+			Assert.Equal(gold + 200, SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
+			TestPlayer.Type("m_QuietDailyEventPopup CloseBtnClick");
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	// The player starts the game again on the same device: the patch scene, the login's guest button.
+	static void Relaunch()
+	{
+		TestGame.Reset();
+		PlayerLoop.SceneLoader = UnityPlayer.LoadScene;
+		Application.LoadLevel("patch");
+		TestPlayer.Type("LoginManager OnClickGuest", 60f);
+		NetworkManager net = SingletonBehaviour<NetworkManager>.Instance;
+		TestPlayer.Until(() => net.IsFormalLogined && net.GetWaitResponseMsgListCount() == 0);
+		TestPlayer.Type("LoginManager OnClickScreen");
+		TestPlayer.Until(() => MenuMain.instance != null);
+		PlayerLoop.RunSeconds(2f, true);
+	}
 }

@@ -49,8 +49,8 @@ namespace Servers
 	public partial class GameServer
 	{
 		// A new account: characters 1001-1010 of the shipped tables, a full team in formation order (FW, MF,
-		// DF, GK), and 1011; rank 1 of the shipped Ranks table (or the level setting's row); tutorial done
-		// (TutorialManager.c_nCompleteStep); the first normal chapter's first match open, the next two
+		// DF, GK), and 1011; rank 1 of the shipped Ranks table (or the level setting's row); the tutorial at
+		// the tutorial setting's step (done: TutorialManager.c_nCompleteStep); the first normal chapter's first match open, the next two
 		// locked. The first account takes the nickname setting, the others that name with their handle (""
 		// leaves it to the game to ask).
 		User NewUser(string id)
@@ -65,7 +65,7 @@ namespace Servers
 				iStone = m_Settings.Crystals, iGold = 10000,
 				iHomeLv = 1, iHomeMaxExp = 100,
 				iMaxInven = 100, iMaxItemInven = 100, iCost = 105, iMaxFriend = 21,
-				iTutorial = (ushort)TutorialManager.c_nCompleteStep,
+				iTutorial = (ushort)m_Settings.TutorialStep,
 				// No PvP globes yet, the first refilling (GameServer.Pvp.cs).
 				globe_remain_next_refill_time = PlayerAssetManager.c_nGlobeRefillTime
 			};
@@ -136,6 +136,7 @@ namespace Servers
 			SendChainMissions(link);
 			SendServerDate(link);
 			SendDailyEvent(link);
+			SendEvents(link);
 		}
 
 		// The daily login calendar (list A): a new day logged in is its next day; the event day ends at midnight.
@@ -143,11 +144,7 @@ namespace Servers
 		{
 			User user = link.User;
 			if (user.LastLoginDay != DateTime.Today)
-			{
-				user.LastLoginDay = DateTime.Today;
-				user.DailyTurn++;
-				DailyEventReward(link);
-			}
+				NewLoginDay(link);
 			Send(link, MSG_COMMAND.SC_PREPARE_DAILY_EVENT, new SC_PrepareDailyEvent
 			{
 				using_resource = 0, turn = user.DailyTurn,

@@ -1,8 +1,10 @@
-// The servers' stand-in's missions and rewards (see GameServer.cs): the sponsors' missions (the daily
-// sponsor, the shipped SMissions table's first row, its missions new each day; the season sponsor the
-// player picks, for the calendar month), the chain missions (the shipped CMissions table: those that
+// The servers' stand-in's missions, rewards and events (see GameServer.cs): the sponsors' missions (the
+// daily sponsor, the shipped SMissions table's first row, its missions new each day; the season sponsor
+// the player picks, for the calendar month), the chain missions (the shipped CMissions table: those that
 // open with nothing before them, then each one opened by the one whose reward was taken), their
-// progress as the requests report what the player did, and their rewards from the same tables.
+// progress as the requests report what the player did, and their rewards from the same tables; the
+// login's events (the daily calendar, the return event, the welcome gift and the ranks' rewards, the
+// buffs) and the main page's notices (the notice setting).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +17,9 @@ namespace Servers
 		public BasicSponsorMission DailySponsor, SeasonSponsor;
 		public DateTime MissionDay;
 		public readonly List<BasicChainMission> ChainMissions = new List<BasicChainMission>();
+		/// <summary>The return event's day (0: none); the buffs held, by buff id, till when.</summary>
+		public int QuietTurn;
+		public readonly Dictionary<int, DateTime> Buffs = new Dictionary<int, DateTime>();
 	}
 
 	public partial class GameServer
@@ -165,12 +170,89 @@ namespace Servers
 			}
 		}
 
-		// A new day of the daily login calendar (list A, the one SC_PrepareDailyEvent names): that day's row.
-		void DailyEventReward(Link link)
+		// A new day logged in. The first: the welcome gift of the day (the shipped WelcomeGiftDBs row) and the
+		// rewards of the ranks reached (NewUsers). After as long away as the return event lasts (the shipped
+		// ReturnUsers table, a row a day), the return event: its day's reward while it runs; else the daily
+		// calendar's next day (list A, the one SC_PrepareDailyEvent names).
+		void NewLoginDay(Link link)
 		{
-			DailyeventA day = Table<DailyeventA>("DailyeventAs").Find(d => d.Index == link.User.DailyTurn);
+			User user = link.User;
+			List<ReturnUser> returnDays = Table<ReturnUser>("ReturnUsers");
+			bool first = user.LastLoginDay == default(DateTime);
+			if (!first && (DateTime.Today - user.LastLoginDay).TotalDays >= returnDays.Count)
+				user.QuietTurn = 1;
+			else if (user.QuietTurn > 0)
+				user.QuietTurn = user.QuietTurn < returnDays.Count ? user.QuietTurn + 1 : 0;
+			user.LastLoginDay = DateTime.Today;
+			if (first)
+			{
+				WelcomeGift welcome = Table<WelcomeGiftDB>("WelcomeGiftDBs").Select(w => new WelcomeGift(w)).FirstOrDefault(w => w.Start <= DateTime.Today && DateTime.Today < w.End);
+				if (welcome != null)
+					foreach (int[] reward in welcome.Rewards)
+						GrantRankReward(link, (eRankupRewardType)reward[0], reward[1], reward[2]);
+				foreach (NewUser rank in Table<NewUser>("NewUsers").Where(r => r.new_rank_value <= user.Account.iHomeLv))
+					foreach (int[] reward in new[] { new[] { rank.new_reward_value1, rank.new_reward_id1, rank.new_reward_number1 }, new[] { rank.new_reward_value2, rank.new_reward_id2, rank.new_reward_number2 },
+						new[] { rank.new_reward_value3, rank.new_reward_id3, rank.new_reward_number3 }, new[] { rank.new_reward_value4, rank.new_reward_id4, rank.new_reward_number4 } })
+						GrantRankReward(link, (eRankupRewardType)reward[0], reward[1], reward[2]);
+			}
+			ReturnUser returnDay = returnDays.Find(d => d.Index == user.QuietTurn);
+			if (returnDay != null)
+			{
+				Grant(link, returnDay.Content, returnDay.Value);
+				return;
+			}
+			user.DailyTurn++;
+			DailyeventA day = Table<DailyeventA>("DailyeventAs").Find(d => d.Index == user.DailyTurn);
 			if (day != null)
 				Grant(link, day.Content, day.Value);
+		}
+
+		sealed class WelcomeGift
+		{
+			public readonly DateTime Start, End;
+			public readonly int[][] Rewards;
+			public WelcomeGift(WelcomeGiftDB w)
+			{
+				Start = DateTime.ParseExact(w.new_user_start_day, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+				End = DateTime.ParseExact(w.new_user_end_day, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+				Rewards = new[] {
+					new[] { w.new_user_reward_value1, w.new_user_reward_id1, w.new_user_reward_number1 }, new[] { w.new_user_reward_value2, w.new_user_reward_id2, w.new_user_reward_number2 },
+					new[] { w.new_user_reward_value3, w.new_user_reward_id3, w.new_user_reward_number3 }, new[] { w.new_user_reward_value4, w.new_user_reward_id4, w.new_user_reward_number4 },
+					new[] { w.new_user_reward_value5, w.new_user_reward_id5, w.new_user_reward_number5 }, new[] { w.new_user_reward_value6, w.new_user_reward_id6, w.new_user_reward_number6 } };
+			}
+		}
+
+		// A welcome gift's or a rank's reward (the notices show them the same way: a buff's number is its id).
+		void GrantRankReward(Link link, eRankupRewardType type, int id, int number)
+		{
+			switch (type)
+			{
+			case eRankupRewardType.NONE: break;
+			case eRankupRewardType.STONE: Grant(link, eMissionRewardType.CRY, number); break;
+			case eRankupRewardType.GOLD: Grant(link, eMissionRewardType.GOLD, number); break;
+			case eRankupRewardType.GP: Grant(link, eMissionRewardType.GP, number); break;
+			case eRankupRewardType.BUFF: Grant(link, eMissionRewardType.BUFF, number); break;
+			default: Console.WriteLine("game    reward {0} {1} x{2} not kept", type, id, number); break;
+			}
+		}
+
+		// After the login: the return event's day, the buffs still running.
+		void SendEvents(Link link)
+		{
+			User user = link.User;
+			Send(link, MSG_COMMAND.SC_QUIE_REWARD, new SC_QuietReward { turn = user.QuietTurn });
+			foreach (int id in user.Buffs.Where(b => b.Value <= DateTime.Now).Select(b => b.Key).ToArray())
+				user.Buffs.Remove(id);
+			Send(link, MSG_COMMAND.SC_BUFF_LIST, new SC_BuffList { buff_count = user.Buffs.Count },
+				user.Buffs.Select(b => (object)new BasicBuff { buff_id = b.Key, remain_time = (int)(b.Value - DateTime.Now).TotalSeconds }).ToArray());
+		}
+
+		// The notice setting's notices, no news.
+		[Answers(MSG_COMMAND.CS_DISPLAY)]
+		void Display(Link link, CS_Display req)
+		{
+			byte[] notice = System.Text.Encoding.UTF8.GetBytes(m_Settings.Notice);
+			Send(link, MSG_COMMAND.SC_DISPLAY, new SC_Display { size_notice = notice.Length, size_news = 0, locale_code = req.locale_code }, notice);
 		}
 
 		/// <summary>A reward of a mission, event or notice into the account, with the update the client shows it by;
@@ -198,6 +280,16 @@ namespace Servers
 				link.User.Account = a;
 				Send(link, MSG_COMMAND.SC_UPDATE_GP, new SC_UpdateGP { GP = a.iGP });
 				CountMission(link, eMissionType.GETGP, eCMISSION_TYPE.GETGP, value);
+				break;
+			case eMissionRewardType.BUFF:
+				// The shipped BuffItems row's hours, from now or added to a buff still running.
+				BuffItem buff = Table<BuffItem>("BuffItems").Find(b => b.buff_id == value);
+				bool running = link.User.Buffs.TryGetValue(value, out DateTime end) && end > DateTime.Now;
+				link.User.Buffs[value] = (running ? end : DateTime.Now).AddHours(buff.buff_time);
+				Send(link, MSG_COMMAND.SC_BUFF, new SC_Buff
+				{
+					type = (byte)(running ? 1 : 0), buff = new BasicBuff { buff_id = value, remain_time = (int)(link.User.Buffs[value] - DateTime.Now).TotalSeconds }
+				});
 				break;
 			default:
 				Console.WriteLine("game    reward {0} {1} not kept", type, value);
