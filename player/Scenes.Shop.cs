@@ -26,6 +26,23 @@ public static partial class UnityPlayer
 		"m_Reward/Card/m_RarityStarObj/{0,1,2,3,4,5}/Eff: UISpriteAnimationInstant",
 	};
 
+	// A market slot: the card (its rarity stars by index), what the slot offers in each state (children named
+	// by eTransferMarketSlotState: the price, the slot's opening, the event's count) and its hold (by
+	// eTransferMarketHoldState, with the hold's time left).
+	static readonly string[] MarketSlot = {
+		": MenuFriendListItem +m_PlayerListItems", "m_CardInfoObj/^m_RarityStarObj: UIGrid", "m_CardInfoObj/m_RarityStarObj/{0,1,2,3,4,5}/Bg: UISprite", "m_CardInfoObj/^m_AceEffNameLabel: UILabel TweenAlpha",
+		"m_CardInfoObj/{^m_LvTitleSpr,^m_CurLvLabel,^m_CardNameLabel,^m_AceEffDescLabel,^m_PowLabel,^m_TecLabel,^m_PhyLabel,^m_SpdLabel,^m_CardImgTexture,^m_SprCardBg,^m_CloverObj}",
+		"m_CardInfoObj/m_CloverObj/{^m_CloverLabel,^m_CloverBySkinLabel,^m_CloverFlicker}", "m_StoneInfoObj/^m_StoneItem", "m_PvpObj/^m_PvpIcon",
+		"m_PlayerInfoObj/{^m_CountryIcon,^m_RankLabel,^m_PlayerNameLabel,^m_ClubNameLabel,^m_ClubRanking,^m_SprTeamCapacity,^m_IsFriendLabel,^m_LastPlayTimeLabel}",
+		"m_EtcItemInfo/{^m_EtcDesc,^m_TypeParent,^m_EtcSubDesc}", "m_ClubItemInfo/{^m_ClubItemDesc,^m_ClubItemIcon,^m_ClubSuitItemIcon,^m_ClubSuitParent}",
+		"m_SkinInfoObj/{^m_SkinCardImgTexture,^m_SkinSprCardBg,^m_SkinNameLabel,^m_SkinStatNoticeLabel,^m_SkinCloverNoticeLabel}",
+		"m_AdditionalInfoObj/AVAILABLE/^m_BuyCostLabel: UILabel", "m_AdditionalInfoObj/EMPTY", "m_AdditionalInfoObj/LOCK/^m_OpenCostLabel: UILabel", "m_AdditionalInfoObj/LOCK/^m_OpenSlotBtn: UIButton",
+		"m_AdditionalInfoObj/AVAILABLE_EVENT/{^m_EventBuyCostLabel,^m_EventRemainCntLabel,^m_EventBossPointIcon}", "m_AdditionalInfoObj/EMPTY_EVENT",
+		"m_AdditionalInfoObj/AVAILABLE_EVENT2/{^m_EventMileageBuyCostLabel,^m_EventMileageRemainCntLabel,^m_EventMileageIcon}", "m_AdditionalInfoObj/EMPTY_EVENT2/^m_EventMileageEmptyRemainCntLabel",
+		"m_AdditionalInfoObj/AVAILABLE_CLUB/{^m_ClubBuyCostIcon,^m_ClubBuyCostLabel,^m_ClubRemainCntLabel}", "m_AdditionalInfoObj/EMPTY_CLUB/^m_ClubEmptyRemainCntLabel",
+		"m_HoldInfoObj/{HOLDABLE,EMPTY}", "m_HoldInfoObj/HOLDING/{^m_NormalSliderTimeLabel,^m_NormalSliderTime}",
+	};
+
 	static readonly string[] ShopLayout = new[] {
 		// The shop's sub menu: the categories' slide-in, the list items of the cash, gold and match pages.
 		// The top bar: the money and gauges, and its buttons to the stores, the market and recall.
@@ -44,6 +61,17 @@ public static partial class UnityPlayer
 		"SubScene_Gacha/m_GachaScenePanel/m_MsgBoxFriendCardList/m_ContentSpecialObj: FlashColorEffect m_ColorList=white,gray", "SubScene_Gacha/m_GachaScenePanel/m_MsgBoxFriendCardList/m_ContentSpecialObj/TitleLabel: UILabel",
 		"SubScene_Gacha/m_GachaScenePanel/m_MsgBoxFriendCardList/m_ContentSpecialObj/Chars",
 		"!SubScene_Gacha/m_GachaScenePanel/{m_MsgBoxCardList,m_MsgBoxFriendCardList,m_MsgBoxYNWarnMileage}",
-	}.Concat(new[] { "m_RareTab", "m_ColorTab", "m_FriendTab" }.SelectMany(tab => GachaTab.Select(line => "SubScene_Gacha/m_GachaScenePanel/" + tab + "/" + line)))
+		// The transfer market: its three markets' tabs, the slots, the reloads' count (three icons), the week's info box.
+		"SubScene_TransferMarket/m_TransferMarketPanel: TweenPosition SimpleComeOutBehaviour>m_ComeOutObjList",
+		"SubScene_TransferMarket/m_TransferMarketPanel/{m_NormalScoutRadioBtn,m_EventScoutRadioBtn,m_Event2ScoutRadioBtn}: UICheckbox startsChecked=false radioButtonRoot=@m_TransferMarketPanel",
+		"SubScene_TransferMarket/m_TransferMarketPanel/m_TransferMarketRefresh/Icon#3: UISprite +m_CntIconObjList",
+		"SubScene_TransferMarket/m_TransferMarketPanel/m_TransferMarketRefresh/^m_RefreshBtn: BoxCollider", "SubScene_TransferMarket/m_TransferMarketPanel/m_TransferMarketRefresh/m_RefreshBtn/Label: UILabel",
+		"SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/Weekly#3: +m_TextObjs1", "SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/Manager#3: +m_TextObjs2",
+		"SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/{Weekly,Manager}#3/Label: UILabel",
+		"!SubScene_TransferMarket/m_TransferMarketPanel/{m_MsgBoxScoutInfo,m_StonePopup}",
+	}.Concat(new[] { "m_CardContent1", "m_CardContent2" }.Select(card => "SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/" + card)
+		.SelectMany(card => new[] { card + ": CardListUIContent" }.Concat(CardsSlot(card))))
+	.Concat(MarketSlot.Select(line => "SubScene_TransferMarket/m_TransferMarketPanel/m_DragPanel/Slot#10" + (line[0] == ':' ? line : "/" + line)))
+	.Concat(new[] { "m_RareTab", "m_ColorTab", "m_FriendTab" }.SelectMany(tab => GachaTab.Select(line => "SubScene_Gacha/m_GachaScenePanel/" + tab + "/" + line)))
 	.Concat(ShowEffectParts.Select(line => "SubScene_Gacha/m_GachaScenePanel/m_ShowEffect/" + line)).ToArray();
 }

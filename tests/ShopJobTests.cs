@@ -174,4 +174,88 @@ public class ShopJobTests
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
+
+	/// <summary>The child a market slot shows for its state (eTransferMarketSlotState) and its hold.</summary>
+	static string SlotState(int slot, string part)
+	{
+		Transform t = UnityPlayer.Find("Slot" + slot).GetComponent<MenuFriendListItem>().transform.Find(part);
+		for (int i = 0; i < t.childCount; i++)
+			if (t.GetChild(i).gameObject.activeSelf) return t.GetChild(i).name;
+		return "";
+	}
+
+	[Fact]
+	public void TransferMarketBuysWithGpHoldsReloadsOpensASlotAndTheEventScoutWantsBossPoints()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Crystals = 1000, Gp = 2000 }))
+		{
+			Servers.User user = Account(servers);
+			PlayerLoop.LoggedExceptions.Clear();
+			DBManager db = SingletonBehaviour<DBManager>.Instance;
+			int cards = user.Cards.Count;
+			TestPlayer.Type("MainTopUserInfo GPBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("Slot2") != null);
+
+			// The list: three open slots of the shipped Transfers rows at their GP prices, the fourth locked at 40 crystals.
+			int[] list = (int[])user.MarketList.Clone();
+			for (int i = 0; i < 3; i++)
+			{
+				Transfer row = db.GetTransfer(list[i]);
+				Assert.Equal(row.Trans_CardID, UnityPlayer.Find("Slot" + i).GetComponent<MenuFriendListItem>().CardInfo.CharInfo.Ch_ID);
+				Assert.Equal(row.Trans_Price.ToString(), UnityPlayer.Find("Slot" + i).GetComponent<MenuFriendListItem>().m_BuyCostLabel.text);
+			}
+			Assert.Equal("LOCK", SlotState(3, "m_AdditionalInfoObj"));
+			Assert.Equal("40", UnityPlayer.Find("Slot3").GetComponent<MenuFriendListItem>().m_OpenCostLabel.text);
+
+			// Two cards bought: the account pays their GP, gets the cards, the slots are empty.
+			long gp = user.Account.iGP;
+			for (int i = 0; i < 2; i++)
+			{
+				Tap("Slot" + i + " OnClickBuyBtn");
+				Tap("MsgBoxYN OnClickYesBtn");
+				TestPlayer.Until(() => MsgBoxManager.Instance.CardInfoPopup.gameObject.activeSelf && SlotState(i, "m_AdditionalInfoObj") == "EMPTY");
+				Assert.Equal(db.GetTransfer(list[i]).Trans_CardID, user.Cards.Last().iId);
+				Tap("CardInfoPopup Close");
+			}
+			gp -= db.GetTransfer(list[0]).Trans_Price + db.GetTransfer(list[1]).Trans_Price;
+			Assert.Equal(gp, user.Account.iGP);
+			Assert.Equal(gp, SingletonBehaviour<PlayerAssetManager>.Instance.GP);
+			Assert.Equal(cards + 2, user.Cards.Count);
+
+			// A fourth slot for 40 crystals; the third slot held for a crystal each two hours left of the week.
+			long crystals = user.Account.iStone;
+			Tap("Slot3 OnClickOpenSlotBtn");
+			Tap("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => SlotState(3, "m_AdditionalInfoObj") == "AVAILABLE");
+			Assert.Equal(crystals - 40, user.Account.iStone);
+			Tap("Slot2 OnClickHoldBtn");
+			Tap("MsgBoxYN_TransferHold OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && SlotState(2, "m_HoldInfoObj") == "HOLDING");
+			Assert.StartsWith("ui_transfer_hold_title|", Box("MsgBoxNotice"));
+			Assert.True(user.Account.iStone < crystals - 40);
+			Assert.Equal(user.Account.iStone.ToString(), Label("LabelCash"));
+			Tap("MsgBoxNotice OnClickYesBtn");
+
+			// A free reload: a new list but the held slot; one free reload fewer.
+			Tap("m_TransferMarketPanel OnClickRefreshBtn");
+			TestPlayer.Until(() => user.MarketFreeReloads == 2 && UnityPlayer.Find("m_TransferMarketPanel").GetComponent<TransferMarketPanel>().m_TransferMarketRefresh.RefreshFreeCnt == 2);
+			Assert.Equal(list[2], user.MarketList[2]);
+			Assert.All(new[] { 0, 1, 3 }, i => Assert.NotEqual(0, user.MarketList[i]));
+			TestPlayer.Until(() => SlotState(0, "m_AdditionalInfoObj") == "AVAILABLE");
+
+			// The week's info; the event scout: its ten cards, each bought with boss points the account hasn't.
+			Tap("m_TransferMarketPanel OnClickInfoBtn");
+			Assert.Equal(UnityPlayer.Find("m_MsgBoxScoutInfo").GetComponent<MsgBoxScoutInfo>().Info.ST_banner1, UnityPlayer.Find("m_CardContent1").GetComponent<CardListUIContent>().CardInfo.CharInfo.Ch_ID);
+			Tap("m_MsgBoxScoutInfo OnClickCloseBtn");
+			Tap("m_EventScoutRadioBtn OnClick");
+			TestPlayer.Until(() => SlotState(9, "m_AdditionalInfoObj") == "AVAILABLE_EVENT");
+			Assert.Equal("3", UnityPlayer.Find("Slot0").GetComponent<MenuFriendListItem>().m_EventRemainCntLabel.text);
+			Tap("Slot0 OnClickEventBuyBtn");
+			Tap("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
+			Assert.Equal("ui_transfer_event_shortage_title|ui_transfer_event_shortage", Box("MsgBoxNotice"));
+			Assert.Equal(cards + 2, user.Cards.Count);
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
 }

@@ -2,7 +2,7 @@
 // chat server and the patch/geo-ip web server on loopback and runs until stopped. The host names the
 // client uses reach 127.0.0.1 through /etc/hosts (hosts.sh beside this file).
 // Usage: Servers [--game-port 16230] [--chat-port 9700] [--http-port 80] [--data data/patch]
-//                [--nickname NAME ("" = a new account, asked for one)] [--country JP] [--crystals 100]
+//                [--nickname NAME ("" = a new account, asked for one)] [--country JP] [--crystals 100] [--gp 0]
 //                [--level 1] [--tutorial done|1|STEP] [--notice TEXT]
 using System;
 using System.Threading;
@@ -21,6 +21,8 @@ namespace Servers
 		public string Country = "JP";
 		/// <summary>The crystals a new account starts with.</summary>
 		public long Crystals = 100;
+		/// <summary>The GP (the transfer market's money) a new account starts with.</summary>
+		public long Gp = 0;
 		/// <summary>New accounts' level (its row of the shipped Ranks table).</summary>
 		public int Level = 1;
 		/// <summary>The tutorial step new accounts start at (TutorialManager.c_nCompleteStep: done).</summary>
@@ -42,6 +44,7 @@ namespace Servers
 				case "--nickname": s.NickName = args[i + 1]; break;
 				case "--country": s.Country = args[i + 1]; break;
 				case "--crystals": s.Crystals = long.Parse(args[i + 1]); break;
+				case "--gp": s.Gp = long.Parse(args[i + 1]); break;
 				case "--level": s.Level = int.Parse(args[i + 1]); break;
 				case "--tutorial": s.TutorialStep = args[i + 1] == "done" ? TutorialManager.c_nCompleteStep : int.Parse(args[i + 1]); break;
 				case "--notice": s.Notice = args[i + 1]; break;
