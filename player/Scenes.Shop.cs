@@ -43,6 +43,18 @@ public static partial class UnityPlayer
 		"m_HoldInfoObj/{HOLDABLE,EMPTY}", "m_HoldInfoObj/HOLDING/{^m_NormalSliderTimeLabel,^m_NormalSliderTime}",
 	};
 
+	// A collection row: its title and reward, its characters (each dimmed or lit, with its legend mark and
+	// evolution spot), its pager.
+	const string Collection = "SubScene_Collection/m_CollectionPanel";
+	const string ChainPopup = "MsgBoxManager/CardInfoPopup/m_CharChainPopup";
+	static readonly string[] CollectionRow = {
+		": CollectionListItem", "Characters/Char#14: CollectionListCharacter +m_Characters", "Characters/Char#14/Legend: UILocalizeSprite",
+		"Characters/Char#14/m_CharImgParentObj/^m_CharImg", "Characters/Char#14/Evolution/{^m_EvolutionSpot,^m_EvolutionLabel}",
+		"Characters/Char#14/m_AffectionParentObj/{^m_AffectionGauge,^m_TwAffectionGauge,^m_AffectionLabel}",
+		"m_PageObj/{^m_PrevPageBtn,^m_NextPageBtn}: UIButton BoxCollider", "m_PageObj/^m_PageLabel",
+		"m_RewardParentObj/{^m_RewardValueLabel,^m_RewardBodyTw,^m_RewardTxtTw,^m_RewardCompleteEffTw,^m_GetCheckObj}",
+	};
+
 	static readonly string[] ShopLayout = new[] {
 		// The shop's sub menu: the categories' slide-in, the list items of the cash, gold and match pages.
 		// The top bar: the money and gauges, and its buttons to the stores, the market and recall.
@@ -69,7 +81,23 @@ public static partial class UnityPlayer
 		"SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/Weekly#3: +m_TextObjs1", "SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/Manager#3: +m_TextObjs2",
 		"SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/{Weekly,Manager}#3/Label: UILabel",
 		"!SubScene_TransferMarket/m_TransferMarketPanel/{m_MsgBoxScoutInfo,m_StonePopup}",
-	}.Concat(new[] { "m_CardContent1", "m_CardContent2" }.Select(card => "SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/" + card)
+		// The collection: a tab for each element and the spirit stones, the rows, the stone sets (a line each
+		// of ItemCollections, four stones a grade); the chain items of the card info popup's story tab.
+		Collection + ": TweenPosition SimpleComeOutBehaviour>m_ComeOutObjList", Collection + "/m_ScrollPanel: UIPanel",
+		Collection + "/{m_FireRadioBtn,m_WindRadioBtn,m_ElectricRadioBtn,m_LightRadioBtn,m_DarknessRadioBtn,m_SpecialRadioBtn,m_SpiritStoneRadioBtn}: UICheckbox startsChecked=false radioButtonRoot=@m_CollectionPanel",
+		Collection + "/{m_ItemGridCommon,m_ItemGridRare,m_ItemGridUnique}/0: ItemCollectionSet", Collection + "/{m_ItemGridCommon,m_ItemGridRare,m_ItemGridUnique}/0/Stones: UIGrid",
+		Collection + "/{m_ItemGridCommon,m_ItemGridRare,m_ItemGridUnique}/0/Stones/Stone#4: ItemColInfo +m_ItemColInfos", "!" + Collection + "/{m_CollectionPopup,m_StoneCollectionPopup}",
+		"MsgBoxManager/CardInfoPopup/m_StoryContentObj/{^m_SexPropertyObj,^m_TeamPropertyObj,^m_SkinPropertyObj}/IconSprite: UISprite",
+		"MsgBoxManager/CardInfoPopup/m_StoryContentObj/{^m_SexPropertyObj,^m_TeamPropertyObj,^m_SkinPropertyObj}/TextLabel: UILabel",
+		"MsgBoxManager/CardInfoPopup/m_StoryContentObj/{^m_StoryScrollPanel,^m_AcquisitionRouteLabel}", "MsgBoxManager/CardInfoPopup/m_StoryContentObj/m_StoryScrollPanel/^m_StoryLabel",
+		"MsgBoxManager/CardInfoPopup/m_StoryContentObj/Chain#4: ChainItem +m_ChainItems m_CharChainPopup=@CardInfoPopup/m_CharChainPopup",
+		// A chain mission's box: its effect, the main character and the partners (each lit when held), the start button.
+		ChainPopup + ": CharChainPopupBehaviour", ChainPopup + "/m_TopLabel: TweenAlpha", ChainPopup + "/m_TopEffectIcon: TweenScale",
+		ChainPopup + "/m_FriendsGrid/Friend#5: +m_FriendsObj",
+		ChainPopup + "/m_StartBtnPanel: BoxCollider", "!" + ChainPopup + "/m_CharChainConfirmPopup: CharChainConfirmPopup",
+	}.Concat(new[] { "/m_MainCharObj", "/m_FriendsGrid/Friend#5" }.SelectMany(slot => new[] { "/{Eff,NotGetLabel}", "/CharImg: UISprite", "/Cover: TweenAlpha" }.Select(part => ChainPopup + slot + part)))
+	.Concat(CollectionRow.Select(line => Collection + "/m_CollectionListItemPrefab" + (line[0] == ':' ? line : "/" + line)))
+	.Concat(new[] { "m_CardContent1", "m_CardContent2" }.Select(card => "SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/" + card)
 		.SelectMany(card => new[] { card + ": CardListUIContent" }.Concat(CardsSlot(card))))
 	.Concat(MarketSlot.Select(line => "SubScene_TransferMarket/m_TransferMarketPanel/m_DragPanel/Slot#10" + (line[0] == ':' ? line : "/" + line)))
 	.Concat(new[] { "m_RareTab", "m_ColorTab", "m_FriendTab" }.SelectMany(tab => GachaTab.Select(line => "SubScene_Gacha/m_GachaScenePanel/" + tab + "/" + line)))

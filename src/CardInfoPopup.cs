@@ -1202,6 +1202,11 @@ public class CardInfoPopup : MonoBehaviour
         NGUITools.AddWidgetCollider(m_StoryLabel.transform.parent.gameObject);
 
         m_AcquisitionRouteLabel.text = card.CharInfo.GetAcquisitionText();
+
+        // The character's chain missions, an item a position (from 1), done as CharChainManager keeps them.
+        bool[] chainsDone = Singleton<CharChainManager>.Instance.GetData(card.CharInfo.Ch_Number);
+        for (int i = 0; i < m_ChainItems.Count; i++)
+            m_ChainItems[i].SetData(card.CharInfo, (byte)(i + 1), chainsDone[i], m_IsOwned);
     }
 
     public void Open(InvenCard card, bool isNew = false, bool bDoOpenPerform = true, CardListUI cardListUI = null, bool bMute = false, bool bHideIllustCv = false, bool bNoticeIfMute = true, bool isOwned = false, bool bForumOpen = true, bool bDontAccessClubWarSuit = false, Match match = null)

@@ -258,4 +258,64 @@ public class ShopJobTests
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
+
+	[Fact]
+	public void CollectionRewardsEachWholeCollectionOnceAndAChainStartsWhenItsPartnersAreHeld()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			Servers.User user = Account(servers);
+			PlayerLoop.LoggedExceptions.Clear();
+			DBManager db = SingletonBehaviour<DBManager>.Instance;
+			long crystals = user.Account.iStone;
+			TestPlayer.Type("MenuMain CollectionBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("01") != null);
+
+			// The fire tab's collections, as the account holds their characters (all of them: a new account has each).
+			List<Collection> fire = db.GetCollectionList(eColElement.fire);
+			for (int i = 0; i < fire.Count; i++)
+			{
+				CollectionListItem row = UnityPlayer.Find(i.ToString("d2")).GetComponent<CollectionListItem>();
+				Assert.Equal(fire[i].Key, row.CollectionInfo.Key);
+				Assert.All(Enumerable.Range(0, fire[i].GetPlayerCnt()), p => Assert.Equal(1, row.StateInfo.card[p]));
+			}
+
+			// Each whole collection's reward once: its crystals in the reward box and the account.
+			for (int i = 0; i < fire.Count; i++)
+			{
+				Tap(i.ToString("d2") + " OnClickGetBtn");
+				TestPlayer.Until(() => UnityPlayer.Find("MsgBoxReward") != null);
+				crystals += fire[i].Col_Rewordrate;
+				Assert.Equal(crystals, user.Account.iStone);
+				Assert.Equal(crystals, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
+				Tap("MsgBoxReward OnClickConfirmBtn");
+				TestPlayer.Until(() => UnityPlayer.Find(i.ToString("d2")).GetComponent<CollectionListItem>().m_GetCheckObj.activeSelf);
+			}
+			Tap("00 OnClickGetBtn");
+			Assert.Equal(crystals, user.Account.iStone);
+
+			// A character's chains (its card's story tab); the first one's partners are held, so it starts.
+			Tap("Char0#1 OnClick");
+			Tap("m_StoryRadioBtn OnClick");
+			CharacterCh chain = db.GetCharacterCh(fire[0].Col_Player1_N);
+			Assert.Equal(new[] { true, true, false, false }, Enumerable.Range(0, 4).Select(i => UnityPlayer.Find("Chain" + i) != null));
+			Tap("Chain0 OnClickItem");
+			TestPlayer.Until(() => UnityPlayer.Find("m_CharChainPopup") != null);
+			Assert.StartsWith("[BFFE00][0/" + chain.GetMissionInfo(0).MissionTarget + "]", Label("m_MissionDescLabel"));
+			Tap("m_CharChainPopup OnClickStartBtn");
+			TestPlayer.Until(() => Singleton<CharChainManager>.Instance.CurChainCharBaseID == fire[0].Col_Player1_N);
+			Assert.Equal(1, user.Account.iCharChainPosition);
+			Assert.True(UnityPlayer.Find("m_StartBtnDoingLabelObj") != null);
+
+			// The second while the first runs: the game's own box asks first; closed, the first one runs on.
+			Tap("Chain1 OnClickItem");
+			TestPlayer.Until(() => UnityPlayer.Find("m_CharChainPopup")?.GetComponent<CharChainPopupBehaviour>().Position == 2);
+			Tap("m_CharChainPopup OnClickStartBtn");
+			Assert.NotNull(UnityPlayer.Find("m_CharChainConfirmPopup"));
+			Tap("m_CharChainConfirmPopup OnClickCloseBtn");
+			Assert.Equal(1, user.Account.iCharChainPosition);
+			Assert.Equal(fire[0].Col_Player1_N, user.Account.iCharChainBaseID);
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
 }

@@ -137,6 +137,7 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_UPDATE_MANAGER, new SC_UpdateManager());
 			ShopSendCashList(link);
 			SendChainMissions(link);
+			SendCharacterChains(link);
 			SendServerDate(link);
 			SendDailyEvent(link);
 			SendEvents(link);

@@ -17,6 +17,9 @@ namespace Servers
 		public DateTime FreeGachaTime, FreeFriendGachaTime;
 		/// <summary>The in-app purchase transactions asked for, by id: true while open, false once cancelled.</summary>
 		public readonly Dictionary<string, bool> Purchases = new Dictionary<string, bool>();
+		/// <summary>The collections whose reward was taken; the character chains done (bit n-1: position n), by character number.</summary>
+		public readonly HashSet<int> CollectionRewards = new HashSet<int>();
+		public readonly Dictionary<int, byte> ChainsDone = new Dictionary<int, byte>();
 	}
 
 	public partial class GameServer
@@ -244,6 +247,125 @@ namespace Servers
 			a.iStone -= count * 3;
 			limit += (ushort)(count * 5);
 			return 0;
+		}
+
+		// ---- collection and character chains ----
+
+		/// <summary>The character numbers the account holds a card of.</summary>
+		HashSet<int> ShopOwnedNumbers(User user)
+		{
+			return new HashSet<int>(user.Cards.Select(c => CardsCharacter(c.iId)).Where(ch => ch != null).Select(ch => ch.Ch_Number));
+		}
+
+		/// <summary>A shipped Collections row as the account has it: each place 1 with a card of its character,
+		/// 2 with its evolved card (its E character), 0 without.</summary>
+		BasicCollection ShopCollection(User user, Collection row)
+		{
+			HashSet<int> owned = ShopOwnedNumbers(user);
+			byte[] card = new byte[28];
+			for (int i = 0; i < card.Length; i++)
+			{
+				ColPlayerInfo p = row.ColPlayerInfoList[i];
+				card[i] = (byte)(p.Col_Player_N == 0 ? 0 : p.Col_Player_E != 0 && user.Cards.Any(c => c.iId == p.Col_Player_E) ? 2 : owned.Contains(p.Col_Player_N) ? 1 : 0);
+			}
+			return new BasicCollection { id = row.Col_ID, card = card, reward = (byte)(user.CollectionRewards.Contains(row.Col_ID) ? 1 : 0) };
+		}
+
+		[Answers(MSG_COMMAND.CS_COLLECTION_LIST)]
+		void CollectionList(Link link, CS_CollectionList req)
+		{
+			List<BasicCollection> list = Table<Collection>("Collections").Select(row => ShopCollection(link.User, row)).ToList();
+			Send(link, MSG_COMMAND.SC_COLLECTION_LIST, new SC_CollectionList { count = list.Count }, list.Cast<object>().ToArray());
+		}
+
+		// A whole collection's reward (its row's Col_Reword, Col_Rewordrate), once. 1: no such collection or
+		// not whole, 2: taken already.
+		[Answers(MSG_COMMAND.CS_COLLECTION_REWARD)]
+		void CollectionReward(Link link, CS_CollectionReward req)
+		{
+			User user = link.User;
+			Collection row = Table<Collection>("Collections").Find(c => c.Col_ID == req.id);
+			BasicCollection state = row == null ? null : ShopCollection(user, row);
+			int result = state == null || row.Col_Rewordrate <= 0 || Enumerable.Range(0, 28).Any(i => row.ColPlayerInfoList[i].Col_Player_N != 0 && state.card[i] == 0) ? 1
+				: user.CollectionRewards.Contains(req.id) ? 2 : 0;
+			if (result != 0)
+			{
+				Send(link, MSG_COMMAND.SC_COLLECTION_REWARD_FAIL, new SC_CollectionReward_Fail { result = result });
+				return;
+			}
+			user.CollectionRewards.Add(req.id);
+			Grant(link, row.Col_Reword, row.Col_Rewordrate);
+			Send(link, MSG_COMMAND.SC_COLLECTION_REWARD, new SC_CollectionReward { id = req.id, reward = (int)row.Col_Reword, value = row.Col_Rewordrate });
+		}
+
+		/// <summary>The chain mission at a position (1-4) of a character's shipped CharacterChs row, if it has one.</summary>
+		CnMissionInfo ShopChainMission(int number, int position)
+		{
+			Character ch = CardsCharacters().Find(c => c.Ch_Number == number);
+			CharacterCh row = ch == null ? null : Table<CharacterCh>("CharacterChs").Find(r => r.Cn_ID == ch.Ch_Chain_Id);
+			CnMissionInfo mission = row == null || position < 1 || position > 4 ? null : row.GetMissionInfo(position - 1);
+			return mission == null || mission.Effect == eCnEffect.NONE || mission.Characters[0] == 0 ? null : mission;
+		}
+
+		/// <summary>The chains the account has done (sent at login).</summary>
+		void SendCharacterChains(Link link)
+		{
+			Send(link, MSG_COMMAND.SC_CHARACTER_CHAIN_LIST, new SC_CharacterChainList { complete_mission_cnt = link.User.ChainsDone.Count },
+				link.User.ChainsDone.Select(d => (object)new BasicCompletedCharChain { card_id = d.Key, position = d.Value }).ToArray());
+		}
+
+		// A chain mission's partners (by their chain ids, the characters' numbers) the account holds.
+		[Answers(MSG_COMMAND.CS_MINI_COLLECTION)]
+		void MiniCollection(Link link, CS_MiniCollection req)
+		{
+			CnMissionInfo mission = ShopChainMission(req.card_base_id, req.chain_position);
+			HashSet<int> owned = new HashSet<int>(link.User.Cards.Select(c => CardsCharacter(c.iId)).Where(ch => ch != null).Select(ch => ch.Ch_Chain_Id));
+			byte[] history = new byte[5];
+			for (int i = 0; mission != null && i < history.Length; i++)
+				history[i] = (byte)(mission.Characters[i] != 0 && owned.Contains(mission.Characters[i]) ? 1 : 0);
+			Send(link, MSG_COMMAND.SC_MINI_COLLECTION, new SC_MiniCollection
+			{
+				card_base_id = req.card_base_id, collection_history = history, chain_position = req.chain_position,
+				error_code = (byte)(mission == null ? eERR.NOT_ENOUGH_COUNT : eERR.NO_ERROR),
+			});
+		}
+
+		// STAGE_START makes a chain mission (all its partners held) the account's one running (its Account's
+		// iCharChain fields, replacing any other); USE counts one for the running one, which is done at its
+		// MissionTarget (STAGE_COMPLETE, else STAGE_INFO with the count).
+		[Answers(MSG_COMMAND.CS_CHARACTER_CHAIN)]
+		void CharacterChain(Link link, CS_CharacterChain req)
+		{
+			User user = link.User;
+			CnMissionInfo mission = ShopChainMission(req.card_base_id, req.chain_position);
+			HashSet<int> owned = new HashSet<int>(user.Cards.Select(c => CardsCharacter(c.iId)).Where(ch => ch != null).Select(ch => ch.Ch_Chain_Id));
+			SC_CharacterChain reply = new SC_CharacterChain { chain_command = req.chain_command, chain_position = req.chain_position, card_base_id = req.card_base_id };
+			bool running = user.Account.iCharChainBaseID == req.card_base_id && user.Account.iCharChainPosition == req.chain_position;
+			if (mission == null || !ShopOwnedNumbers(user).Contains(req.card_base_id) || mission.Characters.Any(c => c != 0 && !owned.Contains(c)))
+				reply.error_code = (byte)eERR.NOT_ENOUGH_COUNT;
+			else if (req.chain_command == (byte)eCHAINCOMMAND.STAGE_START)
+			{
+				user.Account.iCharChainBaseID = req.card_base_id;
+				user.Account.iCharChainPosition = req.chain_position;
+				user.Account.iCharChainValue = 0;
+			}
+			else if (req.chain_command == (byte)eCHAINCOMMAND.USE && running)
+			{
+				reply.mission_value = ++user.Account.iCharChainValue;
+				if (reply.mission_value < mission.MissionTarget)
+					reply.chain_command = (byte)eCHAINCOMMAND.STAGE_INFO;
+				else
+				{
+					reply.chain_command = (byte)eCHAINCOMMAND.STAGE_COMPLETE;
+					user.ChainsDone[req.card_base_id] = (byte)((user.ChainsDone.TryGetValue(req.card_base_id, out byte done) ? done : 0) | 1 << (req.chain_position - 1));
+					user.Account.iCharChainBaseID = 0;
+					user.Account.iCharChainPosition = 0;
+					user.Account.iCharChainValue = 0;
+				}
+			}
+			else
+				reply.error_code = (byte)eERR.NOT_ENOUGH_COUNT;
+			Send(link, MSG_COMMAND.SC_CHARACTER_CHAIN, reply);
 		}
 
 		// ---- in-app purchase ----
