@@ -17,6 +17,8 @@ public static partial class UnityPlayer
 	};
 
 	static readonly string[] SocialLayout = new[] {
+		// The chat link's broken sign on the club screen and in the battle, as on the main page (SocialValues).
+		"SubScene_Club/m_ClubMainPanel/m_ChatBrokenState: TweenAlphaGroup", "PopupPanelManager/m_ChatServerBroken: TweenAlphaGroup",
 		// A new account's nickname and its recommender (the invites), as long as the login's name check allows.
 		"LoginManager/{m_NickNameInput,m_RecommendInput}: UIInput maxChars=8",
 		// The JA tabs are the ones the panel uses (its Awake may come after the first Open wires them).

@@ -2,7 +2,7 @@
 // the same servers' stand-in as test clients: the player's typed lines open each screen through the game's
 // own classes, the stand-in answers from the accounts it holds, and the replies' handlers show the result.
 using System;
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using Servers;
 using UnityEngine;
@@ -24,16 +24,9 @@ public class SocialJobTests
 
 	static int PlayerHandle { get { return SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle; } }
 
-	static void Debugging()
-	{
-		string log = Environment.GetEnvironmentVariable("SOCIAL_LOG");
-		if (log != null) Console.SetOut(new StreamWriter(log) { AutoFlush = true });
-	}
-
 	[Fact]
 	public void FriendsFindRequestAnswerListDeleteAndInvites()
 	{
-		Debugging();
 		using (TestPlayer.StartToMain())
 		using (TestClient second = new TestClient("second-guest"))
 		using (TestClient third = new TestClient("third-guest"))
@@ -51,7 +44,12 @@ public class SocialJobTests
 			Assert.Equal(Text("ui_nickname_nickname_input"), Label("MsgBoxNotice/m_DescLabel"));
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 			TestPlayer.Type("m_FindInput OnSelect true");
-			TestPlayer.Type("m_FindInput OnInput Tester2\\n");
+			TestPlayer.Type("m_FindInput OnInput Tester\\n");
+			TestPlayer.Type("m_FriendListPanel OnClickFindBtn");
+			Assert.Equal(Text("ui_friend_add_error"), Label("MsgBoxNotice/m_DescLabel"));
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("m_FindInput OnSelect true");
+			TestPlayer.Type("m_FindInput OnInput \\b\\b\\b\\b\\b\\bTester2\\n");
 			TestPlayer.Type("m_FriendListPanel OnClickFindBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("MenuFriendListItem") != null);
 			Assert.Equal("Tester2", Label("MenuFriendListItem/m_PlayerNameLabel"));
@@ -102,7 +100,6 @@ public class SocialJobTests
 	[Fact]
 	public void MailWriteListOpenReceiveAndDelete()
 	{
-		Debugging();
 		using (TestPlayer.StartToMain())
 		using (TestClient second = new TestClient("second-guest"))
 		{
@@ -161,6 +158,9 @@ public class SocialJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("MailListItem") == null);
 			Assert.Equal(Text("ui_mail_all_delete_complete"), Label("MsgBoxNotice/m_DescLabel"));
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("m_ReadMailTab OnClickReceiveAllBtn");
+			Assert.Equal(Text("ui_mail_inventory_receive_fail"), Label("MsgBoxNotice/m_DescLabel"));
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 
 			// Writing to the friend: an empty mail is the game's own box; then the words go to the second account.
 			TestPlayer.Type("m_WriteMailRadioBtn OnClick");
@@ -203,7 +203,6 @@ public class SocialJobTests
 	[Fact]
 	public void ChatWorldAndClubLinesBetweenAccounts()
 	{
-		Debugging();
 		using (TestPlayer.StartToMain())
 		using (TestClient second = new TestClient("second-guest"))
 		using (TestClient secondChat = TestClient.Chat(second.Handle))
@@ -269,5 +268,69 @@ public class SocialJobTests
 			TestPlayer.Until(() => ChatLines().Any(line => line.Contains(string.Format(Text("ch_chat_writer_club"), "Tester2")) && line.Contains("Club practice at nine")));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
+	}
+
+	// The friend list shows four friends a page: a fifth is on the next page, and the page buttons follow.
+	[Fact]
+	public void FriendListPagesFourFriendsAPage()
+	{
+		using (TestPlayer.StartToMain())
+		{
+			TestClient[] others = Enumerable.Range(2, 5).Select(n => new TestClient("guest-" + n)).ToArray();
+			try
+			{
+				foreach (TestClient other in others)
+				{
+					other.Send(new CS_FriendRequest { target_account_sid = PlayerHandle });
+					other.Receive<SC_FriendRequest>();
+				}
+				TestPlayer.Type("MenuMain FriendBtnClick");
+				TestPlayer.Type("m_JAFriendReqRadioBtn OnClick");
+				for (int left = others.Length; left > 0; left--)
+				{
+					TestPlayer.Until(() => Singleton<FriendListManager>.Instance.FriendReqCnt == left);
+					TestPlayer.Type("MenuFriendListItem OnClickAcceptBtn");
+				}
+				TestPlayer.Until(() => UnityPlayer.Find("m_NoFriendObject") != null);
+				TestPlayer.Type("m_JAFriendListRadioBtn OnClick");
+				TestPlayer.Until(() => UnityPlayer.Find("MenuFriendListItem#4") != null);
+				FriendListPanel panel = UnityPlayer.Find("m_FriendListPanel").GetComponent<FriendListPanel>();
+				Assert.Equal(new[] { 1, 2 }, new[] { panel.CurPage, panel.MaxPage });
+				Assert.Equal(new[] { "Tester2", "Tester3", "Tester4", "Tester5" }, new[] { 1, 2, 3, 4 }.Select(n => Label("m_PlayerNameLabel#" + n)));
+				TestPlayer.Type("m_FriendListPanel OnClickNextBtn");
+				Assert.Equal(2, panel.CurPage);
+				Assert.Null(UnityPlayer.Find("MenuFriendListItem#2"));
+				Assert.Equal("Tester6", Label("m_PlayerNameLabel"));
+				TestPlayer.Type("m_FriendListPanel OnClickNextBtn");
+				Assert.Equal(2, panel.CurPage);
+				Assert.Empty(PlayerLoop.LoggedExceptions);
+			}
+			finally
+			{
+				foreach (TestClient other in others) other.Dispose();
+			}
+		}
+	}
+
+	// Receive all: card rewards that would overflow the card inventory keep the request back (the game's box),
+	// unless another reward can be received with them.
+	[Fact]
+	public void MailReceiveAllWaitsForRoomForCardsUnlessSomethingElseComesToo()
+	{
+		TestGame.Reset();
+		NetworkManager net = TestNet.Offline();
+		MsgBoxManager boxes = PlayerLoop.CreateSceneObject<MsgBoxManager>("MsgBoxManager");
+		Mail_ReadTab tab = PlayerLoop.CreateSceneObject<Mail_ReadTab>("m_ReadMailTab");
+		Singleton<Inventory>.Instance.CurCardCnt = 98;
+		SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxInven = 100;
+		Singleton<MailManager>.Instance.AddMail(new List<MailData> { new MailData { Handle = 1, RewardType = eRewardType.CARD, RewardCount = 5, RewardCardID = 1001 } });
+
+		tab.SendMessage("OnClickReceiveAllBtn");
+		Assert.True(boxes.MsgBoxNotice.gameObject.activeSelf);
+		Assert.Empty(TestNet.Held(net).OfType<CS_MailItemReceiveAll>());
+
+		Singleton<MailManager>.Instance.AddMail(new List<MailData> { new MailData { Handle = 2, RewardType = eRewardType.GOLD, RewardCount = 100 } }, false);
+		tab.SendMessage("OnClickReceiveAllBtn");
+		Assert.Single(TestNet.Held(net).OfType<CS_MailItemReceiveAll>());
 	}
 }
