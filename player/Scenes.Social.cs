@@ -10,9 +10,10 @@ public static partial class UnityPlayer
 		{ "MenuMain.ChatServerBroken", new With("TweenAlphaGroup") },
 	};
 
-	// A friend list slot: the player, the card and what the slot offers in each state of the list.
+	// A friend list slot (four of them, the panel's slots): the player, the card and what the slot offers in
+	// each state of the list.
 	static readonly string[] FriendSlot = {
-		": MenuFriendListItem", "m_RarityStarObj: UIGrid", "m_AceEffNameLabel: UILabel TweenAlpha",
+		": MenuFriendListItem +m_FriendListItems", "m_RarityStarObj: UIGrid", "m_AceEffNameLabel: UILabel TweenAlpha",
 		"m_AdditionalInfoObj/MANAGEMENT/{ALREADY_FRIEND,REQUEST,FIND_TARGET,ALREADY_REQUEST}", "m_AdditionalInfoObj/SELECTION/Partner: PartnerInfoBehaviour", "m_AdditionalInfoObj/WRITE_MAIL",
 	};
 
@@ -48,5 +49,5 @@ public static partial class UnityPlayer
 		"MsgBoxManager/ChatPopup/{m_ChatNormalJAChk,m_ChatClubChk}: UICheckbox startsChecked=false radioButtonRoot=",
 		"MsgBoxManager/ChatPopup/m_ListItemPrefab: ChatListItem", "MsgBoxManager/ChatPopup/m_ListItemPrefab/m_ChatMsg: UILabel TweenColor",
 		"MsgBoxManager/ChatPopup/m_ListItemPrefab/m_UnderlinePrefab/Line: UISprite UIButtonMessage UIButtonMessageForLongPress TweenColor",
-	}.Concat(FriendSlot.Select(line => "SubScene_Friend/m_FriendListPanel/m_ListPanel/Friend#4" + (line[0] == ':' ? line.Replace(": MenuFriendListItem", ": MenuFriendListItem +m_FriendListItems") : "/" + line))).ToArray();
+	}.Concat(FriendSlot.Select(line => "SubScene_Friend/m_FriendListPanel/m_ListPanel/Friend#4" + (line[0] == ':' ? line : "/" + line))).ToArray();
 }
