@@ -63,8 +63,21 @@ public static partial class UnityPlayer
 		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup: ClubMemberInfoPopup",
 		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/{m_MasterMandate,m_Intro,m_UserInfo,m_Friend,m_Withdraw,m_Deport}: UIButtonMessage",
 		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/m_Withdraw/Label: UIStaticLabel",
+		Club + "m_ClubMemberHisPanel/{m_ClubMemberRadioBtn,m_ClubHistoryRadioBtn}: UICheckbox startsChecked=false radioButtonRoot=@m_ClubMainPanel/m_ClubMemberHisPanel",
+		// The notice popup (over the own club's notice, whose data it refreshes), its lines (prefab).
+		Club + "m_MyClubNotice/^m_ClubNoticePopup: ClubNoticePopup", Club + "m_MyClubNotice/m_ClubNoticePopup/m_LinePrefab: ChatNoticeLine",
+		// The board: its rows (prefab) and their delete buttons.
+		Club + "m_ClubBoardPanel: ClubBoardPanel", Club + "m_ClubBoardPanel/Frame: SimpleComeOutBehaviour TweenPosition +m_ComeOutObjList",
+		Club + "m_ClubBoardPanel/List: UIPanel UIDraggablePanel", Club + "m_ClubBoardPanel/List/^m_DragTable",
+		Club + "m_ClubBoardPanel/m_ListItemPrefab: ClubBoardListItem BoxCollider UIButtonMessage functionName=OnClickBody",
+		Club + "m_ClubBoardPanel/m_ListItemPrefab/m_DelBtnObj: UIButtonMessage functionName=OnClickDelBtn",
+		Club + "m_ClubBoardPanel/m_Emblem: EmblemBehaviour",
+		// The rank-up and build effect: its parts' tweens in the order its Init takes them.
+		Club + "m_ClubRankUpEffect: ClubRankUpEffect", Club + "m_ClubRankUpEffect/m_BgObj: TweenScale>m_TwScaleBgIn TweenScale>m_TwScaleBgOut TweenAlpha",
+		Club + "m_ClubRankUpEffect/m_LightsObj: Tween360Rotation", Club + "m_ClubRankUpEffect/m_RankTxtObj: TweenPosition>m_TwPosRankTxtIn TweenPosition>m_TwPosRankTxtSlide TweenPosition>m_TwPosRankTxtOut",
+		Club + "m_ClubRankUpEffect/m_RankLabelObj: TweenScale>m_TwScaleRankLabelIn TweenScale>m_TwScaleRankLabelOut TweenAlpha TweenColor", Club + "m_ClubRankUpEffect/ClubEmblem: EmblemBehaviour",
 		"!" + Club + "m_ClubMemberHisPanel/{m_MemberInfoPopup,m_JoinTypeMsgBox}",
-		"!" + Club + "{m_ClubCreate,m_ClubMsg,m_ClubNoticePopup,m_ClubMemberHisPanel,m_ClubBoardPanel,m_ClubRankUpEffect,m_ChatBrokenState,m_ClubMatch,m_ClubMemGet,m_ClubPrevSeason}",
+		"!" + Club + "m_MyClubNotice/m_ClubNoticePopup", "!" + Club + "{m_ClubCreate,m_ClubMsg,m_ClubMemberHisPanel,m_ClubBoardPanel,m_ClubRankUpEffect,m_ChatBrokenState,m_ClubMatch,m_ClubMemGet,m_ClubPrevSeason}",
 		"!" + Club + "m_ClubCreate/{Mark,Flag,Name,Complete}", "!" + Club + "m_ClubBuildPanel/ClubBuildInfoPopupObject", "!" + Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/m_ClubBuildPanel",
 	}).ToArray();
 }
