@@ -21,6 +21,21 @@ public static partial class UnityPlayer
 		Profile + "ProfileItemInfo/m_AceEffNameLabel: TweenAlpha",
 	};
 
+	const string Forum = "MsgBoxManager/CharForumPopup/";
+
+	// The character forum (MsgBoxManager.CharForumPopup): the two sort tabs, the list and its rows (prefab)
+	// with their buttons.
+	static readonly string[] ForumLayout = {
+		Forum + "Frame: SimpleComeOutBehaviour TweenPosition +m_ComeOutObjList",
+		Forum + "{m_SortNewRadioBtn,m_SortRecommendRadioBtn}: UICheckbox startsChecked=false radioButtonRoot=@CharForumPopup",
+		Forum + "List: UIPanel UIDraggablePanel", Forum + "List/^m_DragTable", Forum + "m_Write: UIInput maxChars=600",
+		Forum + "m_ListItemPrefab: ForumListItem BoxCollider UIButtonMessage functionName=OnClickBody",
+		Forum + "m_ListItemPrefab/m_DelBtn: UIButtonMessage functionName=OnClickDelBtn",
+		Forum + "m_ListItemPrefab/m_ReccomendBtn: UIButtonMessage functionName=OnClickReccomendBtn",
+		Forum + "m_ListItemPrefab/m_NonReccomendBtn: UIButtonMessage functionName=OnClickNonReccomendBtn",
+		"!" + Forum + "m_NonRecPopup",
+	};
+
 	const string Club = "SubScene_Club/m_ClubMainPanel/";
 
 	// A club's data shown (ClubInfoBehaviour) and the parts it finds.
@@ -61,7 +76,13 @@ public static partial class UnityPlayer
 		Club + "m_ClubMemberHisPanel/m_HistoryItemPrefab: ClubHistoryListItem UIButtonMessage", Club + "m_ClubMemberHisPanel/m_LinePrefab: ChatNoticeLine",
 		Club + "m_ClubMemberHisPanel/JoinType#2: UICheckbox +m_JoinTypeMaster",
 		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup: ClubMemberInfoPopup",
-		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/{m_MasterMandate,m_Intro,m_UserInfo,m_Friend,m_Withdraw,m_Deport}: UIButtonMessage",
+		// The member popup's buttons, each to its handler.
+		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/m_MasterMandate: UIButtonMessage functionName=OnClickMandateBtn",
+		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/m_Intro: UIButtonMessage functionName=OnClickIntroWriteBtn",
+		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/m_UserInfo: UIButtonMessage functionName=OnClickUserViewBtn",
+		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/m_Friend: UIButtonMessage functionName=OnClickUserReqBtn",
+		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/m_Withdraw: UIButtonMessage functionName=OnClickUserWithdrawBtn",
+		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/m_Deport: UIButtonMessage functionName=OnClickUserDeportBtn",
 		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/m_Withdraw/Label: UIStaticLabel",
 		Club + "m_ClubMemberHisPanel/{m_ClubMemberRadioBtn,m_ClubHistoryRadioBtn}: UICheckbox startsChecked=false radioButtonRoot=@m_ClubMainPanel/m_ClubMemberHisPanel",
 		// The notice popup (over the own club's notice, whose data it refreshes), its lines (prefab).
