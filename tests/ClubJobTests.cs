@@ -62,26 +62,80 @@ public class ClubJobTests
 			NoException();
 		}
 	}
+	/// <summary>The row (a list item named 01, 02 ...) whose label of that name shows the text.</summary>
+	static string Row(string label, string text)
+	{
+		for (int i = 1; i < 30; i++)
+		{
+			GameObject row = UnityPlayer.Find(i.ToString("d2"));
+			Transform shown = row != null ? row.transform.Find(label) : null;
+			if (shown != null && shown.GetComponent<UILabel>().text == text)
+				return row.name;
+		}
+		return null;
+	}
+
+	static void Typed(string input, string text)
+	{
+		TestPlayer.Type(input + " OnSelect true");
+		TestPlayer.Type(input + " OnInput " + text);
+	}
+
+	/// <summary>Runs the game until every request sent has its reply (a list's reloads don't cross the next tap's).</summary>
+	static void Settle()
+	{
+		TestPlayer.Until(() => SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0);
+		PlayerLoop.Run(5);
+	}
+
+	/// <summary>The text of the club's own box (m_ClubMsg), when it is shown.</summary>
+	static string ClubMsgDesc()
+	{
+		GameObject box = UnityPlayer.Find("m_ClubMsg");
+		return box != null ? box.transform.Find("m_DescLabel").GetComponent<UILabel>().text : null;
+	}
+
+	static void NoticeIs(string id)
+	{
+		TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
+		Assert.Equal(Text(id), Notice());
+		TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+	}
+
 	[Fact]
-	public void ClubIsCreatedJoinedByAnotherAccountAndCheckedInto()
+	public void ClubIsRunWithAnotherAccountFromCreationToDisbanding()
 	{
 		using (TestPlayer.StartToMain())
+		using (TestClient other = new TestClient("second-guest"))
 		{
 			PlayerLoop.LoggedExceptions.Clear();
+			// The other account's club is in the recommended list and found by name; a name no club has shows the game's box.
+			CS_Club_Create lions = new CS_Club_Create { join_type = 0 };
+			CNetConverter.ByteCopy("RedLions", lions.name);
+			other.Send(lions);
+			int lionsSid = other.Receive<SC_Club_Create>().club_sid;
 			TestPlayer.Type("MenuMain ClubBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("Club0") != null && Label("m_ClubName#1") == "RedLions");
+			Typed("m_SearchInput", "Tigers\\n");
+			NoticeIs("ui_club_join_search_result_content");
+			Typed("m_SearchInput", "Lions\\n");
+			TestPlayer.Until(() => UnityPlayer.Find("Club0") == null && UnityPlayer.Find("Club1") != null);
+			other.Send(new CS_Club_Delete { club_sid = lionsSid });
+			Assert.Equal(0, other.Receive<SC_Club_Delete>().result);
+			TestPlayer.Type("m_ClubMainPanel OnClickRecommendRefresh");
+			TestPlayer.Until(() => UnityPlayer.Find("Club1") == null && UnityPlayer.Find("m_EmptyList") != null);
+
+			// Created with a mark, a flag, a name (none first: the game's box) and an introduction; members ask to join.
 			TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
 			TestPlayer.Type("Mark1 OnClickSelectable");
 			TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
 			TestPlayer.Type("ClubCreate_EmblemFlag OnRightArrowClick");
 			TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
-			// No name: the game's own box, nothing sent.
 			TestPlayer.Type("ClubCreate_Name OnClickNext");
 			Assert.Equal(Text("ui_club_information_popup_content1"), Notice());
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
-			TestPlayer.Type("m_ClubName#1 OnSelect true");
-			TestPlayer.Type("m_ClubName#1 OnInput BlueStars\\n");
-			TestPlayer.Type("m_ClubIntro OnSelect true");
-			TestPlayer.Type("m_ClubIntro OnInput We play every day\\n");
+			Typed("m_ClubName#1", "BlueStars\\n");
+			Typed("m_ClubIntro", "We play every day\\n");
 			TestPlayer.Until(() => UnityPlayer.Find("m_JoinInvite").GetComponent<UICheckbox>().isStarted);
 			TestPlayer.Type("m_JoinInvite OnClick");
 			TestPlayer.Type("ClubCreate_Name OnClickNext");
@@ -94,28 +148,122 @@ public class ClubJobTests
 			Assert.Equal(2002, club.emblem);	// the second flag, the second mark
 			Assert.Equal(1, club.join_type);
 
-			// Another account asks to join; the master accepts from the members' list.
-			using (TestClient other = new TestClient("second-guest"))
-			{
-				other.Send(new CS_Club_Join { club_sid = club.club_sid });
-				Assert.Equal(8, other.Receive<SC_Club_Join>().result);
-				TestPlayer.Type("MyInClub ClubUsersBtnClick");
-				TestPlayer.Until(() => UnityPlayer.Find("01") != null && Label("m_Nickname#1") == "Tester2");
-				TestPlayer.Type("01 OnClickConfirmBtn");
-				TestPlayer.Type("m_ClubMsg OnClickYesBtn");
-				TestPlayer.Until(() => UnityPlayer.Find("02") != null);
-				other.Send(new CS_Club_Mem_ClubInfo());
-				Assert.Equal(club.club_sid, other.Receive<SC_Club_Mem_ClubInfo>().club_info.club_sid);
-			}
+			// The other account asks to join; the master accepts from the members' list.
+			other.Send(new CS_Club_Join { club_sid = club.club_sid });
+			Assert.Equal(8, other.Receive<SC_Club_Join>().result);
+			TestPlayer.Type("m_MyInClubPanel ClubUsersBtnClick");
+			TestPlayer.Until(() => Row("m_Nickname", "Tester2") != null);
+			TestPlayer.Type(Row("m_Nickname", "Tester2") + " OnClickConfirmBtn");
+			TestPlayer.Type("m_ClubMsg OnClickYesBtn");
+			TestPlayer.Until(() => clubs.MyClub.Club.member_now_count == 2);
+			Assert.Equal(club.club_sid, other.Receive<SC_Club_Mem_ClubInfo>().club_info.club_sid);
 
-			// Check-in once a day: the second try shows the game's own box.
+			// The introduction and the history (the join, the acceptance).
+			TestPlayer.Type("m_ClubMemberHisPanel OnClickIntroWriteBtn");
+			Typed("m_ClubIntroWrite", "Open to all players\\n");
+			TestPlayer.Until(() => Util.GetStringTrimNull(clubs.MyClub.Club.club_introduce) == "Open to all players");
+			TestPlayer.Type("m_ClubHistoryRadioBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("ClubHistoryListItem") != null);
+			TestPlayer.Type("m_ClubMemberHisPanel AppBackButtonClick");
+
+			// The notice, written by the master.
+			TestPlayer.Type("m_ClubMainPanel OnClickClubNotice");
+			TestPlayer.Type("m_ClubNoticePopup OnClickNoticeModify");
+			Typed("m_NoticeInput", "Training on Sunday\\n");
+			TestPlayer.Until(() => UnityPlayer.Find("m_ClubNoticePopup") == null && Util.GetStringTrimNull(clubs.MyClub.Club.club_notice) == "Training on Sunday");
+
+			// The board: both write, the master deletes the other's post.
+			CS_Club_BBS_Add post = new CS_Club_BBS_Add { club_sid = club.club_sid };
+			CNetConverter.ByteCopy("Thanks for having me", post.message);
+			other.Send(post);
+			Assert.Equal(0, other.Receive<SC_Club_BBS_Add>().result);
+			TestPlayer.Type("m_MyInClubPanel ClubBoardBtnClick");
+			Typed("m_Write", "Welcome to the club");
+			TestPlayer.Type("m_ClubBoardPanel OnClickWriteBtn");
+			NoticeIs("ui_forum_popup_complete");
+			TestPlayer.Until(() => Row("m_DescLabel", "Welcome to the club") != null && Row("m_DescLabel", "Thanks for having me") != null);
+			TestPlayer.Type(Row("m_DescLabel", "Thanks for having me") + " OnClickDelBtn");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => Row("m_DescLabel", "Thanks for having me") == null && Row("m_DescLabel", "Welcome to the club") != null);
+			TestPlayer.Type("m_ClubBoardPanel AppBackButtonClick");
+
+			// Check-in once a day (the second try: the game's box); two check-ins give a building its next level.
+			other.Send(new CS_Club_Mem_CheckIn { club_sid = club.club_sid });
+			Assert.Equal(0, other.Receive<SC_Club_Mem_CheckIn>().result);
 			TestPlayer.Type("m_MyInClubPanel AttendRewardBtnClick");
-			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
-			Assert.Equal(Text("ui_club_attendance_content"), Notice());
-			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			NoticeIs("ui_club_attendance_content");
 			TestPlayer.Type("m_MyInClubPanel AttendRewardBtnClick");
-			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
-			Assert.Equal(Text("ui_club_attendance_fail_content"), Notice());
+			NoticeIs("ui_club_attendance_fail_content");
+			TestPlayer.Until(() => clubs.MyClub.Club.invest_point == 2);
+			TestPlayer.Type("BuildItemList0 ItemClick");
+			TestPlayer.Type("ClubBuildInfoPopupObject LevelupBtnClick");
+			TestPlayer.Until(() => clubs.MyClub.Club.invest[0] == 2 && UnityPlayer.Find("ClubBuildInfoPopupObject") == null);
+			TestPlayer.Type("BuildItemList0 ItemClick");
+			TestPlayer.Type("ClubBuildInfoPopupObject LevelupBtnClick");
+			NoticeIs("ui_club_build_fail_content");
+
+			// The master expels the other, accepts it again, views its profile and hands it the club.
+			TestPlayer.Type("m_MyInClubPanel ClubUsersBtnClick");
+			TestPlayer.Until(() => Row("m_Nickname", "Tester2") != null);
+			TestPlayer.Type(Row("m_Nickname", "Tester2") + " OnClick");
+			TestPlayer.Type("m_Deport OnClick");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => Row("m_Nickname", "Tester2") == null);
+			Assert.Equal(0, other.Receive<SC_Club_Mem_ClubInfo>().club_info.club_sid);
+			Settle();
+			other.Send(new CS_Club_Join { club_sid = club.club_sid });
+			Assert.Equal(8, other.Receive<SC_Club_Join>().result);
+			TestPlayer.Type("m_ClubMemberHisPanel AppBackButtonClick");
+			TestPlayer.Type("m_MyInClubPanel ClubUsersBtnClick");
+			TestPlayer.Until(() => Row("m_Nickname", "Tester2") != null);
+			TestPlayer.Type(Row("m_Nickname", "Tester2") + " OnClickConfirmBtn");
+			TestPlayer.Type("m_ClubMsg OnClickYesBtn");
+			TestPlayer.Until(() => clubs.MyClub.Club.member_now_count == 2 && Row("m_Nickname", "Tester2") != null);
+			Assert.Equal(club.club_sid, other.Receive<SC_Club_Mem_ClubInfo>().club_info.club_sid);
+			TestPlayer.Type(Row("m_Nickname", "Tester2") + " OnClick");
+			TestPlayer.Type("m_UserInfo OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SubScene_Profile") != null && Label("m_PlayerNameLabel") == "Tester2");
+			TestPlayer.Type("m_ProfileInfoPopup CloseBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SubScene_Profile") == null);
+			TestPlayer.Type("m_MasterMandate OnClick");
+			TestPlayer.Type("m_ClubMsg OnClickYesBtn");
+			TestPlayer.Until(() => ClubMsgDesc() == string.Format(Text("ui_club_mandate_success_content"), "Tester2"));
+			TestPlayer.Type("m_ClubMsg OnClickYesBtn");
+			TestPlayer.Until(() => !clubs.IsClubLeader(clubs.MyClub.Club));
+			Assert.Equal(other.Handle, clubs.MyClub.Club.master_sid);
+			Settle();
+
+			// A member leaves.
+			TestPlayer.Type("m_MyInClubPanel ClubUsersBtnClick");
+			Settle();
+			TestPlayer.Until(() => Row("m_Nickname", "Tester") != null);
+			TestPlayer.Type(Row("m_Nickname", "Tester") + " OnClick");
+			TestPlayer.Type("m_Withdraw OnClick");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			NoticeIs("ui_club_withdraw_success_content");
+			TestPlayer.Until(() => !clubs.IsMyClubExist && UnityPlayer.Find("Club0") != null);
+
+			// Back in as the master alone (the other accepts, hands the club back and leaves); the master disbands it.
+			TestPlayer.Type("Club0 OnClickJoin");
+			TestPlayer.Type("m_ClubMsg OnClickYesBtn");
+			TestPlayer.Until(() => ClubMsgDesc() == Text("ui_club_join_apply_complete_popup_content"));
+			TestPlayer.Type("m_ClubMsg OnClickYesBtn");
+			Settle();
+			other.Send(new CS_Club_Mst_Join_Accept { club_sid = club.club_sid, account_sid = PlayerAssetManager.Instance.AssetInfo.UserHandle });
+			Assert.Equal(0, other.Receive<SC_Club_Mst_Join_Accept>().result);
+			other.Send(new CS_Club_Mst_Authorize { club_sid = club.club_sid, new_account_sid = PlayerAssetManager.Instance.AssetInfo.UserHandle });
+			Assert.Equal(0, other.Receive<SC_Club_Mst_Authorize>().result);
+			other.Send(new CS_Club_Mem_Leave { club_sid = club.club_sid });
+			Assert.Equal(0, other.Receive<SC_Club_Mem_Leave>().result);
+			TestPlayer.Until(() => clubs.IsMyClubExist && UnityPlayer.Find("MyInClub") != null);
+			TestPlayer.Type("m_MyInClubPanel ClubUsersBtnClick");
+			Settle();
+			TestPlayer.Until(() => Row("m_Nickname", "Tester") != null && clubs.IsClubLeader(clubs.MyClub.Club));
+			TestPlayer.Type(Row("m_Nickname", "Tester") + " OnClick");
+			TestPlayer.Type("m_Withdraw OnClick");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			NoticeIs("ui_club_dismantle_success_content");
+			TestPlayer.Until(() => !clubs.IsMyClubExist);
 			NoException();
 		}
 	}
