@@ -29,11 +29,43 @@ public class ClubJobTests
 	}
 
 	[Fact]
-	public void ProfileShowsTheAccountsOwnDataAndKeepsItsMemo()
+	public void ForumPostsOfTwoAccountsAndTheAccountsProfile()
 	{
 		using (TestPlayer.StartToMain())
+		using (TestClient other = new TestClient("second-guest"))
 		{
 			PlayerLoop.LoggedExceptions.Clear();
+			// The friend box's character's forum: the other account's post, then one's own.
+			CS_BBS_Add theirs = new CS_BBS_Add { player_id = SingletonBehaviour<DBManager>.Instance.GetDrawList(1).Draw_Friend_Main };
+			CNetConverter.ByteCopy("Fast on the wing", theirs.message);
+			other.Send(theirs);
+			Assert.Equal(0, other.Receive<SC_BBS_Add>().result);
+			TestPlayer.Type("MenuMain GachaBtnClick");
+			TestPlayer.Type("m_FriendTab OnClickCharForumBtn");
+			TestPlayer.Until(() => Row("m_DescLabel", "Fast on the wing") != null);
+			Typed("m_Write", "A great striker");
+			TestPlayer.Type("CharForumPopup OnClickWriteBtn");
+			NoticeIs("ui_forum_popup_complete");
+			TestPlayer.Until(() => Row("m_DescLabel", "A great striker") != null);
+			// A banned word: the game's own box, nothing sent.
+			Typed("m_Write", "badword");
+			TestPlayer.Type("CharForumPopup OnClickWriteBtn");
+			NoticeIs("ui_forum_popup_impossible");
+
+			// A recommendation puts the other's post on top as the best; a second one is refused.
+			TestPlayer.Type(Row("m_DescLabel", "Fast on the wing") + " OnClickReccomendBtn");
+			NoticeIs("ui_forum_popup_recommend");
+			TestPlayer.Until(() => Row("m_DescLabel", "Fast on the wing") == "01" && Label("m_ReccLabel#1") == "1");
+			TestPlayer.Type("01 OnClickReccomendBtn");
+			NoticeIs("ui_forum_popup_overlap");
+			// One's own post goes.
+			TestPlayer.Type(Row("m_DescLabel", "A great striker") + " OnClickDelBtn");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => Row("m_DescLabel", "A great striker") == null && Row("m_DescLabel", "Fast on the wing") != null);
+			TestPlayer.Type("CharForumPopup AppBackButtonClick");
+			TestPlayer.Type("m_GachaScenePanel OnClickPrevSceneBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("SubScene_Gacha") == null);
+
 			TestPlayer.Type("MenuMain ProfileBtnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("SubScene_Profile") != null);
 			Assert.Equal("Tester", Label("m_PlayerNameLabel"));
