@@ -455,6 +455,14 @@ public class MenuMain : MonoBehaviour
 		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_SponsorList());
 	}
 
+	/// <summary>
+	/// Opens the club screen: the player's club, or the club list without one.
+	/// </summary>
+	public void ClubBtnClick()
+	{
+		ShowClub(true);
+	}
+
 	public void ShowSponsorMissionPopup(bool bShow)
 	{
 		if (bShow)
@@ -489,6 +497,26 @@ public class MenuMain : MonoBehaviour
 	public void GameGuideBtnClick()
 	{
 		m_GameGuidePopup.gameObject.SetActive(true);
+	}
+
+	/// <summary>
+	/// Opens the mail screen; its read tab asks for the mails.
+	/// </summary>
+	public void MailBtnClick()
+	{
+		OpenSubScene(eSUBSCENE.MAIL);
+	}
+
+	/// <summary>
+	/// Asks for the friend list; the friend screen opens on its list tab with it.
+	/// </summary>
+	public void FriendBtnClick()
+	{
+		Singleton<FriendListManager>.Instance.ReqFriendList(false, () =>
+		{
+			SubScene_Friend.OpenFunc = panel => panel.Open(true, FriendListPanel.FriendListState.MANAGEMENT);
+			OpenSubScene(eSUBSCENE.FRIEND);
+		});
 	}
 
 	/// <summary>
@@ -553,7 +581,7 @@ public class MenuMain : MonoBehaviour
 
 		SingletonBehaviour<ChatNetworkManager>.Instance.InitChat(() =>
 		{
-			PopupPanelManager.Instance.ChatPanelPopup.Open(true, eClubWarItemType.MAX);
+			MsgBoxManager.Instance.ChatPopup.Open(true, eClubWarItemType.MAX);
 		});
 	}
 
