@@ -177,6 +177,33 @@ public class MissionsJobTests
 		}
 	}
 
+	[Fact]
+	public void OfferwallAndAchievements()
+	{
+		using (TestPlayer.StartToMain())
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			System.IO.TextWriter console = System.Console.Out;
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			System.Console.SetOut(log);
+			try
+			{
+				// The free crystals' offer wall: the plug-in says it is off.
+				TestPlayer.Type("MenuMain SponsorBtnClick");
+				TestPlayer.Type("m_MissionPopup FreeCrystalBtnClick");
+				Assert.Contains("OFFERWALL_DEACTIVATION", log.ToString());
+
+				// A reward's gold takes an achievement (a chain mission) further: its value goes to the game
+				// services, where this device isn't signed in.
+				TestPlayer.Type("ItemPrefab(Clone)#1 OnClick");
+				TestPlayer.Until(() => log.ToString().Contains("achievement 4 at 200 not submitted"));
+				Assert.Equal(200, Singleton<SponsorManager>.Instance.GetCMission(4).Value.val);
+			}
+			finally { System.Console.SetOut(console); }
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
 	// The player starts the game again on the same device: the patch scene, the login's guest button.
 	static void Relaunch()
 	{

@@ -31,6 +31,7 @@ public class GooglePlayManager : SingletonBehaviour<GooglePlayManager>
 
 	public void OnEvent(int type, int value)
 	{
+		UnityEngine.Debug.Log(string.Format("GooglePlayManager: not signed in, achievement {0} at {1} not submitted", type, value));
 	}
 
 	public void CheckColosseumAchievement(int highMatch)

@@ -255,6 +255,13 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_DISPLAY, new SC_Display { size_notice = notice.Length, size_news = 0, locale_code = req.locale_code }, notice);
 		}
 
+		// The game services' achievements taken in (no sender in the code; the sign-in plug-in's part): 0, done.
+		[Answers(MSG_COMMAND.CS_GC_COMPLETE)]
+		void GameCenterComplete(Link link, CS_GC_Complete req)
+		{
+			Send(link, MSG_COMMAND.SC_GC_COMPLETE, new SC_GC_Complete { result = 0 });
+		}
+
 		/// <summary>A reward of a mission, event or notice into the account, with the update the client shows it by;
 		/// gold and friend points count for the missions that ask for them.</summary>
 		void Grant(Link link, eMissionRewardType type, int value)
@@ -351,6 +358,8 @@ namespace Servers
 					mission.status = (byte)eMissionStatus.COMPLTE;
 				user.ChainMissions[i] = mission;
 				Send(link, MSG_COMMAND.SC_UPDATE_CHAIN_MISSION, new SC_UpdateChainMission { chain_mission_id = mission.mission_id, status = mission.status, after_value = mission.val });
+				// The chain missions are the achievements the game services keep too.
+				Send(link, MSG_COMMAND.SC_GC_CHANGE_VALUE, new SC_GC_Change_Value { type = mission.mission_id, value = mission.val });
 			}
 		}
 	}
