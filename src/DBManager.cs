@@ -2080,10 +2080,11 @@ public class DBManager : SingletonBehaviour<DBManager> {
     }
 
     public void LoadScenarioXml<T, Tk, Ts>(eDEFAULTCARD eCard, List<Ts> outList) {
-        // Each name goes on the list before its load starts, because a cached bundle lets the
+        // Every name goes on the list before any load starts, because a cached bundle lets the
         // coroutine finish inside StartCoroutine. The names carry the prefix to match what the
         // coroutine removes.
         CompleteCheckXmlList.Clear();
+        CompleteCheckXmlList.Add(c_JapanPrefix + "MainStoryC");
         if (eCard == eDEFAULTCARD.MAN) {
             CompleteCheckXmlList.Add(c_JapanPrefix + "MainStoryK");
             LoadTreeXml<T, Tk, Ts>("MainStoryK", outList);
@@ -2092,7 +2093,6 @@ public class DBManager : SingletonBehaviour<DBManager> {
             CompleteCheckXmlList.Add(c_JapanPrefix + "MainStoryN");
             LoadTreeXml<T, Tk, Ts>("MainStoryN", outList);
         }
-        CompleteCheckXmlList.Add(c_JapanPrefix + "MainStoryC");
         LoadTreeXml<T, Tk, Ts>("MainStoryC", outList);
     }
 

@@ -204,6 +204,58 @@ public class MissionsJobTests
 		}
 	}
 
+	[Fact]
+	public void BeginnerTutorialFromTheCharacterChoice()
+	{
+		using (Servers.LoopbackServers servers = TestPlayer.StartToMain(new Servers.Settings { DataDir = TestPlayer.Data, NickName = "Tester", TutorialStep = 1 }))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			Servers.User account = servers.World.Users.Single();
+
+			// The character choice: the first team's lead, then its start button.
+			Assert.Equal("Pick the team you start with", UnityPlayer.Find("TP_CharacterSelect").transform.Find("LabelName").GetComponent<UILabel>().text);
+			TestPlayer.Type("STEP_CHARACTER_SEL(Clone) MainLeftBtnClick");
+			TestPlayer.Type("STEP_CHARACTER_SEL(Clone) LeftSelectBtnClick");
+			TestPlayer.Until(() => Shown("StoryEventTitle(Clone)"));
+			Assert.Equal((byte)eDEFAULTCARD.MAN, account.Account.iDefaultCard);
+			Assert.Equal(1, account.Account.iTutorial);
+
+			// The story before the first match, then the match asked for (the step saved).
+			Assert.Equal("Kick-off", Text("LabelMainTitle"));
+			TestPlayer.Until(() => Shown("StoryEventCaption(Clone)"));
+			while (Shown("StoryEventCaption(Clone)"))
+				TestPlayer.Type("StoryEventCaption(Clone) CaptionClick");
+			TestPlayer.Until(() => account.Account.iTutorial == (int)eTutorialStep.STEP_EVENTMATCH1);
+			Assert.True(SingletonBehaviour<TutorialManager>.Instance.IsNormalState(eTutorialStep.STEP_EVENTMATCH1));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void ScoutTriggerTutorialTheFirstTimeItsConditionsMeet()
+	{
+		using (Servers.LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			foreach (string popup in new[] { "m_DailyEventPopup", "m_RankupRewardNoticePopup", "m_NewuserRewardNoticePopup" })
+				TestPlayer.Type(popup + " CloseBtnClick");
+			Servers.User account = servers.World.Users.Single();
+			account.Account.iGold = 15000;
+			account.Account.iGP = 20;
+
+			// Back on the main page with GP and gold to spare: the scout tutorial, tap by tap, then kept done.
+			Relaunch();
+			PlayerLoop.LoggedExceptions.Clear();
+			TestPlayer.Until(() => Shown("TP_DescLeft"));
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("tt_desc_scout"), UnityPlayer.Find("TP_DescLeft").GetComponent<TP_DescLeft>().LabelDesc.text);
+			while (account.Account.iTrigger == 0)
+				TestPlayer.Type("TP_TouchScreen ScreenTouch");
+			Assert.Equal((int)eTUTORIAL_TRIGGER.SCOUT, account.Account.iTrigger);
+			Relaunch();
+			Assert.False(Shown("TP_DescLeft"));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
 	// The player starts the game again on the same device: the patch scene, the login's guest button.
 	static void Relaunch()
 	{

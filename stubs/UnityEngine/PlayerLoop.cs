@@ -446,7 +446,7 @@ namespace UnityEngine
 		/// copies it into the scene. Null when the bytes are no such text.</summary>
 		internal static Object LoadPlaceholder(string name, byte[] bytes)
 		{
-			if (bytes.Length > 1024) return null;
+			if (bytes.Length > 4096) return null;
 			string[] lines = Encoding.UTF8.GetString(bytes).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
 			if (lines.Length == 0) return null;
 			Type asset = lines.Length == 1 ? s_Engine.GetType("UnityEngine." + lines[0]) : null;
