@@ -39,10 +39,12 @@ public static partial class UnityPlayer
 
 	static readonly string[] PvpLayout = new[] {
 		"!MenuMain/gameList/PVP: GameListLEAGUE",
+		// The top bar slides out for the PvP screen (whichever area's values made it).
+		"MenuMain/MainTopUserInfo: TweenPosition",
 
 		// SubScene_PVP's own references to its league info and title bar are to the one object of the
 		// scene; their placeholders are put aside.
-		"SubScene_PVP: GameListLEAGUEInfo>PVPLeagueInfo", "SubScene_PVP/PVPLeagueInfo/SubScene_PVP/^ParentTitleBar", "SubScene_PVP/ParentTitleBar: TweenPosition",
+		"SubScene_PVP: GameListLEAGUEInfo>PVPLeagueInfo", "!SubScene_PVP/Aside", "SubScene_PVP/Aside/^ParentTitleBar", "SubScene_PVP/ParentTitleBar: TweenPosition",
 		"!SubScene_PVP/{BtnRadioArena,BtnRadioLeague}", "SubScene_PVP/Tabs/BtnRadioArena: UICheckbox +BtnRadioArena", "SubScene_PVP/Tabs/BtnRadioLeague: UICheckbox startsChecked=false +BtnRadioLeague",
 		"SubScene_PVP/{SprArenaGrayBar,SprLeagueGrayBar}: TweenAlpha", "SubScene_PVP/ParentTitleBar/BtnBack: UIButtonMessage functionName=BackBtnClick",
 
@@ -67,6 +69,10 @@ public static partial class UnityPlayer
 		"SubScene_PVP/ParentPVPArena/Item0: CPVPArenaItem +PVPArenaItemList", "SubScene_PVP/ParentPVPArena/Item0/{ParentTryGold,ParentTryGP}/Label: UILabel",
 		"SubScene_PVP/ParentPVPArena/Item0/ParentTry/BtnTry: UIButtonMessage functionName=TryBtnClick",
 		"SubScene_PVP/ParentPVPArena/BtnRefresh: UIButtonMessage functionName=ArenaRefreshBtnClick", "SubScene_PVP/ParentPVPArena/BtnVictories: UIButtonMessage functionName=VictoriesInfoBtnClick",
+
+		// The match info against the target: its league or arena panel and start.
+		"SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/LEAGUE: MatchInfoBattleLEAGUE", "SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/ARENA: MatchInfoBattleARENA",
+		"SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/{LEAGUE,ARENA}/BattleGoBtnObject: UIButtonMessage functionName=BattleGoButtonClick",
 
 		// The popups' prefabs.
 		"SubScene_PVP/PrefabRankingPopup: CPVPRankingPopup", "SubScene_PVP/PrefabRankingPopup/BtnLeft: UIButtonMessage functionName=LeftPageBtnClick",

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The PVP entry of the game lists. The PVP info it asked for (arena or league, GameMenuPVP)
 /// opens the PVP screen (GameListLEAGUEInfo in the PVP sub scene); a match target it asked for
-/// opens the team view against that target, and back from there returns to the PVP screen.
+/// opens the match info against that target, as GameListCLUB does, whose start opens the team
+/// view; back steps from there to the match info, then to the PVP screen.
 /// </summary>
 public class GameListLEAGUE : GameList
 {
@@ -29,14 +30,47 @@ public class GameListLEAGUE : GameList
 	{
 		SingletonBehaviour<NetworkManager>.Instance.DeregMsgReceiver(MSG_COMMAND.SC_ARENA_TARGET_INFO, this);
 		Singleton<PVPArenaManager>.Instance.SetPVPArenaTargetInfo(msg);
-		ShowBattleMatch(null, Background);
+		LoadMainMatchInfo(null);
 	}
 
 	void OnRecv_SC_GalaxyMatchTarget(SC_GalaxyMatchTarget msg)
 	{
 		SingletonBehaviour<NetworkManager>.Instance.DeregMsgReceiver(MSG_COMMAND.SC_GALAXY_MATCH_TARGET, this);
 		Singleton<PVPLeagueManager>.Instance.SetPVPLeagueTargetInfo(msg);
+		LoadMainMatchInfo(null);
+	}
+
+	protected override void LoadMainMatchInfo(UITweener tween)
+	{
+		SubSceneManager.Instance.LoadSubScene(eSUBSCENE.MATCHINFO, this.transform, MainMatchInfoLoadComplete);
+	}
+
+	/// <summary>
+	/// The league's match info counts down to the season's end.
+	/// </summary>
+	protected override void MainMatchInfoLoadComplete(SubScene SubSceneData)
+	{
+		SubScene_MatchInfo MatchInfo = (SubScene_MatchInfo)SubSceneData;
+		if (MatchInfo == null)
+			return;
+
+		if (Singleton<PVPManager>.Instance.PVPType == ePVPTYPE.LEAGUE)
+			MatchInfo.SetMainMatchInfo(this, null, eCONTENT.PVP, eCHAPTER.LEAGUE, 0, 0, System.DateTime.Now.AddSeconds(Singleton<PVPLeagueManager>.Instance.SeasonResetTime));
+		else
+			MatchInfo.SetMainMatchInfo(this, null, eCONTENT.PVP, eCHAPTER.ARENA, 0, 0);
+	}
+
+	/// <summary>
+	/// The match info's start: the team view, with the background the match info chose.
+	/// </summary>
+	public override void ItemClick(MenuMatchListItem ListItem, string _Background = "")
+	{
+		Background = _Background;
+
 		ShowBattleMatch(null, Background);
+
+		Singleton<MatchManager>.Instance.m_PlayStartContent = eCONTENT.PVP;
+		Singleton<MatchManager>.Instance.m_PlayStartChapterType = Singleton<PVPManager>.Instance.PVPType == ePVPTYPE.LEAGUE ? eCHAPTER.LEAGUE : eCHAPTER.ARENA;
 	}
 
 	/// <summary>
@@ -53,16 +87,23 @@ public class GameListLEAGUE : GameList
 	protected override void ShowBattleMatch(UITweener tween, string _Background)
 	{
 		MenuMain.instance.teamformationView.SetPVPViewSafe(_Background);
+		SubSceneManager.Instance.UnloadSubScene(eSUBSCENE.MATCHINFO, true);
 	}
 
 	/// <summary>
-	/// From the team view back to the PVP screen; from the PVP screen back to the main page.
+	/// From the team view back to the match info, from there to the PVP screen, from the PVP screen
+	/// back to the main page.
 	/// </summary>
 	public override void MainBackBtnClick()
 	{
-		if (MenuMain.instance.teamformationView != null)
+		if (MenuMain.instance.teamformationView != null && MenuMain.instance.teamformationView.IsOpen)
 		{
 			MenuMain.instance.teamformationView.setCloseSafe();
+			LoadMainMatchInfo(null);
+		}
+		else if (SubSceneManager.Instance.GetLoadedSubScene(eSUBSCENE.MATCHINFO) != null)
+		{
+			SubSceneManager.Instance.UnloadSubScene(eSUBSCENE.MATCHINFO, true);
 		}
 		else
 		{

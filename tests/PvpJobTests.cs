@@ -41,11 +41,21 @@ public class PvpJobTests
 		TestPlayer.Until(() => UnityPlayer.Find("SubScene_PVP") != null);
 	}
 
+	// Another account, logged in over TCP, with its PvP team as its card management saves it: its eleven
+	// cards (the login's ten and the one outside the team).
+	static TestClient Rival()
+	{
+		TestClient rival = new TestClient("rival-guest");
+		rival.Send(new CS_UpdateTeam { updated_team = new Team { iTeamId = PVPManager.c_nPVPTeamIndex - 1, iCardHandle = Enumerable.Range(1, 11).Select(h => (long)h).ToArray(), iAceIndex = 1 } });
+		rival.Receive<SC_UpdateTeam>();
+		return rival;
+	}
+
 	[Fact]
 	public void LeagueAgainstAnotherAccountsTeam()
 	{
 		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
-		using (TestClient rival = new TestClient("rival-guest"))
+		using (TestClient rival = Rival())
 		{
 			PlayerLoop.LoggedExceptions.Clear();
 			Servers.User user = servers.World.Users[0];
@@ -83,7 +93,7 @@ public class PvpJobTests
 	public void ArenaAgainstAnotherAccount()
 	{
 		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
-		using (TestClient rival = new TestClient("rival-guest"))
+		using (TestClient rival = Rival())
 		{
 			PlayerLoop.LoggedExceptions.Clear();
 			EnterPvp();

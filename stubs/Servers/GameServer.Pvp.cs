@@ -1,6 +1,7 @@
 // The servers' stand-in's PvP league ("Galaxy") and arena (see GameServer.cs). Rivals are the other
-// accounts that logged in, each with its own PvP team (team 5, else its main team) and the strength its
-// client reported (CS_TEAM_ABILITY); the stand-in plays no match itself. A league is a bracket of 16
+// accounts that logged in with a PvP team of their own (team 5, all 11 places filled, as the client
+// requires to enter PvP), ranked by their PvP score and the strength their client reported for it
+// (CS_TEAM_ABILITY, CS_UpdateTeam); the stand-in plays no match itself. A league is a bracket of 16
 // made when the account first asks for it (or resets it): the account and the others nearest in PvP
 // score, the rest of the slots empty. Every pair the account isn't in goes to the higher ranked (PvP
 // score, then reported strength; an account beats an empty slot), so only the account's own path is
@@ -52,7 +53,7 @@ namespace Servers
 		void GalaxyInfo(Link link, CS_GalaxyInfo req)
 		{
 			User user = link.User;
-			if (PvpTeam(user, true) == null)
+			if (PvpTeam(user) == null)
 			{
 				Send(link, MSG_COMMAND.SC_GALAXY_INFO_ERROR, new SC_GalaxyInfoError { error_code = (byte)eGalaxyInfoError.DECK_ERROR });
 				return;
@@ -84,7 +85,7 @@ namespace Servers
 				info.slot[i] = new GalaxySlot { final_league = u == user ? league.Stage : league.Falls[i], slot_index = (byte)i, nickname = new byte[40], country = new byte[3], club_name = new byte[60] };
 				if (u == null)
 					continue;
-				Team team = PvpTeam(u, false).Value;
+				Team team = Shown(u);
 				info.slot[i].sid = u.Handle;
 				info.slot[i].card_id = CardOf(u, team.iCardHandle[team.iAceIndex]).iId;
 				info.slot[i].nickname = u.Account.strNickName;
@@ -101,7 +102,7 @@ namespace Servers
 			PvpLeague league = new PvpLeague();
 			league.Slots[0] = user;
 			int i = 1;
-			foreach (User u in m_World.Users.Where(u => u != user && PvpTeam(u, false) != null)
+			foreach (User u in m_World.Users.Where(u => u != user && PvpTeam(u) != null)
 				.OrderBy(u => Math.Abs(u.Account.iPvpScore - user.Account.iPvpScore)).ThenBy(u => u.Handle).Take(15))
 				league.Slots[i++] = u;
 			List<int> alive = Enumerable.Range(0, 16).ToList();
@@ -137,23 +138,24 @@ namespace Servers
 		static long Rank(User u)
 		{
 			if (u == null) return long.MinValue;
-			Team? team = PvpTeam(u, false);
+			Team? team = PvpTeam(u);
 			return ((long)u.Account.iPvpScore << 32) + (team == null ? 0 : u.TeamAbility[team.Value.iTeamId]);
 		}
 
-		/// <summary>The account's PvP team (team 5, server id 4) when all its 11 places hold cards; else, for a
-		/// rival (not own), its main team.</summary>
-		static Team? PvpTeam(User u, bool own)
+		/// <summary>The account's PvP team (team 5, server id 4) when all its 11 places hold its cards.</summary>
+		static Team? PvpTeam(User u)
 		{
 			int pvp = PVPManager.c_nPVPTeamIndex - 1;
 			foreach (Team t in u.Teams)
 				if (t.iTeamId == pvp && t.iCardHandle.All(h => h != 0 && u.Cards.Exists(c => c.iHandle == h)))
 					return t;
-			if (own) return null;
-			foreach (Team t in u.Teams)
-				if (t.iTeamId == u.MainTeam)
-					return t;
 			return null;
+		}
+
+		/// <summary>The PvP team a rival is shown with (none left: no cards, as the client fills empty places).</summary>
+		static Team Shown(User u)
+		{
+			return PvpTeam(u) ?? new Team { iTeamId = PVPManager.c_nPVPTeamIndex - 1, iCardHandle = new long[11] };
 		}
 
 		static BasicCard CardOf(User u, long handle)
@@ -164,7 +166,7 @@ namespace Servers
 		/// <summary>The rival's PvP team as the match target messages carry it, its ace's place.</summary>
 		static BasicCardEx[] TargetTeam(User u, out byte ace)
 		{
-			Team team = PvpTeam(u, false).Value;
+			Team team = Shown(u);
 			ace = (byte)team.iAceIndex;
 			BasicCardEx[] cards = new BasicCardEx[11];
 			for (int i = 0; i < 11; i++)
@@ -305,7 +307,7 @@ namespace Servers
 				if (r >= ranked.Count)
 					continue;
 				User u = ranked[r];
-				Team? team = PvpTeam(u, false);
+				Team? team = PvpTeam(u);
 				reply.ranker[i].rank = (byte)(r + 1);
 				reply.ranker[i].score = u.Account.iPvpScore;
 				reply.ranker[i].nickname = u.Account.strNickName;
@@ -385,7 +387,7 @@ namespace Servers
 		void ListArena(User user)
 		{
 			user.Arena.Clear();
-			foreach (User u in m_World.Users.Where(u => u != user && PvpTeam(u, false) != null)
+			foreach (User u in m_World.Users.Where(u => u != user && PvpTeam(u) != null)
 				.OrderBy(u => Math.Abs(u.Account.iPvpScore - user.Account.iPvpScore)).ThenBy(u => u.Handle))
 				user.Arena.Add(new KeyValuePair<User, byte>(u, 0));
 		}
@@ -397,7 +399,7 @@ namespace Servers
 			List<object> targets = new List<object>();
 			foreach (KeyValuePair<User, byte> t in user.Arena)
 			{
-				Team team = PvpTeam(t.Key, false).Value;
+				Team team = Shown(t.Key);
 				targets.Add(new BasicArenaPlayer
 				{
 					target_sid = t.Key.Handle, rank = ranked.IndexOf(t.Key) + 1, ace_card = CardOf(t.Key, team.iCardHandle[team.iAceIndex]).iId,
