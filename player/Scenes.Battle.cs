@@ -5,7 +5,7 @@ using System.Linq;
 public static partial class UnityPlayer
 {
 	static readonly string[] BattleCard = {
-		": TweenPosition UIButtonMessage", "ATKInfo/{Label,LabelValue}: UILabel", "ActiveGoalKeeperGuard: CActiveGoalKeeperGuard", "BallOwn/SprAnim: UISprite UISpriteAnimation",
+		": TweenPosition UIButtonMessage", "ATKInfo: TweenPosition", "ATKInfo/{Label,LabelValue}: UILabel", "ActiveGoalKeeperGuard: CActiveGoalKeeperGuard", "BallOwn/SprAnim: UISprite UISpriteAnimation",
 		"BrokenFlash/SprAnimEffect: UISprite UISpriteAnimationInstant", "ClubWarSuit", "Damage/Parent/LabelDamage: UILabel", "Damage/Parent/SprDamage: UISprite",
 		"Damage/Parent/ParentAnimEffect/SprAnimEffect: UISprite UISpriteAnimationInstant", "DamageCritical/Parent/LabelDamage0: UILabel",
 		"DamageCritical/Parent/LabelDamage1: UILabel CSwitchOnOffLabel Destory=false", "DamageCritical/Parent/SprAnimCriticalTxt: UISprite UISpriteAnimation",
@@ -20,6 +20,15 @@ public static partial class UnityPlayer
 		"Teamwork/LabelTeamwork: UILabel",
 	};
 
+	// The reveal of a card won (PopupPanelManager.m_ShowEffect): its elements, slot, back light, the card with
+	// its rarity stars (named by number), the rarity text; a tap ends it.
+	static readonly string[] BattleShowEffect = {
+		": BoxCollider UIButtonMessage", "m_Elements: TweenScale TweenAlpha", "{m_Zodiacs,m_MidLight,m_BackLight}: TweenScale", "m_BackLight/BackLightBG: TweenScale",
+		"m_SlotParent/{CardSlot,StoneSlot}: TweenAlpha TweenScale", "m_StarSpread: ParticleSystem", "m_RarityTextParent: TweenScale TweenPosition",
+		"m_Reward/Card: ShowEffectCard m_Effect=@m_ShowEffect", "m_Reward/Card/m_RarityStarObj/{0,1,2,3,4}: TweenScale", "m_Reward/Card/m_RarityStarObj/{0,1,2,3,4}/Bg: UISprite TweenAlpha",
+		"m_Reward/Card/m_RarityStarObj/{0,1,2,3,4}/Eff: UISprite UISpriteAnimationInstant", "m_Reward/Stone: ShowEffectStone m_Effect=@m_ShowEffect",
+	};
+
 	static readonly string[] BattleLayout = new[] {
 		"!PopupPanelManager/{CardInfoPopupObject,MsgBoxAlreadyFriend,MsgBoxReqFriend,MsgBoxNotice,MsgBoxYN,MsgBoxShop,PresentSituationPopup}",
 		"CardPanelManager/{Player,Rival}Cards/BattleCard#5: BattleCard BoxCollider CIncATBCompo UIButtonMessage",
@@ -30,7 +39,15 @@ public static partial class UnityPlayer
 		"CardPanelManager/BattleEnterCardPrefab/{Frame,ImgBack}: UISprite", "CardPanelManager/BattleEnterCardPrefab/Elements/Element0/Icon: UISprite",
 		"CardPanelManager/BattleEnterCardPrefab/ImgTexture: UITexture ResourceLoadAssetCheck", "CardPanelManager/BattleEnterCardPrefab/ClubWarSuit", "CardPanelManager/m_MessengerAlpha: UIPanel",
 		"CardPanelManager/m_BallMove: TweenPosition>TwPosCardToCard TweenPosition>TwPosPutGround1 TweenPosition>TwPosPutGround2",
-		"CommandPanelManager/Command/Command{Attack,LongPass,Pass,Shoot,Skill,Wait}: CBattleCommand",
+		"CommandPanelManager/Command: +ParentCommand",
+		"CommandPanelManager/Command/Command{Attack,LongPass,Pass,Shoot,Skill,Wait}: CBattleCommand TweenPosition>TwPos TweenAlpha>TwAlpha",
+		// A command's button: SetEnable names the command it sends to the panel (wired to the panel's Wait at first).
+		"CommandPanelManager/Command/Command{Attack,LongPass,Pass,Shoot,Skill,Wait}/BattleCommandBtn: BoxCollider UIButtonMessage functionName=WaitCommandClick",
+		"CommandPanelManager/Command/Command{Attack,LongPass,Pass,Shoot,Skill,Wait}/BattleCommandBtn/{Enable,Disable}",
+		"CommandPanelManager/Command/Command{Attack,LongPass,Pass,Shoot,Skill,Wait}/BattleCommandBtn/LabelName: UILabel",
+		"CommandPanelManager/Command/CommandSkill/SprAnimSkill",
+		"CommandPanelManager/Command/Command{Attack,LongPass,Pass,Shoot,Skill,Wait}/SkillSpirits/Spirits/Spr#5: UISprite CSwitchOnOff2 Destory=false",
+		"BattleAutoAIManager/m_BtnAutoAI: UIButtonMessage functionName=AutoAIBtnClick",
 		"BackBarPanelManager/m_BackPanel/{User,Rival}Player/CommandBGPanel: TweenPosition", "BackBarPanelManager/m_BackPanel/{User,Rival}Player/CommandBGPanel/BG",
 		"BackBarPanelManager/m_BackPanel/{User,Rival}Player/CommandBGPanel/ImgTexture: UITexture", "BackBarPanelManager/m_BackPanel/{User,Rival}Player/Log",
 		"BackBarPanelManager/m_BackPanel/{User,Rival}Player/StatusGK: TweenAlpha UIPanel", "BackBarPanelManager/m_ParentStatusGK/{User,Rival}Player: TweenAlpha UIPanel",
@@ -59,5 +76,6 @@ public static partial class UnityPlayer
 		"SWFPanelManager/m_BattleCompeteEffect/Tex{Left,Right}CardFlash: CFadeInOut TweenAlpha>FadeIn TweenAlpha>FadeOut", "SWFPanelManager/m_BattleCompeteEffect/Label{Left,Right}HP: TweenScale TweenPosition TweenAlpha",
 		"SWFPanelManager/m_BattleKickoff/SprBlackBG: CSwitchPosition enabled=false Destory=false", "SWFPanelManager/m_BattleKickoff/ParentKickoffText: TweenScale TweenAlphaGroup",
 	}.Concat(new[] { "CardPanelManager/BattleCardPrefab", "CardPanelManager/KickOffBattleCardPrefab", "CardPanelManager/LinePushBattleCardPrefab",
-		"CardPanelManager/PlayerTempGK/BattleCard/BattleCard", "CardPanelManager/RivalTempGK/BattleCard/BattleCard" }.SelectMany(path => BattleCard.Select(line => path + "/" + line))).ToArray();
+		"CardPanelManager/PlayerTempGK/BattleCard/BattleCard", "CardPanelManager/RivalTempGK/BattleCard/BattleCard" }.SelectMany(path => BattleCard.Select(line => path + "/" + line)))
+		.Concat(BattleShowEffect.Select(line => "PopupPanelManager/m_ShowEffect" + (line[0] == ':' ? line : "/" + line))).ToArray();
 }

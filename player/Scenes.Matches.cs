@@ -9,11 +9,14 @@ public static partial class UnityPlayer
 		{ "MenuMain.leftMenus", new With("MainMenus", "TweenPosition") },
 		{ "MenuMain.subContentsMenuBg", new With("SubContentsMenuBackground", "TweenPosition") },
 		{ "MenuMain.eventBanner", new With("EventBanner", "TweenPosition") },
-		{ "MenuMain.MainTopUserInfo", new With("TweenPosition") },
+		{ "MenuMain.MainTopUserInfo", new With("TopUserInfo", "TweenPosition") },
 		{ "SubScene_MatchInfo.m_MainMatchInfo", new With("MainMatchInfo") },
+		{ "SubScene_TeamPreview.m_TeamFormationView", new With("MainBattleTeamFormationView", "TweenPosition") },
 	};
 
 	static readonly string[] MatchesLayout = {
+		// The top bar (stamina and spirit shown as bars), which the match's replies update.
+		"MenuMain/MainTopUserInfo/{SliderST,SliderBP}/Foreground",
 		// The BATTLE page's content buttons: copies of one prefab, the group of each content shown.
 		"MenuMain/gameContents: TweenPosition",
 		"MenuMain/gameContents/contentPrefab: MenuContent UIDragPanelContents",
@@ -33,6 +36,8 @@ public static partial class UnityPlayer
 		"MenuMain/gameList/NORMAL/GameListInfoObject/NORMAL/m_arModeRadioBtns1: UICheckbox startsChecked=false",
 		"MenuMain/gameList/NORMAL/GameListInfoObject/NORMAL/m_arModeRadioBtns2: UICheckbox startsChecked=false",
 		"MenuMain/gameList/NORMAL/GameListInfoObject/NORMAL/m_arModeRadioBtns#3/BackgroundCtrls",
+		"MenuMain/gameList/NORMAL/GameListInfoObject/NORMAL/m_arModeRadioBtns1: UIButtonMessage functionName=InvaildChallengeBtnClick",
+		"MenuMain/gameList/NORMAL/GameListInfoObject/NORMAL/m_arModeRadioBtns2: UIButtonMessage functionName=InvaildHellBtnClick",
 		"MenuMain/gameList/NORMAL/DragPanel: +PanelObject",
 		"MenuMain/gameList/NORMAL/DragPanel/Grid: UIGrid arrangement=Vertical cellHeight=100",
 		"MenuMain/gameList/NORMAL/DragPanel/ChapterItem: MenuChapterListItem TweenPosition +ItemPrefab",
@@ -54,6 +59,17 @@ public static partial class UnityPlayer
 		"MenuMain/gameList/NORMAL/m_ParentGroupMatch/ListPanel/Grid/MatchListItem#3: MenuMatchListItem",
 		"MenuMain/gameList/NORMAL/m_ParentGroupMatch/ListPanel/Grid/MatchListItem#3: UIButtonMessage functionName=ItemClick",
 		"MenuMain/gameList/NORMAL/m_ParentGroupMatch/ListPanel/Grid/MatchListItem#3/LabelName: UILabel",
+		// The league's ranking (the player and the chapter's three rival teams).
+		"MenuMain/m_MatchRankingPopup/{LabelTitle,LabelRank}: UILabel",
+		"MenuMain/m_MatchRankingPopup/BtnOk: UIButtonMessage functionName=OkBtnClick",
+		"MenuMain/m_MatchRankingPopup/BtnOk/Label: UILabel",
+		"MenuMain/m_MatchRankingPopup/Rank#4: MatchRankListItem +m_arRankObjList",
+		"MenuMain/m_MatchRankingPopup/Rank#4/LabelNameParent/LabelName: UILabel",
+		"MenuMain/m_MatchRankingPopup/Rank#4/LabelPoint: UILabel",
+		"MenuMain/m_MatchRankingPopup/Rank#4/Record/{LabelWin,LabelDraw,LabelLose}: UILabel",
+		"MenuMain/m_MatchRankingPopup/Rank#4/GroupIng/{LabelIng1st,LabelIngEtc}: UILabel",
+		"MenuMain/m_MatchRankingPopup/Rank#4/GroupIng/{SprRank1BG,SprRankEtcBG}: UISprite",
+		"MenuMain/m_MatchRankingPopup/Rank#4/GroupEnd/{Fail,Success,Nothing}/LabelResult: UILabel",
 		// A new league (or quest) opening: the hill, the chapter bar turning, its fragments.
 		"MenuMain/LeagueOpenEffectPrefab: LeagueOpenEffect",
 		"MenuMain/LeagueOpenEffectPrefab/m_ListTweenEffectHill: CListTween#1",
@@ -62,6 +78,8 @@ public static partial class UnityPlayer
 		"MenuMain/LeagueOpenEffectPrefab/{m_SprChapterItemIcon2,m_SprChapterFlash2}: TweenAlpha",
 		"MenuMain/LeagueOpenEffectPrefab/m_StarSpread: ParticleSystem",
 		"MenuMain/LeagueOpenEffectPrefab/m_GroupFragments/Fragment: UISprite TweenScale +m_TwScaleFragment",
+		// The friend list picking a match's helper: a tap on a slot.
+		"SubScene_Friend/m_FriendListPanel/m_ListPanel/Friend#4: UIButtonMessage functionName=FriendClick",
 		// The match info (sub-scene matchinfo): title by chapter type, drops, the start panel by chapter type.
 		"SubScene_MatchInfo/m_MainMatchInfo/ParentTitleMatchType/{HELL,NORMAL,FREE,COLOSSEUM,LEAGUE,ARENA,CLUB}",
 		"SubScene_MatchInfo/m_MainMatchInfo/ParentTitleMatchType/SPECIAL/{DAILY,EVENT,BOSS,RIVAL,LIMIT,EXP,SPECIAL,QUEST}",
@@ -82,5 +100,31 @@ public static partial class UnityPlayer
 		"SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/{NORMAL,FREE}/m_ParentSTNormal: UIPanel TweenAlpha",
 		"SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/{NORMAL,FREE}/m_ParentSTDec: TweenAlpha",
 		"SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/{NORMAL,FREE}/BattleGoBtnObject: UIButtonMessage functionName=BattleGoButtonClick",
+		// The loading before a battle, showing a character (its stars, named by number).
+		"Loading/m_CharacterTypeRarityStarObj: UIGrid",
+		"Loading/m_CharacterTypeRarityStarObj/{0,1,2,3,4}/Bg: UISprite",
+		// The team preview (sub-scene team_preview): the player's and the rival's cards by line, the aces, the start.
+		"SubScene_TeamPreview/m_TeamFormationView/m_ParentBack/{BtnLeft,BtnRight}",
+		"SubScene_TeamPreview/m_TeamFormationView/m_ParentBack/BtnLeft: UIButtonMessage functionName=TeamChangeLeftBtnClick",
+		"SubScene_TeamPreview/m_TeamFormationView/m_ParentBack/BtnRight: UIButtonMessage functionName=TeamChangeRightBtnClick",
+		"SubScene_TeamPreview/m_TeamFormationView/m_ParentBack/FormationIndex/Index#5/On",
+		"SubScene_TeamPreview/m_TeamFormationView/m_ParentBack/BG/{GroundUser,GroundRival}",
+		"SubScene_TeamPreview/m_TeamFormationView/{m_ParentUserCards,m_ParentRivalCards}/POS_#4",
+		"SubScene_TeamPreview/m_TeamFormationView/m_ParentTopInfo: SimpleComeOutBehaviour TweenPosition",
+		"SubScene_TeamPreview/m_TeamFormationView/m_ParentTopInfo/TeamCapacity/{CapacityIcon,Icon}: UISprite",
+		"SubScene_TeamPreview/m_TeamFormationView/m_ParentCapacity/ValLabel: UILabel",
+		"SubScene_TeamPreview/m_TeamFormationView/{m_ParentLeftPanel,m_ParentRightPanel}/Card/{ElementIcon,Frame,SprLevel,Type}: UISprite",
+		"SubScene_TeamPreview/m_TeamFormationView/{m_ParentLeftPanel,m_ParentRightPanel}/Card/LabelLevel: UILabel",
+		"SubScene_TeamPreview/m_TeamFormationView/{m_ParentLeftPanel,m_ParentRightPanel}/Card/PanelBG/BgTexture: UISprite",
+		"SubScene_TeamPreview/m_TeamFormationView/{m_ParentLeftPanel,m_ParentRightPanel}/Card/PanelBG/TexCard: UITexture ResourceLoadAssetCheck",
+		"SubScene_TeamPreview/m_TeamFormationView/{m_ParentLeftPanel,m_ParentRightPanel}/Card/Clover: SwitchFlicker",
+		"SubScene_TeamPreview/m_TeamFormationView/{m_ParentLeftPanel,m_ParentRightPanel}/Card/Clover/{Clover,CloverBySkin}/Label: UILabel",
+		"SubScene_TeamPreview/m_TeamFormationView/{m_ParentLeftPanel,m_ParentRightPanel}/SkillInfo/{LabelName,LabelDesc}: UILabel",
+		"SubScene_TeamPreview/m_TeamFormationView/m_ParentRevisionMatch/Label: UILabel",
+		"SubScene_TeamPreview/m_TeamFormationView/ParentTeamFormationInvalid: TweenAlpha",
+		"SubScene_TeamPreview/m_TeamFormationView/m_BtnCheckRivalTeam: UICheckbox startsChecked=false",
+		"SubScene_TeamPreview/m_TeamFormationView/SprStart: UIButtonMessage functionName=StartBtnClick",
+		"SubScene_TeamPreview/m_TeamFormationView/BtnPrev: UIButtonMessage functionName=PrevBtnClick",
+		"SubScene_TeamPreview/m_TeamFormationView/m_TeamFormationBtn: UIButtonMessage functionName=TeamFormationClick",
 	};
 }

@@ -450,6 +450,11 @@ public class MenuChapterListItem : UIScrollListItemBase {
 		}
 
 
+		// The chapter a match is started from: the main page comes back to it after the match.
+		Singleton<MatchManager>.Instance.m_PlayStartContent = m_ContentTypeInfo;
+		Singleton<MatchManager>.Instance.m_PlayStartChapterType = m_ChapterTypeInfo;
+		Singleton<MatchManager>.Instance.m_PlayStartChapterId = m_ChapterInfo.chapter_id;
+
 		if (m_ContentTypeInfo == eCONTENT.NORMAL) {
 			Singleton<MatchManager>.Instance.SaveLastPlayChapter(m_ChapterInfo.GetChapterStoryMode(), m_ChapterInfo.chapter_id);
 		} else if (m_ContentTypeInfo == eCONTENT.SPECIAL) {

@@ -134,6 +134,26 @@ public class MenuMain : MonoBehaviour
 
 		// What other scenes left for the main page (OpenBuyCashPage, CheckInventory, ...).
 		Singleton<MsgOverScenesManager>.Instance.PopAllMsg(gameObject);
+
+		// A match result the servers didn't answer is sent again; its reply shows the rewards here.
+		Singleton<MatchManager>.Instance.SendCompleteFailMsg();
+		OpenPlayStartGameList();
+	}
+
+	/// <summary>
+	/// Back from a match started from a game list: the BATTLE page with that list again, on the
+	/// chapter played.
+	/// </summary>
+	private void OpenPlayStartGameList()
+	{
+		MatchManager match = Singleton<MatchManager>.Instance;
+		if (!match.IsDirectBattlePageByNormalMatch() && !match.IsDirectBattlePageByColosseum())
+			return;
+
+		ChangePage(eMAINPAGE.BATTLE);
+		gameContents.GetComponent<MenuContents>().setClose();
+		Chapter chapter = SingletonBehaviour<DBManager>.Instance.GetGameChapter(match.m_PlayStartChapterId, match.m_PlayStartContent, match.CurrentMode);
+		SetGameList(match.m_PlayStartContent, chapter, match.m_PlayStartChapterType);
 	}
 
 	/// <summary>

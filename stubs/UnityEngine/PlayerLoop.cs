@@ -438,15 +438,17 @@ namespace UnityEngine
 
 		/// <summary>A blank placeholder asset described by a short text: one line naming an engine asset type
 		/// (AudioClip, Texture2D) gives that asset; else the first line names the components of a GameObject,
-		/// a line "field: components" puts components on the object in that serialized field (its only element
-		/// for a list or array; with no such field, on the child at that path), "member=value" after a component
-		/// sets that field or property of it (enabled=false), and "inactive" on a line makes that object start
-		/// inactive. The GameObject, its other references blank placeholders,
+		/// a line "field: components" puts components on the object in that serialized field ("path/field": a
+		/// field of the object at that path; for a list or array: its first element, and each further line of
+		/// that field the next; with no such field, on the child at that path), "member=value" after a component sets that field or property of it
+		/// (enabled=false), "Type>field" is a component of its own for that field of the object's scripts, "+field" makes the object that field's value (a list's or array's next element) of the
+		/// nearest script above it, and "inactive" on a line makes that object start inactive; a UIButtonMessage calls
+		/// the nearest script on its path that has its functionName. The GameObject, its other references blank placeholders,
 		/// is an asset outside the scene (no Awake or Update, not found, left by scene loads) until Instantiate
 		/// copies it into the scene. Null when the bytes are no such text.</summary>
 		internal static Object LoadPlaceholder(string name, byte[] bytes)
 		{
-			if (bytes.Length > 1024) return null;
+			if (bytes.Length > 16384) return null;
 			string[] lines = Encoding.UTF8.GetString(bytes).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
 			if (lines.Length == 0) return null;
 			Type asset = lines.Length == 1 ? s_Engine.GetType("UnityEngine." + lines[0]) : null;
@@ -462,7 +464,7 @@ namespace UnityEngine
 				string[] field = i == 0 ? new[] { "", lines[0] } : lines[i].Split(':', 2);
 				if (field.Length < 2) return null;
 				string[] words = field[1].Split(' ', StringSplitOptions.RemoveEmptyEntries);
-				Type[] types = words.Where(w => w != "inactive" && !w.Contains('=')).Select(FindType).ToArray();
+				Type[] types = words.Where(w => w != "inactive" && !w.Contains('=') && w[0] != '+').Select(w => FindType(w.Split('>')[0])).ToArray();
 				if (types.Contains(null)) return null;
 				parts.Add((field[0].Trim(), types, words.Contains("inactive"), words));
 			}
@@ -472,30 +474,91 @@ namespace UnityEngine
 				GameObject go = CreateSceneObject(name, parts[0].Types);
 				go.m_ActiveSelf = !parts[0].Inactive;
 				SetMembers(go, parts[0].Words);
+				HashSet<FieldInfo> listed = new HashSet<FieldInfo>();
 				foreach (var part in parts.Skip(1))
 				{
+					// "path/field": that field of a component of the object at path (the root for no path).
 					FieldInfo f = null;
-					Component owner = go.m_Components.FirstOrDefault(c => (f = c.GetType().GetField(part.Field, InstanceMembers & ~BindingFlags.DeclaredOnly)) != null);
+					int slash = part.Field.LastIndexOf('/');
+					string fieldName = part.Field.Substring(slash + 1);
+					GameObject holder = slash < 0 ? go : Child(go.transform, part.Field.Substring(0, slash));
+					Component owner = holder.m_Components.FirstOrDefault(c => (f = c.GetType().GetField(fieldName, InstanceMembers & ~BindingFlags.DeclaredOnly)) != null);
 					object value = owner == null ? null : f.GetValue(owner);
 					IList list = value as IList;
-					GameObject target = owner == null ? Child(go.transform, part.Field) : list != null ? new GameObject(part.Field) : value as GameObject ?? ((Component)value).gameObject;
-					foreach (Type t in part.Types) target.AddComponent(t);
+					GameObject target = owner == null ? Child(go.transform, part.Field) : list != null || value == null ? new GameObject(fieldName) : value as GameObject ?? ((Component)value).gameObject;
+					foreach (string word in part.Words.Where(w => w != "inactive" && !w.Contains('=') && w[0] != '+'))
+					{
+						// "Type>field": a component of its own for that field of the object's scripts.
+						Type type = FindType(word.Split('>')[0]);
+						Component added = word.Contains('>') ? target.AddComponent(type) : target.GetComponent(type) ?? target.AddComponent(type);
+						if (word.Contains('>'))
+							foreach (Component script in target.m_Components)
+								script.GetType().GetField(word.Split('>')[1], InstanceMembers & ~BindingFlags.DeclaredOnly)?.SetValue(script, added);
+					}
+					if (owner != null && list == null && value == null)
+					{
+						// A reference with no placeholder (an abstract type): the new object's component of that type.
+						target.transform.SetParent(holder.transform, false);
+						f.SetValue(owner, f.FieldType == typeof(GameObject) ? target : (object)target.m_Components.FirstOrDefault(c => f.FieldType.IsInstanceOfType(c)));
+					}
 					if (list != null)
 					{
-						// A list or array field: the object is its only element.
-						target.transform.SetParent(go.transform, false);
+						// A list or array field: the object is its next element.
+						target.transform.SetParent(holder.transform, false);
 						Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
 						object item = element == typeof(GameObject) ? target : (object)target.GetComponent(element);
-						if (f.FieldType.IsArray) { Array one = Array.CreateInstance(element, 1); one.SetValue(item, 0); f.SetValue(owner, one); }
+						if (!listed.Add(f) && f.FieldType.IsArray) { Array more = Array.CreateInstance(element, list.Count + 1); list.CopyTo(more, 0); more.SetValue(item, list.Count); f.SetValue(owner, more); }
+						else if (f.FieldType.IsArray) { Array one = Array.CreateInstance(element, 1); one.SetValue(item, 0); f.SetValue(owner, one); }
 						else list.Add(item);
 					}
 					target.m_ActiveSelf = !part.Inactive;
 					FillPlaceholders(target, 1, new List<Type>());
 					SetMembers(target, part.Words);
+					foreach (string word in part.Words.Where(w => w[0] == '+'))
+						Hand(target, word.Substring(1));
 				}
+				foreach (Component button in go.GetComponentsInChildren<Component>(true).Where(c => c.GetType().Name == "UIButtonMessage"))
+					WireButton(button);
 				return go;
 			}
 			finally { s_Asset--; }
+		}
+
+		// "+field": the object is the value of that field (the next element of a list or array) of the
+		// nearest script above it.
+		static void Hand(GameObject go, string name)
+		{
+			for (Transform t = go.transform.parent; t != null; t = t.parent)
+				foreach (Component owner in t.m_GameObject.m_Components)
+				{
+					FieldInfo f = owner.GetType().GetField(name, InstanceMembers & ~BindingFlags.DeclaredOnly);
+					if (f == null) continue;
+					Type ft = f.FieldType, element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : ft;
+					object item = element == typeof(GameObject) ? go : (object)go.m_Components.FirstOrDefault(c => element.IsInstanceOfType(c));
+					if (element == ft) f.SetValue(owner, item);
+					else if (!ft.IsArray) ((IList)f.GetValue(owner)).Add(item);
+					else { Array old = (Array)f.GetValue(owner), more = Array.CreateInstance(element, old.Length + 1); old.CopyTo(more, 0); more.SetValue(item, old.Length); f.SetValue(owner, more); }
+					return;
+				}
+		}
+
+		// A button (NGUI's UIButtonMessage) without a target that takes its message is wired to the nearest
+		// object up its path whose script has the method.
+		static void WireButton(Component button)
+		{
+			FieldInfo target = button.GetType().GetField("target"), function = button.GetType().GetField("functionName");
+			string method = (string)function.GetValue(button);
+			GameObject old = (GameObject)target.GetValue(button);
+			if (string.IsNullOrEmpty(method) || Receives(old, method)) return;
+			// The blank placeholder the target got goes.
+			if ((object)old != null && old.transform.parent == button.transform) { target.SetValue(button, null); Object.DestroyImmediate(old); }
+			for (Transform t = button.transform; t != null; t = t.parent)
+				if (Receives(t.m_GameObject, method)) { target.SetValue(button, t.m_GameObject); return; }
+		}
+
+		static bool Receives(GameObject go, string method)
+		{
+			return (object)go != null && !go.m_Destroyed && go.m_Components.Any(c => c is MonoBehaviour && Methods(c.GetType(), method).Length > 0);
 		}
 
 		// "member=value" words set a field or property of the component named before them.
