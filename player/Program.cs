@@ -144,35 +144,74 @@ public static partial class UnityPlayer
 		for (int i = 1; i < names.Length && names[i].Length > 0; i++)
 		{
 			Transform next = t.Find(names[i].TrimStart('^'));
-			// ^name: the root's placeholder of that name sits here in the scene.
-			if (next == null && names[i][0] == '^') (next = root.Find(names[i].Substring(1))).parent = t;
+			// ^name: the placeholder of that name of the nearest object above (the root's, furthest up) sits here in the scene.
+			for (Transform above = t; next == null && names[i][0] == '^' && above != null; above = above.parent)
+				if ((next = above.Find(names[i].Substring(1))) != null) next.parent = t;
 			if (next == null) (next = new GameObject(names[i]).transform).parent = t;
 			t = next;
 		}
 		bool script = false;
 		Component c = null;
+		List<KeyValuePair<Component, FieldInfo>> empty = new List<KeyValuePair<Component, FieldInfo>>();
 		foreach (string word in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
 		{
 			if (word[0] == '+') { Append(t, word.Substring(1)); continue; }
 			string[] list = word.Split('#', '>', '=');
+			if (word[0] == '@')
+			{
+				// @field: this object, or its component of the field's type, is that field of the nearest script
+				// that has it (its own, else its parents'), else of all its children's that have it.
+				string name = word.Substring(1);
+				MonoBehaviour[] holders = new MonoBehaviour[0];
+				for (Transform p = t; p != null && holders.Length == 0; p = p.parent)
+					holders = p.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetField(name, Fields) != null).Take(1).ToArray();
+				if (holders.Length == 0) holders = t.GetComponentsInChildren<MonoBehaviour>(true).Where(m => m.GetType().GetField(name, Fields) != null).ToArray();
+				foreach (MonoBehaviour holder in holders)
+				{
+					FieldInfo target = holder.GetType().GetField(name, Fields);
+					target.SetValue(holder, target.FieldType == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(target.FieldType));
+				}
+				continue;
+			}
+			if (word.EndsWith("="))
+			{
+				// member= : a reference the scene leaves empty (after the placeholders below).
+				empty.Add(new KeyValuePair<Component, FieldInfo>(c, c.GetType().GetField(list[0], Fields)));
+				continue;
+			}
 			if (word.Contains('='))
 			{
-				// member=value: a field or property of the component named before it.
+				// member=value: a field or property of the component named before it (member=@path: the object
+				// at that path under the root, or its component of the member's type).
 				FieldInfo field = c.GetType().GetField(list[0], Fields);
 				PropertyInfo property = c.GetType().GetProperty(list[0]);
 				Type type = field != null ? field.FieldType : property.PropertyType;
-				object value = type.IsEnum ? Enum.Parse(type, list[1]) : Convert.ChangeType(list[1], type, System.Globalization.CultureInfo.InvariantCulture);
+				Transform at = list[1].StartsWith("@") ? root.Find(list[1].Substring(1)) : null;
+				object value = at != null ? (type == typeof(GameObject) ? at.gameObject : (object)at.GetComponent(type))
+					: type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? Named(type, list[1].Split('|')) : Value(list[1], type);
+				// The blank placeholder the reference had goes.
+				GameObject placeholder = at == null ? null : (field?.GetValue(c) as GameObject ?? (field?.GetValue(c) as Component)?.gameObject);
+				if (placeholder != null && placeholder.transform.parent == c.transform) Object.Destroy(placeholder);
 				if (field != null) field.SetValue(c, value); else property.SetValue(c, value);
 				continue;
 			}
 			Type added = Game.GetType(list[0]) ?? typeof(BoxCollider).Assembly.GetType("UnityEngine." + list[0]);
 			if (added == null) { Debug.LogError("Player: no component " + list[0] + " in layout line " + line); return; }
-			c = word.Contains('>') ? t.gameObject.AddComponent(added) : t.GetComponent(added) ?? t.gameObject.AddComponent(added);
+			c = word.Contains('>') && added != typeof(Transform) ? t.gameObject.AddComponent(added) : t.GetComponent(added) ?? t.gameObject.AddComponent(added);
 			script |= !added.Name.StartsWith("UI") && !typeof(UITweener).IsAssignableFrom(added);
-			// Type>field: a component of its own for that field of the object's scripts.
-			if (word.Contains('>'))
-				foreach (MonoBehaviour owner in t.GetComponents<MonoBehaviour>())
-					owner.GetType().GetField(list[1], Fields)?.SetValue(owner, c);
+			// Type>field: a component of its own for that field of the object's scripts, or else of the nearest
+			// object above with such a field (added to it for a list; Transform>field: the object itself).
+			for (Transform up = t; word.Contains('>') && up != null; up = up.parent)
+			{
+				MonoBehaviour[] owners = up.GetComponents<MonoBehaviour>().Where(o => o.GetType().GetField(list[1], Fields) != null).ToArray();
+				foreach (MonoBehaviour owner in owners)
+				{
+					FieldInfo field = owner.GetType().GetField(list[1], Fields);
+					object value = field.FieldType == typeof(GameObject) || field.FieldType == typeof(List<GameObject>) ? c.gameObject : c;
+					if (field.GetValue(owner) is IList items && !field.FieldType.IsArray) items.Add(value); else field.SetValue(owner, value);
+				}
+				if (owners.Length > 0) break;
+			}
 			if (!word.Contains('#')) continue;
 			// CListTween#n: its list of n position tweens, waiting to be played.
 			UITweener[] tweens = ((CListTween)c).TweenList = new UITweener[int.Parse(list[1])];
@@ -181,6 +220,13 @@ public static partial class UnityPlayer
 		// As in a scene object, the game's scripts get blank placeholders for the references the scene
 		// doesn't set (NGUI's widgets and tweens keep their optional ones empty).
 		if (script) PlayerLoop.FillPlaceholders(t.gameObject);
+		foreach (KeyValuePair<Component, FieldInfo> e in empty)
+		{
+			Object placeholder = e.Value.GetValue(e.Key) as Object;
+			GameObject go = placeholder as GameObject ?? (placeholder as Component)?.gameObject;
+			if (go != null && go.transform.parent == t) Object.DestroyImmediate(go);
+			e.Value.SetValue(e.Key, null);
+		}
 		// A button calls the script on its way up that has its method, as the scene wires it.
 		foreach (UIButtonMessage button in t.GetComponents<UIButtonMessage>())
 			if (!string.IsNullOrEmpty(button.functionName) && !Receives(button.target, button.functionName))
@@ -192,6 +238,20 @@ public static partial class UnityPlayer
 	static bool Receives(GameObject go, string method)
 	{
 		return go != null && go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod(method, Fields) != null);
+	}
+
+	// member=a|b|c on a list member: its elements, made with their class's constructor, named so (an atlas's sprites).
+	static IList Named(Type listType, string[] names)
+	{
+		IList list = (IList)Activator.CreateInstance(listType);
+		Type element = listType.GetGenericArguments()[0];
+		foreach (string name in names)
+		{
+			object item = Activator.CreateInstance(element);
+			element.GetField("name").SetValue(item, name);
+			list.Add(item);
+		}
+		return list;
 	}
 
 	// +field: the object is the next element of that list or array field of the nearest script above it
@@ -215,6 +275,23 @@ public static partial class UnityPlayer
 				return;
 			}
 		Debug.LogError("Player: no list " + name + " above " + t.name);
+	}
+
+	// A layout value: an enum member, a named value of the type (Color.white), a number or text; for an
+	// array, its elements separated by commas.
+	static object Value(string text, Type type)
+	{
+		if (type.IsArray)
+		{
+			string[] items = text.Split(',');
+			Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+			for (int i = 0; i < items.Length; i++) array.SetValue(Value(items[i], type.GetElementType()), i);
+			return array;
+		}
+		if (type.IsEnum) return Enum.Parse(type, text);
+		PropertyInfo named = type.GetProperty(text, BindingFlags.Public | BindingFlags.Static);
+		if (named != null && named.PropertyType == type) return named.GetValue(null);
+		return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	static string[] Expand(string name)

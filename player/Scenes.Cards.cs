@@ -1,0 +1,111 @@
+// The scene table's card screens (see Scenes.cs): the card management menu of the main page, the card
+// management sub-scene (formation, enchant, evolution and sell tabs over one card list), the card info
+// popup, the spirit stone screen and the manager screens.
+using System.Collections.Generic;
+using System.Linq;
+
+public static partial class UnityPlayer
+{
+	static readonly Dictionary<string, object> CardsValues = new Dictionary<string, object>
+	{
+		{ "MenuMain.m_CardManageSubMenu", Inactive },
+	};
+
+	// What a card's slot (CardListUIContent and its kinds) finds under it.
+	static IEnumerable<string> CardsSlot(string path)
+	{
+		return new[] { "m_SelectNumObj/Label: UILabel", "m_CostOverObj/ValueLabel: UILabel", "m_NoticeSpecializePointObj/Label: UILabel",
+			"m_DeployLabelObj: UILabel", "m_ParentWeatherImmunity/SprEffect: TweenAlpha", "m_TextLabelFlicker: TweenAlpha>m_Tweener" }.Select(line => path + "/" + line)
+			.Concat(new[] { "!" + path + "/{m_SelectNumObj,m_CostOverObj,m_NoticeSpecializePointObj,m_DeployLabelObj,m_IsNewObj}" });
+	}
+
+	// A card of a card list: a tap and a long press go to its list.
+	static IEnumerable<string> CardsListCard(string path)
+	{
+		return new[] { path + ": CardListUIContent>m_CardContentList UIButtonMessage functionName=OnClickContent UIButtonMessageForLongPress functionName=OnLongPressContent" }.Concat(CardsSlot(path));
+	}
+
+	// A team's slot on the formation tab: a tap goes to the tab.
+	static IEnumerable<string> CardsTeamSlot(string path)
+	{
+		string slot = path.Substring(path.LastIndexOf('/') + 1);
+		return new[] { path + ": FormationUIContent m_Position=" + slot.Substring(0, slot.Length - 1) + " m_Index=" + slot.Substring(slot.Length - 1)
+			+ " UIButtonMessage functionName=OnClickContent target=@m_CardManageMain/m_FormationTap", path + "/m_FocusOnObj: TweenAlpha", path + "/m_CostOverObj: TweenAlphaGroup" }.Concat(CardsSlot(path));
+	}
+
+	// A tab's card popup (select, unselect, favourite, info), closed, over the card list.
+	static IEnumerable<string> CardsPopup(string tab)
+	{
+		string path = tab + "/m_CardManagePopupUI";
+		return new[] { "!" + path + ": CardManagePopupUI m_CardListUI=@m_CardManageMain/m_CardListUI", path + "/m_BgObj: TweenAlpha", path + "/m_BoxObj: TweenPosition", path + "/m_NoticeSpecializePointObj/Label: UILabel" }
+			.Concat(CardsSlot(path + "/m_CardContent"));
+	}
+
+	// The new card's (or stone's) show: its light, rarity text and reward, ended by a tap when it is over.
+	static IEnumerable<string> CardsShowEffect(string path)
+	{
+		return new[] { ": UIButtonMessage BoxCollider", "/m_Elements: TweenScale TweenAlpha", "/m_{Zodiacs,MidLight,LegendIconParent,LegendTextParent}: TweenScale",
+			"/m_SlotParent/{CardSlot,StoneSlot}: TweenAlpha TweenScale", "/m_BackLight: TweenScale", "/m_BackLight/BackLightBG: TweenScale",
+			"/m_Reward/Card: ShowEffectCard", "/m_Reward/Stone: ShowEffectStone", "/m_StarSpread: ParticleSystem", "/m_RarityTextParent: TweenScale TweenPosition" }
+			.Select(line => path + line);
+	}
+
+	// The card info popup of the main scene's boxes: tabs (stats, skills, spirit stones, story), the card,
+	// lock, evolution, skills and specialize, spirit stone slots, skins.
+	const string CardsInfo = "MsgBoxManager/CardInfoPopup";
+	static readonly string[] CardsInfoLayout = new[] {
+		"/Weather/Icon: UISprite", ": CardInfoPopup m_WeatherIcon=@CardInfoPopup/Weather/Icon UIPanel", "/m_PlayVoiceBtn: BoxCollider", "/m_PlayVoiceBtn/tweenTarget: UISprite", "/m_FullSizeCard: TweenTransform TweenPosition", "/m_FullSizeCard/m_RarityStarObj: UIGrid",
+		"/m_PositionPointsObj/{FW0,FW1,FW2,MF0,MF1,MF2,DF0,DF1,DF2,GK0}/Point: UISprite", "/m_PositionPointsObj/{FW0,FW1,FW2,MF0,MF1,MF2,DF0,DF1,DF2,GK0}/Label: UILabel",
+		"/m_FullScreenCardBack{Normal,Evolution}RadioBtn: UICheckbox startsChecked=false BoxCollider", "/m_FullScreenCardBack{Normal,Evolution}RadioBtn/Label: UILabel",
+		"/m_{Stats,Skill,SpiritStone,Story}RadioBtn: UICheckbox startsChecked=false radioButtonRoot=@CardInfoPopup/m_RadioBtnsRootObj", "/m_StatsRadioBtn: UICheckbox startsChecked=true",
+		"!/m_SpecialCharInfoPopupObj: TweenPosition TweenAlpha BoxCollider", "/m_SpecialCharInfoPopupObj/Content/{CharType,Special}/Icon: UISprite",
+		"/m_SpecialCharInfoPopupObj/Content/{CharType,Special}/TitleLabel: UILabel", "/m_SpecialCharInfoPopupObj/Content/CharType/DescLabel: UILabel",
+		"/m_SpecialCharInfoPopupObj/Content/Special/DescLabel{0,1,2}: UILabel", "/m_SpecialCharBtnObj/Background: UISprite",
+		"/m_StatsContentObj/CharForumBtn: UIButton", "/m_EvolutionBtn/tweenTarget: TweenAlpha", "/m_FavoriteBtnObj/Icon: UISprite", "/TitleLabel: UILabel",
+		"/ParentTeamAffection/LabelEffect: UILabel", "/ParentTeamAffection/Heart/Enable{0,1,2,3,4}: UISprite",
+		"/m_{Attack,Steal,Pass,ActionSpeed,CriticalChance,CriticalDamage,Defence,HitPoint,Reflexes,Recovery,CounterResist,CriticalResist,DecDamage,Penetration}Label: TweenAlpha",
+		"/m_EvolutionObjTrans/Material#4: CardListUIContentCopy>m_MatContents", "/m_EvolutionObjTrans/Material{0,1,2,3}/m_TextLabel: UILabel TweenAlpha",
+		"!/{m_EvolutionPopup,m_SpecializePopup,m_StatInfoPopupObj,m_PrismSlotInfoPopupObj,m_SpiritStoneInfoPopupObj,m_CloverInfoPopupObj,m_CharChainPopup,m_SpiritEnchantPopup,m_SpiritManageMain,m_MsgBoxNotice,m_MsgBoxYN}",
+	}.Select(line => (line.StartsWith("!") ? "!" + CardsInfo + line.Substring(1) : CardsInfo + line))
+	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsInfo + "/m_EvolutionObjTrans/Material" + i))).ToArray();
+
+	const string CardsManage = "SubScene_CardManage/m_CardManageMain";
+	const string CardsList = CardsManage + "/m_CardListUI";
+	const string CardsFormation = CardsManage + "/m_FormationTap";
+	const string CardsEnchant = CardsManage + "/m_EnchantTap";
+	const string CardsSell = CardsManage + "/m_SellTap";
+
+	static readonly string[] CardsLayout = new[] {
+		"MenuMain/m_CardManageSubMenu: TweenScale>m_ContentTwList",
+		CardsManage + "/m_{Formation,Enchant,Upgrade,Sell}RadioBtn: UICheckbox startsChecked=false radioButtonRoot=@m_CardManageMain",
+		"!" + CardsManage + "/{m_FormationTap,m_EnchantTap,m_UpgradeTap,m_SellTap}",
+		CardsList + ": TweenPosition", CardsList + "/m_SortOptionListObj/ListBox/TitleLabel: UILabel",
+		CardsList + "/m_SortOptionListObj/ListBox/{FAVORITE,GET,ELEMENT,LV,POW,TEC,PHY,SPD,COST,RARITY,ROLE,SPECIAL,CLOVER,SUIT}/Label: UILabel",
+		CardsList + "/m_SortCategoryBtn/Label: UILabel", CardsList + "/m_SortCategoryBtn/Stars",
+		CardsList + "/m_ComeOut{PrimeFilterBtnRoot,FilterRadioBtnRoot}: TweenPosition BoxCollider",
+		CardsList + "/m_OpenPrimeFilterBtn: TweenPosition", CardsList + "/m_ScrollPanel: TweenPosition TweenAlpha",
+	}.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsListCard(CardsList + "/m_ScrollPanel/Card" + i)))
+	.Concat(new[] {
+		CardsFormation + ": FormationTap m_CardListUI=@m_CardManageMain/m_CardListUI UIPanel UIDraggablePanel",
+		CardsFormation + "/m_{LeftArrow,RightArrow}: UISprite TweenPosition", "!" + CardsFormation + "/{m_SelectMainTeamPopup,m_TeamRankInfoPopup,m_TeamCapacityPopup}",
+		CardsFormation + "/Spots/Spot#5: UISprite>m_TeamIdxSpots",
+		CardsFormation + "/m_Grid/{1,2,3,4,5}: Transform>m_TeamObjList",
+	}).Concat(CardsPopup(CardsFormation))
+	.Concat(new[] { "1", "2", "3", "4", "5" }.SelectMany(team => new[] { "FW0", "FW1", "FW2", "MF0", "MF1", "MF2", "DF0", "DF1", "DF2", "GK0", "PVP0" }
+		.SelectMany(slot => CardsTeamSlot(CardsFormation + "/m_Grid/" + team + "/" + slot))))
+	.Concat(new[] {
+		CardsEnchant + ": EnchantTap m_CardListUI=@m_CardManageMain/m_CardListUI",
+		"!" + CardsEnchant + "/m_BaseEnchantEffects/Tween: TweenScale>m_1stTweeners", "!" + CardsEnchant + "/m_BaseEnchantEffects/Effect: UISprite UISpriteAnimationInstant>m_2ndEffects",
+		CardsEnchant + "/m_ExpectedPlusBonusEffTw/Labels/ValueLabel: UILabel", "!" + CardsEnchant + "/{m_CardLvUpEffect,m_ScreenCoverBtnMsg,m_CardDisassemblePopup}",
+		CardsEnchant + "/m_CardLvUpEffect/m_LevelUp: UISpriteAnimation", CardsEnchant + "/m_CardLvUpEffect/m_LvLabel: TweenColor",
+		CardsEnchant + "/m_CardLvUpEffect/m_LightsObj: TweenAlphaGroup Tween360Rotation",
+		CardsEnchant + "/Materials/Material#5: CardListUIContentCopy>m_MatContentList TweenTransform EnchantMatPerfomBehaviour UIButtonMessage functionName=OnClickMatContent target=@m_CardManageMain/m_EnchantTap",
+		CardsEnchant + "/m_BaseContent: UIButtonMessage functionName=OnClickBaseContent target=@m_CardManageMain/m_EnchantTap",
+	}).Concat(CardsPopup(CardsEnchant)).Concat(CardsShowEffect(CardsEnchant + "/m_ShowEffect")).Concat(CardsSlot(CardsEnchant + "/m_BaseContent")).Concat(Enumerable.Range(0, 5).SelectMany(i => CardsSlot(CardsEnchant + "/Materials/Material" + i)))
+	.Concat(new[] {
+		CardsSell + ": SellTap m_CardListUI=@m_CardManageMain/m_CardListUI",
+		CardsSell + "/Sold/Sold#10: CardListUIContentCopy>m_ContentList UIButtonMessage functionName=OnClickMatContent target=@m_CardManageMain/m_SellTap",
+		"!" + CardsSell + "/{m_GetGoldGpDisplay,m_ScreenCoverBtnMsg}", CardsSell + "/m_GetGoldGpDisplay: TweenAlpha",
+		CardsSell + "/m_GetGoldGpDisplay/Bg: TweenScale>m_BgTw", CardsSell + "/m_GetGoldGpDisplay/m_GoldObj: TweenAlphaGroup",
+	}).Concat(Enumerable.Range(0, 10).SelectMany(i => CardsSlot(CardsSell + "/Sold/Sold" + i))).ToArray();
+}

@@ -1,0 +1,153 @@
+// The card jobs (issue 16) from the README's start, through the login, the main page's card management
+// menu and the player's scenes: each request goes to the servers' stand-in, which answers from the
+// account it holds, and the reply's handler shows the result.
+using System.Linq;
+using Servers;
+using UnityEngine;
+using Xunit;
+
+public class CardsJobTests
+{
+	static string Text(string name) { GameObject shown = UnityPlayer.Find(name); return shown == null ? null : shown.GetComponent<UILabel>().text; }
+
+	// The enchant's reply has come and its show is over (the level-up, the cover): the base shows its level.
+	static void Enchanted(int cards, string level)
+	{
+		TestPlayer.Until(() => Inventory.Instance.Cards.Count == cards && UnityPlayer.Find("m_ScreenCoverBtnMsg") == null && UnityPlayer.Find("m_CardLvUpEffect") == null
+			&& Text("m_TextLabel#1") == level, 30f);
+	}
+
+	static void Open(string button)
+	{
+		TestPlayer.Type("MenuMain CardManageBtnClick");
+		TestPlayer.Type("m_CardManageSubMenu " + button);
+	}
+
+	[Fact]
+	public void FormationEditsASecondTeamAndMakesItTheMainTeam()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			int exceptions = PlayerLoop.LoggedExceptions.Count;
+			Servers.User user = servers.World.Users.Single();
+			Open("FormationBtnClick");
+
+			// The captain of the login's team can't leave it: the game's notice says so.
+			TestPlayer.Type("FW1#1 OnClick");
+			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			Assert.Equal("ui_info_acewarning", Text("m_DescLabel"));
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+
+			// Team 2: a midfielder put on a forward slot, the keeper deployed where it fits and made captain; saved
+			// when going back to team 1.
+			TestPlayer.Type("m_FormationTap OnRightArrowClick");
+			TestPlayer.Type("Card0 OnClick");
+			TestPlayer.Type("FW0#2 OnClick");
+			TestPlayer.Type("Card3 OnClick");
+			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			TestPlayer.Type("m_FormationTap OnClickChooseAceBtn");
+			TestPlayer.Type("GK0#2 OnClick");
+			TestPlayer.Type("m_FormationTap OnLeftArrowClick");
+			TestPlayer.Until(() => user.Teams.Any(t => t.iTeamId == 1));
+			Team team = user.Teams.Single(t => t.iTeamId == 1);
+			Assert.Equal(2, team.iCardHandle.Count(h => h != 0));
+			Assert.Equal(9, team.iAceIndex);
+			Assert.Equal(TeamFormationManager.Instance.GetFormation(2).CalcTeamCapacityExceptManager(), user.TeamAbility[1]);
+
+			TestPlayer.Type("m_FormationTap OnRightArrowClick");
+			TestPlayer.Type("m_FormationTap OnClickMainTeamBtn");
+			TestPlayer.Type("m_SelectMainTeamPopup OkBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("m_MainTeamOnObj") != null);
+			Assert.Equal(1, user.MainTeam);
+			Assert.Equal(TeamFormationManager.Instance.GetFormation(2).CalcTeamCapacity().ToString(), Text("m_TeamCapacityLabel"));
+			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
+		}
+	}
+
+	[Fact]
+	public void EnchantFeedsTwoTeamCardsTheirTwins()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			int exceptions = PlayerLoop.LoggedExceptions.Count;
+			Servers.User user = servers.World.Users.Single();
+			long gold = user.Account.iGold;
+			Open("EnchantBtnClick");
+
+			// The first team card (1001) takes its twin from the reserve (third page): (base exp 100 + level
+			// 1 * 10) * level 1 * 1.5 for the same element = 165 exp, past level 1 of a value 3 card; the
+			// twin breaks its limit once; 100 gold for a level 1 base.
+			TestPlayer.Type("Card9 OnClick");
+			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
+			Enchanted(35, "Lv 2");
+			BasicCard first = user.Cards.Single(c => c.iHandle == 1);
+			Assert.Equal(165, first.iExp);
+			Assert.Equal(2, first.iSkillLv);
+			InvenCard shown = Inventory.Instance.GetCard(1);
+			Assert.Equal(1, shown.LimitBreakCnt);
+			Assert.Equal("Next " + (NumValCalculator.CalcReqExp(2, shown.CharInfo, 0) - 165), Text("m_ReqExpLabel"));
+			Assert.Equal(gold - 100, PlayerAssetManager.Instance.Gold);
+			Assert.Null(Inventory.Instance.GetCard(12));
+
+			// The second (1004): a value 4 card as material is asked about first (the game's box) and taken
+			// out again; its own twin (second page) goes in instead.
+			TestPlayer.Type("m_BaseContent OnClick");
+			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			TestPlayer.Type("Card3 OnClick");
+			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
+			Assert.Equal("ui_guide_upg_2_error", Text("m_DescLabel"));
+			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
+			TestPlayer.Type("Material0 OnClick");
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("Card4 OnClick");
+			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
+			Enchanted(34, "Lv 2");
+			Assert.Equal(165, user.Cards.Single(c => c.iHandle == 4).iExp);
+			Assert.Equal(34, user.Cards.Count);
+			Assert.Equal(gold - 200, user.Account.iGold);
+			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
+		}
+	}
+
+	[Fact]
+	public void SellTakesTwoReserveCardsForTheirPrice()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			int exceptions = PlayerLoop.LoggedExceptions.Count;
+			Servers.User user = servers.World.Users.Single();
+			long gold = user.Account.iGold;
+			Open("SellBtnClick");
+
+			// Both reserve keepers (2001, second page), then a value 4 card (1005, first page): the game asks
+			// about it (its own box), it is taken out again, and the two are sold for their shipped price
+			// and GP.
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("Card11 OnClick");
+			TestPlayer.Type("m_CardListUI OnClickPrevBtn");
+			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("m_SellTap OnClickSellBtn");
+			Assert.Equal("ui_guide_sell_error", Text("m_DescLabel"));
+			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
+			Assert.Equal(36, user.Cards.Count);
+			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("m_SellTap OnClickSellBtn");
+			TestPlayer.Until(() => Text("m_GoldLabel") == "+200 Gold");
+			Assert.Equal("+20 GP", Text("m_GpLabel"));
+			Assert.Equal(gold + 200, user.Account.iGold);
+			Assert.Equal(gold + 200, PlayerAssetManager.Instance.Gold);
+			Assert.DoesNotContain(user.Cards, c => c.iId == 2001);
+			Assert.Null(Inventory.Instance.GetCard(35));
+			Assert.Null(Inventory.Instance.GetCard(36));
+			Assert.Equal("34[BFB6AB]/100[-]", Text("m_CardCntLabel"));
+			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
+		}
+	}
+}

@@ -1,0 +1,193 @@
+// Missions, rewards, events, tutorials, options and the game guide (issue 19): each job from the main
+// page as README "Jobs" types it, the servers' stand-in answering from the account.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MissionsJobTests
+{
+	static string Text(string name) { return UnityPlayer.Find(name).GetComponent<UILabel>().text; }
+
+	static bool Shown(string name) { return UnityPlayer.Find(name) != null; }
+
+	// The game's notice box's text, and the reward box's first reward (its kind's child and value).
+	static string Notice() { return MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text; }
+
+	static string Reward()
+	{
+		Transform content = MsgBoxManager.Instance.MsgBoxReward.m_RewardListItems[0].m_ContentObj.transform;
+		Transform shown = Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i)).Single(c => c.gameObject.activeSelf);
+		return shown.name + " " + shown.GetComponentInChildren<UILabel>().text;
+	}
+
+	[Fact]
+	public void SponsorAndChainMissions()
+	{
+		using (TestPlayer.StartToMain())
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			long gold = SingletonBehaviour<PlayerAssetManager>.Instance.Gold;
+
+			// The daily sponsor's missions: the login's calendar gold (100) cleared the two gold missions.
+			TestPlayer.Type("MenuMain SponsorBtnClick");
+			TestPlayer.Until(() => Shown("ItemPrefab(Clone)#4"));
+			Assert.Equal("Daily sponsor Ardent", Text("m_NameLabel#1"));
+			Assert.Equal(new[] { "Earn 100 gold", "Earn 50 gold", "Score 1 goals", "Win 1 matches" }, Enumerable.Range(1, 4).Select(i => Text("m_DescLabel#" + i)));
+			Assert.Equal("100/100", Text("m_ValueLabel#1"));
+
+			// One reward, then the rest at once.
+			TestPlayer.Type("ItemPrefab(Clone)#1 OnClick");
+			TestPlayer.Until(() => Shown("MsgBoxReward"));
+			Assert.Equal("GOLD *100", Reward());
+			TestPlayer.Type("MsgBoxReward OnClickConfirmBtn");
+			TestPlayer.Type("m_MissionPopup AllReceiveBtnClick");
+			TestPlayer.Until(() => Shown("MsgBoxReward"));
+			Assert.Equal("CASH *5", Reward());
+			TestPlayer.Type("MsgBoxReward OnClickConfirmBtn");
+			Assert.Equal(gold + 100, SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
+
+			// A season sponsor: the daily one is refused with the game's box, another taken.
+			TestPlayer.Type("m_MissionPopup ChangeBtnClick");
+			TestPlayer.Type("Sponsor0 SponsorListItemClick");
+			Assert.Equal("Sponsor Borealis", Text("LabelName#2"));
+			TestPlayer.Type("m_SponsorMissionUI OnClickChangeBtn");
+			TestPlayer.Until(() => Shown("MsgBoxNotice"));
+			Assert.Equal("That sponsor is already yours", Notice());
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("Sponsor1 SponsorListItemClick");
+			TestPlayer.Type("m_SponsorMissionUI OnClickChangeBtn");
+			TestPlayer.Until(() => !Shown("m_ChangePopup"));
+			Assert.Equal("Sponsor Borealis", Text("m_NameLabel#2"));
+			TestPlayer.Type("LogoSeason OnClick");
+			TestPlayer.Until(() => Text("m_DescLabel#1") == "Score 3 goals");
+
+			// The chain missions: the cleared one's reward, and the one it opens.
+			TestPlayer.Type("LogoChallenge OnClick");
+			TestPlayer.Until(() => Text("m_DescLabel#1") == "Earn gold");
+			TestPlayer.Type("ItemPrefab(Clone)#1 OnClick");
+			TestPlayer.Until(() => Shown("MsgBoxReward"));
+			Assert.Equal("GOLD *100", Reward());
+			TestPlayer.Until(() => Singleton<SponsorManager>.Instance.CMissionList.Exists(m => m.mission_id == 3));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void OptionsAndGameGuide()
+	{
+		using (Servers.LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+
+			// The guide's pages: a category from its menu, the next and back, the page's info.
+			TestPlayer.Type("MenuMain GameGuideBtnClick");
+			TestPlayer.Type("10001 OnClick");
+			Assert.Equal(new[] { "Matches", "Cards" }, MenuMain.instance.m_GameGuidePopup.ParentGuideBtns.GetComponentsInChildren<GG_CATEGORYBTN>().Select(b => b.m_Label.text));
+			TestPlayer.Type("m_GameGuidePopup NextPageBtnClick");
+			Assert.Equal("Enchant cards with others to raise their level.", MenuMain.instance.m_GameGuidePopup.ParentGuideObjects.GetComponentInChildren<GG_TEXT>().m_Label.text);
+			TestPlayer.Type("m_GameGuidePopup PrevPageBtnClick");
+			TestPlayer.Type("GG_INFO(Clone) OnClick");
+			Assert.Equal("A match lasts two halves; the side with more goals wins.", MenuMain.instance.m_GameGuidePopup.ParentGuideInfoObjects.GetComponentInChildren<GG_TEXT>().m_Label.text);
+
+			// The switches, kept for the next start; the trailer.
+			TestPlayer.Type("MenuMain OptionBtnClick");
+			foreach (string line in new[] { "ItemList0 OffClickItem", "ItemList1 OffClickItem", "ItemList3 OnClickItem", "ItemList4 OffClickItem", "m_OptionInfoPopup OnClickPlayMovieBtn" })
+				TestPlayer.Type(line);
+			Assert.Equal(new[] { "off", "off", "on", "off" }, new[] { "OptionBgm", "OptionEff", "OptionPush", "OptionVibration" }.Select(k => PlayerPrefs.GetString(k)));
+
+			// Another server, then English: each needs the game's restart notice, and starts again at the login.
+			TestPlayer.Type("ServerCheck#2 OnClick");
+			Restart();
+			Assert.Equal(eServer.live_global, Singleton<OptionManager>.Instance.Server);
+			TestPlayer.Type("MenuMain OptionBtnClick");
+			Assert.Equal("ボイス", Text("LabelTitle#3"));
+			TestPlayer.Type("LangCheck#2 OnClick");
+			Restart();
+			TestPlayer.Type("MenuMain OptionBtnClick");
+			Assert.Equal("Voice", Text("LabelTitle#3"));
+
+			// The guest bound to the sign-in account: the same account logs in with that account's uid.
+			Servers.User account = servers.World.Users.Single();
+			TestPlayer.Type("m_OptionInfoPopup OnClickShowHubDialog");
+			TestPlayer.Until(() => UnityPlayer.Find("LoginManager") != null);
+			TestPlayer.Type("LoginManager OnClickScreen");
+			TestPlayer.Until(() => MenuMain.instance != null);
+			Assert.Equal(DRATADEXHubManager.Instance.UID, account.Id);
+			Assert.Single(servers.World.Users);
+			TestPlayer.Type("MenuMain OptionBtnClick");
+			Assert.False(Shown("m_GuestBind"));
+
+			// Logout, back to the login's buttons.
+			TestPlayer.Type("m_OptionInfoPopup LogoutBtnClick");
+			TestPlayer.Until(() => Shown("m_LoginBtns"));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	// Closing the options after a change: the notice, then the login scene and the main page again.
+	static void Restart()
+	{
+		TestPlayer.Type("m_OptionInfoPopup OnClickCloseBtn");
+		TestPlayer.Until(() => Shown("MsgBoxNotice"));
+		Assert.Equal(MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text, SingletonBehaviour<DBManager>.Instance.GetText("option_setup_restart"));
+		TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+		TestPlayer.Until(() => UnityPlayer.Find("LoginManager") != null && SingletonBehaviour<NetworkManager>.Instance.IsFormalLogined);
+		TestPlayer.Type("LoginManager OnClickScreen");
+		TestPlayer.Until(() => MenuMain.instance != null);
+		PlayerLoop.RunSeconds(1f, true);
+	}
+
+	[Fact]
+	public void DailyReturnNewUserAndRankRewardsBuffsAndNotices()
+	{
+		using (Servers.LoopbackServers servers = TestPlayer.StartToMain(new Servers.Settings { DataDir = TestPlayer.Data, NickName = "Tester", Notice = "Welcome to the new season\\.Double gold all week" }))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+
+			// The first day: the calendar's first day (100 gold), the welcome gift (an EXP boost for a day)
+			// and rank 1's reward (a gold boost for two), each buff with its time; the servers' notices.
+			Assert.Equal("Day 1 of the calendar: today's reward is yours", Text("LabelInfo"));
+			Assert.Equal("100 gold", MenuMain.instance.m_DailyEventPopup.m_ParentList.Find("DailyEventItem0").GetComponent<DailyEventItem>().LabelValue.text);
+			Assert.StartsWith("23:59:", Text("LabelDay#1"));
+			Assert.Equal(new[] { "x2", "1 days" }, new[] { Text("LabelDouble#1"), Text("LabelDay#2") });
+			TestPlayer.Until(() => MenuMain.instance.NoticeBubble.m_Label.text == "Welcome to the new season");
+			Assert.Equal(new[] { "Welcome to the new season", "Double gold all week" }, SingletonBehaviour<PlayerAssetManager>.Instance.EventBannerNoticeList);
+			TestPlayer.Type("m_DailyEventPopup CloseBtnClick");
+			Assert.Equal("Gold boost x2", Text("m_EtcSubDesc#1"));
+			TestPlayer.Type("m_RankupRewardNoticePopup CloseBtnClick");
+			Assert.Equal("EXP boost", Text("m_EtcSubDesc#1"));
+			TestPlayer.Type("m_NewuserRewardNoticePopup CloseBtnClick");
+			TestPlayer.Type("arBuffItem0 BuffItemClick");
+			Assert.Equal(new[] { "EXP x2", "1 days" }, new[] { MsgBoxManager.Instance.MsgBoxBuffPopup.LabelDouble.text, MsgBoxManager.Instance.MsgBoxBuffPopup.LabelTopDay.text });
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+
+			// Back after two weeks away: the return event's first day (200 gold) instead of the calendar.
+			Servers.User account = servers.World.Users.Single();
+			account.LastLoginDay = System.DateTime.Today.AddDays(-14);
+			long gold = account.Account.iGold;
+			Relaunch();
+			TestPlayer.Until(() => Shown("m_QuietDailyEventPopup"));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+			Assert.Equal("Day 1 back: today's reward is yours", MenuMain.instance.m_QuietDailyEventPopup.LabelBottomInfo.text);
+			Assert.Equal("200 gold", MenuMain.instance.m_QuietDailyEventPopup.arQuietDailyEventItems[0].LabelValue.text);
+			Assert.False(Shown("m_DailyEventPopup"));
+			Assert.Equal(gold + 200, SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
+			TestPlayer.Type("m_QuietDailyEventPopup CloseBtnClick");
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	// The player starts the game again on the same device: the patch scene, the login's guest button.
+	static void Relaunch()
+	{
+		TestGame.Reset();
+		PlayerLoop.SceneLoader = UnityPlayer.LoadScene;
+		Application.LoadLevel("patch");
+		TestPlayer.Type("LoginManager OnClickGuest", 60f);
+		NetworkManager net = SingletonBehaviour<NetworkManager>.Instance;
+		TestPlayer.Until(() => net.IsFormalLogined && net.GetWaitResponseMsgListCount() == 0);
+		TestPlayer.Type("LoginManager OnClickScreen");
+		TestPlayer.Until(() => MenuMain.instance != null);
+		PlayerLoop.RunSeconds(2f, true);
+	}
+}
