@@ -20,9 +20,9 @@ public class PvpJobTests
 	// The BATTLE page (a drag of the home page to the right), its PvP button.
 	static void PvpButton()
 	{
-		Tap("1 OnPress true");
-		Tap("1 OnDrag 700,0");
-		Tap("1 OnPress false");
+		Tap("1#2 OnPress true");
+		Tap("1#2 OnDrag 700,0");
+		Tap("1#2 OnPress false");
 		TestPlayer.Type("ContentButton_3 OnClick");
 	}
 
@@ -78,11 +78,12 @@ public class PvpJobTests
 			Tap("BtnClose OnClick");
 
 			// No globe yet: the globe shop, bought for the crystals.
+			long crystals = user.Account.iStone;
 			Tap("BtnBattleStart OnClick");
 			Tap("BtnOk OnClick");
 			TestPlayer.Until(() => Label("m_DescLabel") == "Pvp battleball complete");
 			Assert.Equal(PlayerAssetManager.c_nMaxGlobe, SingletonBehaviour<PlayerAssetManager>.Instance.Globe);
-			Assert.Equal(100 - PVPLeagueManager.c_nRechargeGlobeCrystal, user.Account.iStone);
+			Assert.Equal(crystals - PVPLeagueManager.c_nRechargeGlobeCrystal, user.Account.iStone);
 			Tap("MsgBoxNotice OnClickYesBtn");
 
 			Assert.Empty(PlayerLoop.LoggedExceptions);
