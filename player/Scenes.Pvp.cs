@@ -45,7 +45,7 @@ public static partial class UnityPlayer
 		// SubScene_PVP's own references to its league info and title bar are to the one object of the
 		// scene; their placeholders are put aside.
 		"SubScene_PVP: GameListLEAGUEInfo>PVPLeagueInfo", "!SubScene_PVP/Aside", "SubScene_PVP/Aside/^ParentTitleBar", "SubScene_PVP/ParentTitleBar: TweenPosition",
-		"!SubScene_PVP/{BtnRadioArena,BtnRadioLeague}", "SubScene_PVP/Tabs/BtnRadioArena: UICheckbox +BtnRadioArena", "SubScene_PVP/Tabs/BtnRadioLeague: UICheckbox startsChecked=false +BtnRadioLeague",
+		"!SubScene_PVP/{BtnRadioArena,BtnRadioLeague}", "SubScene_PVP/Tabs/BtnRadioArena: UICheckbox startsChecked=false +BtnRadioArena", "SubScene_PVP/Tabs/BtnRadioLeague: UICheckbox startsChecked=false +BtnRadioLeague",
 		"SubScene_PVP/{SprArenaGrayBar,SprLeagueGrayBar}: TweenAlpha", "SubScene_PVP/ParentTitleBar/BtnBack: UIButtonMessage functionName=BackBtnClick",
 
 		// The league: its stage and the two sides of the next match, the bracket, its popups; the points on top.
@@ -85,7 +85,7 @@ public static partial class UnityPlayer
 		"SubScene_PVP/PrefabGlobeShopPopup: CPVPGlobeShopPopup", "SubScene_PVP/PrefabGlobeShopPopup/BtnOk: UIButtonMessage functionName=OkBtnClick",
 		"SubScene_PVP/PrefabGlobeShopPopup/BtnCancel: UIButtonMessage functionName=CancelBtnClick",
 		"SubScene_PVP/PrefabRewardPopup: CPVPRewardPopup", "SubScene_PVP/PrefabRewardPopup/{ParentGetPoint,ParentTotalPoint}/LabelPoint: UILabel",
-		"SubScene_PVP/PrefabRewardPopup/BtnReward: UIButtonMessage functionName=RewardBtnClick", "SubScene_PVP/PrefabRewardPopup/BtnReset: UIButtonMessage functionName=ResetBtnClick",
+		"SubScene_PVP/PrefabRewardPopup/BtnRewardOk: UIButtonMessage functionName=RewardBtnClick", "SubScene_PVP/PrefabRewardPopup/BtnRewardReset: UIButtonMessage functionName=ResetBtnClick",
 		"SubScene_PVP/PrefabRewardPopup/RewardSelect/Rewards/{GP,Gold,Stone}: UILabel +PVPRewards", "SubScene_PVP/PrefabRewardPopup/RewardSelect/Jackpots/{GP,Gold,Stone}: +PVPRewardJackpots",
 		"SubScene_PVP/PrefabRewardPopup/Results/{GP,Gold,Stone}: +PVPRewardResults", "SubScene_PVP/PrefabRewardPopup/Results/GP/LabelGPText: UILabel",
 		"SubScene_PVP/PrefabRewardPopup/Results/Gold/LabelText: UILabel", "SubScene_PVP/PrefabRewardPopup/Results/Stone/Stone0/SpiritStone: SpiritStoneBehaviour",
