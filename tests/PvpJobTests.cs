@@ -20,9 +20,9 @@ public class PvpJobTests
 	// The BATTLE page (a drag of the home page to the right), its PvP button.
 	static void PvpButton()
 	{
-		Tap("1 OnPress true");
-		Tap("1 OnDrag 700,0");
-		Tap("1 OnPress false");
+		Tap("1#2 OnPress true");
+		Tap("1#2 OnDrag 700,0");
+		Tap("1#2 OnPress false");
 		TestPlayer.Type("ContentButton_3 OnClick");
 	}
 
@@ -41,11 +41,21 @@ public class PvpJobTests
 		TestPlayer.Until(() => UnityPlayer.Find("SubScene_PVP") != null);
 	}
 
+	// Another account, logged in over TCP, with its PvP team as its card management saves it: its eleven
+	// cards (the login's ten and the one outside the team).
+	static TestClient Rival()
+	{
+		TestClient rival = new TestClient("rival-guest");
+		rival.Send(new CS_UpdateTeam { updated_team = new Team { iTeamId = PVPManager.c_nPVPTeamIndex - 1, iCardHandle = Enumerable.Range(1, 11).Select(h => (long)h).ToArray(), iAceIndex = 1 } });
+		rival.Receive<SC_UpdateTeam>();
+		return rival;
+	}
+
 	[Fact]
 	public void LeagueAgainstAnotherAccountsTeam()
 	{
 		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
-		using (TestClient rival = new TestClient("rival-guest"))
+		using (TestClient rival = Rival())
 		{
 			PlayerLoop.LoggedExceptions.Clear();
 			Servers.User user = servers.World.Users[0];
@@ -68,11 +78,12 @@ public class PvpJobTests
 			Tap("BtnClose OnClick");
 
 			// No globe yet: the globe shop, bought for the crystals.
+			long crystals = user.Account.iStone;
 			Tap("BtnBattleStart OnClick");
 			Tap("BtnOk OnClick");
 			TestPlayer.Until(() => Label("m_DescLabel") == "Pvp battleball complete");
 			Assert.Equal(PlayerAssetManager.c_nMaxGlobe, SingletonBehaviour<PlayerAssetManager>.Instance.Globe);
-			Assert.Equal(100 - PVPLeagueManager.c_nRechargeGlobeCrystal, user.Account.iStone);
+			Assert.Equal(crystals - PVPLeagueManager.c_nRechargeGlobeCrystal, user.Account.iStone);
 			Tap("MsgBoxNotice OnClickYesBtn");
 
 			Assert.Empty(PlayerLoop.LoggedExceptions);
@@ -83,7 +94,7 @@ public class PvpJobTests
 	public void ArenaAgainstAnotherAccount()
 	{
 		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
-		using (TestClient rival = new TestClient("rival-guest"))
+		using (TestClient rival = Rival())
 		{
 			PlayerLoop.LoggedExceptions.Clear();
 			EnterPvp();
