@@ -54,10 +54,13 @@ public static partial class UnityPlayer
 	// lock, evolution, skills and specialize, spirit stone slots, skins.
 	const string CardsInfo = "MsgBoxManager/CardInfoPopup";
 	static readonly string[] CardsInfoLayout = new[] {
-		"/Weather/Icon: UISprite", ": CardInfoPopup m_WeatherIcon=@CardInfoPopup/Weather/Icon UIPanel", "/m_PlayVoiceBtn: BoxCollider", "/m_PlayVoiceBtn/tweenTarget: UISprite", "/m_FullSizeCard: TweenTransform TweenPosition", "/m_FullSizeCard/m_RarityStarObj: UIGrid",
+		"/Weather/Icon: UISprite", ": CardInfoPopup m_WeatherIcon=@CardInfoPopup/Weather/Icon UIPanel", "/m_PlayVoiceBtn: BoxCollider", "/m_PlayVoiceBtn/tweenTarget: UISprite", "/m_FullSizeCard: TweenTransform enabled=false TweenPosition", "/m_FullSizeCard/m_RarityStarObj: UIGrid",
 		"/m_PositionPointsObj/{FW0,FW1,FW2,MF0,MF1,MF2,DF0,DF1,DF2,GK0}/Point: UISprite", "/m_PositionPointsObj/{FW0,FW1,FW2,MF0,MF1,MF2,DF0,DF1,DF2,GK0}/Label: UILabel",
 		"/m_FullScreenCardBack{Normal,Evolution}RadioBtn: UICheckbox startsChecked=false BoxCollider", "/m_FullScreenCardBack{Normal,Evolution}RadioBtn/Label: UILabel",
-		"/m_{Stats,Skill,SpiritStone,Story}RadioBtn: UICheckbox startsChecked=false radioButtonRoot=@CardInfoPopup/m_RadioBtnsRootObj", "/m_StatsRadioBtn: UICheckbox startsChecked=true",
+		"/m_RadioBtnsRootObj/m_{Stats,Skill,SpiritStone,Story}RadioBtn: UICheckbox startsChecked=false radioButtonRoot=@CardInfoPopup/m_RadioBtnsRootObj",
+		"/m_RadioBtnsRootObj/m_StatsRadioBtn: UICheckbox startsChecked=true", ": CardInfoPopup m_StatsRadioBtn=@CardInfoPopup/m_RadioBtnsRootObj/m_StatsRadioBtn"
+			+ " m_SkillRadioBtn=@CardInfoPopup/m_RadioBtnsRootObj/m_SkillRadioBtn m_SpiritStoneRadioBtn=@CardInfoPopup/m_RadioBtnsRootObj/m_SpiritStoneRadioBtn"
+			+ " m_StoryRadioBtn=@CardInfoPopup/m_RadioBtnsRootObj/m_StoryRadioBtn",
 		"!/m_SpecialCharInfoPopupObj: TweenPosition TweenAlpha BoxCollider", "/m_SpecialCharInfoPopupObj/Content/{CharType,Special}/Icon: UISprite",
 		"/m_SpecialCharInfoPopupObj/Content/{CharType,Special}/TitleLabel: UILabel", "/m_SpecialCharInfoPopupObj/Content/CharType/DescLabel: UILabel",
 		"/m_SpecialCharInfoPopupObj/Content/Special/DescLabel{0,1,2}: UILabel", "/m_SpecialCharBtnObj/Background: UISprite",
@@ -66,7 +69,20 @@ public static partial class UnityPlayer
 		"/m_{Attack,Steal,Pass,ActionSpeed,CriticalChance,CriticalDamage,Defence,HitPoint,Reflexes,Recovery,CounterResist,CriticalResist,DecDamage,Penetration}Label: TweenAlpha",
 		"/m_EvolutionObjTrans/Material#4: CardListUIContentCopy>m_MatContents", "/m_EvolutionObjTrans/Material{0,1,2,3}/m_TextLabel: UILabel TweenAlpha",
 		"!/{m_EvolutionPopup,m_SpecializePopup,m_StatInfoPopupObj,m_PrismSlotInfoPopupObj,m_SpiritStoneInfoPopupObj,m_CloverInfoPopupObj,m_CharChainPopup,m_SpiritEnchantPopup,m_SpiritManageMain,m_MsgBoxNotice,m_MsgBoxYN}",
+		"/Skills/Skill#4: SpecializeSlotBehaviour>m_SpecializeSlots", "/CurSkArrows/Arrow#4: Transform>m_CurSkArrowObjs",
+		"/m_CurSkScrollPanel/Grid: UIGrid", ": CardInfoPopup m_CurSkGrid=@CardInfoPopup/m_CurSkScrollPanel/Grid",
+		"/m_CurSkScrollPanel/Grid/{0,1,2,3,4,5}: SkillInfoBehaviour>m_CurSkInfoList",
+		"/m_CurSkScrollPanel/Grid/{0,1,2,3,4,5}/m_SpiritsObj/Spirits/Spr#5: UISprite", "/Stones/Stone#5: SpiritStoneSlotBehaviour>m_SpiritStoneSlotList",
+		"/m_SpecializePopup: SpecializePopupBehaviour m_MsgBoxYN=@CardInfoPopup/m_MsgBoxYN m_MsgBoxNotice=@CardInfoPopup/m_MsgBoxNotice",
+		"/m_SpecializePopup/Special#4: SpecializeSlotBehaviour>m_Slots", "/m_SpecializePopup/Special{0,1,2,3}/Desc: UILabel>m_DescNameLabels",
+		"/m_SpecializePopup/Special{0,1,2,3}/Buttons/Plus: UIButton>m_PlusBtns UIButtonMessage functionName=OnClickPlusBtn target=@CardInfoPopup/m_SpecializePopup",
+		"!/Skills/Skill{0,1,2,3}/m_SkillInfoPopup", "/Skills/Skill{0,1,2,3}/m_SkillInfoPopup/Slot: SpecializeSlotBehaviour>m_Slot",
+		"!/m_SpecializePopup/Special{0,1,2,3}/m_SkillInfoPopup", "/m_SpecializePopup/Special{0,1,2,3}/m_SkillInfoPopup/Slot: SpecializeSlotBehaviour>m_Slot",
+		"/Skills/Skill{0,1,2,3}/m_SkillInfoPopup/Box/SkillSpirits/Spirits/Spr#5: UISprite CSwitchOnOff2",
+		"/m_SpecializePopup/Special{0,1,2,3}/m_SkillInfoPopup/Box/SkillSpirits/Spirits/Spr#5: UISprite CSwitchOnOff2",
 	}.Select(line => (line.StartsWith("!") ? "!" + CardsInfo + line.Substring(1) : CardsInfo + line))
+	.Concat(new[] { "Skills/Skill", "m_SpecializePopup/Special" }.SelectMany(slots => Enumerable.Range(0, 4).SelectMany(i => new[] { "", "/m_SkillInfoPopup/Slot" }
+		.Select(slot => CardsInfo + "/" + slots + i + slot + "/LvPoints/Row/Point#5: Transform>m_LvPoints"))))
 	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsInfo + "/m_EvolutionObjTrans/Material" + i))).ToArray();
 
 	const string CardsManage = "SubScene_CardManage/m_CardManageMain";

@@ -10,6 +10,14 @@ public class CardsJobTests
 {
 	static string Text(string name) { GameObject shown = UnityPlayer.Find(name); return shown == null ? null : shown.GetComponent<UILabel>().text; }
 
+	// A label at a path under a shown object.
+	static string Text(string name, string path)
+	{
+		GameObject shown = UnityPlayer.Find(name);
+		Transform label = shown == null ? null : shown.transform.Find(path);
+		return label == null || !label.gameObject.activeInHierarchy ? null : label.GetComponent<UILabel>().text;
+	}
+
 	// The enchant's reply has come and its show is over (the level-up, the cover): the base shows its level.
 	static void Enchanted(int cards, string level)
 	{
@@ -147,6 +155,67 @@ public class CardsJobTests
 			Assert.Null(Inventory.Instance.GetCard(35));
 			Assert.Null(Inventory.Instance.GetCard(36));
 			Assert.Equal("34[BFB6AB]/100[-]", Text("m_CardCntLabel"));
+			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
+		}
+	}
+
+	[Fact]
+	public void CardInfoLocksCardsAndSpecializesOne()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			int exceptions = PlayerLoop.LoggedExceptions.Count;
+			Servers.User user = servers.World.Users.Single();
+			// First a point to spend: the team's first card (1001) breaks its limit with its twin.
+			Open("EnchantBtnClick");
+			TestPlayer.Type("Card9 OnClick");
+			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
+			Enchanted(35, "Lv 2");
+
+			// A long press opens its info; it is locked (the list shows the mark), unlocked and locked again.
+			TestPlayer.Type("Card9 OnPress true");
+			TestPlayer.Until(() => Text("m_CurLvLabel") == "Lv 2");
+			Assert.Equal("[FEF26D][Lv 2][-] Aaron Vale", Text("CardInfoPopup", "m_FullSizeCard/m_NameLabel"));
+			TestPlayer.Type("CardInfoPopup OnClickFavoriteBtn");
+			TestPlayer.Until(() => Inventory.Instance.GetCard(1).Favorite == 1);
+			Assert.Equal(1, user.Cards.Single(c => c.iHandle == 1).iFavorite);
+			Assert.NotNull(UnityPlayer.Find("m_FavoriteIconObj"));
+			TestPlayer.Type("CardInfoPopup OnClickFavoriteBtn");
+			TestPlayer.Until(() => Inventory.Instance.GetCard(1).Favorite == 0);
+			Assert.Equal(0, user.Cards.Single(c => c.iHandle == 1).iFavorite);
+
+			// Its skills: the passive (second) skill takes the point in the specialize popup, whose skill
+			// popup tells of it; a reset is refused for a card in a team (the game's notice).
+			TestPlayer.Type("m_SkillRadioBtn OnClick");
+			TestPlayer.Type("CardInfoPopup OnClickOpenSpecializePopupBtn");
+			Assert.Equal("1", Text("m_PointLabel"));
+			TestPlayer.Type("Plus#2 OnClick");
+			TestPlayer.Type("m_SpecializePopup OnClickConfirmBtn");
+			TestPlayer.Until(() => Inventory.Instance.GetCard(1).GetSpecializeLv(1) == 1);
+			Assert.Equal(new byte[] { 1, 1, 0, 0 }, user.Cards.Single(c => c.iHandle == 1).iPassiveLv);
+			Assert.Equal("1[A9A9A9] / 5[-]", Text("Skills", "Skill1/m_LvLabel"));
+			TestPlayer.Type("CardInfoPopup OnClickOpenSpecializePopupBtn");
+			TestPlayer.Type("Special1 OnClick");
+			Assert.Equal("1[A9A9A9] / 5[-]", Text("m_SkillInfoPopup", "Slot/m_LvLabel"));
+			Assert.Equal("Ch title passive", Text("m_SkillInfoPopup", "Slot/m_TypeLabel"));
+			TestPlayer.Type("m_SkillInfoPopup OnClickCacelBtn");
+			TestPlayer.Type("m_SpecializePopup OnClickResetBtn");
+			TestPlayer.Type("m_MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => Text("m_MsgBoxNotice", "m_DescLabel") == "ui_ch_specialization_reset_error");
+			Assert.Equal(new byte[] { 1, 1, 0, 0 }, user.Cards.Single(c => c.iHandle == 1).iPassiveLv);
+
+			// A second card (1002) is looked at and locked.
+			TestPlayer.Type("m_MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
+			TestPlayer.Type("Card6 OnPress true");
+			TestPlayer.Until(() => Text("CardInfoPopup", "m_FullSizeCard/m_NameLabel") == "[FEF26D][Lv 1][-] Bruno Kell");
+			TestPlayer.Type("CardInfoPopup OnClickFavoriteBtn");
+			TestPlayer.Until(() => user.Cards.Single(c => c.iHandle == 2).iFavorite == 1 && Inventory.Instance.GetCard(2).Favorite == 1);
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}

@@ -142,5 +142,66 @@ namespace Servers
 			CardsSendMoney(link);
 			Send(link, MSG_COMMAND.SC_SELL_CARD, new SC_SellCard());
 		}
+	
+		// Lock (favourite) or unlock one of the account's cards; asking for the state it has is refused.
+		[Answers(MSG_COMMAND.CS_CARD_LOCK)]
+		void CardLock(Link link, CS_CardLock req)
+		{
+			User user = link.User;
+			int at = user.Cards.FindIndex(c => c.iHandle == req.card_sid);
+			byte favorite = (byte)(req.iFavorite ? 1 : 0);
+			bool ok = at >= 0 && user.Cards[at].iFavorite != favorite;
+			if (ok)
+			{
+				BasicCard card = user.Cards[at];
+				card.iFavorite = favorite;
+				user.Cards[at] = card;
+			}
+			Send(link, MSG_COMMAND.SC_CARD_LOCK, new SC_CardLock { result = ok ? 0 : 1 });
+		}
+
+		// Specialize: the card's skill levels grow by the points it has (one, a point each five levels and
+		// each limit break), each skill (the character's in the shipped tables) up to its max level, the
+		// first never below 1 (error 1 else). Reset: back to the first skill at level 1, refused for a
+		// card in a team (error 2).
+		[Answers(MSG_COMMAND.CS_UPDATE_PASSIVE)]
+		void UpdatePassive(Link link, CS_UpdatePassive req)
+		{
+			User user = link.User;
+			int at = user.Cards.FindIndex(c => c.iHandle == req.card_sid);
+			byte error = 1;
+			if (at >= 0)
+			{
+				BasicCard card = user.Cards[at];
+				byte[] levels = card.iPassiveLv ?? new byte[4];
+				if (req.type == (int)CS_UpdatePassive.PacketType.RESET)
+				{
+					error = (byte)(CardsInTeam(user, card.iHandle) ? 2 : 0);
+					if (error == 0)
+						card.iPassiveLv = new byte[] { 1, 0, 0, 0 };
+				}
+				else
+				{
+					int[] skills = CardsCharacter(card.iId).Skill_IDs;
+					bool fits = req.passive_lv[0] >= 1 && req.passive_lv.Sum(l => l) <= 1 + card.iLv / 5 + (card.iSkillLv - 1);
+					for (int i = 0; i < 4 && fits; i++)
+					{
+						Skill skill = Table<Skill>("Skills").Find(k => k.Sk_ID == skills[i]);
+						fits = req.passive_lv[i] >= levels[i] && (req.passive_lv[i] == 0 || skill != null && req.passive_lv[i] <= skill.Sk_Max_Level);
+					}
+					if (fits)
+					{
+						card.iPassiveLv = (byte[])req.passive_lv.Clone();
+						error = 0;
+					}
+				}
+				if (error == 0)
+				{
+					user.Cards[at] = card;
+					CardsSend(link, 1, card);
+				}
+			}
+			Send(link, MSG_COMMAND.SC_UPDATE_PASSIVE, new SC_UpdatePassive { error_code = error });
+		}
 	}
 }
