@@ -102,7 +102,7 @@ public static partial class UnityPlayer
 		else if (with != null)
 		{
 			GameObject placeholder = old as GameObject ?? (old as Component)?.gameObject;
-			if (placeholder != null) Object.Destroy(placeholder);
+			if (placeholder != null) Object.DestroyImmediate(placeholder);
 			value = ScenePart(owner, field.Name, field.FieldType, with);
 		}
 		field.SetValue(owner, value);
@@ -144,16 +144,41 @@ public static partial class UnityPlayer
 		for (int i = 1; i < names.Length && names[i].Length > 0; i++)
 		{
 			Transform next = t.Find(names[i].TrimStart('^'));
-			// ^name: the root's placeholder of that name sits here in the scene.
-			if (next == null && names[i][0] == '^') (next = root.Find(names[i].Substring(1))).parent = t;
+			// ^name: the placeholder of that name of the nearest object above (the root's, furthest up) sits here in the scene.
+			for (Transform above = t; next == null && names[i][0] == '^' && above != null; above = above.parent)
+				if ((next = above.Find(names[i].Substring(1))) != null) next.parent = t;
 			if (next == null) (next = new GameObject(names[i]).transform).parent = t;
 			t = next;
 		}
 		bool script = false;
 		Component c = null;
+		List<KeyValuePair<Component, FieldInfo>> empty = new List<KeyValuePair<Component, FieldInfo>>();
 		foreach (string word in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
 		{
+			if (word[0] == '+') { Append(t, word.Substring(1)); continue; }
 			string[] list = word.Split('#', '>', '=');
+			if (word[0] == '@')
+			{
+				// @field: this object, or its component of the field's type, is that field of the nearest script
+				// that has it (its own, else its parents'), else of all its children's that have it.
+				string name = word.Substring(1);
+				MonoBehaviour[] holders = new MonoBehaviour[0];
+				for (Transform p = t; p != null && holders.Length == 0; p = p.parent)
+					holders = p.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetField(name, Fields) != null).Take(1).ToArray();
+				if (holders.Length == 0) holders = t.GetComponentsInChildren<MonoBehaviour>(true).Where(m => m.GetType().GetField(name, Fields) != null).ToArray();
+				foreach (MonoBehaviour holder in holders)
+				{
+					FieldInfo target = holder.GetType().GetField(name, Fields);
+					target.SetValue(holder, target.FieldType == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(target.FieldType));
+				}
+				continue;
+			}
+			if (word.EndsWith("="))
+			{
+				// member= : a reference the scene leaves empty (after the placeholders below).
+				empty.Add(new KeyValuePair<Component, FieldInfo>(c, c.GetType().GetField(list[0], Fields)));
+				continue;
+			}
 			if (word.Contains('='))
 			{
 				// member=value: a field or property of the component named before it (member=@path: the object
@@ -163,7 +188,7 @@ public static partial class UnityPlayer
 				Type type = field != null ? field.FieldType : property.PropertyType;
 				Transform at = list[1].StartsWith("@") ? root.Find(list[1].Substring(1)) : null;
 				object value = at != null ? (type == typeof(GameObject) ? at.gameObject : (object)at.GetComponent(type))
-					: type.IsEnum ? Enum.Parse(type, list[1]) : Convert.ChangeType(list[1], type, System.Globalization.CultureInfo.InvariantCulture);
+					: type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? Named(type, list[1].Split('|')) : Value(list[1], type);
 				// The blank placeholder the reference had goes.
 				GameObject placeholder = at == null ? null : (field?.GetValue(c) as GameObject ?? (field?.GetValue(c) as Component)?.gameObject);
 				if (placeholder != null && placeholder.transform.parent == c.transform) Object.Destroy(placeholder);
@@ -195,7 +220,78 @@ public static partial class UnityPlayer
 		// As in a scene object, the game's scripts get blank placeholders for the references the scene
 		// doesn't set (NGUI's widgets and tweens keep their optional ones empty).
 		if (script) PlayerLoop.FillPlaceholders(t.gameObject);
+		foreach (KeyValuePair<Component, FieldInfo> e in empty)
+		{
+			Object placeholder = e.Value.GetValue(e.Key) as Object;
+			GameObject go = placeholder as GameObject ?? (placeholder as Component)?.gameObject;
+			if (go != null && go.transform.parent == t) Object.DestroyImmediate(go);
+			e.Value.SetValue(e.Key, null);
+		}
+		// A button calls the script on its way up that has its method, as the scene wires it.
+		foreach (UIButtonMessage button in t.GetComponents<UIButtonMessage>())
+			if (!string.IsNullOrEmpty(button.functionName) && !Receives(button.target, button.functionName))
+				for (Transform p = t; p != null; p = p.parent)
+					if (Receives(p.gameObject, button.functionName)) { button.target = p.gameObject; break; }
 		if (line[0] == '!') t.gameObject.SetActive(false);
+	}
+
+	static bool Receives(GameObject go, string method)
+	{
+		return go != null && go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod(method, Fields) != null);
+	}
+
+	// member=a|b|c on a list member: its elements, made with their class's constructor, named so (an atlas's sprites).
+	static IList Named(Type listType, string[] names)
+	{
+		IList list = (IList)Activator.CreateInstance(listType);
+		Type element = listType.GetGenericArguments()[0];
+		foreach (string name in names)
+		{
+			object item = Activator.CreateInstance(element);
+			element.GetField("name").SetValue(item, name);
+			list.Add(item);
+		}
+		return list;
+	}
+
+	// +field: the object is the next element of that list or array field of the nearest script above it
+	// (or that field's value, for a single reference).
+	static void Append(Transform t, string name)
+	{
+		for (Transform p = t.parent; p != null; p = p.parent)
+			foreach (MonoBehaviour owner in p.GetComponents<MonoBehaviour>())
+			{
+				FieldInfo field = owner.GetType().GetField(name, Fields);
+				if (field == null) continue;
+				bool single = !field.FieldType.IsArray && !typeof(IList).IsAssignableFrom(field.FieldType);
+				Type element = single ? field.FieldType : field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+				object item = element == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(element);
+				if (single) { field.SetValue(owner, item); return; }
+				if (!field.FieldType.IsArray) { ((IList)field.GetValue(owner)).Add(item); return; }
+				Array old = (Array)field.GetValue(owner), grown = Array.CreateInstance(element, old.Length + 1);
+				old.CopyTo(grown, 0);
+				grown.SetValue(item, old.Length);
+				field.SetValue(owner, grown);
+				return;
+			}
+		Debug.LogError("Player: no list " + name + " above " + t.name);
+	}
+
+	// A layout value: an enum member, a named value of the type (Color.white), a number or text; for an
+	// array, its elements separated by commas.
+	static object Value(string text, Type type)
+	{
+		if (type.IsArray)
+		{
+			string[] items = text.Split(',');
+			Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+			for (int i = 0; i < items.Length; i++) array.SetValue(Value(items[i], type.GetElementType()), i);
+			return array;
+		}
+		if (type.IsEnum) return Enum.Parse(type, text);
+		PropertyInfo named = type.GetProperty(text, BindingFlags.Public | BindingFlags.Static);
+		if (named != null && named.PropertyType == type) return named.GetValue(null);
+		return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	static string[] Expand(string name)
@@ -236,7 +332,9 @@ public static partial class UnityPlayer
 		string text = System.Text.RegularExpressions.Regex.Unescape(words[2]);
 		Type type = target.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods(Fields))
 			.Where(m => m.Name == words[1] && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault() ?? typeof(string);
-		target.SendMessage(words[1], type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture), SendMessageOptions.RequireReceiver);
+		// A drag's delta (OnDrag) is typed "x,y".
+		float[] xy = type == typeof(Vector2) ? Array.ConvertAll(text.Split(','), v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)) : null;
+		target.SendMessage(words[1], xy != null ? new Vector2(xy[0], xy[1]) : type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture), SendMessageOptions.RequireReceiver);
 	}
 
 	/// <summary>The active object of that name, or holding a component of that class: "name#n" the n-th in screen's order (from 1).</summary>
