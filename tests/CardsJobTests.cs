@@ -89,9 +89,9 @@ public class CardsJobTests
 			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
-			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("Card5 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			Enchanted(35, "Lv 2");
+			Enchanted(30, "Lv 2");
 			BasicCard first = user.Cards.Single(c => c.iHandle == 1);
 			Assert.Equal(165, first.iExp);
 			Assert.Equal(2, first.iSkillLv);
@@ -115,9 +115,9 @@ public class CardsJobTests
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
 			TestPlayer.Type("Card4 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			Enchanted(34, "Lv 2");
+			Enchanted(29, "Lv 2");
 			Assert.Equal(165, user.Cards.Single(c => c.iHandle == 4).iExp);
-			Assert.Equal(34, user.Cards.Count);
+			Assert.Equal(29, user.Cards.Count);
 			Assert.Equal(gold - 200, user.Account.iGold);
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
@@ -133,28 +133,28 @@ public class CardsJobTests
 			long gold = user.Account.iGold;
 			Open("SellBtnClick");
 
-			// Both reserve keepers (2001, second page), then a value 4 card (1005, first page): the game asks
+			// The keeper's twins (1010, second page), then a value 4 card (1005, first page): the game asks
 			// about it (its own box), it is taken out again, and the two are sold for their shipped price
 			// and GP.
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
-			TestPlayer.Type("Card10 OnClick");
-			TestPlayer.Type("Card11 OnClick");
+			TestPlayer.Type("Card0 OnClick");
+			TestPlayer.Type("Card1 OnClick");
 			TestPlayer.Type("m_CardListUI OnClickPrevBtn");
 			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_SellTap OnClickSellBtn");
 			Assert.Equal("ui_guide_sell_error", Text("m_DescLabel"));
 			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
-			Assert.Equal(36, user.Cards.Count);
+			Assert.Equal(31, user.Cards.Count);
 			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_SellTap OnClickSellBtn");
 			TestPlayer.Until(() => Text("m_GoldLabel") == "+200 Gold");
 			Assert.Equal("+20 GP", Text("m_GpLabel"));
 			Assert.Equal(gold + 200, user.Account.iGold);
 			Assert.Equal(gold + 200, PlayerAssetManager.Instance.Gold);
-			Assert.DoesNotContain(user.Cards, c => c.iId == 2001);
-			Assert.Null(Inventory.Instance.GetCard(35));
-			Assert.Null(Inventory.Instance.GetCard(36));
-			Assert.Equal("34[BFB6AB]/100[-]", Text("m_CardCntLabel"));
+			Assert.Equal(new[] { 10L }, user.Cards.Where(c => c.iId == 1010).Select(c => c.iHandle));
+			Assert.Null(Inventory.Instance.GetCard(30));
+			Assert.Null(Inventory.Instance.GetCard(31));
+			Assert.Equal("29[BFB6AB]/100[-]", Text("m_CardCntLabel"));
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}
@@ -172,9 +172,9 @@ public class CardsJobTests
 			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
-			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("Card5 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			Enchanted(35, "Lv 2");
+			Enchanted(30, "Lv 2");
 
 			// A long press opens its info; it is locked (the list shows the mark), unlocked and locked again.
 			TestPlayer.Type("Card9 OnPress true");

@@ -9,13 +9,13 @@ namespace Servers
 {
 	public partial class GameServer
 	{
-		// What a new account holds besides its team: a reserve of two cards of each shipped character
-		// (materials to enchant, evolve or sell; a team card's twin breaks its limit).
+		// What a new account holds besides its team: a reserve of two more cards of each of its team's
+		// characters (materials to enchant, evolve or sell; a card's twin breaks its limit).
 		void CardsNewAccount(User user)
 		{
-			foreach (Character ch in CardsCharacters())
+			foreach (int id in user.Teams[0].iCardHandle.Where(h => h != 0).Select(h => user.Cards.Find(c => c.iHandle == h).iId).ToList())
 				for (int i = 0; i < 2; i++)
-					user.Cards.Add(CardsNew(user, ch.Ch_ID));
+					user.Cards.Add(CardsNew(user, id));
 		}
 
 		List<Character> CardsCharacters() { return Table<Character>("Characters").Concat(Table<Character>("Character2s")).ToList(); }
