@@ -9,14 +9,12 @@ public static partial class UnityPlayer
 		{ "MenuMain.leftMenus", new With("MainMenus", "TweenPosition") },
 		{ "MenuMain.subContentsMenuBg", new With("SubContentsMenuBackground", "TweenPosition") },
 		{ "MenuMain.eventBanner", new With("EventBanner", "TweenPosition") },
-		{ "MenuMain.MainTopUserInfo", new With("TopUserInfo", "TweenPosition") },
+		{ "MenuMain.MainTopUserInfo", new With("TweenPosition") },
 		{ "SubScene_MatchInfo.m_MainMatchInfo", new With("MainMatchInfo") },
 		{ "SubScene_TeamPreview.m_TeamFormationView", new With("MainBattleTeamFormationView", "TweenPosition") },
 	};
 
 	static readonly string[] MatchesLayout = {
-		// The top bar (stamina and spirit shown as bars), which the match's replies update.
-		"MenuMain/MainTopUserInfo/{SliderST,SliderBP}/Foreground",
 		// The BATTLE page's content buttons: copies of one prefab, the group of each content shown.
 		"MenuMain/gameContents: TweenPosition",
 		"MenuMain/gameContents/contentPrefab: MenuContent UIDragPanelContents",

@@ -13,7 +13,7 @@ public static partial class UnityPlayer
 	// A friend list slot: the player, the card and what the slot offers in each state of the list.
 	static readonly string[] FriendSlot = {
 		": MenuFriendListItem", "m_RarityStarObj: UIGrid", "m_AceEffNameLabel: UILabel TweenAlpha",
-		"m_AdditionalInfoObj/MANAGEMENT/{ALREADY_FRIEND,REQUEST,FIND_TARGET,ALREADY_REQUEST}", "m_AdditionalInfoObj/SELECTION/Partner: PartnerInfoBehaviour", "m_AdditionalInfoObj/WRITE_MAIL",
+		"m_AdditionalInfoObj/MANAGEMENT/{ALREADY_FRIEND,REQUEST,FIND_TARGET,ALREADY_REQUEST}", "m_AdditionalInfoObj/SELECTION/Partner: PartnerInfoBehaviour", "m_AdditionalInfoObj/SELECTION/Partner/m_Label: TweenAlpha", "m_AdditionalInfoObj/WRITE_MAIL",
 	};
 
 	static readonly string[] SocialLayout = new[] {

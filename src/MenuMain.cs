@@ -109,8 +109,11 @@ public class MenuMain : MonoBehaviour
 	void Start()
 	{
 		// Back from a PvP match: the BATTLE page, and the PvP screen again (arena or league, as left).
-		bool backFromPvp = Singleton<MatchManager>.Instance.IsDirectBattlePageByLeague();
-		if (backFromPvp)
+		MatchManager match = Singleton<MatchManager>.Instance;
+		bool backFromPvp = match.IsDirectBattlePageByLeague();
+		// Back from a story, special or colosseum match: the BATTLE page, and the list it was started from.
+		bool backFromList = match.IsDirectBattlePageByNormalMatch() || match.IsDirectBattlePageByColosseum();
+		if (backFromPvp || backFromList)
 		{
 			CurPage = eMAINPAGE.BATTLE;
 			background.GetComponent<MainBackground>().page = (int)CurPage;
@@ -121,6 +124,11 @@ public class MenuMain : MonoBehaviour
 		{
 			gameContents.GetComponent<MenuContents>().setClose();
 			Singleton<PVPManager>.Instance.SendPVPInfoMsg(gameList.transform.Find(eCONTENT.PVP.ToString()).GetComponent<GameList>());
+		}
+		if (backFromList)
+		{
+			gameContents.GetComponent<MenuContents>().setClose();
+			SetGameList(match.m_PlayStartContent, SingletonBehaviour<DBManager>.Instance.GetGameChapter(match.m_PlayStartChapterId, match.m_PlayStartContent, match.CurrentMode), match.m_PlayStartChapterType);
 		}
 		// The buffs running (they may have come before this scene).
 		SingletonBehaviour<PlayerAssetManager>.Instance.UpdateBuffItem();
@@ -152,24 +160,7 @@ public class MenuMain : MonoBehaviour
 		Singleton<MsgOverScenesManager>.Instance.PopAllMsg(gameObject);
 
 		// A match result the servers didn't answer is sent again; its reply shows the rewards here.
-		Singleton<MatchManager>.Instance.SendCompleteFailMsg();
-		OpenPlayStartGameList();
-	}
-
-	/// <summary>
-	/// Back from a match started from a game list: the BATTLE page with that list again, on the
-	/// chapter played.
-	/// </summary>
-	private void OpenPlayStartGameList()
-	{
-		MatchManager match = Singleton<MatchManager>.Instance;
-		if (!match.IsDirectBattlePageByNormalMatch() && !match.IsDirectBattlePageByColosseum())
-			return;
-
-		ChangePage(eMAINPAGE.BATTLE);
-		gameContents.GetComponent<MenuContents>().setClose();
-		Chapter chapter = SingletonBehaviour<DBManager>.Instance.GetGameChapter(match.m_PlayStartChapterId, match.m_PlayStartContent, match.CurrentMode);
-		SetGameList(match.m_PlayStartContent, chapter, match.m_PlayStartChapterType);
+		match.SendCompleteFailMsg();
 	}
 
 	/// <summary>

@@ -9,12 +9,12 @@ using Xunit;
 
 public class MatchesJobTests
 {
-	/// <summary>The BATTLE page: the home page dragged to the left one, as a finger would.</summary>
+	/// <summary>The BATTLE page: the pages dragged to the right (page 0 into view), as a finger would.</summary>
 	static void ToBattlePage()
 	{
-		TestPlayer.Type("1 OnPress true");
-		TestPlayer.Type("1 OnDrag 300,0");
-		TestPlayer.Type("1 OnPress false");
+		TestPlayer.Type("0 OnPress true");
+		TestPlayer.Type("0 OnDrag 300,0");
+		TestPlayer.Type("0 OnPress false");
 		TestPlayer.Until(() => UnityPlayer.Find("ContentButton_0") != null);
 	}
 
@@ -35,6 +35,7 @@ public class MatchesJobTests
 			return PlayerLoop.LoggedExceptions.Count > 0 || UnityPlayer.Find("BattleResultPopup") != null;
 		}, 30 * 60 * 30), "the battle didn't end");
 		Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		Console.WriteLine("DEBUGSCORE " + BattlePlayManager.Instance.GetGameContent(ePLAYER.PLAYER_USER).Score + ":" + BattlePlayManager.Instance.GetGameContent(ePLAYER.PLAYER_RIVAL).Score);
 		return BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
 	}
 
@@ -66,10 +67,10 @@ public class MatchesJobTests
 	[Fact]
 	public void StoryLeagueMatchIsPlayedToItsResultAndTheNextMatchOpens()
 	{
-		using (LoopbackServers servers = TestPlayer.StartToMain())
+		// A team well above the first chapter's rivals (level 1), so that commands win.
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", CardLevel = 30 }))
 		using (TestClient helper = new TestClient("matches-helper"))
 		{
-			PlayerLoop.LoggedExceptions.Clear();	// DEBUG: the main page's own, being mended in main
 			ToBattlePage();
 			TestPlayer.Type("ContentButton_0 OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("ChapterItem(Clone)") != null);

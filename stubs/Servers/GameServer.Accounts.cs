@@ -76,7 +76,7 @@ namespace Servers
 			for (int i = 0; i < 10; i++)
 			{
 				handles[i] = i + 1;
-				user.Cards.Add(new BasicCard { iHandle = i + 1, iId = 1001 + i, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iCreate_Date = i + 1 });
+				user.Cards.Add(new BasicCard { iHandle = i + 1, iId = 1001 + i, iLv = (ushort)m_Settings.CardLevel, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iCreate_Date = i + 1 });
 			}
 			// One card more, outside the team: the PvP team's eleventh (its support place).
 			user.Cards.Add(new BasicCard { iHandle = 11, iId = 1011, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iCreate_Date = 11 });

@@ -23,6 +23,8 @@ namespace Servers
 		public long Crystals = 100;
 		/// <summary>New accounts' level (its row of the shipped Ranks table).</summary>
 		public int Level = 1;
+		/// <summary>The level of new accounts' team cards.</summary>
+		public int CardLevel = 1;
 		/// <summary>The tutorial step new accounts start at (TutorialManager.c_nCompleteStep: done).</summary>
 		public int TutorialStep = TutorialManager.c_nCompleteStep;
 		/// <summary>The servers' notices for the main page ("\." between two of them; "" none).</summary>
@@ -43,6 +45,7 @@ namespace Servers
 				case "--country": s.Country = args[i + 1]; break;
 				case "--crystals": s.Crystals = long.Parse(args[i + 1]); break;
 				case "--level": s.Level = int.Parse(args[i + 1]); break;
+				case "--card-level": s.CardLevel = int.Parse(args[i + 1]); break;
 				case "--tutorial": s.TutorialStep = args[i + 1] == "done" ? TutorialManager.c_nCompleteStep : int.Parse(args[i + 1]); break;
 				case "--notice": s.Notice = args[i + 1]; break;
 				default: throw new ArgumentException("unknown option " + args[i]);
