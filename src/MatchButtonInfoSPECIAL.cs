@@ -43,6 +43,14 @@ public class MatchButtonInfoSPECIAL : MatchButtonInfo
             m_GuerrillaLabelTw.enabled = false;
     }
 
+    /// <summary>
+    /// The week's schedule of the special chapters, over the main page.
+    /// </summary>
+    void ScheduleBtnClick()
+    {
+        SubSceneManager.Instance.LoadSubScene(eSUBSCENE.SPECIAL_SCHEDULE, MenuMain.instance.MainSceneRootTrans);
+    }
+
     void CalcSpecialMatchChapterCnt()
     {
         IsExistGuerrilla = false;

@@ -39,6 +39,26 @@ public class MatchesJobTests
 		return BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
 	}
 
+	/// <summary>Plays the battle by auto play (the button pressed when the first commands show) until the result shows. True when won.</summary>
+	static bool PlayByAuto()
+	{
+		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleCommandBtn") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
+		UnityPlayer.Tap("m_BtnAutoAI OnClick");
+		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleResultPopup") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30), "the battle didn't end");
+		Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		return BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
+	}
+
+	/// <summary>The match info's start, the helper (the first in the friend list), the team preview's start.</summary>
+	static void StartWithHelper()
+	{
+		TestPlayer.Type("BattleGoBtnObject OnClick");
+		TestPlayer.Type("Friend0 OnClick");
+		TestPlayer.Type("SprStart OnClick");
+	}
+
+	static Settings Level10() { return new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10, CardLevel = 30 }; }
+
 	/// <summary>The result, the clear popup's rewards tapped through (the lose popup closed), then its exit
 	/// back to the main page's list.</summary>
 	static void ThroughTheResults()
@@ -109,6 +129,49 @@ public class MatchesJobTests
 			TestPlayer.Type("MatchListItem1 OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
 			Assert.Equal("Town Cup", Text("m_MainMatchInfo/LabelName"));
+		}
+	}
+
+	[Fact]
+	public void SpecialMatchIsPlayedByAutoPlayAndItsEntriesBought()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (TestClient helper = new TestClient("matches-helper"))
+		{
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_1 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)") != null);
+			// The week's schedule: a row a chapter.
+			TestPlayer.Type("BtnSchedule OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("ScheduleItem(Clone)#3") != null);
+			TestPlayer.Type("BtnClose OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SubScene_SpecialSchedule") == null);
+			// The boss chapter comes first; its match, played by auto play.
+			Assert.Equal("Boss Rush", Text("SpecialChapterItem(Clone)#1/LabelName"));
+			TestPlayer.Type("SpecialChapterItem(Clone)#1 OnClick");
+			TestPlayer.Type("MatchItem_0 OnClick");
+			StartWithHelper();
+			TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
+			Assert.True(PlayByAuto(), "the boss match lost");
+			ThroughTheResults();
+			// The boss mileage the win gave, in the account and on the client.
+			Assert.Equal(30, servers.World.Users[0].BossMileage);
+			TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.BossPoint == 30);
+			// Its one entry a day is used: the servers refuse the next start, the game's box says so.
+			TestPlayer.Type("MatchItem_0 OnClick");
+			StartWithHelper();
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			// Extra entries from the shop menu's match page.
+			long gold = servers.World.Users[0].Account.iGold;
+			TestPlayer.Type("m_ShopSubMenu Toggle");
+			TestPlayer.Type("m_ShopSubMenu OnClickMatchBtn");
+			TestPlayer.Type("m_BuyBtn OnClick");
+			TestPlayer.Type("MsgBoxYN_Shop OnClickYesBtn");
+			TestPlayer.Until(() => servers.World.Users[0].Account.iGold < gold);
+			Assert.Equal(gold - 100, servers.World.Users[0].Account.iGold);
+			Assert.Equal(1, servers.World.Users[0].SpecialEntries[302]);
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		}
 	}
 }

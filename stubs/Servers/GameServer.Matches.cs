@@ -19,6 +19,10 @@ namespace Servers
 		public int[] LeagueChapter = new int[3];
 		/// <summary>The rounds of each mode's league played so far (a bit a round).</summary>
 		public int[] LeagueRounds = new int[3];
+		/// <summary>The special matches played, the entries left in limited special chapters, the boss and event mileage.</summary>
+		public readonly List<BasicMatch> SpecialMatches = new List<BasicMatch>();
+		public readonly Dictionary<int, int> SpecialEntries = new Dictionary<int, int>();
+		public int BossMileage, EventMileage;
 	}
 
 	public partial class GameServer
@@ -154,7 +158,8 @@ namespace Servers
 		{
 			User user = link.User;
 			Match match = MatchRow(req.match_id);
-			byte reason = match == null || !CanPlay(user, match) ? StartRefused : user.Account.iStamina < match.match_req_st ? StartNoStamina : byte.MaxValue;
+			byte reason = match == null ? StartRefused : !CanPlay(user, match) ? (match is SMatch ? SpecialStartRefusal(user, (SMatch)match) : StartRefused)
+				: user.Account.iStamina < match.match_req_st ? StartNoStamina : byte.MaxValue;
 			if (reason != byte.MaxValue)
 			{
 				Send(link, MSG_COMMAND.SC_MATCHSTART_FAIL, new SC_MatchStartFail { reason = reason });
@@ -384,17 +389,188 @@ namespace Servers
 
 		// ---- special matches ----
 
+		/// <summary>The special chapters open now (their own dates) with the matches they hold.</summary>
+		List<SChapter> OpenSpecialChapters()
+		{
+			return Table<SChapter>("SChapters").Where(c => c.IsValidDate(DateTime.Now)).ToList();
+		}
+
+		/// <summary>The account's entries left in a limited special chapter (its chapter_reset_count to start with).</summary>
+		static int EntriesLeft(User user, SChapter chapter)
+		{
+			int left;
+			return user.SpecialEntries.TryGetValue(chapter.chapter_id, out left) ? left : chapter.chapter_reset_count;
+		}
+
+		BasicSpecialMatch SpecialRecord(User user, SChapter chapter, int matchId)
+		{
+			BasicMatch played = user.SpecialMatches.Find(m => m.MatchId == matchId);
+			DateTime end = chapter.chapter_end_day != 0 ? Util.GetDateTime(chapter.chapter_end_day.ToString(), chapter.chapter_end_time) : DateTime.Today.AddDays(1);
+			return new BasicSpecialMatch
+			{
+				match = played.sMission.Value != null ? played : NewMatch(matchId, eMATCHSTATUS.POSSIBLE),
+				remain_time = (uint)Math.Max(0, (end - DateTime.Now).TotalMinutes),
+				isOpen = true,
+				remain_count = (byte)EntriesLeft(user, chapter)
+			};
+		}
+
+		// The special matches of the chapters open now, with what the account did in them.
+		[Answers(MSG_COMMAND.CS_REFRESH_SPECIAL_MATCH)]
+		void RefreshSpecialMatch(Link link, CS_RefreshSpecialMatch req)
+		{
+			List<object> records = OpenSpecialChapters().SelectMany(c => c.matchs.Where(id => id != 0).Select(id => (object)SpecialRecord(link.User, c, id))).ToList();
+			Send(link, MSG_COMMAND.SC_ALL_SPECIAL_MATCH, new SC_AllSpecialMatch { match_count = records.Count }, records.ToArray());
+		}
+
 		bool CanPlaySpecial(User user, SMatch match)
 		{
-			return true;
+			SChapter chapter = OpenSpecialChapters().Find(c => c.chapter_id == match.chapter_id);
+			return chapter != null && (chapter.chapter_reset_count == 0 || EntriesLeft(user, chapter) > 0);
 		}
 
+		/// <summary>Why a special match can't start: its chapter closed (2), or its entries used up (3).</summary>
+		byte SpecialStartRefusal(User user, SMatch match)
+		{
+			return OpenSpecialChapters().Exists(c => c.chapter_id == match.chapter_id) ? (byte)3 : (byte)2;
+		}
+
+		// A special match played: an entry of a limited chapter used; a win clears it and adds its
+		// mileage (a boss chapter's to the boss mileage, the others' to the event mileage), sent back.
 		void SpecialResult(Link link, SMatch match, bool win)
 		{
+			User user = link.User;
+			SChapter chapter = Table<SChapter>("SChapters").Find(c => c.chapter_id == match.chapter_id);
+			if (chapter.chapter_reset_count > 0)
+				user.SpecialEntries[chapter.chapter_id] = Math.Max(0, EntriesLeft(user, chapter) - 1);
+			int index = user.SpecialMatches.FindIndex(m => m.MatchId == match.match_id);
+			BasicMatch played = index < 0 ? NewMatch(match.match_id, eMATCHSTATUS.POSSIBLE) : user.SpecialMatches[index];
+			if (win) played.MatchStatus = (byte)eMATCHSTATUS.CLEAR;
+			if (index < 0) user.SpecialMatches.Add(played); else user.SpecialMatches[index] = played;
+			if (win)
+			{
+				user.BossMileage += BossMileageOf(match);
+				user.EventMileage += EventMileageOf(match);
+			}
+			Send(link, MSG_COMMAND.SC_SPECIAL_MATCH, new SC_SpecialMatch { updated_match = SpecialRecord(user, chapter, match.match_id) });
+			SendBossMileage(link);
 		}
 
-		int BossMileageOf(SMatch match) { return 0; }
+		/// <summary>A won match's boss mileage: its row's score, in a boss chapter.</summary>
+		int BossMileageOf(SMatch match)
+		{
+			return SpecialChapterType(match) == eSPECIALCHAPTER.BOSS ? match.match_score : 0;
+		}
 
-		int EventMileageOf(SMatch match) { return 0; }
+		/// <summary>A won match's event mileage: its row's score, in an event chapter.</summary>
+		int EventMileageOf(SMatch match)
+		{
+			return SpecialChapterType(match) == eSPECIALCHAPTER.EVENT ? match.match_score : 0;
+		}
+
+		eSPECIALCHAPTER SpecialChapterType(SMatch match)
+		{
+			SChapter chapter = Table<SChapter>("SChapters").Find(c => c.chapter_id == match.chapter_id);
+			return chapter == null ? eSPECIALCHAPTER.MAX : chapter.chapter_type;
+		}
+
+		// The boss mileage the account holds, while a boss chapter is open (to its end).
+		void SendBossMileage(Link link)
+		{
+			SChapter boss = OpenSpecialChapters().Find(c => c.chapter_type == eSPECIALCHAPTER.BOSS);
+			DateTime end = boss != null && boss.chapter_end_day != 0 ? Util.GetDateTime(boss.chapter_end_day.ToString(), boss.chapter_end_time) : DateTime.Today.AddDays(1);
+			Send(link, MSG_COMMAND.SC_UPDATE_BOSSMILEAGE, new SC_UpdateBossMileage
+			{
+				remain_second = (int)(end - DateTime.Now).TotalSeconds, isOpen = boss != null, value = link.User.BossMileage
+			});
+		}
+
+		[Answers(MSG_COMMAND.CS_REQUEST_BOSSMILEAGE)]
+		void RequestBossMileage(Link link, CS_RequestBossMileage req)
+		{
+			SendBossMileage(link);
+		}
+
+		// The event mileage's reply carries nothing (the client keeps no value from it).
+		[Answers(MSG_COMMAND.CS_REQUEST_EVENT_MILEAGE)]
+		void RequestEventMileage(Link link, CS_RequestEventMileage req)
+		{
+			Send(link, MSG_COMMAND.SC_UPDATE_EVENT_MILEAGE, new SC_UpdateEventMileage());
+		}
+
+		// ---- a match's missions ----
+
+		// Every mission met (status 1) of the match: its reward (the Missions row's) given, the mission done (2).
+		[Answers(MSG_COMMAND.CS_MISSION_REWARD_ALL)]
+		void MissionRewardAll(Link link, CS_MissionRewardAll req)
+		{
+			User user = link.User;
+			Mission mission = Table<Mission>("Missions").Find(m => m.mission_id == req.match_id);
+			BasicMatch match = user.Matches.Find(m => m.MatchId == req.match_id);
+			if (mission == null || match.sMission.MissionStatus == null || !match.sMission.MissionStatus.Contains((byte)eMissionStatus.COMPLTE))
+			{
+				Send(link, MSG_COMMAND.SC_MISSION_REWARD_FAIL, new SC_MissionRewardFail { fail_reason = 0 });
+				return;
+			}
+			eMissionRewardType[] types = { mission.mission_reword1, mission.mission_reword2, mission.mission_reword3 };
+			int[] values = { mission.mission_rewordrate1, mission.mission_rewordrate2, mission.mission_rewordrate3 };
+			byte[] given = new byte[3];
+			int[] amounts = new int[3];
+			UpdateMatch(user, req.match_id, m =>
+			{
+				for (int i = 0; i < 3; i++)
+					if (m.sMission.MissionStatus[i] == (byte)eMissionStatus.COMPLTE)
+					{
+						m.sMission.MissionStatus[i] = (byte)eMissionStatus.COMPLTE_RECEIVE;
+						given[i] = (byte)(types[i] + 1);
+						amounts[i] = values[i];
+					}
+				return m;
+			});
+			for (int i = 0; i < 3; i++)
+				if (given[i] != 0)
+					GiveReward(link, types[i], values[i]);
+			Send(link, MSG_COMMAND.SC_MISSION_REWARD_ALL, new SC_MissionRewardAll { match_id = req.match_id, reward_type = given, reward_value = amounts });
+		}
+
+		// ---- extra match entries ----
+
+		/// <summary>A market row's offer: the entries of its match's chapter (chapter_reset_count) for the
+		/// match row's gold each.</summary>
+		BasicMatchMakret MarketOffer(User user, MatchMarket market)
+		{
+			SMatch match = (SMatch)MatchRow(market.market_match_id);
+			SChapter chapter = Table<SChapter>("SChapters").Find(c => c.chapter_id == match.chapter_id);
+			int count = Math.Max(1, chapter.chapter_reset_count);
+			return new BasicMatchMakret { index = market.market_id, match_id = match.match_id, count = (byte)count, price_type = 1, price = match.match_gold * count, remain_count = (byte)EntriesLeft(user, chapter) };
+		}
+
+		[Answers(MSG_COMMAND.CS_SHOP_MATCH_LIST)]
+		void ShopMatchList(Link link, CS_ShopMatch_List req)
+		{
+			List<object> offers = Table<MatchMarket>("MatchMarkets").Where(m => MatchRow(m.market_match_id) is SMatch).Select(m => (object)MarketOffer(link.User, m)).ToList();
+			Send(link, MSG_COMMAND.SC_SHOP_MATCH_LIST, new SC_ShopMatch_List { count = offers.Count }, offers.ToArray());
+		}
+
+		// SC_ShopMatch results as the client shows them: 0 bought, 4 not enough gold.
+		[Answers(MSG_COMMAND.CS_SHOP_MATCH)]
+		void ShopMatch(Link link, CS_ShopMatch req)
+		{
+			User user = link.User;
+			MatchMarket market = Table<MatchMarket>("MatchMarkets").Find(m => m.market_id == req.index);
+			BasicMatchMakret offer = MarketOffer(user, market);
+			SMatch match = (SMatch)MatchRow(offer.match_id);
+			if (user.Account.iGold < offer.price)
+			{
+				Send(link, MSG_COMMAND.SC_SHOP_MATCH, new SC_ShopMatch { chapter_id = match.chapter_id, match_id = match.match_id, result = 4 });
+				return;
+			}
+			SChapter chapter = Table<SChapter>("SChapters").Find(c => c.chapter_id == match.chapter_id);
+			user.Account.iGold -= offer.price;
+			user.SpecialEntries[chapter.chapter_id] = EntriesLeft(user, chapter) + offer.count;
+			SendMoney(link);
+			Send(link, MSG_COMMAND.SC_SPECIAL_MATCH, new SC_SpecialMatch { updated_match = SpecialRecord(user, chapter, match.match_id) });
+			Send(link, MSG_COMMAND.SC_SHOP_MATCH, new SC_ShopMatch { chapter_id = match.chapter_id, match_id = match.match_id, result = 0 });
+		}
 	}
 }
