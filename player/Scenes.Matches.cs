@@ -28,6 +28,7 @@ public static partial class UnityPlayer
 		// The story list (GameListNORMAL): its chapter rows in a list panel, the three matches of a chapter.
 		"!MenuMain/gameList/NORMAL: GameListNORMAL",
 		"MenuMain/gameList/NORMAL/GameListInfoObject: GameListInfo TweenPosition",
+		"MenuMain/gameList/NORMAL/BtnBack: UIButtonMessage functionName=MainBackBtnClick",
 		"MenuMain/gameList/NORMAL/GameListInfoObject/NORMAL: MatchButtonInfoNORMAL m_IsGameListInfo=true",
 		"MenuMain/gameList/NORMAL/GameListInfoObject/NORMAL/m_ParentGameListInfoCtrls/{NORMAL,CHALLENGE,HELL}",
 		"MenuMain/gameList/NORMAL/GameListInfoObject/NORMAL/m_arModeRadioBtns0: UICheckbox startsChecked=false",
@@ -62,6 +63,7 @@ public static partial class UnityPlayer
 		"MenuMain/gameContents/contentPrefab/UnLockGroup/GroupSPECIAL/Guerrilla: TweenAlpha +m_GuerrillaLabelTw",
 		"!MenuMain/gameList/SPECIAL: GameListSPECIAL",
 		"MenuMain/gameList/SPECIAL/GameListInfoObject: GameListInfo TweenPosition",
+		"MenuMain/gameList/SPECIAL/BtnBack: UIButtonMessage functionName=MainBackBtnClick",
 		"MenuMain/gameList/SPECIAL/GameListInfoObject/SPECIAL: MatchButtonInfoSPECIAL",
 		"MenuMain/gameList/SPECIAL/GameListInfoObject/SPECIAL/Guerrilla: TweenAlpha +m_GuerrillaLabelTw",
 		"MenuMain/gameList/SPECIAL/GameListInfoObject/SPECIAL/BtnSchedule: UIButtonMessage functionName=ScheduleBtnClick",

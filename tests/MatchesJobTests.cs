@@ -174,4 +174,41 @@ public class MatchesJobTests
 			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		}
 	}
+
+	[Fact]
+	public void FreeMatchMissionsShowAndTheirRewardIsReceived()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", CardLevel = 30 }))
+		using (TestClient helper = new TestClient("matches-helper"))
+		{
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_0 OnClick");
+			// Challenge mode isn't open yet: its button shows the game's box.
+			TestPlayer.Until(() => UnityPlayer.Find("ChapterItem(Clone)") != null);
+			TestPlayer.Type("m_arModeRadioBtns1 OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			// The chapter's first match won: its mission (a goal) met.
+			TestPlayer.Type("ChapterItem(Clone) OnClick");
+			TestPlayer.Type("MatchListItem0 OnClick");
+			StartWithHelper();
+			TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
+			Assert.True(PlayByCommands(), "the first match lost");
+			ThroughTheResults();
+			TestPlayer.Type("BtnOk OnClick");
+			Assert.Equal((byte)eMissionStatus.COMPLTE, Story(servers, 10101).sMission.MissionStatus[0]);
+			// Back to the chapters: the chapter is free play now, its match shows its missions.
+			TestPlayer.Type("BtnBack OnClick");
+			TestPlayer.Type("ChapterItem(Clone) OnClick");
+			TestPlayer.Type("MatchListItem0 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("FREE") != null && UnityPlayer.Find("MatchInfoBattleFREE") != null);
+			long gold = servers.World.Users[0].Account.iGold;
+			TestPlayer.Type("BtnAllReceive OnClick");
+			TestPlayer.Until(() => servers.World.Users[0].Account.iGold > gold);
+			Assert.Equal(gold + 100, servers.World.Users[0].Account.iGold);
+			Assert.Equal((byte)eMissionStatus.COMPLTE_RECEIVE, Story(servers, 10101).sMission.MissionStatus[0]);
+			TestPlayer.Until(() => MatchManager.Instance.GetMatchInfo(10101).Value.sMission.MissionStatus[0] == (byte)eMissionStatus.COMPLTE_RECEIVE);
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		}
+	}
 }
