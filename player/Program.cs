@@ -289,6 +289,9 @@ public static partial class UnityPlayer
 			return array;
 		}
 		if (type.IsEnum) return Enum.Parse(type, text);
+		// A vector: x,y[,z[,w]] (a panel's clip range ...).
+		if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4))
+			return Activator.CreateInstance(type, text.Split(',').Select(v => (object)float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray());
 		PropertyInfo named = type.GetProperty(text, BindingFlags.Public | BindingFlags.Static);
 		if (named != null && named.PropertyType == type) return named.GetValue(null);
 		return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);

@@ -37,7 +37,7 @@ public static partial class UnityPlayer
 		"MenuMain/gameList/NORMAL/GameListInfoObject/NORMAL/m_arModeRadioBtns#3/BackgroundCtrls",
 		"MenuMain/gameList/NORMAL/GameListInfoObject/NORMAL/m_arModeRadioBtns1: UIButtonMessage functionName=InvaildChallengeBtnClick",
 		"MenuMain/gameList/NORMAL/GameListInfoObject/NORMAL/m_arModeRadioBtns2: UIButtonMessage functionName=InvaildHellBtnClick",
-		"MenuMain/gameList/NORMAL/DragPanel: +PanelObject",
+		"MenuMain/gameList/NORMAL/DragPanel: UIPanel clipRange=0,-150,800,400 +PanelObject",
 		"MenuMain/gameList/NORMAL/DragPanel/Grid: UIGrid arrangement=Vertical cellHeight=100",
 		"MenuMain/gameList/NORMAL/DragPanel/ChapterItem: MenuChapterListItem TweenPosition +ItemPrefab",
 		// (A button on a line of its own: a script's line fills its empty references, the button's target too.)
@@ -67,7 +67,7 @@ public static partial class UnityPlayer
 		"MenuMain/gameList/SPECIAL/GameListInfoObject/SPECIAL: MatchButtonInfoSPECIAL",
 		"MenuMain/gameList/SPECIAL/GameListInfoObject/SPECIAL/Guerrilla: TweenAlpha +m_GuerrillaLabelTw",
 		"MenuMain/gameList/SPECIAL/GameListInfoObject/SPECIAL/BtnSchedule: UIButtonMessage functionName=ScheduleBtnClick",
-		"MenuMain/gameList/SPECIAL/DragPanel: +PanelObject",
+		"MenuMain/gameList/SPECIAL/DragPanel: UIPanel clipRange=0,-150,800,400 +PanelObject",
 		"MenuMain/gameList/SPECIAL/DragPanel/Grid: UIGrid arrangement=Vertical cellHeight=100",
 		"MenuMain/gameList/SPECIAL/DragPanel/SpecialChapterItem: MenuChapterListItem TweenPosition UIButtonMessage functionName=ItemClick +ItemPrefab",
 		"MenuMain/gameList/SPECIAL/DragPanel/SpecialChapterItem/{LabelName,CntLabel}: UILabel",

@@ -7,7 +7,7 @@
 // - "<Area>Layout": the objects under the root objects and their placeholders, as the code finds them,
 //   a line each, "Root/path: components". In a path Name#n is Name0 .. Name{n-1}, {a,b} both, ^name
 //   the placeholder of that name of the nearest object above moved there, !path an object that starts
-//   inactive; after a component, member=value sets it (an array: a,b,c; a named value of its type:
+//   inactive; after a component, member=value sets it (an array or a vector: a,b,c; a named value of its type:
 //   white; @path: the object at that path under the root, or its component of the member's type; a|b
 //   on a list: elements so named), member= leaves that reference empty, Type>field is a component of
 //   its own for that field of the object's (or else the nearest object above's) scripts (added to a

@@ -453,12 +453,12 @@ public class TeamFormation : IData<sbyte>
     }
 
     /// <summary>
-    /// An empty slot yields a new placeholder card built for that line. It is not stored in the
-    /// lineup.
+    /// An empty slot (or one past the line, as the tutorial's extra midfielder asks) yields a new
+    /// placeholder card built for that line. It is not stored in the lineup.
     /// </summary>
     public InvenCard GetCardExceptionExtra(eChPosition pos, int idx = 0, ushort level = 1, eChElement element = eChElement.nothing)
     {
-        InvenCard ret = this.m_LineList[pos][idx];
+        InvenCard ret = idx < this.m_LineList[pos].Length ? this.m_LineList[pos][idx] : null;
         if (ret == null)
         {
             int chID = InvenCard.GetIDByPosition(pos, element);

@@ -865,8 +865,8 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
             // npc friend
 
             eChPosition ePositionType = eChPosition.MF;
-            // With no friends, a midfielder is added, with c_nCompleteStep passed as the card
-            // index.
+            // With no friends, an extra midfielder is added (c_nCompleteStep is past the line: a
+            // placeholder card).
             m_UserPosInvenCardList[(int)ePositionType - 1].Add(m_TeamFormation.GetCardExceptionExtra(ePositionType, TutorialManager.c_nCompleteStep, c_nUserExtraLevel, eChElement.nothing));
         }
 

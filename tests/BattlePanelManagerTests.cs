@@ -3,25 +3,24 @@
 using UnityEngine;
 using Xunit;
 
-public class BattlePanelManagerTests : System.IDisposable
+public class BattlePanelManagerTests
 {
-	public void Dispose() { System.Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null); }
-
 	[Fact]
 	public void UserShotShrinksTheBallInFlight()
 	{
-		TestGame.Reset();
-		BattleScene.Start(eCONTENT.SPECIAL, eCHAPTER.SPECIAL, 301, 40101);
-		PlayerLoop.Run(2);
-		BattlePanelManager panel = BattlePanelManager.Instance;
-		// The ball's scale tween is idle, as an earlier shot leaves it.
-		TweenScale ballScale = panel.m_ParentBallShootBall.GetComponent<TweenScale>();
-		ballScale.enabled = false;
-		BattleCard shooter = CardPanelManager.Instance.GetPlayerCardsParent(Singleton<BattleInfo>.Instance.UserPlayer).GetChild(0).GetComponent<BattleCard>();
+		using (BattleScene.StartSpecialMatch())
+		{
+			PlayerLoop.Run(2);
+			BattlePanelManager panel = BattlePanelManager.Instance;
+			// The ball's scale tween is idle, as an earlier shot leaves it.
+			TweenScale ballScale = panel.m_ParentBallShootBall.GetComponent<TweenScale>();
+			ballScale.enabled = false;
+			BattleCard shooter = CardPanelManager.Instance.GetPlayerCardsParent(Singleton<BattleInfo>.Instance.UserPlayer).GetChild(0).GetComponent<BattleCard>();
 
-		panel.SetShootBallMove(shooter, shooter.transform.localPosition, null);
-		PlayerLoop.RunSeconds(ballScale.duration + 0.1f);
+			panel.SetShootBallMove(shooter, shooter.transform.localPosition, null);
+			PlayerLoop.RunSeconds(ballScale.duration + 0.1f);
 
-		Assert.Equal(0.8f, panel.m_ParentBallShootBall.localScale.x, 3);
+			Assert.Equal(0.8f, panel.m_ParentBallShootBall.localScale.x, 3);
+		}
 	}
 }

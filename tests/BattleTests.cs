@@ -6,28 +6,29 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class BattleTests : System.IDisposable
+public class BattleTests
 {
-	public void Dispose() { System.Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null); }
-
 	[Fact]
 	public void AutoPlayedMatchReportsTheResultOfItsScore()
 	{
-		TestGame.Reset();
-		// The special chapter allows auto play; the player left it on.
-		PlayerPrefs.SetInt("AutoAI_SPECIAL", 1);
-		NetworkManager net = BattleScene.Start(eCONTENT.SPECIAL, eCHAPTER.SPECIAL, 301, 40101);
+		using (BattleScene scene = BattleScene.StartSpecialMatch())
+		{
+			long gold = scene.Servers.World.Users[0].Account.iGold;
+			// Auto play from the first commands (the special chapter allows it), to the result the servers answered.
+			Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleCommandBtn") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
+			// Once the view has zoomed on the card whose commands show (as a player sees them).
+			PlayerLoop.RunSeconds(1f);
+			UnityPlayer.Tap("m_BtnAutoAI OnClick");
+			Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleResultPopup") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
 
-		// Played until the stage end reports the match (the server is out of reach: the message is held).
-		Assert.True(PlayerLoop.RunUntil(() => TestNet.Held(net).OfType<CS_MatchComplete>().Any() || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
-		Assert.Empty(PlayerLoop.LoggedExceptions);
-
-		CS_MatchComplete sent = TestNet.Held(net).OfType<CS_MatchComplete>().Single();
-		Assert.Equal(40101, sent.match_id);
-		Assert.Equal(BattlePlayManager.Instance.GetGameContent(ePLAYER.PLAYER_USER).Score, sent.point);
-		eSTAGERESULT expected = sent.point > sent.lose_point ? eSTAGERESULT.WIN : sent.point == sent.lose_point ? eSTAGERESULT.DRAW : eSTAGERESULT.LOSE;
-		Assert.Equal(expected, BattlePlayManager.Instance.StageResult);
-		Assert.True(BattlePlayManager.Instance.Round >= BattlePlayManager.Instance.BattleEndTime);
+			int point = BattlePlayManager.Instance.GetGameContent(ePLAYER.PLAYER_USER).Score, lose = BattlePlayManager.Instance.GetGameContent(ePLAYER.PLAYER_RIVAL).Score;
+			eSTAGERESULT expected = point > lose ? eSTAGERESULT.WIN : point == lose ? eSTAGERESULT.DRAW : eSTAGERESULT.LOSE;
+			Assert.Equal(expected, BattlePlayManager.Instance.StageResult);
+			Assert.True(BattlePlayManager.Instance.Round >= BattlePlayManager.Instance.BattleEndTime);
+			// The servers kept the reported result: the match row's gold (100), half of it unless won.
+			Assert.Equal(gold + (expected == eSTAGERESULT.WIN ? 100 : 50), scene.Servers.World.Users[0].Account.iGold);
+		}
 	}
 
 	[Fact]

@@ -35,7 +35,6 @@ public class MatchesJobTests
 			return PlayerLoop.LoggedExceptions.Count > 0 || UnityPlayer.Find("BattleResultPopup") != null;
 		}, 30 * 60 * 30), "the battle didn't end");
 		Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
-		Console.WriteLine("DEBUGSCORE " + BattlePlayManager.Instance.GetGameContent(ePLAYER.PLAYER_USER).Score + ":" + BattlePlayManager.Instance.GetGameContent(ePLAYER.PLAYER_RIVAL).Score);
 		return BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
 	}
 
@@ -43,6 +42,8 @@ public class MatchesJobTests
 	static bool PlayByAuto()
 	{
 		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleCommandBtn") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
+		// Once the view has zoomed on the card whose commands show (as a player sees them).
+		PlayerLoop.RunSeconds(1f);
 		UnityPlayer.Tap("m_BtnAutoAI OnClick");
 		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleResultPopup") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30), "the battle didn't end");
 		Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
