@@ -9,13 +9,13 @@ namespace Servers
 {
 	public partial class GameServer
 	{
-		// What a new account holds besides its team: a reserve of two cards of each shipped character
-		// (materials to enchant, evolve or sell; a team card's twin breaks its limit).
+		// What a new account holds besides its team: a reserve of two more cards of each of its team's
+		// characters (materials to enchant, evolve or sell; a card's twin breaks its limit).
 		void CardsNewAccount(User user)
 		{
-			foreach (Character ch in CardsCharacters())
+			foreach (int id in user.Teams[0].iCardHandle.Where(h => h != 0).Select(h => user.Cards.Find(c => c.iHandle == h).iId).ToList())
 				for (int i = 0; i < 2; i++)
-					user.Cards.Add(CardsNew(user, ch.Ch_ID));
+					user.Cards.Add(CardsNew(user, id));
 		}
 
 		List<Character> CardsCharacters() { return Table<Character>("Characters").Concat(Table<Character>("Character2s")).ToList(); }
@@ -141,6 +141,67 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_UPDATE_GP, new SC_UpdateGP { GP = user.Account.iGP });
 			CardsSendMoney(link);
 			Send(link, MSG_COMMAND.SC_SELL_CARD, new SC_SellCard());
+		}
+	
+		// Lock (favourite) or unlock one of the account's cards; asking for the state it has is refused.
+		[Answers(MSG_COMMAND.CS_CARD_LOCK)]
+		void CardLock(Link link, CS_CardLock req)
+		{
+			User user = link.User;
+			int at = user.Cards.FindIndex(c => c.iHandle == req.card_sid);
+			byte favorite = (byte)(req.iFavorite ? 1 : 0);
+			bool ok = at >= 0 && user.Cards[at].iFavorite != favorite;
+			if (ok)
+			{
+				BasicCard card = user.Cards[at];
+				card.iFavorite = favorite;
+				user.Cards[at] = card;
+			}
+			Send(link, MSG_COMMAND.SC_CARD_LOCK, new SC_CardLock { result = ok ? 0 : 1 });
+		}
+
+		// Specialize: the card's skill levels grow by the points it has (one, a point each five levels and
+		// each limit break), each skill (the character's in the shipped tables) up to its max level, the
+		// first never below 1 (error 1 else). Reset: back to the first skill at level 1, refused for a
+		// card in a team (error 2).
+		[Answers(MSG_COMMAND.CS_UPDATE_PASSIVE)]
+		void UpdatePassive(Link link, CS_UpdatePassive req)
+		{
+			User user = link.User;
+			int at = user.Cards.FindIndex(c => c.iHandle == req.card_sid);
+			byte error = 1;
+			if (at >= 0)
+			{
+				BasicCard card = user.Cards[at];
+				byte[] levels = card.iPassiveLv ?? new byte[4];
+				if (req.type == (int)CS_UpdatePassive.PacketType.RESET)
+				{
+					error = (byte)(CardsInTeam(user, card.iHandle) ? 2 : 0);
+					if (error == 0)
+						card.iPassiveLv = new byte[] { 1, 0, 0, 0 };
+				}
+				else
+				{
+					int[] skills = CardsCharacter(card.iId).Skill_IDs;
+					bool fits = req.passive_lv[0] >= 1 && req.passive_lv.Sum(l => l) <= 1 + card.iLv / 5 + (card.iSkillLv - 1);
+					for (int i = 0; i < 4 && fits; i++)
+					{
+						Skill skill = Table<Skill>("Skills").Find(k => k.Sk_ID == skills[i]);
+						fits = req.passive_lv[i] >= levels[i] && (req.passive_lv[i] == 0 || skill != null && req.passive_lv[i] <= skill.Sk_Max_Level);
+					}
+					if (fits)
+					{
+						card.iPassiveLv = (byte[])req.passive_lv.Clone();
+						error = 0;
+					}
+				}
+				if (error == 0)
+				{
+					user.Cards[at] = card;
+					CardsSend(link, 1, card);
+				}
+			}
+			Send(link, MSG_COMMAND.SC_UPDATE_PASSIVE, new SC_UpdatePassive { error_code = error });
 		}
 	}
 }
