@@ -2,6 +2,7 @@
 // button of the BATTLE page (level 10), the PvP screen's arena and league against the other accounts
 // logged in to the servers' stand-in (a second account, over TCP), each request answered from the
 // accounts it holds and each reply shown by the game's own handlers.
+using System;
 using System.Linq;
 using Servers;
 using UnityEngine;
@@ -51,6 +52,38 @@ public class PvpJobTests
 		return rival;
 	}
 
+	static readonly string[] Commands = { "ShootCommandClick", "AttackCommandClick", "StealCommandClick", "PassCommandClick", "BlockCommandClick", "KickOffPassCommandClick", "WaitCommandClick" };
+
+	// From the match info: the team view, its start, the battle played by the commands it offers (a shot
+	// first ...) to its result, the result's popups tapped through and their exit to the main page.
+	// True when won.
+	static bool PlayMatch()
+	{
+		Tap("BattleGoBtnObject OnClick");
+		Tap("SprStart OnClick");
+		TestPlayer.Until(() => BattleSceneManager.Instance != null, 60f);
+		Assert.True(PlayerLoop.RunUntil(() =>
+		{
+			string[] offered = Enumerable.Range(1, 6).Select(n => UnityPlayer.Find("BattleCommandBtn#" + n)).TakeWhile(b => b != null)
+				.Select(b => b.transform.Find("Enable").gameObject.activeSelf ? b.GetComponent<UIButtonMessage>().functionName : "").ToArray();
+			string pick = Commands.FirstOrDefault(offered.Contains);
+			if (pick != null)
+				UnityPlayer.Tap("BattleCommandBtn#" + (Array.IndexOf(offered, pick) + 1) + " OnClick");
+			return PlayerLoop.LoggedExceptions.Count > 0 || UnityPlayer.Find("BattleResultPopup") != null;
+		}, 30 * 60 * 30), "the battle didn't end");
+		Assert.Empty(PlayerLoop.LoggedExceptions);
+		bool won = BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
+		TestPlayer.Type("BattleResultPopup OnClick");
+		for (int i = 0; i < 6; i++)
+		{
+			PlayerLoop.RunSeconds(1.5f, true);
+			UnityPlayer.Tap(UnityPlayer.Find("BattleLosePopup") != null ? "BtnClose OnClick" : "ClearPopup OnClick");
+		}
+		TestPlayer.Type("BtnExit OnClick");
+		TestPlayer.Until(() => MenuMain.instance != null, 30f);
+		return won;
+	}
+
 	[Fact]
 	public void LeagueAgainstAnotherAccountsTeam()
 	{
@@ -86,9 +119,40 @@ public class PvpJobTests
 			Assert.Equal(crystals - PVPLeagueManager.c_nRechargeGlobeCrystal, user.Account.iStone);
 			Tap("MsgBoxNotice OnClickYesBtn");
 
+			// The match against the other account's team, until one is won: the league ends either way
+			// (a loss puts the player out; with the rest of the bracket empty a win makes the champion),
+			// its reward is chosen (the points won as GP) and a new league starts.
+			bool won = false;
+			for (int tries = 0; !won && tries < 4; tries++)
+			{
+				Tap("BtnBattleStart OnClick");
+				TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
+				won = PlayMatch();
+				TestPlayer.Until(() => UnityPlayer.Find("RewardSelect") != null, 30f);
+				Assert.Equal(won ? "Pvp result victory" : "Pvp result quarterfinal", Label("LabelStage#1"));
+				long gp = user.Account.iGP;
+				Tap("RewardSelect OnClickPVPRewardGpBtn");
+				TestPlayer.Until(() => UnityPlayer.Find("LabelGPText") != null);
+				Assert.Equal(gp + (won ? Table().Pr_Base_Score : 0), user.Account.iGP);
+				Tap("BtnRewardOk OnClick");
+				if (won)
+				{
+					// The score crossed the next league's: promoted, the crystals of its row.
+					TestPlayer.Until(() => UnityPlayer.Find("PrefabPromoteRewardPopup(Clone)") != null);
+					Tap("BtnClose OnClick");
+					Assert.Equal("Pvp league Rank 2", Label("LabelLeague#1"));
+				}
+				Tap("BtnReset OnClick");
+				Tap("MsgBox2Btn OnClick1stBtn");
+				TestPlayer.Until(() => Label("LabelStage#1") == "Pvp result quarterfinal" && UnityPlayer.Find("BtnBattleStart") != null);
+			}
+			Assert.True(won, "four matches lost");
+			Assert.Equal(Table().Pr_Base_Score, user.Account.iPvpScore);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
+
+	static PvpRewardLink Table() { return SingletonBehaviour<DBManager>.Instance.GetPVPRewardItem(0); }
 
 	[Fact]
 	public void ArenaAgainstAnotherAccount()
@@ -97,6 +161,7 @@ public class PvpJobTests
 		using (TestClient rival = Rival())
 		{
 			PlayerLoop.LoggedExceptions.Clear();
+			Servers.User user = servers.World.Users[0];
 			EnterPvp();
 
 			// The arena first: the player, the other account as the target, its gold.
@@ -104,18 +169,32 @@ public class PvpJobTests
 			Assert.Equal("Tester", Label("LabelName#1"));
 			Assert.Equal("100", Label("Item0", "ParentTryGold/Label"));
 
-			// Trying with no globe: the globe shop instead of a match; cancelled.
+			// Trying with no globe: the globe shop instead of a match; cancelled, then bought.
 			Tap("BtnTry OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("PrefabGlobeShopPopup(Clone)") != null);
 			Tap("BtnCancel OnClick");
+			Tap("BtnTry OnClick");
+			Tap("BtnOk OnClick");
+			Tap("MsgBoxNotice OnClickYesBtn");
 
-			// The win streak and its bonus; a new list of targets.
+			// The match against the target, back to the arena: the target tried, the win streak.
+			long gold = user.Account.iGold;
+			Tap("BtnTry OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
+			bool won = PlayMatch();
+			TestPlayer.Until(() => UnityPlayer.Find("SubScene_PVP") != null && Label("LabelName#2") == "Tester2", 30f);
+			Assert.NotNull(UnityPlayer.Find(won ? "ParentNotTryWin" : "ParentNOtTryLose"));
+			Assert.Equal(won ? "1" : "0", Label("LabelVictories"));
+			Assert.Equal(gold + (won ? 100 + 100 : 0), user.Account.iGold);
+
+			// The win streak and its bonus; a new list of targets, none tried.
 			Tap("BtnVictories OnClick");
-			TestPlayer.Until(() => Label("LabelVictoriesTxt") == "Pvp arena successive zero");
+			TestPlayer.Until(() => Label("LabelVictoriesTxt") != "");
+			Assert.Equal(won ? "Pvp arena successive" : "Pvp arena successive zero", Label("LabelVictoriesTxt"));
 			Tap("BtnClose OnClick");
 			Tap("BtnRefresh OnClick");
 			Tap("MsgBoxYN OnClickYesBtn");
-			TestPlayer.Until(() => Label("LabelName#2") == "Tester2");
+			TestPlayer.Until(() => UnityPlayer.Find("BtnTry") != null);
 
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
