@@ -44,9 +44,15 @@ public static partial class UnityPlayer
 	// The new card's (or stone's) show: its light, rarity text and reward, ended by a tap when it is over.
 	static IEnumerable<string> CardsShowEffect(string path)
 	{
-		return new[] { ": UIButtonMessage BoxCollider", "/m_Elements: TweenScale TweenAlpha", "/m_{Zodiacs,MidLight,LegendIconParent,LegendTextParent}: TweenScale",
+		string show = path.Substring(path.IndexOf('/') + 1);
+		return new[] { ": ShowEffect UIButtonMessage target= BoxCollider", "/m_Elements: TweenScale TweenAlpha", "/m_{Zodiacs,MidLight,LegendIconParent,LegendTextParent}: TweenScale",
 			"/m_SlotParent/{CardSlot,StoneSlot}: TweenAlpha TweenScale", "/m_BackLight: TweenScale", "/m_BackLight/BackLightBG: TweenScale",
-			"/m_Reward/Card: ShowEffectCard", "/m_Reward/Stone: ShowEffectStone", "/m_StarSpread: ParticleSystem", "/m_RarityTextParent: TweenScale TweenPosition" }
+			"/m_Reward/Card: ShowEffectCard m_Effect=@" + show, "/m_Reward/Stone: ShowEffectStone m_Effect=@" + show, "/m_StarSpread: ParticleSystem",
+			"/m_RarityTextParent: TweenScale TweenPosition", "/m_Reward/Card/m_RarityStarObj/{0,1,2,3,4,5,6}: TweenScale",
+			"/m_Reward/Stone/m_RarityStars/{0,1,2,3,4,5,6}: TweenScale", "/m_Reward/Card/m_RarityStarObj/{0,1,2,3,4,5,6}/Bg: UISprite TweenAlpha",
+			"/m_Reward/Stone/m_RarityStars/{0,1,2,3,4,5,6}/Bg: UISprite TweenAlpha", "/m_Reward/Card/m_RarityStarObj/{0,1,2,3,4,5,6}/Eff: UISprite UISpriteAnimationInstant",
+			"/m_Reward/Stone/m_RarityStars/{0,1,2,3,4,5,6}/Eff: UISprite UISpriteAnimationInstant",
+			"/m_Reward/Stone/m_RarityElementObj/ElementIcon: UISprite", "/m_Reward/Stone/m_RarityElementObj/RarityLabel: UILabel" }
 			.Select(line => path + line);
 	}
 
@@ -65,6 +71,8 @@ public static partial class UnityPlayer
 		"/m_SpecialCharInfoPopupObj/Content/{CharType,Special}/TitleLabel: UILabel", "/m_SpecialCharInfoPopupObj/Content/CharType/DescLabel: UILabel",
 		"/m_SpecialCharInfoPopupObj/Content/Special/DescLabel{0,1,2}: UILabel", "/m_SpecialCharBtnObj/Background: UISprite",
 		"/m_StatsContentObj/CharForumBtn: UIButton", "/m_EvolutionBtn/tweenTarget: TweenAlpha", "/m_FavoriteBtnObj/Icon: UISprite", "/TitleLabel: UILabel",
+		"!/m_EvolutionBtn: UIButtonMessage functionName=OnClickEvolutionBtn", "/m_FavoriteBtnObj: UIButtonMessage functionName=OnClickFavoriteBtn",
+		"!/m_OpenSpecializePopupBtn: UIButtonMessage functionName=OnClickOpenSpecializePopupBtn", "/m_CloseBtn: UIButtonMessage functionName=OnClickCloseBtn",
 		"/ParentTeamAffection/LabelEffect: UILabel", "/ParentTeamAffection/Heart/Enable{0,1,2,3,4}: UISprite",
 		"/m_{Attack,Steal,Pass,ActionSpeed,CriticalChance,CriticalDamage,Defence,HitPoint,Reflexes,Recovery,CounterResist,CriticalResist,DecDamage,Penetration}Label: TweenAlpha",
 		"/m_EvolutionObjTrans/Material#4: CardListUIContentCopy>m_MatContents", "/m_EvolutionObjTrans/Material{0,1,2,3}/m_TextLabel: UILabel TweenAlpha",
@@ -84,6 +92,30 @@ public static partial class UnityPlayer
 	.Concat(new[] { "Skills/Skill", "m_SpecializePopup/Special" }.SelectMany(slots => Enumerable.Range(0, 4).SelectMany(i => new[] { "", "/m_SkillInfoPopup/Slot" }
 		.Select(slot => CardsInfo + "/" + slots + i + slot + "/LvPoints/Row/Point#5: Transform>m_LvPoints"))))
 	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsInfo + "/m_EvolutionObjTrans/Material" + i))).ToArray();
+
+	// The evolution show (a card's or a stone's): the wheel, the card before, its materials, the
+	// dummies that spin, the flash, the card after.
+	static IEnumerable<string> CardsEvolutionEffect(string path)
+	{
+		return new[] { ": EvolutionEffect", "/m_wheel: TweenScale TweenAlpha", "/m_{wheel_in,aftCha,aftSS,DummyAft_in}: TweenScale",
+			"/m_{befCha,befSS,DummyAft}: TweenScale TweenAlpha", "/m_{befCha,aftCha}/Thumbnail: UISprite", "/m_{befSS,aftSS}/Stone: SpiritStoneBehaviour",
+			"/m_Flash: TweenAlpha", "/m_StarSpread: ParticleSystem", "/Materials/Material#3: TweenScale TweenAlpha Transform>m_mats",
+			"/Materials/Material{0,1,2}/Thumbnail: UISprite", "/StoneMaterials/Material#3: TweenScale TweenAlpha Transform>m_matSSs",
+			"/StoneMaterials/Material{0,1,2}/Stone: SpiritStoneBehaviour", "/Dummies/Dummy#2: TweenAlphaGroup Tween360Rotation TweenScale Transform>m_dummyMats" }
+			.Select(line => path + line);
+	}
+
+	// The evolution popup of the card info: the card before and after, their stats and skills, the
+	// materials, the gold, and the show.
+	const string CardsEvolution = CardsInfo + "/m_EvolutionPopup";
+	static readonly string[] CardsEvolutionLayout = new[] {
+		"/m_{Before,After}FullSizeCard: FullSizeCard", "/m_{Before,After}FullSizeCard/m_RarityStarObj: UIGrid",
+		"/m_{Before,After}{POW,TEC,PHY,SPD}Displayer: BasicStatDisplayBehaviour", "/BeforeSkills/Skill#4: SpecializeSlotBehaviour>m_BeforeSkillSlots",
+		"/AfterSkills/Skill#4: SpecializeSlotBehaviour>m_AfterSkillSlots", "/Materials/Material#4: CardListUIContentCopy>m_MatSlots", "/m_ConfirmBtn/Label: UILabel",
+		"!/{m_Evolution,m_ScreenCoverObj}",
+	}.Select(line => (line.StartsWith("!") ? "!" + CardsEvolution + line.Substring(1) : CardsEvolution + line))
+	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsEvolution + "/Materials/Material" + i)))
+	.Concat(CardsEvolutionEffect(CardsEvolution + "/m_Evolution")).Concat(CardsShowEffect(CardsEvolution + "/m_ShowEffect")).ToArray();
 
 	const string CardsManage = "SubScene_CardManage/m_CardManageMain";
 	const string CardsList = CardsManage + "/m_CardListUI";
@@ -119,9 +151,11 @@ public static partial class UnityPlayer
 		CardsEnchant + "/m_BaseContent: UIButtonMessage functionName=OnClickBaseContent target=@m_CardManageMain/m_EnchantTap",
 	}).Concat(CardsPopup(CardsEnchant)).Concat(CardsShowEffect(CardsEnchant + "/m_ShowEffect")).Concat(CardsSlot(CardsEnchant + "/m_BaseContent")).Concat(Enumerable.Range(0, 5).SelectMany(i => CardsSlot(CardsEnchant + "/Materials/Material" + i)))
 	.Concat(new[] {
+		CardsManage + "/m_UpgradeTap: UpgradeTap m_CardListUI=@m_CardManageMain/m_CardListUI", CardsManage + "/m_UpgradeTap/Materials/Material#5: CardListUIContentCopy>m_MatContentList",
 		CardsSell + ": SellTap m_CardListUI=@m_CardManageMain/m_CardListUI",
 		CardsSell + "/Sold/Sold#10: CardListUIContentCopy>m_ContentList UIButtonMessage functionName=OnClickMatContent target=@m_CardManageMain/m_SellTap",
 		"!" + CardsSell + "/{m_GetGoldGpDisplay,m_ScreenCoverBtnMsg}", CardsSell + "/m_GetGoldGpDisplay: TweenAlpha",
 		CardsSell + "/m_GetGoldGpDisplay/Bg: TweenScale>m_BgTw", CardsSell + "/m_GetGoldGpDisplay/m_GoldObj: TweenAlphaGroup",
-	}).Concat(Enumerable.Range(0, 10).SelectMany(i => CardsSlot(CardsSell + "/Sold/Sold" + i))).ToArray();
+	}).Concat(Enumerable.Range(0, 10).SelectMany(i => CardsSlot(CardsSell + "/Sold/Sold" + i))).Concat(CardsSlot(CardsManage + "/m_UpgradeTap/m_BaseContent"))
+	.Concat(Enumerable.Range(0, 5).SelectMany(i => CardsSlot(CardsManage + "/m_UpgradeTap/Materials/Material" + i))).ToArray();
 }

@@ -180,25 +180,25 @@ public class CardsJobTests
 			TestPlayer.Type("Card9 OnPress true");
 			TestPlayer.Until(() => Text("m_CurLvLabel") == "Lv 2");
 			Assert.Equal("[FEF26D][Lv 2][-] Aaron Vale", Text("CardInfoPopup", "m_FullSizeCard/m_NameLabel"));
-			TestPlayer.Type("CardInfoPopup OnClickFavoriteBtn");
+			TestPlayer.Type("m_FavoriteBtnObj OnClick");
 			TestPlayer.Until(() => Inventory.Instance.GetCard(1).Favorite == 1);
 			Assert.Equal(1, user.Cards.Single(c => c.iHandle == 1).iFavorite);
 			Assert.NotNull(UnityPlayer.Find("m_FavoriteIconObj"));
-			TestPlayer.Type("CardInfoPopup OnClickFavoriteBtn");
+			TestPlayer.Type("m_FavoriteBtnObj OnClick");
 			TestPlayer.Until(() => Inventory.Instance.GetCard(1).Favorite == 0);
 			Assert.Equal(0, user.Cards.Single(c => c.iHandle == 1).iFavorite);
 
 			// Its skills: the passive (second) skill takes the point in the specialize popup, whose skill
 			// popup tells of it; a reset is refused for a card in a team (the game's notice).
 			TestPlayer.Type("m_SkillRadioBtn OnClick");
-			TestPlayer.Type("CardInfoPopup OnClickOpenSpecializePopupBtn");
+			TestPlayer.Type("m_OpenSpecializePopupBtn OnClick");
 			Assert.Equal("1", Text("m_PointLabel"));
 			TestPlayer.Type("Plus#2 OnClick");
 			TestPlayer.Type("m_SpecializePopup OnClickConfirmBtn");
 			TestPlayer.Until(() => Inventory.Instance.GetCard(1).GetSpecializeLv(1) == 1);
 			Assert.Equal(new byte[] { 1, 1, 0, 0 }, user.Cards.Single(c => c.iHandle == 1).iPassiveLv);
 			Assert.Equal("1[A9A9A9] / 5[-]", Text("Skills", "Skill1/m_LvLabel"));
-			TestPlayer.Type("CardInfoPopup OnClickOpenSpecializePopupBtn");
+			TestPlayer.Type("m_OpenSpecializePopupBtn OnClick");
 			TestPlayer.Type("Special1 OnClick");
 			Assert.Equal("1[A9A9A9] / 5[-]", Text("m_SkillInfoPopup", "Slot/m_LvLabel"));
 			Assert.Equal("Ch title passive", Text("m_SkillInfoPopup", "Slot/m_TypeLabel"));
@@ -210,12 +210,67 @@ public class CardsJobTests
 
 			// A second card (1002) is looked at and locked.
 			TestPlayer.Type("m_MsgBoxNotice OnClickYesBtn");
-			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
+			TestPlayer.Type("m_CloseBtn OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
 			TestPlayer.Type("Card6 OnPress true");
 			TestPlayer.Until(() => Text("CardInfoPopup", "m_FullSizeCard/m_NameLabel") == "[FEF26D][Lv 1][-] Bruno Kell");
-			TestPlayer.Type("CardInfoPopup OnClickFavoriteBtn");
+			TestPlayer.Type("m_FavoriteBtnObj OnClick");
 			TestPlayer.Until(() => user.Cards.Single(c => c.iHandle == 2).iFavorite == 1 && Inventory.Instance.GetCard(2).Favorite == 1);
+			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
+		}
+	}
+
+	// A card's evolution from its info (a long press in the list): the popup, its confirm, the show to its
+	// end (a tap), then the card's info again.
+	static void Evolve(string card)
+	{
+		TestPlayer.Type(card + " OnPress true");
+		TestPlayer.Type("m_EvolutionBtn OnClick");
+		TestPlayer.Type("m_EvolutionPopup OnClickConfirmBtn");
+		TestPlayer.Until(() => UnityPlayer.Find("m_ShowEffect") != null && UnityPlayer.Find("m_ShowEffect").GetComponent<UIButtonMessage>().enabled
+			&& UnityPlayer.Find("m_ShowEffect").GetComponent<UIButtonMessage>().functionName == "OnClickEnd", 60f);
+		TestPlayer.Type("m_ShowEffect OnClick");
+		TestPlayer.Until(() => UnityPlayer.Find("m_EvolutionPopup") == null);
+	}
+
+	[Fact]
+	public void EvolutionTurnsTwoTeamCardsIntoTheirEvolvedForms()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			int exceptions = PlayerLoop.LoggedExceptions.Count;
+			Servers.User user = servers.World.Users.Single();
+			long gold = user.Account.iGold;
+			Open("EvolutionBtnClick");
+
+			// The third team card (1003) needs three of its own kind and the account has two: the popup
+			// shows the count and its button says so.
+			TestPlayer.Type("Card4 OnPress true");
+			TestPlayer.Type("m_EvolutionBtn OnClick");
+			Assert.Equal("Guide evol material fail", Text("m_EvolutionPopup", "m_ConfirmBtn/Label"));
+			Assert.Equal("*3", Text("m_EvolutionPopup", "Materials/Material0/m_TextLabel"));
+			TestPlayer.Type("m_EvolutionPopup OnClickCancelBtn");
+			TestPlayer.Type("m_CloseBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
+
+			// The first (1001) takes its twin and 1000 gold (the Evolutions row) and is 1101 now, a grade
+			// higher: its max level is 40.
+			Evolve("Card9");
+			Assert.Equal(1101, user.Cards.Single(c => c.iHandle == 1).iId);
+			Assert.Equal(1101, Inventory.Instance.GetCard(1).ID);
+			Assert.Single(user.Cards, c => c.iId == 1001);
+			Assert.Equal("Max 40", Text("m_MaxLvLabel"));
+			Assert.NotNull(UnityPlayer.Find("m_EvolutionCompletedObj"));
+			TestPlayer.Type("m_CloseBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
+
+			// The second (1002) likewise.
+			Evolve("Card6");
+			Assert.Equal(1102, user.Cards.Single(c => c.iHandle == 2).iId);
+			Assert.Equal("Max 50", Text("m_MaxLvLabel"));
+			Assert.Equal(gold - 2000, user.Account.iGold);
+			Assert.Equal(gold - 2000, PlayerAssetManager.Instance.Gold);
+			Assert.Equal(29, Inventory.Instance.Cards.Count);
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}

@@ -203,5 +203,46 @@ namespace Servers
 			}
 			Send(link, MSG_COMMAND.SC_UPDATE_PASSIVE, new SC_UpdatePassive { error_code = error });
 		}
+	
+		// Evolution: the card becomes its character's Evolutions row's result (Ch_Evolution1), for the
+		// row's gold and materials (the account's cards of those characters, as many as the row names, in
+		// no team, not locked); the card keeps its handle, level and growth. A card in the PvP team (team
+		// 5) can't evolve (7); anything else wrong fails too (1).
+		[Answers(MSG_COMMAND.CS_EVOLUTION)]
+		void Evolution(Link link, CS_Evolution req)
+		{
+			User user = link.User;
+			int at = user.Cards.FindIndex(c => c.iHandle == req.original_card_handle);
+			Character ch = at >= 0 ? CardsCharacter(user.Cards[at].iId) : null;
+			Evolution row = ch == null ? null : Table<Evolution>("Evolutions").Find(e => e.Key == ch.Ch_Evolution1 && ch.Ch_Evolution1 != 0);
+			List<long> handles = req.material_card_handle.Where(h => h != 0).ToList();
+			List<BasicCard> mats = user.Cards.Where(c => handles.Contains(c.iHandle)).ToList();
+			bool valid = row != null && mats.Count == handles.Count && handles.Distinct().Count() == handles.Count && !handles.Contains(req.original_card_handle)
+				&& mats.All(m => m.iFavorite == 0 && !CardsInTeam(user, m.iHandle)) && user.Account.iGold >= row.Evol_Cost
+				&& Enumerable.Range(0, 4).All(i => row.Evol_Materials[i] == 0 || mats.Count(m => m.iId == row.Evol_Materials[i]) == row.Evol_Material_counts[i])
+				&& mats.All(m => row.Evol_Materials.Contains(m.iId));
+			if (at >= 0 && user.Teams.Any(t => t.iTeamId == 4 && t.iCardHandle.Contains(req.original_card_handle)))
+				valid = false;
+			if (!valid)
+			{
+				bool pvp = at >= 0 && user.Teams.Any(t => t.iTeamId == 4 && t.iCardHandle.Contains(req.original_card_handle));
+				Send(link, MSG_COMMAND.SC_EVOLUTION_FAIL, new SC_EvolutionFail { fail_reason = (byte)(pvp ? 7 : 1) });
+				return;
+			}
+			bool isNew = !user.Cards.Any(c => c.iId == row.Evol_Result);
+			foreach (BasicCard mat in mats)
+			{
+				user.Cards.Remove(mat);
+				CardsSend(link, 2, mat);
+			}
+			at = user.Cards.FindIndex(c => c.iHandle == req.original_card_handle);
+			BasicCard card = user.Cards[at];
+			card.iId = row.Evol_Result;
+			user.Cards[at] = card;
+			user.Account.iGold -= row.Evol_Cost;
+			CardsSend(link, 1, card);
+			CardsSendMoney(link);
+			Send(link, MSG_COMMAND.SC_EVOLUTION, new SC_Evolution { isnewcard = (byte)(isNew ? 1 : 0), replaced_card = card });
+		}
 	}
 }
