@@ -39,11 +39,13 @@ public static partial class UnityPlayer
 
 	static readonly string[] PvpLayout = new[] {
 		"!MenuMain/gameList/PVP: GameListLEAGUE",
+		// The top bar slides out for the PvP screen (whichever area's values made it).
+		"MenuMain/MainTopUserInfo: TweenPosition",
 
 		// SubScene_PVP's own references to its league info and title bar are to the one object of the
 		// scene; their placeholders are put aside.
-		"SubScene_PVP: GameListLEAGUEInfo>PVPLeagueInfo", "SubScene_PVP/PVPLeagueInfo/SubScene_PVP/^ParentTitleBar", "SubScene_PVP/ParentTitleBar: TweenPosition",
-		"!SubScene_PVP/{BtnRadioArena,BtnRadioLeague}", "SubScene_PVP/Tabs/BtnRadioArena: UICheckbox +BtnRadioArena", "SubScene_PVP/Tabs/BtnRadioLeague: UICheckbox startsChecked=false +BtnRadioLeague",
+		"SubScene_PVP: GameListLEAGUEInfo>PVPLeagueInfo", "!SubScene_PVP/Aside", "SubScene_PVP/Aside/^ParentTitleBar", "SubScene_PVP/ParentTitleBar: TweenPosition",
+		"!SubScene_PVP/{BtnRadioArena,BtnRadioLeague}", "SubScene_PVP/Tabs/BtnRadioArena: UICheckbox startsChecked=false +BtnRadioArena", "SubScene_PVP/Tabs/BtnRadioLeague: UICheckbox startsChecked=false +BtnRadioLeague",
 		"SubScene_PVP/{SprArenaGrayBar,SprLeagueGrayBar}: TweenAlpha", "SubScene_PVP/ParentTitleBar/BtnBack: UIButtonMessage functionName=BackBtnClick",
 
 		// The league: its stage and the two sides of the next match, the bracket, its popups; the points on top.
@@ -68,6 +70,10 @@ public static partial class UnityPlayer
 		"SubScene_PVP/ParentPVPArena/Item0/ParentTry/BtnTry: UIButtonMessage functionName=TryBtnClick",
 		"SubScene_PVP/ParentPVPArena/BtnRefresh: UIButtonMessage functionName=ArenaRefreshBtnClick", "SubScene_PVP/ParentPVPArena/BtnVictories: UIButtonMessage functionName=VictoriesInfoBtnClick",
 
+		// The match info against the target: its league or arena panel and start.
+		"SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/LEAGUE: MatchInfoBattleLEAGUE", "SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/ARENA: MatchInfoBattleARENA",
+		"SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/{LEAGUE,ARENA}/BattleGoBtnObject: UIButtonMessage functionName=BattleGoButtonClick",
+
 		// The popups' prefabs.
 		"SubScene_PVP/PrefabRankingPopup: CPVPRankingPopup", "SubScene_PVP/PrefabRankingPopup/BtnLeft: UIButtonMessage functionName=LeftPageBtnClick",
 		"SubScene_PVP/PrefabRankingPopup/BtnRight: UIButtonMessage functionName=RightPageBtnClick", "SubScene_PVP/PrefabRankingPopup/BtnClose: UIButtonMessage functionName=CloseBtnClick",
@@ -79,7 +85,7 @@ public static partial class UnityPlayer
 		"SubScene_PVP/PrefabGlobeShopPopup: CPVPGlobeShopPopup", "SubScene_PVP/PrefabGlobeShopPopup/BtnOk: UIButtonMessage functionName=OkBtnClick",
 		"SubScene_PVP/PrefabGlobeShopPopup/BtnCancel: UIButtonMessage functionName=CancelBtnClick",
 		"SubScene_PVP/PrefabRewardPopup: CPVPRewardPopup", "SubScene_PVP/PrefabRewardPopup/{ParentGetPoint,ParentTotalPoint}/LabelPoint: UILabel",
-		"SubScene_PVP/PrefabRewardPopup/BtnReward: UIButtonMessage functionName=RewardBtnClick", "SubScene_PVP/PrefabRewardPopup/BtnReset: UIButtonMessage functionName=ResetBtnClick",
+		"SubScene_PVP/PrefabRewardPopup/BtnRewardOk: UIButtonMessage functionName=RewardBtnClick", "SubScene_PVP/PrefabRewardPopup/BtnRewardReset: UIButtonMessage functionName=ResetBtnClick",
 		"SubScene_PVP/PrefabRewardPopup/RewardSelect/Rewards/{GP,Gold,Stone}: UILabel +PVPRewards", "SubScene_PVP/PrefabRewardPopup/RewardSelect/Jackpots/{GP,Gold,Stone}: +PVPRewardJackpots",
 		"SubScene_PVP/PrefabRewardPopup/Results/{GP,Gold,Stone}: +PVPRewardResults", "SubScene_PVP/PrefabRewardPopup/Results/GP/LabelGPText: UILabel",
 		"SubScene_PVP/PrefabRewardPopup/Results/Gold/LabelText: UILabel", "SubScene_PVP/PrefabRewardPopup/Results/Stone/Stone0/SpiritStone: SpiritStoneBehaviour",

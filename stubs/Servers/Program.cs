@@ -25,6 +25,8 @@ namespace Servers
 		public long Gp = 0;
 		/// <summary>New accounts' level (its row of the shipped Ranks table).</summary>
 		public int Level = 1;
+		/// <summary>The level of new accounts' team cards.</summary>
+		public int CardLevel = 1;
 		/// <summary>The tutorial step new accounts start at (TutorialManager.c_nCompleteStep: done).</summary>
 		public int TutorialStep = TutorialManager.c_nCompleteStep;
 		/// <summary>The servers' notices for the main page ("\." between two of them; "" none).</summary>
@@ -46,6 +48,7 @@ namespace Servers
 				case "--crystals": s.Crystals = long.Parse(args[i + 1]); break;
 				case "--gp": s.Gp = long.Parse(args[i + 1]); break;
 				case "--level": s.Level = int.Parse(args[i + 1]); break;
+				case "--card-level": s.CardLevel = int.Parse(args[i + 1]); break;
 				case "--tutorial": s.TutorialStep = args[i + 1] == "done" ? TutorialManager.c_nCompleteStep : int.Parse(args[i + 1]); break;
 				case "--notice": s.Notice = args[i + 1]; break;
 				default: throw new ArgumentException("unknown option " + args[i]);

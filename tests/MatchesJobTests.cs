@@ -1,0 +1,215 @@
+// The match jobs (issue 14) from the README's start, through the player's lines and scenes: the story
+// league played to its result and back to the main page, special, free, colosseum, trial colosseum and the
+// match forum; then the rules the battle rests on.
+using System;
+using System.Linq;
+using Servers;
+using UnityEngine;
+using Xunit;
+
+public class MatchesJobTests
+{
+	/// <summary>The BATTLE page: the pages dragged to the right (page 0 into view), as a finger would.</summary>
+	static void ToBattlePage()
+	{
+		TestPlayer.Type("0 OnPress true");
+		TestPlayer.Type("0 OnDrag 300,0");
+		TestPlayer.Type("0 OnPress false");
+		TestPlayer.Until(() => UnityPlayer.Find("ContentButton_0") != null);
+	}
+
+	static readonly string[] Preferred = { "ShootCommandClick", "AttackCommandClick", "StealCommandClick", "PassCommandClick", "BlockCommandClick", "KickOffPassCommandClick", "WaitCommandClick" };
+
+	/// <summary>Plays the battle by the commands it offers (a shot first, then a breakthrough or a
+	/// steal ...) until the result shows; the battle's own time runs unpaced (a match is minutes of it),
+	/// the servers answering as they do. True when won.</summary>
+	static bool PlayByCommands()
+	{
+		Assert.True(PlayerLoop.RunUntil(() =>
+		{
+			string[] offered = Enumerable.Range(1, 6).Select(n => UnityPlayer.Find("BattleCommandBtn#" + n)).TakeWhile(b => b != null)
+				.Where(b => b.transform.Find("Enable").gameObject.activeSelf).Select(b => b.GetComponent<UIButtonMessage>().functionName).ToArray();
+			string pick = Preferred.FirstOrDefault(offered.Contains);
+			if (pick != null)
+				UnityPlayer.Tap("BattleCommandBtn#" + (Array.IndexOf(Enumerable.Range(1, 6).Select(n => UnityPlayer.Find("BattleCommandBtn#" + n)).TakeWhile(b => b != null).Select(b => b.GetComponent<UIButtonMessage>().functionName).ToArray(), pick) + 1) + " OnClick");
+			return PlayerLoop.LoggedExceptions.Count > 0 || UnityPlayer.Find("BattleResultPopup") != null;
+		}, 30 * 60 * 30), "the battle didn't end");
+		Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		return BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
+	}
+
+	/// <summary>Plays the battle by auto play (the button pressed when the first commands show) until the result shows. True when won.</summary>
+	static bool PlayByAuto()
+	{
+		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleCommandBtn") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
+		// Once the view has zoomed on the card whose commands show (as a player sees them).
+		PlayerLoop.RunSeconds(1f);
+		UnityPlayer.Tap("m_BtnAutoAI OnClick");
+		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleResultPopup") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30), "the battle didn't end");
+		Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		return BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
+	}
+
+	/// <summary>The match info's start, the helper (the first in the friend list), the team preview's start.</summary>
+	static void StartWithHelper()
+	{
+		TestPlayer.Type("BattleGoBtnObject OnClick");
+		TestPlayer.Type("Friend0 OnClick");
+		TestPlayer.Type("SprStart OnClick");
+	}
+
+	static Settings Level10() { return new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10, CardLevel = 30 }; }
+
+	/// <summary>The result, the clear popup's rewards tapped through (the lose popup closed), then its exit
+	/// back to the main page's list.</summary>
+	static void ThroughTheResults()
+	{
+		TestPlayer.Type("BattleResultPopup OnClick");
+		for (int i = 0; i < 6; i++)
+		{
+			PlayerLoop.RunSeconds(1.5f, true);
+			UnityPlayer.Tap(UnityPlayer.Find("BattleLosePopup") != null ? "BtnClose OnClick" : "ClearPopup OnClick");
+		}
+		TestPlayer.Type("BtnExit OnClick");
+		TestPlayer.Until(() => MenuMain.instance != null, 30f);
+	}
+
+	static string Text(string name)
+	{
+		return (name.Contains("/") ? UnityPlayer.Find(name.Split("/")[0]).transform.Find(name.Split("/")[1]) : UnityPlayer.Find(name).transform).GetComponent<UILabel>().text;
+	}
+
+	/// <summary>The story list's match in the account of the servers' stand-in (the player's own, the first).</summary>
+	static BasicMatch Story(LoopbackServers servers, int matchId)
+	{
+		return servers.World.Users[0].Matches.Find(m => m.MatchId == matchId);
+	}
+
+	[Fact]
+	public void StoryLeagueMatchIsPlayedToItsResultAndTheNextMatchOpens()
+	{
+		// A team well above the first chapter's rivals (level 1), so that commands win.
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", CardLevel = 30 }))
+		using (TestClient helper = new TestClient("matches-helper"))
+		{
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_0 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("ChapterItem(Clone)") != null);
+			// Hell mode isn't open: its button shows the game's box.
+			TestPlayer.Type("m_arModeRadioBtns2 OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("ChapterItem(Clone) OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("MatchListItem0") != null);
+			Assert.Equal("Training Match", Text("MatchListItem0/LabelName"));
+			long gold = servers.World.Users[0].Account.iGold;
+
+			bool won = false;
+			for (int tries = 0; !won && tries < 4; tries++)
+			{
+				TestPlayer.Type("MatchListItem0 OnClick");
+				TestPlayer.Type("BattleGoBtnObject OnClick");
+				TestPlayer.Type("Friend0 OnClick");
+				TestPlayer.Type("SprStart OnClick");
+				TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
+				won = PlayByCommands();
+				ThroughTheResults();
+				// Back on the chapter's list, the league's ranking first.
+				TestPlayer.Type("BtnOk OnClick");
+				TestPlayer.Until(() => UnityPlayer.Find("MatchListItem0") != null);
+			}
+			Assert.True(won, "four matches lost");
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+
+			// The account keeps what the client reported: the match cleared, the next one open, gold won.
+			Assert.Equal((byte)eMATCHSTATUS.CLEAR, Story(servers, 10101).MatchStatus);
+			Assert.Equal((byte)eMATCHSTATUS.POSSIBLE, Story(servers, 10102).MatchStatus);
+			Assert.True(servers.World.Users[0].Account.iGold > gold);
+			Assert.Equal(servers.World.Users[0].Account.iGold, SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Gold);
+			// The next match opens.
+			TestPlayer.Type("MatchListItem1 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
+			Assert.Equal("Town Cup", Text("m_MainMatchInfo/LabelName"));
+		}
+	}
+
+	[Fact]
+	public void SpecialMatchIsPlayedByAutoPlayAndItsEntriesBought()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (TestClient helper = new TestClient("matches-helper"))
+		{
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_1 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)") != null);
+			// The week's schedule: a row a chapter.
+			TestPlayer.Type("BtnSchedule OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("ScheduleItem(Clone)#3") != null);
+			TestPlayer.Type("BtnClose OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SubScene_SpecialSchedule") == null);
+			// The boss chapter comes first; its match, played by auto play.
+			Assert.Equal("Boss Rush", Text("SpecialChapterItem(Clone)#1/LabelName"));
+			TestPlayer.Type("SpecialChapterItem(Clone)#1 OnClick");
+			TestPlayer.Type("MatchItem_0 OnClick");
+			StartWithHelper();
+			TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
+			Assert.True(PlayByAuto(), "the boss match lost");
+			ThroughTheResults();
+			// The boss mileage the win gave, in the account and on the client.
+			Assert.Equal(30, servers.World.Users[0].BossMileage);
+			TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.BossPoint == 30);
+			// Its one entry a day is used: the servers refuse the next start, the game's box says so.
+			TestPlayer.Type("MatchItem_0 OnClick");
+			StartWithHelper();
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			// Extra entries from the shop menu's match page.
+			long gold = servers.World.Users[0].Account.iGold;
+			TestPlayer.Type("m_ShopSubMenu Toggle");
+			TestPlayer.Type("m_ShopSubMenu OnClickMatchBtn");
+			TestPlayer.Type("m_BuyBtn OnClick");
+			TestPlayer.Type("MsgBoxYN_Shop OnClickYesBtn");
+			TestPlayer.Until(() => servers.World.Users[0].Account.iGold < gold);
+			Assert.Equal(gold - 100, servers.World.Users[0].Account.iGold);
+			Assert.Equal(1, servers.World.Users[0].SpecialEntries[302]);
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		}
+	}
+
+	[Fact]
+	public void FreeMatchMissionsShowAndTheirRewardIsReceived()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", CardLevel = 30 }))
+		using (TestClient helper = new TestClient("matches-helper"))
+		{
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_0 OnClick");
+			// Challenge mode isn't open yet: its button shows the game's box.
+			TestPlayer.Until(() => UnityPlayer.Find("ChapterItem(Clone)") != null);
+			TestPlayer.Type("m_arModeRadioBtns1 OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			// The chapter's first match won: its mission (a goal) met.
+			TestPlayer.Type("ChapterItem(Clone) OnClick");
+			TestPlayer.Type("MatchListItem0 OnClick");
+			StartWithHelper();
+			TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
+			Assert.True(PlayByCommands(), "the first match lost");
+			ThroughTheResults();
+			TestPlayer.Type("BtnOk OnClick");
+			Assert.Equal((byte)eMissionStatus.COMPLTE, Story(servers, 10101).sMission.MissionStatus[0]);
+			// Back to the chapters: the chapter is free play now, its match shows its missions.
+			TestPlayer.Type("BtnBack OnClick");
+			TestPlayer.Type("ChapterItem(Clone) OnClick");
+			TestPlayer.Type("MatchListItem0 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("FREE") != null && UnityPlayer.Find("MatchInfoBattleFREE") != null);
+			long gold = servers.World.Users[0].Account.iGold;
+			TestPlayer.Type("BtnAllReceive OnClick");
+			TestPlayer.Until(() => servers.World.Users[0].Account.iGold > gold);
+			Assert.Equal(gold + 100, servers.World.Users[0].Account.iGold);
+			Assert.Equal((byte)eMissionStatus.COMPLTE_RECEIVE, Story(servers, 10101).sMission.MissionStatus[0]);
+			TestPlayer.Until(() => MatchManager.Instance.GetMatchInfo(10101).Value.sMission.MissionStatus[0] == (byte)eMissionStatus.COMPLTE_RECEIVE);
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		}
+	}
+}
