@@ -271,13 +271,19 @@ public class ShopJobTests
 			TestPlayer.Type("MenuMain CollectionBtnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("01") != null);
 
-			// The fire tab's collections, as the account holds their characters (all of them: a new account has each).
+			// The fire tab's collections, as the account holds their characters (2: the evolved card): a new
+			// account's team has each of them.
 			List<Collection> fire = db.GetCollectionList(eColElement.fire);
 			for (int i = 0; i < fire.Count; i++)
 			{
 				CollectionListItem row = UnityPlayer.Find(i.ToString("d2")).GetComponent<CollectionListItem>();
 				Assert.Equal(fire[i].Key, row.CollectionInfo.Key);
-				Assert.All(Enumerable.Range(0, fire[i].GetPlayerCnt()), p => Assert.Equal(1, row.StateInfo.card[p]));
+				foreach (int p in Enumerable.Range(0, fire[i].GetPlayerCnt()))
+				{
+					ColPlayerInfo player = fire[i].ColPlayerInfoList[p];
+					Assert.Equal(user.Cards.Any(c => c.iId == player.Col_Player_E) ? 2 : user.Cards.Any(c => db.GetCharacter(c.iId).Ch_Number == player.Col_Player_N) ? 1 : 0, row.StateInfo.card[p]);
+					Assert.NotEqual(0, row.StateInfo.card[p]);
+				}
 			}
 
 			// Each whole collection's reward once: its crystals in the reward box and the account.
