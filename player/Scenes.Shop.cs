@@ -55,6 +55,32 @@ public static partial class UnityPlayer
 		"m_RewardParentObj/{^m_RewardValueLabel,^m_RewardBodyTw,^m_RewardTxtTw,^m_RewardCompleteEffTw,^m_GetCheckObj}",
 	};
 
+	// The main store: a tab for each category (its decorations and its "Store" mark), and the list each tab
+	// puts under m_TwContents: the packages on sale, the crystals, gold, the functions (slots, refills), the
+	// extra match entries, the VIP store's rows (named by Vipstores id); the select box's goods.
+	const string Store = "SubScene_MainStore/m_MsgBoxMainStore";
+	static readonly string[] StoreTabs = { "Package", "Crystal", "Gold", "Function", "Match", "Dimension" };
+	static readonly string[] StoreLayout = StoreTabs.Select(tab => Store + "/m_" + tab + "RadioBtn: UICheckbox startsChecked=false radioButtonRoot=@m_MsgBoxMainStore eventReceiver=@m_MsgBoxMainStore functionName=OnActivate" + tab)
+		.Concat(StoreTabs.SelectMany(tab => new[] { Store + "/m_" + tab + "RadioBtn/{Deco0,Deco1}: UISprite", Store + "/m_" + tab + "RadioBtn/Store" })).Concat(new[] {
+		Store + "/m_PackageListItemsPrefab: PackageListItems", Store + "/m_PackageListItemsPrefab/m_Grid/Bonus: PackageListItem_Bonus +m_Items",
+		Store + "/m_PackageListItemsPrefab/m_Grid/Daily: PackageListItem_Daily +m_Items", Store + "/m_PackageListItemsPrefab/m_Grid/ThirtyDays: PackageListItem_30Days +m_Items",
+		Store + "/m_CashListItemsPrefab: CashListItems", Store + "/m_CashListItemsPrefab/Crystal#2: CashListItem +m_Items",
+		Store + "/m_CashListItemsPrefab/Crystal#2/m_BonusFlashEff: FlashColorEffect m_ColorList=white,gray",
+		Store + "/m_GoldListItemsPrefab: GoldListItems", Store + "/m_GoldListItemsPrefab/Gold#3: GoldListItem +m_Items",
+		Store + "/m_FunctionListItemsPrefab: FunctionListItems", Store + "/m_FunctionListItemsPrefab/CardSlots: FunctionListItem_ExtendInven m_Type=CARD +m_Items",
+		Store + "/m_FunctionListItemsPrefab/ItemSlots: FunctionListItem_ExtendInven m_Type=ITEM +m_Items", Store + "/m_FunctionListItemsPrefab/Stamina: FunctionListItem_Energy m_Type=ST +m_Items",
+		Store + "/m_FunctionListItemsPrefab/Spirit: FunctionListItem_Energy m_Type=BP +m_Items",
+		Store + "/m_MatchShopListItemsPrefab: MatchShopListItems", Store + "/m_MatchShopListItemsPrefab/m_MatchShopListItemPrefab: MatchShopListItem",
+		Store + "/m_MatchShopListItemsPrefab/m_MatchShopListItemPrefab/m_BuyBtn: UIButton UIButtonMessage functionName=OnClickBuyBtn",
+		Store + "/m_MatchShopListItemsPrefab/m_MatchShopListItemPrefab/m_RarityStarObj: UIGrid", Store + "/m_MatchShopListItemsPrefab/m_MatchShopListItemPrefab/m_RarityStarObj/{0,1,2,3,4}/Bg: UISprite",
+		Store + "/m_VipStoreItmesPrefab: VipStoreItems", Store + "/m_VipStoreItmesPrefab/1: UIButtonMessage functionName=OnClickItem", Store + "/m_VipStoreItmesPrefab/1/{Name,Cost}: UILabel",
+		Store + "/m_MsgBoxSelectItem: MsgBoxSelectItem", Store + "/m_MsgBoxSelectItem/m_ItemPrefab: VipStoreSelectItem",
+		Store + "/m_MsgBoxVipStoreBuy: MsgBoxYN_VipStoreBuy m_MsgBoxSelectItem=@m_MsgBoxMainStore/m_MsgBoxSelectItem", Store + "/m_MsgBoxVipStoreNotice: MsgBoxVipStoreNotice",
+		"!" + Store + "/{m_MsgBoxSelectItem,m_MsgBoxVipStoreBuy,m_MsgBoxVipStoreNotice,m_ShowEffect}",
+		// The bonus package's box: its items (the crystals rows the package names), each bought with money.
+		"SubScene_BonusPackage/m_MsgBoxBonusPackage/Item#2: PackageItem +m_PackageItemList",
+	}).ToArray();
+
 	static readonly string[] ShopLayout = new[] {
 		// The shop's sub menu: the categories' slide-in, the list items of the cash, gold and match pages.
 		// The top bar: the money and gauges, and its buttons to the stores, the market and recall.

@@ -130,7 +130,7 @@ public class ShopJobTests
 			Tap("m_ShopSubMenu OnClickBackBtn");
 			Assert.Equal(gold + golds[0].Gold_number, user.Account.iGold);
 
-			// A stamina refill while the gauge is full is refused; five card slots for three crystals.
+			// A stamina refill while the gauge is full is refused; three card slots for five crystals.
 			Tap("m_ShopSubMenu Toggle");
 			Tap("m_ShopSubMenu OnClickSTBtn");
 			Tap("MsgBoxYN_Shop OnClickYesBtn");
@@ -141,10 +141,10 @@ public class ShopJobTests
 			Tap("m_ShopSubMenu OnClickInvenBtn");
 			Tap("MsgBoxYN_Shop OnClickYesBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxIncResult") != null);
-			Assert.Equal(slots + 5, user.Account.iMaxInven);
-			Assert.Equal(slots + 5, assets.AssetInfo.MaxInven);
-			Assert.Equal(crystals - golds[0].Gold_price - 3, assets.Cash);
-			Assert.Equal(crystals - golds[0].Gold_price - 3, user.Account.iStone);
+			Assert.Equal(slots + 3, user.Account.iMaxInven);
+			Assert.Equal(slots + 3, assets.AssetInfo.MaxInven);
+			Assert.Equal(crystals - golds[0].Gold_price - 5, assets.Cash);
+			Assert.Equal(crystals - golds[0].Gold_price - 5, user.Account.iStone);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
@@ -321,6 +321,59 @@ public class ShopJobTests
 			Tap("m_CharChainConfirmPopup OnClickCloseBtn");
 			Assert.Equal(1, user.Account.iCharChainPosition);
 			Assert.Equal(fire[0].Col_Player1_N, user.Account.iCharChainBaseID);
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void MainStoreTabsListTheShippedRowsAndSellItemSlotsAndMatchEntries()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			Servers.User user = Account(servers);
+			PlayerLoop.LoggedExceptions.Clear();
+			DBManager db = SingletonBehaviour<DBManager>.Instance;
+			long crystals = user.Account.iStone, gold = user.Account.iGold;
+			int itemSlots = user.Account.iMaxItemInven;
+
+			// The store opens on its dimension tab (the VIP store's rows); each tab lists its own.
+			Tap("MainTopUserInfo DimensionStoneBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("VipStoreItems") != null);
+			Assert.Equal(db.GetVipStore(1).Vip_cost.ToString(), UnityPlayer.Find("VipStoreItems").transform.Find("1/Cost").GetComponent<UILabel>().text);
+			Tap("m_CrystalRadioBtn OnClick");
+			Assert.Equal(Singleton<CashPriceManager>.Instance.GetCashPriceInfo(db.GetPurchaseCashNormalItems()[1].crystal_id).stone.ToString(), UnityPlayer.Find("Crystal1").GetComponent<CashListItem>().m_CntLabel.text);
+			Tap("m_GoldRadioBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("Gold2") != null);
+			Assert.Equal(UIUtil.ConvertToNumStrWithComma(db.GetPurchaseGold(2).Gold_number), UnityPlayer.Find("Gold2").GetComponent<GoldListItem>().m_LabelCount.text);
+
+			// Item slots: the row's count of slots for its cost in crystals.
+			Tap("m_FunctionRadioBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("ItemSlots") != null);
+			FunctionListItem_ExtendInven row = UnityPlayer.Find("ItemSlots").GetComponent<FunctionListItem_ExtendInven>();
+			int cost = row.Cost, more = int.Parse(row.m_CurExtCntLabel.text);
+			Tap("ItemSlots OnClickBuyBtn");
+			Tap("MsgBoxYN_Shop OnClickYesBtn");
+			TestPlayer.Until(() => user.Account.iMaxItemInven == itemSlots + more && SingletonBehaviour<PlayerAssetManager>.Instance.Cash == crystals - cost);
+			Assert.Equal(crystals - cost, user.Account.iStone);
+
+			// A spirit refill while the gauge is full: the game's own box, nothing spent.
+			if (UnityPlayer.Find("MsgBoxIncResult") != null) Tap("MsgBoxIncResult OnClickYesBtn");
+			Tap("Spirit OnClickBuyBtn");
+			Tap("MsgBoxYN_Shop OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
+			Assert.EndsWith("|ui_cashshop_lp_fail", Box("MsgBoxNotice"));
+			Tap("MsgBoxNotice OnClickYesBtn");
+			Assert.Equal(crystals - cost, user.Account.iStone);
+
+			// Extra match entries, as the matches' list offers them: one bought for its gold.
+			Tap("m_MatchRadioBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("MatchShopListItem0") != null);
+			int price = int.Parse(new string(UnityPlayer.Find("MatchShopListItem0").GetComponent<MatchShopListItem>().m_LabelCost.text.Where(char.IsDigit).ToArray()));
+			Tap("MatchShopListItem0 OnClickBuyBtn");
+			Tap("MsgBoxYN_Shop OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
+			Assert.Equal("ui_cashshop_quest_complete_title|ui_cashshop_quest_complete", Box("MsgBoxNotice"));
+			Assert.Equal(gold - price, user.Account.iGold);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}

@@ -163,18 +163,20 @@ namespace Servers
 			SendServerDate(link);
 		}
 
-		// Asked before a list that depends on the date (the story list, the shop's sale dates).
+		// Asked before a list that depends on the date (the story list, the shop's sale dates): the reply names
+		// the list asked for (no sale dates).
 		[Answers(MSG_COMMAND.CS_SERVERDATE)]
 		void ServerDate(Link link, CS_ServerDate req)
 		{
-			SendServerDate(link);
+			SendServerDate(link, req.list_num);
 		}
 
-		void SendServerDate(Link link)
+		void SendServerDate(Link link, int listNum = 0)
 		{
 			DateTime now = DateTime.Now;
 			Send(link, MSG_COMMAND.SC_SERVERDATE, new SC_ServerDate
 			{
+				list_num = listNum,
 				year = (short)now.Year, month = (short)now.Month, day = (short)now.Day,
 				hour = (short)now.Hour, minute = (short)now.Minute, second = (short)now.Second
 			});

@@ -219,14 +219,14 @@ namespace Servers
 			return 0;
 		}
 
-		// Card (item) slots: count times five for count times three crystals, as the client's box says
-		// (MsgBoxYN_ShopBehaviour.OpenBuyOther). 2: not enough crystals.
+		// Card (item) slots: count times three for count times five crystals, as the store's row says
+		// (FunctionListItem_ExtendInven: Cost, ExtCntOnce). 2: not enough crystals.
 		[Answers(MSG_COMMAND.CS_EXTEND_INVEN)]
 		void ShopExtendInven(Link link, CS_ShopExtendInven req)
 		{
 			Account a = link.User.Account;
 			byte result = ShopExtend(ref a, req.count, ref a.iMaxInven);
-			if (result == 0) a.iExtendInven += (ushort)(req.count * 5);
+			if (result == 0) a.iExtendInven += (ushort)(req.count * 3);
 			link.User.Account = a;
 			Send(link, MSG_COMMAND.SC_EXTEND_INVEN, new SC_ShopExtendInven { result = result, limit = a.iMaxInven, remain_cost = a.iStone });
 		}
@@ -243,9 +243,9 @@ namespace Servers
 		static byte ShopExtend(ref Account a, ushort count, ref ushort limit)
 		{
 			if (count == 0) return 1;
-			if (a.iStone < count * 3) return 2;
-			a.iStone -= count * 3;
-			limit += (ushort)(count * 5);
+			if (a.iStone < count * 5) return 2;
+			a.iStone -= count * 5;
+			limit += (ushort)(count * 3);
 			return 0;
 		}
 
@@ -370,13 +370,17 @@ namespace Servers
 
 		// ---- in-app purchase ----
 
-		// The crystal products: the shipped crystals rows sold for money (crystal_type 1), each with the
-		// crystals the Propertys row crystal_stone_<id> gives. Sent at login.
+		// The products sold for money: the shipped crystals rows but the unsold (crystal_type 0) and the gift
+		// box, each with the crystals the Propertys row crystal_stone_<id> gives; the packages on sale; then the
+		// gift boxes. Sent at login.
 		void ShopSendCashList(Link link)
 		{
-			List<BasicCash> cash = Table<crystal>("crystals").Where(c => c.IsNormalCashItem)
+			List<BasicCash> cash = Table<crystal>("crystals").Where(c => c.crystal_type != 0 && !c.IsGiftBox)
 				.Select(c => new BasicCash { id = (ushort)c.crystal_id, stone = (uint)ShopProperty("crystal_stone_" + c.crystal_id, 0), card_id = new uint[10], card_cnt = new byte[10], card_box = new uint[3], card_box_count = new byte[3] }).ToList();
-			Send(link, MSG_COMMAND.SC_CASH_LIST, new SC_CashList { package = new int[8], remain_time = new int[8], package_remain_buy_cnt = new int[8], count = cash.Count }, cash.Cast<object>().ToArray());
+			SC_CashList list = new SC_CashList { package = new int[8], remain_time = new int[8], package_remain_buy_cnt = new int[8], bonus_package_first_buy = 1, count = cash.Count };
+			StoreFillPackages(list.package, list.remain_time, list.package_remain_buy_cnt);
+			Send(link, MSG_COMMAND.SC_CASH_LIST, list, cash.Cast<object>().ToArray());
+			SendGiftBox(link);
 		}
 
 		// A purchase's transaction: asked for (a new id, open) before the store is asked, cancelled when
