@@ -77,8 +77,9 @@ public static partial class UnityPlayer
 		Store + "/m_MsgBoxSelectItem: MsgBoxSelectItem", Store + "/m_MsgBoxSelectItem/m_ItemPrefab: VipStoreSelectItem",
 		Store + "/m_MsgBoxVipStoreBuy: MsgBoxYN_VipStoreBuy m_MsgBoxSelectItem=@m_MsgBoxMainStore/m_MsgBoxSelectItem", Store + "/m_MsgBoxVipStoreNotice: MsgBoxVipStoreNotice",
 		"!" + Store + "/{m_MsgBoxSelectItem,m_MsgBoxVipStoreBuy,m_MsgBoxVipStoreNotice,m_ShowEffect}",
-		// The bonus package's box: its items (the crystals rows the package names), each bought with money.
-		"SubScene_BonusPackage/m_MsgBoxBonusPackage/Item#2: PackageItem +m_PackageItemList",
+		// The bonus package's and the 30-day pass's boxes: their items (the crystals rows the package names),
+		// each bought with money.
+		"SubScene_BonusPackage/m_MsgBoxBonusPackage/Item#2: PackageItem +m_PackageItemList", "SubScene_30DaysPackage/m_MsgBox30DaysPackage/m_Item: PackageItem",
 	}).ToArray();
 
 	static readonly string[] ShopLayout = new[] {

@@ -346,6 +346,7 @@ public class LoginManager : MonoBehaviour
 
         SingletonBehaviour<DRATADEXMercuryManager>.Instance.Init();
         SingletonBehaviour<DRATADEXOfferwallManager>.Instance.Init();
+        SingletonBehaviour<C2SInAppPurchaseManager>.Instance.Init();
 
         Singleton<OptionManager>.Instance.Initialize();
 
@@ -425,6 +426,7 @@ public class LoginManager : MonoBehaviour
         {
             SingletonBehaviour<DRATADEXMercuryManager>.Instance.Init();
             SingletonBehaviour<DRATADEXOfferwallManager>.Instance.Init();
+            SingletonBehaviour<C2SInAppPurchaseManager>.Instance.Init();
 
             Singleton<OptionManager>.Instance.Initialize();
 

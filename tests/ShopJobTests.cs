@@ -193,8 +193,11 @@ public class ShopJobTests
 			PlayerLoop.LoggedExceptions.Clear();
 			DBManager db = SingletonBehaviour<DBManager>.Instance;
 			int cards = user.Cards.Count;
+			// The first time, the scout tutorial's last steps come first (a tap on), then the account keeps it done.
 			TestPlayer.Type("MainTopUserInfo GPBtnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("Slot2") != null);
+			while ((user.Account.iTrigger & (int)eTUTORIAL_TRIGGER.SCOUT) == 0)
+				TestPlayer.Type("TP_TouchScreen ScreenTouch");
 
 			// The list: three open slots of the shipped Transfers rows at their GP prices, the fourth locked at 40 crystals.
 			int[] list = (int[])user.MarketList.Clone();
@@ -374,6 +377,57 @@ public class ShopJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
 			Assert.Equal("ui_cashshop_quest_complete_title|ui_cashshop_quest_complete", Box("MsgBoxNotice"));
 			Assert.Equal(gold - price, user.Account.iGold);
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void VipStorePicksAGoodButWantsDimensionStonesAndPackageAndGiftBoxBuysEndUnpaid()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			Servers.User user = Account(servers);
+			PlayerLoop.LoggedExceptions.Clear();
+			DBManager db = SingletonBehaviour<DBManager>.Instance;
+			long crystals = user.Account.iStone;
+			int cards = user.Cards.Count;
+
+			// The VIP store's select row: its goods (the shipped Selects rows of its category) to pick from; the
+			// pick wants the row's dimension stones, which a new account hasn't: the game's own box.
+			Tap("MainTopUserInfo DimensionStoneBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("VipStoreItems") != null);
+			Tap("1 OnClick");
+			List<Select> goods = db.GetSelectItems(1);
+			Assert.Equal(goods.Select(g => db.GetText(db.GetCharacter(g.Sl_goods_id).Ch_Name_ID_Symbol)), Enumerable.Range(1, goods.Count).Select(i => Label("m_NameLabel#" + i)));
+			Tap("m_ItemPrefab(Clone)#2 OnClick");
+			Assert.Equal("|ui_cashshop_vipsotre_error_info", Box("m_MsgBoxVipStoreNotice"));
+			Tap("m_MsgBoxVipStoreNotice OnClickYesBtn");
+
+			// The 30-day pass (on sale, not bought): its box, its item bought with money: the store doesn't pay.
+			Tap("m_PackageRadioBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("ThirtyDays") != null);
+			Tap("ThirtyDays OnClickViewBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_MsgBox30DaysPackage") != null);
+			Assert.Equal(Singleton<CashPriceManager>.Instance.GetCashPriceInfo(db.GetPackage(MsgBox30DaysPackage.THIRTYDAYS_PACK_ID).package_number1).stone.ToString(), UnityPlayer.Find("m_Item").GetComponent<PackageItem>().m_CrystalCntLabel.text);
+			Tap("m_Item OnClickBuyBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 1 && !user.Purchases.Values.Single());
+			Assert.Equal("login_guest_purchase_fail_tiltle|login_guest_purchase_fail", Box("MsgBoxNotice"));
+			Tap("MsgBoxNotice OnClickYesBtn");
+			Tap("m_MsgBox30DaysPackage OnClickCloseBtn");
+			Tap("m_MsgBoxMainStore OnClickCloseBtn");
+
+			// The gift box: none bought, so the box to buy one; paid with money, it isn't: nothing is credited.
+			TestPlayer.Until(() => UnityPlayer.Find("SubScene_MainStore") == null && SingletonBehaviour<C2SInAppPurchaseManager>.Instance.CurTransaction == null);
+			Tap("GiftBox OnClickGiftBox");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxBuyGiftBox") != null);
+			Assert.StartsWith(SingletonBehaviour<DBManager>.Instance.GetText("ui_giftbox_title") + "|", Box("MsgBoxBuyGiftBox"));
+			Tap("MsgBoxBuyGiftBox OnClickYesBtn");
+			// A guest is asked first (buy anyway, or bind an account).
+			Tap("MsgBox2Btn_hub OnClick1stBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 2 && !user.Purchases.Values.Last());
+			Assert.Equal(0, user.GiftBoxes);
+			Assert.Equal(crystals, user.Account.iStone);
+			Assert.Equal(cards, user.Cards.Count);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}

@@ -51,7 +51,7 @@ namespace Servers
 		// A new account: characters 1001-1010 of the shipped tables, a full team in formation order (FW, MF,
 		// DF, GK), and 1011; rank 1 of the shipped Ranks table (or the level setting's row); the tutorial at
 		// the tutorial setting's step (done: TutorialManager.c_nCompleteStep); the first normal chapter's first match open, the next two
-		// locked; with the tutorial done, the trigger tutorials too. The first account takes the nickname setting, the others that name with their handle (""
+		// locked. The first account takes the nickname setting, the others that name with their handle (""
 		// leaves it to the game to ask).
 		User NewUser(string id)
 		{
@@ -66,8 +66,6 @@ namespace Servers
 				iHomeLv = 1, iHomeMaxExp = 100,
 				iMaxInven = 100, iMaxItemInven = 100, iCost = 105, iMaxFriend = 21,
 				iTutorial = (ushort)m_Settings.TutorialStep,
-				// Past the tutorial, the trigger tutorials (the first visits to stones, manager, collection, scout) too.
-				iTrigger = m_Settings.TutorialStep == TutorialManager.c_nCompleteStep ? (int)(eTUTORIAL_TRIGGER.STONE | eTUTORIAL_TRIGGER.MANAGER | eTUTORIAL_TRIGGER.COLLECTION | eTUTORIAL_TRIGGER.SCOUT) : 0,
 				// No PvP globes yet, the first refilling (GameServer.Pvp.cs).
 				globe_remain_next_refill_time = PlayerAssetManager.c_nGlobeRefillTime
 			};
