@@ -69,7 +69,7 @@ public class GameListALLSTAR : GameList
 		if (flag)
 		{
 			eventBanner.setClose();
-			MenuMain.instance.AllStarRoomPanel.OpenForJoinRoom(RoomInfo);
+			AllStarRoomPanelExt.OpenForJoinRoomSafe(MenuMain.instance.AllStarRoomPanel, RoomInfo.Value);
 		}
 		else
 		{
@@ -86,8 +86,9 @@ public class GameListALLSTAR : GameList
     {
 		AppBackButtonManager.Instance.Waiting = false;
 		DeleteItemList();
-		// Uses the team built from the server slot records, with no chapter and no background.
-		MainBattleTeamFormationViewExt.SetViewSafe(MenuMain.instance.teamformationView, ContentType, ChapterType, null, MatchInfo, FriendInfo, TeamInfo, false, string.Empty);
+		// Uses the team built from the server slot records, with no chapter, on the raid's own
+		// background (the battle plays its music by that name).
+		MainBattleTeamFormationViewExt.SetViewSafe(MenuMain.instance.teamformationView, ContentType, ChapterType, null, MatchInfo, FriendInfo, TeamInfo, false, MatchInfo.match_background);
 		gameObject.SetActive(false);
     }
     

@@ -492,7 +492,8 @@ public class TeamFormation : IData<sbyte>
 
     /// <summary>
     /// Copies by handle, so each card is looked up again in this client's inventory. The ace is
-    /// assigned last so its position is found in the new lines.
+    /// assigned last so its position is found in the new lines. A card with no handle (from an
+    /// all-star room's places, other players' cards among them) is in no inventory and is kept as it is.
     /// </summary>
     public void Copy(TeamFormation team)
     {
@@ -502,7 +503,13 @@ public class TeamFormation : IData<sbyte>
         this.DfHandleList = team.DfHandleList;
         this.GkHandle = team.GkHandle;
         this.PVPSupportHandle = team.PVPSupportHandle;
+        foreach (eChPosition pos in m_Positions)
+            for (int i = 0; i < this.m_LineList[pos].Length; i++)
+                if (team.m_LineList[pos][i] != null && team.m_LineList[pos][i].Handle == 0)
+                    this.m_LineList[pos][i] = team.m_LineList[pos][i];
         this.AceHandle = team.AceHandle;
+        if (team.Ace != null && team.Ace.Handle == 0)
+            this.Ace = team.Ace;
     }
 
     public void FromArrayData(InvenCard[] aryTeam, byte aceIdx)

@@ -62,6 +62,11 @@ public class PvpJobTests
 		Tap("BattleGoBtnObject OnClick");
 		Tap("SprStart OnClick");
 		TestPlayer.Until(() => BattleSceneManager.Instance != null, 60f);
+		return PlayBattle();
+	}
+
+	static bool PlayBattle()
+	{
 		Assert.True(PlayerLoop.RunUntil(() =>
 		{
 			string[] offered = Enumerable.Range(1, 6).Select(n => UnityPlayer.Find("BattleCommandBtn#" + n)).TakeWhile(b => b != null)
@@ -196,6 +201,78 @@ public class PvpJobTests
 			Tap("MsgBoxYN OnClickYesBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("BtnTry") != null);
 
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	// The All-Star raid's rooms: the other account's room in the list, joined from here (after a place
+	// held and let go), this account's own room for its powerful enemy, joined by the other account
+	// over TCP, then this account's raid with the cards joined, its result settling the room.
+	[Fact]
+	public void AllStarRoomsWithAnotherAccount()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (TestClient rival = Rival())
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			Servers.User user = servers.World.Users[0], other = servers.World.Users[1];
+			rival.Send(new CS_AllStarList());
+			rival.Receive<SC_AllStarList>();
+			rival.Send(new CS_AllStarCreate { using_card = 2, join_pos = 1 });
+			long otherRoom = rival.Receive<SC_AllStarCreate>().my_room_info.room_sid;
+
+			// The BATTLE page's All-Star button: the rooms of the others (the raid's name), not joined.
+			Tap("1#2 OnPress true");
+			Tap("1#2 OnDrag 700,0");
+			Tap("1#2 OnPress false");
+			TestPlayer.Type("ContentButton_4 OnClick");
+			// (Its raid info asks for the account's own room first: tapped before the answer, the answer
+			// finds the list hidden.)
+			TestPlayer.Until(() => UnityPlayer.Find("RoomItem_0") != null && SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0);
+			Assert.Equal("Rival Visit", Label("RoomItem_0", "m_NameLabel"));
+			Assert.NotNull(UnityPlayer.Find("NONE_JOIN"));
+
+			// Its room: a place held for this account, the countdown; back lets it go.
+			Tap("RoomItem_0 OnClick");
+			TestPlayer.Until(() => Label("m_NoticeBoxLabel") == "ui_rmatch_position_deploy");
+			Assert.Single(other.Rooms[0].Held);
+			Tap("m_PrevSceneBtn OnClick");
+			TestPlayer.Until(() => other.Rooms[0].Held.Count == 0);
+
+			// Joined with a card of this account's.
+			TestPlayer.Type("RoomItem_0 OnClick");
+			Tap("Card0 OnClick");
+			Tap("m_CardManagePopupUI OnClickMainBtn");
+			Tap("MsgBoxYN_AllStar OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("JOIN_COMPLETE") != null);
+			Assert.Equal(2, other.Rooms[0].Places.Count);
+
+			// This account's powerful enemy: its own room, a card as its ace (the team view's start).
+			Tap("m_MatchBtn OnClick");
+			Tap("Card0 OnClick");
+			Tap("m_CardManagePopupUI OnClickMainBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("SprStart") != null);
+			Tap("SprStart OnClick");
+			TestPlayer.Until(() => user.Rooms.Count == 1 && Label("m_CurJoinCntLabel#1") == "1");
+
+			// The other account joins it: the count shown here grows.
+			AllStarRoom room = user.Rooms[0];
+			rival.Send(new CS_EnterRoom { room_sid = room.Sid, flag = 0 });
+			rival.Send(new CS_AllStarJoin { room_sid = room.Sid, card_sid = 4, reserved_join_pos = (byte)rival.Receive<SC_EnterRoom>().my_reservation_index });
+			rival.Receive<SC_AllStarJoin>();
+			Tap("m_MatchBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SprStart") != null);
+
+			// The raid with the cards joined, to its result; won, its gold to both.
+			long gold = user.Account.iGold, otherGold = other.Account.iGold;
+			Tap("SprStart OnClick");
+			TestPlayer.Until(() => BattleSceneManager.Instance != null, 60f);
+			bool won = PlayBattle();
+			TestPlayer.Until(() => MenuMain.instance != null, 30f);
+			Assert.Equal(won ? 2 : 3, room.Status);
+			int reward = won ? room.MatchId == 0 ? 0 : SingletonBehaviour<DBManager>.Instance.GetGameMatch(room.MatchId).match_gold : 0;
+			Assert.Equal(gold + reward, user.Account.iGold);
+			Assert.Equal(otherGold + reward, other.Account.iGold);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}

@@ -1,6 +1,6 @@
 // The servers' stand-in's All-Star raid rooms (see GameServer.cs). An account that looks for rooms meets a
-// powerful enemy: the shipped RMatchs table's raid at the account's level, flagged (_AS_OPEN, _RaidLevel)
-// until it makes a room for it. A room is its owner's ace on a place of the team; the other accounts
+// powerful enemy: the shipped RMatchs table's raid at the level of its row's players, flagged (_AS_OPEN,
+// _RaidLevel) until it makes a room for it. A room is its owner's ace on a place of the team; the other accounts
 // that logged in see it in their list, take a free place (held for them while they pick a card) and
 // join it with a card of theirs; the owner then plays the raid with the cards joined, and the result its
 // client reports settles the room (won: the raid's gold to everyone in it). Rooms last the day.
@@ -40,13 +40,16 @@ namespace Servers
 
 		RMatch Raid() { return Table<RMatch>("RMatchs").First(); }
 
+		/// <summary>The raid's level: its row's players' (RMatch.SetRaidLv gives them all one).</summary>
+		byte RaidLevel() { return (byte)Raid().match_player_f1_lv; }
+
 		/// <summary>The account's powerful enemy, while it has made no room for it.</summary>
 		void SendRaid(Link link)
 		{
 			if (!link.User.RaidOpen)
 				return;
 			SendFlag(link, RaidFlag, Raid().match_id.ToString());
-			SendFlag(link, RaidLevelFlag, link.User.Account.iHomeLv.ToString());
+			SendFlag(link, RaidLevelFlag, RaidLevel().ToString());
 		}
 
 		void SendFlag(Link link, string id, string value)
@@ -96,7 +99,7 @@ namespace Servers
 			{
 				reply.remain_time = (uint)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
 				reply.match_id = Raid().match_id;
-				reply.raid_level = (byte)user.Account.iHomeLv;
+				reply.raid_level = RaidLevel();
 			}
 			Send(link, MSG_COMMAND.SC_MY_ALLSTAR, reply);
 		}
@@ -110,7 +113,7 @@ namespace Servers
 			SC_AllStarCreate reply = new SC_AllStarCreate();
 			if (user.RaidOpen && req.join_pos < 10 && user.Cards.Exists(c => c.iHandle == req.using_card))
 			{
-				AllStarRoom room = new AllStarRoom { Owner = user, MatchId = Raid().match_id, RaidLevel = (byte)user.Account.iHomeLv };
+				AllStarRoom room = new AllStarRoom { Owner = user, MatchId = Raid().match_id, RaidLevel = RaidLevel() };
 				room.Places[req.join_pos] = new KeyValuePair<User, long>(user, req.using_card);
 				user.Rooms.Add(room);
 				user.RaidOpen = false;
