@@ -10,6 +10,14 @@ public class CardsJobTests
 {
 	static string Text(string name) { GameObject shown = UnityPlayer.Find(name); return shown == null ? null : shown.GetComponent<UILabel>().text; }
 
+	// A label at a path under a shown object.
+	static string Text(string name, string path)
+	{
+		GameObject shown = UnityPlayer.Find(name);
+		Transform label = shown == null ? null : shown.transform.Find(path);
+		return label == null || !label.gameObject.activeInHierarchy ? null : label.GetComponent<UILabel>().text;
+	}
+
 	// The enchant's reply has come and its show is over (the level-up, the cover): the base shows its level.
 	static void Enchanted(int cards, string level)
 	{
@@ -81,9 +89,9 @@ public class CardsJobTests
 			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
-			TestPlayer.Type("Card10 OnClick");
+			TestPlayer.Type("Card5 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			Enchanted(35, "Lv 2");
+			Enchanted(30, "Lv 2");
 			BasicCard first = user.Cards.Single(c => c.iHandle == 1);
 			Assert.Equal(165, first.iExp);
 			Assert.Equal(2, first.iSkillLv);
@@ -107,9 +115,9 @@ public class CardsJobTests
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
 			TestPlayer.Type("Card4 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			Enchanted(34, "Lv 2");
+			Enchanted(29, "Lv 2");
 			Assert.Equal(165, user.Cards.Single(c => c.iHandle == 4).iExp);
-			Assert.Equal(34, user.Cards.Count);
+			Assert.Equal(29, user.Cards.Count);
 			Assert.Equal(gold - 200, user.Account.iGold);
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
@@ -125,28 +133,144 @@ public class CardsJobTests
 			long gold = user.Account.iGold;
 			Open("SellBtnClick");
 
-			// Both reserve keepers (2001, second page), then a value 4 card (1005, first page): the game asks
+			// The keeper's twins (1010, second page), then a value 4 card (1005, first page): the game asks
 			// about it (its own box), it is taken out again, and the two are sold for their shipped price
 			// and GP.
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
-			TestPlayer.Type("Card10 OnClick");
-			TestPlayer.Type("Card11 OnClick");
+			TestPlayer.Type("Card0 OnClick");
+			TestPlayer.Type("Card1 OnClick");
 			TestPlayer.Type("m_CardListUI OnClickPrevBtn");
 			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_SellTap OnClickSellBtn");
 			Assert.Equal("ui_guide_sell_error", Text("m_DescLabel"));
 			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
-			Assert.Equal(36, user.Cards.Count);
+			Assert.Equal(31, user.Cards.Count);
 			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_SellTap OnClickSellBtn");
 			TestPlayer.Until(() => Text("m_GoldLabel") == "+200 Gold");
 			Assert.Equal("+20 GP", Text("m_GpLabel"));
 			Assert.Equal(gold + 200, user.Account.iGold);
 			Assert.Equal(gold + 200, PlayerAssetManager.Instance.Gold);
-			Assert.DoesNotContain(user.Cards, c => c.iId == 2001);
-			Assert.Null(Inventory.Instance.GetCard(35));
-			Assert.Null(Inventory.Instance.GetCard(36));
-			Assert.Equal("34[BFB6AB]/100[-]", Text("m_CardCntLabel"));
+			Assert.Equal(new[] { 10L }, user.Cards.Where(c => c.iId == 1010).Select(c => c.iHandle));
+			Assert.Null(Inventory.Instance.GetCard(30));
+			Assert.Null(Inventory.Instance.GetCard(31));
+			Assert.Equal("29[BFB6AB]/100[-]", Text("m_CardCntLabel"));
+			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
+		}
+	}
+
+	[Fact]
+	public void CardInfoLocksCardsAndSpecializesOne()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			int exceptions = PlayerLoop.LoggedExceptions.Count;
+			Servers.User user = servers.World.Users.Single();
+			// First a point to spend: the team's first card (1001) breaks its limit with its twin.
+			Open("EnchantBtnClick");
+			TestPlayer.Type("Card9 OnClick");
+			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("Card5 OnClick");
+			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
+			Enchanted(30, "Lv 2");
+
+			// A long press opens its info; it is locked (the list shows the mark), unlocked and locked again.
+			TestPlayer.Type("Card9 OnPress true");
+			TestPlayer.Until(() => Text("m_CurLvLabel") == "Lv 2");
+			Assert.Equal("[FEF26D][Lv 2][-] Aaron Vale", Text("CardInfoPopup", "m_FullSizeCard/m_NameLabel"));
+			TestPlayer.Type("m_FavoriteBtnObj OnClick");
+			TestPlayer.Until(() => Inventory.Instance.GetCard(1).Favorite == 1);
+			Assert.Equal(1, user.Cards.Single(c => c.iHandle == 1).iFavorite);
+			Assert.NotNull(UnityPlayer.Find("m_FavoriteIconObj"));
+			TestPlayer.Type("m_FavoriteBtnObj OnClick");
+			TestPlayer.Until(() => Inventory.Instance.GetCard(1).Favorite == 0);
+			Assert.Equal(0, user.Cards.Single(c => c.iHandle == 1).iFavorite);
+
+			// Its skills: the passive (second) skill takes the point in the specialize popup, whose skill
+			// popup tells of it; a reset is refused for a card in a team (the game's notice).
+			TestPlayer.Type("m_SkillRadioBtn OnClick");
+			TestPlayer.Type("m_OpenSpecializePopupBtn OnClick");
+			Assert.Equal("1", Text("m_PointLabel"));
+			TestPlayer.Type("Plus#2 OnClick");
+			TestPlayer.Type("m_SpecializePopup OnClickConfirmBtn");
+			TestPlayer.Until(() => Inventory.Instance.GetCard(1).GetSpecializeLv(1) == 1);
+			Assert.Equal(new byte[] { 1, 1, 0, 0 }, user.Cards.Single(c => c.iHandle == 1).iPassiveLv);
+			Assert.Equal("1[A9A9A9] / 5[-]", Text("Skills", "Skill1/m_LvLabel"));
+			TestPlayer.Type("m_OpenSpecializePopupBtn OnClick");
+			TestPlayer.Type("Special1 OnClick");
+			Assert.Equal("1[A9A9A9] / 5[-]", Text("m_SkillInfoPopup", "Slot/m_LvLabel"));
+			Assert.Equal("Ch title passive", Text("m_SkillInfoPopup", "Slot/m_TypeLabel"));
+			TestPlayer.Type("m_SkillInfoPopup OnClickCacelBtn");
+			TestPlayer.Type("m_SpecializePopup OnClickResetBtn");
+			TestPlayer.Type("m_MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => Text("m_MsgBoxNotice", "m_DescLabel") == "ui_ch_specialization_reset_error");
+			Assert.Equal(new byte[] { 1, 1, 0, 0 }, user.Cards.Single(c => c.iHandle == 1).iPassiveLv);
+
+			// A second card (1002) is looked at and locked.
+			TestPlayer.Type("m_MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("m_CloseBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
+			TestPlayer.Type("Card6 OnPress true");
+			TestPlayer.Until(() => Text("CardInfoPopup", "m_FullSizeCard/m_NameLabel") == "[FEF26D][Lv 1][-] Bruno Kell");
+			TestPlayer.Type("m_FavoriteBtnObj OnClick");
+			TestPlayer.Until(() => user.Cards.Single(c => c.iHandle == 2).iFavorite == 1 && Inventory.Instance.GetCard(2).Favorite == 1);
+			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
+		}
+	}
+
+	// A card's evolution from its info (a long press in the list): the popup, its confirm, the show to its
+	// end (a tap), then the card's info again.
+	static void Evolve(string card)
+	{
+		TestPlayer.Type(card + " OnPress true");
+		TestPlayer.Type("m_EvolutionBtn OnClick");
+		TestPlayer.Type("m_EvolutionPopup OnClickConfirmBtn");
+		TestPlayer.Until(() => UnityPlayer.Find("m_ShowEffect") != null && UnityPlayer.Find("m_ShowEffect").GetComponent<UIButtonMessage>().enabled
+			&& UnityPlayer.Find("m_ShowEffect").GetComponent<UIButtonMessage>().functionName == "OnClickEnd", 60f);
+		TestPlayer.Type("m_ShowEffect OnClick");
+		TestPlayer.Until(() => UnityPlayer.Find("m_EvolutionPopup") == null);
+	}
+
+	[Fact]
+	public void EvolutionTurnsTwoTeamCardsIntoTheirEvolvedForms()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			int exceptions = PlayerLoop.LoggedExceptions.Count;
+			Servers.User user = servers.World.Users.Single();
+			long gold = user.Account.iGold;
+			Open("EvolutionBtnClick");
+
+			// The third team card (1003) needs three of its own kind and the account has two: the popup
+			// shows the count and its button says so.
+			TestPlayer.Type("Card4 OnPress true");
+			TestPlayer.Type("m_EvolutionBtn OnClick");
+			Assert.Equal("Guide evol material fail", Text("m_EvolutionPopup", "m_ConfirmBtn/Label"));
+			Assert.Equal("*3", Text("m_EvolutionPopup", "Materials/Material0/m_TextLabel"));
+			TestPlayer.Type("m_EvolutionPopup OnClickCancelBtn");
+			TestPlayer.Type("m_CloseBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
+
+			// The first (1001) takes its twin and 1000 gold (the Evolutions row) and is 1101 now, a grade
+			// higher: its max level is 40.
+			Evolve("Card9");
+			Assert.Equal(1101, user.Cards.Single(c => c.iHandle == 1).iId);
+			Assert.Equal(1101, Inventory.Instance.GetCard(1).ID);
+			Assert.Single(user.Cards, c => c.iId == 1001);
+			Assert.Equal("Max 40", Text("m_MaxLvLabel"));
+			Assert.NotNull(UnityPlayer.Find("m_EvolutionCompletedObj"));
+			TestPlayer.Type("m_CloseBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
+
+			// The second (1002) likewise.
+			Evolve("Card6");
+			Assert.Equal(1102, user.Cards.Single(c => c.iHandle == 2).iId);
+			Assert.Equal("Max 50", Text("m_MaxLvLabel"));
+			Assert.Equal(gold - 2000, user.Account.iGold);
+			Assert.Equal(gold - 2000, PlayerAssetManager.Instance.Gold);
+			Assert.Equal(29, Inventory.Instance.Cards.Count);
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}
