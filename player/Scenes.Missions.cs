@@ -44,7 +44,7 @@ public static partial class UnityPlayer
 		"MsgBoxManager/MsgBoxBuffPopup/ParentTopType/{1,2}",
 		"MenuMain/eventBanner/LabelNotice: TweenAlpha",
 		// The league button the beginner's arrow points at, on the home page.
-		"MenuMain/background/m_Grid/Page1/MainPageCtrls/BtnDirectLeague",
+		"MenuMain/background/m_Grid/1/MainPageCtrls/BtnDirectLeague",
 		// The options: the popup hides itself when it has moved away; its switches (ItemList0..6), the
 		// languages and the servers each a radio group of checkboxes whose clicks tell the popup; the
 		// chat's broken-link notice that a return to the login resets.

@@ -9,11 +9,12 @@ namespace Servers
 {
 	public partial class GameServer
 	{
-		// What a new account holds besides its team: a reserve of two cards of each shipped character
-		// (materials to enchant, evolve or sell; a team card's twin breaks its limit).
+		// What a new account holds besides its team: a reserve of two cards of each shipped character a
+		// player can get (Ch_acquire: not the tutorial's own) (materials to enchant, evolve or sell; a team
+		// card's twin breaks its limit).
 		void CardsNewAccount(User user)
 		{
-			foreach (Character ch in CardsCharacters())
+			foreach (Character ch in CardsCharacters().Where(c => c.Ch_acquire.Length > 0))
 				for (int i = 0; i < 2; i++)
 					user.Cards.Add(CardsNew(user, ch.Ch_ID));
 		}
