@@ -87,6 +87,9 @@ public class BattleState_PlayAgainColosseum : BattleState
             }
         }
 
+        // The match played now is the one the complete reports and the clear popup names (the team
+        // preview set it for the run's first match only).
+        Singleton<ColosseumManager>.Instance.BattleMatchId = this.CMatchData.match_id;
         SendColosseumStartMsg();
     }
 

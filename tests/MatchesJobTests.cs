@@ -41,10 +41,13 @@ public class MatchesJobTests
 	/// <summary>Plays the battle by auto play (the button pressed when the first commands show) until the result shows. True when won.</summary>
 	static bool PlayByAuto()
 	{
-		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleCommandBtn") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
+		// (Auto play left on in the last match of the chapter's kind goes on by itself.)
+		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleCommandBtn") != null || BattleAutoAIManager.Instance != null && BattleAutoAIManager.Instance.AutoAIPlaying
+			|| PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
 		// Once the view has zoomed on the card whose commands show (as a player sees them).
 		PlayerLoop.RunSeconds(1f);
-		UnityPlayer.Tap("m_BtnAutoAI OnClick");
+		if (!BattleAutoAIManager.Instance.m_EnableAuto)
+			UnityPlayer.Tap("m_BtnAutoAI OnClick");
 		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleResultPopup") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30), "the battle didn't end");
 		Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		return BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
@@ -74,9 +77,22 @@ public class MatchesJobTests
 		TestPlayer.Until(() => MenuMain.instance != null, 30f);
 	}
 
+	/// <summary>The result and the clear popup's rewards tapped through (the lose popup closed).</summary>
+	static void ThroughTheClearPopup()
+	{
+		TestPlayer.Type("BattleResultPopup OnClick");
+		for (int i = 0; i < 6; i++)
+		{
+			PlayerLoop.RunSeconds(1.5f, true);
+			UnityPlayer.Tap(UnityPlayer.Find("BattleLosePopup") != null ? "BtnClose OnClick" : "ClearPopup OnClick");
+		}
+	}
+
+	/// <summary>A label's text: "name" or "name/path below it".</summary>
 	static string Text(string name)
 	{
-		return (name.Contains("/") ? UnityPlayer.Find(name.Split("/")[0]).transform.Find(name.Split("/")[1]) : UnityPlayer.Find(name).transform).GetComponent<UILabel>().text;
+		string[] parts = name.Split('/', 2);
+		return (parts.Length > 1 ? UnityPlayer.Find(parts[0]).transform.Find(parts[1]) : UnityPlayer.Find(name).transform).GetComponent<UILabel>().text;
 	}
 
 	/// <summary>The story list's match in the account of the servers' stand-in (the player's own, the first).</summary>
@@ -209,6 +225,72 @@ public class MatchesJobTests
 			Assert.Equal(gold + 100, servers.World.Users[0].Account.iGold);
 			Assert.Equal((byte)eMissionStatus.COMPLTE_RECEIVE, Story(servers, 10101).sMission.MissionStatus[0]);
 			TestPlayer.Until(() => MatchManager.Instance.GetMatchInfo(10101).Value.sMission.MissionStatus[0] == (byte)eMissionStatus.COMPLTE_RECEIVE);
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		}
+	}
+
+	[Fact]
+	public void ColosseumRunGoesOnToItsNextMatchUntilTheSpiritIsShortThenIsResetAndRanked()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (TestClient rival = new TestClient("colosseum-rival"))
+		{
+			// Another account's run: its first match won (as its client reports it), so the season has a ranking.
+			rival.Send(new CS_ColosseumStart());
+			Assert.Equal(60101, rival.Receive<SC_ColosseumStart>().match_id);
+			rival.Send(new CS_ColosseumComplete { match_id = 60101, point = 2, lose_point = 0, score = 900 });
+			Assert.Equal(900, rival.Receive<SC_ColosseumComplete>().now_score);
+
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_2 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("LabelRound") != null && Text("LabelRound") == "Match 1");
+			Assert.Equal("20", Text("ParentTitleBar/BP/Label"));
+			// The run's first match: its info, the team preview (the colosseum's hero as the helper), auto play.
+			TestPlayer.Type("BtnBattleStart OnClick");
+			TestPlayer.Type("BattleGoBtnObject OnClick");
+			TestPlayer.Type("SprStart OnClick");
+			TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
+			Assert.True(PlayByAuto(), "the first match lost");
+			ThroughTheClearPopup();
+			Assert.Equal(60102, servers.World.Users[0].ColoMatch);
+			// The clear popup's next match: the second, in the battle scene again.
+			TestPlayer.Type("ParentNextMatchBtn OnClick");
+			TestPlayer.Until(() => BattleSceneManager.Instance != null && UnityPlayer.Find("BattleResultPopup") == null, 30f);
+			Assert.True(PlayByAuto(), "the second match lost");
+			ThroughTheClearPopup();
+			Assert.Equal(60103, servers.World.Users[0].ColoMatch);
+			Assert.Equal(4, servers.World.Users[0].Account.iSpirit);
+			// The third wants 8 spirit, 4 are left: the game's box says so.
+			TestPlayer.Type("ParentNextMatchBtn OnClick");
+			TestPlayer.Until(() => PopupPanelManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_arena_start_fail"), PopupPanelManager.Instance.MsgBoxNotice.m_DescLabel.text);
+			TestPlayer.Type("MsgBoxNotice OnClickCloseBtn");
+			// Out of the battle, back on the colosseum's list: the third match next, the run's score kept.
+			TestPlayer.Type("BtnExit OnClick");
+			TestPlayer.Until(() => MenuMain.instance != null && UnityPlayer.Find("LabelRound") != null && Text("LabelRound") == "Match 3", 30f);
+			Assert.Equal("2", Text("GroupBattle/LabelCountValue"));
+			Assert.Equal(servers.World.Users[0].ColoScore.ToString(), Text("GroupScore/LabelScoreValue"));
+
+			// The rankings: the friends' (the player's own run only), then the season's page from the servers (both
+			// runs, the longer first).
+			TestPlayer.Type("BtnFriendRank OnClick");
+			Assert.Equal("2 matches", Text("ColosseumRankItem/LabelBattle"));
+			Assert.Null(UnityPlayer.Find("ColosseumRankItem#2"));
+			TestPlayer.Type("BtnHighRank OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("ColosseumRankItem#2") != null);
+			Assert.Equal(new[] { "2 matches", "1 matches" }, new[] { Text("ColosseumRankItem#1/LabelBattle"), Text("ColosseumRankItem#2/LabelBattle") });
+			Assert.Equal("900 pts", Text("ColosseumRankItem#2/LabelPoint"));
+			// The reset (the day's free one): the run back to its first match.
+			TestPlayer.Type("BtnReset OnClick");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Until(() => Text("LabelRound") == "Match 1");
+			Assert.Equal(0, servers.World.Users[0].ColoScore);
+			// Last season's reward: the stand-in's first season has none, the game's box says so.
+			TestPlayer.Type("BtnPrevSeasonRewardTw OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		}
 	}

@@ -23,6 +23,13 @@ namespace Servers
 		public readonly List<BasicMatch> SpecialMatches = new List<BasicMatch>();
 		public readonly Dictionary<int, int> SpecialEntries = new Dictionary<int, int>();
 		public int BossMileage, EventMileage;
+		/// <summary>The colosseum run: the match to play next (0: the run's first), the run's score, the best run
+		/// (matches won) and score of the season, the free resets left today, the match started.</summary>
+		public int ColoMatch, ColoScore, ColoHighMatch, ColoHighScore, ColoFreeResets = 1, ColoPlaying;
+		public DateTime ColoResetDay = DateTime.Today;
+		/// <summary>The trial colosseum's matches cleared this season (their conditions met), the match started.</summary>
+		public readonly HashSet<int> TrialCleared = new HashSet<int>();
+		public int TrialPlaying;
 	}
 
 	public partial class GameServer
@@ -571,6 +578,263 @@ namespace Servers
 			SendMoney(link);
 			Send(link, MSG_COMMAND.SC_SPECIAL_MATCH, new SC_SpecialMatch { updated_match = SpecialRecord(user, chapter, match.match_id) });
 			Send(link, MSG_COMMAND.SC_SHOP_MATCH, new SC_ShopMatch { chapter_id = match.chapter_id, match_id = match.match_id, result = 0 });
+		}
+	
+		// ---- colosseum ----
+
+		// SC_ColosseumStart results as the client shows them (match_id -1): 1 the run is over, 2 not enough spirit.
+		const byte ColoRunOver = 1, ColoNoSpirit = 2;
+		/// <summary>A reset when the day's free one is used: crystals.</summary>
+		const int ColoResetPrice = 10;
+
+		/// <summary>The colosseum's run of matches (season A's rows, CMatchAs), by their match_open links.</summary>
+		List<CMatch> ColosseumRows()
+		{
+			return Table<CMatchA>("CMatchAs").Cast<CMatch>().ToList();
+		}
+
+		/// <summary>The match the account plays next in its run (the run's first, match_number 1, to begin with).</summary>
+		CMatch ColosseumMatch(User user)
+		{
+			List<CMatch> rows = ColosseumRows();
+			return rows.Find(r => r.match_id == user.ColoMatch) ?? rows.Where(r => r.match_number > 0).OrderBy(r => r.match_number).First();
+		}
+
+		void ColosseumNewDay(User user)
+		{
+			if (user.ColoResetDay != DateTime.Today)
+			{
+				user.ColoResetDay = DateTime.Today;
+				user.ColoFreeResets = 1;
+			}
+		}
+
+		/// <summary>The accounts ranked this season (a match won), best run first, then best score.</summary>
+		List<User> ColosseumRanking()
+		{
+			return m_World.Users.Where(u => u.ColoHighMatch > 0).OrderByDescending(u => u.ColoHighMatch).ThenByDescending(u => u.ColoHighScore).ToList();
+		}
+
+		BasicColosseumRank ColosseumRank(User user, int rank)
+		{
+			Team team = user.Teams.Find(t => t.iTeamId == user.MainTeam);
+			long ace = team.iCardHandle != null && team.iAceIndex >= 0 && team.iAceIndex < team.iCardHandle.Length ? team.iCardHandle[team.iAceIndex] : 0;
+			return new BasicColosseumRank
+			{
+				sid = user.Handle, card_id = user.Cards.Find(c => c.iHandle == ace).iId, strNickName = Fixed(user.NickName, 40), rank = rank,
+				match = user.ColoHighMatch, score = user.ColoHighScore, country = Fixed(m_Settings.Country, 3),
+				club_name = Fixed(user.Club != null ? user.Club.Name : "", 60)
+			};
+		}
+
+		/// <summary>A page (five) of the season's ranking, empty places with sid 0.</summary>
+		BasicColosseumRank[] ColosseumRankPage(int page)
+		{
+			List<User> ranking = ColosseumRanking();
+			return Enumerable.Range(page * 5, 5).Select(i => i < ranking.Count ? ColosseumRank(ranking[i], i + 1)
+				: new BasicColosseumRank { strNickName = new byte[40], country = new byte[3], club_name = new byte[60] }).ToArray();
+		}
+
+		// The season (a week, to Monday) left, then the account's run, its rank, the ranking's first page and
+		// its friends' (and its own) records for the friend ranking.
+		[Answers(MSG_COMMAND.CS_COLOSSEUM_INFO)]
+		void ColosseumInfo(Link link, CS_ColosseumInfo req)
+		{
+			User user = link.User;
+			ColosseumNewDay(user);
+			Send(link, MSG_COMMAND.SC_COLOSSEUM_REMAIN_COUNT, new SC_Colosseum_RemainCount { remain_second = (int)(SeasonEnd() - DateTime.Now).TotalSeconds });
+			List<User> ranking = ColosseumRanking();
+			List<object> friends = new[] { user }.Concat(user.Friends).Select(u => (object)ColosseumRank(u, ranking.IndexOf(u) + 1)).ToList();
+			Send(link, MSG_COMMAND.SC_COLOSSEUM_INFO, new SC_ColosseumInfo
+			{
+				free_reset = user.ColoFreeResets, now_rank = ranking.IndexOf(user) + 1, now_match = ColosseumMatch(user).match_id, now_score = user.ColoScore,
+				high_match = user.ColoHighMatch, high_score = user.ColoHighScore, season = 1, max_list = ranking.Count,
+				Rank = ColosseumRankPage(0), friend_rank_count = friends.Count
+			}, friends.ToArray());
+		}
+
+		// A page of the season's ranking (the world's; the client pages the friends' itself).
+		[Answers(MSG_COMMAND.CS_COLOSSEUM_CHANGE_RANK_PAGE)]
+		void ColosseumChangeRankPage(Link link, CS_ColosseumChangeRankPage req)
+		{
+			Send(link, MSG_COMMAND.SC_COLOSSEUM_CHANGE_RANK_PAGE, new SC_ColosseumChangeRankPage
+			{
+				Rank = ColosseumRankPage(Math.Max(0, req.page)), type = req.type, page = Math.Max(0, req.page), max_list = ColosseumRanking().Count
+			});
+		}
+
+		// The run's next match, for its row's spirit (match_req_bp); refused when the run is over (its last row
+		// opens none) or the spirit is short.
+		[Answers(MSG_COMMAND.CS_COLOSSEUM_START)]
+		void ColosseumStart(Link link, CS_ColosseumStart req)
+		{
+			User user = link.User;
+			CMatch match = ColosseumMatch(user);
+			byte refusal = match.match_open == 0 ? ColoRunOver : user.Account.iSpirit < match.match_req_bp ? ColoNoSpirit : (byte)0;
+			if (refusal != 0)
+			{
+				Send(link, MSG_COMMAND.SC_COLOSSEUM_START, new SC_ColosseumStart { match_id = -1, result = refusal });
+				return;
+			}
+			user.Account.iSpirit -= match.match_req_bp;
+			user.ColoPlaying = match.match_id;
+			SendStaminaSpirit(link);
+			Send(link, MSG_COMMAND.SC_COLOSSEUM_START, new SC_ColosseumStart { match_id = match.match_id });
+		}
+
+		// The reported result of the run's match: a win adds its score to the run's, moves the run to the match
+		// its row opens and gives its GP (match_reward), the exp (the account's match_player_exp, the team's
+		// cards' match_exp; half unless won); a loss leaves the run where it was.
+		[Answers(MSG_COMMAND.CS_COLOSSEUM_COMPLETE)]
+		void ColosseumComplete(Link link, CS_ColosseumComplete req)
+		{
+			User user = link.User;
+			CMatch match = ColosseumRows().Find(r => r.match_id == req.match_id);
+			if (match == null || user.ColoPlaying != req.match_id)
+			{
+				Send(link, MSG_COMMAND.SC_COLOSSEUM_COMPLETE, new SC_ColosseumComplete { match_id = -1 });
+				return;
+			}
+			user.ColoPlaying = 0;
+			bool win = req.point > req.lose_point;
+			int exp = win ? match.match_player_exp : match.match_player_exp / 2, cardExp = win ? match.match_exp : match.match_exp / 2;
+			if (win)
+			{
+				user.ColoScore += req.score;
+				user.ColoMatch = match.match_open;
+				user.ColoHighMatch = Math.Max(user.ColoHighMatch, match.match_number);
+				user.ColoHighScore = Math.Max(user.ColoHighScore, user.ColoScore);
+				user.Account.iGP += match.match_reward;
+				Send(link, MSG_COMMAND.SC_UPDATE_GP, new SC_UpdateGP { GP = user.Account.iGP });
+			}
+			AddExp(link, exp);
+			TeamCardExp(user, req.team_id, cardExp);
+			Send(link, MSG_COMMAND.SC_COLOSSEUM_COMPLETE, new SC_ColosseumComplete
+			{
+				match_id = req.match_id, result = (byte)(win ? 1 : 0), get_exp = (ushort)cardExp, get_player_exp = (ushort)exp,
+				now_score = user.ColoScore, high_score = user.ColoHighScore
+			});
+		}
+
+		// The run back to its first match and score 0: the day's free reset, or one for crystals; 1 when neither.
+		[Answers(MSG_COMMAND.CS_COLOSSEUM_RESET)]
+		void ColosseumReset(Link link, CS_ColosseumReset req)
+		{
+			User user = link.User;
+			ColosseumNewDay(user);
+			if (user.ColoFreeResets == 0 && user.Account.iStone < ColoResetPrice)
+			{
+				Send(link, MSG_COMMAND.SC_COLOSSEUM_RESET, new SC_ColosseumReset { result = 1 });
+				return;
+			}
+			if (user.ColoFreeResets > 0)
+				user.ColoFreeResets--;
+			else
+			{
+				user.Account.iStone -= ColoResetPrice;
+				SendMoney(link);
+			}
+			user.ColoMatch = 0;
+			user.ColoScore = 0;
+			Send(link, MSG_COMMAND.SC_COLOSSEUM_RESET, new SC_ColosseumReset { result = 0 });
+		}
+
+		// The last season's reward: the stand-in's season has no last one, so there is none to take (type 0, value 0).
+		[Answers(MSG_COMMAND.CS_COLOSSEUM_REWARD)]
+		void ColosseumReward(Link link, CS_ColosseumReward req)
+		{
+			Send(link, MSG_COMMAND.SC_COLOSSEUM_REWARD, new SC_ColosseumReward());
+		}
+	
+		// ---- trial colosseum ----
+
+		// SC_Hope_Fail's error the client shows its box for.
+		const int TrialRefused = 100;
+
+		/// <summary>The trial colosseum's season: its fifty matches (season A's rows, C2MatchAs, ten a difficulty).</summary>
+		List<C2Match> TrialRows()
+		{
+			return Table<C2MatchA>("C2MatchAs").Cast<C2Match>().OrderBy(m => m.match_difficulty).ThenBy(m => m.match_id).Take(50).ToList();
+		}
+
+		/// <summary>The end of the week (Monday), when the colosseum's and the trial colosseum's seasons end.</summary>
+		static DateTime SeasonEnd()
+		{
+			int days = ((int)DayOfWeek.Monday - (int)DateTime.Today.DayOfWeek + 7) % 7;
+			return DateTime.Today.AddDays(days == 0 ? 7 : days);
+		}
+
+		// The season's matches and which the account cleared.
+		[Answers(MSG_COMMAND.CS_HOPE_INFO)]
+		void HopeInfo(Link link, CS_Hope_Info req)
+		{
+			List<C2Match> rows = TrialRows();
+			SC_Hope_Info info = new SC_Hope_Info
+			{
+				season_id = 1, season_type = 0, match_id = new int[50], is_match_complete = new byte[50],
+				remain_second = (int)(SeasonEnd() - DateTime.Now).TotalSeconds, total_second = 7 * 24 * 3600
+			};
+			for (int i = 0; i < rows.Count; i++)
+			{
+				info.match_id[i] = rows[i].match_id;
+				info.is_match_complete[i] = (byte)(link.User.TrialCleared.Contains(rows[i].match_id) ? 1 : 0);
+			}
+			Send(link, MSG_COMMAND.SC_HOPE_INFO, info);
+		}
+
+		// A match of the season for its row's spirit (the client checks its entry conditions and the spirit first).
+		[Answers(MSG_COMMAND.CS_HOPE_START)]
+		void HopeStart(Link link, CS_Hope_Start req)
+		{
+			User user = link.User;
+			C2Match match = TrialRows().Find(m => m.match_id == req.match_id);
+			if (match == null || user.Account.iSpirit < match.match_req_bp)
+			{
+				Send(link, MSG_COMMAND.SC_HOPE_FAIL, new SC_Hope_Fail { type = (int)eMatchType.MAT, match_id = req.match_id, err_code = TrialRefused });
+				return;
+			}
+			user.Account.iSpirit -= match.match_req_bp;
+			user.TrialPlaying = match.match_id;
+			SendStaminaSpirit(link);
+			Send(link, MSG_COMMAND.SC_HOPE_START, new SC_Hope_Start { match_id = match.match_id });
+		}
+
+		// The reported result: the match's conditions all met (is_complete_condition) clear it and give its row's
+		// gold; the exp (the account's match_player_exp, the cards' match_exp) either way, half unless met. A clear
+		// count reaching a reward tier (C2MatchItems' Match_Last_Clear) gives the tier's reward (reward_cnt).
+		[Answers(MSG_COMMAND.CS_HOPE_COMPLETE)]
+		void HopeComplete(Link link, CS_Hope_Complete req)
+		{
+			User user = link.User;
+			C2Match match = TrialRows().Find(m => m.match_id == req.match_id);
+			if (match == null || user.TrialPlaying != req.match_id)
+			{
+				Send(link, MSG_COMMAND.SC_HOPE_FAIL, new SC_Hope_Fail { type = (int)eMatchType.MAT, match_id = req.match_id, err_code = TrialRefused });
+				return;
+			}
+			user.TrialPlaying = 0;
+			bool met = req.is_complete_condition == 1;
+			int exp = met ? match.match_player_exp : match.match_player_exp / 2, cardExp = met ? match.match_exp : match.match_exp / 2;
+			int gold = met && !user.TrialCleared.Contains(match.match_id) ? match.match_gold : 0;
+			byte tier = 0;
+			if (met && user.TrialCleared.Add(match.match_id))
+			{
+				C2MatchItem reward = Table<C2MatchItem>("C2MatchItems").Find(r => r.Match_Last_Clear == user.TrialCleared.Count);
+				if (reward != null)
+				{
+					tier = (byte)reward.Match_Last_Clear;
+					if (reward.Match_Item_Type == eRewardType.GOLD) gold += reward.Match_Item_Value;
+					else if (reward.Match_Item_Type == eRewardType.CASH) user.Account.iStone += reward.Match_Item_Value;
+				}
+			}
+			user.Account.iGold += gold;
+			SendMoney(link);
+			AddExp(link, exp);
+			Send(link, MSG_COMMAND.SC_HOPE_COMPLETE, new SC_Hope_Complete
+			{
+				match_id = match.match_id, is_complete_condition = req.is_complete_condition, is_condition_info = req.is_condition_info ?? new byte[5],
+				player_exp = exp, card_exp = TeamCardExp(user, req.team_id, cardExp), get_gold = gold, reward_cnt = tier, friend_cnt = user.Friends.Count
+			});
 		}
 	}
 }
