@@ -61,6 +61,10 @@ public static partial class UnityPlayer
 		"BackBarPanelManager/{Player,Rival}SkillInfo: TweenPosition", "BackBarPanelManager/{Player,Rival}SkillInfo/{Left,Right}Info/SprCard: UISprite",
 		"BackBarPanelManager/{Player,Rival}SkillInfo/{Left,Right}Info/LabelInfo/LabelInfo{Title,Desc}: UILabel TweenAlpha",
 		"BackBarPanelManager/{Player,Rival}SkillInfo/SprText/{Left,Right}SprText: UISprite",
+		// The trial colosseum's conditions, a row each, and how each stands.
+		"PopupPanelManager/ColoExtDetailInfoPrefab: ColosseumExtConditionDetailInfo", "PopupPanelManager/ColoExtDetailInfoPrefab/SprBg: UIButtonMessage functionName=HideDetailInfo",
+		"PopupPanelManager/ColoExtDetailInfoPrefab/SprBg: BoxCollider",
+		"BackBarPanelManager/ColoExtProgressPrefab: BattleColosseumExtProgress", "BackBarPanelManager/ColoExtProgressPrefab: UIButtonMessage functionName=ColoExtProgressClick",
 		"BackBarPanelManager/m_Parent{User,Rival}Spirits: UISlider", "BackBarPanelManager/m_Parent{User,Rival}SpiritsEffs#3: UISprite UISpriteAnimation",
 		"BackGroundPanelManager/m_BG{Left,Right}: ResourceLoadAssetCheck", "BackGroundPanelManager/ListTwPosBackGround: CListTween#4 enabled=false",
 		"BattleAutoAIManager/m_BtnAutoAI/Enable", "BattleAutoAIManager/m_BtnAutoAI/Disable",

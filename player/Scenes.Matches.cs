@@ -124,6 +124,7 @@ public static partial class UnityPlayer
 		// trial colosseum's (ColosseumExtListPanel), a tab each.
 		"!MenuMain/gameList/COLOSSEUM: GameListCOLOSSEUM",
 		"MenuMain/gameList/COLOSSEUM/BtnBack: UIButtonMessage functionName=BackBtnClick",
+		"MenuMain/gameList/COLOSSEUM/GameListInfoObject: TweenPosition",
 		"MenuMain/gameList/COLOSSEUM/BtnSeasonReward: UIButtonMessage functionName=SeasonRewardBtnClick",
 		"MenuMain/gameList/COLOSSEUM/BtnColoExtReward: UIButtonMessage functionName=OnClickColoExtRewardBtn",
 		// Its two tabs (a radio pair), a gray bar over the tab not shown.

@@ -48,7 +48,9 @@ public class MatchesJobTests
 		PlayerLoop.RunSeconds(1f);
 		if (!BattleAutoAIManager.Instance.m_EnableAuto)
 			UnityPlayer.Tap("m_BtnAutoAI OnClick");
-		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleResultPopup") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30), "the battle didn't end");
+		// (The trial colosseum's result is its conditions' popup.)
+		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleResultPopup") != null || UnityPlayer.Find("BattleColosseumExtResultPopup") != null
+			|| PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30), "the battle didn't end");
 		Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		return BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
 	}
@@ -291,6 +293,60 @@ public class MatchesJobTests
 			TestPlayer.Type("BtnPrevSeasonRewardTw OnClick");
 			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		}
+	}
+
+	[Fact]
+	public void TrialColosseumMatchIsPlayedUnderItsConditionsAndTheirResultShown()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (TestClient helper = new TestClient("trial-helper"))
+		{
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_2 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("LabelRound") != null && Text("LabelRound") == "Match 1");
+			// The trial colosseum's tab: the first difficulty's matches, each with its condition.
+			TestPlayer.Type("TabTrial OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("00") != null && Text("00/m_MatchName") == "Trial 1-1");
+			Assert.Equal("Win before round 46", Text("00/m_MatchCondition"));
+			Assert.Equal("fire cards only", Text("01/m_MatchCondition"));
+			long gold = servers.World.Users[0].Account.iGold;
+
+			// Its first match: the info with its conditions, a helper from the friend list, auto play.
+			TestPlayer.Type("00 OnClick");
+			TestPlayer.Type("BattleGoBtnObject OnClick");
+			TestPlayer.Type("Friend0 OnClick");
+			TestPlayer.Type("SprStart OnClick");
+			TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
+			Assert.True(PlayByAuto(), "the trial match lost");
+			// The conditions' result popup: the condition met, the match cleared in the account.
+			TestPlayer.Until(() => UnityPlayer.Find("BattleColosseumExtResultPopup") != null);
+			Assert.Equal("Win before round 46", Text("BattleColosseumExtResultPopup/ItemList0/Label"));
+			Assert.Equal("mission_clear", UnityPlayer.Find("BattleColosseumExtResultPopup").GetComponent<BattleColosseumExtResultPopup>().SprResult.spriteName);
+			Assert.Contains(70101, servers.World.Users[0].TrialCleared);
+			TestPlayer.Type("BattleColosseumExtResultPopup OnClick");
+			for (int i = 0; i < 6; i++)
+			{
+				PlayerLoop.RunSeconds(1.5f, true);
+				UnityPlayer.Tap("ClearPopup OnClick");
+			}
+			TestPlayer.Type("BtnExit OnClick");
+			// Back on the trial colosseum's list: the match cleared, the first clear's reward (its tier) in a box.
+			TestPlayer.Until(() => MenuMain.instance != null && MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf, 30f);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			Assert.Equal(gold + 100 + 100, servers.World.Users[0].Account.iGold);
+			TestPlayer.Until(() => UnityPlayer.Find("00") != null && UnityPlayer.Find("00").GetComponent<ColoExtMatchListItem>().m_Complete.activeSelf);
+
+			// The second match wants fire cards only: the team preview's start shows the game's box.
+			TestPlayer.Type("01 OnClick");
+			TestPlayer.Type("BattleGoBtnObject OnClick");
+			TestPlayer.Type("Friend0 OnClick");
+			TestPlayer.Type("SprStart OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxYN.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_trial_colosseum_limit_popup_11"), MsgBoxManager.Instance.MsgBoxYN.m_DescLabel.text);
+			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
+			Assert.Null(BattleSceneManager.Instance);
 			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		}
 	}
