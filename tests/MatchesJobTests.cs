@@ -350,4 +350,77 @@ public class MatchesJobTests
 			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		}
 	}
+
+	/// <summary>A post on a match's board by another account (as its client sends it): its words and, with a
+	/// team, the team's eleven cards (its ace first).</summary>
+	static void Post(TestClient writer, int matchId, string words, bool team)
+	{
+		CS_Match_BBS_Add add = new CS_Match_BBS_Add { match_id = matchId, team_ace_index = (byte)(team ? 1 : 0) };
+		byte[] bytes = System.Text.Encoding.UTF8.GetBytes(words);
+		Array.Copy(bytes, add.message, bytes.Length);
+		for (int i = 0; team && i < add.info.Length; i++)
+			add.info[i] = new Card_Preview_Info { id = 1001 + i % 10, level = 10 };
+		writer.Send(add);
+		Assert.Equal(0, writer.Receive<SC_Match_BBS_Add>().result);
+	}
+
+	[Fact]
+	public void MatchForumListsRecommendsAddsDeletesAndShowsAPostsTeam()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (TestClient writer = new TestClient("forum-writer"))
+		{
+			// Another account wrote on the daily special match's board: a post with its team, then one without.
+			Post(writer, 40101, "Auto play wins this one.", true);
+			Post(writer, 40101, "Take a helper of a high level.", false);
+
+			// The board, from the match's info: both posts (the newest first; the two written in the same second).
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_1 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)#3") != null);
+			GameObject daily = Enumerable.Range(1, 3).Select(n => UnityPlayer.Find("SpecialChapterItem(Clone)#" + n))
+				.First(row => row.GetComponent<MenuChapterListItem>().m_ChapterInfo.chapter_id == 301);
+			daily.SendMessage("OnClick");
+			TestPlayer.Type("MatchItem_0 OnClick");
+			TestPlayer.Type("MatchForumBtnObject OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("03") != null);
+			string[] shown = { Text("01/m_DescLabel"), Text("02/m_DescLabel") };
+			Assert.Equal(new[] { "Auto play wins this one.", "Take a helper of a high level." }, shown.OrderBy(t => t).ToArray());
+
+			// The post with the team recommended (its row's button): the game's box, then the post on top as the best;
+			// a second time the game's box refuses it.
+			TestPlayer.Type("m_ReccomendBtn#" + (Array.IndexOf(shown, "Auto play wins this one.") + 1) + " OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_forum_popup_recommend"), MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("04") != null);
+			Assert.Equal("Auto play wins this one.", Text("01/m_DescLabel"));
+			Assert.Equal(eBBSDataType.BEST, UnityPlayer.Find("01").GetComponent<MatchForumListItem>().BBSData.DataType);
+			TestPlayer.Type("m_ReccomendBtn#1 OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_forum_popup_overlap"), MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			Assert.Equal(1, servers.World.MatchPosts.Single(p => p.Record.recomm > 0).Record.recomm);
+
+			// The player's own post, then deleted (its delete button is on its own post only).
+			TestPlayer.Type("m_Write OnSelect true");
+			TestPlayer.Type("m_Write OnInput Won it at level 10.");
+			TestPlayer.Type("BtnWrite OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_forum_popup_complete"), MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_DelBtnObj") != null);
+			Assert.Equal(3, servers.World.MatchPosts.Count);
+			TestPlayer.Type("m_DelBtnObj OnClick");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => servers.World.MatchPosts.Count == 2 && UnityPlayer.Find("m_DelBtnObj") == null);
+
+			// The best post's team (the row on top): its eleven cards, its ace among them.
+			TestPlayer.Type("m_Attached#1 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("m_DeckView") != null);
+			Assert.Equal(11, UnityPlayer.Find("m_DeckView").GetComponentsInChildren<MenuCardThumb>().Length);
+			Assert.Equal("Auto play wins this one.", Text("m_TopMatchForumItem/m_DescLabel"));
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		}
+	}
 }

@@ -519,9 +519,22 @@ namespace UnityEngine
 				}
 				foreach (Component button in go.GetComponentsInChildren<Component>(true).Where(c => c.GetType().Name == "UIButtonMessage"))
 					WireButton(button);
+				// A prefab field's object (a list's row the script copies, as the scene's "Prefabs" hold them): an
+				// asset of its own, out of the copies.
+				foreach (Component c in go.GetComponentsInChildren<Component>(true).ToArray())
+					foreach (FieldInfo f in Fields(c.GetType(), false))
+						if (f.FieldType == typeof(GameObject) && f.Name.Contains("Prefab") && f.GetValue(c) is GameObject row && Under(row.transform, go.transform))
+							row.transform.SetParent(null, false);
 				return go;
 			}
 			finally { s_Asset--; }
+		}
+
+		static bool Under(Transform t, Transform root)
+		{
+			for (Transform p = t.parent; p != null; p = p.parent)
+				if (p == root) return true;
+			return false;
 		}
 
 		// "+field": the object is the value of that field (the next element of a list or array) of the
