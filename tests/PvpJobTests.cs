@@ -10,7 +10,16 @@ using Xunit;
 
 public class PvpJobTests
 {
-	static Settings Level10() { return new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10 }; }
+	// From the README's start on servers making level-10 accounts (the PvP button's level); the main
+	// page's package box (the bonus package on sale) closed.
+	static LoopbackServers Start()
+	{
+		LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10 });
+		PlayerLoop.RunSeconds(0.5f, true);
+		if (UnityPlayer.Find("m_MsgBoxBonusPackage") != null)
+			Tap("m_MsgBoxBonusPackage OnClickCloseBtn");
+		return servers;
+	}
 
 	static string Label(string name) { return UnityPlayer.Find(name)?.GetComponent<UILabel>().text ?? ""; }
 
@@ -18,12 +27,19 @@ public class PvpJobTests
 
 	static void Tap(string line) { TestPlayer.Type(line); PlayerLoop.RunSeconds(0.5f, true); }
 
-	// The BATTLE page (a drag of the home page to the right), its PvP button.
+	// The BATTLE page: the pages dragged to the right (page 0 into view), as a finger would.
+	static void ToBattlePage()
+	{
+		Tap("0 OnPress true");
+		Tap("0 OnDrag 300,0");
+		Tap("0 OnPress false");
+		TestPlayer.Until(() => UnityPlayer.Find("ContentButton_0") != null);
+	}
+
+	// Its PvP button.
 	static void PvpButton()
 	{
-		Tap("1#2 OnPress true");
-		Tap("1#2 OnDrag 700,0");
-		Tap("1#2 OnPress false");
+		ToBattlePage();
 		TestPlayer.Type("ContentButton_3 OnClick");
 	}
 
@@ -92,7 +108,7 @@ public class PvpJobTests
 	[Fact]
 	public void LeagueAgainstAnotherAccountsTeam()
 	{
-		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (LoopbackServers servers = Start())
 		using (TestClient rival = Rival())
 		{
 			PlayerLoop.LoggedExceptions.Clear();
@@ -162,7 +178,7 @@ public class PvpJobTests
 	[Fact]
 	public void ArenaAgainstAnotherAccount()
 	{
-		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (LoopbackServers servers = Start())
 		using (TestClient rival = Rival())
 		{
 			PlayerLoop.LoggedExceptions.Clear();
@@ -211,7 +227,7 @@ public class PvpJobTests
 	[Fact]
 	public void AllStarRoomsWithAnotherAccount()
 	{
-		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (LoopbackServers servers = Start())
 		using (TestClient rival = Rival())
 		{
 			PlayerLoop.LoggedExceptions.Clear();
@@ -222,9 +238,7 @@ public class PvpJobTests
 			long otherRoom = rival.Receive<SC_AllStarCreate>().my_room_info.room_sid;
 
 			// The BATTLE page's All-Star button: the rooms of the others (the raid's name), not joined.
-			Tap("1#2 OnPress true");
-			Tap("1#2 OnDrag 700,0");
-			Tap("1#2 OnPress false");
+			ToBattlePage();
 			TestPlayer.Type("ContentButton_4 OnClick");
 			// (Its raid info asks for the account's own room first: tapped before the answer, the answer
 			// finds the list hidden.)
