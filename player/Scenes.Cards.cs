@@ -80,7 +80,8 @@ public static partial class UnityPlayer
 		"/Skills/Skill#4: SpecializeSlotBehaviour>m_SpecializeSlots", "/CurSkArrows/Arrow#4: Transform>m_CurSkArrowObjs",
 		"/m_CurSkScrollPanel/Grid: UIGrid", ": CardInfoPopup m_CurSkGrid=@CardInfoPopup/m_CurSkScrollPanel/Grid",
 		"/m_CurSkScrollPanel/Grid/{0,1,2,3,4,5}: SkillInfoBehaviour>m_CurSkInfoList",
-		"/m_CurSkScrollPanel/Grid/{0,1,2,3,4,5}/m_SpiritsObj/Spirits/Spr#5: UISprite", "/Stones/Stone#5: SpiritStoneSlotBehaviour>m_SpiritStoneSlotList",
+		"/m_CurSkScrollPanel/Grid/{0,1,2,3,4,5}/m_SpiritsObj/Spirits/Spr#5: UISprite", "/Stones/Slot#5: SpiritStoneSlotBehaviour>m_SpiritStoneSlotList", "!/Stones/Slot{0,1,2,3,4}/{m_LockObj,m_EquipBtnObj}",
+		": CardInfoPopup m_SpiritManageMain=@SpiritStoneMain m_SpiritEnchantPopup=@SpiritStoneMain/m_EnchantTab/m_EnchantPopup",
 		"/m_SpecializePopup: SpecializePopupBehaviour m_MsgBoxYN=@CardInfoPopup/m_MsgBoxYN m_MsgBoxNotice=@CardInfoPopup/m_MsgBoxNotice",
 		"/m_SpecializePopup/Special#4: SpecializeSlotBehaviour>m_Slots", "/m_SpecializePopup/Special{0,1,2,3}/Desc: UILabel>m_DescNameLabels",
 		"/m_SpecializePopup/Special{0,1,2,3}/Buttons/Plus: UIButton>m_PlusBtns UIButtonMessage functionName=OnClickPlusBtn target=@CardInfoPopup/m_SpecializePopup",
@@ -91,6 +92,7 @@ public static partial class UnityPlayer
 	}.Select(line => (line.StartsWith("!") ? "!" + CardsInfo + line.Substring(1) : CardsInfo + line))
 	.Concat(new[] { "Skills/Skill", "m_SpecializePopup/Special" }.SelectMany(slots => Enumerable.Range(0, 4).SelectMany(i => new[] { "", "/m_SkillInfoPopup/Slot" }
 		.Select(slot => CardsInfo + "/" + slots + i + slot + "/LvPoints/Row/Point#5: Transform>m_LvPoints"))))
+	.Concat(Enumerable.Range(0, 5).SelectMany(i => CardsStone(CardsInfo + "/Stones/Slot" + i + "/m_Stone")))
 	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsInfo + "/m_EvolutionObjTrans/Material" + i))).ToArray();
 
 	// The evolution show (a card's or a stone's): the wheel, the card before, its materials, the
@@ -116,6 +118,44 @@ public static partial class UnityPlayer
 	}.Select(line => (line.StartsWith("!") ? "!" + CardsEvolution + line.Substring(1) : CardsEvolution + line))
 	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsEvolution + "/Materials/Material" + i)))
 	.Concat(CardsEvolutionEffect(CardsEvolution + "/m_Evolution")).Concat(CardsShowEffect(CardsEvolution + "/m_ShowEffect")).ToArray();
+
+	// A stone (SpiritStoneBehaviour): its level and its five options' lines.
+	static IEnumerable<string> CardsStone(string path)
+	{
+		return new[] { path + ": SpiritStoneBehaviour", path + "/Options/Option#5: UILabel>m_OptLabels TweenAlpha" };
+	}
+
+	// The spirit stone screen of the main scene's boxes: the stone list, the enchant, combine and sell tabs
+	// and the enchant popup (enchant, definite and auto enchant, lock, option re-roll, equip).
+	const string CardsStones = "MsgBoxManager/SpiritStoneMain";
+	const string CardsStonePopup = CardsStones + "/m_EnchantTab/m_EnchantPopup";
+	static readonly string[] CardsStonesLayout = new[] {
+		": SpiritStoneManageMain", "/m_{Enchant,Combine,Sell}RadioBtn: UICheckbox startsChecked=false radioButtonRoot=@SpiritStoneMain",
+		"/m_SpiritStoneListUI: SpiritStoneListUI", "/m_SpiritStoneListUI/m_SortOptionListObj/ListBox/TitleLabel: UILabel",
+		"/m_SpiritStoneListUI/m_SortOptionListObj/ListBox/{ELEMENT,LV,GRADE,VALUE,GET,ZODIAC}/Label: UILabel",
+		"/m_SpiritStoneListUI/m_SortCategoryBtn/Label: UILabel", "/m_SpiritStoneListUI/m_SortCategoryBtn/Stars", "/m_SpiritStoneListUI/m_ScrollPanel: TweenPosition TweenAlpha",
+		"/m_SpiritStoneListUI/m_ScrollPanel/Stone#12: SpiritStoneListUIContent>m_StoneContentList UIButtonMessage functionName=OnClickContent",
+		"/m_SpiritStoneListUI/m_ScrollPanel/Stone{0,1,2,3,4,5,6,7,8,9,10,11}/m_SelectNumObj/Label: UILabel",
+		"/m_SpiritStoneListUI/m_ScrollPanel/Stone{0,1,2,3,4,5,6,7,8,9,10,11}/m_DeployLabelObj: UILabel",
+		"!/m_SpiritStoneListUI/m_ScrollPanel/Stone{0,1,2,3,4,5,6,7,8,9,10,11}/{m_SelectNumObj,m_FavoriteIconObj,m_DeployLabelObj}",
+		"/m_EnchantTab: SSEnchantTab m_SpiritStoneListUI=@SpiritStoneMain/m_SpiritStoneListUI",
+		"/m_CombineTab: SSCombineTab m_SpiritStoneListUI=@SpiritStoneMain/m_SpiritStoneListUI", "/m_CombineTab/Slots/Slot#5: SpiritStoneBehaviour>m_SlotList",
+		"/m_SellTab: SSSellTab m_SpiritStoneListUI=@SpiritStoneMain/m_SpiritStoneListUI", "!/{m_EnchantTab,m_CombineTab,m_SellTab}",
+		"!/m_EnchantTab/m_EnchantPopup: SSEnchantPopupUI m_MsgBoxYN= m_MsgBoxNotice= m_StoneListUI=@SpiritStoneMain/m_SpiritStoneListUI BoxCollider",
+		"/m_EnchantTab/m_EnchantPopup/{m_BoxObj,m_DefPopupObj,m_OptSelectConfirmObj,m_OptSelectPopupTopObj,m_OptSelectRefundObject}: TweenPosition",
+		"/m_EnchantTab/m_EnchantPopup/m_OptSelectPopup{New,Old}Obj: TweenPosition TweenTransform", "/m_EnchantTab/m_EnchantPopup/{m_EnchantDesc,m_AutoEnchantGuideLabel}: TweenAlpha",
+		"/m_EnchantTab/m_EnchantPopup/{m_EnchantSale,m_EnchantAutoSale}: TweenAlphaGroup", "/m_EnchantTab/m_EnchantPopup/DefCurrent/Current#3: DefiniteEnchantItem>m_DefPopupCurs",
+		"/m_EnchantTab/m_EnchantPopup/DefFull/Step#15: DefiniteEnchantItem>m_DefPopupFull",
+		"/m_EnchantTab/m_EnchantPopup/DefCurrent/Current{0,1,2}/Count: UILabel>m_MatCntLabels", "/m_EnchantTab/m_EnchantPopup/DefFull/Step{0,1,2,3,4,5,6,7,8,9,10,11,12,13,14}/Count: UILabel>m_MatCntLabels",
+		"/m_EnchantTab/m_EnchantPopup/OwnMaterials/Material: UISprite>m_OwnDefMats", "/m_EnchantTab/m_EnchantPopup/OwnMaterials/Count: UILabel>m_OwnDefMatCnts",
+		"/m_EnchantTab/m_EnchantPopup/m_AutoEnchantStepPrefab: SSAutoEnchantStepUI", "/m_EnchantTab/m_EnchantPopup/m_AutoEnchantStepPrefab/m_SlotOn: TweenAlpha",
+		"!/m_EnchantTab/m_EnchantPopup/{m_DefPopupObj,m_DefPopupBg,m_DefPopupInfoPopupObj,m_OptRefreshPopupObj,m_OptSelectPopupObj,m_UniqueGetInfoPopupObj,m_EvolEffect}",
+		"/m_EnchantTab/m_EnchantPopup/m_EvolEffect: SSEvolEffect",
+	}.Select(line => (line.StartsWith("!") ? "!" + CardsStones + line.Substring(1) : CardsStones + line))
+	.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsStone(CardsStones + "/m_SpiritStoneListUI/m_ScrollPanel/Stone" + i + "/m_Stone")))
+	.Concat(Enumerable.Range(0, 5).SelectMany(i => CardsStone(CardsStones + "/m_CombineTab/Slots/Slot" + i)))
+	.Concat(new[] { "m_StoneContent", "m_RefreshTop", "m_SelectBef", "m_SelectAft", "m_NewUnique" }.SelectMany(stone => CardsStone(CardsStonePopup + "/" + stone)))
+	.Concat(CardsShowEffect(CardsStonePopup + "/m_ShowEffect")).ToArray();
 
 	const string CardsManage = "SubScene_CardManage/m_CardManageMain";
 	const string CardsList = CardsManage + "/m_CardListUI";

@@ -274,4 +274,114 @@ public class CardsJobTests
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}
+
+	// A stone's enchant (or the auto enchant) is over: its show has ended and the popup takes taps again.
+	static void StoneEnchanted(System.Func<bool> done, float seconds = 20f)
+	{
+		TestPlayer.Until(() => done() && UnityPlayer.Find("m_EvolEffect") == null && AppBackButtonManager.Instance.Waiting == false, seconds);
+	}
+
+	[Fact]
+	public void SpiritStonesAreEnchantedCombinedSoldAndEquipped()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", DimensionStones = 100 }))
+		{
+			int exceptions = PlayerLoop.LoggedExceptions.Count;
+			Servers.User user = servers.World.Users.Single();
+			System.Func<long, BasicItem> stone = sid => user.Stones.Single(st => st.sid == sid);
+			// The account's stones, two of each common and rare one: wind (4, 3), spark (6, 5), fire (2, 1).
+			Open("SpiritStoneBtnClick");
+			TestPlayer.Until(() => Text("m_StoneCntLabel") == "6[BFB6AB]/100[-]");
+
+			// A fire stone: an enchant (its chance: the Enchants row's), locked, a definite enchant (a card
+			// the Justencs row names), then the auto enchant to the top level (16) and an option re-roll for
+			// dimension stones, the new options kept.
+			TestPlayer.Type("Stone4 OnClick");
+			TestPlayer.Type("m_EnchantPopup OnClickEnchantBtn");
+			StoneEnchanted(() => stone(2).level == 2 || stone(2).fail_count == 1);
+			TestPlayer.Type("m_EnchantPopup OnClickFavoriteBtn");
+			TestPlayer.Until(() => stone(2).favorite == 1 && SpiritStoneInventory.Instance.GetSpiritStone(2).Favorite);
+			int level = stone(2).level;
+			TestPlayer.Type("m_EnchantPopup OnClickDefEnchantPopupBtn");
+			TestPlayer.Type("m_EnchantPopup OnClickDefEnchantBtn");
+			StoneEnchanted(() => stone(2).level == level + 1);
+			Assert.Single(user.Cards, c => c.iId == 1005 && c.iHandle != 5);
+			TestPlayer.Type("m_EnchantPopup OnClickAutoEnchantBtn");
+			StoneEnchanted(() => stone(2).level == 16, 180f);
+			Assert.Equal("Lv 16", Text("m_StoneContent", "m_LvLabel"));
+			TestPlayer.Type("m_MsgBoxAuto OnClickYesBtn");
+			TestPlayer.Type("m_EnchantPopup OnClickOptRefreshBtn");
+			TestPlayer.Type("m_EnchantPopup OnClickOptRefreshFirst");
+			TestPlayer.Until(() => user.StoneRegrants.ContainsKey(2) && PlayerAssetManager.Instance.DimensionStone == 50);
+			int[] offered = user.StoneRegrants[2].option_id;
+			TestPlayer.Type("m_EnchantPopup OnClickOptSelectNew");
+			TestPlayer.Type("m_EnchantPopup OnClickOptSelectConfirm");
+			TestPlayer.Until(() => !user.StoneRegrants.ContainsKey(2) && SpiritStoneInventory.Instance.OptRefershSpiritStone == null);
+			Assert.Equal(offered, stone(2).option_id);
+			TestPlayer.Type("m_EnchantPopup OnClickCloseBtn");
+
+			// A wind stone: a definite enchant, then the auto enchant, which stops when it passes its third
+			// level and turns into its Items row's evolution (11, unique).
+			TestPlayer.Type("Stone0 OnClick");
+			TestPlayer.Type("m_EnchantPopup OnClickDefEnchantPopupBtn");
+			TestPlayer.Type("m_EnchantPopup OnClickDefEnchantBtn");
+			StoneEnchanted(() => stone(4).level == 2);
+			TestPlayer.Type("m_EnchantPopup OnClickAutoEnchantBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_ShowEffect") != null && UnityPlayer.Find("m_ShowEffect").GetComponent<UIButtonMessage>().enabled
+				&& UnityPlayer.Find("m_ShowEffect").GetComponent<UIButtonMessage>().functionName == "OnClickEnd", 60f);
+			TestPlayer.Type("m_ShowEffect OnClick");
+			Assert.Equal(11, stone(4).id);
+			Assert.Equal(4, stone(4).level);
+			TestPlayer.Type("m_EnchantPopup OnClickCloseBtn");
+			TestPlayer.Type("SpiritStoneMain OnClickPrevBtn");
+
+			// On the first team card's info: a spark stone in the first place; a fire stone (the same kind of
+			// rune) in the second is refused (the game's notice); the unique wind stone goes there instead.
+			Open("FormationBtnClick");
+			TestPlayer.Type("Card9 OnPress true");
+			TestPlayer.Type("m_SpiritStoneRadioBtn OnClick");
+			TestPlayer.Type("Slot0 OnClick");
+			TestPlayer.Type("Stone2 OnClick");
+			TestPlayer.Type("m_EnchantPopup OnClickEquipBtn");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => Inventory.Instance.GetCard(1).SpiritStoneHandles[0] == 6 && UnityPlayer.Find("SpiritStoneMain") == null);
+			TestPlayer.Type("Slot1 OnClick");
+			TestPlayer.Type("Stone5 OnClick");
+			TestPlayer.Type("m_EnchantPopup OnClickEquipBtn");
+			Assert.Equal("ui_main_equip_nope", Text("MsgBoxNotice", "m_DescLabel"));
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("Stone0 OnClick");
+			TestPlayer.Type("m_EnchantPopup OnClickEquipBtn");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => Inventory.Instance.GetCard(1).SpiritStoneHandles[1] == 4);
+			Assert.Equal(new long[] { 6, 4, 0, 0, 0 }, user.Cards.Single(c => c.iHandle == 1).iItemHandle);
+			Assert.Equal("Lv 4", Text("Slot1", "m_Stone/m_LvLabel"));
+			TestPlayer.Type("m_CloseBtn OnClick");
+			TestPlayer.Type("m_CardManageMain OnClickPrevSceneBtn");
+
+			// The free stones: a wind and a spark stone combined into a new stone, a fire stone sold (after the
+			// answer the list is read again, and its "all" keeps only the stones on no card).
+			TestPlayer.Type("MenuMain CardManageBtnClick");
+			TestPlayer.Type("m_CardManageSubMenu SpiritStoneBtnClick");
+			TestPlayer.Type("m_CombineRadioBtn OnClick");
+			TestPlayer.Type("Stone1 OnClick");
+			TestPlayer.Type("Stone3 OnClick");
+			TestPlayer.Type("m_CombineTab OnClickCombineBtn");
+			TestPlayer.Until(() => user.Stones.Count == 5 && SpiritStoneInventory.Instance.SpiritStones.Count == 5);
+			Assert.Equal(7, user.Stones.Max(st => st.sid));
+			long gold = user.Account.iGold;
+			TestPlayer.Type("m_SellRadioBtn OnClick");
+			SpiritStoneListUIContent fire = Object.FindObjectsOfType(typeof(SpiritStoneListUIContent)).Cast<SpiritStoneListUIContent>()
+				.Single(c => c.StoneInfo != null && c.StoneInfo.Handle == 1);
+			Assert.Equal(3, Object.FindObjectsOfType(typeof(SpiritStoneListUIContent)).Cast<SpiritStoneListUIContent>().Count(c => c.StoneInfo != null));
+			TestPlayer.Type(fire.name + " OnClick");
+			Assert.Equal("150", Text("m_ExpectedGoldLabel"));
+			TestPlayer.Type("m_SellTab OnClickSellBtn");
+			TestPlayer.Until(() => SpiritStoneInventory.Instance.SpiritStones.Count == 4 && PlayerAssetManager.Instance.Gold != gold);
+			Assert.DoesNotContain(user.Stones, st => st.sid == 1);
+			Assert.Equal(gold + 150, user.Account.iGold);
+			Assert.Equal(gold + 150, PlayerAssetManager.Instance.Gold);
+			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
+		}
+	}
 }

@@ -7,6 +7,19 @@ using System.Linq;
 
 namespace Servers
 {
+	public partial class User
+	{
+		/// <summary>The account's spirit stones (shipped Items rows), each as the client gets it.</summary>
+		public readonly List<BasicItem> Stones = new List<BasicItem>();
+		/// <summary>A stone's re-rolled options waiting for the player's choice (Option_Regrant), by stone.</summary>
+		public readonly Dictionary<long, BasicItem> StoneRegrants = new Dictionary<long, BasicItem>();
+
+		/// <summary>The last stone handle given (handles aren't given twice).</summary>
+		public long LastStoneHandle;
+
+		public long NextStoneHandle() { return ++LastStoneHandle; }
+	}
+
 	public partial class GameServer
 	{
 		// What a new account holds besides its team: a reserve of two more cards of each of its team's
@@ -16,7 +29,34 @@ namespace Servers
 			foreach (int id in user.Teams[0].iCardHandle.Where(h => h != 0).Select(h => user.Cards.Find(c => c.iHandle == h).iId).ToList())
 				for (int i = 0; i < 2; i++)
 					user.Cards.Add(CardsNew(user, id));
+			// Two of each shipped common and rare stone, level 1, an option of the shipped ItemAddOpts each.
+			foreach (Item item in Table<Item>("Items").Where(it => !it.IsUnique))
+				for (int i = 0; i < 2; i++)
+					user.Stones.Add(CardsNewStone(user, item.It_ID));
+			user.Account.iGachaSavedPoint = m_Settings.DimensionStones;
 		}
+
+		static readonly Random s_CardsRandom = new Random();
+
+		// The option skills a stone can have: the shipped ItemAddOpts rows that name a skill.
+		List<int> CardsStoneOptions()
+		{
+			return Table<ItemAddOpt>("ItemAddOpts").Select(o => o.Io_id).Where(id => Table<Skill>("Skills").Any(k => k.Sk_ID == id)).ToList();
+		}
+
+		BasicItem CardsNewStone(User user, int id)
+		{
+			List<int> options = CardsStoneOptions();
+			BasicItem stone = new BasicItem { sid = user.NextStoneHandle(), id = id, level = 1, option_id = new int[5], option_value = new int[5] };
+			stone.option_id[0] = options[s_CardsRandom.Next(options.Count)];
+			stone.option_value[0] = 1;
+			return stone;
+		}
+
+		Item CardsItem(int id) { return Table<Item>("Items").Find(it => it.It_ID == id); }
+
+		// The shipped Enchants row of a stone: its value's, the unique row (7) for a unique stone.
+		Enchant CardsEnchantRow(Item item) { return Table<Enchant>("Enchants").Find(e => e.Sp_id == (item.IsUnique ? 7 : item.It_Value)); }
 
 		List<Character> CardsCharacters() { return Table<Character>("Characters").Concat(Table<Character>("Character2s")).ToList(); }
 		Character CardsCharacter(int id) { return CardsCharacters().Find(c => c.Ch_ID == id); }
@@ -243,6 +283,262 @@ namespace Servers
 			CardsSend(link, 1, card);
 			CardsSendMoney(link);
 			Send(link, MSG_COMMAND.SC_EVOLUTION, new SC_Evolution { isnewcard = (byte)(isNew ? 1 : 0), replaced_card = card });
+		}
+	
+		// ---- spirit stones ----
+
+		[Answers(MSG_COMMAND.CS_ITEM_LIST)]
+		void ItemList(Link link, CS_Item_List req)
+		{
+			User user = link.User;
+			Send(link, MSG_COMMAND.SC_ITEM_LIST, new SC_Item_List { login_send = false, count = user.Stones.Count }, user.Stones.Cast<object>().ToArray());
+		}
+
+		[Answers(MSG_COMMAND.CS_ITEM_LOCK)]
+		void ItemLock(Link link, CS_ItemLock req)
+		{
+			User user = link.User;
+			int at = user.Stones.FindIndex(st => st.sid == req.item_sid);
+			byte favorite = (byte)(req.iFavorite ? 1 : 0);
+			bool ok = at >= 0 && user.Stones[at].favorite != favorite;
+			if (ok)
+			{
+				BasicItem stone = user.Stones[at];
+				stone.favorite = favorite;
+				user.Stones[at] = stone;
+				Send(link, MSG_COMMAND.SC_ITEM_UPDATE, new SC_Item_Update { item = stone });
+			}
+			Send(link, MSG_COMMAND.SC_ITEM_LOCK, new SC_ItemLock { result = ok ? 0 : 1 });
+		}
+
+		// A stone one level up: a new option (ItemAddOpts) at every third level while a place is free, else
+		// one option a level higher (up to its skill's max level); a stone that can evolve (It_Evolution)
+		// becomes that stone when it passes a third level. Returns the option changed.
+		KeyValuePair<int, int> CardsStoneLevelUp(ref BasicItem stone, out bool evolved)
+		{
+			Item item = CardsItem(stone.id);
+			evolved = (stone.level - 1) % 3 == 2 && item.It_Evolution != 0;
+			if (evolved)
+				stone.id = item.It_Evolution;
+			stone.level++;
+			stone.fail_count = 0;
+			int[] ids = stone.option_id;
+			int free = Array.IndexOf(ids, 0);
+			List<int> options = CardsStoneOptions().Where(o => !ids.Contains(o)).ToList();
+			if ((stone.level - 1) % 3 == 0 && free >= 0 && options.Count > 0)
+			{
+				stone.option_id[free] = options[s_CardsRandom.Next(options.Count)];
+				stone.option_value[free] = 1;
+				return new KeyValuePair<int, int>(stone.option_id[free], 1);
+			}
+			int[] values = stone.option_value;
+			List<int> raisable = Enumerable.Range(0, 5).Where(i => ids[i] != 0 && values[i] < Table<Skill>("Skills").Find(k => k.Sk_ID == ids[i]).Sk_Max_Level).ToList();
+			if (raisable.Count == 0)
+				return new KeyValuePair<int, int>(0, 0);
+			int at = raisable[s_CardsRandom.Next(raisable.Count)];
+			stone.option_value[at]++;
+			return new KeyValuePair<int, int>(stone.option_id[at], stone.option_value[at]);
+		}
+
+		// Enchant: the Enchants row's gold (40% more each level), a chance of its Sp_Fail_revision percent
+		// that grows by as much again for each failure before (result 1: it evolved; 2: failed; 4: too little
+		// gold).
+		[Answers(MSG_COMMAND.CS_ITEM_ENCHANT)]
+		void ItemEnchant(Link link, CS_Item_Enchant req)
+		{
+			User user = link.User;
+			int at = user.Stones.FindIndex(st => st.sid == req.item_sid);
+			if (at < 0 || user.Stones[at].level >= 16)
+			{
+				Send(link, MSG_COMMAND.SC_ITEM_ENCHANT, new SC_Item_Enchant { result = 3 });
+				return;
+			}
+			BasicItem stone = user.Stones[at];
+			Enchant row = CardsEnchantRow(CardsItem(stone.id));
+			int gold = row.Sp_Cost_Gold + (int)(row.Sp_Cost_Gold * (stone.level - 1) * 0.4f);
+			if (user.Account.iGold < gold)
+			{
+				Send(link, MSG_COMMAND.SC_ITEM_ENCHANT, new SC_Item_Enchant { result = 4 });
+				return;
+			}
+			user.Account.iGold -= gold;
+			double chance = row.Sp_Fail_revision / 100.0 * (1 + row.Sp_Fail_revision * stone.fail_count / 100.0);
+			SC_Item_Enchant reply = new SC_Item_Enchant { result = 2 };
+			if (s_CardsRandom.NextDouble() < chance)
+			{
+				KeyValuePair<int, int> option = CardsStoneLevelUp(ref stone, out bool evolved);
+				reply = new SC_Item_Enchant { result = evolved ? 1 : 0, id = option.Key, value = option.Value };
+			}
+			else
+				stone.fail_count++;
+			user.Stones[at] = stone;
+			Send(link, MSG_COMMAND.SC_ITEM_UPDATE, new SC_Item_Update { item = stone });
+			CardsSendMoney(link);
+			Send(link, MSG_COMMAND.SC_ITEM_ENCHANT, reply);
+		}
+
+		// Definite enchant: the Justencs row of the stone's level names the cards it takes (their character
+		// and count: the account's, in no team, not locked); it always succeeds (1001: cards missing).
+		[Answers(MSG_COMMAND.CS_JUST_ENCHANT)]
+		void JustEnchant(Link link, CS_Just_Enchant req)
+		{
+			User user = link.User;
+			int at = user.Stones.FindIndex(st => st.sid == req.item_sid);
+			Justenc row = at < 0 ? null : Table<Justenc>("Justencs").Find(j => j.Je_level == user.Stones[at].level - 1);
+			List<long> handles = req.resource_card.Where(h => h != 0).ToList();
+			List<BasicCard> cards = user.Cards.Where(c => handles.Contains(c.iHandle) && c.iFavorite == 0 && !CardsInTeam(user, c.iHandle)).ToList();
+			if (row == null || user.Stones[at].level >= 16 || cards.Count != handles.Count || cards.Count != row.Je_material_number || cards.Any(c => c.iId != row.Je_element_id))
+			{
+				Send(link, MSG_COMMAND.SC_ITEM_ENCHANT, new SC_Item_Enchant { result = 1001 });
+				return;
+			}
+			foreach (BasicCard card in cards)
+			{
+				user.Cards.Remove(card);
+				CardsSend(link, 2, card);
+			}
+			BasicItem stone = user.Stones[at];
+			KeyValuePair<int, int> option = CardsStoneLevelUp(ref stone, out bool evolved);
+			user.Stones[at] = stone;
+			Send(link, MSG_COMMAND.SC_ITEM_UPDATE, new SC_Item_Update { item = stone });
+			Send(link, MSG_COMMAND.SC_ITEM_ENCHANT, new SC_Item_Enchant { result = evolved ? 1 : 0, id = option.Key, value = option.Value });
+		}
+
+		// A stone the player may give up: the account's, not locked, on no card.
+		static bool CardsStoneFree(User user, long sid)
+		{
+			return user.Stones.Any(st => st.sid == sid && st.favorite == 0) && !user.Cards.Any(c => c.iItemHandle != null && c.iItemHandle.Contains(sid));
+		}
+
+		// Sell: each stone (free) for its Items row's price and half that for each level.
+		[Answers(MSG_COMMAND.CS_ITEM_SELL)]
+		void ItemSell(Link link, CS_Item_Sell req)
+		{
+			User user = link.User;
+			List<long> sids = req.sell_item_sid.Where(h => h != 0).Distinct().ToList();
+			if (sids.Count == 0 || !sids.All(sid => CardsStoneFree(user, sid)))
+			{
+				Send(link, MSG_COMMAND.SC_ITEM_SELL, new SC_Item_Sell { result = 1, sell_item_sid = new long[12] });
+				return;
+			}
+			int gold = 0;
+			foreach (long sid in sids)
+			{
+				BasicItem stone = user.Stones.Find(st => st.sid == sid);
+				Item item = CardsItem(stone.id);
+				gold += item.It_Selling_Price + item.It_Selling_Price * stone.level / 2;
+				user.Stones.Remove(stone);
+				Send(link, MSG_COMMAND.SC_ITEM_REMOVE, new SC_Item_Remove { sid = sid });
+			}
+			user.Account.iGold += gold;
+			CardsSendMoney(link);
+			long[] sold = new long[12];
+			sids.CopyTo(sold);
+			Send(link, MSG_COMMAND.SC_ITEM_SELL, new SC_Item_Sell { result = 0, get_gold = gold, sell_item_sid = sold });
+		}
+
+		// Combine: the stones (free, of one value) make one new stone of that value (a shipped common or rare
+		// stone), for the main stone's Enchants row's gold (1: too little gold; 2: wrong stones).
+		[Answers(MSG_COMMAND.CS_ITEM_COMBINE)]
+		void ItemCombine(Link link, CS_Item_Combine req)
+		{
+			User user = link.User;
+			List<long> sids = new[] { req.main_item_sid }.Concat(req.resource_item_sid.Where(h => h != 0)).ToList();
+			List<BasicItem> stones = user.Stones.Where(st => sids.Contains(st.sid)).ToList();
+			bool valid = sids.Count >= 2 && sids.Distinct().Count() == sids.Count && stones.Count == sids.Count && sids.All(sid => CardsStoneFree(user, sid))
+				&& stones.Select(st => CardsItem(st.id).It_Value).Distinct().Count() == 1;
+			Enchant row = valid ? CardsEnchantRow(CardsItem(stones[0].id)) : null;
+			if (!valid || user.Account.iGold < row.Sp_Cost_Gold)
+			{
+				Send(link, MSG_COMMAND.SC_ITEM_COMBINE, new SC_Item_Combine { result = valid ? (int)eSpiritStoneError.SS_ERR_NOT_ENOUGH_CG : 2 });
+				return;
+			}
+			int value = CardsItem(stones[0].id).It_Value;
+			foreach (BasicItem stone in stones)
+			{
+				user.Stones.Remove(stone);
+				Send(link, MSG_COMMAND.SC_ITEM_REMOVE, new SC_Item_Remove { sid = stone.sid });
+			}
+			List<Item> kinds = Table<Item>("Items").Where(it => !it.IsUnique && it.It_Value == value).ToList();
+			BasicItem made = CardsNewStone(user, kinds[s_CardsRandom.Next(kinds.Count)].It_ID);
+			user.Stones.Add(made);
+			user.Account.iGold -= row.Sp_Cost_Gold;
+			Send(link, MSG_COMMAND.SC_ITEM_ADD, new SC_Item_Add { item = made });
+			CardsSendMoney(link);
+			Send(link, MSG_COMMAND.SC_ITEM_COMBINE, new SC_Item_Combine { result = 0, new_sid = made.sid });
+		}
+
+		// Option re-roll of a max level stone: its options drawn anew from ItemAddOpts (the values kept), for
+		// its Enchants row's Sp_Option_refresh_cost in dimension stones (4: too few); the player then keeps
+		// the old or the new (commit).
+		[Answers(MSG_COMMAND.CS_ITEM_OPTION_REGRANT)]
+		void ItemOptionRegrant(Link link, CS_Item_Option_Regrant req)
+		{
+			User user = link.User;
+			int at = user.Stones.FindIndex(st => st.sid == req.item_sid);
+			Enchant row = at < 0 ? null : CardsEnchantRow(CardsItem(user.Stones[at].id));
+			if (row == null || user.Stones[at].level < 16 || user.Account.iGachaSavedPoint < row.Sp_Option_refresh_cost)
+			{
+				Send(link, MSG_COMMAND.SC_ITEM_OPTION_REGRANT, new SC_Item_Option_Regrant { result = (byte)(row == null || user.Stones[at].level < 16 ? 1 : (int)eSpiritStoneError.SS_ERR_OPTREFRESH_NOT_ENOUGH_VIP), remain_cost = user.Account.iGachaSavedPoint });
+				return;
+			}
+			user.Account.iGachaSavedPoint -= row.Sp_Option_refresh_cost;
+			BasicItem rolled = user.Stones[at];
+			rolled.option_id = (int[])rolled.option_id.Clone();
+			rolled.option_value = (int[])rolled.option_value.Clone();
+			List<int> options = CardsStoneOptions();
+			for (int i = 0; i < 5; i++)
+				if (rolled.option_id[i] != 0)
+				{
+					List<int> left = options.Where(o => !rolled.option_id.Take(i).Contains(o)).ToList();
+					rolled.option_id[i] = left[s_CardsRandom.Next(left.Count)];
+				}
+			user.StoneRegrants[rolled.sid] = rolled;
+			Send(link, MSG_COMMAND.SC_ITEM_OPTION_REGRANT, new SC_Item_Option_Regrant { result = 0, remain_cost = user.Account.iGachaSavedPoint }, rolled);
+		}
+
+		[Answers(MSG_COMMAND.CS_ITEM_OPTION_REGRANT_COMMIT)]
+		void ItemOptionRegrantCommit(Link link, CS_Item_Option_Regrant_Commit req)
+		{
+			User user = link.User;
+			int at = user.Stones.FindIndex(st => st.sid == req.item_sid);
+			if (at < 0 || !user.StoneRegrants.TryGetValue(req.item_sid, out BasicItem rolled))
+			{
+				Send(link, MSG_COMMAND.SC_ITEM_OPTION_REGRANT_COMMIT, new SC_Item_Option_Regrant_Commit { result = 1 });
+				return;
+			}
+			user.StoneRegrants.Remove(req.item_sid);
+			if (req.select == 1)
+				user.Stones[at] = rolled;
+			Send(link, MSG_COMMAND.SC_ITEM_OPTION_REGRANT_COMMIT, new SC_Item_Option_Regrant_Commit { result = 0 }, user.Stones[at]);
+		}
+
+		// Equip a free stone in a card's slot (0 empties the slot, for its Items row's price ten times in gold;
+		// 4: too little); the card's stones follow (SC_Card).
+		[Answers(MSG_COMMAND.CS_ITEM_EQUIP)]
+		void ItemEquip(Link link, CS_Item_Equip req)
+		{
+			User user = link.User;
+			int at = user.Cards.FindIndex(c => c.iHandle == req.card_sid);
+			bool valid = at >= 0 && req.slot < 5 && (req.item_sid == 0 || user.Stones.Any(st => st.sid == req.item_sid) && !user.Cards.Any(c => c.iItemHandle != null && c.iItemHandle.Contains(req.item_sid)));
+			BasicCard card = valid ? user.Cards[at] : default(BasicCard);
+			long[] slots = valid ? (long[])(card.iItemHandle ?? new long[5]).Clone() : null;
+			int gold = 0;
+			if (valid && slots[req.slot] != 0)
+				gold = CardsItem(user.Stones.Find(st => st.sid == slots[req.slot]).id).It_Selling_Price * 10;
+			if (!valid || user.Account.iGold < gold)
+			{
+				Send(link, MSG_COMMAND.SC_ITEM_EQUIP, new SC_Item_Equip { result = valid ? 4 : 1 });
+				return;
+			}
+			slots[req.slot] = req.item_sid;
+			card.iItemHandle = slots;
+			user.Cards[at] = card;
+			user.Account.iGold -= gold;
+			CardsSend(link, 1, card);
+			if (gold > 0)
+				CardsSendMoney(link);
+			Send(link, MSG_COMMAND.SC_ITEM_EQUIP, new SC_Item_Equip { result = 0 });
 		}
 	}
 }

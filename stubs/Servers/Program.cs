@@ -3,7 +3,7 @@
 // client uses reach 127.0.0.1 through /etc/hosts (hosts.sh beside this file).
 // Usage: Servers [--game-port 16230] [--chat-port 9700] [--http-port 80] [--data data/patch]
 //                [--nickname NAME ("" = a new account, asked for one)] [--country JP] [--crystals 100]
-//                [--level 1] [--tutorial done|1|STEP] [--notice TEXT]
+//                [--level 1] [--tutorial done|1|STEP] [--notice TEXT] [--dimension-stones 0]
 using System;
 using System.Threading;
 
@@ -25,6 +25,8 @@ namespace Servers
 		public int Level = 1;
 		/// <summary>The tutorial step new accounts start at (TutorialManager.c_nCompleteStep: done).</summary>
 		public int TutorialStep = TutorialManager.c_nCompleteStep;
+		/// <summary>The dimension stones (gacha saved points) a new account starts with.</summary>
+		public int DimensionStones = 0;
 		/// <summary>The servers' notices for the main page ("\." between two of them; "" none).</summary>
 		public string Notice = "";
 
@@ -42,6 +44,7 @@ namespace Servers
 				case "--nickname": s.NickName = args[i + 1]; break;
 				case "--country": s.Country = args[i + 1]; break;
 				case "--crystals": s.Crystals = long.Parse(args[i + 1]); break;
+				case "--dimension-stones": s.DimensionStones = int.Parse(args[i + 1]); break;
 				case "--level": s.Level = int.Parse(args[i + 1]); break;
 				case "--tutorial": s.TutorialStep = args[i + 1] == "done" ? TutorialManager.c_nCompleteStep : int.Parse(args[i + 1]); break;
 				case "--notice": s.Notice = args[i + 1]; break;
