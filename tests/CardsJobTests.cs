@@ -43,7 +43,7 @@ public class CardsJobTests
 			// The captain of the login's team can't leave it: the game's notice says so.
 			TestPlayer.Type("FW1#1 OnClick");
 			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
-			Assert.Equal("ui_info_acewarning", Text("m_DescLabel"));
+			Assert.Equal("ui_info_acewarning", Text("MsgBoxNotice", "m_DescLabel"));
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 
 			// Team 2: a midfielder put on a forward slot, the keeper deployed where it fits and made captain; saved
@@ -109,7 +109,7 @@ public class CardsJobTests
 			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
 			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			Assert.Equal("ui_guide_upg_2_error", Text("m_DescLabel"));
+			Assert.Equal("ui_guide_upg_2_error", Text("MsgBoxYN", "m_DescLabel"));
 			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
 			TestPlayer.Type("Material0 OnClick");
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
@@ -142,7 +142,7 @@ public class CardsJobTests
 			TestPlayer.Type("m_CardListUI OnClickPrevBtn");
 			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_SellTap OnClickSellBtn");
-			Assert.Equal("ui_guide_sell_error", Text("m_DescLabel"));
+			Assert.Equal("ui_guide_sell_error", Text("MsgBoxYN", "m_DescLabel"));
 			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
 			Assert.Equal(31, user.Cards.Count);
 			TestPlayer.Type("Card10 OnClick");
@@ -210,7 +210,7 @@ public class CardsJobTests
 
 			// A second card (1002) is looked at and locked.
 			TestPlayer.Type("m_MsgBoxNotice OnClickYesBtn");
-			TestPlayer.Type("m_CloseBtn OnClick");
+			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
 			TestPlayer.Type("Card6 OnPress true");
 			TestPlayer.Until(() => Text("CardInfoPopup", "m_FullSizeCard/m_NameLabel") == "[FEF26D][Lv 1][-] Bruno Kell");
@@ -250,7 +250,7 @@ public class CardsJobTests
 			Assert.Equal("Guide evol material fail", Text("m_EvolutionPopup", "m_ConfirmBtn/Label"));
 			Assert.Equal("*3", Text("m_EvolutionPopup", "Materials/Material0/m_TextLabel"));
 			TestPlayer.Type("m_EvolutionPopup OnClickCancelBtn");
-			TestPlayer.Type("m_CloseBtn OnClick");
+			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
 
 			// The first (1001) takes its twin and 1000 gold (the Evolutions row) and is 1101 now, a grade
@@ -261,7 +261,7 @@ public class CardsJobTests
 			Assert.Single(user.Cards, c => c.iId == 1001);
 			Assert.Equal("Max 40", Text("m_MaxLvLabel"));
 			Assert.NotNull(UnityPlayer.Find("m_EvolutionCompletedObj"));
-			TestPlayer.Type("m_CloseBtn OnClick");
+			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
 
 			// The second (1002) likewise.
@@ -356,7 +356,7 @@ public class CardsJobTests
 			TestPlayer.Until(() => Inventory.Instance.GetCard(1).SpiritStoneHandles[1] == 4);
 			Assert.Equal(new long[] { 6, 4, 0, 0, 0 }, user.Cards.Single(c => c.iHandle == 1).iItemHandle);
 			Assert.Equal("Lv 4", Text("Slot1", "m_Stone/m_LvLabel"));
-			TestPlayer.Type("m_CloseBtn OnClick");
+			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
 			TestPlayer.Type("m_CardManageMain OnClickPrevSceneBtn");
 
 			// The free stones: a wind and a spark stone combined into a new stone, a fire stone sold (after the
