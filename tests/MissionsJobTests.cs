@@ -144,36 +144,116 @@ public class MissionsJobTests
 		{
 			PlayerLoop.LoggedExceptions.Clear();
 
-			// The first day: the calendar's first day (100 gold), the notices of the ranks' rewards and of
-			// the welcome gift; the servers' notices.
+			// The first day: the calendar's first day (100 gold), the welcome gift (an EXP boost for a day)
+			// and rank 1's reward (a gold boost for two), each buff with its time; the servers' notices.
 			Assert.Equal("Day 1 of the calendar: today's reward is yours", Text("LabelInfo"));
 			Assert.Equal("100 gold", MenuMain.instance.m_DailyEventPopup.m_ParentList.Find("DailyEventItem0").GetComponent<DailyEventItem>().LabelValue.text);
+			Assert.StartsWith("23:59:", Text("LabelDay#1"));
+			Assert.Equal(new[] { "x2", "1 days" }, new[] { Text("LabelDouble#1"), Text("LabelDay#2") });
 			TestPlayer.Until(() => MenuMain.instance.NoticeBubble.m_Label.text == "Welcome to the new season");
 			Assert.Equal(new[] { "Welcome to the new season", "Double gold all week" }, SingletonBehaviour<PlayerAssetManager>.Instance.EventBannerNoticeList);
 			TestPlayer.Type("m_DailyEventPopup CloseBtnClick");
-			Assert.Equal(new[] { "1", "3" }, new[] { Text("m_Rank#1"), Text("m_Rank#2") });
 			Assert.Equal("Gold boost x2", Text("m_EtcSubDesc#1"));
 			TestPlayer.Type("m_RankupRewardNoticePopup CloseBtnClick");
 			Assert.Equal("EXP boost", Text("m_EtcSubDesc#1"));
 			TestPlayer.Type("m_NewuserRewardNoticePopup CloseBtnClick");
-			Assert.False(Shown("arBuffItem0"));
+			TestPlayer.Type("arBuffItem0 BuffItemClick");
+			Assert.Equal(new[] { "EXP x2", "1 days" }, new[] { MsgBoxManager.Instance.MsgBoxBuffPopup.LabelDouble.text, MsgBoxManager.Instance.MsgBoxBuffPopup.LabelTopDay.text });
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 
-			// Back after two weeks away: the return event's first day (an EXP boost for a day) instead of
-			// the calendar; the buff runs, with its time.
+			// Back after two weeks away: the return event's first day (200 gold) instead of the calendar.
 			Servers.User account = servers.World.Users.Single();
 			account.LastLoginDay = System.DateTime.Today.AddDays(-14);
+			long gold = account.Account.iGold;
 			Relaunch();
 			TestPlayer.Until(() => Shown("m_QuietDailyEventPopup"));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 			Assert.Equal("Day 1 back: today's reward is yours", MenuMain.instance.m_QuietDailyEventPopup.LabelBottomInfo.text);
-			Assert.Equal("400 gold", MenuMain.instance.m_QuietDailyEventPopup.arQuietDailyEventItems[1].LabelValue.text);
+			Assert.Equal("200 gold", MenuMain.instance.m_QuietDailyEventPopup.arQuietDailyEventItems[0].LabelValue.text);
 			Assert.False(Shown("m_DailyEventPopup"));
-			Assert.StartsWith("23:59:", Text("LabelDay#1"));
-			Assert.Equal("x2", Text("LabelDouble#1"));
+			Assert.Equal(gold + 200, SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
 			TestPlayer.Type("m_QuietDailyEventPopup CloseBtnClick");
-			TestPlayer.Type("arBuffItem0 BuffItemClick");
-			Assert.Equal(new[] { "EXP x2", "1 days" }, new[] { MsgBoxManager.Instance.MsgBoxBuffPopup.LabelDouble.text, MsgBoxManager.Instance.MsgBoxBuffPopup.LabelTopDay.text });
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void OfferwallAndAchievements()
+	{
+		using (TestPlayer.StartToMain())
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			System.IO.TextWriter console = System.Console.Out;
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			System.Console.SetOut(log);
+			try
+			{
+				// The free crystals' offer wall: the plug-in says it is off.
+				TestPlayer.Type("MenuMain SponsorBtnClick");
+				TestPlayer.Type("m_MissionPopup FreeCrystalBtnClick");
+				Assert.Contains("OFFERWALL_DEACTIVATION", log.ToString());
+
+				// A reward's gold takes an achievement (a chain mission) further: its value goes to the game
+				// services, where this device isn't signed in.
+				TestPlayer.Type("ItemPrefab(Clone)#1 OnClick");
+				TestPlayer.Until(() => log.ToString().Contains("achievement 4 at 200 not submitted"));
+				Assert.Equal(200, Singleton<SponsorManager>.Instance.GetCMission(4).Value.val);
+			}
+			finally { System.Console.SetOut(console); }
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void BeginnerTutorialFromTheCharacterChoice()
+	{
+		using (Servers.LoopbackServers servers = TestPlayer.StartToMain(new Servers.Settings { DataDir = TestPlayer.Data, NickName = "Tester", TutorialStep = 1 }))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			Servers.User account = servers.World.Users.Single();
+
+			// The character choice: the first team's lead, then its start button.
+			Assert.Equal("Pick the team you start with", UnityPlayer.Find("TP_CharacterSelect").transform.Find("LabelName").GetComponent<UILabel>().text);
+			TestPlayer.Type("STEP_CHARACTER_SEL(Clone) MainLeftBtnClick");
+			TestPlayer.Type("STEP_CHARACTER_SEL(Clone) LeftSelectBtnClick");
+			TestPlayer.Until(() => Shown("StoryEventTitle(Clone)"));
+			Assert.Equal((byte)eDEFAULTCARD.MAN, account.Account.iDefaultCard);
+			Assert.Equal(1, account.Account.iTutorial);
+
+			// The story before the first match, then the match asked for (the step saved).
+			Assert.Equal("Kick-off", Text("LabelMainTitle"));
+			TestPlayer.Until(() => Shown("StoryEventCaption(Clone)"));
+			while (Shown("StoryEventCaption(Clone)"))
+				TestPlayer.Type("StoryEventCaption(Clone) CaptionClick");
+			TestPlayer.Until(() => account.Account.iTutorial == (int)eTutorialStep.STEP_EVENTMATCH1);
+			Assert.True(SingletonBehaviour<TutorialManager>.Instance.IsNormalState(eTutorialStep.STEP_EVENTMATCH1));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void ScoutTriggerTutorialTheFirstTimeItsConditionsMeet()
+	{
+		using (Servers.LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			foreach (string popup in new[] { "m_DailyEventPopup", "m_RankupRewardNoticePopup", "m_NewuserRewardNoticePopup" })
+				TestPlayer.Type(popup + " CloseBtnClick");
+			Servers.User account = servers.World.Users.Single();
+			account.Account.iGold = 15000;
+			account.Account.iGP = 20;
+			account.Account.iTrigger = 0;
+
+			// An account that hasn't met the trigger tutorials, back on the main page with GP and gold to
+			// spare: the scout tutorial, tap by tap, then kept done.
+			Relaunch();
+			PlayerLoop.LoggedExceptions.Clear();
+			TestPlayer.Until(() => Shown("TP_DescLeft"));
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("tt_desc_scout"), UnityPlayer.Find("TP_DescLeft").GetComponent<TP_DescLeft>().LabelDesc.text);
+			while (account.Account.iTrigger == 0)
+				TestPlayer.Type("TP_TouchScreen ScreenTouch");
+			Assert.Equal((int)eTUTORIAL_TRIGGER.SCOUT, account.Account.iTrigger);
+			Relaunch();
+			Assert.False(Shown("TP_DescLeft"));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}

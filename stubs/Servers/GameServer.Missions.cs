@@ -3,8 +3,8 @@
 // the player picks, for the calendar month), the chain missions (the shipped CMissions table: those that
 // open with nothing before them, then each one opened by the one whose reward was taken), their
 // progress as the requests report what the player did, and their rewards from the same tables; the
-// login's events (the daily calendar, the return event, the buffs) and the main page's notices (the
-// notice setting).
+// login's events (the daily calendar, the return event, the welcome gift and the ranks' rewards, the
+// buffs) and the main page's notices (the notice setting).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -170,18 +170,31 @@ namespace Servers
 			}
 		}
 
-		// A new day logged in. After as long away as the return event lasts (the shipped ReturnUsers table,
-		// a row a day), the return event: its day's reward while it runs; else the daily calendar's next day
-		// (list A, the one SC_PrepareDailyEvent names).
+		// A new day logged in. The first: the welcome gift of the day (the shipped WelcomeGiftDBs row) and the
+		// rewards of the ranks reached (NewUsers). After as long away as the return event lasts (the shipped
+		// ReturnUsers table, a row a day), the return event: its day's reward while it runs; else the daily
+		// calendar's next day (list A, the one SC_PrepareDailyEvent names).
 		void NewLoginDay(Link link)
 		{
 			User user = link.User;
 			List<ReturnUser> returnDays = Table<ReturnUser>("ReturnUsers");
-			if (user.LastLoginDay != default(DateTime) && (DateTime.Today - user.LastLoginDay).TotalDays >= returnDays.Count)
+			bool first = user.LastLoginDay == default(DateTime);
+			if (!first && (DateTime.Today - user.LastLoginDay).TotalDays >= returnDays.Count)
 				user.QuietTurn = 1;
 			else if (user.QuietTurn > 0)
 				user.QuietTurn = user.QuietTurn < returnDays.Count ? user.QuietTurn + 1 : 0;
 			user.LastLoginDay = DateTime.Today;
+			if (first)
+			{
+				WelcomeGift welcome = Table<WelcomeGiftDB>("WelcomeGiftDBs").Select(w => new WelcomeGift(w)).FirstOrDefault(w => w.Start <= DateTime.Today && DateTime.Today < w.End);
+				if (welcome != null)
+					foreach (int[] reward in welcome.Rewards)
+						GrantRankReward(link, (eRankupRewardType)reward[0], reward[1], reward[2]);
+				foreach (NewUser rank in Table<NewUser>("NewUsers").Where(r => r.new_rank_value <= user.Account.iHomeLv))
+					foreach (int[] reward in new[] { new[] { rank.new_reward_value1, rank.new_reward_id1, rank.new_reward_number1 }, new[] { rank.new_reward_value2, rank.new_reward_id2, rank.new_reward_number2 },
+						new[] { rank.new_reward_value3, rank.new_reward_id3, rank.new_reward_number3 }, new[] { rank.new_reward_value4, rank.new_reward_id4, rank.new_reward_number4 } })
+						GrantRankReward(link, (eRankupRewardType)reward[0], reward[1], reward[2]);
+			}
 			ReturnUser returnDay = returnDays.Find(d => d.Index == user.QuietTurn);
 			if (returnDay != null)
 			{
@@ -192,6 +205,35 @@ namespace Servers
 			DailyeventA day = Table<DailyeventA>("DailyeventAs").Find(d => d.Index == user.DailyTurn);
 			if (day != null)
 				Grant(link, day.Content, day.Value);
+		}
+
+		sealed class WelcomeGift
+		{
+			public readonly DateTime Start, End;
+			public readonly int[][] Rewards;
+			public WelcomeGift(WelcomeGiftDB w)
+			{
+				Start = DateTime.ParseExact(w.new_user_start_day, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+				End = DateTime.ParseExact(w.new_user_end_day, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+				Rewards = new[] {
+					new[] { w.new_user_reward_value1, w.new_user_reward_id1, w.new_user_reward_number1 }, new[] { w.new_user_reward_value2, w.new_user_reward_id2, w.new_user_reward_number2 },
+					new[] { w.new_user_reward_value3, w.new_user_reward_id3, w.new_user_reward_number3 }, new[] { w.new_user_reward_value4, w.new_user_reward_id4, w.new_user_reward_number4 },
+					new[] { w.new_user_reward_value5, w.new_user_reward_id5, w.new_user_reward_number5 }, new[] { w.new_user_reward_value6, w.new_user_reward_id6, w.new_user_reward_number6 } };
+			}
+		}
+
+		// A welcome gift's or a rank's reward (the notices show them the same way: a buff's number is its id).
+		void GrantRankReward(Link link, eRankupRewardType type, int id, int number)
+		{
+			switch (type)
+			{
+			case eRankupRewardType.NONE: break;
+			case eRankupRewardType.STONE: Grant(link, eMissionRewardType.CRY, number); break;
+			case eRankupRewardType.GOLD: Grant(link, eMissionRewardType.GOLD, number); break;
+			case eRankupRewardType.GP: Grant(link, eMissionRewardType.GP, number); break;
+			case eRankupRewardType.BUFF: Grant(link, eMissionRewardType.BUFF, number); break;
+			default: Console.WriteLine("game    reward {0} {1} x{2} not kept", type, id, number); break;
+			}
 		}
 
 		// After the login: the return event's day, the buffs still running.
