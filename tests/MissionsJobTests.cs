@@ -6,9 +6,14 @@ using Xunit;
 
 public class MissionsJobTests
 {
-	static string Text(string name) { return UnityPlayer.Find(name).GetComponent<UILabel>().text; }
-
 	static bool Shown(string name) { return UnityPlayer.Find(name) != null; }
+
+	// The sponsor screen's parts: its mission rows' texts (in the list's order), its logos' names.
+	static SponsorMissionUI Sponsors() { return MenuMain.instance.SponsorMissionObjectUI; }
+
+	static string[] Rows() { return Sponsors().m_MissionPopup.GetComponentsInChildren<CMissionListItem>().Select(r => r.m_DescLabel.text).ToArray(); }
+
+	static string Logo(int i) { return Sponsors().m_MissionPopup.GetComponent<SponsorMissionPopup>().m_LogoList[i].m_NameLabel.text; }
 
 	// The game's notice box's text, and the reward box's first reward (its kind's child and value).
 	static string Notice() { return MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text; }
@@ -31,9 +36,9 @@ public class MissionsJobTests
 			// The daily sponsor's missions: the login's calendar gold (100) cleared the two gold missions.
 			TestPlayer.Type("MenuMain SponsorBtnClick");
 			TestPlayer.Until(() => Shown("ItemPrefab(Clone)#4"));
-			Assert.Equal("Daily sponsor Ardent", Text("m_NameLabel#1"));
-			Assert.Equal(new[] { "Earn 100 gold", "Earn 50 gold", "Score 1 goals", "Win 1 matches" }, Enumerable.Range(1, 4).Select(i => Text("m_DescLabel#" + i)));
-			Assert.Equal("100/100", Text("m_ValueLabel#1"));
+			Assert.Equal("Daily sponsor Ardent", Logo(0));
+			Assert.Equal(new[] { "Earn 100 gold", "Earn 50 gold", "Score 1 goals", "Win 1 matches" }, Rows());
+			Assert.Equal("100/100", Sponsors().m_MissionPopup.GetComponentInChildren<CMissionListItem>().m_ValueLabel.text);
 
 			// One reward, then the rest at once.
 			TestPlayer.Type("ItemPrefab(Clone)#1 OnClick");
@@ -49,7 +54,7 @@ public class MissionsJobTests
 			// A season sponsor: the daily one is refused with the game's box, another taken.
 			TestPlayer.Type("m_MissionPopup ChangeBtnClick");
 			TestPlayer.Type("Sponsor0 SponsorListItemClick");
-			Assert.Equal("Sponsor Borealis", Text("LabelName#2"));
+			Assert.Equal("Sponsor Borealis", Sponsors().m_SponsorItemList[1].transform.Find("Normal/LabelName").GetComponent<UILabel>().text);
 			TestPlayer.Type("m_SponsorMissionUI OnClickChangeBtn");
 			TestPlayer.Until(() => Shown("MsgBoxNotice"));
 			Assert.Equal("That sponsor is already yours", Notice());
@@ -57,13 +62,13 @@ public class MissionsJobTests
 			TestPlayer.Type("Sponsor1 SponsorListItemClick");
 			TestPlayer.Type("m_SponsorMissionUI OnClickChangeBtn");
 			TestPlayer.Until(() => !Shown("m_ChangePopup"));
-			Assert.Equal("Sponsor Borealis", Text("m_NameLabel#2"));
+			Assert.Equal("Sponsor Borealis", Logo(1));
 			TestPlayer.Type("LogoSeason OnClick");
-			TestPlayer.Until(() => Text("m_DescLabel#1") == "Score 3 goals");
+			TestPlayer.Until(() => Rows().FirstOrDefault() == "Score 3 goals");
 
 			// The chain missions: the cleared one's reward, and the one it opens.
 			TestPlayer.Type("LogoChallenge OnClick");
-			TestPlayer.Until(() => Text("m_DescLabel#1") == "Earn gold");
+			TestPlayer.Until(() => Rows().FirstOrDefault() == "Earn gold");
 			TestPlayer.Type("ItemPrefab(Clone)#1 OnClick");
 			TestPlayer.Until(() => Shown("MsgBoxReward"));
 			Assert.Equal("GOLD *100", Reward());
@@ -100,11 +105,11 @@ public class MissionsJobTests
 			Restart();
 			Assert.Equal(eServer.live_global, Singleton<OptionManager>.Instance.Server);
 			TestPlayer.Type("MenuMain OptionBtnClick");
-			Assert.Equal("ボイス", Text("LabelTitle#3"));
+			Assert.Equal("ボイス", MenuMain.instance.m_OptionInfoPopup.ItemList[2].LabelTitle.text);
 			TestPlayer.Type("LangCheck#2 OnClick");
 			Restart();
 			TestPlayer.Type("MenuMain OptionBtnClick");
-			Assert.Equal("Voice", Text("LabelTitle#3"));
+			Assert.Equal("Voice", MenuMain.instance.m_OptionInfoPopup.ItemList[2].LabelTitle.text);
 
 			// The guest bound to the sign-in account: the same account logs in with that account's uid.
 			Servers.User account = servers.World.Users.Single();
@@ -146,16 +151,19 @@ public class MissionsJobTests
 
 			// The first day: the calendar's first day (100 gold), the welcome gift (an EXP boost for a day)
 			// and rank 1's reward (a gold boost for two), each buff with its time; the servers' notices.
-			Assert.Equal("Day 1 of the calendar: today's reward is yours", Text("LabelInfo"));
+			CloseOffer();
+			TestPlayer.Until(() => Shown("m_DailyEventPopup"));
+			Assert.Equal("Day 1 of the calendar: today's reward is yours", MenuMain.instance.m_DailyEventPopup.LabelInfo.text);
 			Assert.Equal("100 gold", MenuMain.instance.m_DailyEventPopup.m_ParentList.Find("DailyEventItem0").GetComponent<DailyEventItem>().LabelValue.text);
-			Assert.StartsWith("23:59:", Text("LabelDay#1"));
-			Assert.Equal(new[] { "x2", "1 days" }, new[] { Text("LabelDouble#1"), Text("LabelDay#2") });
+			MainBuffItem[] buffs = MenuMain.instance.BuffItemListObject.GetComponentsInChildren<MainBuffItem>();
+			Assert.StartsWith("23:59:", buffs[0].LabelDay.text);
+			Assert.Equal(new[] { "x2", "1 days" }, new[] { buffs[0].LabelDouble.text, buffs[1].LabelDay.text });
 			TestPlayer.Until(() => MenuMain.instance.NoticeBubble.m_Label.text == "Welcome to the new season");
 			Assert.Equal(new[] { "Welcome to the new season", "Double gold all week" }, SingletonBehaviour<PlayerAssetManager>.Instance.EventBannerNoticeList);
 			TestPlayer.Type("m_DailyEventPopup CloseBtnClick");
-			Assert.Equal("Gold boost x2", Text("m_EtcSubDesc#1"));
+			Assert.Equal("Gold boost x2", MenuMain.instance.m_RankupRewardNoticePopup.m_NoticeItems[0].m_EtcSubDesc.text);
 			TestPlayer.Type("m_RankupRewardNoticePopup CloseBtnClick");
-			Assert.Equal("EXP boost", Text("m_EtcSubDesc#1"));
+			Assert.Equal("EXP boost", MenuMain.instance.m_NewuserRewardNoticePopup.m_NoticeItems[0].m_EtcSubDesc.text);
 			TestPlayer.Type("m_NewuserRewardNoticePopup CloseBtnClick");
 			TestPlayer.Type("arBuffItem0 BuffItemClick");
 			Assert.Equal(new[] { "EXP x2", "1 days" }, new[] { MsgBoxManager.Instance.MsgBoxBuffPopup.LabelDouble.text, MsgBoxManager.Instance.MsgBoxBuffPopup.LabelTopDay.text });
@@ -166,6 +174,7 @@ public class MissionsJobTests
 			account.LastLoginDay = System.DateTime.Today.AddDays(-14);
 			long gold = account.Account.iGold;
 			Relaunch();
+			CloseOffer();
 			TestPlayer.Until(() => Shown("m_QuietDailyEventPopup"));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 			Assert.Equal("Day 1 back: today's reward is yours", MenuMain.instance.m_QuietDailyEventPopup.LabelBottomInfo.text);
@@ -221,7 +230,7 @@ public class MissionsJobTests
 			Assert.Equal(1, account.Account.iTutorial);
 
 			// The story before the first match, then the match asked for (the step saved).
-			Assert.Equal("Kick-off", Text("LabelMainTitle"));
+			Assert.Equal("Kick-off", UnityPlayer.Find("StoryEventTitle(Clone)").GetComponent<SP_Title>().LabelMainTitle.text);
 			TestPlayer.Until(() => Shown("StoryEventCaption(Clone)"));
 			while (Shown("StoryEventCaption(Clone)"))
 				TestPlayer.Type("StoryEventCaption(Clone) CaptionClick");
@@ -236,8 +245,7 @@ public class MissionsJobTests
 	{
 		using (Servers.LoopbackServers servers = TestPlayer.StartToMain())
 		{
-			foreach (string popup in new[] { "m_DailyEventPopup", "m_RankupRewardNoticePopup", "m_NewuserRewardNoticePopup" })
-				TestPlayer.Type(popup + " CloseBtnClick");
+			ClosePopups();
 			Servers.User account = servers.World.Users.Single();
 			account.Account.iGold = 15000;
 			account.Account.iGP = 20;
@@ -249,12 +257,35 @@ public class MissionsJobTests
 			PlayerLoop.LoggedExceptions.Clear();
 			TestPlayer.Until(() => Shown("TP_DescLeft"));
 			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("tt_desc_scout"), UnityPlayer.Find("TP_DescLeft").GetComponent<TP_DescLeft>().LabelDesc.text);
-			while (account.Account.iTrigger == 0)
+			for (int i = 0; i < 10 && Shown("TP_TouchScreen"); i++)
 				TestPlayer.Type("TP_TouchScreen ScreenTouch");
+			TestPlayer.Until(() => account.Account.iTrigger != 0);
 			Assert.Equal((int)eTUTORIAL_TRIGGER.SCOUT, account.Account.iTrigger);
 			Relaunch();
 			Assert.False(Shown("TP_DescLeft"));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	// The main page's offer of the day (the shop's bonus package), closed when it shows first.
+	static void CloseOffer()
+	{
+		PlayerLoop.RunSeconds(1f, true);
+		if (Shown("m_MsgBoxBonusPackage"))
+			TestPlayer.Type("m_MsgBoxBonusPackage OnClickCloseBtn");
+	}
+
+	// The main page's offer and notices closed in turn, as they come.
+	static void ClosePopups()
+	{
+		string[] popups = { "m_DailyEventPopup", "m_RankupRewardNoticePopup", "m_NewuserRewardNoticePopup" };
+		CloseOffer();
+		for (int i = 0; i < 6; i++)
+		{
+			PlayerLoop.RunSeconds(1f, true);
+			string shown = popups.FirstOrDefault(Shown);
+			if (shown != null)
+				UnityPlayer.Tap(shown + " CloseBtnClick");
 		}
 	}
 
