@@ -218,11 +218,24 @@ public class BattleState_TurnStart : BattleState
                     // moves to STATE_LINEMOVE instead of fighting.
                     if (LinePushCardInfo.IsValidMiddleShootSkill() == false) // 중앙 슛 특성이 따로 있는 캐릭터가 아니면, 타겟 리스트 0에 최고속도 카드면 슛찬스
                     {
-                        BattlePlayManager.Instance.SetLineWinner(LinePushCardInfo.m_Owner, BattlePlayManager.Instance.GetEnemyUser(LinePushCardInfo.m_Owner));
-                        CardPanelManager.Instance.SetLinePushCard(LinePushCardInfo);
+                        // On the FW line there is no line left to win (the line move would come back
+                        // here for ever): the chance is a shot, taken as the goalkeeper's above.
+                        if (LinePushCardInfo.m_Owner.m_CurrentPosition == eBATTLEPLAY_POSITION.POS_FW)
+                        {
+                            if (LinePushCardInfo.m_Owner == Singleton<BattleInfo>.Instance.RivalPlayer || BattleAutoAIManager.Instance.m_EnableAuto == true)
+                            {
+                                LinePushCardInfo.ShootBtnClick(true);
+                                yield break;
+                            }
+                        }
+                        else
+                        {
+                            BattlePlayManager.Instance.SetLineWinner(LinePushCardInfo.m_Owner, BattlePlayManager.Instance.GetEnemyUser(LinePushCardInfo.m_Owner));
+                            CardPanelManager.Instance.SetLinePushCard(LinePushCardInfo);
 
-                        BattleSceneManager.Instance.ChangeBattleState(eSTATE_BATTLESCENE.STATE_LINEMOVE);
-                        yield break;
+                            BattleSceneManager.Instance.ChangeBattleState(eSTATE_BATTLESCENE.STATE_LINEMOVE);
+                            yield break;
+                        }
                     }
                 }
             }

@@ -172,7 +172,20 @@ public class MatchesJobTests
 			StartWithHelper();
 			TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
 			Assert.True(PlayByAuto(), "the boss match lost");
-			ThroughTheResults();
+			// The clear popup's forum tag: the match's board, a post with the team just played attached.
+			ThroughTheClearPopup();
+			TestPlayer.Type("m_MatchForumTag OnClick");
+			TestPlayer.Type("m_Write OnSelect true");
+			TestPlayer.Type("m_Write OnInput Boss down by auto play.");
+			TestPlayer.Type("BtnWrite OnClick");
+			TestPlayer.Type("BtnAttachYes OnClick");
+			TestPlayer.Until(() => PopupPanelManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_forum_popup_complete"), PopupPanelManager.Instance.MsgBoxNotice.m_DescLabel.text);
+			Assert.NotEqual(0, servers.World.MatchPosts.Single(p => p.MatchId == 40201).TeamAceIndex);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("BtnForumClose OnClick");
+			TestPlayer.Type("BtnExit OnClick");
+			TestPlayer.Until(() => MenuMain.instance != null, 30f);
 			// The boss mileage the win gave, in the account and on the client.
 			Assert.Equal(30, servers.World.Users[0].BossMileage);
 			TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.BossPoint == 30);

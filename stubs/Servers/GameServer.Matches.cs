@@ -41,9 +41,9 @@ namespace Servers
 		public readonly Dictionary<int, int> SpecialEntries = new Dictionary<int, int>();
 		public int BossMileage, EventMileage;
 		/// <summary>The colosseum run: the match to play next (0: the run's first), the run's score, the best run
-		/// (matches won) and score of the season, the free resets left today, the match started.</summary>
-		public int ColoMatch, ColoScore, ColoHighMatch, ColoHighScore, ColoFreeResets = 1, ColoPlaying;
-		public DateTime ColoResetDay = DateTime.Today;
+		/// (matches won) and score of the season, the free resets left on ColoResetDay, the match started.</summary>
+		public int ColoMatch, ColoScore, ColoHighMatch, ColoHighScore, ColoFreeResets, ColoPlaying;
+		public DateTime ColoResetDay;
 		/// <summary>The trial colosseum's matches cleared this season (their conditions met), the match started.</summary>
 		public readonly HashSet<int> TrialCleared = new HashSet<int>();
 		public int TrialPlaying;
@@ -601,9 +601,6 @@ namespace Servers
 
 		// SC_ColosseumStart results as the client shows them (match_id -1): 1 the run is over, 2 not enough spirit.
 		const byte ColoRunOver = 1, ColoNoSpirit = 2;
-		/// <summary>A reset when the day's free one is used: crystals.</summary>
-		const int ColoResetPrice = 10;
-
 		/// <summary>The colosseum's run of matches (season A's rows, CMatchAs), by their match_open links.</summary>
 		List<CMatch> ColosseumRows()
 		{
@@ -617,12 +614,13 @@ namespace Servers
 			return rows.Find(r => r.match_id == user.ColoMatch) ?? rows.Where(r => r.match_number > 0).OrderBy(r => r.match_number).First();
 		}
 
+		/// <summary>A new day's free resets (the Propertys arena_free_reset_count).</summary>
 		void ColosseumNewDay(User user)
 		{
 			if (user.ColoResetDay != DateTime.Today)
 			{
 				user.ColoResetDay = DateTime.Today;
-				user.ColoFreeResets = 1;
+				user.ColoFreeResets = ShopProperty("arena_free_reset_count", 0);
 			}
 		}
 
@@ -733,13 +731,15 @@ namespace Servers
 			});
 		}
 
-		// The run back to its first match and score 0: the day's free reset, or one for crystals; 1 when neither.
+		// The run back to its first match and score 0: the day's free reset, or one for the Propertys
+		// arena_reset_price crystals; 1 when neither.
 		[Answers(MSG_COMMAND.CS_COLOSSEUM_RESET)]
 		void ColosseumReset(Link link, CS_ColosseumReset req)
 		{
 			User user = link.User;
 			ColosseumNewDay(user);
-			if (user.ColoFreeResets == 0 && user.Account.iStone < ColoResetPrice)
+			int price = ShopProperty("arena_reset_price", 0);
+			if (user.ColoFreeResets == 0 && user.Account.iStone < price)
 			{
 				Send(link, MSG_COMMAND.SC_COLOSSEUM_RESET, new SC_ColosseumReset { result = 1 });
 				return;
@@ -748,7 +748,7 @@ namespace Servers
 				user.ColoFreeResets--;
 			else
 			{
-				user.Account.iStone -= ColoResetPrice;
+				user.Account.iStone -= price;
 				SendMoney(link);
 			}
 			user.ColoMatch = 0;
