@@ -25,6 +25,16 @@ public static partial class UnityPlayer
 		return new[] { path + ": CardListUIContent>m_CardContentList UIButtonMessage functionName=OnClickContent UIButtonMessageForLongPress functionName=OnLongPressContent" }.Concat(CardsSlot(path));
 	}
 
+	// A card list (CardListUI): its sort and filter boxes, twelve cards a page.
+	static IEnumerable<string> CardsCardList(string path)
+	{
+		return new[] { ": TweenPosition", "/m_SortOptionListObj/ListBox/TitleLabel: UILabel",
+			"/m_SortOptionListObj/ListBox/{FAVORITE,GET,ELEMENT,LV,POW,TEC,PHY,SPD,COST,RARITY,ROLE,SPECIAL,CLOVER,SUIT}/Label: UILabel",
+			"/m_SortCategoryBtn/Label: UILabel", "/m_SortCategoryBtn/Stars", "/m_ComeOut{PrimeFilterBtnRoot,FilterRadioBtnRoot}: TweenPosition BoxCollider",
+			"/m_OpenPrimeFilterBtn: TweenPosition", "/m_ScrollPanel: TweenPosition TweenAlpha", "/m_{All,Fire,Wind,Electric,Light,Darkness}FilterBtn: UIButton" }.Select(line => path + line)
+			.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsListCard(path + "/m_ScrollPanel/Card" + i)));
+	}
+
 	// A team's slot on the formation tab: a tap goes to the tab.
 	static IEnumerable<string> CardsTeamSlot(string path)
 	{
@@ -34,10 +44,10 @@ public static partial class UnityPlayer
 	}
 
 	// A tab's card popup (select, unselect, favourite, info), closed, over the card list.
-	static IEnumerable<string> CardsPopup(string tab)
+	static IEnumerable<string> CardsPopup(string tab, string list = "@m_CardManageMain/m_CardListUI")
 	{
 		string path = tab + "/m_CardManagePopupUI";
-		return new[] { "!" + path + ": CardManagePopupUI m_CardListUI=@m_CardManageMain/m_CardListUI", path + "/m_BgObj: TweenAlpha", path + "/m_BoxObj: TweenPosition", path + "/m_NoticeSpecializePointObj/Label: UILabel" }
+		return new[] { "!" + path + ": CardManagePopupUI m_CardListUI=" + list, path + "/m_CardContent: CardListUIContent", path + "/m_{POW,TEC,PHY,SPD}Displayer: BasicStatDisplayBehaviour", path + "/m_BgObj: TweenAlpha", path + "/m_BoxObj: TweenPosition", path + "/m_NoticeSpecializePointObj/Label: UILabel" }
 			.Concat(CardsSlot(path + "/m_CardContent"));
 	}
 
@@ -78,7 +88,11 @@ public static partial class UnityPlayer
 		"/m_EvolutionObjTrans/Material#4: CardListUIContentCopy>m_MatContents", "/m_EvolutionObjTrans/Material{0,1,2,3}/m_TextLabel: UILabel TweenAlpha",
 		"!/{m_EvolutionPopup,m_SpecializePopup,m_StatInfoPopupObj,m_PrismSlotInfoPopupObj,m_SpiritStoneInfoPopupObj,m_CloverInfoPopupObj,m_CharChainPopup,m_SpiritEnchantPopup,m_SpiritManageMain,m_MsgBoxNotice,m_MsgBoxYN}",
 		"/Skills/Skill#4: SpecializeSlotBehaviour>m_SpecializeSlots", "/CurSkArrows/Arrow#4: Transform>m_CurSkArrowObjs",
-		"/m_CurSkScrollPanel/Grid: UIGrid", ": CardInfoPopup m_CurSkGrid=@CardInfoPopup/m_CurSkScrollPanel/Grid",
+		// Its contents side by side (a manager's shows alone: the one named Manager).
+		"/Contents/^{m_StatsContentObj,m_SkillContentObj,m_SpiritStoneContentObj,m_StoryContentObj}", "/Contents/Manager",
+		": CardInfoPopup m_ManagerContentObj=@CardInfoPopup/Contents/Manager",
+		"/{m_ActiveSkillInfo,m_PassiveSkillInfo}/m_SkillSlot: SkillSlotBehaviour", "/{m_ActiveSkillInfo,m_PassiveSkillInfo}/m_SkillSlot/m_SkillIconTexture: TweenAlpha",
+		"/{m_ActiveSkillInfo,m_PassiveSkillInfo}/m_SpiritsObj/Spirits/Spr#5: UISprite", "/m_CurSkScrollPanel/Grid: UIGrid", ": CardInfoPopup m_CurSkGrid=@CardInfoPopup/m_CurSkScrollPanel/Grid",
 		"/m_CurSkScrollPanel/Grid/{0,1,2,3,4,5}: SkillInfoBehaviour>m_CurSkInfoList",
 		"/m_CurSkScrollPanel/Grid/{0,1,2,3,4,5}/m_SpiritsObj/Spirits/Spr#5: UISprite", "/Stones/Slot#5: SpiritStoneSlotBehaviour>m_SpiritStoneSlotList", "!/Stones/Slot{0,1,2,3,4}/{m_LockObj,m_EquipBtnObj}",
 		": CardInfoPopup m_SpiritManageMain=@SpiritStoneMain m_SpiritEnchantPopup=@SpiritStoneMain/m_EnchantTab/m_EnchantPopup",
@@ -167,13 +181,7 @@ public static partial class UnityPlayer
 		"MenuMain/m_CardManageSubMenu: TweenScale>m_ContentTwList",
 		CardsManage + "/m_{Formation,Enchant,Upgrade,Sell}RadioBtn: UICheckbox startsChecked=false radioButtonRoot=@m_CardManageMain",
 		"!" + CardsManage + "/{m_FormationTap,m_EnchantTap,m_UpgradeTap,m_SellTap}",
-		CardsList + ": TweenPosition", CardsList + "/m_SortOptionListObj/ListBox/TitleLabel: UILabel",
-		CardsList + "/m_SortOptionListObj/ListBox/{FAVORITE,GET,ELEMENT,LV,POW,TEC,PHY,SPD,COST,RARITY,ROLE,SPECIAL,CLOVER,SUIT}/Label: UILabel",
-		CardsList + "/m_SortCategoryBtn/Label: UILabel", CardsList + "/m_SortCategoryBtn/Stars",
-		CardsList + "/m_ComeOut{PrimeFilterBtnRoot,FilterRadioBtnRoot}: TweenPosition BoxCollider",
-		CardsList + "/m_OpenPrimeFilterBtn: TweenPosition", CardsList + "/m_ScrollPanel: TweenPosition TweenAlpha",
-	}.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsListCard(CardsList + "/m_ScrollPanel/Card" + i)))
-	.Concat(new[] {
+	}.Concat(CardsCardList(CardsList)).Concat(new[] {
 		CardsFormation + ": FormationTap m_CardListUI=@m_CardManageMain/m_CardListUI UIPanel UIDraggablePanel",
 		CardsFormation + "/m_{LeftArrow,RightArrow}: UISprite TweenPosition", "!" + CardsFormation + "/{m_SelectMainTeamPopup,m_TeamRankInfoPopup,m_TeamCapacityPopup}",
 		CardsFormation + "/Spots/Spot#5: UISprite>m_TeamIdxSpots",
@@ -198,4 +206,33 @@ public static partial class UnityPlayer
 		CardsSell + "/m_GetGoldGpDisplay/Bg: TweenScale>m_BgTw", CardsSell + "/m_GetGoldGpDisplay/m_GoldObj: TweenAlphaGroup",
 	}).Concat(Enumerable.Range(0, 10).SelectMany(i => CardsSlot(CardsSell + "/Sold/Sold" + i))).Concat(CardsSlot(CardsManage + "/m_UpgradeTap/m_BaseContent"))
 	.Concat(Enumerable.Range(0, 5).SelectMany(i => CardsSlot(CardsManage + "/m_UpgradeTap/Materials/Material" + i))).ToArray();
+
+	// The manager page (the main page's right): a place for each manager (the Japanese game's three shown:
+	// sponsor, trainer, scout), its skill's show; the manager choice over it (the managers of a place's
+	// position, the one picked, its skills, select).
+	const string CardsManagement = "SubScene_Management/m_ManagementMain";
+	const string CardsManagerChoice = "SubScene_ManagementSelection/m_ManagementSelection";
+	static readonly string[] CardsManagersLayout = new[] { "SP MAIN Sponsor", "SP SUB SubSponsor", "TR MAIN Trainer", "TR SUB SubTrainer", "CT MAIN Scouter", "CT SUB SubScouter",
+		"SP MAIN SponsorSlotJP", "TR MAIN TrainerSlotJP", "CT MAIN ScouterSlotJP" }.Select(place => place.Split(' ')).Select(place => new[] { place[0], place[1], place[2].EndsWith("JP") ? place[2] : place[2] + "Slot" })
+		.SelectMany(place => new[] { (place[2].EndsWith("JP") ? "" : "!") + CardsManagement + "/m_" + place[2] + ": ManagerSlotBehaviour m_Position=" + place[0] + " m_Type=" + place[1]
+			+ " m_ParentBehaviour=@m_ManagementMain UIButtonMessage functionName=OnClickSlot" }
+			.Concat(new[] { "m_CardObj/^m_CardImgTexture", "m_CardObj/^m_SprCardBg", "m_CardObj/^m_SkillLabel", "m_LockObj/^m_LockRankValLabel", "m_TimeInfoObj/^m_TimeLabel",
+				"m_CardObj/^m_ActiveCtrls", "m_CardObj/m_ActiveCtrls/^m_UseEff", "m_CardObj/m_ActiveCtrls/^m_UseBtn: UIButtonMessage functionName=OnClickUseBtn" }
+				.Select(line => CardsManagement + "/m_" + place[2] + "/" + line)))
+	.Concat(new[] {
+		CardsManagement + "/m_{SponsorSlotJP,TrainerSlotJP,ScouterSlotJP}/m_CardObj/m_ActiveCtrls/m_UseEff: UISpriteAnimationInstant",
+		"MsgBoxManager/MsgBoxUseManagerSkill/m_SkillInfo/m_SkillSlot: SkillSlotBehaviour", "MsgBoxManager/MsgBoxUseManagerSkill/m_SkillInfo/m_SkillSlot/m_SkillIconTexture: TweenAlpha",
+		"MsgBoxManager/MsgBoxUseManagerSkill/m_SkillInfo/m_SpiritsObj/Spirits/Spr#5: UISprite",
+		CardsManagement + "/m_ManagerSlots: TweenPosition", "!SubScene_Management/m_ManagerUseSkillPopup", "!" + CardsManagement + "/m_ShowEffect",
+		// Its two parts slide in, then out: two tweens each (Type>name that no script has: a component of its own).
+		"SubScene_Management/m_ManagerUseSkillPopup/{m_MainObj,m_BottomObj}: TweenPosition TweenPosition>out",
+		"SubScene_Management/m_ManagerUseSkillPopup/m_SkillBarInfoPopup/{LabelName,LabelDesc}: UILabel",
+		"SubScene_Management/m_ManagerUseSkillPopup/m_SkillBarInfoPopup/SkillSlot: SkillSlotBehaviour", "SubScene_Management/m_ManagerUseSkillPopup/m_SkillBarInfoPopup/SkillSlot/m_SkillIconTexture: TweenAlpha",
+		CardsManagerChoice + ": TweenPosition", CardsManagerChoice + "/m_SelectionBtn/Label: UILabel",
+		CardsManagerChoice + "/m_SelectionBtn: UIButtonMessage functionName=OnClickSelectBtn",
+		CardsManagerChoice + "/m_BaseContent: UIButtonMessage functionName=OnClickBaseContent target=@m_ManagementSelection",
+		CardsManagerChoice + "/{m_ActiveSkillInfo,m_PassiveSkillInfo}/m_SpiritsObj/Spirits/Spr#5: UISprite",
+		CardsManagerChoice + "/{m_ActiveSkillInfo,m_PassiveSkillInfo}/m_SkillSlot: SkillSlotBehaviour", CardsManagerChoice + "/{m_ActiveSkillInfo,m_PassiveSkillInfo}/m_SkillSlot/m_SkillIconTexture: TweenAlpha",
+	}).Concat(CardsCardList(CardsManagerChoice + "/m_CardListUI")).Concat(CardsPopup(CardsManagerChoice, "@m_ManagementSelection/m_CardListUI"))
+	.Concat(CardsSlot(CardsManagerChoice + "/m_BaseContent")).Concat(CardsShowEffect(CardsManagement + "/m_ShowEffect")).ToArray();
 }

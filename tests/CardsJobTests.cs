@@ -80,6 +80,7 @@ public class CardsJobTests
 			int exceptions = PlayerLoop.LoggedExceptions.Count;
 			Servers.User user = servers.World.Users.Single();
 			long gold = user.Account.iGold;
+			int held = user.Cards.Count;
 			Open("EnchantBtnClick");
 
 			// The first team card (1001) takes its twin from the reserve (third page): (base exp 100 + level
@@ -91,7 +92,7 @@ public class CardsJobTests
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
 			TestPlayer.Type("Card5 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			Enchanted(30, "Lv 2");
+			Enchanted(held - 1, "Lv 2");
 			BasicCard first = user.Cards.Single(c => c.iHandle == 1);
 			Assert.Equal(165, first.iExp);
 			Assert.Equal(2, first.iSkillLv);
@@ -99,7 +100,7 @@ public class CardsJobTests
 			Assert.Equal(1, shown.LimitBreakCnt);
 			Assert.Equal("Next " + (NumValCalculator.CalcReqExp(2, shown.CharInfo, 0) - 165), Text("m_ReqExpLabel"));
 			Assert.Equal(gold - 100, PlayerAssetManager.Instance.Gold);
-			Assert.Null(Inventory.Instance.GetCard(12));
+			Assert.Single(Inventory.Instance.Cards.Values, c => c.ID == 1001 && c.Handle != 1);
 
 			// The second (1004): a value 4 card as material is asked about first (the game's box) and taken
 			// out again; its own twin (second page) goes in instead.
@@ -115,9 +116,9 @@ public class CardsJobTests
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
 			TestPlayer.Type("Card4 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			Enchanted(29, "Lv 2");
+			Enchanted(held - 2, "Lv 2");
 			Assert.Equal(165, user.Cards.Single(c => c.iHandle == 4).iExp);
-			Assert.Equal(29, user.Cards.Count);
+			Assert.Equal(held - 2, user.Cards.Count);
 			Assert.Equal(gold - 200, user.Account.iGold);
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
@@ -131,6 +132,7 @@ public class CardsJobTests
 			int exceptions = PlayerLoop.LoggedExceptions.Count;
 			Servers.User user = servers.World.Users.Single();
 			long gold = user.Account.iGold;
+			int held = user.Cards.Count;
 			Open("SellBtnClick");
 
 			// The keeper's twins (1010, second page), then a value 4 card (1005, first page): the game asks
@@ -144,7 +146,7 @@ public class CardsJobTests
 			TestPlayer.Type("m_SellTap OnClickSellBtn");
 			Assert.Equal("ui_guide_sell_error", Text("MsgBoxYN", "m_DescLabel"));
 			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
-			Assert.Equal(31, user.Cards.Count);
+			Assert.Equal(held, user.Cards.Count);
 			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_SellTap OnClickSellBtn");
 			TestPlayer.Until(() => Text("m_GoldLabel") == "+200 Gold");
@@ -154,7 +156,7 @@ public class CardsJobTests
 			Assert.Equal(new[] { 10L }, user.Cards.Where(c => c.iId == 1010).Select(c => c.iHandle));
 			Assert.Null(Inventory.Instance.GetCard(30));
 			Assert.Null(Inventory.Instance.GetCard(31));
-			Assert.Equal("29[BFB6AB]/100[-]", Text("m_CardCntLabel"));
+			Assert.Equal((held - 2) + "[BFB6AB]/100[-]", Text("m_CardCntLabel"));
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}
@@ -167,6 +169,7 @@ public class CardsJobTests
 			int exceptions = PlayerLoop.LoggedExceptions.Count;
 			Servers.User user = servers.World.Users.Single();
 			// First a point to spend: the team's first card (1001) breaks its limit with its twin.
+			int held = user.Cards.Count;
 			Open("EnchantBtnClick");
 			TestPlayer.Type("Card9 OnClick");
 			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
@@ -174,7 +177,7 @@ public class CardsJobTests
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
 			TestPlayer.Type("Card5 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			Enchanted(30, "Lv 2");
+			Enchanted(held - 1, "Lv 2");
 
 			// A long press opens its info; it is locked (the list shows the mark), unlocked and locked again.
 			TestPlayer.Type("Card9 OnPress true");
@@ -241,6 +244,7 @@ public class CardsJobTests
 			int exceptions = PlayerLoop.LoggedExceptions.Count;
 			Servers.User user = servers.World.Users.Single();
 			long gold = user.Account.iGold;
+			int held = user.Cards.Count;
 			Open("EvolutionBtnClick");
 
 			// The third team card (1003) needs three of its own kind and the account has two: the popup
@@ -270,7 +274,7 @@ public class CardsJobTests
 			Assert.Equal("Max 50", Text("m_MaxLvLabel"));
 			Assert.Equal(gold - 2000, user.Account.iGold);
 			Assert.Equal(gold - 2000, PlayerAssetManager.Instance.Gold);
-			Assert.Equal(29, Inventory.Instance.Cards.Count);
+			Assert.Equal(held - 2, Inventory.Instance.Cards.Count);
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}
@@ -381,6 +385,71 @@ public class CardsJobTests
 			Assert.DoesNotContain(user.Stones, st => st.sid == 1);
 			Assert.Equal(gold + 150, user.Account.iGold);
 			Assert.Equal(gold + 150, PlayerAssetManager.Instance.Gold);
+			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
+		}
+	}
+
+	// The manager choice's list shows the place's managers (the list has come and is filtered).
+	static void Listed(string content)
+	{
+		TestPlayer.Until(() => UnityPlayer.Find(content) != null && UnityPlayer.Find(content).GetComponent<CardListUIContent>().CardInfo != null
+			&& UnityPlayer.Find(content).GetComponent<CardListUIContent>().CardInfo.CharInfo.Ch_Position.IsManager());
+	}
+
+	[Fact]
+	public void ManagersArePlacedAndTheirSkillsUsed()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			int exceptions = PlayerLoop.LoggedExceptions.Count;
+			Servers.User user = servers.World.Users.Single();
+			long gold = user.Account.iGold;
+			// The manager page, right of the main page: the sponsor's place lists the account's two sponsors
+			// (9002, 9001); the second is looked at (its level, position, skills and cool time; its card info).
+			TestPlayer.Type("MenuMain RightArrowClick");
+			TestPlayer.Type("m_SponsorSlotJP OnClickSlot");
+			Listed("Card1");
+			Assert.Null(UnityPlayer.Find("Card2"));
+			TestPlayer.Type("Card1 OnClick");
+			Assert.Equal("Gold Rush: 1000 gold", Text("m_ActiveSkillInfo", "m_DescLabel"));
+			Assert.Equal("Strong Team: POW +5", Text("m_PassiveSkillInfo", "m_DescLabel"));
+			Assert.Equal("@60:00", Text("m_ActiveSkillCoolTimeLabel"));
+			TestPlayer.Type("m_BaseContent OnClick");
+			TestPlayer.Type("m_CardManagePopupUI OnClickInformBtn");
+			TestPlayer.Until(() => Text("CardInfoPopup", "m_FullSizeCard/m_NameLabel") == "[FEF26D][Lv 1][-] Mika Sato");
+			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
+
+			// It goes to the sponsor's place, then the other sponsor takes its place (the game asks first),
+			// and the trainer (9011) goes to his.
+			TestPlayer.Type("m_SelectionBtn OnClick");
+			TestPlayer.Until(() => user.Managers[0] == 32 && Text("m_SponsorSlotJP", "m_CardObj/m_SkillLabel") == "Gold Rush");
+			int tec = Inventory.Instance.GetCard(1).TEC;
+			TestPlayer.Type("m_SponsorSlotJP OnClickSlot");
+			Listed("Card1");
+			TestPlayer.Type("Card1 OnClick");
+			TestPlayer.Type("m_SelectionBtn OnClick");
+			TestPlayer.Type("MsgBoxChangeManager OnClickYesBtn");
+			TestPlayer.Until(() => user.Managers[0] == 33 && Text("m_SponsorSlotJP", "m_CardObj/m_SkillLabel") == "Small Fund");
+			Assert.Equal(tec + 5, Inventory.Instance.GetCard(1).TEC);
+			TestPlayer.Type("m_TrainerSlotJP OnClickSlot");
+			Listed("Card0");
+			TestPlayer.Type("Card0 OnClick");
+			TestPlayer.Type("m_SelectionBtn OnClick");
+			TestPlayer.Until(() => user.Managers[1] == 34 && Text("m_TrainerSlotJP", "m_CardObj/m_SkillLabel") == "Pep Talk");
+			Assert.Equal(new long[] { 33, 34, 0, 0, 0, 0 }, user.Managers);
+
+			// The sponsor's skill: 500 gold and 50 for its skill level 2 (Skills row 602), then half an hour
+			// before the next; the trainer's gives BP, and the account's BP is full (the game's notice).
+			TestPlayer.Type("m_SponsorSlotJP OnClickUseBtn");
+			TestPlayer.Type("MsgBoxUseManagerSkill OnClickYesBtn");
+			TestPlayer.Until(() => PlayerAssetManager.Instance.Gold == gold + 550 && Text("m_SponsorSlotJP", "m_TimeInfoObj/m_TimeLabel").StartsWith("29:"));
+			Assert.Equal(gold + 550, user.Account.iGold);
+			Assert.False(UnityPlayer.Find("m_SponsorSlotJP").transform.Find("m_CardObj/m_ActiveCtrls").gameObject.activeInHierarchy);
+			TestPlayer.Type("m_TrainerSlotJP OnClickUseBtn");
+			TestPlayer.Type("MsgBoxUseManagerSkill OnClickYesBtn");
+			Assert.Equal("Your BP is full.", Text("MsgBoxNotice", "m_DescLabel"));
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			Assert.True(user.ManagersReady[1] <= System.DateTime.Now);
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}

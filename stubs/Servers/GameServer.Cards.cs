@@ -18,6 +18,12 @@ namespace Servers
 		public long LastStoneHandle;
 
 		public long NextStoneHandle() { return ++LastStoneHandle; }
+
+		/// <summary>The managers' places as CS_UpdateManager lists them: sponsor, trainer, scout (main), then the
+		/// same three (sub); a card's handle, 0 for none.</summary>
+		public readonly long[] Managers = new long[6];
+		/// <summary>When each place's manager may use its skill again.</summary>
+		public readonly DateTime[] ManagersReady = new DateTime[6];
 	}
 
 	public partial class GameServer
@@ -34,6 +40,9 @@ namespace Servers
 				for (int i = 0; i < 2; i++)
 					user.Stones.Add(CardsNewStone(user, item.It_ID));
 			user.Account.iGachaSavedPoint = m_Settings.DimensionStones;
+			// One card of each shipped manager character (sponsors, trainers, scouts), in no place yet.
+			foreach (Character manager in Table<Character>("Characters").Where(c => c.Ch_Position.IsManager()))
+				user.Cards.Add(CardsNew(user, manager.Ch_ID));
 		}
 
 		static readonly Random s_CardsRandom = new Random();
@@ -67,7 +76,8 @@ namespace Servers
 			return new BasicCard { iHandle = handle, iId = id, iLv = 1, iMaxExp = 100, iSkillLv = 1, iPassiveLv = new byte[] { 1, 0, 0, 0 }, iItemHandle = new long[5], iCreate_Date = handle };
 		}
 
-		static bool CardsInTeam(User user, long handle) { return user.Teams.Any(t => t.iCardHandle.Contains(handle)); }
+		// A card the account uses: in a team or a manager's place.
+		static bool CardsInTeam(User user, long handle) { return user.Teams.Any(t => t.iCardHandle.Contains(handle)) || user.Managers.Contains(handle); }
 
 		void CardsSendMoney(Link link)
 		{
@@ -539,6 +549,96 @@ namespace Servers
 			if (gold > 0)
 				CardsSendMoney(link);
 			Send(link, MSG_COMMAND.SC_ITEM_EQUIP, new SC_Item_Equip { result = 0 });
+		}
+
+		// The managers' places, each with the seconds left before its skill can be used again.
+		SC_UpdateManager CardsManagers(User user)
+		{
+			Manager[] places = new Manager[6];
+			for (int i = 0; i < 6; i++)
+				places[i] = new Manager { manager_card_handle = user.Managers[i], remain_cooltime = user.Managers[i] == 0 ? 0 : (int)Math.Max(0, Math.Ceiling((user.ManagersReady[i] - DateTime.Now).TotalSeconds)) };
+			return new SC_UpdateManager { updated_manager = places };
+		}
+
+		[Answers(MSG_COMMAND.CS_MANAGER_INFO)]
+		void ManagerInfo(Link link, CS_ManagerInfo req)
+		{
+			Send(link, MSG_COMMAND.SC_UPDATE_MANAGER, CardsManagers(link.User));
+		}
+
+		// The managers' places as the client now wants them: kept when each card is the account's, a manager
+		// of that place's position (sponsor, trainer, scout), in no team, in one place only, and a sub place
+		// only at the account level that opens it (40, 70, 100); a card new to its place may use its skill at
+		// once. The reply lists the places as the account holds them.
+		[Answers(MSG_COMMAND.CS_UPDATE_MANAGER)]
+		void UpdateManager(Link link, CS_UpdateManager req)
+		{
+			User user = link.User;
+			eChPosition[] positions = { eChPosition.SP, eChPosition.TR, eChPosition.CT };
+			int[] subLevels = { 40, 70, 100 };
+			long[] wanted = req.manager_card ?? new long[6];
+			bool valid = wanted.Where(h => h != 0).Distinct().Count() == wanted.Count(h => h != 0);
+			for (int i = 0; i < 6 && valid; i++)
+			{
+				if (wanted[i] == 0)
+					continue;
+				BasicCard card = user.Cards.Find(c => c.iHandle == wanted[i]);
+				Character character = card.iHandle == 0 ? null : CardsCharacter(card.iId);
+				valid = character != null && character.Ch_Position == positions[i % 3] && !user.Teams.Any(t => t.iCardHandle.Contains(card.iHandle))
+					&& (i < 3 || user.Account.iHomeLv >= subLevels[i % 3]);
+			}
+			if (valid)
+				for (int i = 0; i < 6; i++)
+				{
+					if (user.Managers[i] != wanted[i])
+						user.ManagersReady[i] = DateTime.Now;
+					user.Managers[i] = wanted[i];
+				}
+			Send(link, MSG_COMMAND.SC_UPDATE_MANAGER, CardsManagers(user));
+		}
+
+		// A manager's skill (its Characters row's Skill_Main_ID, the shipped Skills row): gold, BP or stamina
+		// as its effects give them at the card's level and skill level (NumValCalculator, as the client shows
+		// them), then its cool time (the row's, shortened by the card's limit breaks). Fails: 4 the card
+		// isn't in a manager's place, 6 the skill is missing, 7 it is cooling down.
+		[Answers(MSG_COMMAND.CS_USE_SKILL)]
+		void UseSkill(Link link, CS_UseSkill req)
+		{
+			User user = link.User;
+			int place = req.card_handle == 0 ? -1 : Array.IndexOf(user.Managers, req.card_handle);
+			BasicCard card = place < 0 ? default(BasicCard) : user.Cards.Find(c => c.iHandle == req.card_handle);
+			Character character = place < 0 ? null : CardsCharacter(card.iId);
+			Skill skill = character == null ? null : Table<Skill>("Skills").Find(k => k.Sk_ID == character.Skill_Main_ID);
+			int fail = place < 0 ? 4 : skill == null ? 6 : user.ManagersReady[place] > DateTime.Now ? 7 : -1;
+			if (fail >= 0)
+			{
+				Send(link, MSG_COMMAND.SC_USE_SKILL_FAIL, new SC_UseSkillFail { fail_reason = (byte)fail });
+				return;
+			}
+			Account a = user.Account;
+			// As InvenCard has them for a manager: the main skill level 1 (2 when it can't evolve), the
+			// passive level its limit breaks and one (iSkillLv).
+			int skillLevel = character.IsEvolutionable ? 1 : 2;
+			int passiveLevel = card.iSkillLv;
+			bool money = false, stsp = false;
+			for (int i = 0; i < skill.SkEffectInfoList.Length; i++)
+			{
+				int value = (int)NumValCalculator.CalcSkillEffectValue(skill, i, card.iLv, skillLevel);
+				switch ((eSKEFFECT)skill.SkEffectInfoList[i].Sk_Effect)
+				{
+					case eSKEFFECT.SK_Eff_GainGold: a.iGold += value; money = true; break;
+					case eSKEFFECT.SK_Eff_GainBP: a.iSpirit = Math.Min(a.iMaxSpirit, a.iSpirit + value); stsp = true; break;
+					case eSKEFFECT.SK_Eff_GainST: a.iStamina = Math.Min(a.iMaxStamina, a.iStamina + value); stsp = true; break;
+				}
+			}
+			user.Account = a;
+			int cool = NumValCalculator.CalcSkillCoolTime(skill, passiveLevel);
+			user.ManagersReady[place] = DateTime.Now.AddSeconds(cool);
+			if (money)
+				CardsSendMoney(link);
+			if (stsp)
+				Send(link, MSG_COMMAND.SC_UPDATE_STSP, new SC_UpdateSTSP { max_stamina = a.iMaxStamina, stamina = a.iStamina, max_spirit = a.iMaxSpirit, spirit = a.iSpirit });
+			Send(link, MSG_COMMAND.SC_USE_SKILL, new SC_UseSkill { card_handle = card.iHandle, remain_cooltime = cool });
 		}
 	}
 }
