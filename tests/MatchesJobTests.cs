@@ -41,11 +41,16 @@ public class MatchesJobTests
 	/// <summary>Plays the battle by auto play (the button pressed when the first commands show) until the result shows. True when won.</summary>
 	static bool PlayByAuto()
 	{
-		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleCommandBtn") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
+		// (Auto play left on in the last match of the chapter's kind goes on by itself.)
+		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleCommandBtn") != null || BattleAutoAIManager.Instance != null && BattleAutoAIManager.Instance.AutoAIPlaying
+			|| PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
 		// Once the view has zoomed on the card whose commands show (as a player sees them).
 		PlayerLoop.RunSeconds(1f);
-		UnityPlayer.Tap("m_BtnAutoAI OnClick");
-		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleResultPopup") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30), "the battle didn't end");
+		if (!BattleAutoAIManager.Instance.m_EnableAuto)
+			UnityPlayer.Tap("m_BtnAutoAI OnClick");
+		// (The trial colosseum's result is its conditions' popup.)
+		Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleResultPopup") != null || UnityPlayer.Find("BattleColosseumExtResultPopup") != null
+			|| PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30), "the battle didn't end");
 		Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		return BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
 	}
@@ -74,9 +79,22 @@ public class MatchesJobTests
 		TestPlayer.Until(() => MenuMain.instance != null, 30f);
 	}
 
+	/// <summary>The result and the clear popup's rewards tapped through (the lose popup closed).</summary>
+	static void ThroughTheClearPopup()
+	{
+		TestPlayer.Type("BattleResultPopup OnClick");
+		for (int i = 0; i < 6; i++)
+		{
+			PlayerLoop.RunSeconds(1.5f, true);
+			UnityPlayer.Tap(UnityPlayer.Find("BattleLosePopup") != null ? "BtnClose OnClick" : "ClearPopup OnClick");
+		}
+	}
+
+	/// <summary>A label's text: "name" or "name/path below it".</summary>
 	static string Text(string name)
 	{
-		return (name.Contains("/") ? UnityPlayer.Find(name.Split("/")[0]).transform.Find(name.Split("/")[1]) : UnityPlayer.Find(name).transform).GetComponent<UILabel>().text;
+		string[] parts = name.Split('/', 2);
+		return (parts.Length > 1 ? UnityPlayer.Find(parts[0]).transform.Find(parts[1]) : UnityPlayer.Find(name).transform).GetComponent<UILabel>().text;
 	}
 
 	/// <summary>The story list's match in the account of the servers' stand-in (the player's own, the first).</summary>
@@ -209,6 +227,199 @@ public class MatchesJobTests
 			Assert.Equal(gold + 100, servers.World.Users[0].Account.iGold);
 			Assert.Equal((byte)eMissionStatus.COMPLTE_RECEIVE, Story(servers, 10101).sMission.MissionStatus[0]);
 			TestPlayer.Until(() => MatchManager.Instance.GetMatchInfo(10101).Value.sMission.MissionStatus[0] == (byte)eMissionStatus.COMPLTE_RECEIVE);
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		}
+	}
+
+	[Fact]
+	public void ColosseumRunGoesOnToItsNextMatchUntilTheSpiritIsShortThenIsResetAndRanked()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (TestClient rival = new TestClient("colosseum-rival"))
+		{
+			// Another account's run: its first match won (as its client reports it), so the season has a ranking.
+			rival.Send(new CS_ColosseumStart());
+			Assert.Equal(60101, rival.Receive<SC_ColosseumStart>().match_id);
+			rival.Send(new CS_ColosseumComplete { match_id = 60101, point = 2, lose_point = 0, score = 900 });
+			Assert.Equal(900, rival.Receive<SC_ColosseumComplete>().now_score);
+
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_2 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("LabelRound") != null && Text("LabelRound") == "Match 1");
+			Assert.Equal("20", Text("ParentTitleBar/BP/Label"));
+			// The run's first match: its info, the team preview (the colosseum's hero as the helper), auto play.
+			TestPlayer.Type("BtnBattleStart OnClick");
+			TestPlayer.Type("BattleGoBtnObject OnClick");
+			TestPlayer.Type("SprStart OnClick");
+			TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
+			Assert.True(PlayByAuto(), "the first match lost");
+			ThroughTheClearPopup();
+			Assert.Equal(60102, servers.World.Users[0].ColoMatch);
+			// The clear popup's next match: the second, in the battle scene again.
+			TestPlayer.Type("ParentNextMatchBtn OnClick");
+			TestPlayer.Until(() => BattleSceneManager.Instance != null && UnityPlayer.Find("BattleResultPopup") == null, 30f);
+			Assert.True(PlayByAuto(), "the second match lost");
+			ThroughTheClearPopup();
+			Assert.Equal(60103, servers.World.Users[0].ColoMatch);
+			Assert.Equal(4, servers.World.Users[0].Account.iSpirit);
+			// The third wants 8 spirit, 4 are left: the game's box says so.
+			TestPlayer.Type("ParentNextMatchBtn OnClick");
+			TestPlayer.Until(() => PopupPanelManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_arena_start_fail"), PopupPanelManager.Instance.MsgBoxNotice.m_DescLabel.text);
+			TestPlayer.Type("MsgBoxNotice OnClickCloseBtn");
+			// Out of the battle, back on the colosseum's list: the third match next, the run's score kept.
+			TestPlayer.Type("BtnExit OnClick");
+			TestPlayer.Until(() => MenuMain.instance != null && UnityPlayer.Find("LabelRound") != null && Text("LabelRound") == "Match 3", 30f);
+			Assert.Equal("2", Text("GroupBattle/LabelCountValue"));
+			Assert.Equal(servers.World.Users[0].ColoScore.ToString(), Text("GroupScore/LabelScoreValue"));
+
+			// The rankings: the friends' (the player's own run only), then the season's page from the servers (both
+			// runs, the longer first).
+			TestPlayer.Type("BtnFriendRank OnClick");
+			Assert.Equal("2 matches", Text("ColosseumRankItem/LabelBattle"));
+			Assert.Null(UnityPlayer.Find("ColosseumRankItem#2"));
+			TestPlayer.Type("BtnHighRank OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("ColosseumRankItem#2") != null);
+			Assert.Equal(new[] { "2 matches", "1 matches" }, new[] { Text("ColosseumRankItem#1/LabelBattle"), Text("ColosseumRankItem#2/LabelBattle") });
+			Assert.Equal("900 pts", Text("ColosseumRankItem#2/LabelPoint"));
+			// The reset (the day's free one): the run back to its first match.
+			TestPlayer.Type("BtnReset OnClick");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Until(() => Text("LabelRound") == "Match 1");
+			Assert.Equal(0, servers.World.Users[0].ColoScore);
+			// Last season's reward: the stand-in's first season has none, the game's box says so.
+			TestPlayer.Type("BtnPrevSeasonRewardTw OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		}
+	}
+
+	[Fact]
+	public void TrialColosseumMatchIsPlayedUnderItsConditionsAndTheirResultShown()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (TestClient helper = new TestClient("trial-helper"))
+		{
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_2 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("LabelRound") != null && Text("LabelRound") == "Match 1");
+			// The trial colosseum's tab: the first difficulty's matches, each with its condition.
+			TestPlayer.Type("TabTrial OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("00") != null && Text("00/m_MatchName") == "Trial 1-1");
+			Assert.Equal("Win before round 46", Text("00/m_MatchCondition"));
+			Assert.Equal("fire cards only", Text("01/m_MatchCondition"));
+			long gold = servers.World.Users[0].Account.iGold;
+
+			// Its first match: the info with its conditions, a helper from the friend list, auto play.
+			TestPlayer.Type("00 OnClick");
+			TestPlayer.Type("BattleGoBtnObject OnClick");
+			TestPlayer.Type("Friend0 OnClick");
+			TestPlayer.Type("SprStart OnClick");
+			TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
+			Assert.True(PlayByAuto(), "the trial match lost");
+			// The conditions' result popup: the condition met, the match cleared in the account.
+			TestPlayer.Until(() => UnityPlayer.Find("BattleColosseumExtResultPopup") != null);
+			Assert.Equal("Win before round 46", Text("BattleColosseumExtResultPopup/ItemList0/Label"));
+			Assert.Equal("mission_clear", UnityPlayer.Find("BattleColosseumExtResultPopup").GetComponent<BattleColosseumExtResultPopup>().SprResult.spriteName);
+			Assert.Contains(70101, servers.World.Users[0].TrialCleared);
+			TestPlayer.Type("BattleColosseumExtResultPopup OnClick");
+			for (int i = 0; i < 6; i++)
+			{
+				PlayerLoop.RunSeconds(1.5f, true);
+				UnityPlayer.Tap("ClearPopup OnClick");
+			}
+			TestPlayer.Type("BtnExit OnClick");
+			// Back on the trial colosseum's list: the match cleared, the first clear's reward (its tier) in a box.
+			TestPlayer.Until(() => MenuMain.instance != null && MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf, 30f);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			Assert.Equal(gold + 100 + 100, servers.World.Users[0].Account.iGold);
+			TestPlayer.Until(() => UnityPlayer.Find("00") != null && UnityPlayer.Find("00").GetComponent<ColoExtMatchListItem>().m_Complete.activeSelf);
+
+			// The second match wants fire cards only: the team preview's start shows the game's box.
+			TestPlayer.Type("01 OnClick");
+			TestPlayer.Type("BattleGoBtnObject OnClick");
+			TestPlayer.Type("Friend0 OnClick");
+			TestPlayer.Type("SprStart OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxYN.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_trial_colosseum_limit_popup_11"), MsgBoxManager.Instance.MsgBoxYN.m_DescLabel.text);
+			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
+			Assert.Null(BattleSceneManager.Instance);
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		}
+	}
+
+	/// <summary>A post on a match's board by another account (as its client sends it): its words and, with a
+	/// team, the team's eleven cards (its ace first).</summary>
+	static void Post(TestClient writer, int matchId, string words, bool team)
+	{
+		CS_Match_BBS_Add add = new CS_Match_BBS_Add { match_id = matchId, team_ace_index = (byte)(team ? 1 : 0) };
+		byte[] bytes = System.Text.Encoding.UTF8.GetBytes(words);
+		Array.Copy(bytes, add.message, bytes.Length);
+		for (int i = 0; team && i < add.info.Length; i++)
+			add.info[i] = new Card_Preview_Info { id = 1001 + i % 10, level = 10 };
+		writer.Send(add);
+		Assert.Equal(0, writer.Receive<SC_Match_BBS_Add>().result);
+	}
+
+	[Fact]
+	public void MatchForumListsRecommendsAddsDeletesAndShowsAPostsTeam()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		using (TestClient writer = new TestClient("forum-writer"))
+		{
+			// Another account wrote on the daily special match's board: a post with its team, then one without.
+			Post(writer, 40101, "Auto play wins this one.", true);
+			Post(writer, 40101, "Take a helper of a high level.", false);
+
+			// The board, from the match's info: both posts (the newest first; the two written in the same second).
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_1 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)#3") != null);
+			GameObject daily = Enumerable.Range(1, 3).Select(n => UnityPlayer.Find("SpecialChapterItem(Clone)#" + n))
+				.First(row => row.GetComponent<MenuChapterListItem>().m_ChapterInfo.chapter_id == 301);
+			daily.SendMessage("OnClick");
+			TestPlayer.Type("MatchItem_0 OnClick");
+			TestPlayer.Type("MatchForumBtnObject OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("03") != null);
+			string[] shown = { Text("01/m_DescLabel"), Text("02/m_DescLabel") };
+			Assert.Equal(new[] { "Auto play wins this one.", "Take a helper of a high level." }, shown.OrderBy(t => t).ToArray());
+
+			// The post with the team recommended (its row's button): the game's box, then the post on top as the best;
+			// a second time the game's box refuses it.
+			TestPlayer.Type("m_ReccomendBtn#" + (Array.IndexOf(shown, "Auto play wins this one.") + 1) + " OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_forum_popup_recommend"), MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("04") != null);
+			Assert.Equal("Auto play wins this one.", Text("01/m_DescLabel"));
+			Assert.Equal(eBBSDataType.BEST, UnityPlayer.Find("01").GetComponent<MatchForumListItem>().BBSData.DataType);
+			TestPlayer.Type("m_ReccomendBtn#1 OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_forum_popup_overlap"), MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			Assert.Equal(1, servers.World.MatchPosts.Single(p => p.Record.recomm > 0).Record.recomm);
+
+			// The player's own post, then deleted (its delete button is on its own post only).
+			TestPlayer.Type("m_Write OnSelect true");
+			TestPlayer.Type("m_Write OnInput Won it at level 10.");
+			TestPlayer.Type("BtnWrite OnClick");
+			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_forum_popup_complete"), MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_DelBtnObj") != null);
+			Assert.Equal(3, servers.World.MatchPosts.Count);
+			TestPlayer.Type("m_DelBtnObj OnClick");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => servers.World.MatchPosts.Count == 2 && UnityPlayer.Find("m_DelBtnObj") == null);
+
+			// The best post's team (the row on top): its eleven cards, its ace among them.
+			TestPlayer.Type("m_Attached#1 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("m_DeckView") != null);
+			Assert.Equal(11, UnityPlayer.Find("m_DeckView").GetComponentsInChildren<MenuCardThumb>().Length);
+			Assert.Equal("Auto play wins this one.", Text("m_TopMatchForumItem/m_DescLabel"));
 			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		}
 	}

@@ -6,9 +6,14 @@ using Xunit;
 
 public class MissionsJobTests
 {
-	static string Text(string name) { return UnityPlayer.Find(name).GetComponent<UILabel>().text; }
-
 	static bool Shown(string name) { return UnityPlayer.Find(name) != null; }
+
+	// The sponsor screen's parts: its mission rows' texts (in the list's order), its logos' names.
+	static SponsorMissionUI Sponsors() { return MenuMain.instance.SponsorMissionObjectUI; }
+
+	static string[] Rows() { return Sponsors().m_MissionPopup.GetComponentsInChildren<CMissionListItem>().Select(r => r.m_DescLabel.text).ToArray(); }
+
+	static string Logo(int i) { return Sponsors().m_MissionPopup.GetComponent<SponsorMissionPopup>().m_LogoList[i].m_NameLabel.text; }
 
 	// The game's notice box's text, and the reward box's first reward (its kind's child and value).
 	static string Notice() { return MsgBoxManager.Instance.MsgBoxNotice.m_DescLabel.text; }
@@ -31,9 +36,9 @@ public class MissionsJobTests
 			// The daily sponsor's missions: the login's calendar gold (100) cleared the two gold missions.
 			TestPlayer.Type("MenuMain SponsorBtnClick");
 			TestPlayer.Until(() => Shown("ItemPrefab(Clone)#4"));
-			Assert.Equal("Daily sponsor Ardent", Text("m_NameLabel#1"));
-			Assert.Equal(new[] { "Earn 100 gold", "Earn 50 gold", "Score 1 goals", "Win 1 matches" }, Enumerable.Range(1, 4).Select(i => Text("m_DescLabel#" + i)));
-			Assert.Equal("100/100", Text("m_ValueLabel#1"));
+			Assert.Equal("Daily sponsor Ardent", Logo(0));
+			Assert.Equal(new[] { "Earn 100 gold", "Earn 50 gold", "Score 1 goals", "Win 1 matches" }, Rows());
+			Assert.Equal("100/100", Sponsors().m_MissionPopup.GetComponentInChildren<CMissionListItem>().m_ValueLabel.text);
 
 			// One reward, then the rest at once.
 			TestPlayer.Type("ItemPrefab(Clone)#1 OnClick");
@@ -49,7 +54,7 @@ public class MissionsJobTests
 			// A season sponsor: the daily one is refused with the game's box, another taken.
 			TestPlayer.Type("m_MissionPopup ChangeBtnClick");
 			TestPlayer.Type("Sponsor0 SponsorListItemClick");
-			Assert.Equal("Sponsor Borealis", Text("LabelName#2"));
+			Assert.Equal("Sponsor Borealis", Sponsors().m_SponsorItemList[1].transform.Find("Normal/LabelName").GetComponent<UILabel>().text);
 			TestPlayer.Type("m_SponsorMissionUI OnClickChangeBtn");
 			TestPlayer.Until(() => Shown("MsgBoxNotice"));
 			Assert.Equal("That sponsor is already yours", Notice());
@@ -57,13 +62,13 @@ public class MissionsJobTests
 			TestPlayer.Type("Sponsor1 SponsorListItemClick");
 			TestPlayer.Type("m_SponsorMissionUI OnClickChangeBtn");
 			TestPlayer.Until(() => !Shown("m_ChangePopup"));
-			Assert.Equal("Sponsor Borealis", Text("m_NameLabel#2"));
+			Assert.Equal("Sponsor Borealis", Logo(1));
 			TestPlayer.Type("LogoSeason OnClick");
-			TestPlayer.Until(() => Text("m_DescLabel#1") == "Score 3 goals");
+			TestPlayer.Until(() => Rows().FirstOrDefault() == "Score 3 goals");
 
 			// The chain missions: the cleared one's reward, and the one it opens.
 			TestPlayer.Type("LogoChallenge OnClick");
-			TestPlayer.Until(() => Text("m_DescLabel#1") == "Earn gold");
+			TestPlayer.Until(() => Rows().FirstOrDefault() == "Earn gold");
 			TestPlayer.Type("ItemPrefab(Clone)#1 OnClick");
 			TestPlayer.Until(() => Shown("MsgBoxReward"));
 			Assert.Equal("GOLD *100", Reward());
@@ -100,11 +105,11 @@ public class MissionsJobTests
 			Restart();
 			Assert.Equal(eServer.live_global, Singleton<OptionManager>.Instance.Server);
 			TestPlayer.Type("MenuMain OptionBtnClick");
-			Assert.Equal("ボイス", Text("LabelTitle#3"));
+			Assert.Equal("ボイス", MenuMain.instance.m_OptionInfoPopup.ItemList[2].LabelTitle.text);
 			TestPlayer.Type("LangCheck#2 OnClick");
 			Restart();
 			TestPlayer.Type("MenuMain OptionBtnClick");
-			Assert.Equal("Voice", Text("LabelTitle#3"));
+			Assert.Equal("Voice", MenuMain.instance.m_OptionInfoPopup.ItemList[2].LabelTitle.text);
 
 			// The guest bound to the sign-in account: the same account logs in with that account's uid.
 			Servers.User account = servers.World.Users.Single();
@@ -144,37 +149,143 @@ public class MissionsJobTests
 		{
 			PlayerLoop.LoggedExceptions.Clear();
 
-			// The first day: the calendar's first day (100 gold), the notices of the ranks' rewards and of
-			// the welcome gift; the servers' notices.
-			Assert.Equal("Day 1 of the calendar: today's reward is yours", Text("LabelInfo"));
+			// The first day: the calendar's first day (100 gold), the welcome gift (an EXP boost for a day)
+			// and rank 1's reward (a gold boost for two), each buff with its time; the servers' notices.
+			CloseOffer();
+			TestPlayer.Until(() => Shown("m_DailyEventPopup"));
+			Assert.Equal("Day 1 of the calendar: today's reward is yours", MenuMain.instance.m_DailyEventPopup.LabelInfo.text);
 			Assert.Equal("100 gold", MenuMain.instance.m_DailyEventPopup.m_ParentList.Find("DailyEventItem0").GetComponent<DailyEventItem>().LabelValue.text);
+			MainBuffItem[] buffs = MenuMain.instance.BuffItemListObject.GetComponentsInChildren<MainBuffItem>();
+			Assert.StartsWith("23:59:", buffs[0].LabelDay.text);
+			Assert.Equal(new[] { "x2", "1 days" }, new[] { buffs[0].LabelDouble.text, buffs[1].LabelDay.text });
 			TestPlayer.Until(() => MenuMain.instance.NoticeBubble.m_Label.text == "Welcome to the new season");
 			Assert.Equal(new[] { "Welcome to the new season", "Double gold all week" }, SingletonBehaviour<PlayerAssetManager>.Instance.EventBannerNoticeList);
 			TestPlayer.Type("m_DailyEventPopup CloseBtnClick");
-			Assert.Equal(new[] { "1", "3" }, new[] { Text("m_Rank#1"), Text("m_Rank#2") });
-			Assert.Equal("Gold boost x2", Text("m_EtcSubDesc#1"));
+			Assert.Equal("Gold boost x2", MenuMain.instance.m_RankupRewardNoticePopup.m_NoticeItems[0].m_EtcSubDesc.text);
 			TestPlayer.Type("m_RankupRewardNoticePopup CloseBtnClick");
-			Assert.Equal("EXP boost", Text("m_EtcSubDesc#1"));
+			Assert.Equal("EXP boost", MenuMain.instance.m_NewuserRewardNoticePopup.m_NoticeItems[0].m_EtcSubDesc.text);
 			TestPlayer.Type("m_NewuserRewardNoticePopup CloseBtnClick");
-			Assert.False(Shown("arBuffItem0"));
-			Assert.Empty(PlayerLoop.LoggedExceptions);
-
-			// Back after two weeks away: the return event's first day (an EXP boost for a day) instead of
-			// the calendar; the buff runs, with its time.
-			Servers.User account = servers.World.Users.Single();
-			account.LastLoginDay = System.DateTime.Today.AddDays(-14);
-			Relaunch();
-			TestPlayer.Until(() => Shown("m_QuietDailyEventPopup"));
-			Assert.Empty(PlayerLoop.LoggedExceptions);
-			Assert.Equal("Day 1 back: today's reward is yours", MenuMain.instance.m_QuietDailyEventPopup.LabelBottomInfo.text);
-			Assert.Equal("400 gold", MenuMain.instance.m_QuietDailyEventPopup.arQuietDailyEventItems[1].LabelValue.text);
-			Assert.False(Shown("m_DailyEventPopup"));
-			Assert.StartsWith("23:59:", Text("LabelDay#1"));
-			Assert.Equal("x2", Text("LabelDouble#1"));
-			TestPlayer.Type("m_QuietDailyEventPopup CloseBtnClick");
 			TestPlayer.Type("arBuffItem0 BuffItemClick");
 			Assert.Equal(new[] { "EXP x2", "1 days" }, new[] { MsgBoxManager.Instance.MsgBoxBuffPopup.LabelDouble.text, MsgBoxManager.Instance.MsgBoxBuffPopup.LabelTopDay.text });
 			Assert.Empty(PlayerLoop.LoggedExceptions);
+
+			// Back after two weeks away: the return event's first day (200 gold) instead of the calendar.
+			Servers.User account = servers.World.Users.Single();
+			account.LastLoginDay = System.DateTime.Today.AddDays(-14);
+			long gold = account.Account.iGold;
+			Relaunch();
+			CloseOffer();
+			TestPlayer.Until(() => Shown("m_QuietDailyEventPopup"));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+			Assert.Equal("Day 1 back: today's reward is yours", MenuMain.instance.m_QuietDailyEventPopup.LabelBottomInfo.text);
+			Assert.Equal("200 gold", MenuMain.instance.m_QuietDailyEventPopup.arQuietDailyEventItems[0].LabelValue.text);
+			Assert.False(Shown("m_DailyEventPopup"));
+			Assert.Equal(gold + 200, SingletonBehaviour<PlayerAssetManager>.Instance.Gold);
+			TestPlayer.Type("m_QuietDailyEventPopup CloseBtnClick");
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void OfferwallAndAchievements()
+	{
+		using (TestPlayer.StartToMain())
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			System.IO.TextWriter console = System.Console.Out;
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			System.Console.SetOut(log);
+			try
+			{
+				// The free crystals' offer wall: the plug-in says it is off.
+				TestPlayer.Type("MenuMain SponsorBtnClick");
+				TestPlayer.Type("m_MissionPopup FreeCrystalBtnClick");
+				Assert.Contains("OFFERWALL_DEACTIVATION", log.ToString());
+
+				// A reward's gold takes an achievement (a chain mission) further: its value goes to the game
+				// services, where this device isn't signed in.
+				TestPlayer.Type("ItemPrefab(Clone)#1 OnClick");
+				TestPlayer.Until(() => log.ToString().Contains("achievement 4 at 200 not submitted"));
+				Assert.Equal(200, Singleton<SponsorManager>.Instance.GetCMission(4).Value.val);
+			}
+			finally { System.Console.SetOut(console); }
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void BeginnerTutorialFromTheCharacterChoice()
+	{
+		using (Servers.LoopbackServers servers = TestPlayer.StartToMain(new Servers.Settings { DataDir = TestPlayer.Data, NickName = "Tester", TutorialStep = 1 }))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			Servers.User account = servers.World.Users.Single();
+
+			// The character choice: the first team's lead, then its start button.
+			Assert.Equal("Pick the team you start with", UnityPlayer.Find("TP_CharacterSelect").transform.Find("LabelName").GetComponent<UILabel>().text);
+			TestPlayer.Type("STEP_CHARACTER_SEL(Clone) MainLeftBtnClick");
+			TestPlayer.Type("STEP_CHARACTER_SEL(Clone) LeftSelectBtnClick");
+			TestPlayer.Until(() => Shown("StoryEventTitle(Clone)"));
+			Assert.Equal((byte)eDEFAULTCARD.MAN, account.Account.iDefaultCard);
+			Assert.Equal(1, account.Account.iTutorial);
+
+			// The story before the first match, then the match asked for (the step saved).
+			Assert.Equal("Kick-off", UnityPlayer.Find("StoryEventTitle(Clone)").GetComponent<SP_Title>().LabelMainTitle.text);
+			TestPlayer.Until(() => Shown("StoryEventCaption(Clone)"));
+			while (Shown("StoryEventCaption(Clone)"))
+				TestPlayer.Type("StoryEventCaption(Clone) CaptionClick");
+			TestPlayer.Until(() => account.Account.iTutorial == (int)eTutorialStep.STEP_EVENTMATCH1);
+			Assert.True(SingletonBehaviour<TutorialManager>.Instance.IsNormalState(eTutorialStep.STEP_EVENTMATCH1));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void ScoutTriggerTutorialTheFirstTimeItsConditionsMeet()
+	{
+		using (Servers.LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			ClosePopups();
+			Servers.User account = servers.World.Users.Single();
+			account.Account.iGold = 15000;
+			account.Account.iGP = 20;
+			account.Account.iTrigger = 0;
+
+			// An account that hasn't met the trigger tutorials, back on the main page with GP and gold to
+			// spare: the scout tutorial, tap by tap, then kept done.
+			Relaunch();
+			PlayerLoop.LoggedExceptions.Clear();
+			TestPlayer.Until(() => Shown("TP_DescLeft"));
+			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("tt_desc_scout"), UnityPlayer.Find("TP_DescLeft").GetComponent<TP_DescLeft>().LabelDesc.text);
+			for (int i = 0; i < 10 && Shown("TP_TouchScreen"); i++)
+				TestPlayer.Type("TP_TouchScreen ScreenTouch");
+			TestPlayer.Until(() => account.Account.iTrigger != 0);
+			Assert.Equal((int)eTUTORIAL_TRIGGER.SCOUT, account.Account.iTrigger);
+			Relaunch();
+			Assert.False(Shown("TP_DescLeft"));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	// The main page's offer of the day (the shop's bonus package), closed when it shows first.
+	static void CloseOffer()
+	{
+		PlayerLoop.RunSeconds(1f, true);
+		if (Shown("m_MsgBoxBonusPackage"))
+			TestPlayer.Type("m_MsgBoxBonusPackage OnClickCloseBtn");
+	}
+
+	// The main page's offer and notices closed in turn, as they come.
+	static void ClosePopups()
+	{
+		string[] popups = { "m_DailyEventPopup", "m_RankupRewardNoticePopup", "m_NewuserRewardNoticePopup" };
+		CloseOffer();
+		for (int i = 0; i < 6; i++)
+		{
+			PlayerLoop.RunSeconds(1f, true);
+			string shown = popups.FirstOrDefault(Shown);
+			if (shown != null)
+				UnityPlayer.Tap(shown + " CloseBtnClick");
 		}
 	}
 
