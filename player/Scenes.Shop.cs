@@ -79,8 +79,23 @@ public static partial class UnityPlayer
 		"!" + Store + "/{m_MsgBoxSelectItem,m_MsgBoxVipStoreBuy,m_MsgBoxVipStoreNotice,m_ShowEffect}",
 		// The bonus package's and the 30-day pass's boxes: their items (the crystals rows the package names),
 		// each bought with money.
+		// The skin store: the characters with skins (a select box), each one's skins.
+		"SubScene_SkinStore/m_SkinStore/m_MsgBoxSelectItem: MsgBoxSelectItem", "SubScene_SkinStore/m_SkinStore/m_MsgBoxSelectItem/m_ItemPrefab: VipStoreSelectItem",
+		"!SubScene_SkinStore/m_SkinStore/{m_MsgBoxSkinList,m_MsgBoxSkinPackage,m_ShowEffect}", "!MsgBoxManager/CardInfoPopup/m_PerfabMsgBoxSkinList",
+		"MsgBoxManager/CardInfoPopup/m_ClubWarSuitBtnObj: BoxCollider",
 		"SubScene_BonusPackage/m_MsgBoxBonusPackage/Item#2: PackageItem +m_PackageItemList", "SubScene_30DaysPackage/m_MsgBox30DaysPackage/m_Item: PackageItem",
 	}).ToArray();
+
+	// A skin list box (the skin store's, or the card info popup's): three basic and seven special skins, each
+	// with its card, its texts, its buy and wear buttons; its buy box and its notice.
+	static IEnumerable<string> SkinList(string path)
+	{
+		return new[] { ": MsgBoxSkinList", "/Skin#10: SkinListContent +m_ContentList", "/Skin#10/m_FullSizeCard: FullSizeCard TweenTransform TweenPosition",
+			"/Skin#10/m_FullSizeCard/m_RarityStarObj: UIGrid", "/Skin#10/{m_UniqueStarEff0,m_UniqueStarEff1}: UISpriteAnimationInstant", "/Skin#10/m_TwSpecialTexts: TweenAlphaGroup",
+			"/Skin#10/m_TwDiscount: TweenAlphaGroupCustom", "/Skin#10/m_FinishedObj/Label: UILabel", "/Skin#10/m_PurchaseBtn: UIButton",
+			"/m_MsgBoxBuy: MsgBoxYN_SkinStoreBuy", "/m_MsgBoxNotice: MsgBoxSkinStoreNotice", "!" + path + "/{m_MsgBoxBuy,m_MsgBoxNotice}" }
+			.Select(line => line[0] == '!' ? line : path + line);
+	}
 
 	static readonly string[] ShopLayout = new[] {
 		// The shop's sub menu: the categories' slide-in, the list items of the cash, gold and match pages.
@@ -123,6 +138,7 @@ public static partial class UnityPlayer
 		ChainPopup + "/m_FriendsGrid/Friend#5: +m_FriendsObj",
 		ChainPopup + "/m_StartBtnPanel: BoxCollider", "!" + ChainPopup + "/m_CharChainConfirmPopup: CharChainConfirmPopup",
 	}.Concat(new[] { "/m_MainCharObj", "/m_FriendsGrid/Friend#5" }.SelectMany(slot => new[] { "/{Eff,NotGetLabel}", "/CharImg: UISprite", "/Cover: TweenAlpha" }.Select(part => ChainPopup + slot + part)))
+	.Concat(SkinList("SubScene_SkinStore/m_SkinStore/m_MsgBoxSkinList")).Concat(SkinList("MsgBoxManager/CardInfoPopup/m_PerfabMsgBoxSkinList"))
 	.Concat(CollectionRow.Select(line => Collection + "/m_CollectionListItemPrefab" + (line[0] == ':' ? line : "/" + line)))
 	.Concat(new[] { "m_CardContent1", "m_CardContent2" }.Select(card => "SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/" + card)
 		.SelectMany(card => new[] { card + ": CardListUIContent" }.Concat(CardsSlot(card))))

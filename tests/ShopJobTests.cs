@@ -431,4 +431,53 @@ public class ShopJobTests
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
+
+	[Fact]
+	public void SkinStoreSellsASkinForItsCrystalsWantsDimensionStonesForAnotherAndTheCardWearsIt()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			Servers.User user = Account(servers);
+			PlayerLoop.LoggedExceptions.Clear();
+			DBManager db = SingletonBehaviour<DBManager>.Instance;
+			long crystals = user.Account.iStone;
+			Character ch = db.GetCharacter(1001);
+			CharacterSkin dear = db.GetCharacterSkin(ch.Ch_Skins[0]), cheap = db.GetCharacterSkin(ch.Ch_Skins[1]);
+
+			// The skin store (from the main store): the characters with skins; one's skins, the special ones after
+			// its three basic forms.
+			Tap("MainTopUserInfo DimensionStoneBtnClick");
+			Tap("m_MsgBoxMainStore OnClickSkinBtn");
+			Tap("m_ItemPrefab(Clone) OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("m_MsgBoxSkinList") != null && UnityPlayer.Find("Skin4") != null);
+
+			// The first special skin wants dimension stones too: the game's own box, nothing sent.
+			Tap("Skin3 OnClickPurchase");
+			Tap("m_MsgBoxBuy OnClickYesBtn");
+			Assert.Equal("|ui_cashshop_vipsotre_error_info", Box("m_MsgBoxNotice"));
+			Tap("m_MsgBoxNotice OnClickYesBtn");
+
+			// The second, for its crystals: the account owns it.
+			Tap("Skin4 OnClickPurchase");
+			Tap("m_MsgBoxBuy OnClickYesBtn");
+			TestPlayer.Until(() => user.Skins.ContainsKey(ch.Ch_Number) && UnityPlayer.Find("m_OwnObj#2") != null);
+			Assert.Equal(crystals - cheap.Eb_Value1, user.Account.iStone);
+			Assert.Equal(crystals - cheap.Eb_Value1, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
+			Assert.True(Singleton<CharSkinManager>.Instance.HasSkin(cheap.skin_id));
+			Assert.False(Singleton<CharSkinManager>.Instance.HasSkin(dear.skin_id));
+			Tap("m_MsgBoxSkinList OnClickCloseBtn");
+
+			// Worn from the card's own box (its card info, from the collection).
+			Tap("m_SkinStore OnClickCloseBtn");
+			Tap("m_MsgBoxMainStore OnClickCloseBtn");
+			TestPlayer.Type("MenuMain CollectionBtnClick");
+			Tap("Char0#1 OnClick");
+			Tap("CardInfoPopup OnClickSkinBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_PerfabMsgBoxSkinList(Clone)") != null && UnityPlayer.Find("Skin4") != null);
+			Tap("Skin4 OnClickSelect");
+			TestPlayer.Until(() => Singleton<CharSkinManager>.Instance.GetInfo(ch.Ch_Number)?.special_skin == 2);
+			Assert.Equal(2, user.Skins[ch.Ch_Number].special_skin);
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
 }

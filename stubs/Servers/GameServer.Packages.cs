@@ -17,6 +17,9 @@ namespace Servers
 		/// <summary>The VIP store's buys in this period, by Vipstores row; the period they are of.</summary>
 		public readonly Dictionary<int, int> VipBought = new Dictionary<int, int>();
 		public int VipPeriod = -1;
+		/// <summary>The skins, by character number: the special skins owned (bit n: its Ch_Skins place n) and the
+		/// basic and special skins worn (place + 1, 0 none).</summary>
+		public readonly Dictionary<int, BasicEquipedSkinInfo> Skins = new Dictionary<int, BasicEquipedSkinInfo>();
 	}
 
 	public partial class GameServer
@@ -133,6 +136,91 @@ namespace Servers
 			reply.selection_type = 0;
 			reply.remain_buyable_count = VipLeft(user, row);
 			Send(link, MSG_COMMAND.SC_BUY_VIP_STORE, reply);
+		}
+
+		// ---- skins ----
+
+		BasicEquipedSkinInfo SkinsOf(User user, int number)
+		{
+			return user.Skins.TryGetValue(number, out BasicEquipedSkinInfo skins) ? skins : new BasicEquipedSkinInfo { card_base_id = number, basic_skin = 1 };
+		}
+
+		/// <summary>A character's skins as the account has them: the basic ones of the forms it holds (its base, its
+		/// evolved cards), the special ones of its row's Ch_Skins (on sale in their rows' days; owned 2, else 1).</summary>
+		[Answers(MSG_COMMAND.CS_SKIN_INFO)]
+		void SkinInfo(Link link, CS_SkinInfo req)
+		{
+			User user = link.User;
+			Character ch = CardsCharacter(req.card_base_id);
+			BasicEquipedSkinInfo skins = SkinsOf(user, req.card_base_id);
+			SC_SkinInfo reply = new SC_SkinInfo { card_base_id = req.card_base_id, basic_skin_equip = skins.basic_skin, special_skin_info = new BasicSkinDetailInfo[7] };
+			for (int step = 0, id = req.card_base_id; ch != null && step < 3 && id != 0; step++)
+			{
+				if (user.Cards.Any(c => c.iId == id)) reply.basic_skin_open |= (byte)(1 << step);
+				int evolution = CardsCharacter(id)?.Ch_Evolution1 ?? 0;
+				id = evolution == 0 ? 0 : Table<Evolution>("Evolutions").Find(e => e.Key == evolution)?.Evol_Result ?? 0;
+			}
+			for (int i = 0; ch != null && i < 7; i++)
+			{
+				CharacterSkin skin = Table<CharacterSkin>("CharacterSkins").Find(k => k.skin_id == ch.Ch_Skins[i]);
+				if (skin == null) continue;
+				DateTime end = Util.GetDateTime(skin.package_end);
+				reply.special_skin_info[i] = new BasicSkinDetailInfo
+				{
+					skin_id = skin.skin_id, is_open = (byte)((skins.special_open & 1 << i) != 0 ? 2 : 1), is_equip = (byte)(skins.special_skin == i + 1 ? 1 : 0),
+					is_sale = (byte)(Util.GetDateTime(skin.package_start) <= DateTime.Now && DateTime.Now < end ? 1 : 0),
+					remain_time = (int)Math.Min(int.MaxValue, Math.Max(0, (end - DateTime.Now).TotalSeconds)),
+				};
+			}
+			Send(link, MSG_COMMAND.SC_SKIN_INFO, reply);
+		}
+
+		// A special skin of a character the account holds, at its row's price (Eb_Value1 crystals and Eb_Value2
+		// dimension stones; on discount Eb_Value3, Eb_Value4). Error 1: too few crystals, 2: too few dimension
+		// stones, 3: not for sale, owned already, or no such skin.
+		[Answers(MSG_COMMAND.CS_BUY_SKIN)]
+		void BuySkin(Link link, CS_BuySkin req)
+		{
+			User user = link.User;
+			Character ch = CardsCharacter(req.card_base_id);
+			int place = ch == null ? -1 : Array.IndexOf(ch.Ch_Skins, req.skin_id);
+			CharacterSkin skin = place < 0 ? null : Table<CharacterSkin>("CharacterSkins").Find(k => k.skin_id == req.skin_id);
+			BasicEquipedSkinInfo skins = SkinsOf(user, req.card_base_id);
+			bool sale = req.is_sale == 1 && skin != null && skin.package_end_dc != "0" && Util.GetDateTime(skin.package_end_dc) > DateTime.Now;
+			int crystals = skin == null ? 0 : sale ? skin.Eb_Value3 : skin.Eb_Value1, stones = skin == null ? 0 : sale ? skin.Eb_Value4 : skin.Eb_Value2;
+			byte error = skin == null || skin.skin_not_forsale == 1 || (skins.special_open & 1 << place) != 0 || !user.Cards.Any(c => CardsCharacter(c.iId)?.Ch_Number == req.card_base_id) ? (byte)3
+				: user.Account.iStone < crystals ? (byte)1 : user.Account.iGachaSavedPoint < stones ? (byte)2 : (byte)0;
+			SC_BuySkin reply = new SC_BuySkin { card_base_id = req.card_base_id, error_code = error };
+			if (error == 0)
+			{
+				user.Account.iStone -= crystals;
+				user.Account.iGachaSavedPoint -= stones;
+				skins.special_open |= (byte)(1 << place);
+				user.Skins[req.card_base_id] = skins;
+				reply.new_skin_index = (byte)place;
+				reply.cur_skin_info = new BasicSkinDetailInfo { skin_id = skin.skin_id, is_open = 2, is_sale = 1 };
+				ShopSendMoney(link);
+				Send(link, MSG_COMMAND.SC_UPDATE_GACHA_SAVED_POINT, new SC_UpdateGachaSavedPoint { point = user.Account.iGachaSavedPoint });
+			}
+			Send(link, MSG_COMMAND.SC_BUY_SKIN, reply);
+		}
+
+		// A skin worn (equip_type 1) or taken off (2): a basic one of a form the account holds, a special one it
+		// owns. Error 1: not held.
+		[Answers(MSG_COMMAND.CS_EQUIP_SKIN)]
+		void EquipSkin(Link link, CS_EquipSkin req)
+		{
+			User user = link.User;
+			BasicEquipedSkinInfo skins = SkinsOf(user, req.card_base_id);
+			bool special = req.skin_type == (byte)eSkinType.SPECIAL;
+			bool held = req.skin_index < 7 && (special ? (skins.special_open & 1 << req.skin_index) != 0 : req.skin_index < 3);
+			byte worn = req.equip_type == 2 ? (byte)0 : (byte)(req.skin_index + 1);
+			if (held)
+			{
+				if (special) skins.special_skin = worn; else skins.basic_skin = worn;
+				user.Skins[req.card_base_id] = skins;
+			}
+			Send(link, MSG_COMMAND.SC_EQUIP_SKIN, new SC_EquipSkin { card_base_id = req.card_base_id, error_code = (byte)(held ? 0 : 1), skin_type = req.skin_type, equiped_skin_index = req.skin_index, equip_type = req.equip_type });
 		}
 	}
 }
