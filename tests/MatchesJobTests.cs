@@ -306,6 +306,17 @@ public class MatchesJobTests
 			TestPlayer.Type("BtnPrevSeasonRewardTw OnClick");
 			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			// The season's end (Monday's, here at once): the list again, its first rank's reward (CRewards' row) once.
+			servers.Game.EndColosseumSeason();
+			TestPlayer.Type("BtnBack OnClick");
+			TestPlayer.Type("ContentButton_2 OnClick");
+			TestPlayer.Until(() => ColosseumManager.Instance.RewardType == 1);
+			long gold = servers.World.Users[0].Account.iGold;
+			TestPlayer.Type("BtnPrevSeasonRewardTw OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxReward") != null);
+			Assert.Equal(gold + 100, servers.World.Users[0].Account.iGold);
+			TestPlayer.Type("MsgBoxReward OnClickConfirmBtn");
+			Assert.Equal(0, ColosseumManager.Instance.RewardType);
 			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		}
 	}

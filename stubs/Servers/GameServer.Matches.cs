@@ -25,6 +25,9 @@ namespace Servers
 	public partial class World
 	{
 		public readonly List<MatchPost> MatchPosts = new List<MatchPost>();
+		/// <summary>The colosseum's season and when it ends (set at the first colosseum request).</summary>
+		public int ColoSeason = 1;
+		public DateTime ColoSeasonEnd;
 	}
 
 	public partial class User
@@ -43,6 +46,8 @@ namespace Servers
 		/// <summary>The colosseum run: the match to play next (0: the run's first), the run's score, the best run
 		/// (matches won) and score of the season, the free resets left on ColoResetDay, the match started.</summary>
 		public int ColoMatch, ColoScore, ColoHighMatch, ColoHighScore, ColoFreeResets, ColoPlaying;
+		/// <summary>The account's rank in the last colosseum season, while its reward is not taken (0: none).</summary>
+		public int ColoLastRank;
 		public DateTime ColoResetDay;
 		/// <summary>The trial colosseum's matches cleared this season (their conditions met), the match started.</summary>
 		public readonly HashSet<int> TrialCleared = new HashSet<int>();
@@ -650,21 +655,52 @@ namespace Servers
 				: new BasicColosseumRank { strNickName = new byte[40], country = new byte[3], club_name = new byte[60] }).ToArray();
 		}
 
+		/// <summary>The season's end passed: the season is over (see EndColosseumSeason).</summary>
+		void ColosseumSeason()
+		{
+			if (m_World.ColoSeasonEnd == default(DateTime))
+				m_World.ColoSeasonEnd = SeasonEnd();
+			else if (DateTime.Now >= m_World.ColoSeasonEnd)
+				EndColosseumSeason();
+		}
+
+		/// <summary>The colosseum's season over (at its end, Monday): each account keeps its rank for the
+		/// season's reward, every run and record starts again, and the next season runs to the next Monday.</summary>
+		public void EndColosseumSeason()
+		{
+			List<User> ranking = ColosseumRanking();
+			foreach (User u in m_World.Users)
+			{
+				u.ColoLastRank = ranking.IndexOf(u) + 1;
+				u.ColoMatch = u.ColoScore = u.ColoHighMatch = u.ColoHighScore = 0;
+			}
+			m_World.ColoSeason++;
+			m_World.ColoSeasonEnd = SeasonEnd();
+		}
+
+		/// <summary>The shipped CRewards row of the account's last season's rank (min -1: that rank only), or null.</summary>
+		CReward ColosseumSeasonReward(User user)
+		{
+			int rank = user.ColoLastRank;
+			return rank == 0 ? null : Table<CReward>("CRewards").Find(r => r.creward_min == -1 ? rank == r.creward_max : r.creward_min <= rank && rank <= r.creward_max);
+		}
+
 		// The season (a week, to Monday) left, then the account's run, its rank, the ranking's first page and
 		// its friends' (and its own) records for the friend ranking.
 		[Answers(MSG_COMMAND.CS_COLOSSEUM_INFO)]
 		void ColosseumInfo(Link link, CS_ColosseumInfo req)
 		{
 			User user = link.User;
+			ColosseumSeason();
 			ColosseumNewDay(user);
-			Send(link, MSG_COMMAND.SC_COLOSSEUM_REMAIN_COUNT, new SC_Colosseum_RemainCount { remain_second = (int)(SeasonEnd() - DateTime.Now).TotalSeconds });
+			Send(link, MSG_COMMAND.SC_COLOSSEUM_REMAIN_COUNT, new SC_Colosseum_RemainCount { remain_second = (int)(m_World.ColoSeasonEnd - DateTime.Now).TotalSeconds });
 			List<User> ranking = ColosseumRanking();
 			List<object> friends = new[] { user }.Concat(user.Friends).Select(u => (object)ColosseumRank(u, ranking.IndexOf(u) + 1)).ToList();
 			Send(link, MSG_COMMAND.SC_COLOSSEUM_INFO, new SC_ColosseumInfo
 			{
 				free_reset = user.ColoFreeResets, now_rank = ranking.IndexOf(user) + 1, now_match = ColosseumMatch(user).match_id, now_score = user.ColoScore,
-				high_match = user.ColoHighMatch, high_score = user.ColoHighScore, season = 1, max_list = ranking.Count,
-				Rank = ColosseumRankPage(0), friend_rank_count = friends.Count
+				high_match = user.ColoHighMatch, high_score = user.ColoHighScore, season = m_World.ColoSeason, max_list = ranking.Count,
+				Rank = ColosseumRankPage(0), reward_type = ColosseumSeasonReward(user) != null ? 1 : 0, friend_rank_count = friends.Count
 			}, friends.ToArray());
 		}
 
@@ -756,11 +792,21 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_COLOSSEUM_RESET, new SC_ColosseumReset { result = 0 });
 		}
 
-		// The last season's reward: the stand-in's season has no last one, so there is none to take (type 0, value 0).
+		// The last season's reward, its rank's CRewards row (type: the row's kind + 1), once; type 0 and value
+		// 0 when there is none (no last season, or no rank in it).
 		[Answers(MSG_COMMAND.CS_COLOSSEUM_REWARD)]
 		void ColosseumReward(Link link, CS_ColosseumReward req)
 		{
-			Send(link, MSG_COMMAND.SC_COLOSSEUM_REWARD, new SC_ColosseumReward());
+			ColosseumSeason();
+			CReward reward = ColosseumSeasonReward(link.User);
+			if (reward == null)
+			{
+				Send(link, MSG_COMMAND.SC_COLOSSEUM_REWARD, new SC_ColosseumReward());
+				return;
+			}
+			link.User.ColoLastRank = 0;
+			GiveReward(link, reward.creward_content, reward.creward_value);
+			Send(link, MSG_COMMAND.SC_COLOSSEUM_REWARD, new SC_ColosseumReward { type = (int)reward.creward_content + 1, value = reward.creward_value });
 		}
 	
 		// ---- trial colosseum ----
