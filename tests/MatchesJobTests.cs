@@ -151,6 +151,13 @@ public class MatchesJobTests
 		}
 	}
 
+	/// <summary>The special list's row of a chapter.</summary>
+	static GameObject SpecialChapter(int chapterId)
+	{
+		return Enumerable.Range(1, 3).Select(n => UnityPlayer.Find("SpecialChapterItem(Clone)#" + n))
+			.First(row => row.GetComponent<MenuChapterListItem>().m_ChapterInfo.chapter_id == chapterId);
+	}
+
 	[Fact]
 	public void SpecialMatchIsPlayedByAutoPlayAndItsEntriesBought()
 	{
@@ -189,7 +196,24 @@ public class MatchesJobTests
 			// The boss mileage the win gave, in the account and on the client.
 			Assert.Equal(30, servers.World.Users[0].BossMileage);
 			TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.BossPoint == 30);
-			// Its one entry a day is used: the servers refuse the next start, the game's box says so.
+			// The event chapter's match (from the chapters, the board's back): a win's event mileage (its row's
+			// score) on the clear popup, in the account.
+			TestPlayer.Type("BtnBack OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)#3") != null);
+			SpecialChapter(303).SendMessage("OnClick");
+			TestPlayer.Type("MatchItem_0 OnClick");
+			StartWithHelper();
+			TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
+			Assert.True(PlayByAuto(), "the event match lost");
+			ThroughTheClearPopup();
+			Assert.Equal("20", Text("EventMileage/LabelCnt"));
+			Assert.Equal(20, servers.World.Users[0].EventMileage);
+			TestPlayer.Type("BtnExit OnClick");
+			TestPlayer.Until(() => MenuMain.instance != null, 30f);
+			TestPlayer.Type("BtnBack OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)#3") != null);
+			// The boss match's one entry a day is used: the servers refuse the next start, the game's box says so.
+			SpecialChapter(302).SendMessage("OnClick");
 			TestPlayer.Type("MatchItem_0 OnClick");
 			StartWithHelper();
 			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
@@ -402,9 +426,7 @@ public class MatchesJobTests
 			ToBattlePage();
 			TestPlayer.Type("ContentButton_1 OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)#3") != null);
-			GameObject daily = Enumerable.Range(1, 3).Select(n => UnityPlayer.Find("SpecialChapterItem(Clone)#" + n))
-				.First(row => row.GetComponent<MenuChapterListItem>().m_ChapterInfo.chapter_id == 301);
-			daily.SendMessage("OnClick");
+			SpecialChapter(301).SendMessage("OnClick");
 			TestPlayer.Type("MatchItem_0 OnClick");
 			TestPlayer.Type("MatchForumBtnObject OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("03") != null);
