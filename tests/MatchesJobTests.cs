@@ -120,7 +120,7 @@ public class MatchesJobTests
 			TestPlayer.Type("ChapterItem(Clone) OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("MatchListItem0") != null);
 			Assert.Equal("Training Match", Text("MatchListItem0/LabelName"));
-			long gold = servers.World.Users[0].Account.iGold;
+			Account before = servers.World.Users[0].Account;
 
 			bool won = false;
 			for (int tries = 0; !won && tries < 4; tries++)
@@ -142,8 +142,11 @@ public class MatchesJobTests
 			// The account keeps what the client reported: the match cleared, the next one open, gold won.
 			Assert.Equal((byte)eMATCHSTATUS.CLEAR, Story(servers, 10101).MatchStatus);
 			Assert.Equal((byte)eMATCHSTATUS.POSSIBLE, Story(servers, 10102).MatchStatus);
-			Assert.True(servers.World.Users[0].Account.iGold > gold);
-			Assert.Equal(servers.World.Users[0].Account.iGold, SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Gold);
+			Account after = servers.World.Users[0].Account;
+			Assert.True(after.iGold > before.iGold);
+			Assert.True(after.iHomeLv > before.iHomeLv || after.iHomeExp > before.iHomeExp);
+			PlayerAsset shown = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo;
+			Assert.Equal((after.iGold, after.iHomeExp, after.iStamina), (shown.Gold, shown.HomeExp, shown.Stamina));
 			// The next match opens.
 			TestPlayer.Type("MatchListItem1 OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);

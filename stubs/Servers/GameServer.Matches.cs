@@ -35,6 +35,8 @@ namespace Servers
 		/// <summary>The match started and not yet reported, and the goal reward cards picked at its start.</summary>
 		public int PlayingMatch;
 		public int[] GoalRewards = new int[5];
+		/// <summary>When the stamina point and the spirit point now refilling started (as the client counts them).</summary>
+		public DateTime StaminaFrom = DateTime.Now, SpiritFrom = DateTime.Now;
 		/// <summary>The chapter each story mode's league record (Account.i*League_Result_*) is about.</summary>
 		public int[] LeagueChapter = new int[3];
 		/// <summary>The rounds of each mode's league played so far (a bit a round).</summary>
@@ -103,10 +105,37 @@ namespace Servers
 				Send(link, MSG_COMMAND.SC_UPDATE_MATCH, new SC_UpdateMatch { updateMatch = match });
 		}
 
+		/// <summary>A point refilled each period below the maximum since from (as the client refills it); the
+		/// milliseconds to the next one (0 when full).</summary>
+		static int Refill(ref int value, int max, ref DateTime from, int period)
+		{
+			int refilled = (int)((DateTime.Now - from).TotalMilliseconds / period);
+			value = value >= max ? value : Math.Min(max, value + refilled);
+			if (value >= max)
+			{
+				from = DateTime.Now;
+				return 0;
+			}
+			from = from.AddMilliseconds((double)refilled * period);
+			return period - (int)(DateTime.Now - from).TotalMilliseconds;
+		}
+
+		/// <summary>The account's stamina and spirit refilled to now (PlayerAssetManager's refill times); the times to the next points.</summary>
+		static int[] RefillStaminaSpirit(User user)
+		{
+			return new[] { Refill(ref user.Account.iStamina, user.Account.iMaxStamina, ref user.StaminaFrom, PlayerAssetManager.c_nSTRefillTime),
+				Refill(ref user.Account.iSpirit, user.Account.iMaxSpirit, ref user.SpiritFrom, PlayerAssetManager.c_nBPRefillTime) };
+		}
+
 		void SendStaminaSpirit(Link link)
 		{
+			int[] next = RefillStaminaSpirit(link.User);
 			Account a = link.User.Account;
-			Send(link, MSG_COMMAND.SC_UPDATE_STSP, new SC_UpdateSTSP { max_stamina = a.iMaxStamina, stamina = a.iStamina, max_spirit = a.iMaxSpirit, spirit = a.iSpirit });
+			Send(link, MSG_COMMAND.SC_UPDATE_STSP, new SC_UpdateSTSP
+			{
+				max_stamina = a.iMaxStamina, stamina = a.iStamina, max_spirit = a.iMaxSpirit, spirit = a.iSpirit,
+				stamimna_remain_next_refill_time = next[0], spirit_remain_next_refill_time = next[1]
+			});
 		}
 
 		void SendMoney(Link link)
@@ -187,6 +216,7 @@ namespace Servers
 		{
 			User user = link.User;
 			Match match = MatchRow(req.match_id);
+			RefillStaminaSpirit(user);
 			byte reason = match == null ? StartRefused : !CanPlay(user, match) ? (match is SMatch ? SpecialStartRefusal(user, (SMatch)match) : StartRefused)
 				: user.Account.iStamina < match.match_req_st ? StartNoStamina : byte.MaxValue;
 			if (reason != byte.MaxValue)
@@ -721,6 +751,7 @@ namespace Servers
 		{
 			User user = link.User;
 			CMatch match = ColosseumMatch(user);
+			RefillStaminaSpirit(user);
 			byte refusal = match.match_open == 0 ? ColoRunOver : user.Account.iSpirit < match.match_req_bp ? ColoNoSpirit : (byte)0;
 			if (refusal != 0)
 			{
@@ -851,6 +882,7 @@ namespace Servers
 		{
 			User user = link.User;
 			C2Match match = TrialRows().Find(m => m.match_id == req.match_id);
+			RefillStaminaSpirit(user);
 			if (match == null || user.Account.iSpirit < match.match_req_bp)
 			{
 				Send(link, MSG_COMMAND.SC_HOPE_FAIL, new SC_Hope_Fail { type = (int)eMatchType.MAT, match_id = req.match_id, err_code = TrialRefused });
