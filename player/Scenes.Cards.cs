@@ -176,6 +176,9 @@ public static partial class UnityPlayer
 	const string CardsFormation = CardsManage + "/m_FormationTap";
 	const string CardsEnchant = CardsManage + "/m_EnchantTap";
 	const string CardsSell = CardsManage + "/m_SellTap";
+	// The team's ability popup (its values, a row of blocks for each element's cards) shows the captain in a
+	// friend list's slot: the card's parts shown, the rest of the slot closed.
+	const string CardsAceItem = CardsFormation + "/m_TeamCapacityPopup/m_AceCardInfoItem";
 
 	static readonly string[] CardsLayout = new[] {
 		"MenuMain/m_CardManageSubMenu: TweenScale>m_ContentTwList",
@@ -186,7 +189,19 @@ public static partial class UnityPlayer
 		CardsFormation + "/m_{LeftArrow,RightArrow}: UISprite TweenPosition", "!" + CardsFormation + "/{m_SelectMainTeamPopup,m_TeamRankInfoPopup,m_TeamCapacityPopup}",
 		CardsFormation + "/Spots/Spot#5: UISprite>m_TeamIdxSpots",
 		CardsFormation + "/m_Grid/{1,2,3,4,5}: Transform>m_TeamObjList",
-	}).Concat(CardsPopup(CardsFormation))
+	}).Concat(new[] { "Fire", "Electric", "Wind", "Light", "Darkness" }.Select(element => CardsFormation + "/m_TeamCapacityPopup/" + element + "Blocks/Block#10: Transform>m_" + element + "CntBlockList"))
+	.Concat(new[] {
+		"m_CardInfoObj/^m_RarityStarObj: UIGrid", "m_CardInfoObj/^m_AceEffNameLabel: UILabel TweenAlpha", "m_CardInfoObj/m_CloverObj/{^m_CloverLabel,^m_CloverBySkinLabel,^m_CloverFlicker}",
+		"m_CardInfoObj/{^m_LvTitleSpr,^m_CurLvLabel,^m_CardNameLabel,^m_AceEffDescLabel,^m_PowLabel,^m_TecLabel,^m_PhyLabel,^m_SpdLabel,^m_CardImgTexture,^m_SprCardBg}",
+		"!{m_PlayerInfoObj,m_SkinInfoObj,m_EtcItemInfo,m_ClubItemInfo,m_StoneInfoObj,m_PvpObj,m_AdditionalInfoObj,m_HoldInfoObj}",
+		"m_PlayerInfoObj/{^m_CountryIcon,^m_RankLabel,^m_PlayerNameLabel,^m_ClubNameLabel,^m_ClubRanking,^m_SprTeamCapacity,^m_IsFriendLabel,^m_LastPlayTimeLabel}",
+		"m_SkinInfoObj/{^m_SkinCardImgTexture,^m_SkinSprCardBg,^m_SkinNameLabel,^m_SkinStatNoticeLabel,^m_SkinCloverNoticeLabel}",
+		"m_EtcItemInfo/{^m_EtcDesc,^m_TypeParent,^m_EtcSubDesc}", "m_ClubItemInfo/{^m_ClubItemDesc,^m_ClubItemIcon,^m_ClubSuitItemIcon,^m_ClubSuitParent}",
+		"m_StoneInfoObj/^m_StoneItem", "m_PvpObj/^m_PvpIcon", "m_HoldInfoObj/{^m_NormalSliderTimeLabel,^m_NormalSliderTime}",
+		"m_AdditionalInfoObj/{^m_BuyCostLabel,^m_OpenCostLabel,^m_OpenSlotBtn,^m_EventBuyCostLabel,^m_EventRemainCntLabel,^m_EventBossPointIcon,^m_EventMileageBuyCostLabel}",
+		"m_AdditionalInfoObj/{^m_EventMileageRemainCntLabel,^m_EventMileageEmptyRemainCntLabel,^m_EventMileageIcon,^m_ClubBuyCostIcon,^m_ClubBuyCostLabel,^m_ClubRemainCntLabel,^m_ClubEmptyRemainCntLabel}",
+	}.Select(line => (line.StartsWith("!") ? "!" + CardsAceItem + "/" + line.Substring(1) : CardsAceItem + "/" + line)))
+	.Concat(CardsPopup(CardsFormation))
 	.Concat(new[] { "1", "2", "3", "4", "5" }.SelectMany(team => new[] { "FW0", "FW1", "FW2", "MF0", "MF1", "MF2", "DF0", "DF1", "DF2", "GK0", "PVP0" }
 		.SelectMany(slot => CardsTeamSlot(CardsFormation + "/m_Grid/" + team + "/" + slot))))
 	.Concat(new[] {

@@ -748,6 +748,11 @@ public class FormationTap : MonoBehaviour
         m_TeamRankInfoPopup.gameObject.SetActive(true);
     }
 
+    private void OnClickTeamCapacityPopup()
+    {
+        m_TeamCapacityPopup.Open(Singleton<TeamFormationManager>.Instance.CurTeamFormation);
+    }
+
     private void OnClickMainTeamBtn()
     {
         if (m_MainTeamOnObj.activeSelf == true)

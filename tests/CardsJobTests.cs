@@ -68,6 +68,13 @@ public class CardsJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("m_MainTeamOnObj") != null);
 			Assert.Equal(1, user.MainTeam);
 			Assert.Equal(TeamFormationManager.Instance.GetFormation(2).CalcTeamCapacity().ToString(), Text("m_TeamCapacityLabel"));
+
+			// Its ability popup: the two cards by element, the captain the stand-in holds.
+			TestPlayer.Type("m_FormationTap OnClickTeamCapacityPopup");
+			Assert.Equal(Text("m_TeamCapacityLabel"), Text("m_TeamCapacityValueLabel"));
+			Assert.Equal(2, new[] { "Fire", "Electric", "Wind", "Light", "Darkness" }.Sum(element => int.Parse(Text("m_" + element + "CntLabel"))));
+			Assert.Equal(Inventory.Instance.GetCard(team.iCardHandle[team.iAceIndex]).CharName, Text("m_AceCardInfoItem", "m_CardInfoObj/m_CardNameLabel"));
+			TestPlayer.Type("m_TeamCapacityPopup OnClickBg");
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}
@@ -211,8 +218,16 @@ public class CardsJobTests
 			TestPlayer.Until(() => Text("m_MsgBoxNotice", "m_DescLabel") == "ui_ch_specialization_reset_error");
 			Assert.Equal(new byte[] { 1, 1, 0, 0 }, user.Cards.Single(c => c.iHandle == 1).iPassiveLv);
 
-			// A second card (1002) is looked at and locked.
+			// Its skins: its character's three forms (the first its own), then the shipped special skins.
 			TestPlayer.Type("m_MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("CardInfoPopup OnClickSkinBtn");
+			CharacterSkin skin = DBManager.Instance.GetCharacterSkin(Inventory.Instance.GetCard(1).CharInfo.Ch_Skins[0]);
+			TestPlayer.Until(() => (Text("Skin3", "m_FullSizeCard/m_NameLabel") ?? "").EndsWith(DBManager.Instance.GetText(skin.skinName_id_Symbol)));
+			Assert.True(UnityPlayer.Find("Skin0").transform.Find("m_OwnObj").gameObject.activeSelf);
+			Assert.True(UnityPlayer.Find("Skin1").transform.Find("m_NotOwnObj").gameObject.activeSelf);
+			TestPlayer.Type("m_PerfabMsgBoxSkinList(Clone) OnClickCloseBtn");
+
+			// A second card (1002) is looked at and locked.
 			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
 			TestPlayer.Type("Card6 OnPress true");
