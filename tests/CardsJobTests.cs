@@ -310,7 +310,8 @@ public class CardsJobTests
 			System.Func<long, BasicItem> stone = sid => user.Stones.Single(st => st.sid == sid);
 			// The account's stones, two of each common and rare one: wind (4, 3), spark (6, 5), fire (2, 1).
 			Open("SpiritStoneBtnClick");
-			TestPlayer.Until(() => Text("m_StoneCntLabel") == "6[BFB6AB]/100[-]");
+			int held = user.Stones.Count;
+			TestPlayer.Until(() => Text("m_StoneCntLabel") == held + "[BFB6AB]/100[-]");
 
 			// A fire stone: an enchant (its chance: the Enchants row's), locked, a definite enchant (a card
 			// the Justencs row names), then the auto enchant to the top level (16) and an option re-roll for
@@ -385,18 +386,21 @@ public class CardsJobTests
 			TestPlayer.Type("m_CombineRadioBtn OnClick");
 			TestPlayer.Type("Stone1 OnClick");
 			TestPlayer.Type("Stone3 OnClick");
+			long last = user.LastStoneHandle;
 			TestPlayer.Type("m_CombineTab OnClickCombineBtn");
-			TestPlayer.Until(() => user.Stones.Count == 5 && SpiritStoneInventory.Instance.SpiritStones.Count == 5);
-			Assert.Equal(7, user.Stones.Max(st => st.sid));
+			TestPlayer.Until(() => SpiritStoneInventory.Instance.GetSpiritStone(last + 1) != null);
+			Assert.Equal(held - 1, SpiritStoneInventory.Instance.SpiritStones.Count);
+			Assert.Equal(held - 1, user.Stones.Count);
+			Assert.DoesNotContain(user.Stones, st => st.sid == 3 || st.sid == 5);
 			long gold = user.Account.iGold;
 			TestPlayer.Type("m_SellRadioBtn OnClick");
 			SpiritStoneListUIContent fire = Object.FindObjectsOfType(typeof(SpiritStoneListUIContent)).Cast<SpiritStoneListUIContent>()
 				.Single(c => c.StoneInfo != null && c.StoneInfo.Handle == 1);
-			Assert.Equal(3, Object.FindObjectsOfType(typeof(SpiritStoneListUIContent)).Cast<SpiritStoneListUIContent>().Count(c => c.StoneInfo != null));
+			Assert.Equal(held - 3, Object.FindObjectsOfType(typeof(SpiritStoneListUIContent)).Cast<SpiritStoneListUIContent>().Count(c => c.StoneInfo != null));
 			TestPlayer.Type(fire.name + " OnClick");
 			Assert.Equal("150", Text("m_ExpectedGoldLabel"));
 			TestPlayer.Type("m_SellTab OnClickSellBtn");
-			TestPlayer.Until(() => SpiritStoneInventory.Instance.SpiritStones.Count == 4 && PlayerAssetManager.Instance.Gold != gold);
+			TestPlayer.Until(() => SpiritStoneInventory.Instance.SpiritStones.Count == held - 2 && PlayerAssetManager.Instance.Gold != gold);
 			Assert.DoesNotContain(user.Stones, st => st.sid == 1);
 			Assert.Equal(gold + 150, user.Account.iGold);
 			Assert.Equal(gold + 150, PlayerAssetManager.Instance.Gold);
