@@ -70,7 +70,10 @@ public class ClubJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("SubScene_Profile") != null);
 			Assert.Equal("Tester", Label("m_PlayerNameLabel"));
 			Assert.Equal("Rank 1", Label("m_RankLabel"));
-			Assert.Equal(Singleton<Inventory>.Instance.GetCardListSortedByDeployPriority().Count.ToString(), Label("LabelValue#6"));	// the cards the account holds
+			// The cards the account holds, the managers apart.
+			int players = Singleton<Inventory>.Instance.GetCardListSortedByDeployPriority().Count;
+			Assert.Equal(players.ToString(), Label("LabelValue#6"));
+			Assert.Equal((Singleton<Inventory>.Instance.Cards.Count - players).ToString(), Label("LabelValue#7"));
 
 			TestPlayer.Type("m_ProfileInfoPopup EditMemoBtnClick");
 			TestPlayer.Type("m_Input OnSelect true");

@@ -41,7 +41,11 @@ namespace Servers
 			values[(int)ePROFILE.GOLD] = (ulong)user.Account.iGold;
 			values[(int)ePROFILE.HONOR] = (ulong)user.Account.iGP;
 			values[(int)ePROFILE.MATCH] = (ulong)user.Matches.Count(m => m.MatchStatus == (byte)eMATCHSTATUS.CLEAR);
-			values[(int)ePROFILE.CARD] = (ulong)user.Cards.Count;
+			// The card group's rows: the players' cards held (CARD) apart from the managers' (MANAGER), as the
+			// client's own lists keep managers out of the cards.
+			int managers = user.Cards.Count(c => Table<Character>("Characters").Any(ch => ch.Ch_ID == c.iId && ch.Ch_Position.IsManager()));
+			values[(int)ePROFILE.CARD] = (ulong)(user.Cards.Count - managers);
+			values[(int)ePROFILE.MANAGER] = (ulong)managers;
 			Club club = user.Club;
 			return new BasicProfile
 			{
