@@ -28,6 +28,31 @@ public class ClubJobTests
 		Assert.Empty(PlayerLoop.LoggedExceptions);
 	}
 
+	/// <summary>The main store's function page, from the top bar (once its first page is there).</summary>
+	static void OpenFunctionPage()
+	{
+		TestPlayer.Type("MainTopUserInfo DimensionStoneBtnClick");
+		TestPlayer.Until(() => UnityPlayer.Find("VipStoreItems") != null);
+		TestPlayer.Type("m_FunctionRadioBtn OnClick");
+		TestPlayer.Until(() => UnityPlayer.Find("FunctionListItems") != null);
+	}
+
+	/// <summary>A rename row of the function page once it shows the name and the cooldown's time left.</summary>
+	static bool RenamedRow(string row, string name)
+	{
+		GameObject shown = UnityPlayer.Find(row);
+		FunctionListItem_ChangeName item = shown != null ? shown.GetComponent<FunctionListItem_ChangeName>() : null;
+		return item != null && item.m_NameLabel.text == name && item.m_RemainTimeObj.activeSelf;
+	}
+
+	/// <summary>A name typed in the rename box, confirmed and sent (its steps 1 and 2).</summary>
+	static void Rename(string name)
+	{
+		Typed("m_Input", name);
+		TestPlayer.Type("MsgBoxChangeName OnClickYesBtn");
+		TestPlayer.Type("MsgBoxChangeName OnClickYesBtn");
+	}
+
 	[Fact]
 	public void ForumPostsOfTwoAccountsAndTheAccountsProfile()
 	{
@@ -135,6 +160,74 @@ public class ClubJobTests
 		TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
 		Assert.Equal(Text(id), Notice());
 		TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+	}
+
+	[Fact]
+	public void NicknameAndClubNameAreChangedFromTheStoresFunctionPage()
+	{
+		using (TestPlayer.StartToMain(new Servers.Settings { DataDir = TestPlayer.Data, NickName = "Tester", Crystals = 2500 }))
+		using (TestClient other = new TestClient("second-guest"))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			CS_Club_Create lions = new CS_Club_Create { join_type = 0 };
+			CNetConverter.ByteCopy("RedLions", lions.name);
+			other.Send(lions);
+			Assert.Equal(0, other.Receive<SC_Club_Create>().result);
+
+			// The nickname: none (the game's box), the other account's (refused, asked again), then a new one for
+			// its crystals, shown on the top bar and to the other account; the row's week of cooldown starts.
+			OpenFunctionPage();
+			MsgBoxYN_ChangeName box = MsgBoxManager.Instance.MsgBoxChangeName;
+			long cash = PlayerAssetManager.Instance.Cash;
+			TestPlayer.Type("NickName OnClickBuyBtn");
+			TestPlayer.Type("MsgBoxChangeName OnClickYesBtn");
+			TestPlayer.Type("MsgBoxChangeName OnClickYesBtn");
+			NoticeIs("ui_nickname_error1");
+			Rename("Tester2");
+			NoticeIs("ui_cashshop_change_nickname_error1");
+			Assert.Equal(1, box.CurStep);
+			Rename("Striker9");
+			NoticeIs("ui_cashshop_change_nickname_info7");
+			Assert.Equal(cash - MsgBoxYN_ChangeName.NickNameChangeCost, PlayerAssetManager.Instance.Cash);
+			Assert.Equal("[" + string.Format(Text("ui_friend_rank"), 1) + "]Striker9", MenuMain.instance.MainTopUserInfo.GetComponent<TopUserInfo>().LabelName.text);
+			TestPlayer.Until(() => RenamedRow("NickName", "Striker9"));
+			other.Send(new CS_Profile { order_sid = other.Handle, target_sid = PlayerAssetManager.Instance.AssetInfo.UserHandle });
+			Assert.Equal("Striker9", Util.GetStringTrimNull(other.Receive<SC_Profile>().info.accountinfo.nickname));
+
+			// The club's name: without a club the box offers to make one; made, its name is changed: the other's
+			// club's (refused, asked again), symbols only (the game's box), then a new one.
+			TestPlayer.Type("ClubName OnClickVirtualBuyBtn");
+			Assert.Equal(3, box.CurStep);
+			TestPlayer.Type("MsgBoxChangeName OnClickClubCreateBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_MyClubCntsObj") != null);
+			TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
+			TestPlayer.Type("Mark1 OnClickSelectable");
+			TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
+			TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
+			Typed("m_ClubName#1", "BlueStars\\n");
+			Typed("m_ClubIntro", "We play every day\\n");
+			TestPlayer.Type("ClubCreate_Name OnClickNext");
+			TestPlayer.Type("ClubCreate_Name OnClickYesBtn");
+			TestPlayer.Type("ClubCreate_Complete OnClickNext");
+			ClubManager clubs = Singleton<ClubManager>.Instance;
+			TestPlayer.Until(() => clubs.IsMyClubExist && UnityPlayer.Find("MyInClub") != null);
+			OpenFunctionPage();
+			cash = PlayerAssetManager.Instance.Cash;
+			TestPlayer.Type("ClubName OnClickBuyBtn");
+			TestPlayer.Type("MsgBoxChangeName OnClickYesBtn");
+			Rename("RedLions");
+			NoticeIs("ui_club_join_search_fail_overlap");
+			Assert.Equal(1, box.CurStep);
+			Typed("m_Input", "**");
+			TestPlayer.Type("MsgBoxChangeName OnClickYesBtn");
+			NoticeIs("ui_cashshop_change_clubname_error1");
+			Rename("GoldTeam");
+			NoticeIs("ui_cashshop_change_clubname_info7");
+			Assert.Equal("GoldTeam", clubs.GetClubName());
+			Assert.Equal(cash - MsgBoxYN_ChangeName.ClubNameChangeCost, PlayerAssetManager.Instance.Cash);
+			TestPlayer.Until(() => RenamedRow("ClubName", "GoldTeam"));
+			NoException();
+		}
 	}
 
 	[Fact]

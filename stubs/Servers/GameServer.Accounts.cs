@@ -162,7 +162,7 @@ namespace Servers
 		}
 
 		// Asked before a list that depends on the date (the story list, the shop's sale dates): the reply names
-		// the list asked for (no sale dates).
+		// the list asked for (no sale dates; the renames' cooldowns for the store's function page).
 		[Answers(MSG_COMMAND.CS_SERVERDATE)]
 		void ServerDate(Link link, CS_ServerDate req)
 		{
@@ -172,12 +172,13 @@ namespace Servers
 		void SendServerDate(Link link, int listNum = 0)
 		{
 			DateTime now = DateTime.Now;
+			BasicEventDate[] dates = listNum == (int)eSCHEDULE.CHANGE_NAME_COOLTIME ? NameCooldowns(link.User) : new BasicEventDate[0];
 			Send(link, MSG_COMMAND.SC_SERVERDATE, new SC_ServerDate
 			{
 				list_num = listNum,
 				year = (short)now.Year, month = (short)now.Month, day = (short)now.Day,
-				hour = (short)now.Hour, minute = (short)now.Minute, second = (short)now.Second
-			});
+				hour = (short)now.Hour, minute = (short)now.Minute, second = (short)now.Second, count = dates.Length
+			}, dates.Cast<object>().ToArray());
 		}
 
 		[Answers(MSG_COMMAND.CS_SET_NICKNAME)]

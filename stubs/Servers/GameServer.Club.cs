@@ -31,6 +31,8 @@ namespace Servers
 		public readonly List<Club_History> History = new List<Club_History>();
 		public readonly List<Club_BBS_List> Board = new List<Club_BBS_List>();
 		public long NextSid = 1;
+		/// <summary>When the master last renamed the club.</summary>
+		public DateTime NameChanged = DateTime.MinValue;
 	}
 
 	public partial class User
@@ -479,6 +481,7 @@ namespace Servers
 			{
 				user.Account.iStone -= cost;
 				user.Club.Name = name;
+				user.Club.NameChanged = DateTime.Now;
 			}
 			Send(link, MSG_COMMAND.SC_CHANGE_CLUBNAME, new SC_Change_ClubName { result = (int)result, remain_cost = user.Account.iStone, name = Fixed(user.Club != null ? user.Club.Name : "", 60) });
 		}

@@ -1,6 +1,7 @@
 // The profile's answers (see GameServer.cs): an account's profile (its main team's ace card, rank, team
 // strength, club and memo, the play counts the account holds) for itself or another account, the memo,
-// the nickname change (priced by the shipped Propertys table).
+// the nickname change (priced by the shipped Propertys table) and the renames' cooldowns the store's function
+// page asks for.
 using System;
 using System.Linq;
 
@@ -10,6 +11,8 @@ namespace Servers
 	{
 		/// <summary>The profile's memo, as the account last wrote it.</summary>
 		public byte[] Memo = new byte[100];
+		/// <summary>When the account last changed its nickname.</summary>
+		public DateTime NickNameChanged = DateTime.MinValue;
 	}
 
 	public partial class GameServer
@@ -100,8 +103,29 @@ namespace Servers
 			{
 				link.User.Account.iStone -= cost;
 				link.User.NickName = name;
+				link.User.NickNameChanged = DateTime.Now;
 			}
 			Send(link, MSG_COMMAND.SC_CHANGE_NICKNAME, new SC_Change_NickName { result = (int)result, remain_cost = link.User.Account.iStone, nickname = link.User.Account.strNickName });
+		}
+
+		// The renames' cooldowns still running (the store's function page asks for the list eSCHEDULE.CHANGE_NAME_COOLTIME):
+		// the nickname's a week from its change, the account's club's name's four weeks, as the client counts them.
+		BasicEventDate[] NameCooldowns(User user)
+		{
+			return new[] {
+				Cooldown(eSCHEDULE.CHANGE_NICKNAME_COOLTIME, user.NickNameChanged, FunctionListItem_ChangeName.NickNameChangeCooTimeSec),
+				Cooldown(eSCHEDULE.CHANGE_CLUBNAME_COOLTIME, user.Club != null ? user.Club.NameChanged : DateTime.MinValue, FunctionListItem_ChangeName.ClubNameChangeCooTimeSec),
+			}.Where(d => d.list_num != 0).ToArray();
+		}
+
+		static BasicEventDate Cooldown(eSCHEDULE schedule, DateTime start, uint seconds)
+		{
+			DateTime end = start == DateTime.MinValue ? start : start.AddSeconds(seconds);
+			return end <= DateTime.Now ? new BasicEventDate() : new BasicEventDate
+			{
+				list_num = (int)schedule, param = new int[6],
+				start_date = Fixed(start.ToString("yyyy-MM-dd HH:mm:ss"), 20), end_date = Fixed(end.ToString("yyyy-MM-dd HH:mm:ss"), 20),
+			};
 		}
 	}
 }
