@@ -140,35 +140,32 @@ public class PvpJobTests
 			Assert.Equal(crystals - PVPLeagueManager.c_nRechargeGlobeCrystal, user.Account.iStone);
 			Tap("MsgBoxNotice OnClickYesBtn");
 
-			// The match against the other account's team, until one is won: the league ends either way
-			// (a loss puts the player out; with the rest of the bracket empty a win makes the champion),
-			// its reward is chosen (the points won as GP) and a new league starts.
-			bool won = false;
-			for (int tries = 0; !won && tries < 4; tries++)
+			// The match against the other account's team, played once (the battle's chance decides it): the
+			// league ends either way, a loss putting the player out at the quarterfinal, a win (the rest of the
+			// bracket empty) making the champion; its reward is chosen (the points won as GP), a win past the
+			// next league's score promotes, and a new league starts.
+			Tap("BtnBattleStart OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
+			bool won = PlayMatch();
+			TestPlayer.Until(() => UnityPlayer.Find("RewardSelect") != null, 30f);
+			Assert.Equal(won ? "Pvp result victory" : "Pvp result quarterfinal", Label("LabelStage#1"));
+			Assert.Equal(won ? Table().Pr_Base_Score : 0, user.Account.iPvpScore);
+			long gp = user.Account.iGP;
+			Tap("RewardSelect OnClickPVPRewardGpBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("LabelGPText") != null);
+			Assert.Equal(gp + (won ? Table().Pr_Base_Score : 0), user.Account.iGP);
+			Tap("BtnRewardOk OnClick");
+			if (won)
 			{
-				Tap("BtnBattleStart OnClick");
-				TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
-				won = PlayMatch();
-				TestPlayer.Until(() => UnityPlayer.Find("RewardSelect") != null, 30f);
-				Assert.Equal(won ? "Pvp result victory" : "Pvp result quarterfinal", Label("LabelStage#1"));
-				long gp = user.Account.iGP;
-				Tap("RewardSelect OnClickPVPRewardGpBtn");
-				TestPlayer.Until(() => UnityPlayer.Find("LabelGPText") != null);
-				Assert.Equal(gp + (won ? Table().Pr_Base_Score : 0), user.Account.iGP);
-				Tap("BtnRewardOk OnClick");
-				if (won)
-				{
-					// The score crossed the next league's: promoted, the crystals of its row.
-					TestPlayer.Until(() => UnityPlayer.Find("PrefabPromoteRewardPopup(Clone)") != null);
-					Tap("BtnClose OnClick");
-					Assert.Equal("Pvp league Rank 2", Label("LabelLeague#1"));
-				}
-				Tap("BtnReset OnClick");
-				Tap("MsgBox2Btn OnClick1stBtn");
-				TestPlayer.Until(() => Label("LabelStage#1") == "Pvp result quarterfinal" && UnityPlayer.Find("BtnBattleStart") != null);
+				TestPlayer.Until(() => UnityPlayer.Find("PrefabPromoteRewardPopup(Clone)") != null);
+				Tap("BtnClose OnClick");
 			}
-			Assert.True(won, "four matches lost");
-			Assert.Equal(Table().Pr_Base_Score, user.Account.iPvpScore);
+			Assert.Null(UnityPlayer.Find("PrefabPromoteRewardPopup(Clone)"));
+			Assert.Equal(won ? "Pvp league Rank 2" : "Pvp league Rank 1", Label("LabelLeague#1"));
+			Tap("BtnReset OnClick");
+			Tap("MsgBox2Btn OnClick1stBtn");
+			TestPlayer.Until(() => Label("LabelStage#1") == "Pvp result quarterfinal" && UnityPlayer.Find("BtnBattleStart") != null);
+			Assert.False(user.League.Ended);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
