@@ -126,6 +126,29 @@ public static partial class UnityPlayer
 		.Concat(CardsSlot(PvpRoomForm + "/m_FormationParentObj/" + slot))))
 	.ToArray();
 
+	const string War = "SubScene_Club/m_ClubMainPanel/m_ClubMatchContentsObj";
+
+	// The club war (the club screen's war tab): its contents on the tab's object (the club panel's war
+	// contents, both its references).
+	static readonly string[] ClubWarLayout = new[] {
+		War + ": ClubMatchContents @m_ClubMatch",
+		"!" + War + "/{m_ClubMatchMain,m_ClubMatchMemberSelect,m_ClubMatchVSInfo,m_ClubWarVSResult,m_WeatherSelect,m_ClubWarItemPopup,m_ClubScoutPanel}",
+		War + "/m_ClubMatchMain/m_ClubMemRanking: UICheckbox radioButtonRoot=@m_ClubMainPanel/m_ClubMatchContentsObj/m_ClubMatchMain",
+		War + "/m_ClubMatchMain/m_ClubRanking: UICheckbox startsChecked=false radioButtonRoot=@m_ClubMainPanel/m_ClubMatchContentsObj/m_ClubMatchMain",
+		War + "/m_ClubMatchMain/Ranks/Rank#5: ClubRankItem +m_ClubRankItem", War + "/m_ClubMatchMain/Ranks/Rank#5/m_HighRank/Deco#3: +m_HighRankDeco", War + "/m_ClubMatchMain/Ranks/Rank#5/m_CountryParent/CountryIcon: UISprite",
+	}.Concat(new[] { "m_ClubMatchMain/m_MyMemberInfo", "m_ClubMatchMain/m_EnemyMemberInfo", "m_ClubMatchMemberSelect/m_MyInfo", "m_ClubMatchVSInfo/m_EnemyClub",
+		"m_ClubMatchVSInfo/m_MyClubMember", "m_ClubMatchVSInfo/m_EnemyClubMember", "m_ClubWarVSResult/m_MyClubMember", "m_ClubWarVSResult/m_EnemyClubMember" }
+		.SelectMany(info => new[] { War + "/" + info + ": ClubMatchVSMemberInfo", War + "/" + info + "/m_Emblem: EmblemBehaviour" }))
+	.Concat(new[] { "m_ClubMatchMain/m_ClubInfo", "m_ClubMatchMain/m_MyClubNotice" }.SelectMany(info => ClubInfoLines("m_ClubMatchContentsObj/" + info)))
+	.Concat(new[] { "m_ClubMatchMain/m_ClubGateEffect", "m_ClubMatchMemberSelect/m_ClubGate", "m_ClubMatchVSInfo/m_ClubGateEffect" }.SelectMany(gate => ClubGate(War + "/" + gate))).ToArray();
+
+	// A club gate's effect (ClubGateEffect): its door, disk, back and the three waves of sparks.
+	static string[] ClubGate(string path)
+	{
+		return new[] { path + ": ClubGateEffect", path + "/Sparks/Spark#30: SparkEffect", path + "/m_Door: TweenScale", path + "/m_Door/EfViolet",
+			path + "/m_Disk: Tween360Rotation", path + "/{m_DiskPattern,m_BackEff}: TweenAlpha", path + "/m_Back: TweenTransform", path + "/Points/Point#2: +m_BackPoints" };
+	}
+
 	// A layout line of a part under path (an inactive one keeps its '!' first).
 	static string Under(string path, string line)
 	{

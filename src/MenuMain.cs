@@ -110,7 +110,9 @@ public class MenuMain : MonoBehaviour
 	{
 		// Back from a PvP match: the BATTLE page, and the PvP screen again (arena or league, as left).
 		MatchManager match = Singleton<MatchManager>.Instance;
-		bool backFromPvp = match.IsDirectBattlePageByLeague();
+		// Back from a club war's match: the club screen's war tab.
+		bool backFromClub = match.IsDirectClubPageByPVPClub();
+		bool backFromPvp = !backFromClub && match.IsDirectBattlePageByLeague();
 		// Back from a story, special or colosseum match: the BATTLE page, and the list it was started from.
 		bool backFromList = match.IsDirectBattlePageByNormalMatch() || match.IsDirectBattlePageByColosseum();
 		if (backFromPvp || backFromList)
@@ -125,6 +127,8 @@ public class MenuMain : MonoBehaviour
 			gameContents.GetComponent<MenuContents>().setClose();
 			Singleton<PVPManager>.Instance.SendPVPInfoMsg(gameList.transform.Find(eCONTENT.PVP.ToString()).GetComponent<GameList>());
 		}
+		if (backFromClub)
+			ShowClub(true, ClubMainPanel.eClubTabType.MATCH);
 		if (backFromList)
 		{
 			gameContents.GetComponent<MenuContents>().setClose();
