@@ -193,11 +193,13 @@ public class ShopJobTests
 			PlayerLoop.LoggedExceptions.Clear();
 			DBManager db = SingletonBehaviour<DBManager>.Instance;
 			int cards = user.Cards.Count;
-			// The first time, the scout tutorial's last steps come first (a tap on), then the account keeps it done.
+			// The first time, the scout tutorial's last steps come first (a tap on each while it runs), then the
+			// client reports it done and the account keeps it (the report's answer comes a few frames later).
 			TestPlayer.Type("MainTopUserInfo GPBtnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("Slot2") != null);
-			while ((user.Account.iTrigger & (int)eTUTORIAL_TRIGGER.SCOUT) == 0)
+			while (SingletonBehaviour<TutorialManager>.Instance.IsProgressTutorial(eTutorialType.TRIGGER))
 				TestPlayer.Type("TP_TouchScreen ScreenTouch");
+			TestPlayer.Until(() => (user.Account.iTrigger & (int)eTUTORIAL_TRIGGER.SCOUT) != 0);
 
 			// The list: three open slots of the shipped Transfers rows at their GP prices, the fourth locked at 40 crystals.
 			int[] list = (int[])user.MarketList.Clone();
