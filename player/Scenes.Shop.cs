@@ -47,6 +47,7 @@ public static partial class UnityPlayer
 	// evolution spot), its pager.
 	const string Collection = "SubScene_Collection/m_CollectionPanel";
 	const string ChainPopup = "MsgBoxManager/CardInfoPopup/m_CharChainPopup";
+	const string Recall = "SubScene_Recall/m_MsgBoxRecall";
 	static readonly string[] CollectionRow = {
 		": CollectionListItem", "Characters/Char#14: CollectionListCharacter +m_Characters", "Characters/Char#14/Legend: UILocalizeSprite",
 		"Characters/Char#14/m_CharImgParentObj/^m_CharImg", "Characters/Char#14/Evolution/{^m_EvolutionSpot,^m_EvolutionLabel}",
@@ -104,6 +105,7 @@ public static partial class UnityPlayer
 		"MenuMain/MainTopUserInfo: PlayerAssetUpdater m_GoldLabel= m_CashLabel= m_GpLabel= m_STLabel= m_BPLabel= m_DimensionStoneLabel= m_BuffObjectList= m_UpdateGlobe= m_UpdateClubGlobe=",
 		"MenuMain/MainTopUserInfo/LabelGold: @m_GoldLabel", "MenuMain/MainTopUserInfo/LabelCash: @m_CashLabel", "MenuMain/MainTopUserInfo/LabelGP: @m_GpLabel",
 		"MenuMain/MainTopUserInfo/LabelST: @m_STLabel", "MenuMain/MainTopUserInfo/LabelBP: @m_BPLabel", "MenuMain/MainTopUserInfo/LabelDimensionStone: @m_DimensionStoneLabel",
+		"MenuMain/MainTopUserInfo/RecallButton: UISprite UIButton tweenTarget=@MainTopUserInfo/RecallButton", "MenuMain/MainTopUserInfo/RecallButton/Label: UILabel",
 		"MenuMain/m_ShopSubMenu/m_CategoryListObj: TweenScale +m_ContentTwList", "MenuMain/m_ShopSubMenu/m_GoldListItemPrefab: GoldListItem",
 		"MenuMain/m_ShopSubMenu/m_CashListItemPrefab: CashListItem", "MenuMain/m_ShopSubMenu/m_CashListItemPrefab/m_BonusFlashEff: FlashColorEffect m_ColorList=white,gray", "MenuMain/m_ShopSubMenu/m_MatchShopListItemPrefab: MatchShopListItem",
 		"SubScene_Gacha/m_GachaScenePanel: GachaScenePanel PlayerAssetUpdater m_BuffObjectList= m_UpdateGlobe= m_UpdateClubGlobe=", "SubScene_Gacha/m_GachaScenePanel/m_FriendTab: GachaSceneTab m_TabType=FRIEND m_SliderTime= m_SliderTimeLabel= m_BannerScorll=",
@@ -137,6 +139,21 @@ public static partial class UnityPlayer
 		ChainPopup + ": CharChainPopupBehaviour", ChainPopup + "/m_TopLabel: TweenAlpha", ChainPopup + "/m_TopEffectIcon: TweenScale",
 		ChainPopup + "/m_FriendsGrid/Friend#5: +m_FriendsObj",
 		ChainPopup + "/m_StartBtnPanel: BoxCollider", "!" + ChainPopup + "/m_CharChainConfirmPopup: CharChainConfirmPopup",
+		// Recall: the start (the week's recalled characters, the one picked with its forms), the box for a
+		// recall refused, the preview (its forms before and after, a card count each) and its result; the
+		// rewards' select box, the buy box, the cards' details.
+		Recall + "/m_RecallStartObj/{^m_RecallStartCharNameLabel,^m_RecallStartRemainTimeProgressBar,^m_RecallStartRemainTimeLabel,^m_RecallStartCharImgsPanel,^m_RecallStartRecallableListCharImgsGrid}",
+		Recall + "/m_RecallStartObj/{^m_RecallStartSelectCheckTr,^m_RecallStartRecallableNotice,^m_RecallStartRecalledNotice,^m_RecallStartSelectBtnLabel,^m_RecallStartPrevBtn,^m_RecallStartNextBtn}",
+		Recall + "/m_RecallStartObj/m_RecallStartCharImgsPanel/^m_RecallStartCharImgsGrid", Recall + "/m_RecallStartObj/m_RecallStartCharImgsPanel/m_RecallStartCharImgsGrid/{0,1,2,3}/Img: UISprite +m_RecallStartCharImgs",
+		Recall + "/m_RecallStartObj/m_RecallStartRecallableListCharImgsGrid/{0,1,2,3,4}: UIButtonMessage functionName=OnClickRecallableChar",
+		Recall + "/m_RecallStartObj/m_RecallStartRecallableListCharImgsGrid/{0,1,2,3,4}/Img: UISprite +m_RecallStartRecallableListCharImgs",
+		Recall + "/m_NoticeObj/^m_NoticeLabel", Recall + "/m_MsgBoxBuyObj/^m_MsgBoxBuyCharImg", Recall + "/m_RecallPreviewObj/{^m_RecallPreviewPartObj,^m_RecallResultPartObj}",
+		Recall + "/m_RecallPreviewObj/m_RecallPreviewPartObj/{^m_RecallPreviewNoticeLabel,^m_RecallPreviewBeforeNameLabel,^m_RecallPreviewBeforeCharSlotGrid,^m_RecallPreviewAfterNameLabel,^m_RecallPreviewAfterCharSlotGrid,^m_RecallPreviewChangeBtn}",
+		Recall + "/m_RecallPreviewObj/m_RecallPreviewPartObj/m_RecallPreviewBeforeCharSlotGrid/Before#4: RecallCharSlot +m_RecallPreviewBeforeCharSlots",
+		Recall + "/m_RecallPreviewObj/m_RecallPreviewPartObj/m_RecallPreviewAfterCharSlotGrid/After#4: RecallCharSlot +m_RecallPreviewAfterCharSlots",
+		Recall + "/m_RecallPreviewObj/m_RecallResultPartObj/^m_RecallResultNoticeLabel",
+		Recall + "/m_MsgBoxSelectItem: MsgBoxSelectItem", Recall + "/m_MsgBoxSelectItem/m_ItemPrefab: VipStoreSelectItem", Recall + "/m_MsgBoxDetailInfo/m_RecallCharContentPrefab: RecallCharContent",
+		"!" + Recall + "/{m_MsgBoxBuyObj,m_MsgBoxDetailInfo,m_MsgBoxRecallNoticeObj,m_MsgBoxSelectItem}",
 	}.Concat(new[] { "/m_MainCharObj", "/m_FriendsGrid/Friend#5" }.SelectMany(slot => new[] { "/{Eff,NotGetLabel}", "/CharImg: UISprite", "/Cover: TweenAlpha" }.Select(part => ChainPopup + slot + part)))
 	.Concat(SkinList("SubScene_SkinStore/m_SkinStore/m_MsgBoxSkinList")).Concat(SkinList("MsgBoxManager/CardInfoPopup/m_PerfabMsgBoxSkinList"))
 	.Concat(CollectionRow.Select(line => Collection + "/m_CollectionListItemPrefab" + (line[0] == ':' ? line : "/" + line)))

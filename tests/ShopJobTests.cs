@@ -482,4 +482,52 @@ public class ShopJobTests
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
+
+	[Fact]
+	public void RecallSwapsACharactersCardsForAPickedOneOfItsRankAndRefusesOneInTheTeam()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Recall = "1003,1011" }))
+		{
+			Servers.User user = Account(servers);
+			PlayerLoop.LoggedExceptions.Clear();
+			DBManager db = SingletonBehaviour<DBManager>.Instance;
+			System.Func<int, string> name = id => db.GetText(db.GetCharacter(id).Ch_Name_ID_Symbol);
+			List<long> handles = user.Cards.Where(c => c.iId == 1011).Select(c => c.iHandle).ToList();
+			int cards = user.Cards.Count;
+
+			// The week's two recalls; the first's character is in the team: the recall box's own notice.
+			Tap("MainTopUserInfo RecallBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("m_RecallStartObj") != null);
+			Assert.Equal(name(1003), Label("m_RecallStartCharNameLabel"));
+			Tap("m_MsgBoxRecall OnClickSelectBtn");
+			Assert.Equal(db.GetText("ui_ch_recall_error_info") + "\n" + db.GetText("ui_ch_recall_error_list1"), Label("m_NoticeLabel"));
+			Tap("m_MsgBoxRecall OnClickNoticeCloseBtn");
+
+			// The second: its cards (none in a team) swapped for a character of its rarity and type picked.
+			Tap("m_MsgBoxRecall OnClickNextBtn");
+			Assert.Equal(name(1011), Label("m_RecallStartCharNameLabel"));
+			Tap("m_MsgBoxRecall OnClickSelectBtn");
+			Assert.Equal("*" + handles.Count, Label("m_CntLabel"));
+			Tap("m_MsgBoxRecall OnClickSelectRewardBtn");
+			Assert.Equal(name(1002), Label("m_NameLabel"));
+			Tap("m_ItemPrefab(Clone) OnClick");
+			Assert.Equal(name(1002), Label("m_RecallPreviewAfterNameLabel"));
+			Tap("m_MsgBoxRecall OnClickChangeBtn");
+			Tap("m_MsgBoxRecall OnClickMsgBoxBuyYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_RecallResultPartObj") != null);
+			Assert.All(handles, h => Assert.Equal(1002, user.Cards.Single(c => c.iHandle == h).iId));
+			Assert.All(handles, h => Assert.Equal(1002, Singleton<Inventory>.Instance.GetCard(h).ID));
+			Assert.Equal(cards, user.Cards.Count);
+			Tap("m_MsgBoxRecall OnClickResultConfirmBtn");
+
+			// Recalled: the account holds none of that character any more.
+			TestPlayer.Until(() => UnityPlayer.Find("SubScene_Recall") == null);
+			Tap("MainTopUserInfo RecallBtnClick");
+			Tap("m_MsgBoxRecall OnClickNextBtn");
+			Assert.NotNull(UnityPlayer.Find("m_RecallStartRecalledNotice"));
+			Tap("m_MsgBoxRecall OnClickSelectBtn");
+			Assert.Equal(db.GetText("ui_ch_recall_error_none"), Label("m_NoticeLabel"));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
 }

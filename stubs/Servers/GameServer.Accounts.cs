@@ -134,6 +134,7 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_ALL_NORMAL_MATCH, new SC_AllNormalMatch { match_count = user.Matches.Count }, user.Matches.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_UPDATE_MANAGER, CardsManagers(user));
 			ShopSendCashList(link);
+			SendRecallInfo(link);
 			SendChainMissions(link);
 			SendCharacterChains(link);
 			SendServerDate(link);

@@ -4,6 +4,7 @@
 // Usage: Servers [--game-port 16230] [--chat-port 9700] [--http-port 80] [--data data/patch]
 //                [--nickname NAME ("" = a new account, asked for one)] [--country JP] [--crystals 100] [--gp 0]
 //                [--level 1] [--tutorial done|1|STEP] [--notice TEXT] [--dimension-stones 0]
+//                [--recall CHARACTER,... (this week's recalled characters)]
 using System;
 using System.Threading;
 
@@ -33,6 +34,8 @@ namespace Servers
 		public int DimensionStones = 0;
 		/// <summary>The servers' notices for the main page ("\." between two of them; "" none).</summary>
 		public string Notice = "";
+		/// <summary>The characters recalled this week (Characters ids, "," between two; "" none).</summary>
+		public string Recall = "";
 
 		public static Settings Parse(string[] args)
 		{
@@ -54,6 +57,7 @@ namespace Servers
 				case "--card-level": s.CardLevel = int.Parse(args[i + 1]); break;
 				case "--tutorial": s.TutorialStep = args[i + 1] == "done" ? TutorialManager.c_nCompleteStep : int.Parse(args[i + 1]); break;
 				case "--notice": s.Notice = args[i + 1]; break;
+				case "--recall": s.Recall = args[i + 1]; break;
 				default: throw new ArgumentException("unknown option " + args[i]);
 				}
 			}
