@@ -77,7 +77,8 @@ public static partial class UnityPlayer
 		Store + "/m_VipStoreItmesPrefab: VipStoreItems", Store + "/m_VipStoreItmesPrefab/1: UIButtonMessage functionName=OnClickItem", Store + "/m_VipStoreItmesPrefab/1/{Name,Cost}: UILabel",
 		Store + "/m_MsgBoxSelectItem: MsgBoxSelectItem", Store + "/m_MsgBoxSelectItem/m_ItemPrefab: VipStoreSelectItem",
 		Store + "/m_MsgBoxVipStoreBuy: MsgBoxYN_VipStoreBuy m_MsgBoxSelectItem=@m_MsgBoxMainStore/m_MsgBoxSelectItem", Store + "/m_MsgBoxVipStoreNotice: MsgBoxVipStoreNotice",
-		"!" + Store + "/{m_MsgBoxSelectItem,m_MsgBoxVipStoreBuy,m_MsgBoxVipStoreNotice,m_ShowEffect}",
+		Store + "/m_MsgBoxVipStoreBuy/m_Item: VipStoreSelectItem",
+		"!" + Store + "/{m_MsgBoxSelectItem,m_MsgBoxVipStoreBuy,m_MsgBoxVipStoreNotice}",
 		// The bonus package's and the 30-day pass's boxes: their items (the crystals rows the package names),
 		// each bought with money.
 		// The skin store: the characters with skins (a select box), each one's skins.
@@ -85,7 +86,7 @@ public static partial class UnityPlayer
 		"!SubScene_SkinStore/m_SkinStore/{m_MsgBoxSkinList,m_MsgBoxSkinPackage,m_ShowEffect}", "!MsgBoxManager/CardInfoPopup/m_PerfabMsgBoxSkinList",
 		"MsgBoxManager/CardInfoPopup/m_ClubWarSuitBtnObj: BoxCollider",
 		"SubScene_BonusPackage/m_MsgBoxBonusPackage/Item#2: PackageItem +m_PackageItemList", "SubScene_30DaysPackage/m_MsgBox30DaysPackage/m_Item: PackageItem",
-	}).ToArray();
+	}).Concat(ShowEffectParts.Select(line => Store + "/m_ShowEffect/" + line)).ToArray();
 
 	// A skin list box (the skin store's, or the card info popup's): three basic and seven special skins, each
 	// with its card, its texts, its buy and wear buttons; its buy box and its notice.

@@ -384,9 +384,9 @@ public class ShopJobTests
 	}
 
 	[Fact]
-	public void VipStorePicksAGoodButWantsDimensionStonesAndPackageAndGiftBoxBuysEndUnpaid()
+	public void VipStoreSellsAPickedGoodForDimensionStonesThenWantsMoreAndPackageAndGiftBoxBuysEndUnpaid()
 	{
-		using (LoopbackServers servers = TestPlayer.StartToMain())
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", DimensionStones = 10 }))
 		{
 			Servers.User user = Account(servers);
 			PlayerLoop.LoggedExceptions.Clear();
@@ -395,13 +395,25 @@ public class ShopJobTests
 			int cards = user.Cards.Count;
 
 			// The VIP store's select row: its goods (the shipped Selects rows of its category) to pick from; the
-			// pick wants the row's dimension stones, which a new account hasn't: the game's own box.
+			// second picked and bought for the row's dimension stones: the card revealed, now the account's.
 			Tap("MainTopUserInfo DimensionStoneBtnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("VipStoreItems") != null);
 			Tap("1 OnClick");
 			List<Select> goods = db.GetSelectItems(1);
 			Assert.Equal(goods.Select(g => db.GetText(db.GetCharacter(g.Sl_goods_id).Ch_Name_ID_Symbol)), Enumerable.Range(1, goods.Count).Select(i => Label("m_NameLabel#" + i)));
 			Tap("m_ItemPrefab(Clone)#2 OnClick");
+			Tap("m_MsgBoxVipStoreBuy OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_ShowEffect")?.GetComponent<UIButtonMessage>().functionName == "OnClickEnd" && user.Cards.Count == cards + 1);
+			int left = 10 - db.GetVipStore(1).Vip_cost;
+			Assert.Equal(goods[1].Sl_goods_id, user.Cards.Last().iId);
+			Assert.NotNull(Singleton<Inventory>.Instance.GetCard(user.Cards.Last().iHandle));
+			Assert.Equal(left, user.Account.iGachaSavedPoint);
+			Assert.Equal(left.ToString(), Label("LabelDimensionStone"));
+			Tap("m_ShowEffect OnClickEnd");
+
+			// Another pick with too few stones left: the game's own box, nothing sent.
+			Tap("1 OnClick");
+			Tap("m_ItemPrefab(Clone)#1 OnClick");
 			Assert.Equal("|ui_cashshop_vipsotre_error_info", Box("m_MsgBoxVipStoreNotice"));
 			Tap("m_MsgBoxVipStoreNotice OnClickYesBtn");
 
@@ -429,7 +441,7 @@ public class ShopJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 2 && !user.Purchases.Values.Last());
 			Assert.Equal(0, user.GiftBoxes);
 			Assert.Equal(crystals, user.Account.iStone);
-			Assert.Equal(cards, user.Cards.Count);
+			Assert.Equal(cards + 1, user.Cards.Count);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
