@@ -97,6 +97,46 @@ public class SocialJobTests
 		}
 	}
 
+	// The helpers offered for a story match: the friends, then the other accounts (the recommended list), each
+	// slot with the friend points it gives; the friend picked gives them at the match's start.
+	[Fact]
+	public void StoryMatchHelpersFriendsThenRecommendedAndTheFriendPointsTheyGive()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		using (TestClient friend = new TestClient("second-guest"))
+		using (TestClient other = new TestClient("third-guest"))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			friend.Send(new CS_FriendRequest { target_account_sid = PlayerHandle });
+			friend.Receive<SC_FriendRequest>();
+			TestPlayer.Type("MenuMain FriendBtnClick");
+			TestPlayer.Type("m_JAFriendReqRadioBtn OnClick");
+			TestPlayer.Type("MenuFriendListItem OnClickAcceptBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_NoFriendObject") != null);
+			TestPlayer.Type("MenuMain onGotoBack");
+
+			TestPlayer.Type("0 OnPress true");
+			TestPlayer.Type("0 OnDrag 300,0");
+			TestPlayer.Type("0 OnPress false");
+			TestPlayer.Type("ContentButton_0 OnClick");
+			TestPlayer.Type("ChapterItem(Clone) OnClick");
+			TestPlayer.Type("MatchListItem0 OnClick");
+			TestPlayer.Type("BattleGoBtnObject OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("MenuFriendListItem#2") != null);
+			Assert.Equal(new[] { "Tester2", "Tester3" }, new[] { 1, 2 }.Select(n => Label("m_PlayerNameLabel#" + n)));
+			Assert.Equal(new[] { "global_icon_friend", "global_icon_adventurer" },
+				new[] { 1, 2 }.Select(n => UnityPlayer.Find("Partner#" + n).GetComponent<PartnerInfoBehaviour>().m_Icon.spriteName));
+
+			long points = SingletonBehaviour<PlayerAssetManager>.Instance.FP;
+			TestPlayer.Type("Friend0 OnClick");
+			TestPlayer.Type("SprStart OnClick");
+			TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.FP != points);
+			Assert.Equal(points + 10, SingletonBehaviour<PlayerAssetManager>.Instance.FP);
+			Assert.Equal(points + 10, servers.World.Users[0].Account.iBuddyPoint);
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
 	[Fact]
 	public void MailWriteListOpenReceiveAndDelete()
 	{

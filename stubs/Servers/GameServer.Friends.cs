@@ -1,7 +1,8 @@
 // The servers' stand-in's friends (see GameServer.cs): the friend list and the recommended players, the
 // search by nickname, requests and their answers, deleting a friend, and the invite count (the accounts
 // that named this one as their recommender when they chose a nickname). Friends are other accounts that
-// logged in; a request waits on the asked account until it accepts or refuses.
+// logged in; a request waits on the asked account until it accepts or refuses. A helper picked for a match
+// gives friend points.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -155,6 +156,20 @@ namespace Servers
 			if (ok)
 				friend.Friends.Remove(user);
 			Send(link, MSG_COMMAND.SC_FRIEND_DELETE, new SC_FriendDelete { result = (byte)(ok ? 0 : 1) });
+		}
+
+		/// <summary>A match started with a helper (CS_MatchStart's friend_sid): the friend points the helper list
+		/// shows on its slot (PartnerInfoBehaviour: 10 for a friend, 5 for another player; no table names them)
+		/// go to the account, which hears its new total and counts them to its missions.</summary>
+		void HelperPoints(Link link, int helperSid)
+		{
+			User user = link.User, helper = m_World.Find(helperSid);
+			if (helper == null || helper == user)
+				return;
+			int points = user.Friends.Contains(helper) ? 10 : 5;
+			user.Account.iBuddyPoint += points;
+			Send(link, MSG_COMMAND.SC_UPDATE_BUDDY_POINT, new SC_UpdateBuddyPoint { buddy_point = user.Account.iBuddyPoint });
+			CountMission(link, eMissionType.GETFP, eCMISSION_TYPE.GETFP, points);
 		}
 
 		[Answers(MSG_COMMAND.CS_RECOMMEND_COUNT)]

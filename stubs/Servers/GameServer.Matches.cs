@@ -193,6 +193,7 @@ namespace Servers
 			user.PlayingMatch = match.match_id;
 			user.GoalRewards = PickGoalRewards(match);
 			SendStaminaSpirit(link);
+			HelperPoints(link, req.friend_sid);
 			Send(link, MSG_COMMAND.SC_MATCH_START, new SC_MatchStart
 			{
 				reward_type = new byte[5], reward_card_id = user.GoalRewards, reward_plus = new byte[5], isnewcard = NewCardFlags(user, user.GoalRewards),
