@@ -129,6 +129,8 @@ public class SocialJobTests
 
 			long points = SingletonBehaviour<PlayerAssetManager>.Instance.FP;
 			TestPlayer.Type("Friend0 OnClick");
+			// (The start is taken once the preview has come in.)
+			TestPlayer.Until(() => UnityPlayer.Find("m_TeamFormationView") != null && UnityPlayer.Find("m_TeamFormationView").GetComponent<MainBattleTeamFormationView>().IsOpen);
 			TestPlayer.Type("SprStart OnClick");
 			TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.FP != points);
 			Assert.Equal(points + 10, SingletonBehaviour<PlayerAssetManager>.Instance.FP);
