@@ -170,6 +170,7 @@ namespace Servers
 				user.Account.iMaxFriend = (ushort)rank.Pl_Max_Friend;
 				Send(link, MSG_COMMAND.SC_USER_LEVEL_UP, new SC_UserLevelUp { new_level = level });
 				SendStaminaSpirit(link);
+				Send(link, MSG_COMMAND.SC_UPDATE_FRIEND_COUNT, new SC_UpdateFriendCount { fri = rank.Pl_Max_Friend });
 			}
 			Send(link, MSG_COMMAND.SC_UPDATE_USER_EXP, new SC_UpdateUserExp { current_exp = (int)have, current_level = level, max_exp = rank.Pl_Req_Exp, earned_exp = exp });
 		}
