@@ -74,6 +74,8 @@ public static class MainBattleTeamFormationViewExt
 		}
 		SubScene_TeamPreview.OpenFunc = delegate(MainBattleTeamFormationView v)
 		{
+			// Loaded only to start the game, never set: it stays hidden (its team checkbox would show no team).
+			v.gameObject.SetActive(false);
 			v.OnGameStart();
 		};
 		SubSceneManager.Instance.LoadSubScene(eSUBSCENE.TEAM_PREVIEW, MenuMain.instance.MainSceneRootTrans, null, null);

@@ -214,7 +214,7 @@ public class MissionsJobTests
 	}
 
 	[Fact]
-	public void BeginnerTutorialFromTheCharacterChoice()
+	public void BeginnerTutorialFromTheCharacterChoiceToItsEventMatch()
 	{
 		using (Servers.LoopbackServers servers = TestPlayer.StartToMain(new Servers.Settings { DataDir = TestPlayer.Data, NickName = "Tester", TutorialStep = 1 }))
 		{
@@ -235,7 +235,14 @@ public class MissionsJobTests
 			while (Shown("StoryEventCaption(Clone)"))
 				TestPlayer.Type("StoryEventCaption(Clone) CaptionClick");
 			TestPlayer.Until(() => account.Account.iTutorial == (int)eTutorialStep.STEP_EVENTMATCH1);
-			Assert.True(SingletonBehaviour<TutorialManager>.Instance.IsNormalState(eTutorialStep.STEP_EVENTMATCH1));
+
+			// The event match (the account holds it while the tutorial runs): the Battle scene, its steps
+			// tapped through from the kick-off to the first command's.
+			TutorialManager tutorial = SingletonBehaviour<TutorialManager>.Instance;
+			TestPlayer.Until(() => BattleSceneManager.Instance != null && tutorial.IsNormalState(eTutorialStep.STEP_EVENTMATCH1_1), 30f);
+			Assert.Equal(TutorialManager.st_nEventMatchId, account.PlayingMatch);
+			while (tutorial.m_NormalCurrentStep < (int)eTutorialStep.STEP_EVENTMATCH4)
+				TestPlayer.Type("TP_TouchScreen ScreenTouch");
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}

@@ -50,7 +50,7 @@ namespace Servers
 	{
 		// A new account: characters 1001-1010 of the shipped tables, a full team in formation order (FW, MF,
 		// DF, GK), and 1011; rank 1 of the shipped Ranks table (or the level setting's row); the tutorial at
-		// the tutorial setting's step (done: TutorialManager.c_nCompleteStep); the first normal chapter's first match open, the next two
+		// the tutorial setting's step (done: TutorialManager.c_nCompleteStep; before it, the tutorial's event match open); the first normal chapter's first match open, the next two
 		// locked. The first account takes the nickname setting, the others that name with their handle (""
 		// leaves it to the game to ask).
 		User NewUser(string id)
@@ -85,6 +85,8 @@ namespace Servers
 			user.Matches.Add(Match(10101, eMATCHSTATUS.POSSIBLE));
 			user.Matches.Add(Match(10102, eMATCHSTATUS.IMPOSSIBLE));
 			user.Matches.Add(Match(10103, eMATCHSTATUS.IMPOSSIBLE));
+			if (m_Settings.TutorialStep != TutorialManager.c_nCompleteStep)
+				user.Matches.Add(Match(TutorialManager.st_nEventMatchId, eMATCHSTATUS.POSSIBLE));
 			m_World.Users.Add(user);
 			return user;
 		}
