@@ -193,11 +193,13 @@ public class ShopJobTests
 			PlayerLoop.LoggedExceptions.Clear();
 			DBManager db = SingletonBehaviour<DBManager>.Instance;
 			int cards = user.Cards.Count;
-			// The first time, the scout tutorial's last steps come first (a tap on), then the account keeps it done.
+			// The first time, the scout tutorial's last steps come first (a tap on each while it runs), then the
+			// client reports it done and the account keeps it (the report's answer comes a few frames later).
 			TestPlayer.Type("MainTopUserInfo GPBtnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("Slot2") != null);
-			while ((user.Account.iTrigger & (int)eTUTORIAL_TRIGGER.SCOUT) == 0)
+			while (SingletonBehaviour<TutorialManager>.Instance.IsProgressTutorial(eTutorialType.TRIGGER))
 				TestPlayer.Type("TP_TouchScreen ScreenTouch");
+			TestPlayer.Until(() => (user.Account.iTrigger & (int)eTUTORIAL_TRIGGER.SCOUT) != 0);
 
 			// The list: three open slots of the shipped Transfers rows at their GP prices, the fourth locked at 40 crystals.
 			int[] list = (int[])user.MarketList.Clone();
@@ -382,9 +384,9 @@ public class ShopJobTests
 	}
 
 	[Fact]
-	public void VipStorePicksAGoodButWantsDimensionStonesAndPackageAndGiftBoxBuysEndUnpaid()
+	public void VipStoreSellsAPickedGoodForDimensionStonesThenWantsMoreAndPackageAndGiftBoxBuysEndUnpaid()
 	{
-		using (LoopbackServers servers = TestPlayer.StartToMain())
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", DimensionStones = 10 }))
 		{
 			Servers.User user = Account(servers);
 			PlayerLoop.LoggedExceptions.Clear();
@@ -393,13 +395,25 @@ public class ShopJobTests
 			int cards = user.Cards.Count;
 
 			// The VIP store's select row: its goods (the shipped Selects rows of its category) to pick from; the
-			// pick wants the row's dimension stones, which a new account hasn't: the game's own box.
+			// second picked and bought for the row's dimension stones: the card revealed, now the account's.
 			Tap("MainTopUserInfo DimensionStoneBtnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("VipStoreItems") != null);
 			Tap("1 OnClick");
 			List<Select> goods = db.GetSelectItems(1);
 			Assert.Equal(goods.Select(g => db.GetText(db.GetCharacter(g.Sl_goods_id).Ch_Name_ID_Symbol)), Enumerable.Range(1, goods.Count).Select(i => Label("m_NameLabel#" + i)));
 			Tap("m_ItemPrefab(Clone)#2 OnClick");
+			Tap("m_MsgBoxVipStoreBuy OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_ShowEffect")?.GetComponent<UIButtonMessage>().functionName == "OnClickEnd" && user.Cards.Count == cards + 1);
+			int left = 10 - db.GetVipStore(1).Vip_cost;
+			Assert.Equal(goods[1].Sl_goods_id, user.Cards.Last().iId);
+			Assert.NotNull(Singleton<Inventory>.Instance.GetCard(user.Cards.Last().iHandle));
+			Assert.Equal(left, user.Account.iGachaSavedPoint);
+			Assert.Equal(left.ToString(), Label("LabelDimensionStone"));
+			Tap("m_ShowEffect OnClickEnd");
+
+			// Another pick with too few stones left: the game's own box, nothing sent.
+			Tap("1 OnClick");
+			Tap("m_ItemPrefab(Clone)#1 OnClick");
 			Assert.Equal("|ui_cashshop_vipsotre_error_info", Box("m_MsgBoxVipStoreNotice"));
 			Tap("m_MsgBoxVipStoreNotice OnClickYesBtn");
 
@@ -427,7 +441,7 @@ public class ShopJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 2 && !user.Purchases.Values.Last());
 			Assert.Equal(0, user.GiftBoxes);
 			Assert.Equal(crystals, user.Account.iStone);
-			Assert.Equal(cards, user.Cards.Count);
+			Assert.Equal(cards + 1, user.Cards.Count);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
@@ -477,6 +491,54 @@ public class ShopJobTests
 			Tap("Skin4 OnClickSelect");
 			TestPlayer.Until(() => Singleton<CharSkinManager>.Instance.GetInfo(ch.Ch_Number)?.special_skin == 2);
 			Assert.Equal(2, user.Skins[ch.Ch_Number].special_skin);
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void RecallSwapsACharactersCardsForAPickedOneOfItsRankAndRefusesOneInTheTeam()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Recall = "1003,1011" }))
+		{
+			Servers.User user = Account(servers);
+			PlayerLoop.LoggedExceptions.Clear();
+			DBManager db = SingletonBehaviour<DBManager>.Instance;
+			System.Func<int, string> name = id => db.GetText(db.GetCharacter(id).Ch_Name_ID_Symbol);
+			List<long> handles = user.Cards.Where(c => c.iId == 1011).Select(c => c.iHandle).ToList();
+			int cards = user.Cards.Count;
+
+			// The week's two recalls; the first's character is in the team: the recall box's own notice.
+			Tap("MainTopUserInfo RecallBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("m_RecallStartObj") != null);
+			Assert.Equal(name(1003), Label("m_RecallStartCharNameLabel"));
+			Tap("m_MsgBoxRecall OnClickSelectBtn");
+			Assert.Equal(db.GetText("ui_ch_recall_error_info") + "\n" + db.GetText("ui_ch_recall_error_list1"), Label("m_NoticeLabel"));
+			Tap("m_MsgBoxRecall OnClickNoticeCloseBtn");
+
+			// The second: its cards (none in a team) swapped for a character of its rarity and type picked.
+			Tap("m_MsgBoxRecall OnClickNextBtn");
+			Assert.Equal(name(1011), Label("m_RecallStartCharNameLabel"));
+			Tap("m_MsgBoxRecall OnClickSelectBtn");
+			Assert.Equal("*" + handles.Count, Label("m_CntLabel"));
+			Tap("m_MsgBoxRecall OnClickSelectRewardBtn");
+			Assert.Equal(name(1002), Label("m_NameLabel"));
+			Tap("m_ItemPrefab(Clone) OnClick");
+			Assert.Equal(name(1002), Label("m_RecallPreviewAfterNameLabel"));
+			Tap("m_MsgBoxRecall OnClickChangeBtn");
+			Tap("m_MsgBoxRecall OnClickMsgBoxBuyYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_RecallResultPartObj") != null);
+			Assert.All(handles, h => Assert.Equal(1002, user.Cards.Single(c => c.iHandle == h).iId));
+			Assert.All(handles, h => Assert.Equal(1002, Singleton<Inventory>.Instance.GetCard(h).ID));
+			Assert.Equal(cards, user.Cards.Count);
+			Tap("m_MsgBoxRecall OnClickResultConfirmBtn");
+
+			// Recalled: the account holds none of that character any more.
+			TestPlayer.Until(() => UnityPlayer.Find("SubScene_Recall") == null);
+			Tap("MainTopUserInfo RecallBtnClick");
+			Tap("m_MsgBoxRecall OnClickNextBtn");
+			Assert.NotNull(UnityPlayer.Find("m_RecallStartRecalledNotice"));
+			Tap("m_MsgBoxRecall OnClickSelectBtn");
+			Assert.Equal(db.GetText("ui_ch_recall_error_none"), Label("m_NoticeLabel"));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
