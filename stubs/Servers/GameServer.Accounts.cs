@@ -50,7 +50,7 @@ namespace Servers
 	{
 		// A new account: characters 1001-1010 of the shipped tables, a full team in formation order (FW, MF,
 		// DF, GK), and 1011; rank 1 of the shipped Ranks table (or the level setting's row); the tutorial at
-		// the tutorial setting's step (done: TutorialManager.c_nCompleteStep); the first normal chapter's first match open, the next two
+		// the tutorial setting's step (done: TutorialManager.c_nCompleteStep; before it, the tutorial's event match open); the first normal chapter's first match open, the next two
 		// locked. The first account takes the nickname setting, the others that name with their handle (""
 		// leaves it to the game to ask).
 		User NewUser(string id)
@@ -85,6 +85,8 @@ namespace Servers
 			user.Matches.Add(Match(10101, eMATCHSTATUS.POSSIBLE));
 			user.Matches.Add(Match(10102, eMATCHSTATUS.IMPOSSIBLE));
 			user.Matches.Add(Match(10103, eMATCHSTATUS.IMPOSSIBLE));
+			if (m_Settings.TutorialStep != TutorialManager.c_nCompleteStep)
+				user.Matches.Add(Match(TutorialManager.st_nEventMatchId, eMATCHSTATUS.POSSIBLE));
 			m_World.Users.Add(user);
 			return user;
 		}
@@ -134,6 +136,7 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_ALL_NORMAL_MATCH, new SC_AllNormalMatch { match_count = user.Matches.Count }, user.Matches.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_UPDATE_MANAGER, CardsManagers(user));
 			ShopSendCashList(link);
+			SendRecallInfo(link);
 			SendChainMissions(link);
 			SendCharacterChains(link);
 			SendServerDate(link);
@@ -162,7 +165,7 @@ namespace Servers
 		}
 
 		// Asked before a list that depends on the date (the story list, the shop's sale dates): the reply names
-		// the list asked for (no sale dates).
+		// the list asked for (no sale dates; the renames' cooldowns for the store's function page).
 		[Answers(MSG_COMMAND.CS_SERVERDATE)]
 		void ServerDate(Link link, CS_ServerDate req)
 		{
@@ -172,12 +175,13 @@ namespace Servers
 		void SendServerDate(Link link, int listNum = 0)
 		{
 			DateTime now = DateTime.Now;
+			BasicEventDate[] dates = listNum == (int)eSCHEDULE.CHANGE_NAME_COOLTIME ? NameCooldowns(link.User) : new BasicEventDate[0];
 			Send(link, MSG_COMMAND.SC_SERVERDATE, new SC_ServerDate
 			{
 				list_num = listNum,
 				year = (short)now.Year, month = (short)now.Month, day = (short)now.Day,
-				hour = (short)now.Hour, minute = (short)now.Minute, second = (short)now.Second
-			});
+				hour = (short)now.Hour, minute = (short)now.Minute, second = (short)now.Second, count = dates.Length
+			}, dates.Cast<object>().ToArray());
 		}
 
 		[Answers(MSG_COMMAND.CS_SET_NICKNAME)]
