@@ -220,8 +220,7 @@ namespace Servers
 			}
 			room.Status = 1;
 			user.Account.iStamina -= Raid().match_req_st;
-			Account a = user.Account;
-			Send(link, MSG_COMMAND.SC_UPDATE_STSP, new SC_UpdateSTSP { max_stamina = a.iMaxStamina, stamina = a.iStamina, max_spirit = a.iMaxSpirit, spirit = a.iSpirit });
+			SendStaminaSpirit(link);
 			Send(link, MSG_COMMAND.SC_ALLSTAR_MATCH_START, new SC_AllStarMatchStart { room_sid = room.Sid, match_id = room.MatchId, reward_card_id = new int[5], reward_card_lv = new int[5], isnewcard = new byte[5] });
 		}
 

@@ -637,7 +637,7 @@ namespace Servers
 			if (money)
 				CardsSendMoney(link);
 			if (stsp)
-				Send(link, MSG_COMMAND.SC_UPDATE_STSP, new SC_UpdateSTSP { max_stamina = a.iMaxStamina, stamina = a.iStamina, max_spirit = a.iMaxSpirit, spirit = a.iSpirit });
+				SendStaminaSpirit(link);
 			Send(link, MSG_COMMAND.SC_USE_SKILL, new SC_UseSkill { card_handle = card.iHandle, remain_cooltime = cool });
 		}
 	}

@@ -215,7 +215,7 @@ namespace Servers
 			if (stamina) a.iStamina = a.iMaxStamina; else a.iSpirit = a.iMaxSpirit;
 			link.User.Account = a;
 			ShopSendMoney(link);
-			Send(link, MSG_COMMAND.SC_UPDATE_STSP, new SC_UpdateSTSP { max_stamina = a.iMaxStamina, stamina = a.iStamina, max_spirit = a.iMaxSpirit, spirit = a.iSpirit });
+			SendStaminaSpirit(link);
 			return 0;
 		}
 
