@@ -65,7 +65,9 @@ public static partial class UnityPlayer
 	// The club screen: the list of clubs (with the club shown on the left) and one's own club, the
 	// build panel, the popups (closed) and the club creation's four steps. The club war's parts start closed.
 	static readonly string[] ClubSceneLayout = new[] {
-		Club + "{m_ClubMainInfo,m_ClubBuildPanel}: SimpleComeOutBehaviour TweenPosition +m_ComeOutObjList",
+		// The screen's frame comes out first (the first of the list: its close unloads the screen), then the
+		// club's info and buildings (closed on their own for the war tab).
+		Club + "Frame: SimpleComeOutBehaviour TweenPosition +m_ComeOutObjList", Club + "{m_ClubMainInfo,m_ClubBuildPanel}: SimpleComeOutBehaviour TweenPosition +m_ComeOutObjList",
 		Club + "{m_ClubListContentsObj,m_MyClubCntsObj}/{INCLUB,OUTCLUB}", Club + "m_ClubMatchRadioBtn: BoxCollider", Club + "m_ClubMatchRadioBtn/Label: UILabel",
 		Club + "{m_SprClubListBarGray,m_SprMyClubBarGray,m_SprClubMatch}: TweenAlpha", Club + "m_EmptyList/Notice: UIStaticLabel", Club + "m_JoiningCheck: UICheckbox startsChecked=false",
 		Club + "m_ClubListContentsObj/List/Club#5: ClubListItem ClubInfoBehaviour UIButtonMessage target=@m_ClubMainPanel +m_ClubListItems",

@@ -140,7 +140,25 @@ public static partial class UnityPlayer
 		"m_ClubMatchVSInfo/m_MyClubMember", "m_ClubMatchVSInfo/m_EnemyClubMember", "m_ClubWarVSResult/m_MyClubMember", "m_ClubWarVSResult/m_EnemyClubMember" }
 		.SelectMany(info => new[] { War + "/" + info + ": ClubMatchVSMemberInfo", War + "/" + info + "/m_Emblem: EmblemBehaviour" }))
 	.Concat(new[] { "m_ClubMatchMain/m_ClubInfo", "m_ClubMatchMain/m_MyClubNotice" }.SelectMany(info => ClubInfoLines("m_ClubMatchContentsObj/" + info)))
-	.Concat(new[] { "m_ClubMatchMain/m_ClubGateEffect", "m_ClubMatchMemberSelect/m_ClubGate", "m_ClubMatchVSInfo/m_ClubGateEffect" }.SelectMany(gate => ClubGate(War + "/" + gate))).ToArray();
+	.Concat(new[] { "m_ClubMatchMain/m_ClubGateEffect", "m_ClubMatchMemberSelect/m_ClubGate", "m_ClubMatchVSInfo/m_ClubGateEffect" }.SelectMany(gate => ClubGate(War + "/" + gate)))
+	// The club balls' refill box (a prefab, made under its parent); the members to pick (rows made from its prefab in the list, a checkbox each), the four places they
+	// fill in order (after the starter: 2nd to 5th), the free pick's time left; the search's cover
+	// (SideCover: its two frames slid in on their tweens).
+	.Concat(new[] {
+		War + "/m_ClubMatchMain/m_ClubballRefill/ClubballShopPopupPrefab: MsgBoxYNBehaviour", War + "/m_ClubMatchMain/m_ClubballRefill/^m_PopupParent",
+		War + "/m_ClubMatchMemberSelect/List: UIPanel UIDraggablePanel", War + "/m_ClubMatchMemberSelect/List/^m_Grid",
+		War + "/m_ClubMatchMemberSelect/m_ClubMatchMemberPrefab: ClubMatchMemberListItem UICheckbox startsChecked=false",
+		War + "/m_ClubMatchMemberSelect/m_SelectedMemberParent/Selected#4: ClubMatchMemberListItem m_Cooltime= UICheckbox startsChecked=false +m_Selected",
+		War + "/m_ClubMatchMemberSelect/CooltimeFree/^m_CooltimeFree",
+		// The war's places (its two sides' orders, five each), the bonus of the weaker side, the cool-time
+		// item's button (shown after a win), the deck's view and its top panel.
+		War + "/m_ClubMatchVSInfo/MyOrders/Order#5: ClubMatchOrderItem +m_MyMemberOrder", War + "/m_ClubMatchVSInfo/EnemyOrders/Order#5: ClubMatchOrderItem +m_EnemyMemberOrder",
+		War + "/m_ClubMatchVSInfo/MyRevision/^m_MyRevision", War + "/m_ClubMatchVSInfo/EnemyRevision/^m_EnemyRevision",
+		War + "/m_ClubMatchVSInfo/CoolTimeBtn: BoxCollider", War + "/m_ClubMatchVSInfo/CoolTimeBtn/^m_ActiveCool",
+		War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentTopInfo: SimpleComeOutBehaviour TweenPosition",
+		"SubScene_Club/SideCover: SideCover", "SubScene_Club/SideCover/{Top,Bot}: TweenPosition", "SubScene_Club/SideCover/Top/^topFrame", "SubScene_Club/SideCover/Bot/^botFrame",
+		"SubScene_Club/SideCover/Top/topFrame/FrameLogo", "SubScene_Club/SideCover/Bot/botFrame/FrameLogo",
+	}).ToArray();
 
 	// A club gate's effect (ClubGateEffect): its door, disk, back and the three waves of sparks.
 	static string[] ClubGate(string path)

@@ -3,6 +3,7 @@
 // logged in to the servers' stand-in (a second account, over TCP), each request answered from the
 // accounts it holds and each reply shown by the game's own handlers.
 using System;
+using System.IO;
 using System.Linq;
 using Servers;
 using UnityEngine;
@@ -60,9 +61,9 @@ public class PvpJobTests
 
 	// Another account, logged in over TCP, with its PvP team as its card management saves it: its eleven
 	// cards (the login's ten and the one outside the team).
-	static TestClient Rival()
+	static TestClient Rival(string guest = "rival-guest")
 	{
-		TestClient rival = new TestClient("rival-guest");
+		TestClient rival = new TestClient(guest);
 		rival.Send(new CS_UpdateTeam { updated_team = new Team { iTeamId = PVPManager.c_nPVPTeamIndex - 1, iCardHandle = Enumerable.Range(1, 11).Select(h => (long)h).ToArray(), iAceIndex = 1 } });
 		rival.Receive<SC_UpdateTeam>();
 		return rival;
@@ -285,6 +286,81 @@ public class PvpJobTests
 			Assert.Equal(gold + reward, user.Account.iGold);
 			Assert.Equal(otherGold + reward, other.Account.iGold);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	// Another account over TCP (with its PvP team) in a club: its own, made with that name, or that one's.
+	static TestClient InClub(TestClient member, string name, int sid = 0)
+	{
+		if (name != null)
+		{
+			CS_Club_Create club = new CS_Club_Create { join_type = 0 };
+			CNetConverter.ByteCopy(name, club.name);
+			member.Send(club);
+			Assert.Equal(0, member.Receive<SC_Club_Create>().result);
+		}
+		else
+		{
+			member.Send(new CS_Club_Join { club_sid = sid });
+			Assert.Equal(0, member.Receive<SC_Club_Join>().result);
+		}
+		return member;
+	}
+
+	[Fact]
+	public void ClubWarAgainstAnotherClub()
+	{
+		using (LoopbackServers servers = Start())
+		using (TestClient rival = Rival("war-rival"))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			try
+			{
+				EnterPvp();
+				Tap("BtnBack OnClick");
+				TestPlayer.Type("MenuMain ClubBtnClick");
+				TestPlayer.Until(() => UnityPlayer.Find("m_MyClubCntsObj") != null || UnityPlayer.Find("m_ClubListContentsObj") != null);
+				TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
+				TestPlayer.Type("Mark1 OnClickSelectable");
+				TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
+				TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
+				TestPlayer.Type("m_ClubName#1 OnSelect true");
+				TestPlayer.Type("m_ClubName#1 OnInput BlueStars\\n");
+				TestPlayer.Type("m_ClubIntro OnSelect true");
+				TestPlayer.Type("m_ClubIntro OnInput We play every day\\n");
+				TestPlayer.Type("ClubCreate_Name OnClickNext");
+				TestPlayer.Type("ClubCreate_Name OnClickYesBtn");
+				TestPlayer.Type("ClubCreate_Complete OnClickNext");
+				TestPlayer.Until(() => Singleton<ClubManager>.Instance.IsMyClubExist && UnityPlayer.Find("MyInClub") != null);
+				int sid = servers.World.Users[0].Club.Sid;
+				InClub(rival, "RedLions");
+				int enemySid = servers.World.Users.Find(u => u.Handle == rival.Handle).Club.Sid;
+				TestClient[] others = new[] { InClub(Rival("war-rival2"), null, enemySid) }
+					.Concat(Enumerable.Range(1, 4).Select(n => InClub(Rival("war-member" + n), null, sid))).ToArray();
+				Tap("m_ClubMatchRadioBtn OnClick");
+				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchMain") != null);
+				Tap("m_ClubMatchMain OnClickClubBattle");
+				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchMemberSelect") != null);
+				string[] rows = Enumerable.Range(0, 5).Select(i => i.ToString("d2")).Where(r => UnityPlayer.Find(r) != null).ToArray();
+				Assert.Equal(4, rows.Length);
+				foreach (string row in rows.Take(3))
+					Tap(row + " OnClick");
+				Tap("m_ClubMatchMemberSelect OnClickMemberSelectDone");
+				TestPlayer.Until(() => Label("m_DescLabel") == "ui_clubwar_recruit_shortage_content");
+				Tap("MsgBoxNotice OnClickYesBtn");
+				Tap(rows[3] + " OnClick");
+				Tap("m_ClubMatchMemberSelect OnClickMemberSelectDone");
+				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchMain") != null, 30f);
+				Tap("m_ClubMatchMain OnClickClubBattle");
+				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchVSInfo") != null);
+				PlayerLoop.RunSeconds(2f, true);
+			}
+			finally
+			{
+				TextWriter o = Console.Out;
+				using (StreamWriter w = new StreamWriter("/tmp/pvp-screen.txt")) { Console.SetOut(w); UnityPlayer.Tap("screen"); foreach (var e in PlayerLoop.LoggedExceptions) w.WriteLine(e); foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(g => g.name == "m_CooltimeFree" || g.name == "m_ClubMatchMemberSelect")) for (Transform t = go.transform; t != null; t = t.parent) w.WriteLine(t.name + " " + t.gameObject.activeSelf); w.WriteLine("balls " + servers.World.Users[0].Account.Club_Short_Info.nClubBall + " client " + PlayerAssetManager.Instance.ClubGlobe + " members " + string.Join(",", servers.World.Users.Select(u => u.Handle + ":" + (u.Club == null ? "-" : u.Club.Sid.ToString()) + ":" + u.Teams.Count(t => t.iTeamId == 4)))); w.WriteLine("gold " + servers.World.Users[0].Account.iGold + " club " + servers.World.Users[0].Club + " lv " + servers.World.Users[0].Account.iHomeLv); }
+				Console.SetOut(o);
+			}
 		}
 	}
 }

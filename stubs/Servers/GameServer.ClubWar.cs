@@ -43,14 +43,28 @@ namespace Servers
 		public ClubWar ClubWar;
 		/// <summary>War points (one a match won) and matches played and won, for the rankings and the win rate.</summary>
 		public int ClubWarPoint, ClubWarPlayed, ClubWarWon;
-		/// <summary>Club balls bought (the price grows with each).</summary>
+		/// <summary>Club balls bought (the price grows with each), and when the club balls' refilling started.</summary>
 		public short ClubBallResets;
+		public DateTime ClubBallFrom = DateTime.MinValue;
 	}
 
 	public partial class GameServer
 	{
 		const int WarPlaces = 5;
 		static readonly DateTime s_ClubSeasonStart = DateTime.Now;
+
+		// The club balls refilled since ClubBallFrom, one each PlayerAssetManager.c_nClubGlobeRefillTime up to
+		// c_nMaxClubGlobe, as the client counts them (for an account that had no club at its login, from long
+		// ago: full).
+		static void RefillClubBalls(User u)
+		{
+			int period = PlayerAssetManager.c_nClubGlobeRefillTime;
+			long refilled = (long)((DateTime.Now - u.ClubBallFrom).TotalMilliseconds / period);
+			ref ClubShortInfo info = ref u.Account.Club_Short_Info;
+			info.nClubBall = (int)Math.Min(PlayerAssetManager.c_nMaxClubGlobe, info.nClubBall + refilled);
+			u.ClubBallFrom = info.nClubBall >= PlayerAssetManager.c_nMaxClubGlobe ? DateTime.Now : u.ClubBallFrom.AddMilliseconds((double)refilled * period);
+			info.remain_second = info.nClubBall >= PlayerAssetManager.c_nMaxClubGlobe ? 0 : (period - (int)(DateTime.Now - u.ClubBallFrom).TotalMilliseconds) / 1000;
+		}
 
 		static int ClubWarScore(Club club) { return club.Members.Sum(m => m.ClubWarPoint); }
 
@@ -138,6 +152,7 @@ namespace Servers
 		{
 			User user = link.User;
 			Club club = user.Club;
+			RefillClubBalls(user);
 			List<User> picks = req.alliance_account_sid.Where(sid => sid != 0).Select(sid => club?.Members.Find(m => m.Handle == sid)).ToList();
 			Club enemy = club == null ? null : m_World.All().Where(c => c != club && c.Members.Any(m => PvpTeam(m) != null))
 				.OrderBy(c => Math.Abs(ClubWarScore(c) - ClubWarScore(club))).ThenBy(c => c.Sid).FirstOrDefault();
@@ -146,7 +161,10 @@ namespace Servers
 				&& user.Account.Club_Short_Info.nClubBall > 0;
 			if (ok)
 			{
+				if (user.Account.Club_Short_Info.nClubBall >= PlayerAssetManager.c_nMaxClubGlobe)
+					user.ClubBallFrom = DateTime.Now;
 				user.Account.Club_Short_Info.nClubBall--;
+				RefillClubBalls(user);
 				ClubWar war = new ClubWar { Enemy = enemy, Weather = ClubInfo(enemy).weather };
 				List<User> mine = new[] { user }.Concat(picks).ToList();
 				List<User> theirs = enemy.Members.Where(m => PvpTeam(m) != null).OrderByDescending(PvpAbility).ThenBy(m => m.Handle).Take(WarPlaces).ToList();
@@ -156,7 +174,7 @@ namespace Servers
 					war.Places.Add(new ClubWarPlace { User = i < theirs.Count ? theirs[i] : null, Side = 1, Order = (byte)i, Result = (byte)(i < theirs.Count ? 0 : 2) });
 				}
 				user.ClubWar = war;
-				Send(link, MSG_COMMAND.SC_UPDATE_CLUBBALL, new SC_Update_ClubBall { remain = user.Account.Club_Short_Info.nClubBall });
+				Send(link, MSG_COMMAND.SC_UPDATE_CLUBBALL, new SC_Update_ClubBall { remain = user.Account.Club_Short_Info.nClubBall, remain_second = user.Account.Club_Short_Info.remain_second });
 			}
 			Send(link, MSG_COMMAND.SC_CLUB_PVP_SETTING, new SC_Club_Pvp_Setting { result = (byte)(ok ? 0 : 1) });
 		}
@@ -277,6 +295,7 @@ namespace Servers
 		void ShopClubBall(Link link, CS_Shop_ClubBall req)
 		{
 			User user = link.User;
+			RefillClubBalls(user);
 			int price = IntProperty("clubwar_revision_crystal_reset", 0) * (user.ClubBallResets + 1);
 			byte result = user.Account.Club_Short_Info.nClubBall >= PlayerAssetManager.c_nMaxClubGlobe ? (byte)3 : user.Account.iStone < price ? (byte)2 : (byte)0;
 			if (result == 0)
@@ -284,6 +303,7 @@ namespace Servers
 				user.Account.iStone -= price;
 				user.ClubBallResets++;
 				user.Account.Club_Short_Info.nClubBall = PlayerAssetManager.c_nMaxClubGlobe;
+				RefillClubBalls(user);
 			}
 			Send(link, MSG_COMMAND.SC_SHOP_CLUB_BALL, new SC_Shop_ClubBall { result = result, remain = user.Account.Club_Short_Info.nClubBall, remain_cost = (int)user.Account.iStone, reset_count = user.ClubBallResets });
 		}
