@@ -70,9 +70,10 @@ public static partial class UnityPlayer
 		"SubScene_PVP/ParentPVPArena/Item0/ParentTry/BtnTry: UIButtonMessage functionName=TryBtnClick",
 		"SubScene_PVP/ParentPVPArena/BtnRefresh: UIButtonMessage functionName=ArenaRefreshBtnClick", "SubScene_PVP/ParentPVPArena/BtnVictories: UIButtonMessage functionName=VictoriesInfoBtnClick",
 
-		// The match info against the target: its league or arena panel and start.
+		// The match info against the target: its league, arena or club war panel and start.
 		"SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/LEAGUE: MatchInfoBattleLEAGUE", "SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/ARENA: MatchInfoBattleARENA",
-		"SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/{LEAGUE,ARENA}/BattleGoBtnObject: UIButtonMessage functionName=BattleGoButtonClick",
+		"SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/CLUB: MatchInfoBattleCLUB",
+		"SubScene_MatchInfo/m_MainMatchInfo/ParentBattleInfo/{LEAGUE,ARENA,CLUB}/BattleGoBtnObject: UIButtonMessage functionName=BattleGoButtonClick",
 
 		// The popups' prefabs.
 		"SubScene_PVP/PrefabRankingPopup: CPVPRankingPopup", "SubScene_PVP/PrefabRankingPopup/BtnLeft: UIButtonMessage functionName=LeftPageBtnClick",
@@ -150,12 +151,15 @@ public static partial class UnityPlayer
 		War + "/m_ClubMatchMemberSelect/m_ClubMatchMemberPrefab: ClubMatchMemberListItem UICheckbox startsChecked=false",
 		War + "/m_ClubMatchMemberSelect/m_SelectedMemberParent/Selected#4: ClubMatchMemberListItem m_Cooltime= UICheckbox startsChecked=false +m_Selected",
 		War + "/m_ClubMatchMemberSelect/CooltimeFree/^m_CooltimeFree",
-		// The war's places (its two sides' orders, five each), the bonus of the weaker side, the cool-time
+		// The war's places before a match (its two sides' orders, five each), the bonus of the weaker side, the cool-time
 		// item's button (shown after a win), the deck's view and its top panel.
 		War + "/m_ClubMatchVSInfo/MyOrders/Order#5: ClubMatchOrderItem +m_MyMemberOrder", War + "/m_ClubMatchVSInfo/EnemyOrders/Order#5: ClubMatchOrderItem +m_EnemyMemberOrder",
 		War + "/m_ClubMatchVSInfo/MyRevision/^m_MyRevision", War + "/m_ClubMatchVSInfo/EnemyRevision/^m_EnemyRevision",
 		War + "/m_ClubMatchVSInfo/CoolTimeBtn: BoxCollider", War + "/m_ClubMatchVSInfo/CoolTimeBtn/^m_ActiveCool",
 		War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentTopInfo: SimpleComeOutBehaviour TweenPosition",
+		// The war's result: both sides' places, the member's points (the bonus cell apart).
+		War + "/m_ClubWarVSResult/MyOrders/Order#5: ClubMatchOrderItem +m_MyMemberOrder", War + "/m_ClubWarVSResult/EnemyOrders/Order#5: ClubMatchOrderItem +m_EnemyMemberOrder",
+		War + "/m_ClubWarVSResult/m_MemPointParent/BPoint/^m_MemBPoint",
 		"SubScene_Club/SideCover: SideCover", "SubScene_Club/SideCover/{Top,Bot}: TweenPosition", "SubScene_Club/SideCover/Top/^topFrame", "SubScene_Club/SideCover/Bot/^botFrame",
 		"SubScene_Club/SideCover/Top/topFrame/FrameLogo", "SubScene_Club/SideCover/Bot/botFrame/FrameLogo",
 	}).ToArray();

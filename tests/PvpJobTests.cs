@@ -3,7 +3,6 @@
 // logged in to the servers' stand-in (a second account, over TCP), each request answered from the
 // accounts it holds and each reply shown by the game's own handlers.
 using System;
-using System.IO;
 using System.Linq;
 using Servers;
 using UnityEngine;
@@ -307,6 +306,9 @@ public class PvpJobTests
 		return member;
 	}
 
+	// The club war: the player's club (made on its club screen, with its PvP team) and four members over
+	// TCP against another account's club; the four picked (three first: the game's box), the war set
+	// against the other club, its first match played by the game to its result, whichever it is.
 	[Fact]
 	public void ClubWarAgainstAnotherClub()
 	{
@@ -314,29 +316,27 @@ public class PvpJobTests
 		using (TestClient rival = Rival("war-rival"))
 		{
 			PlayerLoop.LoggedExceptions.Clear();
+			EnterPvp();
+			Tap("BtnBack OnClick");
+			TestPlayer.Type("MenuMain ClubBtnClick");
+			TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
+			TestPlayer.Type("Mark1 OnClickSelectable");
+			TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
+			TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
+			TestPlayer.Type("m_ClubName#1 OnSelect true");
+			TestPlayer.Type("m_ClubName#1 OnInput BlueStars\\n");
+			TestPlayer.Type("m_ClubIntro OnSelect true");
+			TestPlayer.Type("m_ClubIntro OnInput We play every day\\n");
+			TestPlayer.Type("ClubCreate_Name OnClickNext");
+			TestPlayer.Type("ClubCreate_Name OnClickYesBtn");
+			TestPlayer.Type("ClubCreate_Complete OnClickNext");
+			TestPlayer.Until(() => Singleton<ClubManager>.Instance.IsMyClubExist && UnityPlayer.Find("MyInClub") != null);
+			Servers.User user = servers.World.Users[0];
+			InClub(rival, "RedLions");
+			TestClient[] members = Enumerable.Range(1, 4).Select(n => InClub(Rival("war-member" + n), null, user.Club.Sid)).ToArray();
 			try
 			{
-				EnterPvp();
-				Tap("BtnBack OnClick");
-				TestPlayer.Type("MenuMain ClubBtnClick");
-				TestPlayer.Until(() => UnityPlayer.Find("m_MyClubCntsObj") != null || UnityPlayer.Find("m_ClubListContentsObj") != null);
-				TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
-				TestPlayer.Type("Mark1 OnClickSelectable");
-				TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
-				TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
-				TestPlayer.Type("m_ClubName#1 OnSelect true");
-				TestPlayer.Type("m_ClubName#1 OnInput BlueStars\\n");
-				TestPlayer.Type("m_ClubIntro OnSelect true");
-				TestPlayer.Type("m_ClubIntro OnInput We play every day\\n");
-				TestPlayer.Type("ClubCreate_Name OnClickNext");
-				TestPlayer.Type("ClubCreate_Name OnClickYesBtn");
-				TestPlayer.Type("ClubCreate_Complete OnClickNext");
-				TestPlayer.Until(() => Singleton<ClubManager>.Instance.IsMyClubExist && UnityPlayer.Find("MyInClub") != null);
-				int sid = servers.World.Users[0].Club.Sid;
-				InClub(rival, "RedLions");
-				int enemySid = servers.World.Users.Find(u => u.Handle == rival.Handle).Club.Sid;
-				TestClient[] others = new[] { InClub(Rival("war-rival2"), null, enemySid) }
-					.Concat(Enumerable.Range(1, 4).Select(n => InClub(Rival("war-member" + n), null, sid))).ToArray();
+				// The war tab, the members to pick: all four places must be filled.
 				Tap("m_ClubMatchRadioBtn OnClick");
 				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchMain") != null);
 				Tap("m_ClubMatchMain OnClickClubBattle");
@@ -350,16 +350,40 @@ public class PvpJobTests
 				Tap("MsgBoxNotice OnClickYesBtn");
 				Tap(rows[3] + " OnClick");
 				Tap("m_ClubMatchMemberSelect OnClickMemberSelectDone");
-				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchMain") != null, 30f);
+				TestPlayer.Until(() => user.ClubWar != null && UnityPlayer.Find("m_ClubMatchMain") != null, 30f);
+				Assert.Equal(PlayerAssetManager.c_nMaxClubGlobe - 1, PlayerAssetManager.Instance.ClubGlobe);
+
+				// The war's places, its first match (the starter against the other club's one member).
 				Tap("m_ClubMatchMain OnClickClubBattle");
 				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchVSInfo") != null);
-				PlayerLoop.RunSeconds(2f, true);
+				Assert.Equal("5", Label("m_MyClubRemain"));
+				Assert.Equal("1", Label("m_EnemyClubRemain"));
+				Tap("m_ClubMatchVSInfo OnClickBattleStart");
+				TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
+				bool won = PlayMatch();
+
+				// Back on the war tab: a win leaves the other club nobody (the war's result), a loss puts the
+				// starter out and the next of the four plays on.
+				TestPlayer.Until(() => UnityPlayer.Find(won ? "m_ClubWarVSResult" : "m_ClubMatchMain") != null, 30f);
+				Assert.Equal(won ? 1 : 0, user.ClubWarWon);
+				if (won)
+				{
+					Assert.Null(user.ClubWar);
+					Assert.Equal("result_win_renew", UnityPlayer.Find("m_ClubWarVSResult").GetComponent<ClubWarVSResult>().m_ResultIcon.spriteName);
+				}
+				else
+				{
+					Assert.Equal(2, user.ClubWar.Places[0].Result);
+					Tap("m_ClubMatchMain OnClickClubBattle");
+					TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchVSInfo") != null);
+					Assert.Equal("4", Label("m_MyClubRemain"));
+				}
+				Assert.Empty(PlayerLoop.LoggedExceptions);
 			}
 			finally
 			{
-				TextWriter o = Console.Out;
-				using (StreamWriter w = new StreamWriter("/tmp/pvp-screen.txt")) { Console.SetOut(w); UnityPlayer.Tap("screen"); foreach (var e in PlayerLoop.LoggedExceptions) w.WriteLine(e); foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(g => g.name == "m_CooltimeFree" || g.name == "m_ClubMatchMemberSelect")) for (Transform t = go.transform; t != null; t = t.parent) w.WriteLine(t.name + " " + t.gameObject.activeSelf); w.WriteLine("balls " + servers.World.Users[0].Account.Club_Short_Info.nClubBall + " client " + PlayerAssetManager.Instance.ClubGlobe + " members " + string.Join(",", servers.World.Users.Select(u => u.Handle + ":" + (u.Club == null ? "-" : u.Club.Sid.ToString()) + ":" + u.Teams.Count(t => t.iTeamId == 4)))); w.WriteLine("gold " + servers.World.Users[0].Account.iGold + " club " + servers.World.Users[0].Club + " lv " + servers.World.Users[0].Account.iHomeLv); }
-				Console.SetOut(o);
+				foreach (TestClient member in members)
+					member.Dispose();
 			}
 		}
 	}
