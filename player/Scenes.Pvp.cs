@@ -68,6 +68,8 @@ public static partial class UnityPlayer
 		"SubScene_PVP/ParentPVPArena/{^PVPArenaUserInfo,^ParentArenaPopup}",
 		"SubScene_PVP/ParentPVPArena/Item0: CPVPArenaItem +PVPArenaItemList", "SubScene_PVP/ParentPVPArena/Item0/{ParentTryGold,ParentTryGP}/Label: UILabel",
 		"SubScene_PVP/ParentPVPArena/Item0/ParentTry/BtnTry: UIButtonMessage functionName=TryBtnClick",
+		// A tried target's win or loss and the card's X are under its "not tried" part (a new list hides them).
+		"SubScene_PVP/ParentPVPArena/Item0/ParentNotTry/{^ParentNotTryWin,^ParentNOtTryLose,^CardXObject}",
 		"SubScene_PVP/ParentPVPArena/BtnRefresh: UIButtonMessage functionName=ArenaRefreshBtnClick", "SubScene_PVP/ParentPVPArena/BtnVictories: UIButtonMessage functionName=VictoriesInfoBtnClick",
 
 		// The match info against the target: its league, arena or club war panel and start.

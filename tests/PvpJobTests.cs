@@ -277,7 +277,11 @@ public class PvpJobTests
 			// The raid with the cards joined, to its result; won, its gold to both.
 			long gold = user.Account.iGold, otherGold = other.Account.iGold;
 			Tap("SprStart OnClick");
-			TestPlayer.Until(() => BattleSceneManager.Instance != null, 60f);
+			TestPlayer.Until(() => UnityPlayer.Find("m_BtnAutoAI") != null, 60f);
+			// No auto play in a raid: the game's box for it.
+			Tap("m_BtnAutoAI OnClick");
+			TestPlayer.Until(() => Label("m_DescLabel") == "Auto play is not allowed in this match.");
+			Tap("MsgBoxNotice OnClickYesBtn");
 			bool won = PlayBattle();
 			TestPlayer.Until(() => MenuMain.instance != null, 30f);
 			Assert.Equal(won ? 2 : 3, room.Status);
