@@ -125,6 +125,25 @@ public class MissionsJobTests
 			// Logout, back to the login's buttons.
 			TestPlayer.Type("m_OptionInfoPopup LogoutBtnClick");
 			TestPlayer.Until(() => Shown("m_LoginBtns"));
+
+			// A new guest on this device bound to the same sign-in account, which holds the first account
+			// already: the game's box to pick the data the account keeps; its own kept.
+			TestPlayer.Type("LoginManager OnClickGuest");
+			TestPlayer.Type("m_hubBtnBox OnClick1stBtn");
+			TestPlayer.Until(() => servers.World.Users.Count == 2 && LoginManager.Instance != null && LoginManager.Instance.IsMercuryClosed);
+			TestPlayer.Type("LoginManager OnClickScreen");
+			TestPlayer.Until(() => MenuMain.instance != null);
+			TestPlayer.Type("MenuMain OptionBtnClick");
+			TestPlayer.Type("m_OptionInfoPopup OnClickShowHubDialog");
+			TestPlayer.Until(() => Shown("MsgBox2Btn_hub"));
+			Assert.EndsWith(SingletonBehaviour<DBManager>.Instance.GetText("ui_hub_select_existing"), MsgBoxManager.Instance.MsgBox2Btn_hub.m_2ndBtnLabel.text);
+			TestPlayer.Type("MsgBox2Btn_hub OnClick2ndBtn");
+			NetworkManager net = SingletonBehaviour<NetworkManager>.Instance;
+			TestPlayer.Until(() => UnityPlayer.Find("LoginManager") != null && net.IsFormalLogined && net.GetWaitResponseMsgListCount() == 0);
+			TestPlayer.Type("LoginManager OnClickScreen");
+			TestPlayer.Until(() => MenuMain.instance != null);
+			Assert.Equal(account.Id, DRATADEXHubManager.Instance.UID);
+			Assert.Equal(account.Account.iUserHandle, SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.UserHandle);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
@@ -237,14 +256,36 @@ public class MissionsJobTests
 			TestPlayer.Until(() => account.Account.iTutorial == (int)eTutorialStep.STEP_EVENTMATCH1);
 
 			// The event match (the account holds it while the tutorial runs): the Battle scene, its steps
-			// tapped through from the kick-off to the first command's.
+			// tapped through to the kick-off, which the tutorial gives the player: its pass command.
 			TutorialManager tutorial = SingletonBehaviour<TutorialManager>.Instance;
 			TestPlayer.Until(() => BattleSceneManager.Instance != null && tutorial.IsNormalState(eTutorialStep.STEP_EVENTMATCH1_1), 30f);
 			Assert.Equal(TutorialManager.st_nEventMatchId, account.PlayingMatch);
-			while (tutorial.m_NormalCurrentStep < (int)eTutorialStep.STEP_EVENTMATCH4)
+			while (tutorial.m_NormalCurrentStep < (int)eTutorialStep.STEP_EVENTMATCH3_1)
 				TestPlayer.Type("TP_TouchScreen ScreenTouch");
+			Assert.True(BattlePlayManager.Instance.KickOffWin);
+			Command("KickOffPassCommandClick", eTutorialStep.STEP_EVENTMATCH4);
+
+			// The next card's turn shows the step; then its skill: the command, the skill's box, its use.
+			TestPlayer.Type("TP_TouchScreen ScreenTouch");
+			Command("SkillCommandClick", eTutorialStep.STEP_EVENTMATCH4_2);
+			TestPlayer.Type("BtnUse OnClick");
+			TestPlayer.Until(() => tutorial.IsNormalState(eTutorialStep.STEP_EVENTMATCH5));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
+	}
+
+	// The battle's command the tutorial points at (its button, as it shows), until the tutorial is at the step.
+	static void Command(string click, eTutorialStep step)
+	{
+		TutorialManager tutorial = SingletonBehaviour<TutorialManager>.Instance;
+		TestPlayer.Until(() =>
+		{
+			string[] shown = Enumerable.Range(1, 6).Select(n => UnityPlayer.Find("BattleCommandBtn#" + n)).TakeWhile(b => b != null)
+				.Select(b => b.GetComponent<UIButtonMessage>().functionName).ToArray();
+			if (shown.Contains(click) && !tutorial.IsNormalState(step))
+				UnityPlayer.Tap("BattleCommandBtn#" + (System.Array.IndexOf(shown, click) + 1) + " OnClick");
+			return tutorial.IsNormalState(step);
+		}, 30f);
 	}
 
 	[Fact]

@@ -104,13 +104,14 @@ namespace DRATADEXHub2Plugin
 		}
 
 		/// <summary>
-		/// Gives a new account uid that the signed-in guest may be bound to.
+		/// Gives the account uid that the signed-in guest may be bound to: the device's account if it has
+		/// one (signed in to or bound before), else a new one.
 		/// </summary>
 		public int GuestAcquireUid(GameObject target, string callback)
 		{
 			if (!m_SignedGuest)
 				return Reply(target, callback, Error(c_ErrGuest));
-			m_CandidateUid = NewId();
+			m_CandidateUid = PlayerPrefs.HasKey(c_Uid) ? PlayerPrefs.GetString(c_Uid) : NewId();
 			return Reply(target, callback, new Dictionary<string, object> { { "error_code", 0 }, { "uid", m_CandidateUid } });
 		}
 
