@@ -25,6 +25,9 @@ namespace Servers
 	public partial class World
 	{
 		public readonly List<MatchPost> MatchPosts = new List<MatchPost>();
+		/// <summary>The colosseum's season and when it ends (set at the first colosseum request).</summary>
+		public int ColoSeason = 1;
+		public DateTime ColoSeasonEnd;
 	}
 
 	public partial class User
@@ -32,6 +35,8 @@ namespace Servers
 		/// <summary>The match started and not yet reported, and the goal reward cards picked at its start.</summary>
 		public int PlayingMatch;
 		public int[] GoalRewards = new int[5];
+		/// <summary>When the stamina point and the spirit point now refilling started (as the client counts them).</summary>
+		public DateTime StaminaFrom = DateTime.Now, SpiritFrom = DateTime.Now;
 		/// <summary>The chapter each story mode's league record (Account.i*League_Result_*) is about.</summary>
 		public int[] LeagueChapter = new int[3];
 		/// <summary>The rounds of each mode's league played so far (a bit a round).</summary>
@@ -43,6 +48,8 @@ namespace Servers
 		/// <summary>The colosseum run: the match to play next (0: the run's first), the run's score, the best run
 		/// (matches won) and score of the season, the free resets left on ColoResetDay, the match started.</summary>
 		public int ColoMatch, ColoScore, ColoHighMatch, ColoHighScore, ColoFreeResets, ColoPlaying;
+		/// <summary>The account's rank in the last colosseum season, while its reward is not taken (0: none).</summary>
+		public int ColoLastRank;
 		public DateTime ColoResetDay;
 		/// <summary>The trial colosseum's matches cleared this season (their conditions met), the match started.</summary>
 		public readonly HashSet<int> TrialCleared = new HashSet<int>();
@@ -98,10 +105,37 @@ namespace Servers
 				Send(link, MSG_COMMAND.SC_UPDATE_MATCH, new SC_UpdateMatch { updateMatch = match });
 		}
 
+		/// <summary>A point refilled each period below the maximum since from (as the client refills it); the
+		/// milliseconds to the next one (0 when full).</summary>
+		static int Refill(ref int value, int max, ref DateTime from, int period)
+		{
+			int refilled = (int)((DateTime.Now - from).TotalMilliseconds / period);
+			value = value >= max ? value : Math.Min(max, value + refilled);
+			if (value >= max)
+			{
+				from = DateTime.Now;
+				return 0;
+			}
+			from = from.AddMilliseconds((double)refilled * period);
+			return period - (int)(DateTime.Now - from).TotalMilliseconds;
+		}
+
+		/// <summary>The account's stamina and spirit refilled to now (PlayerAssetManager's refill times); the times to the next points.</summary>
+		static int[] RefillStaminaSpirit(User user)
+		{
+			return new[] { Refill(ref user.Account.iStamina, user.Account.iMaxStamina, ref user.StaminaFrom, PlayerAssetManager.c_nSTRefillTime),
+				Refill(ref user.Account.iSpirit, user.Account.iMaxSpirit, ref user.SpiritFrom, PlayerAssetManager.c_nBPRefillTime) };
+		}
+
 		void SendStaminaSpirit(Link link)
 		{
+			int[] next = RefillStaminaSpirit(link.User);
 			Account a = link.User.Account;
-			Send(link, MSG_COMMAND.SC_UPDATE_STSP, new SC_UpdateSTSP { max_stamina = a.iMaxStamina, stamina = a.iStamina, max_spirit = a.iMaxSpirit, spirit = a.iSpirit });
+			Send(link, MSG_COMMAND.SC_UPDATE_STSP, new SC_UpdateSTSP
+			{
+				max_stamina = a.iMaxStamina, stamina = a.iStamina, max_spirit = a.iMaxSpirit, spirit = a.iSpirit,
+				stamimna_remain_next_refill_time = next[0], spirit_remain_next_refill_time = next[1]
+			});
 		}
 
 		void SendMoney(Link link)
@@ -183,6 +217,7 @@ namespace Servers
 		{
 			User user = link.User;
 			Match match = MatchRow(req.match_id);
+			RefillStaminaSpirit(user);
 			byte reason = match == null ? StartRefused : !CanPlay(user, match) ? (match is SMatch ? SpecialStartRefusal(user, (SMatch)match) : StartRefused)
 				: user.Account.iStamina < match.match_req_st ? StartNoStamina : byte.MaxValue;
 			if (reason != byte.MaxValue)
@@ -652,21 +687,52 @@ namespace Servers
 				: new BasicColosseumRank { strNickName = new byte[40], country = new byte[3], club_name = new byte[60] }).ToArray();
 		}
 
+		/// <summary>The season's end passed: the season is over (see EndColosseumSeason).</summary>
+		void ColosseumSeason()
+		{
+			if (m_World.ColoSeasonEnd == default(DateTime))
+				m_World.ColoSeasonEnd = SeasonEnd();
+			else if (DateTime.Now >= m_World.ColoSeasonEnd)
+				EndColosseumSeason();
+		}
+
+		/// <summary>The colosseum's season over (at its end, Monday): each account keeps its rank for the
+		/// season's reward, every run and record starts again, and the next season runs to the next Monday.</summary>
+		public void EndColosseumSeason()
+		{
+			List<User> ranking = ColosseumRanking();
+			foreach (User u in m_World.Users)
+			{
+				u.ColoLastRank = ranking.IndexOf(u) + 1;
+				u.ColoMatch = u.ColoScore = u.ColoHighMatch = u.ColoHighScore = 0;
+			}
+			m_World.ColoSeason++;
+			m_World.ColoSeasonEnd = SeasonEnd();
+		}
+
+		/// <summary>The shipped CRewards row of the account's last season's rank (min -1: that rank only), or null.</summary>
+		CReward ColosseumSeasonReward(User user)
+		{
+			int rank = user.ColoLastRank;
+			return rank == 0 ? null : Table<CReward>("CRewards").Find(r => r.creward_min == -1 ? rank == r.creward_max : r.creward_min <= rank && rank <= r.creward_max);
+		}
+
 		// The season (a week, to Monday) left, then the account's run, its rank, the ranking's first page and
 		// its friends' (and its own) records for the friend ranking.
 		[Answers(MSG_COMMAND.CS_COLOSSEUM_INFO)]
 		void ColosseumInfo(Link link, CS_ColosseumInfo req)
 		{
 			User user = link.User;
+			ColosseumSeason();
 			ColosseumNewDay(user);
-			Send(link, MSG_COMMAND.SC_COLOSSEUM_REMAIN_COUNT, new SC_Colosseum_RemainCount { remain_second = (int)(SeasonEnd() - DateTime.Now).TotalSeconds });
+			Send(link, MSG_COMMAND.SC_COLOSSEUM_REMAIN_COUNT, new SC_Colosseum_RemainCount { remain_second = (int)(m_World.ColoSeasonEnd - DateTime.Now).TotalSeconds });
 			List<User> ranking = ColosseumRanking();
 			List<object> friends = new[] { user }.Concat(user.Friends).Select(u => (object)ColosseumRank(u, ranking.IndexOf(u) + 1)).ToList();
 			Send(link, MSG_COMMAND.SC_COLOSSEUM_INFO, new SC_ColosseumInfo
 			{
 				free_reset = user.ColoFreeResets, now_rank = ranking.IndexOf(user) + 1, now_match = ColosseumMatch(user).match_id, now_score = user.ColoScore,
-				high_match = user.ColoHighMatch, high_score = user.ColoHighScore, season = 1, max_list = ranking.Count,
-				Rank = ColosseumRankPage(0), friend_rank_count = friends.Count
+				high_match = user.ColoHighMatch, high_score = user.ColoHighScore, season = m_World.ColoSeason, max_list = ranking.Count,
+				Rank = ColosseumRankPage(0), reward_type = ColosseumSeasonReward(user) != null ? 1 : 0, friend_rank_count = friends.Count
 			}, friends.ToArray());
 		}
 
@@ -687,6 +753,7 @@ namespace Servers
 		{
 			User user = link.User;
 			CMatch match = ColosseumMatch(user);
+			RefillStaminaSpirit(user);
 			byte refusal = match.match_open == 0 ? ColoRunOver : user.Account.iSpirit < match.match_req_bp ? ColoNoSpirit : (byte)0;
 			if (refusal != 0)
 			{
@@ -758,11 +825,21 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_COLOSSEUM_RESET, new SC_ColosseumReset { result = 0 });
 		}
 
-		// The last season's reward: the stand-in's season has no last one, so there is none to take (type 0, value 0).
+		// The last season's reward, its rank's CRewards row (type: the row's kind + 1), once; type 0 and value
+		// 0 when there is none (no last season, or no rank in it).
 		[Answers(MSG_COMMAND.CS_COLOSSEUM_REWARD)]
 		void ColosseumReward(Link link, CS_ColosseumReward req)
 		{
-			Send(link, MSG_COMMAND.SC_COLOSSEUM_REWARD, new SC_ColosseumReward());
+			ColosseumSeason();
+			CReward reward = ColosseumSeasonReward(link.User);
+			if (reward == null)
+			{
+				Send(link, MSG_COMMAND.SC_COLOSSEUM_REWARD, new SC_ColosseumReward());
+				return;
+			}
+			link.User.ColoLastRank = 0;
+			GiveReward(link, reward.creward_content, reward.creward_value);
+			Send(link, MSG_COMMAND.SC_COLOSSEUM_REWARD, new SC_ColosseumReward { type = (int)reward.creward_content + 1, value = reward.creward_value });
 		}
 	
 		// ---- trial colosseum ----
@@ -807,6 +884,7 @@ namespace Servers
 		{
 			User user = link.User;
 			C2Match match = TrialRows().Find(m => m.match_id == req.match_id);
+			RefillStaminaSpirit(user);
 			if (match == null || user.Account.iSpirit < match.match_req_bp)
 			{
 				Send(link, MSG_COMMAND.SC_HOPE_FAIL, new SC_Hope_Fail { type = (int)eMatchType.MAT, match_id = req.match_id, err_code = TrialRefused });
