@@ -265,6 +265,65 @@ public class ShopJobTests
 	}
 
 	[Fact]
+	public void EventScoutBuysWithTheBossMileageOfABossMatch()
+	{
+		// The boss chapter's match (its helper a second player), played by auto play: a win gives its
+		// mileage (SMatchs match_score), a loss none; the event scout's buy wants Propertys event_scout_price.
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10, CardLevel = 30 }))
+		using (TestClient helper = new TestClient("shop-helper"))
+		{
+			Servers.User user = servers.World.Users[0];
+			PlayerLoop.LoggedExceptions.Clear();
+			TestPlayer.Type("0 OnPress true");
+			TestPlayer.Type("0 OnDrag 300,0");
+			TestPlayer.Type("0 OnPress false");
+			foreach (string line in new[] { "ContentButton_1 OnClick", "SpecialChapterItem(Clone)#1 OnClick", "MatchItem_0 OnClick", "BattleGoBtnObject OnClick", "Friend0 OnClick", "SprStart OnClick" })
+				TestPlayer.Type(line);
+			// (The battle's own time runs unpaced.)
+			Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleCommandBtn") != null, 30 * 60 * 30));
+			PlayerLoop.RunSeconds(1f);
+			TestPlayer.Type("m_BtnAutoAI OnClick");
+			Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleResultPopup") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
+			bool won = BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
+			TestPlayer.Type("BattleResultPopup OnClick");
+			for (int i = 0; i < 6; i++)
+				Tap(UnityPlayer.Find("BattleLosePopup") != null ? "BtnClose OnClick" : "ClearPopup OnClick");
+			TestPlayer.Type("BtnExit OnClick");
+			TestPlayer.Until(() => MenuMain.instance != null, 30f);
+			int mileage = won ? SingletonBehaviour<DBManager>.Instance.GetGameMatch(40201).match_score : 0;
+			Assert.Equal(mileage, user.BossMileage);
+			TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.BossPoint == mileage);
+			int cards = user.Cards.Count;
+
+			TestPlayer.Type("MainTopUserInfo GPBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("Slot2") != null);
+			while (SingletonBehaviour<TutorialManager>.Instance.IsProgressTutorial(eTutorialType.TRIGGER))
+				TestPlayer.Type("TP_TouchScreen ScreenTouch");
+			Tap("m_EventScoutRadioBtn OnClick");
+			TestPlayer.Until(() => SlotState(0, "m_AdditionalInfoObj") == "AVAILABLE_EVENT");
+			int shown = UnityPlayer.Find("Slot0").GetComponent<MenuFriendListItem>().CardInfo.CharInfo.Ch_ID;
+			Tap("Slot0 OnClickEventBuyBtn");
+			Tap("MsgBoxYN OnClickYesBtn");
+			if (won)
+			{
+				// The card, now the account's, for the mileage; two of it left.
+				TestPlayer.Until(() => MsgBoxManager.Instance.CardInfoPopup.gameObject.activeSelf && UnityPlayer.Find("Slot0").GetComponent<MenuFriendListItem>().m_EventRemainCntLabel.text == "2");
+				Assert.Equal(shown, user.Cards.Last().iId);
+				Assert.Equal(cards + 1, user.Cards.Count);
+				Assert.Equal(0, user.BossMileage);
+				TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.BossPoint == 0);
+			}
+			else
+			{
+				TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
+				Assert.Equal("ui_transfer_event_shortage_title|ui_transfer_event_shortage", Box("MsgBoxNotice"));
+				Assert.Equal(cards, user.Cards.Count);
+			}
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		}
+	}
+
+	[Fact]
 	public void CollectionRewardsEachWholeCollectionOnceAndAChainStartsWhenItsPartnersAreHeld()
 	{
 		using (LoopbackServers servers = TestPlayer.StartToMain())

@@ -19,8 +19,8 @@ namespace Servers
 		public byte MarketHold;
 		public int MarketFreeReloads = MarketFreeReloadMax;
 		public DateTime MarketReloadTime;
-		/// <summary>The event scout's currency (earned in boss matches), and the cards bought from it this week, by slot.</summary>
-		public int BossPoint;
+		/// <summary>The cards bought from the event scout this week, by slot (its currency is the boss mileage,
+		/// BossMileage, won in boss matches).</summary>
 		public int EventScoutWeek = -1;
 		public readonly int[] EventScoutBought = new int[10];
 
@@ -230,18 +230,18 @@ namespace Servers
 			int[] cards = EventScoutCards();
 			int price = ShopProperty("event_scout_price", 0), count = ShopProperty("event_scout_count", 0);
 			byte result = cards.Length == 0 ? (byte)BuyEventScoutAck.SEASON_END : req.slot < 0 || req.slot >= cards.Length || user.EventScoutBought[req.slot] >= count ? (byte)3
-				: user.BossPoint < price ? (byte)BuyEventScoutAck.CRYSTAL_SHORTAGE : (byte)BuyEventScoutAck.SUCCESS;
+				: user.BossMileage < price ? (byte)BuyEventScoutAck.CRYSTAL_SHORTAGE : (byte)BuyEventScoutAck.SUCCESS;
 			if (result != 0)
 			{
 				Send(link, MSG_COMMAND.SC_BUY_EVENT_SCOUT, new SC_BuyEventScout { result = result });
 				return;
 			}
-			user.BossPoint -= price;
+			user.BossMileage -= price;
 			user.EventScoutBought[req.slot]++;
 			bool isNew = !user.Cards.Any(c => c.iId == cards[req.slot]);
 			BasicCard card = ShopAddCard(user, cards[req.slot]);
 			Send(link, MSG_COMMAND.SC_CARD, new SC_Card { type = 0, card = card });
-			Send(link, MSG_COMMAND.SC_UPDATE_BOSSMILEAGE, new SC_UpdateBossMileage { remain_second = SecondsUntil(MarketSeasonEnd(1)), isOpen = true, value = user.BossPoint });
+			SendBossMileage(link);
 			Send(link, MSG_COMMAND.SC_BUY_EVENT_SCOUT, new SC_BuyEventScout { result = result, card_id = card.iId, isnewcard = (byte)(isNew ? 1 : 0) });
 			EventScoutInfo(link, null);
 		}
