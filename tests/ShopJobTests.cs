@@ -156,6 +156,9 @@ public class ShopJobTests
 			Servers.User user = Account(servers);
 			PlayerLoop.LoggedExceptions.Clear();
 			long crystals = user.Account.iStone;
+			// The bonus package's box, open at the start, closed first (while it shows, the purchase's failure is its own box's).
+			TestPlayer.Until(() => UnityPlayer.Find("m_MsgBoxBonusPackage") != null);
+			Tap("m_MsgBoxBonusPackage OnClickCloseBtn");
 			Tap("m_ShopSubMenu Toggle");
 			Tap("m_ShopSubMenu OnClickCashBtn");
 			// The crystal page lists the shipped crystal products with the crystals each gives.
@@ -453,6 +456,18 @@ public class ShopJobTests
 			long crystals = user.Account.iStone;
 			int cards = user.Cards.Count;
 
+			// The bonus package (on sale: the shipped packages row 1) opens over the main page at the start, its
+			// items the crystals rows it names; one bought with money: the store doesn't pay, the box says so.
+			TestPlayer.Until(() => UnityPlayer.Find("m_MsgBoxBonusPackage") != null);
+			MsgBoxBonusPackage bonus = UnityPlayer.Find("m_MsgBoxBonusPackage").GetComponent<MsgBoxBonusPackage>();
+			Assert.Equal(Singleton<CashPriceManager>.Instance.GetCashPriceInfo(db.GetPackage(MsgBoxBonusPackage.BONUS_PACK_ID).package_number2).stone.ToString(), bonus.m_PackageItemList[1].m_CrystalCntLabel.text);
+			Tap("Item1 OnClickBuyBtn");
+			TestPlayer.Until(() => bonus.m_MsgboxNotice.gameObject.activeSelf && user.Purchases.Count == 1 && !user.Purchases.Values.Single());
+			Assert.Equal("login_guest_purchase_fail_tiltle|login_guest_purchase_fail", Box("m_MsgboxNotice"));
+			Assert.Equal("1", bonus.m_RemainCntLabel.text);
+			Tap("m_MsgboxNotice OnClickYesBtn");
+			Tap("m_MsgBoxBonusPackage OnClickCloseBtn");
+
 			// The VIP store's select row: its goods (the shipped Selects rows of its category) to pick from; the
 			// second picked and bought for the row's dimension stones: the card revealed, now the account's.
 			Tap("MainTopUserInfo DimensionStoneBtnClick");
@@ -483,7 +498,7 @@ public class ShopJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("m_MsgBox30DaysPackage") != null);
 			Assert.Equal(Singleton<CashPriceManager>.Instance.GetCashPriceInfo(db.GetPackage(MsgBox30DaysPackage.THIRTYDAYS_PACK_ID).package_number1).stone.ToString(), UnityPlayer.Find("m_Item").GetComponent<PackageItem>().m_CrystalCntLabel.text);
 			Tap("m_Item OnClickBuyBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 1 && !user.Purchases.Values.Single());
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 2 && !user.Purchases.Values.Last());
 			Assert.Equal("login_guest_purchase_fail_tiltle|login_guest_purchase_fail", Box("MsgBoxNotice"));
 			Tap("MsgBoxNotice OnClickYesBtn");
 			Tap("m_MsgBox30DaysPackage OnClickCloseBtn");
@@ -497,7 +512,7 @@ public class ShopJobTests
 			Tap("MsgBoxBuyGiftBox OnClickYesBtn");
 			// A guest is asked first (buy anyway, or bind an account).
 			Tap("MsgBox2Btn_hub OnClick1stBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 2 && !user.Purchases.Values.Last());
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 3 && !user.Purchases.Values.Last());
 			Assert.Equal(0, user.GiftBoxes);
 			Assert.Equal(crystals, user.Account.iStone);
 			Assert.Equal(cards + 1, user.Cards.Count);
