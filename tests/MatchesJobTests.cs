@@ -120,7 +120,7 @@ public class MatchesJobTests
 			TestPlayer.Type("ChapterItem(Clone) OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("MatchListItem0") != null);
 			Assert.Equal("Training Match", Text("MatchListItem0/LabelName"));
-			long gold = servers.World.Users[0].Account.iGold;
+			Account before = servers.World.Users[0].Account;
 
 			bool won = false;
 			for (int tries = 0; !won && tries < 4; tries++)
@@ -142,13 +142,23 @@ public class MatchesJobTests
 			// The account keeps what the client reported: the match cleared, the next one open, gold won.
 			Assert.Equal((byte)eMATCHSTATUS.CLEAR, Story(servers, 10101).MatchStatus);
 			Assert.Equal((byte)eMATCHSTATUS.POSSIBLE, Story(servers, 10102).MatchStatus);
-			Assert.True(servers.World.Users[0].Account.iGold > gold);
-			Assert.Equal(servers.World.Users[0].Account.iGold, SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Gold);
+			Account after = servers.World.Users[0].Account;
+			Assert.True(after.iGold > before.iGold);
+			Assert.True(after.iHomeLv > before.iHomeLv || after.iHomeExp > before.iHomeExp);
+			PlayerAsset shown = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo;
+			Assert.Equal((after.iGold, after.iHomeExp, after.iStamina), (shown.Gold, shown.HomeExp, shown.Stamina));
 			// The next match opens.
 			TestPlayer.Type("MatchListItem1 OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
 			Assert.Equal("Town Cup", Text("m_MainMatchInfo/LabelName"));
 		}
+	}
+
+	/// <summary>The special list's row of a chapter.</summary>
+	static GameObject SpecialChapter(int chapterId)
+	{
+		return Enumerable.Range(1, 3).Select(n => UnityPlayer.Find("SpecialChapterItem(Clone)#" + n))
+			.First(row => row.GetComponent<MenuChapterListItem>().m_ChapterInfo.chapter_id == chapterId);
 	}
 
 	[Fact]
@@ -189,7 +199,24 @@ public class MatchesJobTests
 			// The boss mileage the win gave, in the account and on the client.
 			Assert.Equal(30, servers.World.Users[0].BossMileage);
 			TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.BossPoint == 30);
-			// Its one entry a day is used: the servers refuse the next start, the game's box says so.
+			// The event chapter's match (from the chapters, the board's back): a win's event mileage (its row's
+			// score) on the clear popup, in the account.
+			TestPlayer.Type("BtnBack OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)#3") != null);
+			SpecialChapter(303).SendMessage("OnClick");
+			TestPlayer.Type("MatchItem_0 OnClick");
+			StartWithHelper();
+			TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
+			Assert.True(PlayByAuto(), "the event match lost");
+			ThroughTheClearPopup();
+			Assert.Equal("20", Text("EventMileage/LabelCnt"));
+			Assert.Equal(20, servers.World.Users[0].EventMileage);
+			TestPlayer.Type("BtnExit OnClick");
+			TestPlayer.Until(() => MenuMain.instance != null, 30f);
+			TestPlayer.Type("BtnBack OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)#3") != null);
+			// The boss match's one entry a day is used: the servers refuse the next start, the game's box says so.
+			SpecialChapter(302).SendMessage("OnClick");
 			TestPlayer.Type("MatchItem_0 OnClick");
 			StartWithHelper();
 			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
@@ -306,6 +333,17 @@ public class MatchesJobTests
 			TestPlayer.Type("BtnPrevSeasonRewardTw OnClick");
 			TestPlayer.Until(() => MsgBoxManager.Instance.MsgBoxNotice.gameObject.activeSelf);
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			// The season's end (Monday's, here at once): the list again, its first rank's reward (CRewards' row) once.
+			servers.Game.EndColosseumSeason();
+			TestPlayer.Type("BtnBack OnClick");
+			TestPlayer.Type("ContentButton_2 OnClick");
+			TestPlayer.Until(() => ColosseumManager.Instance.RewardType == 1);
+			long gold = servers.World.Users[0].Account.iGold;
+			TestPlayer.Type("BtnPrevSeasonRewardTw OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxReward") != null);
+			Assert.Equal(gold + 100, servers.World.Users[0].Account.iGold);
+			TestPlayer.Type("MsgBoxReward OnClickConfirmBtn");
+			Assert.Equal(0, ColosseumManager.Instance.RewardType);
 			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		}
 	}
@@ -391,9 +429,7 @@ public class MatchesJobTests
 			ToBattlePage();
 			TestPlayer.Type("ContentButton_1 OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)#3") != null);
-			GameObject daily = Enumerable.Range(1, 3).Select(n => UnityPlayer.Find("SpecialChapterItem(Clone)#" + n))
-				.First(row => row.GetComponent<MenuChapterListItem>().m_ChapterInfo.chapter_id == 301);
-			daily.SendMessage("OnClick");
+			SpecialChapter(301).SendMessage("OnClick");
 			TestPlayer.Type("MatchItem_0 OnClick");
 			TestPlayer.Type("MatchForumBtnObject OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("03") != null);

@@ -60,9 +60,9 @@ public class PvpJobTests
 
 	// Another account, logged in over TCP, with its PvP team as its card management saves it: its eleven
 	// cards (the login's ten and the one outside the team).
-	static TestClient Rival()
+	static TestClient Rival(string guest = "rival-guest")
 	{
-		TestClient rival = new TestClient("rival-guest");
+		TestClient rival = new TestClient(guest);
 		rival.Send(new CS_UpdateTeam { updated_team = new Team { iTeamId = PVPManager.c_nPVPTeamIndex - 1, iCardHandle = Enumerable.Range(1, 11).Select(h => (long)h).ToArray(), iAceIndex = 1 } });
 		rival.Receive<SC_UpdateTeam>();
 		return rival;
@@ -285,6 +285,106 @@ public class PvpJobTests
 			Assert.Equal(gold + reward, user.Account.iGold);
 			Assert.Equal(otherGold + reward, other.Account.iGold);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	// Another account over TCP (with its PvP team) in a club: its own, made with that name, or that one's.
+	static TestClient InClub(TestClient member, string name, int sid = 0)
+	{
+		if (name != null)
+		{
+			CS_Club_Create club = new CS_Club_Create { join_type = 0 };
+			CNetConverter.ByteCopy(name, club.name);
+			member.Send(club);
+			Assert.Equal(0, member.Receive<SC_Club_Create>().result);
+		}
+		else
+		{
+			member.Send(new CS_Club_Join { club_sid = sid });
+			Assert.Equal(0, member.Receive<SC_Club_Join>().result);
+		}
+		return member;
+	}
+
+	// The club war: the player's club (made on its club screen, with its PvP team) and four members over
+	// TCP against another account's club; the four picked (three first: the game's box), the war set
+	// against the other club, its first match played by the game to its result, whichever it is.
+	[Fact]
+	public void ClubWarAgainstAnotherClub()
+	{
+		using (LoopbackServers servers = Start())
+		using (TestClient rival = Rival("war-rival"))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			EnterPvp();
+			Tap("BtnBack OnClick");
+			TestPlayer.Type("MenuMain ClubBtnClick");
+			TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
+			TestPlayer.Type("Mark1 OnClickSelectable");
+			TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
+			TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
+			TestPlayer.Type("m_ClubName#1 OnSelect true");
+			TestPlayer.Type("m_ClubName#1 OnInput BlueStars\\n");
+			TestPlayer.Type("m_ClubIntro OnSelect true");
+			TestPlayer.Type("m_ClubIntro OnInput We play every day\\n");
+			TestPlayer.Type("ClubCreate_Name OnClickNext");
+			TestPlayer.Type("ClubCreate_Name OnClickYesBtn");
+			TestPlayer.Type("ClubCreate_Complete OnClickNext");
+			TestPlayer.Until(() => Singleton<ClubManager>.Instance.IsMyClubExist && UnityPlayer.Find("MyInClub") != null);
+			Servers.User user = servers.World.Users[0];
+			InClub(rival, "RedLions");
+			TestClient[] members = Enumerable.Range(1, 4).Select(n => InClub(Rival("war-member" + n), null, user.Club.Sid)).ToArray();
+			try
+			{
+				// The war tab, the members to pick: all four places must be filled.
+				Tap("m_ClubMatchRadioBtn OnClick");
+				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchMain") != null);
+				Tap("m_ClubMatchMain OnClickClubBattle");
+				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchMemberSelect") != null);
+				string[] rows = Enumerable.Range(0, 5).Select(i => i.ToString("d2")).Where(r => UnityPlayer.Find(r) != null).ToArray();
+				Assert.Equal(4, rows.Length);
+				foreach (string row in rows.Take(3))
+					Tap(row + " OnClick");
+				Tap("m_ClubMatchMemberSelect OnClickMemberSelectDone");
+				TestPlayer.Until(() => Label("m_DescLabel") == "ui_clubwar_recruit_shortage_content");
+				Tap("MsgBoxNotice OnClickYesBtn");
+				Tap(rows[3] + " OnClick");
+				Tap("m_ClubMatchMemberSelect OnClickMemberSelectDone");
+				TestPlayer.Until(() => user.ClubWar != null && UnityPlayer.Find("m_ClubMatchMain") != null, 30f);
+				Assert.Equal(PlayerAssetManager.c_nMaxClubGlobe - 1, PlayerAssetManager.Instance.ClubGlobe);
+
+				// The war's places, its first match (the starter against the other club's one member).
+				Tap("m_ClubMatchMain OnClickClubBattle");
+				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchVSInfo") != null);
+				Assert.Equal("5", Label("m_MyClubRemain"));
+				Assert.Equal("1", Label("m_EnemyClubRemain"));
+				Tap("m_ClubMatchVSInfo OnClickBattleStart");
+				TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
+				bool won = PlayMatch();
+
+				// Back on the war tab: a win leaves the other club nobody (the war's result), a loss puts the
+				// starter out and the next of the four plays on.
+				TestPlayer.Until(() => UnityPlayer.Find(won ? "m_ClubWarVSResult" : "m_ClubMatchMain") != null, 30f);
+				Assert.Equal(won ? 1 : 0, user.ClubWarWon);
+				if (won)
+				{
+					Assert.Null(user.ClubWar);
+					Assert.Equal("result_win_renew", UnityPlayer.Find("m_ClubWarVSResult").GetComponent<ClubWarVSResult>().m_ResultIcon.spriteName);
+				}
+				else
+				{
+					Assert.Equal(2, user.ClubWar.Places[0].Result);
+					Tap("m_ClubMatchMain OnClickClubBattle");
+					TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchVSInfo") != null);
+					Assert.Equal("4", Label("m_MyClubRemain"));
+				}
+				Assert.Empty(PlayerLoop.LoggedExceptions);
+			}
+			finally
+			{
+				foreach (TestClient member in members)
+					member.Dispose();
+			}
 		}
 	}
 }
