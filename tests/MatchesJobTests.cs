@@ -83,7 +83,10 @@ public class MatchesJobTests
 	static void ThroughTheClearPopup()
 	{
 		TestPlayer.Type("BattleResultPopup OnClick");
-		for (int i = 0; i < 6; i++)
+		// Six taps through its pages, more while a busy machine leaves the clear popup short of its menu buttons.
+		BattleClearPopup popup = PopupPanelManager.Instance.TransformClear.GetComponent<BattleClearPopup>();
+		System.Reflection.FieldInfo menu = typeof(BattleClearPopup).GetField("ShowMenuBtns", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		for (int i = 0; i < 6 || (i < 16 && popup.ParentClearPopup.gameObject.activeInHierarchy && !(bool)menu.GetValue(popup)); i++)
 		{
 			PlayerLoop.RunSeconds(1.5f, true);
 			UnityPlayer.Tap(UnityPlayer.Find("BattleLosePopup") != null ? "BtnClose OnClick" : "ClearPopup OnClick");

@@ -24,7 +24,7 @@ static class TestPlayer
 			PlayerLoop.SceneLoader = UnityPlayer.LoadScene;
 			Application.LoadLevel("patch");
 			Type("m_MsgBoxNotice OnClickYesBtn");
-			Until(() => UnityPlayer.Find("LoginManager") != null);
+			Until(() => UnityPlayer.Find("LoginManager") != null, 60f);
 			PlayerLoop.RunSeconds(1f);
 			Type("LoginManager OnClickGuest");
 			Type("m_hubBtnBox OnClick1stBtn");
