@@ -245,8 +245,7 @@ public class MissionsJobTests
 			TestPlayer.Type("STEP_CHARACTER_SEL(Clone) MainLeftBtnClick");
 			TestPlayer.Type("STEP_CHARACTER_SEL(Clone) LeftSelectBtnClick");
 			TestPlayer.Until(() => Shown("StoryEventTitle(Clone)"));
-			Assert.Equal((byte)eDEFAULTCARD.MAN, account.Account.iDefaultCard);
-			TestPlayer.Until(() => account.Account.iTutorial == 1);
+			TestPlayer.Until(() => account.Account.iDefaultCard == (byte)eDEFAULTCARD.MAN && account.Account.iTutorial == 1);
 
 			// The story before the first match, then the match asked for (the step saved).
 			Assert.Equal("Kick-off", UnityPlayer.Find("StoryEventTitle(Clone)").GetComponent<SP_Title>().LabelMainTitle.text);
