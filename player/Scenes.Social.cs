@@ -50,4 +50,24 @@ public static partial class UnityPlayer
 		"MsgBoxManager/ChatPopup/m_ListItemPrefab: ChatListItem", "MsgBoxManager/ChatPopup/m_ListItemPrefab/m_ChatMsg: UILabel TweenColor",
 		"MsgBoxManager/ChatPopup/m_ListItemPrefab/m_UnderlinePrefab/Line: UISprite UIButtonMessage UIButtonMessageForLongPress TweenColor",
 	}.Concat(FriendSlot.Select(line => "SubScene_Friend/m_FriendListPanel/m_ListPanel/Friend#4" + (line[0] == ':' ? line : "/" + line))).ToArray();
+
+	const string ClubScout = "SubScene_Club/m_ClubMainPanel/m_ClubMatchContentsObj/m_ClubScoutPanel", ClubItemBox = "SubScene_Club/m_ClubMainPanel/m_ClubMatchContentsObj/m_ClubWarItemPopup";
+
+	// The club war's scout (its normal and master tabs, the points of each; its slots made from the prefab, a
+	// market slot each, Scenes.Shop.cs) and its item box (the three kinds' tabs in the popup's order; its rows
+	// made from the prefab: each kind's name, count and the items' own marks; the item's box with its buttons).
+	static readonly string[] ClubWarItemsLayout = new[] {
+		ClubScout + ": TweenPosition SimpleComeOutBehaviour>m_ComeOutObjList",
+		ClubScout + "/{m_ClubNormalScoutRadioBtn,m_ClubMasterScoutRadioBtn}: UICheckbox startsChecked=false radioButtonRoot=@m_ClubMainPanel/m_ClubMatchContentsObj/m_ClubScoutPanel",
+		ClubScout + "/m_ClubNormalCntsObj/ClubNormalPointCnt/Label: UILabel", ClubScout + "/m_ClubMasterCntsObj/ClubMasterPointCnt/Label: UILabel",
+		ClubScout + "/m_ListItemPrefab: MenuFriendListItem", ClubScout + "/m_ListItemPrefab/m_ClubItemInfo/RESET",
+		ClubItemBox + "/Tabs/{NORMAL,SUIT,MASTER}: BoxCollider UICheckbox startsChecked=false radioButtonRoot=@m_ClubMainPanel/m_ClubMatchContentsObj/m_ClubWarItemPopup/Tabs +m_ClubWarItemCTypeCheckbox",
+		ClubItemBox + "/m_ClubWarItemInvenUIPrefab: ClubWarItemInvenUI", ClubItemBox + "/m_ClubWarItemInvenUIPrefab/m_CType/{NORMAL,SUIT,MASTER}/{Name,Count}: UILabel",
+		ClubItemBox + "/m_ClubWarItemInvenUIPrefab/m_CType/NORMAL/Subtype/{COOLTIME,BROADCAST,PVPGLOBE,CLUBBALL}",
+		ClubItemBox + "/m_ClubWarItemInvenUIPrefab/m_CType/SUIT/Subtype/SUITUP", ClubItemBox + "/m_ClubWarItemInvenUIPrefab/m_CType/SUIT/Subtype/SUITLV/Scale/Icon: UISprite",
+		ClubItemBox + "/m_ClubWarItemInvenUIPrefab/m_CType/MASTER/Subtype/{ATTENDANCE,MEMBER,PR,INVEST}",
+		ClubItemBox + "/m_PrefabMsgBoxClubItemUse: MsgBoxClubItemUse", ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_ClubItemsRoot/{^m_SuitTr,^m_SuitUpgradeStoneTr,^m_ItemTr}",
+		ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_ClubItemsRoot/m_ItemTr/Icon: UISprite", ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_CntGrade/^m_CntGradeLabel",
+		ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_BtnsRoot/{^m_UpgradeBtnTr,^m_UnequipBtnTr,^m_EquipBtnTr,^m_OkBtnTr,^m_UseBtnTr}: UIButton",
+	}.Concat(MarketSlot.Skip(1).Select(line => ClubScout + "/m_ListItemPrefab/" + line)).ToArray();
 }

@@ -312,6 +312,88 @@ public class SocialJobTests
 		}
 	}
 
+	// The megaphone (club war item 4): bought at the club war's scout for the check-in's club point (again with
+	// none left: the game's box), listed in the war's item box and used from there: the line typed in the chat
+	// box goes to every chat link with world talk on, and the item is used up.
+	[Fact]
+	public void MegaphoneFromTheClubWarScoutToEveryChat()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10 }))
+		using (TestClient second = new TestClient("second-guest"))
+		using (TestClient secondChat = TestClient.Chat(second.Handle))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			secondChat.Send(new CS_Talk_Switch { type = 0, on = 1 });
+			secondChat.Receive<SC_Talk_Switch>();
+			PlayerLoop.RunSeconds(0.5f, true);
+			if (UnityPlayer.Find("m_MsgBoxBonusPackage") != null)
+				TestPlayer.Type("m_MsgBoxBonusPackage OnClickCloseBtn");
+
+			// The PvP team the club war needs (README "PvP"), a club and its check-in's point.
+			foreach (string line in new[] { "0 OnPress true", "0 OnDrag 300,0", "0 OnPress false", "ContentButton_3 OnClick", "MsgBoxPVPEnterNotice OnClickYesBtn",
+				"m_FormationTap OnClickAutoDeployBtn", "MsgBoxYN OnClickYesBtn", "m_CardManageMain OnClickPrevSceneBtn" })
+			{
+				TestPlayer.Type(line);
+				PlayerLoop.RunSeconds(0.5f, true);
+			}
+			TestPlayer.Until(() => UnityPlayer.Find("m_CardManageMain") == null && UnityPlayer.Find("ContentButton_3") != null);
+			TestPlayer.Type("MenuMain ClubBtnClick");
+			TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
+			TestPlayer.Type("Mark1 OnClickSelectable");
+			TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
+			TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
+			TestPlayer.Type("m_ClubName#1 OnSelect true");
+			TestPlayer.Type("m_ClubName#1 OnInput BlueStars\\n");
+			TestPlayer.Type("m_ClubIntro OnSelect true");
+			TestPlayer.Type("m_ClubIntro OnInput Open to all\\n");
+			TestPlayer.Until(() => UnityPlayer.Find("m_JoinInvite").GetComponent<UICheckbox>().isStarted);
+			TestPlayer.Type("ClubCreate_Name OnClickNext");
+			TestPlayer.Type("ClubCreate_Name OnClickYesBtn");
+			TestPlayer.Type("ClubCreate_Complete OnClickNext");
+			TestPlayer.Until(() => Singleton<ClubManager>.Instance.IsMyClubExist && UnityPlayer.Find("MyInClub") != null);
+			TestPlayer.Type("m_MyInClubPanel AttendRewardBtnClick");
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			Servers.User user = servers.World.Users.Single(u => u.Handle == PlayerHandle);
+
+			// The scout: the megaphone's slot for one point; bought, then again with no point left.
+			TestPlayer.Type("m_ClubMatchRadioBtn OnClick");
+			TestPlayer.Type("m_ClubMatchMain OnClickScoutBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("TransferListItem00") != null);
+			Assert.Equal("1", Label("ClubNormalPointCnt/Label"));
+			Assert.Equal(Text("ui_clubwar_item_use_personal_broadcasting_title"), Label("TransferListItem00/m_ClubItemInfo/m_ClubItemDesc"));
+			string remain = Label("m_ClubRemainCntLabel");
+			TestPlayer.Type("TransferListItem00 OnClickClubBuyBtn");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && Label("MsgBoxNotice/m_DescLabel") == Text("ui_clubwar_scout_buy_complete_content"));
+			Assert.Equal("0", Label("ClubNormalPointCnt/Label"));
+			Assert.Equal((int.Parse(remain) - 1).ToString(), Label("m_ClubRemainCntLabel"));
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Type("TransferListItem00 OnClickClubBuyBtn");
+			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && Label("MsgBoxNotice/m_DescLabel") == Text("ui_clubwar_scout_buy_fail_point"));
+			Assert.Equal(1, user.ClubItems[(int)eClubWarItemType.BROADCAST]);
+			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
+
+			// The item box: the megaphone held; used, the chat box in its mode; the line to the other account.
+			TestPlayer.Type("m_ClubScoutPanel AppBackButtonClick");
+			TestPlayer.Type("m_ClubMatchMain OnClickItemBoxBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("m_ClubWarItemPopup")?.GetComponentInChildren<ClubWarItemInvenUI>() != null);
+			ClubWarItemInvenUI row = UnityPlayer.Find("m_ClubWarItemPopup").GetComponentInChildren<ClubWarItemInvenUI>();
+			Assert.Equal("*1", row.transform.Find("m_CType/NORMAL/Count").GetComponent<UILabel>().text);
+			TestPlayer.Type("00 OnClickClubWarItem");
+			TestPlayer.Type("MsgBoxClubItemUse OnClickUseBtn");
+			TestPlayer.Type("m_Write OnSelect true");
+			TestPlayer.Type("m_Write OnInput Come join BlueStars\\n");
+			TestPlayer.Type("m_PrConfirm OnClickYesBtn");
+			C2C_Talk heard = Heard(secondChat, "Come join BlueStars");
+			Assert.Equal((byte)Message.TALK_TYPE.GLOBAL_NOTICE, heard.type);
+			Assert.Equal("Tester", Util.GetStringTrimNull(heard.nickname));
+			TestPlayer.Until(() => ChatLines().Any(line => line == string.Format(Text("ch_chat_writer_all"), "Tester") + "Come join BlueStars"));
+			Assert.Equal(0, user.ClubItems[(int)eClubWarItemType.BROADCAST]);
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
 	// The friend list shows four friends a page: a fifth is on the next page, and the page buttons follow.
 	[Fact]
 	public void FriendListPagesFourFriendsAPage()

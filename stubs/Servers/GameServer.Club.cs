@@ -11,7 +11,7 @@ using System.Linq;
 namespace Servers
 {
 	/// <summary>A club, as the stand-in keeps it.</summary>
-	public class Club
+	public partial class Club
 	{
 		public int Sid;
 		public string Name;
