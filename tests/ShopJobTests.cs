@@ -156,6 +156,9 @@ public class ShopJobTests
 			Servers.User user = Account(servers);
 			PlayerLoop.LoggedExceptions.Clear();
 			long crystals = user.Account.iStone;
+			// The bonus package's box, open at the start, closed first (while it shows, the purchase's failure is its own box's).
+			TestPlayer.Until(() => UnityPlayer.Find("m_MsgBoxBonusPackage") != null);
+			Tap("m_MsgBoxBonusPackage OnClickCloseBtn");
 			Tap("m_ShopSubMenu Toggle");
 			Tap("m_ShopSubMenu OnClickCashBtn");
 			// The crystal page lists the shipped crystal products with the crystals each gives.
@@ -261,6 +264,65 @@ public class ShopJobTests
 			Assert.Equal("ui_transfer_event_shortage_title|ui_transfer_event_shortage", Box("MsgBoxNotice"));
 			Assert.Equal(cards + 2, user.Cards.Count);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
+	public void EventScoutBuysWithTheBossMileageOfABossMatch()
+	{
+		// The boss chapter's match (its helper a second player), played by auto play: a win gives its
+		// mileage (SMatchs match_score), a loss none; the event scout's buy wants Propertys event_scout_price.
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10, CardLevel = 30 }))
+		using (TestClient helper = new TestClient("shop-helper"))
+		{
+			Servers.User user = servers.World.Users[0];
+			PlayerLoop.LoggedExceptions.Clear();
+			TestPlayer.Type("0 OnPress true");
+			TestPlayer.Type("0 OnDrag 300,0");
+			TestPlayer.Type("0 OnPress false");
+			foreach (string line in new[] { "ContentButton_1 OnClick", "SpecialChapterItem(Clone)#1 OnClick", "MatchItem_0 OnClick", "BattleGoBtnObject OnClick", "Friend0 OnClick", "SprStart OnClick" })
+				TestPlayer.Type(line);
+			// (The battle's own time runs unpaced.)
+			Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleCommandBtn") != null, 30 * 60 * 30));
+			PlayerLoop.RunSeconds(1f);
+			TestPlayer.Type("m_BtnAutoAI OnClick");
+			Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleResultPopup") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
+			bool won = BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
+			TestPlayer.Type("BattleResultPopup OnClick");
+			for (int i = 0; i < 6; i++)
+				Tap(UnityPlayer.Find("BattleLosePopup") != null ? "BtnClose OnClick" : "ClearPopup OnClick");
+			TestPlayer.Type("BtnExit OnClick");
+			TestPlayer.Until(() => MenuMain.instance != null, 30f);
+			int mileage = won ? SingletonBehaviour<DBManager>.Instance.GetGameMatch(40201).match_score : 0;
+			Assert.Equal(mileage, user.BossMileage);
+			TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.BossPoint == mileage);
+			int cards = user.Cards.Count;
+
+			TestPlayer.Type("MainTopUserInfo GPBtnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("Slot2") != null);
+			while (SingletonBehaviour<TutorialManager>.Instance.IsProgressTutorial(eTutorialType.TRIGGER))
+				TestPlayer.Type("TP_TouchScreen ScreenTouch");
+			Tap("m_EventScoutRadioBtn OnClick");
+			TestPlayer.Until(() => SlotState(0, "m_AdditionalInfoObj") == "AVAILABLE_EVENT");
+			int shown = UnityPlayer.Find("Slot0").GetComponent<MenuFriendListItem>().CardInfo.CharInfo.Ch_ID;
+			Tap("Slot0 OnClickEventBuyBtn");
+			Tap("MsgBoxYN OnClickYesBtn");
+			if (won)
+			{
+				// The card, now the account's, for the mileage; two of it left.
+				TestPlayer.Until(() => MsgBoxManager.Instance.CardInfoPopup.gameObject.activeSelf && UnityPlayer.Find("Slot0").GetComponent<MenuFriendListItem>().m_EventRemainCntLabel.text == "2");
+				Assert.Equal(shown, user.Cards.Last().iId);
+				Assert.Equal(cards + 1, user.Cards.Count);
+				Assert.Equal(0, user.BossMileage);
+				TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.BossPoint == 0);
+			}
+			else
+			{
+				TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
+				Assert.Equal("ui_transfer_event_shortage_title|ui_transfer_event_shortage", Box("MsgBoxNotice"));
+				Assert.Equal(cards, user.Cards.Count);
+			}
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		}
 	}
 
@@ -394,6 +456,18 @@ public class ShopJobTests
 			long crystals = user.Account.iStone;
 			int cards = user.Cards.Count;
 
+			// The bonus package (on sale: the shipped packages row 1) opens over the main page at the start, its
+			// items the crystals rows it names; one bought with money: the store doesn't pay, the box says so.
+			TestPlayer.Until(() => UnityPlayer.Find("m_MsgBoxBonusPackage") != null);
+			MsgBoxBonusPackage bonus = UnityPlayer.Find("m_MsgBoxBonusPackage").GetComponent<MsgBoxBonusPackage>();
+			Assert.Equal(Singleton<CashPriceManager>.Instance.GetCashPriceInfo(db.GetPackage(MsgBoxBonusPackage.BONUS_PACK_ID).package_number2).stone.ToString(), bonus.m_PackageItemList[1].m_CrystalCntLabel.text);
+			Tap("Item1 OnClickBuyBtn");
+			TestPlayer.Until(() => bonus.m_MsgboxNotice.gameObject.activeSelf && user.Purchases.Count == 1 && !user.Purchases.Values.Single());
+			Assert.Equal("login_guest_purchase_fail_tiltle|login_guest_purchase_fail", Box("m_MsgboxNotice"));
+			Assert.Equal("1", bonus.m_RemainCntLabel.text);
+			Tap("m_MsgboxNotice OnClickYesBtn");
+			Tap("m_MsgBoxBonusPackage OnClickCloseBtn");
+
 			// The VIP store's select row: its goods (the shipped Selects rows of its category) to pick from; the
 			// second picked and bought for the row's dimension stones: the card revealed, now the account's.
 			Tap("MainTopUserInfo DimensionStoneBtnClick");
@@ -424,7 +498,7 @@ public class ShopJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("m_MsgBox30DaysPackage") != null);
 			Assert.Equal(Singleton<CashPriceManager>.Instance.GetCashPriceInfo(db.GetPackage(MsgBox30DaysPackage.THIRTYDAYS_PACK_ID).package_number1).stone.ToString(), UnityPlayer.Find("m_Item").GetComponent<PackageItem>().m_CrystalCntLabel.text);
 			Tap("m_Item OnClickBuyBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 1 && !user.Purchases.Values.Single());
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 2 && !user.Purchases.Values.Last());
 			Assert.Equal("login_guest_purchase_fail_tiltle|login_guest_purchase_fail", Box("MsgBoxNotice"));
 			Tap("MsgBoxNotice OnClickYesBtn");
 			Tap("m_MsgBox30DaysPackage OnClickCloseBtn");
@@ -438,7 +512,7 @@ public class ShopJobTests
 			Tap("MsgBoxBuyGiftBox OnClickYesBtn");
 			// A guest is asked first (buy anyway, or bind an account).
 			Tap("MsgBox2Btn_hub OnClick1stBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 2 && !user.Purchases.Values.Last());
+			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 3 && !user.Purchases.Values.Last());
 			Assert.Equal(0, user.GiftBoxes);
 			Assert.Equal(crystals, user.Account.iStone);
 			Assert.Equal(cards + 1, user.Cards.Count);
