@@ -233,11 +233,15 @@ public class SocialJobTests
 		return talk;
 	}
 
-	/// <summary>The next line the chat link hears with those words (its own and others' lines come back to it too).</summary>
+	/// <summary>The next line the chat link hears with those words (its own and others' lines come back to it too),
+	/// the game running meanwhile (a confirm box sends its line once it has closed).</summary>
 	static C2C_Talk Heard(TestClient chat, string words)
 	{
 		for (C2C_Talk talk; ; )
+		{
+			TestPlayer.Until(() => chat.Pending);
 			if (Util.GetStringTrimNull((talk = chat.Receive<C2C_Talk>()).chat) == words) return talk;
+		}
 	}
 
 	static string[] ChatLines() { return UnityPlayer.Find("ChatPopup").GetComponentsInChildren<ChatListItem>().Select(item => item.m_ChatMsg.text).ToArray(); }
@@ -382,6 +386,8 @@ public class SocialJobTests
 			Assert.Equal("*1", row.transform.Find("m_CType/NORMAL/Count").GetComponent<UILabel>().text);
 			TestPlayer.Type("00 OnClickClubWarItem");
 			TestPlayer.Type("MsgBoxClubItemUse OnClickUseBtn");
+			// The chat box opened its link: the line goes out once the link hears world talk, as the player's own does.
+			TestPlayer.Until(() => servers.World.ChatMembers().Any(m => m.Link.User == user && m.Normal));
 			TestPlayer.Type("m_Write OnSelect true");
 			TestPlayer.Type("m_Write OnInput Come join BlueStars\\n");
 			TestPlayer.Type("m_PrConfirm OnClickYesBtn");

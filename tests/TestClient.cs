@@ -61,6 +61,9 @@ sealed class TestClient : IDisposable
 
 	public T Receive<T>() { return Receive<T>(out _); }
 
+	/// <summary>Whether a message is kept or on its way (the game goes on running while a test waits for it).</summary>
+	public bool Pending { get { return m_Received.Count > 0 || m_Stream.DataAvailable; } }
+
 	/// <summary>The next message of that class (others before it are kept for later), with its raw bytes.</summary>
 	public T Receive<T>(out byte[] raw)
 	{
