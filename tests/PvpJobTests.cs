@@ -11,13 +11,14 @@ using Xunit;
 public class PvpJobTests
 {
 	// From the README's start on servers making level-10 accounts (the PvP button's level); the main
-	// page's package box (the bonus package on sale) closed.
-	static LoopbackServers Start()
+	// page's package box (the bonus package on sale) closed, the exceptions the start logged cleared.
+	internal static LoopbackServers Start()
 	{
 		LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10 });
 		PlayerLoop.RunSeconds(0.5f, true);
 		if (UnityPlayer.Find("m_MsgBoxBonusPackage") != null)
 			Tap("m_MsgBoxBonusPackage OnClickCloseBtn");
+		PlayerLoop.LoggedExceptions.Clear();
 		return servers;
 	}
 
@@ -44,8 +45,8 @@ public class PvpJobTests
 	}
 
 	// The first time the PvP team (team 5) is empty: the game's box for it, whose yes opens card
-	// management on team 5; deployed there and saved, the PvP button opens the PvP screen.
-	static void EnterPvp()
+	// management on team 5; deployed there and saved, back on the BATTLE page.
+	internal static void PvpTeam()
 	{
 		PvpButton();
 		TestPlayer.Until(() => UnityPlayer.Find("MsgBoxPVPEnterNotice") != null);
@@ -54,8 +55,15 @@ public class PvpJobTests
 		Tap("MsgBoxYN OnClickYesBtn");
 		Tap("m_CardManageMain OnClickPrevSceneBtn");
 		TestPlayer.Until(() => UnityPlayer.Find("ContentButton_3") != null && UnityPlayer.Find("m_CardManageMain") == null);
+	}
+
+	// With the PvP team, the PvP button opens the PvP screen. The player's account.
+	static Servers.User EnterPvp(LoopbackServers servers)
+	{
+		PvpTeam();
 		TestPlayer.Type("ContentButton_3 OnClick");
 		TestPlayer.Until(() => UnityPlayer.Find("SubScene_PVP") != null);
+		return servers.World.Users[0];
 	}
 
 	// Another account, logged in over TCP, with its PvP team as its card management saves it: its eleven
@@ -111,9 +119,7 @@ public class PvpJobTests
 		using (LoopbackServers servers = Start())
 		using (TestClient rival = Rival())
 		{
-			PlayerLoop.LoggedExceptions.Clear();
-			Servers.User user = servers.World.Users[0];
-			EnterPvp();
+			Servers.User user = EnterPvp(servers);
 			Assert.Equal(11, user.Teams.Single(t => t.iTeamId == PVPManager.c_nPVPTeamIndex - 1).iCardHandle.Count(h => h != 0));
 
 			// The league: the bracket of the two accounts, the next match against the other.
@@ -178,9 +184,7 @@ public class PvpJobTests
 		using (LoopbackServers servers = Start())
 		using (TestClient rival = Rival())
 		{
-			PlayerLoop.LoggedExceptions.Clear();
-			Servers.User user = servers.World.Users[0];
-			EnterPvp();
+			Servers.User user = EnterPvp(servers);
 
 			// The arena first: the player, the other account as the target, its gold.
 			TestPlayer.Until(() => Label("LabelName#2") == "Tester2");
@@ -227,7 +231,6 @@ public class PvpJobTests
 		using (LoopbackServers servers = Start())
 		using (TestClient rival = Rival())
 		{
-			PlayerLoop.LoggedExceptions.Clear();
 			Servers.User user = servers.World.Users[0], other = servers.World.Users[1];
 			rival.Send(new CS_AllStarList());
 			rival.Receive<SC_AllStarList>();
@@ -319,23 +322,9 @@ public class PvpJobTests
 		using (LoopbackServers servers = Start())
 		using (TestClient rival = Rival("war-rival"))
 		{
-			PlayerLoop.LoggedExceptions.Clear();
-			EnterPvp();
+			Servers.User user = EnterPvp(servers);
 			Tap("BtnBack OnClick");
-			TestPlayer.Type("MenuMain ClubBtnClick");
-			TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
-			TestPlayer.Type("Mark1 OnClickSelectable");
-			TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
-			TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
-			TestPlayer.Type("m_ClubName#1 OnSelect true");
-			TestPlayer.Type("m_ClubName#1 OnInput BlueStars\\n");
-			TestPlayer.Type("m_ClubIntro OnSelect true");
-			TestPlayer.Type("m_ClubIntro OnInput We play every day\\n");
-			TestPlayer.Type("ClubCreate_Name OnClickNext");
-			TestPlayer.Type("ClubCreate_Name OnClickYesBtn");
-			TestPlayer.Type("ClubCreate_Complete OnClickNext");
-			TestPlayer.Until(() => Singleton<ClubManager>.Instance.IsMyClubExist && UnityPlayer.Find("MyInClub") != null);
-			Servers.User user = servers.World.Users[0];
+			SocialJobTests.MakeClub();
 			InClub(rival, "RedLions");
 			TestClient[] members = Enumerable.Range(1, 4).Select(n => InClub(Rival("war-member" + n), null, user.Club.Sid)).ToArray();
 			try

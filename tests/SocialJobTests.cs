@@ -97,6 +97,18 @@ public class SocialJobTests
 		}
 	}
 
+	// Another account asks the player to be friends, accepted on the player's friend screen; back to the main page.
+	static void Befriend(TestClient other)
+	{
+		other.Send(new CS_FriendRequest { target_account_sid = PlayerHandle });
+		other.Receive<SC_FriendRequest>();
+		TestPlayer.Type("MenuMain FriendBtnClick");
+		TestPlayer.Type("m_JAFriendReqRadioBtn OnClick");
+		TestPlayer.Type("MenuFriendListItem OnClickAcceptBtn");
+		TestPlayer.Until(() => UnityPlayer.Find("m_NoFriendObject") != null);
+		TestPlayer.Type("MenuMain onGotoBack");
+	}
+
 	// The helpers offered for a story match: the friends, then the other accounts (the recommended list), each
 	// slot with the friend points it gives; the friend picked gives them at the match's start.
 	[Fact]
@@ -107,13 +119,7 @@ public class SocialJobTests
 		using (TestClient other = new TestClient("third-guest"))
 		{
 			PlayerLoop.LoggedExceptions.Clear();
-			friend.Send(new CS_FriendRequest { target_account_sid = PlayerHandle });
-			friend.Receive<SC_FriendRequest>();
-			TestPlayer.Type("MenuMain FriendBtnClick");
-			TestPlayer.Type("m_JAFriendReqRadioBtn OnClick");
-			TestPlayer.Type("MenuFriendListItem OnClickAcceptBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("m_NoFriendObject") != null);
-			TestPlayer.Type("MenuMain onGotoBack");
+			Befriend(friend);
 
 			TestPlayer.Type("0 OnPress true");
 			TestPlayer.Type("0 OnDrag 300,0");
@@ -150,13 +156,7 @@ public class SocialJobTests
 			// player to be friends, accepted on the friend screen, and writes.
 			second.Send(new CS_SetNickName { nickname = Name("Tester2"), recommend = Name("Tester") });
 			second.Receive<SC_SetNickName>();
-			second.Send(new CS_FriendRequest { target_account_sid = PlayerHandle });
-			second.Receive<SC_FriendRequest>();
-			TestPlayer.Type("MenuMain FriendBtnClick");
-			TestPlayer.Type("m_JAFriendReqRadioBtn OnClick");
-			TestPlayer.Type("MenuFriendListItem OnClickAcceptBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("m_NoFriendObject") != null);
-			TestPlayer.Type("MenuMain onGotoBack");
+			Befriend(second);
 			CS_MailWrite write = new CS_MailWrite { friend_sid = PlayerHandle };
 			byte[] text = Util.GetBytes("See you on the pitch");
 			text.CopyTo(write.content, 0);
@@ -244,6 +244,26 @@ public class SocialJobTests
 		}
 	}
 
+	// From the main page: a club the player makes on its club screen (open to join once the join type's
+	// checkbox has started), its club page shown.
+	internal static void MakeClub()
+	{
+		TestPlayer.Type("MenuMain ClubBtnClick");
+		TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
+		TestPlayer.Type("Mark1 OnClickSelectable");
+		TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
+		TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
+		TestPlayer.Type("m_ClubName#1 OnSelect true");
+		TestPlayer.Type("m_ClubName#1 OnInput BlueStars\\n");
+		TestPlayer.Type("m_ClubIntro OnSelect true");
+		TestPlayer.Type("m_ClubIntro OnInput Open to all\\n");
+		TestPlayer.Until(() => UnityPlayer.Find("m_JoinInvite").GetComponent<UICheckbox>().isStarted);
+		TestPlayer.Type("ClubCreate_Name OnClickNext");
+		TestPlayer.Type("ClubCreate_Name OnClickYesBtn");
+		TestPlayer.Type("ClubCreate_Complete OnClickNext");
+		TestPlayer.Until(() => Singleton<ClubManager>.Instance.IsMyClubExist && UnityPlayer.Find("MyInClub") != null);
+	}
+
 	static string[] ChatLines() { return UnityPlayer.Find("ChatPopup").GetComponentsInChildren<ChatListItem>().Select(item => item.m_ChatMsg.text).ToArray(); }
 
 	[Fact]
@@ -284,20 +304,7 @@ public class SocialJobTests
 			TestPlayer.Type("ChatPopup AppBackButtonClick");
 
 			// A club the player makes (open to join), joined by the second account: the club channel between them.
-			TestPlayer.Type("MenuMain ClubBtnClick");
-			TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
-			TestPlayer.Type("Mark1 OnClickSelectable");
-			TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
-			TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
-			TestPlayer.Type("m_ClubName#1 OnSelect true");
-			TestPlayer.Type("m_ClubName#1 OnInput BlueStars\\n");
-			TestPlayer.Type("m_ClubIntro OnSelect true");
-			TestPlayer.Type("m_ClubIntro OnInput Open to all\\n");
-			TestPlayer.Until(() => UnityPlayer.Find("m_JoinInvite").GetComponent<UICheckbox>().isStarted);
-			TestPlayer.Type("ClubCreate_Name OnClickNext");
-			TestPlayer.Type("ClubCreate_Name OnClickYesBtn");
-			TestPlayer.Type("ClubCreate_Complete OnClickNext");
-			TestPlayer.Until(() => Singleton<ClubManager>.Instance.IsMyClubExist);
+			MakeClub();
 			second.Send(new CS_Club_Join { club_sid = Singleton<ClubManager>.Instance.MyClub.Club.club_sid });
 			Assert.Equal(0, second.Receive<SC_Club_Join>().result);
 			secondChat.Send(new CS_Talk_Switch { type = 1, on = 1 });
@@ -322,39 +329,16 @@ public class SocialJobTests
 	[Fact]
 	public void MegaphoneFromTheClubWarScoutToEveryChat()
 	{
-		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10 }))
+		using (LoopbackServers servers = PvpJobTests.Start())
 		using (TestClient second = new TestClient("second-guest"))
 		using (TestClient secondChat = TestClient.Chat(second.Handle))
 		{
-			PlayerLoop.LoggedExceptions.Clear();
 			secondChat.Send(new CS_Talk_Switch { type = 0, on = 1 });
 			secondChat.Receive<SC_Talk_Switch>();
-			PlayerLoop.RunSeconds(0.5f, true);
-			if (UnityPlayer.Find("m_MsgBoxBonusPackage") != null)
-				TestPlayer.Type("m_MsgBoxBonusPackage OnClickCloseBtn");
 
 			// The PvP team the club war needs (README "PvP"), a club and its check-in's point.
-			foreach (string line in new[] { "0 OnPress true", "0 OnDrag 300,0", "0 OnPress false", "ContentButton_3 OnClick", "MsgBoxPVPEnterNotice OnClickYesBtn",
-				"m_FormationTap OnClickAutoDeployBtn", "MsgBoxYN OnClickYesBtn", "m_CardManageMain OnClickPrevSceneBtn" })
-			{
-				TestPlayer.Type(line);
-				PlayerLoop.RunSeconds(0.5f, true);
-			}
-			TestPlayer.Until(() => UnityPlayer.Find("m_CardManageMain") == null && UnityPlayer.Find("ContentButton_3") != null);
-			TestPlayer.Type("MenuMain ClubBtnClick");
-			TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
-			TestPlayer.Type("Mark1 OnClickSelectable");
-			TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
-			TestPlayer.Type("ClubCreate_EmblemFlag OnClickNext");
-			TestPlayer.Type("m_ClubName#1 OnSelect true");
-			TestPlayer.Type("m_ClubName#1 OnInput BlueStars\\n");
-			TestPlayer.Type("m_ClubIntro OnSelect true");
-			TestPlayer.Type("m_ClubIntro OnInput Open to all\\n");
-			TestPlayer.Until(() => UnityPlayer.Find("m_JoinInvite").GetComponent<UICheckbox>().isStarted);
-			TestPlayer.Type("ClubCreate_Name OnClickNext");
-			TestPlayer.Type("ClubCreate_Name OnClickYesBtn");
-			TestPlayer.Type("ClubCreate_Complete OnClickNext");
-			TestPlayer.Until(() => Singleton<ClubManager>.Instance.IsMyClubExist && UnityPlayer.Find("MyInClub") != null);
+			PvpJobTests.PvpTeam();
+			MakeClub();
 			TestPlayer.Type("m_MyInClubPanel AttendRewardBtnClick");
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 			Servers.User user = servers.World.Users.Single(u => u.Handle == PlayerHandle);
