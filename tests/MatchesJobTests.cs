@@ -194,7 +194,7 @@ public class MatchesJobTests
 			TestPlayer.Type("BtnAttachYes OnClick");
 			TestPlayer.Until(() => PopupPanelManager.Instance.MsgBoxNotice.gameObject.activeSelf);
 			Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_forum_popup_complete"), PopupPanelManager.Instance.MsgBoxNotice.m_DescLabel.text);
-			Assert.NotEqual(0, servers.World.MatchPosts.Single(p => p.MatchId == 40201).TeamAceIndex);
+			Assert.NotEqual(0, servers.World.MatchPosts.Single(p => p.BoardId == 40201).TeamAceIndex);
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 			TestPlayer.Type("BtnForumClose OnClick");
 			TestPlayer.Type("BtnExit OnClick");

@@ -10,21 +10,8 @@ using System.Linq;
 
 namespace Servers
 {
-	/// <summary>A post on a match's board (the match forum), as the stand-in keeps it: its record, and the team
-	/// the writer attached (team_ace_index: the ace's place from 1 and the formation, 0 without a team).</summary>
-	public class MatchPost
-	{
-		public int MatchId;
-		public Match_BBS Record;
-		public byte TeamAceIndex;
-		public Card_Preview_Info[] Team;
-		/// <summary>The accounts that recommended it or objected to it.</summary>
-		public readonly HashSet<int> Voters = new HashSet<int>();
-	}
-
 	public partial class World
 	{
-		public readonly List<MatchPost> MatchPosts = new List<MatchPost>();
 		/// <summary>The colosseum's season and when it ends (set at the first colosseum request).</summary>
 		public int ColoSeason = 1;
 		public DateTime ColoSeasonEnd;
@@ -934,85 +921,42 @@ namespace Servers
 			});
 		}
 	
-		// ---- match forum ----
+		// ---- match forum (its boards in GameServer.Forum.cs) ----
 
-		// SC_Match_BBS_* results as the client shows them: 0 done, 2 not the writer's (a delete) or voted
-		// already (a recommend), 3 gone, 4 the same words as the writer's last post on the board.
-		const byte MatchForumDone = 0, MatchForumRefused = 2, MatchForumGone = 3, MatchForumSame = 4;
-		/// <summary>A page of a board, and the best posts on top of it.</summary>
-		const int MatchForumPage = 10, MatchForumBest = 3;
-
-		IEnumerable<MatchPost> MatchBoard(int matchId) { return m_World.MatchPosts.Where(p => p.MatchId == matchId); }
-
-		void SendMatchPosts(Link link, MSG_COMMAND cmd, object msg, IEnumerable<MatchPost> posts)
-		{
-			Send(link, cmd, msg, posts.Select(p => (object)p.Record).ToArray());
-		}
-
-		// The most recommended posts (one recommendation at least).
 		[Answers(MSG_COMMAND.CS_MATCH_BBS_LIST_BEST)]
 		void MatchForumBestList(Link link, CS_Match_BBS_List_Best req)
 		{
-			MatchPost[] best = MatchBoard(req.match_id).Where(p => p.Record.recomm > 0).OrderByDescending(p => p.Record.recomm).ThenByDescending(p => p.Record.bbs_sid).Take(MatchForumBest).ToArray();
-			SendMatchPosts(link, MSG_COMMAND.SC_MATCH_BBS_LIST_BEST, new SC_Match_BBS_List_Best { count = best.Length }, best);
+			ForumPost[] best = BestPosts(m_World.MatchPosts, req.match_id);
+			SendPosts(link, MSG_COMMAND.SC_MATCH_BBS_LIST_BEST, new SC_Match_BBS_List_Best { count = best.Length }, best, p => p.MatchRecord());
 		}
 
-		// Sort 1: the newest first, those older than sort_value (0: from the newest); sort 0: the most
-		// recommended first, from the sort_value-th on.
+		// Sort 1: the newest first; sort 0: the most recommended first.
 		[Answers(MSG_COMMAND.CS_MATCH_BBS_LIST)]
 		void MatchForumList(Link link, CS_Match_BBS_List req)
 		{
-			IEnumerable<MatchPost> posts = MatchBoard(req.match_id);
-			MatchPost[] page = (req.sort == 0
-				? posts.OrderByDescending(p => p.Record.recomm).ThenByDescending(p => p.Record.bbs_sid).Skip((int)req.sort_value)
-				: posts.Where(p => req.sort_value == 0 || p.Record.bbs_sid < req.sort_value).OrderByDescending(p => p.Record.bbs_sid)).Take(MatchForumPage).ToArray();
-			SendMatchPosts(link, MSG_COMMAND.SC_MATCH_BBS_LIST, new SC_Match_BBS_List { count = page.Length }, page);
+			ForumPost[] page = PostsPage(m_World.MatchPosts, req.match_id, req.sort == 0, req.sort_value);
+			SendPosts(link, MSG_COMMAND.SC_MATCH_BBS_LIST, new SC_Match_BBS_List { count = page.Length }, page, p => p.MatchRecord());
 		}
 
-		// A post by the account, with the team it attached (if any); the same words as its last post on
-		// that board are refused.
+		// A post with the team it attached (if any).
 		[Answers(MSG_COMMAND.CS_MATCH_BBS_ADD)]
 		void MatchForumAdd(Link link, CS_Match_BBS_Add req)
 		{
-			User user = link.User;
-			string message = Text(req.message);
-			MatchPost last = MatchBoard(req.match_id).Where(p => p.Record.account_sid == user.Handle).OrderBy(p => p.Record.bbs_sid).LastOrDefault();
-			byte result = last != null && Text(last.Record.message) == message ? MatchForumSame : MatchForumDone;
-			if (result == MatchForumDone)
-				m_World.MatchPosts.Add(new MatchPost
-				{
-					MatchId = req.match_id, TeamAceIndex = req.team_ace_index, Team = req.info ?? new Card_Preview_Info[11],
-					Record = new Match_BBS
-					{
-						bbs_sid = m_World.MatchPosts.Select(p => p.Record.bbs_sid).DefaultIfEmpty(0).Max() + 1,
-						nickname = Fixed(user.Account.strNickName, 40), account_sid = user.Handle, home_lv = (ushort)user.Account.iHomeLv,
-						ace_player_id = AceId(user), message = Fixed(message, 600), regist_date = Fixed(Now(), 20), is_deck = (byte)(req.team_ace_index != 0 ? 1 : 0)
-					},
-				});
+			byte result = AddPost(m_World.MatchPosts, req.match_id, link.User, req.message, req.team_ace_index, req.info ?? new Card_Preview_Info[11]);
 			Send(link, MSG_COMMAND.SC_MATCH_BBS_ADD, new SC_Match_BBS_Add { result = result });
 		}
 
-		// The writer's own post only.
 		[Answers(MSG_COMMAND.CS_MATCH_BBS_DEL)]
 		void MatchForumDelete(Link link, CS_Match_BBS_Del req)
 		{
-			MatchPost post = m_World.MatchPosts.Find(p => p.Record.bbs_sid == req.bbs_sid);
-			byte result = post == null ? MatchForumGone : post.Record.account_sid != link.User.Handle ? MatchForumRefused : MatchForumDone;
-			if (result == MatchForumDone)
-				m_World.MatchPosts.Remove(post);
-			Send(link, MSG_COMMAND.SC_MATCH_BBS_DEL, new SC_Match_BBS_Del { result = result });
+			Send(link, MSG_COMMAND.SC_MATCH_BBS_DEL, new SC_Match_BBS_Del { result = DeletePost(m_World.MatchPosts, req.bbs_sid, link.User) });
 		}
 
-		// Once an account, for (0) or against (1).
+		// For (0) or against (1).
 		[Answers(MSG_COMMAND.CS_MATCH_BBS_RECOMMEND)]
 		void MatchForumRecommend(Link link, CS_Match_BBS_Recommend req)
 		{
-			MatchPost post = m_World.MatchPosts.Find(p => p.Record.bbs_sid == req.bbs_sid);
-			byte result = post == null ? MatchForumGone : !post.Voters.Add(link.User.Handle) ? MatchForumRefused : MatchForumDone;
-			if (result == MatchForumDone && req.recommend_type == 0)
-				post.Record.recomm++;
-			else if (result == MatchForumDone)
-				post.Record.nonrecomm++;
+			byte result = RecommendPost(m_World.MatchPosts, req.bbs_sid, link.User, req.recommend_type == 0);
 			Send(link, MSG_COMMAND.SC_MATCH_BBS_RECOMMEND, new SC_Match_BBS_Recommend { result = result, recommend_type = req.recommend_type });
 		}
 
@@ -1020,10 +964,10 @@ namespace Servers
 		[Answers(MSG_COMMAND.CS_MATCH_BBS_DECK_VIEW)]
 		void MatchForumDeckView(Link link, CS_Match_BBS_Deck_View req)
 		{
-			MatchPost post = m_World.MatchPosts.Find(p => p.Record.bbs_sid == req.bbs_sid);
+			ForumPost post = m_World.MatchPosts.Find(p => p.Record.bbs_sid == req.bbs_sid);
 			Send(link, MSG_COMMAND.SC_MATCH_BBS_DECK_VIEW, post == null
-				? new SC_Match_BBS_Deck_View { result = MatchForumGone, info = new Card_Preview_Info[11] }
-				: new SC_Match_BBS_Deck_View { result = MatchForumDone, team_ace_index = post.TeamAceIndex, info = post.Team });
+				? new SC_Match_BBS_Deck_View { result = ForumGone, info = new Card_Preview_Info[11] }
+				: new SC_Match_BBS_Deck_View { result = ForumDone, team_ace_index = post.TeamAceIndex, info = post.Team });
 		}
 	}
 }
