@@ -31,6 +31,38 @@ public class CardsJobTests
 		TestPlayer.Type("m_CardManageSubMenu " + button);
 	}
 
+	// A card in the list tapped, then its popup's main button (into the team, or the enchant's base).
+	static void Pick(string card)
+	{
+		TestPlayer.Type(card + " OnClick");
+		TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+	}
+
+	// On the enchant page, the first team card (1001) takes its twin from the reserve (third page).
+	static void EnchantFirstWithItsTwin(int held)
+	{
+		Open("EnchantBtnClick");
+		Pick("Card9");
+		TestPlayer.Type("m_CardListUI OnClickNextBtn");
+		TestPlayer.Type("m_CardListUI OnClickNextBtn");
+		TestPlayer.Type("Card5 OnClick");
+		TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
+		Enchanted(held - 1, "Lv 2");
+	}
+
+	static void CloseInfo()
+	{
+		TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
+		TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
+	}
+
+	// A show has come to where a tap ends it.
+	static void ShowEnds()
+	{
+		TestPlayer.Until(() => UnityPlayer.Find("m_ShowEffect") != null && UnityPlayer.Find("m_ShowEffect").GetComponent<UIButtonMessage>().enabled
+			&& UnityPlayer.Find("m_ShowEffect").GetComponent<UIButtonMessage>().functionName == "OnClickEnd", 60f);
+	}
+
 	[Fact]
 	public void FormationEditsASecondTeamAndMakesItTheMainTeam()
 	{
@@ -41,8 +73,7 @@ public class CardsJobTests
 			Open("FormationBtnClick");
 
 			// The captain of the login's team can't leave it: the game's notice says so.
-			TestPlayer.Type("FW1#1 OnClick");
-			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			Pick("FW1#1");
 			Assert.Equal("ui_info_acewarning", Text("MsgBoxNotice", "m_DescLabel"));
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 
@@ -51,8 +82,7 @@ public class CardsJobTests
 			TestPlayer.Type("m_FormationTap OnRightArrowClick");
 			TestPlayer.Type("Card0 OnClick");
 			TestPlayer.Type("FW0#2 OnClick");
-			TestPlayer.Type("Card3 OnClick");
-			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			Pick("Card3");
 			TestPlayer.Type("m_FormationTap OnClickChooseAceBtn");
 			TestPlayer.Type("GK0#2 OnClick");
 			TestPlayer.Type("m_FormationTap OnLeftArrowClick");
@@ -88,18 +118,11 @@ public class CardsJobTests
 			Servers.User user = servers.World.Users.Single();
 			long gold = user.Account.iGold;
 			int held = user.Cards.Count;
-			Open("EnchantBtnClick");
 
 			// The first team card (1001) takes its twin from the reserve (third page): (base exp 100 + level
 			// 1 * 10) * level 1 * 1.5 for the same element = 165 exp, past level 1 of a value 3 card; the
 			// twin breaks its limit once; 100 gold for a level 1 base.
-			TestPlayer.Type("Card9 OnClick");
-			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
-			TestPlayer.Type("m_CardListUI OnClickNextBtn");
-			TestPlayer.Type("m_CardListUI OnClickNextBtn");
-			TestPlayer.Type("Card5 OnClick");
-			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			Enchanted(held - 1, "Lv 2");
+			EnchantFirstWithItsTwin(held);
 			BasicCard first = user.Cards.Single(c => c.iHandle == 1);
 			Assert.Equal(165, first.iExp);
 			Assert.Equal(2, first.iSkillLv);
@@ -111,10 +134,8 @@ public class CardsJobTests
 
 			// The second (1004): a value 4 card as material is asked about first (the game's box) and taken
 			// out again; its own twin (second page) goes in instead.
-			TestPlayer.Type("m_BaseContent OnClick");
-			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
-			TestPlayer.Type("Card3 OnClick");
-			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			Pick("m_BaseContent");
+			Pick("Card3");
 			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
 			Assert.Equal("ui_guide_upg_2_error", Text("MsgBoxYN", "m_DescLabel"));
@@ -176,15 +197,7 @@ public class CardsJobTests
 			int exceptions = PlayerLoop.LoggedExceptions.Count;
 			Servers.User user = servers.World.Users.Single();
 			// First a point to spend: the team's first card (1001) breaks its limit with its twin.
-			int held = user.Cards.Count;
-			Open("EnchantBtnClick");
-			TestPlayer.Type("Card9 OnClick");
-			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
-			TestPlayer.Type("m_CardListUI OnClickNextBtn");
-			TestPlayer.Type("m_CardListUI OnClickNextBtn");
-			TestPlayer.Type("Card5 OnClick");
-			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			Enchanted(held - 1, "Lv 2");
+			EnchantFirstWithItsTwin(user.Cards.Count);
 
 			// A long press opens its info; it is locked (the list shows the mark), unlocked and locked again.
 			TestPlayer.Type("Card9 OnPress true");
@@ -228,8 +241,7 @@ public class CardsJobTests
 			TestPlayer.Type("m_PerfabMsgBoxSkinList(Clone) OnClickCloseBtn");
 
 			// A second card (1002) is looked at and locked.
-			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
+			CloseInfo();
 			TestPlayer.Type("Card6 OnPress true");
 			TestPlayer.Until(() => Text("CardInfoPopup", "m_FullSizeCard/m_NameLabel") == "[FEF26D][Lv 1][-] Bruno Kell");
 			TestPlayer.Type("m_FavoriteBtnObj OnClick");
@@ -239,16 +251,18 @@ public class CardsJobTests
 	}
 
 	// A card's evolution from its info (a long press in the list): the popup, its confirm, the show to its
-	// end (a tap), then the card's info again.
-	static void Evolve(string card)
+	// end (a tap), then the card's info again: the account's card (its handle) is the evolved one, and the
+	// info shows its max level.
+	static void Evolve(string card, Servers.User user, long handle, int id, string max)
 	{
 		TestPlayer.Type(card + " OnPress true");
 		TestPlayer.Type("m_EvolutionBtn OnClick");
 		TestPlayer.Type("m_EvolutionPopup OnClickConfirmBtn");
-		TestPlayer.Until(() => UnityPlayer.Find("m_ShowEffect") != null && UnityPlayer.Find("m_ShowEffect").GetComponent<UIButtonMessage>().enabled
-			&& UnityPlayer.Find("m_ShowEffect").GetComponent<UIButtonMessage>().functionName == "OnClickEnd", 60f);
+		ShowEnds();
 		TestPlayer.Type("m_ShowEffect OnClick");
 		TestPlayer.Until(() => UnityPlayer.Find("m_EvolutionPopup") == null);
+		Assert.Equal(id, user.Cards.Single(c => c.iHandle == handle).iId);
+		Assert.Equal(max, Text("m_MaxLvLabel"));
 	}
 
 	[Fact]
@@ -269,24 +283,18 @@ public class CardsJobTests
 			Assert.Equal("Guide evol material fail", Text("m_EvolutionPopup", "m_ConfirmBtn/Label"));
 			Assert.Equal("*3", Text("m_EvolutionPopup", "Materials/Material0/m_TextLabel"));
 			TestPlayer.Type("m_EvolutionPopup OnClickCancelBtn");
-			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
+			CloseInfo();
 
 			// The first (1001) takes its twin and 1000 gold (the Evolutions row) and is 1101 now, a grade
 			// higher: its max level is 40.
-			Evolve("Card9");
-			Assert.Equal(1101, user.Cards.Single(c => c.iHandle == 1).iId);
+			Evolve("Card9", user, 1, 1101, "Max 40");
 			Assert.Equal(1101, Inventory.Instance.GetCard(1).ID);
 			Assert.Single(user.Cards, c => c.iId == 1001);
-			Assert.Equal("Max 40", Text("m_MaxLvLabel"));
 			Assert.NotNull(UnityPlayer.Find("m_EvolutionCompletedObj"));
-			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("CardInfoPopup") == null);
+			CloseInfo();
 
 			// The second (1002) likewise.
-			Evolve("Card6");
-			Assert.Equal(1102, user.Cards.Single(c => c.iHandle == 2).iId);
-			Assert.Equal("Max 50", Text("m_MaxLvLabel"));
+			Evolve("Card6", user, 2, 1102, "Max 50");
 			Assert.Equal(gold - 2000, user.Account.iGold);
 			Assert.Equal(gold - 2000, PlayerAssetManager.Instance.Gold);
 			Assert.Equal(held - 2, Inventory.Instance.Cards.Count);
@@ -347,8 +355,7 @@ public class CardsJobTests
 			TestPlayer.Type("m_EnchantPopup OnClickDefEnchantBtn");
 			StoneEnchanted(() => stone(4).level == 2);
 			TestPlayer.Type("m_EnchantPopup OnClickAutoEnchantBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("m_ShowEffect") != null && UnityPlayer.Find("m_ShowEffect").GetComponent<UIButtonMessage>().enabled
-				&& UnityPlayer.Find("m_ShowEffect").GetComponent<UIButtonMessage>().functionName == "OnClickEnd", 60f);
+			ShowEnds();
 			TestPlayer.Type("m_ShowEffect OnClick");
 			Assert.Equal(11, stone(4).id);
 			Assert.Equal(4, stone(4).level);
@@ -381,8 +388,7 @@ public class CardsJobTests
 
 			// The free stones: a wind and a spark stone combined into a new stone, a fire stone sold (after the
 			// answer the list is read again, and its "all" keeps only the stones on no card).
-			TestPlayer.Type("MenuMain CardManageBtnClick");
-			TestPlayer.Type("m_CardManageSubMenu SpiritStoneBtnClick");
+			Open("SpiritStoneBtnClick");
 			TestPlayer.Type("m_CombineRadioBtn OnClick");
 			TestPlayer.Type("Stone1 OnClick");
 			TestPlayer.Type("Stone3 OnClick");

@@ -21,6 +21,35 @@ public class ShopJobTests
 
 	static void Tap(string line) { TestPlayer.Type(line); PlayerLoop.RunSeconds(0.5f, true); }
 
+	// A buy's button, then yes on the box that asks.
+	static void Buy(string line, string box) { Tap(line); Tap(box + " OnClickYesBtn"); }
+
+	/// <summary>The title and text of the game's notice, once it shows.</summary>
+	static string Notice()
+	{
+		TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
+		return Box("MsgBoxNotice");
+	}
+
+	// The shop's menu (from the main page) opened, and one of its pages.
+	static void Shop(string button) { Tap("m_ShopSubMenu Toggle"); Tap("m_ShopSubMenu " + button); }
+
+	// The main store (the dimension stones' button), open on its dimension tab.
+	static void MainStore()
+	{
+		Tap("MainTopUserInfo DimensionStoneBtnClick");
+		TestPlayer.Until(() => UnityPlayer.Find("VipStoreItems") != null);
+	}
+
+	// The transfer market (the GP button); the scout tutorial's steps tapped through while it runs.
+	static void Market()
+	{
+		TestPlayer.Type("MainTopUserInfo GPBtnClick");
+		TestPlayer.Until(() => UnityPlayer.Find("Slot2") != null);
+		while (SingletonBehaviour<TutorialManager>.Instance.IsProgressTutorial(eTutorialType.TRIGGER))
+			TestPlayer.Type("TP_TouchScreen ScreenTouch");
+	}
+
 	// Taps through the reveal of each card drawn; the shown name is the drawn card's.
 	static void Reveal(Servers.User user, int count)
 	{
@@ -50,19 +79,16 @@ public class ShopJobTests
 			Tap("m_RareTab OnClickGo1Btn");
 			Reveal(user, 1);
 			Assert.Equal(crystals, assets.Cash);
-			Tap("m_RareTab OnClickGo1Btn");
-			Tap("MsgBoxYN OnClickYesBtn");
+			Buy("m_RareTab OnClickGo1Btn", "MsgBoxYN");
 			Reveal(user, 1);
-			Tap("m_ColorTab OnClickGo1Btn");
-			Tap("MsgBoxYN OnClickYesBtn");
+			Buy("m_ColorTab OnClickGo1Btn", "MsgBoxYN");
 			Reveal(user, 1);
 			Assert.Equal(crystals - 60, assets.Cash);
 			Assert.Equal(crystals - 60, user.Account.iStone);
 			Assert.Equal(DrawList.BoxIndexToElement(GachaScenePanel.ColorDrawListBoxIndex), SingletonBehaviour<DBManager>.Instance.GetCharacter(user.Cards.Last().iId).Ch_Element);
 
 			// Ten at once from the event box: all of them shipped in it, all in the account and the inventory.
-			Tap("m_RareTab OnClickGo10Btn");
-			Tap("MsgBoxYN OnClickYesBtn");
+			Buy("m_RareTab OnClickGo10Btn", "MsgBoxYN");
 			Reveal(user, 10);
 			Assert.Equal(cards + 13, user.Cards.Count);
 			Assert.All(user.Cards, c => Assert.NotNull(Singleton<Inventory>.Instance.GetCard(c.iHandle)));
@@ -107,16 +133,13 @@ public class ShopJobTests
 			int slots = user.Account.iMaxInven;
 
 			// The gold page lists the shipped Golds rows; the first bought at its price.
-			Tap("m_ShopSubMenu Toggle");
-			Tap("m_ShopSubMenu OnClickGoldBtn");
+			Shop("OnClickGoldBtn");
 			List<Gold> golds = SingletonBehaviour<DBManager>.Instance.GetPurchaseGoldList();
 			Assert.True(golds.Count > 1);
 			for (int i = 0; i < golds.Count; i++)
 				Assert.Equal(UIUtil.ConvertToNumStrWithComma(golds[i].Gold_number), UnityPlayer.Find("CashListItem" + i).GetComponent<GoldListItem>().m_LabelCount.text);
-			Tap("CashListItem0 OnClickBuyBtn");
-			Tap("MsgBoxYN_Shop OnClickYesBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
-			Assert.Equal("ui_cashshop_gold_buy|ui_cashshop_chrono_complete", Box("MsgBoxNotice"));
+			Buy("CashListItem0 OnClickBuyBtn", "MsgBoxYN_Shop");
+			Assert.Equal("ui_cashshop_gold_buy|ui_cashshop_chrono_complete", Notice());
 			Assert.Equal(gold + golds[0].Gold_number, user.Account.iGold);
 			Assert.Equal(crystals - golds[0].Gold_price, user.Account.iStone);
 			Assert.Equal(UIUtil.ConvertToNumStrWithComma(user.Account.iGold), Label("LabelGold"));
@@ -131,15 +154,12 @@ public class ShopJobTests
 			Assert.Equal(gold + golds[0].Gold_number, user.Account.iGold);
 
 			// A stamina refill while the gauge is full is refused; three card slots for five crystals.
-			Tap("m_ShopSubMenu Toggle");
-			Tap("m_ShopSubMenu OnClickSTBtn");
+			Shop("OnClickSTBtn");
 			Tap("MsgBoxYN_Shop OnClickYesBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
-			Assert.Equal("ui_cashshop_st_title|ui_cashshop_st_fail", Box("MsgBoxNotice"));
+			Assert.Equal("ui_cashshop_st_title|ui_cashshop_st_fail", Notice());
 			Tap("MsgBoxNotice OnClickYesBtn");
 			if (UnityPlayer.Find("m_CategoryListObj") == null) Tap("m_ShopSubMenu Toggle");
-			Tap("m_ShopSubMenu OnClickInvenBtn");
-			Tap("MsgBoxYN_Shop OnClickYesBtn");
+			Buy("m_ShopSubMenu OnClickInvenBtn", "MsgBoxYN_Shop");
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxIncResult") != null);
 			Assert.Equal(slots + 3, user.Account.iMaxInven);
 			Assert.Equal(slots + 3, assets.AssetInfo.MaxInven);
@@ -159,13 +179,11 @@ public class ShopJobTests
 			// The bonus package's box, open at the start, closed first (while it shows, the purchase's failure is its own box's).
 			TestPlayer.Until(() => UnityPlayer.Find("m_MsgBoxBonusPackage") != null);
 			Tap("m_MsgBoxBonusPackage OnClickCloseBtn");
-			Tap("m_ShopSubMenu Toggle");
-			Tap("m_ShopSubMenu OnClickCashBtn");
+			Shop("OnClickCashBtn");
 			// The crystal page lists the shipped crystal products with the crystals each gives.
 			CashListItem item = UnityPlayer.Find("CashListItem2").GetComponent<CashListItem>();
 			Assert.Equal(Singleton<CashPriceManager>.Instance.GetCashPriceInfo(2).stone.ToString(), item.m_CntLabel.text);
-			Tap("CashListItem2 OnClickBuyBtn");
-			Tap("MsgBoxYN_Shop OnClickYesBtn");
+			Buy("CashListItem2 OnClickBuyBtn", "MsgBoxYN_Shop");
 
 			// The transaction is asked for, the store answers unpaid, the game cancels it and says so.
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 1 && !user.Purchases.Values.Single());
@@ -198,10 +216,7 @@ public class ShopJobTests
 			int cards = user.Cards.Count;
 			// The first time, the scout tutorial's last steps come first (a tap on each while it runs), then the
 			// client reports it done and the account keeps it (the report's answer comes a few frames later).
-			TestPlayer.Type("MainTopUserInfo GPBtnClick");
-			TestPlayer.Until(() => UnityPlayer.Find("Slot2") != null);
-			while (SingletonBehaviour<TutorialManager>.Instance.IsProgressTutorial(eTutorialType.TRIGGER))
-				TestPlayer.Type("TP_TouchScreen ScreenTouch");
+			Market();
 			TestPlayer.Until(() => (user.Account.iTrigger & (int)eTUTORIAL_TRIGGER.SCOUT) != 0);
 
 			// The list: three open slots of the shipped Transfers rows at their GP prices, the fourth locked at 40 crystals.
@@ -219,8 +234,7 @@ public class ShopJobTests
 			long gp = user.Account.iGP;
 			for (int i = 0; i < 2; i++)
 			{
-				Tap("Slot" + i + " OnClickBuyBtn");
-				Tap("MsgBoxYN OnClickYesBtn");
+				Buy("Slot" + i + " OnClickBuyBtn", "MsgBoxYN");
 				TestPlayer.Until(() => MsgBoxManager.Instance.CardInfoPopup.gameObject.activeSelf && SlotState(i, "m_AdditionalInfoObj") == "EMPTY");
 				Assert.Equal(db.GetTransfer(list[i]).Trans_CardID, user.Cards.Last().iId);
 				Tap("CardInfoPopup Close");
@@ -232,12 +246,10 @@ public class ShopJobTests
 
 			// A fourth slot for 40 crystals; the third slot held for a crystal each two hours left of the week.
 			long crystals = user.Account.iStone;
-			Tap("Slot3 OnClickOpenSlotBtn");
-			Tap("MsgBoxYN OnClickYesBtn");
+			Buy("Slot3 OnClickOpenSlotBtn", "MsgBoxYN");
 			TestPlayer.Until(() => SlotState(3, "m_AdditionalInfoObj") == "AVAILABLE");
 			Assert.Equal(crystals - 40, user.Account.iStone);
-			Tap("Slot2 OnClickHoldBtn");
-			Tap("MsgBoxYN_TransferHold OnClickYesBtn");
+			Buy("Slot2 OnClickHoldBtn", "MsgBoxYN_TransferHold");
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && SlotState(2, "m_HoldInfoObj") == "HOLDING");
 			Assert.StartsWith("ui_transfer_hold_title|", Box("MsgBoxNotice"));
 			Assert.True(user.Account.iStone < crystals - 40);
@@ -258,10 +270,8 @@ public class ShopJobTests
 			Tap("m_EventScoutRadioBtn OnClick");
 			TestPlayer.Until(() => SlotState(9, "m_AdditionalInfoObj") == "AVAILABLE_EVENT");
 			Assert.Equal("3", UnityPlayer.Find("Slot0").GetComponent<MenuFriendListItem>().m_EventRemainCntLabel.text);
-			Tap("Slot0 OnClickEventBuyBtn");
-			Tap("MsgBoxYN OnClickYesBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
-			Assert.Equal("ui_transfer_event_shortage_title|ui_transfer_event_shortage", Box("MsgBoxNotice"));
+			Buy("Slot0 OnClickEventBuyBtn", "MsgBoxYN");
+			Assert.Equal("ui_transfer_event_shortage_title|ui_transfer_event_shortage", Notice());
 			Assert.Equal(cards + 2, user.Cards.Count);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
@@ -298,15 +308,11 @@ public class ShopJobTests
 			TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.BossPoint == mileage);
 			int cards = user.Cards.Count;
 
-			TestPlayer.Type("MainTopUserInfo GPBtnClick");
-			TestPlayer.Until(() => UnityPlayer.Find("Slot2") != null);
-			while (SingletonBehaviour<TutorialManager>.Instance.IsProgressTutorial(eTutorialType.TRIGGER))
-				TestPlayer.Type("TP_TouchScreen ScreenTouch");
+			Market();
 			Tap("m_EventScoutRadioBtn OnClick");
 			TestPlayer.Until(() => SlotState(0, "m_AdditionalInfoObj") == "AVAILABLE_EVENT");
 			int shown = UnityPlayer.Find("Slot0").GetComponent<MenuFriendListItem>().CardInfo.CharInfo.Ch_ID;
-			Tap("Slot0 OnClickEventBuyBtn");
-			Tap("MsgBoxYN OnClickYesBtn");
+			Buy("Slot0 OnClickEventBuyBtn", "MsgBoxYN");
 			if (won)
 			{
 				// The card, now the account's, for the mileage; two of it left.
@@ -318,8 +324,7 @@ public class ShopJobTests
 			}
 			else
 			{
-				TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
-				Assert.Equal("ui_transfer_event_shortage_title|ui_transfer_event_shortage", Box("MsgBoxNotice"));
+				Assert.Equal("ui_transfer_event_shortage_title|ui_transfer_event_shortage", Notice());
 				Assert.Equal(cards, user.Cards.Count);
 			}
 			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
@@ -404,8 +409,7 @@ public class ShopJobTests
 			int itemSlots = user.Account.iMaxItemInven;
 
 			// The store opens on its dimension tab (the VIP store's rows); each tab lists its own.
-			Tap("MainTopUserInfo DimensionStoneBtnClick");
-			TestPlayer.Until(() => UnityPlayer.Find("VipStoreItems") != null);
+			MainStore();
 			Assert.Equal(db.GetVipStore(1).Vip_cost.ToString(), UnityPlayer.Find("VipStoreItems").transform.Find("1/Cost").GetComponent<UILabel>().text);
 			Tap("m_CrystalRadioBtn OnClick");
 			Assert.Equal(Singleton<CashPriceManager>.Instance.GetCashPriceInfo(db.GetPurchaseCashNormalItems()[1].crystal_id).stone.ToString(), UnityPlayer.Find("Crystal1").GetComponent<CashListItem>().m_CntLabel.text);
@@ -418,17 +422,14 @@ public class ShopJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("ItemSlots") != null);
 			FunctionListItem_ExtendInven row = UnityPlayer.Find("ItemSlots").GetComponent<FunctionListItem_ExtendInven>();
 			int cost = row.Cost, more = int.Parse(row.m_CurExtCntLabel.text);
-			Tap("ItemSlots OnClickBuyBtn");
-			Tap("MsgBoxYN_Shop OnClickYesBtn");
+			Buy("ItemSlots OnClickBuyBtn", "MsgBoxYN_Shop");
 			TestPlayer.Until(() => user.Account.iMaxItemInven == itemSlots + more && SingletonBehaviour<PlayerAssetManager>.Instance.Cash == crystals - cost);
 			Assert.Equal(crystals - cost, user.Account.iStone);
 
 			// A spirit refill while the gauge is full: the game's own box, nothing spent.
 			if (UnityPlayer.Find("MsgBoxIncResult") != null) Tap("MsgBoxIncResult OnClickYesBtn");
-			Tap("Spirit OnClickBuyBtn");
-			Tap("MsgBoxYN_Shop OnClickYesBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
-			Assert.EndsWith("|ui_cashshop_lp_fail", Box("MsgBoxNotice"));
+			Buy("Spirit OnClickBuyBtn", "MsgBoxYN_Shop");
+			Assert.EndsWith("|ui_cashshop_lp_fail", Notice());
 			Tap("MsgBoxNotice OnClickYesBtn");
 			Assert.Equal(crystals - cost, user.Account.iStone);
 
@@ -436,10 +437,8 @@ public class ShopJobTests
 			Tap("m_MatchRadioBtn OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("MatchShopListItem0") != null);
 			int price = int.Parse(new string(UnityPlayer.Find("MatchShopListItem0").GetComponent<MatchShopListItem>().m_LabelCost.text.Where(char.IsDigit).ToArray()));
-			Tap("MatchShopListItem0 OnClickBuyBtn");
-			Tap("MsgBoxYN_Shop OnClickYesBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null);
-			Assert.Equal("ui_cashshop_quest_complete_title|ui_cashshop_quest_complete", Box("MsgBoxNotice"));
+			Buy("MatchShopListItem0 OnClickBuyBtn", "MsgBoxYN_Shop");
+			Assert.Equal("ui_cashshop_quest_complete_title|ui_cashshop_quest_complete", Notice());
 			Assert.Equal(gold - price, user.Account.iGold);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
@@ -470,13 +469,11 @@ public class ShopJobTests
 
 			// The VIP store's select row: its goods (the shipped Selects rows of its category) to pick from; the
 			// second picked and bought for the row's dimension stones: the card revealed, now the account's.
-			Tap("MainTopUserInfo DimensionStoneBtnClick");
-			TestPlayer.Until(() => UnityPlayer.Find("VipStoreItems") != null);
+			MainStore();
 			Tap("1 OnClick");
 			List<Select> goods = db.GetSelectItems(1);
 			Assert.Equal(goods.Select(g => db.GetText(db.GetCharacter(g.Sl_goods_id).Ch_Name_ID_Symbol)), Enumerable.Range(1, goods.Count).Select(i => Label("m_NameLabel#" + i)));
-			Tap("m_ItemPrefab(Clone)#2 OnClick");
-			Tap("m_MsgBoxVipStoreBuy OnClickYesBtn");
+			Buy("m_ItemPrefab(Clone)#2 OnClick", "m_MsgBoxVipStoreBuy");
 			TestPlayer.Until(() => UnityPlayer.Find("m_ShowEffect")?.GetComponent<UIButtonMessage>().functionName == "OnClickEnd" && user.Cards.Count == cards + 1);
 			int left = 10 - db.GetVipStore(1).Vip_cost;
 			Assert.Equal(goods[1].Sl_goods_id, user.Cards.Last().iId);
@@ -540,14 +537,12 @@ public class ShopJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("m_MsgBoxSkinList") != null && UnityPlayer.Find("Skin4") != null);
 
 			// The first special skin wants dimension stones too: the game's own box, nothing sent.
-			Tap("Skin3 OnClickPurchase");
-			Tap("m_MsgBoxBuy OnClickYesBtn");
+			Buy("Skin3 OnClickPurchase", "m_MsgBoxBuy");
 			Assert.Equal("|ui_cashshop_vipsotre_error_info", Box("m_MsgBoxNotice"));
 			Tap("m_MsgBoxNotice OnClickYesBtn");
 
 			// The second, for its crystals: the account owns it.
-			Tap("Skin4 OnClickPurchase");
-			Tap("m_MsgBoxBuy OnClickYesBtn");
+			Buy("Skin4 OnClickPurchase", "m_MsgBoxBuy");
 			TestPlayer.Until(() => user.Skins.ContainsKey(ch.Ch_Number) && UnityPlayer.Find("m_OwnObj#2") != null);
 			Assert.Equal(crystals - cheap.Eb_Value1, user.Account.iStone);
 			Assert.Equal(crystals - cheap.Eb_Value1, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
