@@ -375,10 +375,11 @@ public class SocialJobTests
 			TestPlayer.Type("m_Write OnSelect true");
 			TestPlayer.Type("m_Write OnInput Come join BlueStars\\n");
 			TestPlayer.Type("m_PrConfirm OnClickYesBtn");
+			// (Shown here first: the request goes out after its ping's answer, the game running; Heard can't tell.)
+			TestPlayer.Until(() => ChatLines().Any(line => line == string.Format(Text("ch_chat_writer_all"), "Tester") + "Come join BlueStars"));
 			C2C_Talk heard = Heard(secondChat, "Come join BlueStars");
 			Assert.Equal((byte)Message.TALK_TYPE.GLOBAL_NOTICE, heard.type);
 			Assert.Equal("Tester", Util.GetStringTrimNull(heard.nickname));
-			TestPlayer.Until(() => ChatLines().Any(line => line == string.Format(Text("ch_chat_writer_all"), "Tester") + "Come join BlueStars"));
 			Assert.Equal(0, user.ClubItems[(int)eClubWarItemType.BROADCAST]);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
