@@ -234,12 +234,12 @@ public class SocialJobTests
 	}
 
 	/// <summary>The next line the chat link hears with those words (its own and others' lines come back to it too),
-	/// the game running meanwhile (a confirm box sends its line once it has closed).</summary>
+	/// the game running meanwhile (a line may go out frames after its tap).</summary>
 	static C2C_Talk Heard(TestClient chat, string words)
 	{
 		for (C2C_Talk talk; ; )
 		{
-			TestPlayer.Until(() => chat.Pending);
+			TestPlayer.Until(() => chat.Has<C2C_Talk>());
 			if (Util.GetStringTrimNull((talk = chat.Receive<C2C_Talk>()).chat) == words) return talk;
 		}
 	}
@@ -375,11 +375,10 @@ public class SocialJobTests
 			TestPlayer.Type("m_Write OnSelect true");
 			TestPlayer.Type("m_Write OnInput Come join BlueStars\\n");
 			TestPlayer.Type("m_PrConfirm OnClickYesBtn");
-			// (Shown here first: the request goes out after its ping's answer, the game running; Heard can't tell.)
-			TestPlayer.Until(() => ChatLines().Any(line => line == string.Format(Text("ch_chat_writer_all"), "Tester") + "Come join BlueStars"));
 			C2C_Talk heard = Heard(secondChat, "Come join BlueStars");
 			Assert.Equal((byte)Message.TALK_TYPE.GLOBAL_NOTICE, heard.type);
 			Assert.Equal("Tester", Util.GetStringTrimNull(heard.nickname));
+			TestPlayer.Until(() => ChatLines().Any(line => line == string.Format(Text("ch_chat_writer_all"), "Tester") + "Come join BlueStars"));
 			Assert.Equal(0, user.ClubItems[(int)eClubWarItemType.BROADCAST]);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}

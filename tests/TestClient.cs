@@ -61,22 +61,35 @@ sealed class TestClient : IDisposable
 
 	public T Receive<T>() { return Receive<T>(out _); }
 
-	/// <summary>Whether a message is kept or on its way (the game goes on running while a test waits for it).</summary>
-	public bool Pending { get { return m_Received.Count > 0 || m_Stream.DataAvailable; } }
+	/// <summary>Whether a message of that class has come (what has come is read and kept, nothing waited for), so
+	/// the game goes on running while a test waits for it.</summary>
+	public bool Has<T>()
+	{
+		while (m_Stream.DataAvailable)
+			ReadMessage();
+		return m_Received.Exists(m => Is<T>(m));
+	}
+
+	static bool Is<T>(byte[] msg) { return SingletonBehaviour<NetworkManager>.Instance.GetMsgType((MSG_COMMAND)BitConverter.ToUInt16(msg, 0)) == typeof(T); }
 
 	/// <summary>The next message of that class (others before it are kept for later), with its raw bytes.</summary>
 	public T Receive<T>(out byte[] raw)
 	{
 		while (true)
 		{
-			raw = m_Received.Find(m => SingletonBehaviour<NetworkManager>.Instance.GetMsgType((MSG_COMMAND)BitConverter.ToUInt16(m, 0)) == typeof(T));
+			raw = m_Received.Find(m => Is<T>(m));
 			if (raw != null) { m_Received.Remove(raw); return CNetConverter.ByteArrayToObject<T>(raw); }
-			byte[] header = Read(6);
-			byte[] msg = new byte[BitConverter.ToInt32(header, 2)];
-			Buffer.BlockCopy(header, 0, msg, 0, 6);
-			Buffer.BlockCopy(Read(msg.Length - 6), 0, msg, 6, msg.Length - 6);
-			m_Received.Add(msg);
+			ReadMessage();
 		}
+	}
+
+	void ReadMessage()
+	{
+		byte[] header = Read(6);
+		byte[] msg = new byte[BitConverter.ToInt32(header, 2)];
+		Buffer.BlockCopy(header, 0, msg, 0, 6);
+		Buffer.BlockCopy(Read(msg.Length - 6), 0, msg, 6, msg.Length - 6);
+		m_Received.Add(msg);
 	}
 
 	byte[] Read(int count)
