@@ -55,15 +55,11 @@ namespace Servers
 
 		// The club balls refilled since ClubBallFrom, one each PlayerAssetManager.c_nClubGlobeRefillTime up to
 		// c_nMaxClubGlobe, as the client counts them (for an account that had no club at its login, from long
-		// ago: full).
+		// ago: full), as stamina and spirit refill (GameServer.Matches.cs).
 		static void RefillClubBalls(User u)
 		{
-			int period = PlayerAssetManager.c_nClubGlobeRefillTime;
-			long refilled = (long)((DateTime.Now - u.ClubBallFrom).TotalMilliseconds / period);
 			ref ClubShortInfo info = ref u.Account.Club_Short_Info;
-			info.nClubBall = (int)Math.Min(PlayerAssetManager.c_nMaxClubGlobe, info.nClubBall + refilled);
-			u.ClubBallFrom = info.nClubBall >= PlayerAssetManager.c_nMaxClubGlobe ? DateTime.Now : u.ClubBallFrom.AddMilliseconds((double)refilled * period);
-			info.remain_second = info.nClubBall >= PlayerAssetManager.c_nMaxClubGlobe ? 0 : (period - (int)(DateTime.Now - u.ClubBallFrom).TotalMilliseconds) / 1000;
+			info.remain_second = Refill(ref info.nClubBall, PlayerAssetManager.c_nMaxClubGlobe, ref u.ClubBallFrom, PlayerAssetManager.c_nClubGlobeRefillTime) / 1000;
 		}
 
 		static int ClubWarScore(Club club) { return club.Members.Sum(m => m.ClubWarPoint); }
@@ -161,8 +157,6 @@ namespace Servers
 				&& user.Account.Club_Short_Info.nClubBall > 0;
 			if (ok)
 			{
-				if (user.Account.Club_Short_Info.nClubBall >= PlayerAssetManager.c_nMaxClubGlobe)
-					user.ClubBallFrom = DateTime.Now;
 				user.Account.Club_Short_Info.nClubBall--;
 				RefillClubBalls(user);
 				ClubWar war = new ClubWar { Enemy = enemy, Weather = ClubInfo(enemy).weather };
