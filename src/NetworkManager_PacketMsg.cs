@@ -684,6 +684,10 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 
 	private void OnRecv_SC_UpdateEventMileage(SC_UpdateEventMileage msg)
 	{
+		SingletonBehaviour<PlayerAssetManager>.Instance.EventMileageSeasonEndTime = System.DateTime.Now.AddSeconds(msg.remain_second);
+		SingletonBehaviour<PlayerAssetManager>.Instance.IsEventMileageOpen = msg.isOpen;
+		SingletonBehaviour<PlayerAssetManager>.Instance.EventMileage = msg.value;
+		SingletonBehaviour<PlayerAssetManager>.Instance.EventMileageIcon = msg.icon;
 	}
 
 	private void OnRecv_SC_SkillUse_ItemGacha(SC_SkillUse_ItemGacha msg)

@@ -4,4 +4,9 @@ using System.Runtime.InteropServices;
 public class SC_UpdateEventMileage
 {
 	public MsgBase msgBase;
+	public int remain_second;
+	[MarshalAs(UnmanagedType.I1)]
+	public bool isOpen;
+	public int value;
+	public int icon;
 }

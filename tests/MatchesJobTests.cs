@@ -203,7 +203,7 @@ public class MatchesJobTests
 			Assert.Equal(30, servers.World.Users[0].BossMileage);
 			TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.BossPoint == 30);
 			// The event chapter's match (from the chapters, the board's back): a win's event mileage (its row's
-			// score) on the clear popup, in the account.
+			// score) and the account's total on the clear popup, in the account.
 			TestPlayer.Type("BtnBack OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)#3") != null);
 			SpecialChapter(303).SendMessage("OnClick");
@@ -213,6 +213,7 @@ public class MatchesJobTests
 			Assert.True(PlayByAuto(), "the event match lost");
 			ThroughTheClearPopup();
 			Assert.Equal("20", Text("EventMileage/LabelCnt"));
+			Assert.Equal("20", Text("EventMileage/CurCnt/LabelCurCnt"));
 			Assert.Equal(20, servers.World.Users[0].EventMileage);
 			TestPlayer.Type("BtnExit OnClick");
 			TestPlayer.Until(() => MenuMain.instance != null, 30f);

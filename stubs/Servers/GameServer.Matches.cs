@@ -502,6 +502,7 @@ namespace Servers
 			}
 			Send(link, MSG_COMMAND.SC_SPECIAL_MATCH, new SC_SpecialMatch { updated_match = SpecialRecord(user, chapter, match.match_id) });
 			SendBossMileage(link);
+			SendEventMileage(link);
 		}
 
 		/// <summary>A won match's boss mileage: its row's score, in a boss chapter.</summary>
@@ -539,11 +540,21 @@ namespace Servers
 			SendBossMileage(link);
 		}
 
-		// The event mileage's reply carries nothing (the client keeps no value from it).
+		// The event mileage the account holds, while an event chapter is open (to its end).
+		void SendEventMileage(Link link)
+		{
+			SChapter open = OpenSpecialChapters().Find(c => c.chapter_type == eSPECIALCHAPTER.EVENT);
+			DateTime end = open != null && open.chapter_end_day != 0 ? Util.GetDateTime(open.chapter_end_day.ToString(), open.chapter_end_time) : DateTime.Today.AddDays(1);
+			Send(link, MSG_COMMAND.SC_UPDATE_EVENT_MILEAGE, new SC_UpdateEventMileage
+			{
+				remain_second = (int)(end - DateTime.Now).TotalSeconds, isOpen = open != null, value = link.User.EventMileage
+			});
+		}
+
 		[Answers(MSG_COMMAND.CS_REQUEST_EVENT_MILEAGE)]
 		void RequestEventMileage(Link link, CS_RequestEventMileage req)
 		{
-			Send(link, MSG_COMMAND.SC_UPDATE_EVENT_MILEAGE, new SC_UpdateEventMileage());
+			SendEventMileage(link);
 		}
 
 		// ---- a match's missions ----
