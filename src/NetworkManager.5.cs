@@ -820,7 +820,9 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 
 	private void OnRecv_SC_ClearChainMission(SC_ClearChainMission msg)
 	{
-
+		SponsorManager.Instance.SetCMission(msg.cleared_mission);
+		if(MenuMain.instance != null)
+			MenuMain.instance.SponsorMissionObjectUI.UpdateMissionPopup();
 	}
 
 	private void OnRecv_SC_ChainMissionReward(SC_ChainMissionReward msg)

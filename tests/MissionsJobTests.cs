@@ -72,7 +72,7 @@ public class MissionsJobTests
 			TestPlayer.Type("ItemPrefab(Clone)#1 OnClick");
 			TestPlayer.Until(() => Shown("MsgBoxReward"));
 			Assert.Equal("GOLD *100", Reward());
-			TestPlayer.Until(() => Singleton<SponsorManager>.Instance.CMissionList.Exists(m => m.mission_id == 3));
+			TestPlayer.Until(() => Rows().Contains("Score three goals"));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}

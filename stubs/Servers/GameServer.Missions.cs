@@ -141,7 +141,8 @@ namespace Servers
 			return null;
 		}
 
-		// error_code: 0 not held or not cleared, 1 already taken. The chain missions it opens come after it.
+		// error_code: 0 not held or not cleared, 1 already taken. The chain missions it opens come after it, then
+		// the mission done (the client's list shown again with them).
 		[Answers(MSG_COMMAND.CS_CHAIN_MISSION_REWARD)]
 		void ChainMissionReward(Link link, CS_ChainMissionReward req)
 		{
@@ -168,6 +169,7 @@ namespace Servers
 				user.ChainMissions.Add(added);
 				Send(link, MSG_COMMAND.SC_ADD_CHAIN_MISSION, new SC_AddChainMission { added_mission = added });
 			}
+			Send(link, MSG_COMMAND.SC_CLEAR_CHAIN_MISSION, new SC_ClearChainMission { cleared_mission = mission });
 		}
 
 		// A new day logged in. The first: the welcome gift of the day (the shipped WelcomeGiftDBs row) and the
