@@ -1,6 +1,7 @@
 // The README's start (issue 13): from the first scene through the login to the main page, which opens
-// with no logged exception.
+// with no logged exception; a new account's name, refused when another account has it (issue 24).
 using System.Linq;
+using Servers;
 using UnityEngine;
 using Xunit;
 
@@ -15,4 +16,35 @@ public class StartTests
 		}
 	}
 
+	// A new account (servers' --nickname "") names itself at the login: a name another account has gets the
+	// game's box for a taken name, and the name is asked again.
+	[Fact]
+	public void ANewAccountsNameTakenIsAskedAgain()
+	{
+		TestGame.Reset();
+		using (LoopbackServers servers = LoopbackServers.Start(new Settings { DataDir = TestPlayer.Data, NickName = "" }))
+		using (TestClient other = new TestClient("other-guest"))
+		{
+			CS_SetNickName name = new CS_SetNickName();
+			Util.GetBytes("Alice").CopyTo(name.nickname, 0);
+			other.Send(name);
+			Assert.Equal(0, other.Receive<SC_SetNickName>().result);
+			TestPlayer.NewDevice();
+			PlayerLoop.SceneLoader = UnityPlayer.LoadScene;
+			Application.LoadLevel("patch");
+			TestPlayer.Type("m_MsgBoxNotice OnClickYesBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("LoginManager") != null, 60f);
+			PlayerLoop.RunSeconds(1f);
+			TestPlayer.Type("LoginManager OnClickGuest");
+			TestPlayer.Type("m_hubBtnBox OnClick1stBtn");
+			TestPlayer.Type("m_NickNameInput OnSelect true");
+			TestPlayer.Type("m_NickNameInput OnInput Alice\\n");
+			TestPlayer.Type("m_InputBox OnClickYesBtn");
+			TestPlayer.Until(() => LoginManager.Instance.m_ErrorBox.gameObject.activeSelf);
+			Assert.Equal("ui_nickname_error2", LoginManager.Instance.m_ErrorBox.m_DescLabel.text);
+			TestPlayer.Type("m_ErrorBox OnClickYesBtn");
+			TestPlayer.Until(() => LoginManager.Instance.m_InputBox.gameObject.activeSelf);
+			Assert.Single(servers.World.Users, u => u.NickName == "Alice");
+		}
+	}
 }

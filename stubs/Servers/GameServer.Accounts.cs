@@ -184,12 +184,18 @@ namespace Servers
 			}, dates.Cast<object>().ToArray());
 		}
 
+		// A name another account has is refused, as the rename refuses it (GameServer.Profile.cs).
 		[Answers(MSG_COMMAND.CS_SET_NICKNAME)]
 		void SetNickName(Link link, CS_SetNickName req)
 		{
-			link.User.NickName = Text(req.nickname);
-			Recommended(link.User, Text(req.recommend));
-			Send(link, MSG_COMMAND.SC_SET_NICKNAME, new SC_SetNickName { nickname = req.nickname, result = 0 });
+			string name = Text(req.nickname);
+			bool taken = m_World.Users.Any(u => u != link.User && u.NickName == name);
+			if (!taken)
+			{
+				link.User.NickName = name;
+				Recommended(link.User, Text(req.recommend));
+			}
+			Send(link, MSG_COMMAND.SC_SET_NICKNAME, new SC_SetNickName { nickname = req.nickname, result = taken ? (int)SC_GameCommon.E_ERROR_GAME.OVERLAP_NICKNAME : 0 });
 		}
 
 		// Sent after every login with each team's strength; no reply.
