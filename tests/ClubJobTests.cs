@@ -253,7 +253,9 @@ public class ClubJobTests
 			TestPlayer.Type("m_ClubMainPanel OnClickRecommendRefresh");
 			TestPlayer.Until(() => UnityPlayer.Find("Club1") == null && UnityPlayer.Find("m_EmptyList") != null);
 
-			// Created with a mark, a flag, a name (none first: the game's box) and an introduction; members ask to join.
+			// Created with a mark, a flag, a name (none first: the game's box) and an introduction, for its gold; members
+			// ask to join.
+			long gold = PlayerAssetManager.Instance.Gold;
 			TestPlayer.Type("m_ClubMainPanel OnClickCreateClub");
 			TestPlayer.Type("Mark1 OnClickSelectable");
 			TestPlayer.Type("ClubCreate_EmblemMark OnClickNext");
@@ -275,6 +277,7 @@ public class ClubJobTests
 			Assert.Equal("BlueStars", clubs.GetClubName());
 			Assert.Equal(2002, club.emblem);	// the second flag, the second mark
 			Assert.Equal(1, club.join_type);
+			Assert.Equal(gold - 5000, PlayerAssetManager.Instance.Gold);
 
 			// The other account asks to join; the master accepts from the members' list.
 			other.Send(new CS_Club_Join { club_sid = club.club_sid });

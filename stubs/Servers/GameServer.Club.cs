@@ -180,6 +180,7 @@ namespace Servers
 			if (result == Done)
 			{
 				user.Account.iGold -= gold;
+				SendMoney(link);
 				club = new Club { Sid = m_World.All().Select(c => c.Sid).DefaultIfEmpty(0).Max() + 1, Name = name, Emblem = req.emblem, JoinType = req.join_type, Introduce = Text(req.introduce), Master = user };
 				Join(club, user);
 			}
