@@ -17,6 +17,8 @@ public static partial class UnityPlayer
 		// The pages the background scrolls between, named by page number (eMAINPAGE: BATTLE, MAIN, MANAGE).
 		"MenuMain/background/m_Grid/{0,1,2}: UIDragPanelContents +m_ContentObjs",
 		"MenuMain/m_ShopSubMenu/{m_CashList,m_TitleBar,m_MatchShopTitleBar}: TweenPosition",
+		// The shop's page holds its list: closed, the page goes with the items listed.
+		"MenuMain/m_ShopSubMenu/m_BuyCashPageObj/^m_CashList/^m_BuyCashPageListPanel/^m_BuyCashPageGrid",
 		// The daily login calendar's 28 days.
 		"MenuMain/m_DailyEventPopup/m_ParentList/DailyEventItem#28: DailyEventItem",
 		"MenuMain/m_DailyEventPopup/m_ParentBottom: TweenPosition",

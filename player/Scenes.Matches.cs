@@ -235,6 +235,8 @@ public static partial class UnityPlayer
 		"SubScene_TeamPreview/m_TeamFormationView/m_ParentRevisionMatch/Label: UILabel",
 		"SubScene_TeamPreview/m_TeamFormationView/ParentTeamFormationInvalid: TweenAlpha",
 		"SubScene_TeamPreview/m_TeamFormationView/m_BtnCheckRivalTeam: UICheckbox startsChecked=false",
+		// (The player's and the rival's checkboxes a radio pair: a tap on one unchecks the other.)
+		"SubScene_TeamPreview/m_TeamFormationView/{m_BtnCheckUserTeam,m_BtnCheckRivalTeam}: UICheckbox radioButtonRoot=@m_TeamFormationView",
 		"SubScene_TeamPreview/m_TeamFormationView/SprStart: UIButtonMessage functionName=StartBtnClick",
 		"SubScene_TeamPreview/m_TeamFormationView/BtnPrev: UIButtonMessage functionName=PrevBtnClick",
 		"SubScene_TeamPreview/m_TeamFormationView/m_TeamFormationBtn: UIButtonMessage functionName=TeamFormationClick",

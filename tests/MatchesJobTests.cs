@@ -131,6 +131,14 @@ public class MatchesJobTests
 				TestPlayer.Type("MatchListItem0 OnClick");
 				TestPlayer.Type("BattleGoBtnObject OnClick");
 				TestPlayer.Type("Friend0 OnClick");
+				if (tries == 0)
+				{
+					// The rival's team shown, then the player's again.
+					TestPlayer.Type("m_BtnCheckRivalTeam OnClick");
+					Assert.True(UnityPlayer.Find("m_ParentRivalCards") != null && UnityPlayer.Find("m_ParentUserCards") == null);
+					TestPlayer.Type("m_BtnCheckUserTeam OnClick");
+					Assert.True(UnityPlayer.Find("m_ParentUserCards") != null && UnityPlayer.Find("m_ParentRivalCards") == null);
+				}
 				TestPlayer.Type("SprStart OnClick");
 				TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
 				won = PlayByCommands();
@@ -233,6 +241,12 @@ public class MatchesJobTests
 			TestPlayer.Until(() => servers.World.Users[0].Account.iGold < gold);
 			Assert.Equal(gold - 100, servers.World.Users[0].Account.iGold);
 			Assert.Equal(1, servers.World.Users[0].SpecialEntries[302]);
+			// Back from the shop's page (its list gone with it), the BATTLE page's special list again.
+			TestPlayer.Type("m_ShopSubMenu OnClickBackBtn");
+			TestPlayer.Until(() => UnityPlayer.Find("CashListItem0") == null);
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_1 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)#3") != null);
 			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		}
 	}
