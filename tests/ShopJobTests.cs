@@ -438,7 +438,7 @@ public class ShopJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("MatchShopListItem0") != null);
 			int price = int.Parse(new string(UnityPlayer.Find("MatchShopListItem0").GetComponent<MatchShopListItem>().m_LabelCost.text.Where(char.IsDigit).ToArray()));
 			Buy("MatchShopListItem0 OnClickBuyBtn", "MsgBoxYN_Shop");
-			Assert.Equal("ui_cashshop_quest_complete_title|ui_cashshop_quest_complete", Notice());
+			Assert.Equal("ui_cashshop_quest_complete_title|The match entry was bought.", Notice());
 			Assert.Equal(gold - price, user.Account.iGold);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
