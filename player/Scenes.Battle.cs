@@ -34,7 +34,7 @@ public static partial class UnityPlayer
 		// The forum tag shown after a win; a tap opens the match's forum.
 		"!PopupPanelManager/m_MatchForumTag: TweenPosition UIButtonMessage functionName=MatchForumBtnClick",
 		// The box asking for a helper's friendship after the match, with the helper's card.
-		"PopupPanelManager/MsgBoxReqFriend/m_CardContent/m_TextLabelFlicker: TweenAlpha>m_Tweener",
+		"PopupPanelManager/MsgBoxReqFriend/m_CardContent/m_TextLabelFlicker: TweenAlpha>m_Tweener enabled=false",
 		"PopupPanelManager/MsgBoxReqFriend/m_CardStatCtrls/{m_POWDisplayer,m_TECDisplayer,m_PHYDisplayer,m_SPDDisplayer}: BasicStatDisplayBehaviour",
 		"PopupPanelManager/MsgBoxReqFriend/m_CardStatCtrls/m_LimitBreak: LimitBreakInfoBehaviour",
 		"CardPanelManager/{Player,Rival}Cards/BattleCard#5: BattleCard BoxCollider CIncATBCompo UIButtonMessage",

@@ -15,7 +15,7 @@ public static partial class UnityPlayer
 	static IEnumerable<string> CardsSlot(string path)
 	{
 		return new[] { "m_SelectNumObj/Label: UILabel", "m_CostOverObj/ValueLabel: UILabel", "m_NoticeSpecializePointObj/Label: UILabel",
-			"m_DeployLabelObj: UILabel", "m_ParentWeatherImmunity/SprEffect: TweenAlpha", "m_TextLabelFlicker: TweenAlpha>m_Tweener" }.Select(line => path + "/" + line)
+			"m_DeployLabelObj: UILabel", "m_ParentWeatherImmunity/SprEffect: TweenAlpha", "m_TextLabelFlicker: TweenAlpha>m_Tweener enabled=false" }.Select(line => path + "/" + line)
 			.Concat(new[] { "!" + path + "/{m_SelectNumObj,m_CostOverObj,m_NoticeSpecializePointObj,m_DeployLabelObj,m_IsNewObj}" });
 	}
 

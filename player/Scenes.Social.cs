@@ -14,7 +14,7 @@ public static partial class UnityPlayer
 	// each state of the list.
 	static readonly string[] FriendSlot = {
 		": MenuFriendListItem +m_FriendListItems", "m_RarityStarObj: UIGrid", "m_AceEffNameLabel: UILabel TweenAlpha",
-		"m_AdditionalInfoObj/MANAGEMENT/{ALREADY_FRIEND,REQUEST,FIND_TARGET,ALREADY_REQUEST}", "m_AdditionalInfoObj/SELECTION/Partner: PartnerInfoBehaviour", "m_AdditionalInfoObj/SELECTION/Partner/m_Label: TweenAlpha", "m_AdditionalInfoObj/WRITE_MAIL",
+		"m_AdditionalInfoObj/MANAGEMENT/{ALREADY_FRIEND,REQUEST,FIND_TARGET,ALREADY_REQUEST}", "m_AdditionalInfoObj/SELECTION/Partner: PartnerInfoBehaviour", "m_AdditionalInfoObj/SELECTION/Partner/m_Label: TweenAlpha style=PingPong", "m_AdditionalInfoObj/WRITE_MAIL",
 	};
 
 	static readonly string[] SocialLayout = new[] {

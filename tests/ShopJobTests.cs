@@ -266,6 +266,7 @@ public class ShopJobTests
 			// The week's info; the event scout: its ten cards, each bought with boss points the account hasn't.
 			Tap("m_TransferMarketPanel OnClickInfoBtn");
 			Assert.Equal(UnityPlayer.Find("m_MsgBoxScoutInfo").GetComponent<MsgBoxScoutInfo>().Info.ST_banner1, UnityPlayer.Find("m_CardContent1").GetComponent<CardListUIContent>().CardInfo.CharInfo.Ch_ID);
+			PlayerLoop.RunSeconds(4);
 			Tap("m_MsgBoxScoutInfo OnClickCloseBtn");
 			Tap("m_EventScoutRadioBtn OnClick");
 			TestPlayer.Until(() => SlotState(9, "m_AdditionalInfoObj") == "AVAILABLE_EVENT");

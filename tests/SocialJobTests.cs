@@ -132,6 +132,8 @@ public class SocialJobTests
 			Assert.Equal(new[] { "Tester2", "Tester3" }, new[] { 1, 2 }.Select(n => Label("m_PlayerNameLabel#" + n)));
 			Assert.Equal(new[] { "global_icon_friend", "global_icon_adventurer" },
 				new[] { 1, 2 }.Select(n => UnityPlayer.Find("Partner#" + n).GetComponent<PartnerInfoBehaviour>().m_Icon.spriteName));
+			UILabel partner = UnityPlayer.Find("Partner#1").GetComponent<PartnerInfoBehaviour>().m_Label;
+			TestPlayer.Until(() => partner.text == "+10 friend points");
 
 			long points = SingletonBehaviour<PlayerAssetManager>.Instance.FP;
 			TestPlayer.Type("Friend0 OnClick");
