@@ -373,6 +373,6 @@ public class GameGuidePopup : MonoBehaviour
 
     void CloseBtnClick()
     {
-        
+        Destroy(gameObject);
     }
 }

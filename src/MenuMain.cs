@@ -519,11 +519,14 @@ public class MenuMain : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The game guide, on its menu of categories.
+	/// The game guide, on its menu of categories: a new copy of the scene's popup each time, as its
+	/// close destroys it (and its atlases with it).
 	/// </summary>
 	public void GameGuideBtnClick()
 	{
-		m_GameGuidePopup.gameObject.SetActive(true);
+		GameObject popup = NGUITools.AddChild(m_GameGuidePopup.transform.parent.gameObject, m_GameGuidePopup.gameObject);
+		popup.name = m_GameGuidePopup.name;
+		popup.SetActive(true);
 	}
 
 	/// <summary>

@@ -84,15 +84,21 @@ public class MissionsJobTests
 		{
 			PlayerLoop.LoggedExceptions.Clear();
 
-			// The guide's pages: a category from its menu, the next and back, the page's info.
+			// The guide's pages: a category from its menu, the next and back, the page's info; closed, it opens
+			// again on its menu.
 			TestPlayer.Type("MenuMain GameGuideBtnClick");
 			TestPlayer.Type("10001 OnClick");
-			Assert.Equal(new[] { "Matches", "Cards" }, MenuMain.instance.m_GameGuidePopup.ParentGuideBtns.GetComponentsInChildren<GG_CATEGORYBTN>().Select(b => b.m_Label.text));
+			GameGuidePopup guide = UnityPlayer.Find("m_GameGuidePopup").GetComponent<GameGuidePopup>();
+			Assert.Equal(new[] { "Matches", "Cards" }, guide.ParentGuideBtns.GetComponentsInChildren<GG_CATEGORYBTN>().Select(b => b.m_Label.text));
 			TestPlayer.Type("m_GameGuidePopup NextPageBtnClick");
-			Assert.Equal("Enchant cards with others to raise their level.", MenuMain.instance.m_GameGuidePopup.ParentGuideObjects.GetComponentInChildren<GG_TEXT>().m_Label.text);
+			Assert.Equal("Enchant cards with others to raise their level.", guide.ParentGuideObjects.GetComponentInChildren<GG_TEXT>().m_Label.text);
 			TestPlayer.Type("m_GameGuidePopup PrevPageBtnClick");
 			TestPlayer.Type("GG_INFO(Clone) OnClick");
-			Assert.Equal("A match lasts two halves; the side with more goals wins.", MenuMain.instance.m_GameGuidePopup.ParentGuideInfoObjects.GetComponentInChildren<GG_TEXT>().m_Label.text);
+			Assert.Equal("A match lasts two halves; the side with more goals wins.", guide.ParentGuideInfoObjects.GetComponentInChildren<GG_TEXT>().m_Label.text);
+			TestPlayer.Type("m_GameGuidePopup CloseBtnClick");
+			Assert.False(Shown("m_GameGuidePopup"));
+			TestPlayer.Type("MenuMain GameGuideBtnClick");
+			Assert.True(Shown("10001"));
 
 			// The switches, kept for the next start; the trailer.
 			TestPlayer.Type("MenuMain OptionBtnClick");
