@@ -472,6 +472,10 @@ public class MatchesJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("m_DeckView") != null);
 			Assert.Equal(11, UnityPlayer.Find("m_DeckView").GetComponentsInChildren<MenuCardThumb>().Length);
 			Assert.Equal("Auto play wins this one.", Text("m_TopMatchForumItem/m_DescLabel"));
+			// A tap on its back closes it, over the board still open.
+			TestPlayer.Type("m_ParentBack OnClick");
+			Assert.Null(UnityPlayer.Find("m_DeckView"));
+			Assert.NotNull(UnityPlayer.Find("MatchForumPanelPopup"));
 			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		}
 	}

@@ -441,7 +441,7 @@ namespace UnityEngine
 		/// a line "field: components" puts components on the object in that serialized field ("path/field": a
 		/// field of the object at that path; for a list or array: its first element, and each further line of
 		/// that field the next; with no such field, on the child at that path), "member=value" after a component sets that field or property of it
-		/// (enabled=false), "Type>field" is a component of its own for that field of the object's scripts, "+field" makes the object that field's value (a list's or array's next element) of the
+		/// (enabled=false; "member=@path": the object at that path under the root), "Type>field" is a component of its own for that field of the object's scripts, "+field" makes the object that field's value (a list's or array's next element) of the
 		/// nearest script above it, and "inactive" on a line makes that object start inactive; a UIButtonMessage calls
 		/// the nearest script on its path that has its functionName. The GameObject, its other references blank placeholders,
 		/// is an asset outside the scene (no Awake or Update, not found, left by scene loads) until Instantiate
@@ -473,7 +473,7 @@ namespace UnityEngine
 			{
 				GameObject go = CreateSceneObject(name, parts[0].Types);
 				go.m_ActiveSelf = !parts[0].Inactive;
-				SetMembers(go, parts[0].Words);
+				SetMembers(go, parts[0].Words, go);
 				HashSet<FieldInfo> listed = new HashSet<FieldInfo>();
 				foreach (var part in parts.Skip(1))
 				{
@@ -513,7 +513,7 @@ namespace UnityEngine
 					}
 					target.m_ActiveSelf = !part.Inactive;
 					FillPlaceholders(target, 1, new List<Type>());
-					SetMembers(target, part.Words);
+					SetMembers(target, part.Words, go);
 					foreach (string word in part.Words.Where(w => w[0] == '+'))
 						Hand(target, word.Substring(1));
 				}
@@ -574,8 +574,9 @@ namespace UnityEngine
 			return (object)go != null && !go.m_Destroyed && go.m_Components.Any(c => c is MonoBehaviour && Methods(c.GetType(), method).Length > 0);
 		}
 
-		// "member=value" words set a field or property of the component named before them.
-		static void SetMembers(GameObject go, string[] words)
+		// "member=value" words set a field or property of the component named before them ("member=@path":
+		// the object at that path under the root).
+		static void SetMembers(GameObject go, string[] words, GameObject root)
 		{
 			Component c = null;
 			foreach (string word in words)
@@ -585,7 +586,7 @@ namespace UnityEngine
 				FieldInfo f = c.GetType().GetField(kv[0], InstanceMembers & ~BindingFlags.DeclaredOnly);
 				PropertyInfo p = f == null ? c.GetType().GetProperty(kv[0]) : null;
 				Type type = f != null ? f.FieldType : p.PropertyType;
-				object value = Convert.ChangeType(kv[1], type, System.Globalization.CultureInfo.InvariantCulture);
+				object value = kv[1][0] == '@' ? Child(root.transform, kv[1].Substring(1)) : Convert.ChangeType(kv[1], type, System.Globalization.CultureInfo.InvariantCulture);
 				if (f != null) f.SetValue(c, value); else p.SetValue(c, value);
 			}
 		}
