@@ -23,6 +23,7 @@ public static partial class UnityPlayer
 	const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
 	static readonly Assembly Game = typeof(UILabel).Assembly;
 	static readonly ConcurrentQueue<string> Input = new ConcurrentQueue<string>();
+	static readonly string[] Touches = { "OnClick", "OnPress", "OnDrag", "OnSelect", "OnInput" };
 
 	public static int Main(string[] args)
 	{
@@ -329,6 +330,10 @@ public static partial class UnityPlayer
 		if (words.Length < 2) { Console.WriteLine(Usage); return; }
 		GameObject target = Find(words[0]);
 		if (target == null) { Console.WriteLine("Player: no active object or component " + words[0]); return; }
+		// NGUI's camera touches only enabled colliders: a switched-off button takes no tap, nor does the
+		// object it's wired to take its message.
+		GameObject off = SwitchedOff(target, words[1]);
+		if (off != null) { Console.WriteLine("Player: " + (off == target ? words[0] : off.name) + " is switched off"); return; }
 		Console.WriteLine("Player: " + target.name + " <- " + words[1] + (words.Length > 2 ? " \"" + words[2] + "\"" : ""));
 		if (words.Length == 2) { target.SendMessage(words[1], SendMessageOptions.RequireReceiver); return; }
 		// Typed text (\n ends it, as the Enter key): the argument of the message's one parameter.
@@ -346,6 +351,15 @@ public static partial class UnityPlayer
 		string[] parts = name.Split('#');
 		int n = parts.Length > 1 && int.TryParse(parts[1], out int k) ? k : 1;
 		return Shown().Where(go => go.name == parts[0] || go.GetComponents<Component>().Any(c => c.GetType().Name == parts[0])).Skip(n - 1).FirstOrDefault();
+	}
+
+	// For a touch's own message (NGUI sends it to the object touched): the object when its collider is off;
+	// for another message, which buttons (UIButtonMessage) send it: such a button when all of them are off.
+	static GameObject SwitchedOff(GameObject target, string message)
+	{
+		if (Touches.Contains(message)) return target.collider != null && !target.collider.enabled ? target : null;
+		GameObject[] buttons = Shown().Where(go => go.collider != null && go.GetComponents<UIButtonMessage>().Any(b => b.target == target && b.functionName == message)).ToArray();
+		return buttons.All(go => !go.collider.enabled) ? buttons.FirstOrDefault() : null;
 	}
 
 	// The active objects in screen's order: each root, then its children depth first.
@@ -381,7 +395,7 @@ public static partial class UnityPlayer
 			Console.WriteLine(new string(' ', depth * 2) + go.name + (repeated.Contains(go.name) ? "#" + seen[go.name] : "")
 				+ (components.Length > 0 ? " [" + string.Join(", ", components.Select(c => c.GetType().Name)) + "]" : "")
 				+ (label != null && label.enabled && label.text.Length > 0 ? " \"" + label.text + "\"" : "")
-				+ (taps.Length > 0 ? " taps: " + string.Join(" ", taps) : ""));
+				+ (taps.Length > 0 ? " taps: " + string.Join(" ", taps) : "") + (go.collider != null && !go.collider.enabled ? " (switched off)" : ""));
 		}
 	}
 }

@@ -98,7 +98,7 @@ public static partial class UnityPlayer
 		": CardInfoPopup m_SpiritManageMain=@SpiritStoneMain m_SpiritEnchantPopup=@SpiritStoneMain/m_EnchantTab/m_EnchantPopup",
 		"/m_SpecializePopup: SpecializePopupBehaviour m_MsgBoxYN=@CardInfoPopup/m_MsgBoxYN m_MsgBoxNotice=@CardInfoPopup/m_MsgBoxNotice",
 		"/m_SpecializePopup/Special#4: SpecializeSlotBehaviour>m_Slots", "/m_SpecializePopup/Special{0,1,2,3}/Desc: UILabel>m_DescNameLabels",
-		"/m_SpecializePopup/Special{0,1,2,3}/Buttons/Plus: UIButton>m_PlusBtns UIButtonMessage functionName=OnClickPlusBtn target=@CardInfoPopup/m_SpecializePopup",
+		"/m_SpecializePopup/Special{0,1,2,3}/Buttons/Plus: UIButton>m_PlusBtns BoxCollider UIButtonMessage functionName=OnClickPlusBtn target=@CardInfoPopup/m_SpecializePopup",
 		"!/Skills/Skill{0,1,2,3}/m_SkillInfoPopup", "/Skills/Skill{0,1,2,3}/m_SkillInfoPopup/Slot: SpecializeSlotBehaviour>m_Slot",
 		"!/m_SpecializePopup/Special{0,1,2,3}/m_SkillInfoPopup", "/m_SpecializePopup/Special{0,1,2,3}/m_SkillInfoPopup/Slot: SpecializeSlotBehaviour>m_Slot",
 		"/Skills/Skill{0,1,2,3}/m_SkillInfoPopup/Box/SkillSpirits/Spirits/Spr#5: UISprite CSwitchOnOff2",
@@ -127,8 +127,8 @@ public static partial class UnityPlayer
 	static readonly string[] CardsEvolutionLayout = new[] {
 		"/m_{Before,After}FullSizeCard: FullSizeCard", "/m_{Before,After}FullSizeCard/m_RarityStarObj: UIGrid",
 		"/m_{Before,After}{POW,TEC,PHY,SPD}Displayer: BasicStatDisplayBehaviour", "/BeforeSkills/Skill#4: SpecializeSlotBehaviour>m_BeforeSkillSlots",
-		"/AfterSkills/Skill#4: SpecializeSlotBehaviour>m_AfterSkillSlots", "/Materials/Material#4: CardListUIContentCopy>m_MatSlots", "/m_ConfirmBtn/Label: UILabel",
-		"!/{m_Evolution,m_ScreenCoverObj}",
+		"/AfterSkills/Skill#4: SpecializeSlotBehaviour>m_AfterSkillSlots", "/Materials/Material#4: CardListUIContentCopy>m_MatSlots",
+		"/m_ConfirmBtn: BoxCollider UIButtonMessage functionName=OnClickConfirmBtn", "/m_ConfirmBtn/Label: UILabel", "!/{m_Evolution,m_ScreenCoverObj}",
 	}.Select(line => (line.StartsWith("!") ? "!" + CardsEvolution + line.Substring(1) : CardsEvolution + line))
 	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsEvolution + "/Materials/Material" + i)))
 	.Concat(CardsEvolutionEffect(CardsEvolution + "/m_Evolution")).Concat(CardsShowEffect(CardsEvolution + "/m_ShowEffect")).ToArray();

@@ -211,14 +211,16 @@ public class CardsJobTests
 			TestPlayer.Until(() => Inventory.Instance.GetCard(1).Favorite == 0);
 			Assert.Equal(0, user.Cards.Single(c => c.iHandle == 1).iFavorite);
 
-			// Its skills: the passive (second) skill takes the point in the specialize popup, whose skill
-			// popup tells of it; a reset is refused for a card in a team (the game's notice).
+			// Its skills: the passive (second) skill takes the point in the specialize popup (then, no point
+			// left, its plus button is switched off: a tap changes nothing), whose skill popup tells of it; a
+			// reset is refused for a card in a team (the game's notice).
 			TestPlayer.Type("m_SkillRadioBtn OnClick");
 			TestPlayer.Type("m_OpenSpecializePopupBtn OnClick");
 			Assert.Equal("1", Text("m_PointLabel"));
 			TestPlayer.Type("Plus#2 OnClick");
+			TestPlayer.Type("Plus#2 OnClick");
 			TestPlayer.Type("m_SpecializePopup OnClickConfirmBtn");
-			TestPlayer.Until(() => Inventory.Instance.GetCard(1).GetSpecializeLv(1) == 1);
+			TestPlayer.Until(() => Inventory.Instance.GetCard(1).GetSpecializeLv(1) == 1 && NetworkManager.Instance.GetWaitResponseMsgListCount() == 0);
 			Assert.Equal(new byte[] { 1, 1, 0, 0 }, user.Cards.Single(c => c.iHandle == 1).iPassiveLv);
 			Assert.Equal("1[A9A9A9] / 5[-]", Text("Skills", "Skill1/m_LvLabel"));
 			TestPlayer.Type("m_OpenSpecializePopupBtn OnClick");
