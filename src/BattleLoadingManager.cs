@@ -41,7 +41,7 @@ public class BattleLoadingManager : MonoBehaviour
     {
         s_Instance = this;
 
-        SingletonBehaviour<CSoundManager>.Instance.StopBGM();
+        CSoundManager.Instance.StopBGM();
 
         Singleton<BattleInfo>.Instance.UserPlayer.InitUserPosition();
         Singleton<BattleInfo>.Instance.RivalPlayer.InitUserPosition();
@@ -122,14 +122,14 @@ public class BattleLoadingManager : MonoBehaviour
 
         if (m_AudioSourceUser != null)
         {
-            SingletonBehaviour<CSoundManager>.Instance.PlayBattleRandomCharSound(m_AudioSourceUser, UserPlayerAceCard.data.ID, 1, 3);
+            CSoundManager.Instance.PlayBattleRandomCharSound(m_AudioSourceUser, UserPlayerAceCard.data.ID, 1, 3);
             yield return new WaitForSeconds(3.0f);
         }
        
         
         if (m_AudioSourceRival != null)
         {
-            SingletonBehaviour<CSoundManager>.Instance.PlayBattleRandomCharSound(m_AudioSourceRival, RivalPlayerAceCard.data.ID, 1, 3);
+            CSoundManager.Instance.PlayBattleRandomCharSound(m_AudioSourceRival, RivalPlayerAceCard.data.ID, 1, 3);
             yield return new WaitForSeconds(3.0f);
         }
     }

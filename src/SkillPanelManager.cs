@@ -161,7 +161,7 @@ public class SkillPanelManager : MonoBehaviour
         m_SkillData = SkillInfo;
 
 		// The voice uses the left bubble callback, so its speech bubble attaches to the left card.
-		SingletonBehaviour<CSoundManager>.Instance.PlayBattleSkill(SkillActionCard.m_CardInfo.data.SoundID, 1, 2, SkillSpeechBubbleLeft);
+		CSoundManager.Instance.PlayBattleSkill(SkillActionCard.m_CardInfo.data.SoundID, 1, 2, SkillSpeechBubbleLeft);
 
         CardMoveTime = bs.CardMoveTotalTime;
 
@@ -246,7 +246,7 @@ public class SkillPanelManager : MonoBehaviour
         bs.SkillCard = SkillActionCard.m_CardInfo;
         bs.SetBattleSkillEffect();
 
-		SingletonBehaviour<CSoundManager>.Instance.PlayBattleSkill(SkillActionCard.m_CardInfo.data.SoundID, 1, 2, SkillSpeechBubbleLeft);
+		CSoundManager.Instance.PlayBattleSkill(SkillActionCard.m_CardInfo.data.SoundID, 1, 2, SkillSpeechBubbleLeft);
 
         CardMoveTime = bs.CardMoveTotalTime;
 
@@ -320,7 +320,7 @@ public class SkillPanelManager : MonoBehaviour
         bs.SkillCard = GoalKeeperGuardActionCard.m_CardInfo;
         bs.SetBattleSkillEffect();
 
-		SingletonBehaviour<CSoundManager>.Instance.PlayBattleSkill(GoalKeeperGuardActionCard.m_CardInfo.data.SoundID, 1, 2, SkillSpeechBubbleRight);
+		CSoundManager.Instance.PlayBattleSkill(GoalKeeperGuardActionCard.m_CardInfo.data.SoundID, 1, 2, SkillSpeechBubbleRight);
 
         CardMoveTime = bs.CardMoveTotalTime;
         if (_EndShowEffectBar != null)
