@@ -37,7 +37,8 @@ public static partial class UnityPlayer
 		"PopupPanelManager/MsgBoxReqFriend/m_CardContent/m_TextLabelFlicker: TweenAlpha>m_Tweener",
 		"PopupPanelManager/MsgBoxReqFriend/m_CardStatCtrls/{m_POWDisplayer,m_TECDisplayer,m_PHYDisplayer,m_SPDDisplayer}: BasicStatDisplayBehaviour",
 		"PopupPanelManager/MsgBoxReqFriend/m_CardStatCtrls/m_LimitBreak: LimitBreakInfoBehaviour",
-		"CardPanelManager/{Player,Rival}Cards/BattleCard#5: BattleCard BoxCollider CIncATBCompo UIButtonMessage",
+		// A line's card places start inactive: each shows once its card is set (SetPlayerCardObject).
+		"!CardPanelManager/{Player,Rival}Cards/BattleCard#5: BattleCard BoxCollider CIncATBCompo UIButtonMessage",
 		"CardPanelManager/PlayerLinePushCard/BattleCard0: BattleCard BoxCollider UIButtonMessage", "CardPanelManager/RivalLinePushCard/BattleCard0: BattleCard BoxCollider UIButtonMessage",
 		"CardPanelManager/{Player,Rival}KickOffCard/BattleCard0: BattleCard BoxCollider UIButtonMessage TweenPosition",
 		"CardPanelManager/PlayerTempGK/BattleCard: BattleCard BoxCollider UIButtonMessage", "CardPanelManager/RivalTempGK/BattleCard: BattleCard BoxCollider UIButtonMessage",

@@ -31,9 +31,11 @@ public static partial class UnityPlayer
 		{ "loading", new[] { "Loading" } },
 		{ "Login", new[] { "LoginManager" } },
 		{ "main", new[] { "MenuMain", "SubSceneManager", "MsgBoxManager" } },
-		{ "Battle", new[] { "BattleSceneManager", "BattlePlayManager", "BattleSkillManager", "CardPanelManager",
-			"CommandPanelManager", "BattlePanelManager", "SWFPanelManager", "BackGroundPanelManager", "BackBarPanelManager",
-			"SkillPanelManager", "BattleLogManager", "BattleAutoAIManager", "PopupPanelManager", "BattleSubSceneManager" } },
+		// The auto play's manager starts first: the kept choice is in force when the battle sets up (its state
+		// machine starts in BattleSceneManager.Start).
+		{ "Battle", new[] { "BattleAutoAIManager", "BattleSceneManager", "BattlePlayManager", "BattleSkillManager",
+			"CardPanelManager", "CommandPanelManager", "BattlePanelManager", "SWFPanelManager", "BackGroundPanelManager",
+			"BackBarPanelManager", "SkillPanelManager", "BattleLogManager", "PopupPanelManager", "BattleSubSceneManager" } },
 	};
 
 	// A property: the area files' tables may be made before this file's static fields.

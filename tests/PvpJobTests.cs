@@ -12,9 +12,9 @@ public class PvpJobTests
 {
 	// From the README's start on servers making level-10 accounts (the PvP button's level); the main
 	// page's package box (the bonus package on sale) closed, the exceptions the start logged cleared.
-	internal static LoopbackServers Start()
+	internal static LoopbackServers Start(Settings settings = null)
 	{
-		LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10 });
+		LoopbackServers servers = TestPlayer.StartToMain(settings ?? new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10 });
 		PlayerLoop.RunSeconds(0.5f, true);
 		if (UnityPlayer.Find("m_MsgBoxBonusPackage") != null)
 			Tap("m_MsgBoxBonusPackage OnClickCloseBtn");
@@ -371,6 +371,72 @@ public class PvpJobTests
 					TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchVSInfo") != null);
 					Assert.Equal("4", Label("m_MyClubRemain"));
 				}
+				Assert.Empty(PlayerLoop.LoggedExceptions);
+			}
+			finally
+			{
+				foreach (TestClient member in members)
+					member.Dispose();
+			}
+		}
+	}
+
+	// The war tab's war: its places, the match of the two to play from its match info.
+	static void WarMatch()
+	{
+		Tap("m_ClubMatchMain OnClickClubBattle");
+		TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchVSInfo") != null);
+		Tap("m_ClubMatchVSInfo OnClickBattleStart");
+		TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
+	}
+
+	// The war played on after the starter lost its first match (to a club whose member's cards are level 60):
+	// auto play on in it (kept for the next matches), the next member against the winner, whose cards come in
+	// as the first match left them (here the fourth, a midfielder on the line the match starts on, out and the
+	// others at 1 HP), and so on to the war's result.
+	[Fact]
+	public void ClubWarPlayedOnAfterTheStarterLost()
+	{
+		Settings settings = new Settings { DataDir = TestPlayer.Data, NickName = "Tester", Level = 10 };
+		using (LoopbackServers servers = Start(settings))
+		{
+			settings.CardLevel = 60;
+			TestClient rival = Rival("war-rival");
+			settings.CardLevel = 1;
+			Servers.User user = EnterPvp(servers);
+			Tap("BtnBack OnClick");
+			SocialJobTests.MakeClub();
+			InClub(rival, "RedLions");
+			TestClient[] members = Enumerable.Range(1, 4).Select(n => InClub(Rival("war-member" + n), null, user.Club.Sid)).Append(rival).ToArray();
+			try
+			{
+				Tap("m_ClubMatchRadioBtn OnClick");
+				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchMain") != null);
+				Tap("m_ClubMatchMain OnClickClubBattle");
+				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchMemberSelect") != null);
+				foreach (string row in new[] { "01", "02", "03", "04" })
+					Tap(row + " OnClick");
+				Tap("m_ClubMatchMemberSelect OnClickMemberSelectDone");
+				TestPlayer.Until(() => user.ClubWar != null && UnityPlayer.Find("m_ClubMatchMain") != null, 30f);
+
+				WarMatch();
+				Tap("BattleGoBtnObject OnClick");
+				Tap("SprStart OnClick");
+				Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleCommandBtn") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
+				Tap("m_BtnAutoAI OnClick");
+				Assert.False(PlayBattle());
+				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchMain") != null, 30f);
+				Assert.Equal(2, user.ClubWar.Places[0].Result);
+				user.ClubWar.WinnerHp = Enumerable.Range(0, 11).Select(i => i == 3 ? 0 : 1).ToArray();
+
+				for (int played = 1; UnityPlayer.Find("m_ClubWarVSResult") == null; played++)
+				{
+					Assert.True(played < 10, "the war didn't end");
+					WarMatch();
+					PlayMatch();
+					TestPlayer.Until(() => UnityPlayer.Find("m_ClubWarVSResult") != null || UnityPlayer.Find("m_ClubMatchMain") != null, 30f);
+				}
+				Assert.Null(user.ClubWar);
 				Assert.Empty(PlayerLoop.LoggedExceptions);
 			}
 			finally
