@@ -140,9 +140,10 @@ public class MenuMain : MonoBehaviour
 		TutorialManager tutorial = SingletonBehaviour<TutorialManager>.Instance;
 		if (tutorial.IsProgressTutorial(eTutorialType.NORMAL))
 		{
-			// Back from a tutorial match: the tutorial goes on where it was.
+			// Back from a tutorial match: the tutorial goes on at its next step; the event match's steps end with
+			// the match (its keeper's step may still wait, see README), so at least at STEP_EVENTMATCH7, the main page's.
 			tutorial.Initialize();
-			tutorial.SetNextStep();
+			tutorial.SetTutorialStep(eTutorialType.NORMAL, Math.Max(tutorial.m_NormalCurrentStep + 1, (int)eTutorialStep.STEP_EVENTMATCH7));
 		}
 		else if (!tutorial.IsCompleteNormalStep())
 		{

@@ -96,6 +96,7 @@ public class STEP_EVENTMATCH1 : TutorialState
 		        // The one-card last row uses the DF skill effect slot instead of its own index.
 		        if (i == 3)
 		        {
+			        card.IsGK = true;
 			        card.eSkillEffPos = eSKILL_EFF_POS.DF;
 		        }
 

@@ -270,6 +270,32 @@ public class MissionsJobTests
 			TestPlayer.Type("BtnUse OnClick");
 			TestPlayer.Until(() => tutorial.IsNormalState(eTutorialStep.STEP_EVENTMATCH5));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
+
+			// The keeper's step waits (README); the match goes on, the first command offered each time, to its
+			// end, and back on the main page the tutorial goes on past the match's steps (STEP_EVENTMATCH7: the
+			// next match, 10101, is open) to the story after it.
+			Assert.True(PlayerLoop.RunUntil(() =>
+			{
+				int first = Enumerable.Range(1, 6).TakeWhile(n => Shown("BattleCommandBtn#" + n))
+					.FirstOrDefault(n => UnityPlayer.Find("BattleCommandBtn#" + n).transform.Find("Enable").gameObject.activeSelf);
+				if (first != 0)
+					UnityPlayer.Tap("BattleCommandBtn#" + first + " OnClick");
+				else if (Shown("BtnUse"))
+					UnityPlayer.Tap("BtnUse OnClick");
+				return PlayerLoop.LoggedExceptions.Count > 0 || Shown("BattleResultPopup");
+			}, 30 * 60 * 30), "the battle didn't end");
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+			TestPlayer.Type("BattleResultPopup OnClick");
+			for (int i = 0; i < 6; i++)
+			{
+				PlayerLoop.RunSeconds(1.5f, true);
+				UnityPlayer.Tap(Shown("BattleLosePopup") ? "BtnClose OnClick" : "ClearPopup OnClick");
+			}
+			TestPlayer.Type("BtnExit OnClick");
+			TestPlayer.Until(() => MenuMain.instance != null, 30f);
+			PlayerLoop.RunSeconds(2f, true);
+			Assert.True(tutorial.IsNormalState(eTutorialStep.STEP_STORYEVENT_10101));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
 
