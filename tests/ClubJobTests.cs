@@ -187,7 +187,7 @@ public class ClubJobTests
 			NoticeIs("ui_cashshop_change_nickname_error1");
 			Assert.Equal(1, box.CurStep);
 			Rename("Striker9");
-			NoticeIs("ui_cashshop_change_nickname_info7");
+			NoticeIs("Your name was changed.");
 			Assert.Equal(cash - MsgBoxYN_ChangeName.NickNameChangeCost, PlayerAssetManager.Instance.Cash);
 			Assert.Equal("[" + string.Format(Text("ui_friend_rank"), 1) + "]Striker9", MenuMain.instance.MainTopUserInfo.GetComponent<TopUserInfo>().LabelName.text);
 			TestPlayer.Until(() => RenamedRow("NickName", "Striker9"));

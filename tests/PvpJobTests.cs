@@ -154,7 +154,7 @@ public class PvpJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
 			bool won = PlayMatch();
 			TestPlayer.Until(() => UnityPlayer.Find("RewardSelect") != null, 30f);
-			Assert.Equal(won ? "Pvp result victory" : "Pvp result quarterfinal", Label("LabelStage#1"));
+			Assert.Equal(won ? "Pvp result victory" : "Round of 16", Label("LabelStage#1"));
 			Assert.Equal(won ? Table().Pr_Base_Score : 0, user.Account.iPvpScore);
 			long gp = user.Account.iGP;
 			Tap("RewardSelect OnClickPVPRewardGpBtn");
@@ -170,7 +170,7 @@ public class PvpJobTests
 			Assert.Equal(won ? "Pvp league Rank 2" : "Pvp league Rank 1", Label("LabelLeague#1"));
 			Tap("BtnReset OnClick");
 			Tap("MsgBox2Btn OnClick1stBtn");
-			TestPlayer.Until(() => Label("LabelStage#1") == "Pvp result quarterfinal" && UnityPlayer.Find("BtnBattleStart") != null);
+			TestPlayer.Until(() => Label("LabelStage#1") == "Round of 16" && UnityPlayer.Find("BtnBattleStart") != null);
 			Assert.False(user.League.Ended);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}

@@ -139,7 +139,7 @@ public class ShopJobTests
 			for (int i = 0; i < golds.Count; i++)
 				Assert.Equal(UIUtil.ConvertToNumStrWithComma(golds[i].Gold_number), UnityPlayer.Find("CashListItem" + i).GetComponent<GoldListItem>().m_LabelCount.text);
 			Buy("CashListItem0 OnClickBuyBtn", "MsgBoxYN_Shop");
-			Assert.Equal("ui_cashshop_gold_buy|ui_cashshop_chrono_complete", Notice());
+			Assert.Equal("Buy gold|ui_cashshop_chrono_complete", Notice());
 			Assert.Equal(gold + golds[0].Gold_number, user.Account.iGold);
 			Assert.Equal(crystals - golds[0].Gold_price, user.Account.iStone);
 			Assert.Equal(UIUtil.ConvertToNumStrWithComma(user.Account.iGold), Label("LabelGold"));
@@ -148,7 +148,7 @@ public class ShopJobTests
 
 			// The dearest without the crystals: the game's own box, nothing sent.
 			Tap("CashListItem" + (golds.Count - 1) + " OnClickBuyBtn");
-			Assert.Equal("ui_cashshop_gold_buy|ui_cashshop_chrono_shortage", Box("MsgBoxYN"));
+			Assert.Equal("Buy gold|ui_cashshop_chrono_shortage", Box("MsgBoxYN"));
 			Tap("MsgBoxYN OnClickCloseBtn");
 			Tap("m_ShopSubMenu OnClickBackBtn");
 			Assert.Equal(gold + golds[0].Gold_number, user.Account.iGold);
@@ -438,7 +438,7 @@ public class ShopJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("MatchShopListItem0") != null);
 			int price = int.Parse(new string(UnityPlayer.Find("MatchShopListItem0").GetComponent<MatchShopListItem>().m_LabelCost.text.Where(char.IsDigit).ToArray()));
 			Buy("MatchShopListItem0 OnClickBuyBtn", "MsgBoxYN_Shop");
-			Assert.Equal("ui_cashshop_quest_complete_title|The match entry was bought.", Notice());
+			Assert.Equal("Match entry|The match entry was bought.", Notice());
 			Assert.Equal(gold - price, user.Account.iGold);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
