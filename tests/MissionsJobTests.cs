@@ -168,7 +168,7 @@ public class MissionsJobTests
 		{
 			PlayerLoop.LoggedExceptions.Clear();
 
-			// The first day: the calendar's first day (100 gold), the welcome gift (an EXP boost for a day)
+			// The first day: the calendar's first day (100 gold), the welcome gift (an EXP boost for a day, crystals, gold, GP)
 			// and rank 1's reward (a gold boost for two), each buff with its time; the servers' notices.
 			CloseOffer();
 			TestPlayer.Until(() => Shown("m_DailyEventPopup"));
@@ -224,8 +224,8 @@ public class MissionsJobTests
 				// A reward's gold takes an achievement (a chain mission) further: its value goes to the game
 				// services, where this device isn't signed in.
 				TestPlayer.Type("ItemPrefab(Clone)#1 OnClick");
-				TestPlayer.Until(() => log.ToString().Contains("achievement 4 at 200 not submitted"));
-				Assert.Equal(200, Singleton<SponsorManager>.Instance.GetCMission(4).Value.val);
+				TestPlayer.Until(() => log.ToString().Contains("achievement 4 at 300 not submitted"));
+				Assert.Equal(300, Singleton<SponsorManager>.Instance.GetCMission(4).Value.val);
 			}
 			finally { System.Console.SetOut(console); }
 			Assert.Empty(PlayerLoop.LoggedExceptions);
