@@ -25,14 +25,15 @@ public static partial class UnityPlayer
 		return new[] { path + ": CardListUIContent>m_CardContentList UIButtonMessage functionName=OnClickContent UIButtonMessageForLongPress functionName=OnLongPressContent" }.Concat(CardsSlot(path));
 	}
 
-	// A card list (CardListUI): its sort and filter boxes, twelve cards a page.
+	// A card list (CardListUI): its sort and filter boxes, twelve cards a page (under ScrollPanel/Grid, as the tutorial's
+	// steps find them).
 	static IEnumerable<string> CardsCardList(string path)
 	{
 		return new[] { ": TweenPosition", "/m_SortOptionListObj/ListBox/TitleLabel: UILabel",
 			"/m_SortOptionListObj/ListBox/{FAVORITE,GET,ELEMENT,LV,POW,TEC,PHY,SPD,COST,RARITY,ROLE,SPECIAL,CLOVER,SUIT}/Label: UILabel",
 			"/m_SortCategoryBtn/Label: UILabel", "/m_SortCategoryBtn/Stars", "/m_ComeOut{PrimeFilterBtnRoot,FilterRadioBtnRoot}: TweenPosition BoxCollider",
-			"/m_OpenPrimeFilterBtn: TweenPosition", "/m_ScrollPanel: TweenPosition TweenAlpha", "/m_{All,Fire,Wind,Electric,Light,Darkness}FilterBtn: UIButton" }.Select(line => path + line)
-			.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsListCard(path + "/m_ScrollPanel/Card" + i)));
+			"/m_OpenPrimeFilterBtn: TweenPosition", "/m_ScrollPanel: TweenPosition TweenAlpha UIDraggablePanel name=ScrollPanel", "/m_{All,Fire,Wind,Electric,Light,Darkness}FilterBtn: UIButton" }.Select(line => path + line)
+			.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsListCard(path + "/ScrollPanel/Grid/Card" + i)));
 	}
 
 	// A team's slot on the formation tab: a tap goes to the tab.
@@ -220,7 +221,9 @@ public static partial class UnityPlayer
 		"!" + CardsSell + "/{m_GetGoldGpDisplay,m_ScreenCoverBtnMsg}", CardsSell + "/m_GetGoldGpDisplay: TweenAlpha",
 		CardsSell + "/m_GetGoldGpDisplay/Bg: TweenScale>m_BgTw", CardsSell + "/m_GetGoldGpDisplay/m_GoldObj: TweenAlphaGroup",
 	}).Concat(Enumerable.Range(0, 10).SelectMany(i => CardsSlot(CardsSell + "/Sold/Sold" + i))).Concat(CardsSlot(CardsManage + "/m_UpgradeTap/m_BaseContent"))
-	.Concat(Enumerable.Range(0, 5).SelectMany(i => CardsSlot(CardsManage + "/m_UpgradeTap/Materials/Material" + i))).ToArray();
+	.Concat(Enumerable.Range(0, 5).SelectMany(i => CardsSlot(CardsManage + "/m_UpgradeTap/Materials/Material" + i)))
+	// Its name in the scene, as the tutorial's steps find it (STEP_ENCHANT10), given last: the lines above find it by its field's.
+	.Concat(new[] { CardsManage + ": CardManageMain name=CardManagePanel" }).ToArray();
 
 	// The manager page (the main page's right): a place for each manager (the Japanese game's three shown:
 	// sponsor, trainer, scout), its skill's show; the manager choice over it (the managers of a place's

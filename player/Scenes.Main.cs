@@ -14,6 +14,13 @@ public static partial class UnityPlayer
 	};
 
 	static readonly string[] MainLayout = {
+		// The anchor the full screens load under: the tutorial's overlay goes there too (its first active UIAnchor),
+		// where its steps find the card bag (SubScene_CardManage).
+		"MenuMain/AnchorTrans: UIAnchor",
+		// The gift box's picture plays its animation while a box can be opened.
+		"MenuMain/GiftBox/m_Background: UISprite UISpriteAnimation",
+		// The packages on sale take turns, a spot each (six kinds) under their index.
+		"MenuMain/PackageNotice/m_IndexGrid/Spot#6: +m_IndexSpots",
 		// The pages the background scrolls between, named by page number (eMAINPAGE: BATTLE, MAIN, MANAGE).
 		"MenuMain/background/m_Grid/{0,1,2}: UIDragPanelContents +m_ContentObjs",
 		"MenuMain/m_ShopSubMenu/{m_CashList,m_TitleBar,m_MatchShopTitleBar}: TweenPosition",

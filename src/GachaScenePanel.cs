@@ -64,7 +64,11 @@ public class GachaScenePanel : MonoBehaviour
 
 	public void Start()
 	{
-		RefrshData();
+		// The tutorial's step (STEP_GACHA4) opens the screen without the page asked for: its reply fills the tabs.
+		if (DrawListInfo == null)
+			SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(new CS_Gacha_Page());
+		else
+			RefrshData();
 
 		// A draw made by a manager's skill (GachaBySkill) is shown here once the screen is up.
 		Singleton<MsgOverScenesManager>.Instance.PopAllMsg(gameObject);

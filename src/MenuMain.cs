@@ -147,10 +147,12 @@ public class MenuMain : MonoBehaviour
 		}
 		else if (!tutorial.IsCompleteNormalStep())
 		{
-			// First time here with the tutorial unfinished: it starts (or resumes at the saved step).
+			// First time here with the tutorial unfinished: it starts (or resumes at the saved step; one the event match
+			// saved at its end resumes past the match's steps, as back from the match: at least at STEP_EVENTMATCH7).
 			tutorial.CreateTutorialNormalSystem();
 			tutorial.Initialize();
-			tutorial.SetTutorialStep(eTutorialType.NORMAL, Math.Max(1, tutorial.m_NormalCurrentStep));
+			int step = Math.Max(1, tutorial.m_NormalCurrentStep);
+			tutorial.SetTutorialStep(eTutorialType.NORMAL, step > (int)eTutorialStep.STEP_EVENTMATCH1 ? Math.Max(step, (int)eTutorialStep.STEP_EVENTMATCH7) : step);
 		}
 		else if (Singleton<CashPriceManager>.Instance.IsNeedPackagePopupOpen)
 		{

@@ -386,7 +386,7 @@ public class CardsJobTests
 			Assert.Equal(new long[] { 6, 4, 0, 0, 0 }, user.Cards.Single(c => c.iHandle == 1).iItemHandle);
 			Assert.Equal("Lv 4", Text("Slot1", "m_Stone/m_LvLabel"));
 			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
-			TestPlayer.Type("m_CardManageMain OnClickPrevSceneBtn");
+			TestPlayer.Type("CardManagePanel OnClickPrevSceneBtn");
 
 			// The free stones: a wind and a spark stone combined into a new stone, a fire stone sold (after the
 			// answer the list is read again, and its "all" keeps only the stones on no card).

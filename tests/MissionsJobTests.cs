@@ -239,7 +239,7 @@ public class MissionsJobTests
 	}
 
 	[Fact]
-	public void BeginnerTutorialFromTheCharacterChoiceToItsEventMatch()
+	public void BeginnerTutorialFromTheCharacterChoiceToItsEnd()
 	{
 		using (Servers.LoopbackServers servers = TestPlayer.StartToMain(new Servers.Settings { DataDir = TestPlayer.Data, NickName = "Tester", TutorialStep = 1 }))
 		{
@@ -302,7 +302,53 @@ public class MissionsJobTests
 			PlayerLoop.RunSeconds(2f, true);
 			Assert.True(tutorial.IsNormalState(eTutorialStep.STEP_STORYEVENT_10101));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
+
+			// Logged in again, the step the match saved (the keeper's) resumes as back from the match: the story
+			// after it, "The league", its lines tapped through. The team has its midfielders and match 10101 is open,
+			// so the formation's and the match's steps pass by (STEP_FORMAION1, STEP_MATCH1) to the enchant's.
+			Assert.Equal((int)eTutorialStep.STEP_EVENTMATCH5, account.Account.iTutorial);
+			Relaunch();
+			tutorial = SingletonBehaviour<TutorialManager>.Instance;
+			TestPlayer.Until(() => Shown("StoryEventCaption(Clone)"));
+			Assert.Equal("The league", UnityPlayer.Find("StoryEventTitle(Clone)").GetComponent<SP_Title>().LabelMainTitle.text);
+			while (Shown("StoryEventCaption(Clone)"))
+				TestPlayer.Type("StoryEventCaption(Clone) CaptionClick");
+			Touches(eTutorialStep.STEP_ENCHANT4);
+
+			// The enchant's steps: each the player's own move (README "Cards", enchant) or a touch.
+			TestPlayer.Type("MenuMain CardManageBtnClick");
+			TestPlayer.Type("m_CardManageSubMenu EnchantBtnClick");
+			Touches(eTutorialStep.STEP_ENCHANT6);
+			TestPlayer.Type("Card9 OnClick");
+			Touches(eTutorialStep.STEP_ENCHANT8);
+			TestPlayer.Type("m_CardManagePopupUI OnClickMainBtn");
+			Touches(eTutorialStep.STEP_ENCHANT10);
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("m_CardListUI OnClickNextBtn");
+			TestPlayer.Type("Card5 OnClick");
+			Touches(eTutorialStep.STEP_ENCHANT12);
+			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
+			Touches(eTutorialStep.STEP_ENCHANT14);
+			TestPlayer.Type("CardManagePanel OnClickPrevSceneBtn");
+
+			// The story before the scout, the scout's steps (its screen opened by them) and the end: the tutorial done
+			// (saved), the main page's boxes open.
+			Touches(eTutorialStep.STEP_STORYEVENT_10102);
+			TestPlayer.Until(() => Shown("StoryEventCaption(Clone)"));
+			while (Shown("StoryEventCaption(Clone)"))
+				TestPlayer.Type("StoryEventCaption(Clone) CaptionClick");
+			Touches((eTutorialStep)TutorialManager.c_nCompleteStep);
+			TestPlayer.Until(() => account.Account.iTutorial == TutorialManager.c_nCompleteStep && Shown("m_DailyEventPopup"));
+			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
+	}
+
+	// The tutorial's touches (TP_TouchScreen) until it is at the step.
+	static void Touches(eTutorialStep step)
+	{
+		TutorialManager tutorial = SingletonBehaviour<TutorialManager>.Instance;
+		while (!tutorial.IsNormalState(step))
+			TestPlayer.Type("TP_TouchScreen ScreenTouch");
 	}
 
 	// The battle's command the tutorial points at (its button, as it shows), until the tutorial is at the step.

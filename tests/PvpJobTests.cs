@@ -53,8 +53,8 @@ public class PvpJobTests
 		Tap("MsgBoxPVPEnterNotice OnClickYesBtn");
 		Tap("m_FormationTap OnClickAutoDeployBtn");
 		Tap("MsgBoxYN OnClickYesBtn");
-		Tap("m_CardManageMain OnClickPrevSceneBtn");
-		TestPlayer.Until(() => UnityPlayer.Find("ContentButton_3") != null && UnityPlayer.Find("m_CardManageMain") == null);
+		Tap("CardManagePanel OnClickPrevSceneBtn");
+		TestPlayer.Until(() => UnityPlayer.Find("ContentButton_3") != null && UnityPlayer.Find("CardManagePanel") == null);
 	}
 
 	// With the PvP team, the PvP button opens the PvP screen. The player's account.
