@@ -21,9 +21,10 @@ public static partial class UnityPlayer
 	};
 
 	// The reveal of a card won (PopupPanelManager.m_ShowEffect): its elements, slot, back light, the card with
-	// its rarity stars (named by number), the rarity text; a tap ends it.
+	// its rarity stars (named by number), the rarity text; its collider on only while it shows (StartCardAni,
+	// ResetAni), a tap on it ends it (its own OnClickEnd, once armed).
 	static readonly string[] BattleShowEffect = {
-		": BoxCollider UIButtonMessage", "m_Elements: TweenScale TweenAlpha", "{m_Zodiacs,m_MidLight,m_BackLight}: TweenScale", "m_BackLight/BackLightBG: TweenScale",
+		": BoxCollider enabled=false UIButtonMessage target=", "m_Elements: TweenScale TweenAlpha", "{m_Zodiacs,m_MidLight,m_BackLight}: TweenScale", "m_BackLight/BackLightBG: TweenScale",
 		"m_SlotParent/{CardSlot,StoneSlot}: TweenAlpha TweenScale", "m_StarSpread: ParticleSystem", "m_RarityTextParent: TweenScale TweenPosition",
 		"m_Reward/Card: ShowEffectCard m_Effect=@m_ShowEffect", "m_Reward/Card/m_RarityStarObj/{0,1,2,3,4}: TweenScale", "m_Reward/Card/m_RarityStarObj/{0,1,2,3,4}/Bg: UISprite TweenAlpha",
 		"m_Reward/Card/m_RarityStarObj/{0,1,2,3,4}/Eff: UISprite UISpriteAnimationInstant", "m_Reward/Stone: ShowEffectStone m_Effect=@m_ShowEffect",

@@ -108,6 +108,10 @@ public static partial class UnityPlayer
 		.Select(slot => CardsInfo + "/" + slots + i + slot + "/LvPoints/Row/Point#5: Transform>m_LvPoints"))))
 	.Concat(Enumerable.Range(0, 5).SelectMany(i => CardsStone(CardsInfo + "/Stones/Slot" + i + "/m_Stone")))
 	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsInfo + "/m_EvolutionObjTrans/Material" + i))).ToArray();
+	// The battle's box (PopupPanelManager.CardInfoPopupObject: a goal card won, after its show) is the same, without
+	// the main scene's spirit stone screens.
+	static readonly string[] BattleCardInfoLayout = CardsInfoLayout.Where(line => !line.Contains("SpiritStoneMain"))
+		.Select(line => line.Replace(CardsInfo, "PopupPanelManager/CardInfoPopupObject").Replace("@CardInfoPopup/", "@CardInfoPopupObject/")).ToArray();
 
 	// The evolution show (a card's or a stone's): the wheel, the card before, its materials, the
 	// dummies that spin, the flash, the card after.

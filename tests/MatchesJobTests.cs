@@ -73,7 +73,7 @@ public class MatchesJobTests
 		for (int i = 0; i < 6; i++)
 		{
 			PlayerLoop.RunSeconds(1.5f, true);
-			UnityPlayer.Tap(UnityPlayer.Find("BattleLosePopup") != null ? "BtnClose OnClick" : "ClearPopup OnClick");
+			TapClearPopup();
 		}
 		TestPlayer.Type("BtnExit OnClick");
 		TestPlayer.Until(() => MenuMain.instance != null, 30f);
@@ -89,8 +89,24 @@ public class MatchesJobTests
 		for (int i = 0; i < 6 || (i < 16 && popup.ParentClearPopup.gameObject.activeInHierarchy && !(bool)menu.GetValue(popup)); i++)
 		{
 			PlayerLoop.RunSeconds(1.5f, true);
-			UnityPlayer.Tap(UnityPlayer.Find("BattleLosePopup") != null ? "BtnClose OnClick" : "ClearPopup OnClick");
+			TapClearPopup();
 		}
+	}
+
+	/// <summary>A tap on the clear popup (the lose popup's close); a goal card new to the account shows over it
+	/// first (its collider on): its show ended once armed, then its card's info closed.</summary>
+	static void TapClearPopup()
+	{
+		ShowEffect show = PopupPanelManager.Instance.m_ShowEffect;
+		if (show.collider.enabled)
+		{
+			UIButtonMessage end = show.GetComponent<UIButtonMessage>();
+			TestPlayer.Until(() => end.enabled && end.functionName == "OnClickEnd");
+			TestPlayer.Type("m_ShowEffect OnClick");
+			TestPlayer.Type("CardInfoPopup OnClickCloseBtn");
+			TestPlayer.Until(() => !PopupPanelManager.Instance.CardInfoPopupObject.gameObject.activeSelf);
+		}
+		UnityPlayer.Tap(UnityPlayer.Find("BattleLosePopup") != null ? "BtnClose OnClick" : "ClearPopup OnClick");
 	}
 
 	/// <summary>A label's text: "name" or "name/path below it".</summary>
@@ -195,6 +211,7 @@ public class MatchesJobTests
 			Assert.True(PlayByAuto(), "the boss match lost");
 			// The clear popup's forum tag: the match's board, a post with the team just played attached.
 			ThroughTheClearPopup();
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 			TestPlayer.Type("m_MatchForumTag OnClick");
 			TestPlayer.Type("m_Write OnSelect true");
 			TestPlayer.Type("m_Write OnInput Boss down by auto play.");
