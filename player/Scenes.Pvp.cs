@@ -154,11 +154,15 @@ public static partial class UnityPlayer
 		War + "/m_ClubMatchMemberSelect/m_SelectedMemberParent/Selected#4: ClubMatchMemberListItem m_Cooltime= UICheckbox startsChecked=false +m_Selected",
 		War + "/m_ClubMatchMemberSelect/CooltimeFree/^m_CooltimeFree",
 		// The war's places before a match (its two sides' orders, five each), the bonus of the weaker side, the cool-time
-		// item's button (shown after a win), the deck's view and its top panel.
+		// item's button (shown after a win), the deck's view (a place's team, shown once asked; a tap on its back closes it)
+		// and its top panel.
 		War + "/m_ClubMatchVSInfo/MyOrders/Order#5: ClubMatchOrderItem +m_MyMemberOrder", War + "/m_ClubMatchVSInfo/EnemyOrders/Order#5: ClubMatchOrderItem +m_EnemyMemberOrder",
 		War + "/m_ClubMatchVSInfo/MyRevision/^m_MyRevision", War + "/m_ClubMatchVSInfo/EnemyRevision/^m_EnemyRevision",
 		War + "/m_ClubMatchVSInfo/CoolTimeBtn: BoxCollider", War + "/m_ClubMatchVSInfo/CoolTimeBtn/^m_ActiveCool",
-		War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentTopInfo: SimpleComeOutBehaviour TweenPosition",
+		"!" + War + "/m_ClubMatchVSInfo/m_DeckView", War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentTopInfo: SimpleComeOutBehaviour TweenPosition",
+		War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentTopInfo/TeamCapacity/CapacityIcon: UISprite", War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentUserCards/POS_#4",
+		War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentCapacity/ValLabel: UILabel", War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentBack/BG/{GroundUser,GroundRival}",
+		War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentBack: BoxCollider UIButtonActivate target=@m_ClubMainPanel/m_ClubMatchContentsObj/m_ClubMatchVSInfo/m_DeckView state=false",
 		// The war's result: both sides' places, the member's points (the bonus cell apart).
 		War + "/m_ClubWarVSResult/MyOrders/Order#5: ClubMatchOrderItem +m_MyMemberOrder", War + "/m_ClubWarVSResult/EnemyOrders/Order#5: ClubMatchOrderItem +m_EnemyMemberOrder",
 		War + "/m_ClubWarVSResult/m_MemPointParent/BPoint/^m_MemBPoint",

@@ -351,6 +351,12 @@ public class PvpJobTests
 				TestPlayer.Until(() => UnityPlayer.Find("m_ClubMatchVSInfo") != null);
 				Assert.Equal("5", Label("m_MyClubRemain"));
 				Assert.Equal("1", Label("m_EnemyClubRemain"));
+				// The other club's place: its team in the deck view, closed by a tap on its back.
+				Tap("Order0#2 OnClickMatchOrderView");
+				TestPlayer.Until(() => UnityPlayer.Find("m_DeckView") != null);
+				Assert.Equal(11, UnityPlayer.Find("m_DeckView").GetComponentsInChildren<MenuCardThumb>().Length);
+				Tap("m_ParentBack OnClick");
+				Assert.Null(UnityPlayer.Find("m_DeckView"));
 				Tap("m_ClubMatchVSInfo OnClickBattleStart");
 				TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
 				bool won = PlayMatch();

@@ -218,6 +218,15 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_CLUB_PVP_MATCH_START_INFO, reply);
 		}
 
+		// A place's team (its PvP team's cards) for the places' deck view. 1: no such place in the account's war.
+		[Answers(MSG_COMMAND.CS_CLUB_PVP_USERINFO)]
+		void ClubWarUserInfo(Link link, CS_Club_Pvp_UserInfo req)
+		{
+			ClubWarPlace place = link.User.ClubWar?.Places.Find(p => p.User != null && p.User.Handle == req.view_account_sid);
+			Card_Pvp[] deck = place == null ? new Card_Pvp[0] : PvpDeck(place.User);
+			Send(link, MSG_COMMAND.SC_CLUB_PVP_USERINFO, new SC_Club_Pvp_UserInfo { result = (byte)(place == null ? 1 : 0), count = deck.Length }, deck.Cast<object>().ToArray());
+		}
+
 		// 1: not the two playing now.
 		[Answers(MSG_COMMAND.CS_CLUB_PVP_MATCH_START)]
 		void ClubWarMatchStart(Link link, CS_Club_Pvp_Match_Start req)
