@@ -527,11 +527,17 @@ namespace Servers
 		void SendBossMileage(Link link)
 		{
 			SChapter boss = OpenSpecialChapters().Find(c => c.chapter_type == eSPECIALCHAPTER.BOSS);
-			DateTime end = boss != null && boss.chapter_end_day != 0 ? Util.GetDateTime(boss.chapter_end_day.ToString(), boss.chapter_end_time) : DateTime.Today.AddDays(1);
 			Send(link, MSG_COMMAND.SC_UPDATE_BOSSMILEAGE, new SC_UpdateBossMileage
 			{
-				remain_second = (int)(end - DateTime.Now).TotalSeconds, isOpen = boss != null, value = link.User.BossMileage
+				remain_second = SecondsToEnd(boss), isOpen = boss != null, value = link.User.BossMileage
 			});
+		}
+
+		// The seconds to an open chapter's end (to tomorrow, with none open or no end set).
+		static int SecondsToEnd(SChapter open)
+		{
+			DateTime end = open != null && open.chapter_end_day != 0 ? Util.GetDateTime(open.chapter_end_day.ToString(), open.chapter_end_time) : DateTime.Today.AddDays(1);
+			return (int)(end - DateTime.Now).TotalSeconds;
 		}
 
 		[Answers(MSG_COMMAND.CS_REQUEST_BOSSMILEAGE)]
@@ -544,10 +550,9 @@ namespace Servers
 		void SendEventMileage(Link link)
 		{
 			SChapter open = OpenSpecialChapters().Find(c => c.chapter_type == eSPECIALCHAPTER.EVENT);
-			DateTime end = open != null && open.chapter_end_day != 0 ? Util.GetDateTime(open.chapter_end_day.ToString(), open.chapter_end_time) : DateTime.Today.AddDays(1);
 			Send(link, MSG_COMMAND.SC_UPDATE_EVENT_MILEAGE, new SC_UpdateEventMileage
 			{
-				remain_second = (int)(end - DateTime.Now).TotalSeconds, isOpen = open != null, value = link.User.EventMileage
+				remain_second = SecondsToEnd(open), isOpen = open != null, value = link.User.EventMileage
 			});
 		}
 
