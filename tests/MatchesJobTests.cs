@@ -67,7 +67,7 @@ public class MatchesJobTests
 
 	/// <summary>The result, the clear popup's rewards tapped through (the lose popup closed), then its exit
 	/// back to the main page's list.</summary>
-	static void ThroughTheResults()
+	internal static void ThroughTheResults()
 	{
 		TestPlayer.Type("BattleResultPopup OnClick");
 		for (int i = 0; i < 6; i++)

@@ -102,14 +102,7 @@ public class PvpJobTests
 		}, 30 * 60 * 30), "the battle didn't end");
 		Assert.Empty(PlayerLoop.LoggedExceptions);
 		bool won = BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
-		TestPlayer.Type("BattleResultPopup OnClick");
-		for (int i = 0; i < 6; i++)
-		{
-			PlayerLoop.RunSeconds(1.5f, true);
-			UnityPlayer.Tap(UnityPlayer.Find("BattleLosePopup") != null ? "BtnClose OnClick" : "ClearPopup OnClick");
-		}
-		TestPlayer.Type("BtnExit OnClick");
-		TestPlayer.Until(() => MenuMain.instance != null, 30f);
+		MatchesJobTests.ThroughTheResults();
 		return won;
 	}
 

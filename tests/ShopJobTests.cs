@@ -299,11 +299,7 @@ public class ShopJobTests
 			TestPlayer.Type("m_BtnAutoAI OnClick");
 			Assert.True(PlayerLoop.RunUntil(() => UnityPlayer.Find("BattleResultPopup") != null || PlayerLoop.LoggedExceptions.Count > 0, 30 * 60 * 30));
 			bool won = BattlePlayManager.Instance.StageResult == eSTAGERESULT.WIN;
-			TestPlayer.Type("BattleResultPopup OnClick");
-			for (int i = 0; i < 6; i++)
-				Tap(UnityPlayer.Find("BattleLosePopup") != null ? "BtnClose OnClick" : "ClearPopup OnClick");
-			TestPlayer.Type("BtnExit OnClick");
-			TestPlayer.Until(() => MenuMain.instance != null, 30f);
+			MatchesJobTests.ThroughTheResults();
 			int mileage = won ? SingletonBehaviour<DBManager>.Instance.GetGameMatch(40201).match_score : 0;
 			Assert.Equal(mileage, user.BossMileage);
 			TestPlayer.Until(() => SingletonBehaviour<PlayerAssetManager>.Instance.BossPoint == mileage);

@@ -29,14 +29,7 @@ public class StartTests
 			Util.GetBytes("Alice").CopyTo(name.nickname, 0);
 			other.Send(name);
 			Assert.Equal(0, other.Receive<SC_SetNickName>().result);
-			TestPlayer.NewDevice();
-			PlayerLoop.SceneLoader = UnityPlayer.LoadScene;
-			Application.LoadLevel("patch");
-			TestPlayer.Type("m_MsgBoxNotice OnClickYesBtn");
-			TestPlayer.Until(() => UnityPlayer.Find("LoginManager") != null, 60f);
-			PlayerLoop.RunSeconds(1f);
-			TestPlayer.Type("LoginManager OnClickGuest");
-			TestPlayer.Type("m_hubBtnBox OnClick1stBtn");
+			TestPlayer.ToGuestLogin();
 			TestPlayer.Type("m_NickNameInput OnSelect true");
 			TestPlayer.Type("m_NickNameInput OnInput Alice\\n");
 			TestPlayer.Type("m_InputBox OnClickYesBtn");

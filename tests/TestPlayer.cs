@@ -20,14 +20,7 @@ static class TestPlayer
 		LoopbackServers servers = LoopbackServers.Start(settings ?? new Settings { DataDir = Data, NickName = "Tester" });
 		try
 		{
-			NewDevice();
-			PlayerLoop.SceneLoader = UnityPlayer.LoadScene;
-			Application.LoadLevel("patch");
-			Type("m_MsgBoxNotice OnClickYesBtn");
-			Until(() => UnityPlayer.Find("LoginManager") != null, 60f);
-			PlayerLoop.RunSeconds(1f);
-			Type("LoginManager OnClickGuest");
-			Type("m_hubBtnBox OnClick1stBtn");
+			ToGuestLogin();
 			NetworkManager net = SingletonBehaviour<NetworkManager>.Instance;
 			Until(() => net.IsFormalLogined && Singleton<SponsorManager>.Instance.SMissionList.Count > 0 && net.GetWaitResponseMsgListCount() == 0);
 			Type("LoginManager OnClickScreen");
@@ -40,6 +33,19 @@ static class TestPlayer
 			servers.Dispose();
 			throw;
 		}
+	}
+
+	/// <summary>A new device through the patch scene to the login scene, a guest's login asked for.</summary>
+	public static void ToGuestLogin()
+	{
+		NewDevice();
+		PlayerLoop.SceneLoader = UnityPlayer.LoadScene;
+		Application.LoadLevel("patch");
+		Type("m_MsgBoxNotice OnClickYesBtn");
+		Until(() => UnityPlayer.Find("LoginManager") != null, 60f);
+		PlayerLoop.RunSeconds(1f);
+		Type("LoginManager OnClickGuest");
+		Type("m_hubBtnBox OnClick1stBtn");
 	}
 
 	/// <summary>A device of its own: a new persistent data folder (PlayerPrefs, downloads, the hub's guest), on
