@@ -291,14 +291,7 @@ public class MissionsJobTests
 				return PlayerLoop.LoggedExceptions.Count > 0 || Shown("BattleResultPopup");
 			}, 30 * 60 * 30), "the battle didn't end");
 			Assert.Empty(PlayerLoop.LoggedExceptions);
-			TestPlayer.Type("BattleResultPopup OnClick");
-			for (int i = 0; i < 6; i++)
-			{
-				PlayerLoop.RunSeconds(1.5f, true);
-				UnityPlayer.Tap(Shown("BattleLosePopup") ? "BtnClose OnClick" : "ClearPopup OnClick");
-			}
-			TestPlayer.Type("BtnExit OnClick");
-			TestPlayer.Until(() => MenuMain.instance != null, 30f);
+			MatchesJobTests.ThroughTheResults();
 			PlayerLoop.RunSeconds(2f, true);
 			Assert.True(tutorial.IsNormalState(eTutorialStep.STEP_STORYEVENT_10101));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
@@ -343,12 +336,19 @@ public class MissionsJobTests
 		}
 	}
 
-	// The tutorial's touches (TP_TouchScreen) until it is at the step.
+	// The tutorial's touches (TP_TouchScreen) until it is at the step, each once the last step's requests are
+	// answered, as a player reads the step first (the game drops a save sent while the one before waits).
 	static void Touches(eTutorialStep step)
 	{
 		TutorialManager tutorial = SingletonBehaviour<TutorialManager>.Instance;
+		NetworkManager net = SingletonBehaviour<NetworkManager>.Instance;
+		System.Collections.IDictionary pinged = (System.Collections.IDictionary)typeof(NetworkManager)
+			.GetField("m_WaitPingMsgs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(net);
 		while (!tutorial.IsNormalState(step))
+		{
+			TestPlayer.Until(() => pinged.Count == 0 && net.GetWaitResponseMsgListCount() == 0);
 			TestPlayer.Type("TP_TouchScreen ScreenTouch");
+		}
 	}
 
 	// The battle's command the tutorial points at (its button, as it shows), until the tutorial is at the step.
