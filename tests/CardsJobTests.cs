@@ -230,7 +230,7 @@ public class CardsJobTests
 			TestPlayer.Type("m_SkillInfoPopup OnClickCacelBtn");
 			TestPlayer.Type("m_SpecializePopup OnClickResetBtn");
 			TestPlayer.Type("m_MsgBoxYN OnClickYesBtn");
-			TestPlayer.Until(() => Text("m_MsgBoxNotice", "m_DescLabel") == "ui_ch_specialization_reset_error");
+			TestPlayer.Until(() => Text("m_MsgBoxNotice", "m_DescLabel") == "This card's training can't be reset now.");
 			Assert.Equal(new byte[] { 1, 1, 0, 0 }, user.Cards.Single(c => c.iHandle == 1).iPassiveLv);
 
 			// Its skins: its character's three forms (the first its own), then the shipped special skins.

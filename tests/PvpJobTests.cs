@@ -332,7 +332,7 @@ public class PvpJobTests
 				foreach (string row in rows.Take(3))
 					Tap(row + " OnClick");
 				Tap("m_ClubMatchMemberSelect OnClickMemberSelectDone");
-				TestPlayer.Until(() => Label("m_DescLabel") == "ui_clubwar_recruit_shortage_content");
+				TestPlayer.Until(() => Label("m_DescLabel") == "Pick a member for every slot.");
 				Tap("MsgBoxNotice OnClickYesBtn");
 				Tap(rows[3] + " OnClick");
 				Tap("m_ClubMatchMemberSelect OnClickMemberSelectDone");

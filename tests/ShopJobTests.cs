@@ -139,7 +139,7 @@ public class ShopJobTests
 			for (int i = 0; i < golds.Count; i++)
 				Assert.Equal(UIUtil.ConvertToNumStrWithComma(golds[i].Gold_number), UnityPlayer.Find("CashListItem" + i).GetComponent<GoldListItem>().m_LabelCount.text);
 			Buy("CashListItem0 OnClickBuyBtn", "MsgBoxYN_Shop");
-			Assert.Equal("Buy gold|ui_cashshop_chrono_complete", Notice());
+			Assert.Equal("Buy gold|Purchase complete.", Notice());
 			Assert.Equal(gold + golds[0].Gold_number, user.Account.iGold);
 			Assert.Equal(crystals - golds[0].Gold_price, user.Account.iStone);
 			Assert.Equal(UIUtil.ConvertToNumStrWithComma(user.Account.iGold), Label("LabelGold"));
@@ -148,7 +148,7 @@ public class ShopJobTests
 
 			// The dearest without the crystals: the game's own box, nothing sent.
 			Tap("CashListItem" + (golds.Count - 1) + " OnClickBuyBtn");
-			Assert.Equal("Buy gold|ui_cashshop_chrono_shortage", Box("MsgBoxYN"));
+			Assert.Equal("Buy gold|You don't have enough crystals. Go to the shop?", Box("MsgBoxYN"));
 			Tap("MsgBoxYN OnClickCloseBtn");
 			Tap("m_ShopSubMenu OnClickBackBtn");
 			Assert.Equal(gold + golds[0].Gold_number, user.Account.iGold);
@@ -156,7 +156,7 @@ public class ShopJobTests
 			// A stamina refill while the gauge is full is refused; three card slots for five crystals.
 			Shop("OnClickSTBtn");
 			Tap("MsgBoxYN_Shop OnClickYesBtn");
-			Assert.Equal("ui_cashshop_st_title|ui_cashshop_st_fail", Notice());
+			Assert.Equal("Refill stamina|Your stamina is already full.", Notice());
 			Tap("MsgBoxNotice OnClickYesBtn");
 			if (UnityPlayer.Find("m_CategoryListObj") == null) Tap("m_ShopSubMenu Toggle");
 			Buy("m_ShopSubMenu OnClickInvenBtn", "MsgBoxYN_Shop");
@@ -187,7 +187,7 @@ public class ShopJobTests
 
 			// The transaction is asked for, the store answers unpaid, the game cancels it and says so.
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 1 && !user.Purchases.Values.Single());
-			Assert.Equal("login_guest_purchase_fail_tiltle|login_guest_purchase_fail", Box("MsgBoxNotice"));
+			Assert.Equal("Purchase failed|The purchase could not be completed.", Box("MsgBoxNotice"));
 			TestPlayer.Until(() => SingletonBehaviour<C2SInAppPurchaseManager>.Instance.CurTransaction == null);
 			Assert.Equal(crystals, user.Account.iStone);
 			Assert.Equal(crystals, SingletonBehaviour<PlayerAssetManager>.Instance.Cash);
@@ -426,7 +426,7 @@ public class ShopJobTests
 			// A spirit refill while the gauge is full: the game's own box, nothing spent.
 			if (UnityPlayer.Find("MsgBoxIncResult") != null) Tap("MsgBoxIncResult OnClickYesBtn");
 			Buy("Spirit OnClickBuyBtn", "MsgBoxYN_Shop");
-			Assert.EndsWith("|ui_cashshop_lp_fail", Notice());
+			Assert.EndsWith("|Your BP is already full.", Notice());
 			Tap("MsgBoxNotice OnClickYesBtn");
 			Assert.Equal(crystals - cost, user.Account.iStone);
 
@@ -459,7 +459,7 @@ public class ShopJobTests
 			Assert.Equal(Singleton<CashPriceManager>.Instance.GetCashPriceInfo(db.GetPackage(MsgBoxBonusPackage.BONUS_PACK_ID).package_number2).stone.ToString(), bonus.m_PackageItemList[1].m_CrystalCntLabel.text);
 			Tap("Item1 OnClickBuyBtn");
 			TestPlayer.Until(() => bonus.m_MsgboxNotice.gameObject.activeSelf && user.Purchases.Count == 1 && !user.Purchases.Values.Single());
-			Assert.Equal("login_guest_purchase_fail_tiltle|login_guest_purchase_fail", Box("m_MsgboxNotice"));
+			Assert.Equal("Purchase failed|The purchase could not be completed.", Box("m_MsgboxNotice"));
 			Assert.Equal("1", bonus.m_RemainCntLabel.text);
 			Tap("m_MsgboxNotice OnClickYesBtn");
 			Tap("m_MsgBoxBonusPackage OnClickCloseBtn");
@@ -482,7 +482,7 @@ public class ShopJobTests
 			// Another pick with too few stones left: the game's own box, nothing sent.
 			Tap("1 OnClick");
 			Tap("m_ItemPrefab(Clone)#1 OnClick");
-			Assert.Equal("|ui_cashshop_vipsotre_error_info", Box("m_MsgBoxVipStoreNotice"));
+			Assert.Equal("|You don't have enough dimension stones.", Box("m_MsgBoxVipStoreNotice"));
 			Tap("m_MsgBoxVipStoreNotice OnClickYesBtn");
 
 			// The 30-day pass (on sale, not bought): its box, its item bought with money: the store doesn't pay.
@@ -493,7 +493,7 @@ public class ShopJobTests
 			Assert.Equal(Singleton<CashPriceManager>.Instance.GetCashPriceInfo(db.GetPackage(MsgBox30DaysPackage.THIRTYDAYS_PACK_ID).package_number1).stone.ToString(), UnityPlayer.Find("m_Item").GetComponent<PackageItem>().m_CrystalCntLabel.text);
 			Tap("m_Item OnClickBuyBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && user.Purchases.Count == 2 && !user.Purchases.Values.Last());
-			Assert.Equal("login_guest_purchase_fail_tiltle|login_guest_purchase_fail", Box("MsgBoxNotice"));
+			Assert.Equal("Purchase failed|The purchase could not be completed.", Box("MsgBoxNotice"));
 			Tap("MsgBoxNotice OnClickYesBtn");
 			Tap("m_MsgBox30DaysPackage OnClickCloseBtn");
 			Tap("m_MsgBoxMainStore OnClickCloseBtn");
@@ -535,7 +535,7 @@ public class ShopJobTests
 
 			// The first special skin wants dimension stones too: the game's own box, nothing sent.
 			Buy("Skin3 OnClickPurchase", "m_MsgBoxBuy");
-			Assert.Equal("|ui_cashshop_vipsotre_error_info", Box("m_MsgBoxNotice"));
+			Assert.Equal("|You don't have enough dimension stones.", Box("m_MsgBoxNotice"));
 			Tap("m_MsgBoxNotice OnClickYesBtn");
 
 			// The second, for its crystals: the account owns it.
