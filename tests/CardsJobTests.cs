@@ -74,7 +74,7 @@ public class CardsJobTests
 
 			// The captain of the login's team can't leave it: the game's notice says so.
 			Pick("FW1#1");
-			Assert.Equal("ui_info_acewarning", Text("MsgBoxNotice", "m_DescLabel"));
+			Assert.Equal("The ace can't leave the team. Pick another ace first.", Text("MsgBoxNotice", "m_DescLabel"));
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 
 			// Team 2: a midfielder put on a forward slot, the keeper deployed where it fits and made captain; saved
@@ -138,7 +138,7 @@ public class CardsJobTests
 			Pick("Card3");
 			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_EnchantTap OnClickEnchantBtn");
-			Assert.Equal("ui_guide_upg_2_error", Text("MsgBoxYN", "m_DescLabel"));
+			Assert.Equal("A material card has 4 stars or more. Use it anyway?", Text("MsgBoxYN", "m_DescLabel"));
 			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
 			TestPlayer.Type("Material0 OnClick");
 			TestPlayer.Type("m_CardListUI OnClickNextBtn");
@@ -172,7 +172,7 @@ public class CardsJobTests
 			TestPlayer.Type("m_CardListUI OnClickPrevBtn");
 			TestPlayer.Type("Card10 OnClick");
 			TestPlayer.Type("m_SellTap OnClickSellBtn");
-			Assert.Equal("ui_guide_sell_error", Text("MsgBoxYN", "m_DescLabel"));
+			Assert.Equal("A card of 4 stars or more is chosen. Go on?", Text("MsgBoxYN", "m_DescLabel"));
 			TestPlayer.Type("MsgBoxYN OnClickCloseBtn");
 			Assert.Equal(held, user.Cards.Count);
 			TestPlayer.Type("Card10 OnClick");
@@ -377,7 +377,7 @@ public class CardsJobTests
 			TestPlayer.Type("Slot1 OnClick");
 			TestPlayer.Type("Stone5 OnClick");
 			TestPlayer.Type("m_EnchantPopup OnClickEquipBtn");
-			Assert.Equal("ui_main_equip_nope", Text("MsgBoxNotice", "m_DescLabel"));
+			Assert.Equal("The card already has a stone of this rune.", Text("MsgBoxNotice", "m_DescLabel"));
 			TestPlayer.Type("MsgBoxNotice OnClickYesBtn");
 			TestPlayer.Type("Stone0 OnClick");
 			TestPlayer.Type("m_EnchantPopup OnClickEquipBtn");

@@ -241,7 +241,7 @@ public class PvpJobTests
 
 			// Its room: a place held for this account, the countdown; back lets it go.
 			Tap("RoomItem_0 OnClick");
-			TestPlayer.Until(() => Label("m_NoticeBoxLabel") == "ui_rmatch_position_deploy");
+			TestPlayer.Until(() => Label("m_NoticeBoxLabel") == "Place a card in a free spot.");
 			Assert.Single(other.Rooms[0].Held);
 			Tap("m_PrevSceneBtn OnClick");
 			TestPlayer.Until(() => other.Rooms[0].Held.Count == 0);

@@ -100,7 +100,7 @@ public class ShopJobTests
 			Tap("m_GachaScenePanel OnClickPrevSceneBtn");
 			TestPlayer.Type("MenuMain GachaBtnClick");
 			Tap("m_RareTab OnClickGo1Btn");
-			Assert.StartsWith("ui_gacha_japan_mileage_title|", Box("MsgBoxYN"));
+			Assert.StartsWith("Saved points|", Box("MsgBoxYN"));
 			Tap("MsgBoxYN OnClickYesBtn");
 			Reveal(user, 1);
 			Assert.Equal(2, GachaScenePanel.Mileage);
@@ -251,7 +251,7 @@ public class ShopJobTests
 			Assert.Equal(crystals - 40, user.Account.iStone);
 			Buy("Slot2 OnClickHoldBtn", "MsgBoxYN_TransferHold");
 			TestPlayer.Until(() => UnityPlayer.Find("MsgBoxNotice") != null && SlotState(2, "m_HoldInfoObj") == "HOLDING");
-			Assert.StartsWith("ui_transfer_hold_title|", Box("MsgBoxNotice"));
+			Assert.StartsWith("Hold player|", Box("MsgBoxNotice"));
 			Assert.True(user.Account.iStone < crystals - 40);
 			Assert.Equal(user.Account.iStone.ToString(), Label("LabelCash"));
 			Tap("MsgBoxNotice OnClickYesBtn");
@@ -272,7 +272,7 @@ public class ShopJobTests
 			TestPlayer.Until(() => SlotState(9, "m_AdditionalInfoObj") == "AVAILABLE_EVENT");
 			Assert.Equal("3", UnityPlayer.Find("Slot0").GetComponent<MenuFriendListItem>().m_EventRemainCntLabel.text);
 			Buy("Slot0 OnClickEventBuyBtn", "MsgBoxYN");
-			Assert.Equal("ui_transfer_event_shortage_title|ui_transfer_event_shortage", Notice());
+			Assert.Equal("Not enough points|Not enough boss points to buy this card.", Notice());
 			Assert.Equal(cards + 2, user.Cards.Count);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
@@ -321,7 +321,7 @@ public class ShopJobTests
 			}
 			else
 			{
-				Assert.Equal("ui_transfer_event_shortage_title|ui_transfer_event_shortage", Notice());
+				Assert.Equal("Not enough points|Not enough boss points to buy this card.", Notice());
 				Assert.Equal(cards, user.Cards.Count);
 			}
 			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));

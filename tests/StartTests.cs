@@ -34,7 +34,7 @@ public class StartTests
 			TestPlayer.Type("m_NickNameInput OnInput Alice\\n");
 			TestPlayer.Type("m_InputBox OnClickYesBtn");
 			TestPlayer.Until(() => LoginManager.Instance.m_ErrorBox.gameObject.activeSelf);
-			Assert.Equal("ui_nickname_error2", LoginManager.Instance.m_ErrorBox.m_DescLabel.text);
+			Assert.Equal("That name is taken. Try another.", LoginManager.Instance.m_ErrorBox.m_DescLabel.text);
 			TestPlayer.Type("m_ErrorBox OnClickYesBtn");
 			TestPlayer.Until(() => LoginManager.Instance.m_InputBox.gameObject.activeSelf);
 			Assert.Single(servers.World.Users, u => u.NickName == "Alice");
