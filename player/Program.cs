@@ -13,6 +13,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -67,6 +68,9 @@ public static partial class UnityPlayer
 		}
 		foreach (string line in Parts<string[]>("Layout").SelectMany(l => l))
 			if (roots.Exists(r => r.name == line.TrimStart('!').Split('/', ':')[0])) Add(roots, line);
+		// A button (UIButton) has its collider, as a prefab's has: the game switches it off (isEnabled).
+		foreach (UIButton button in roots.SelectMany(r => r.GetComponentsInChildren<UIButton>(true)))
+			if (button.collider == null) button.gameObject.AddComponent<BoxCollider>();
 		// Prefabs are assets, not live in the scene: their placeholders go under an inactive object.
 		GameObject assets = null;
 		foreach (Transform root in roots)
@@ -328,6 +332,9 @@ public static partial class UnityPlayer
 		string[] words = line.Trim().Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 1 && words[0] == "screen") { PrintScreen(); return; }
 		if (words.Length < 2) { Console.WriteLine(Usage); return; }
+		// Typed text as typed, spaces too: all after the message and one space.
+		string typed = Regex.Match(line, @"^\s*\S+\s+\S+ (.+)$").Groups[1].Value;
+		if (typed.Length > 0) words = new[] { words[0], words[1], typed };
 		GameObject target = Find(words[0]);
 		if (target == null) { Console.WriteLine("Player: no active object or component " + words[0]); return; }
 		// NGUI's camera touches only enabled colliders: a switched-off button takes no tap, nor does the
@@ -337,7 +344,7 @@ public static partial class UnityPlayer
 		Console.WriteLine("Player: " + target.name + " <- " + words[1] + (words.Length > 2 ? " \"" + words[2] + "\"" : ""));
 		if (words.Length == 2) { target.SendMessage(words[1], SendMessageOptions.RequireReceiver); return; }
 		// Typed text (\n ends it, as the Enter key): the argument of the message's one parameter.
-		string text = System.Text.RegularExpressions.Regex.Unescape(words[2]);
+		string text = Regex.Unescape(words[2]);
 		Type type = target.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods(Fields))
 			.Where(m => m.Name == words[1] && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault() ?? typeof(string);
 		// A drag's delta (OnDrag) is typed "x,y".
@@ -354,12 +361,14 @@ public static partial class UnityPlayer
 	}
 
 	// For a touch's own message (NGUI sends it to the object touched): the object when its collider is off;
-	// for another message, which buttons (UIButtonMessage) send it: such a button when all of them are off.
+	// for another message, which buttons (UIButtonMessage) send it: such a button when all of them are off
+	// or hidden.
 	static GameObject SwitchedOff(GameObject target, string message)
 	{
 		if (Touches.Contains(message)) return target.collider != null && !target.collider.enabled ? target : null;
-		GameObject[] buttons = Shown().Where(go => go.collider != null && go.GetComponents<UIButtonMessage>().Any(b => b.target == target && b.functionName == message)).ToArray();
-		return buttons.All(go => !go.collider.enabled) ? buttons.FirstOrDefault() : null;
+		GameObject[] buttons = Shown().Where(go => go.transform.parent == null).SelectMany(go => go.GetComponentsInChildren<UIButtonMessage>(true))
+			.Where(b => b.target == target && b.functionName == message).Select(b => b.gameObject).ToArray();
+		return buttons.All(go => !go.activeInHierarchy || go.collider != null && !go.collider.enabled) ? buttons.FirstOrDefault() : null;
 	}
 
 	// The active objects in screen's order: each root, then its children depth first.

@@ -34,10 +34,10 @@ public static partial class UnityPlayer
 		"!PopupPanelManager/{CardInfoPopupObject,MsgBoxAlreadyFriend,MsgBoxReqFriend,MsgBoxNotice,MsgBoxYN,MsgBoxShop,PresentSituationPopup}",
 		// The forum tag shown after a win; a tap opens the match's forum.
 		"!PopupPanelManager/m_MatchForumTag: TweenPosition UIButtonMessage functionName=MatchForumBtnClick",
-		// The box asking for a helper's friendship after the match, with the helper's card.
-		"PopupPanelManager/MsgBoxReqFriend/m_CardContent/m_TextLabelFlicker: TweenAlpha>m_Tweener enabled=false",
-		"PopupPanelManager/MsgBoxReqFriend/m_CardStatCtrls/{m_POWDisplayer,m_TECDisplayer,m_PHYDisplayer,m_SPDDisplayer}: BasicStatDisplayBehaviour",
-		"PopupPanelManager/MsgBoxReqFriend/m_CardStatCtrls/m_LimitBreak: LimitBreakInfoBehaviour",
+		// The boxes asking for a helper's friendship after the match (or telling he is a friend already), with his card.
+		"PopupPanelManager/{MsgBoxReqFriend,MsgBoxAlreadyFriend}/m_CardContent/m_TextLabelFlicker: TweenAlpha>m_Tweener enabled=false",
+		"PopupPanelManager/{MsgBoxReqFriend,MsgBoxAlreadyFriend}/m_CardStatCtrls/{m_POWDisplayer,m_TECDisplayer,m_PHYDisplayer,m_SPDDisplayer}: BasicStatDisplayBehaviour",
+		"PopupPanelManager/{MsgBoxReqFriend,MsgBoxAlreadyFriend}/m_CardStatCtrls/m_LimitBreak: LimitBreakInfoBehaviour",
 		// A line's card places start inactive: each shows once its card is set (SetPlayerCardObject).
 		"!CardPanelManager/{Player,Rival}Cards/BattleCard#5: BattleCard BoxCollider CIncATBCompo UIButtonMessage",
 		"CardPanelManager/PlayerLinePushCard/BattleCard0: BattleCard BoxCollider UIButtonMessage", "CardPanelManager/RivalLinePushCard/BattleCard0: BattleCard BoxCollider UIButtonMessage",

@@ -99,7 +99,7 @@ public static partial class UnityPlayer
 		": CardInfoPopup m_SpiritManageMain=@SpiritStoneMain m_SpiritEnchantPopup=@SpiritStoneMain/m_EnchantTab/m_EnchantPopup",
 		"/m_SpecializePopup: SpecializePopupBehaviour m_MsgBoxYN=@CardInfoPopup/m_MsgBoxYN m_MsgBoxNotice=@CardInfoPopup/m_MsgBoxNotice",
 		"/m_SpecializePopup/Special#4: SpecializeSlotBehaviour>m_Slots", "/m_SpecializePopup/Special{0,1,2,3}/Desc: UILabel>m_DescNameLabels",
-		"/m_SpecializePopup/Special{0,1,2,3}/Buttons/Plus: UIButton>m_PlusBtns BoxCollider UIButtonMessage functionName=OnClickPlusBtn target=@CardInfoPopup/m_SpecializePopup",
+		"/m_SpecializePopup/Special{0,1,2,3}/Buttons/Plus: UIButton>m_PlusBtns UIButtonMessage functionName=OnClickPlusBtn target=@CardInfoPopup/m_SpecializePopup",
 		"!/Skills/Skill{0,1,2,3}/m_SkillInfoPopup", "/Skills/Skill{0,1,2,3}/m_SkillInfoPopup/Slot: SpecializeSlotBehaviour>m_Slot",
 		"!/m_SpecializePopup/Special{0,1,2,3}/m_SkillInfoPopup", "/m_SpecializePopup/Special{0,1,2,3}/m_SkillInfoPopup/Slot: SpecializeSlotBehaviour>m_Slot",
 		"/Skills/Skill{0,1,2,3}/m_SkillInfoPopup/Box/SkillSpirits/Spirits/Spr#5: UISprite CSwitchOnOff2",
@@ -133,7 +133,7 @@ public static partial class UnityPlayer
 		"/m_{Before,After}FullSizeCard: FullSizeCard", "/m_{Before,After}FullSizeCard/m_RarityStarObj: UIGrid",
 		"/m_{Before,After}{POW,TEC,PHY,SPD}Displayer: BasicStatDisplayBehaviour", "/BeforeSkills/Skill#4: SpecializeSlotBehaviour>m_BeforeSkillSlots",
 		"/AfterSkills/Skill#4: SpecializeSlotBehaviour>m_AfterSkillSlots", "/Materials/Material#4: CardListUIContentCopy>m_MatSlots",
-		"/m_ConfirmBtn: BoxCollider UIButtonMessage functionName=OnClickConfirmBtn", "/m_ConfirmBtn/Label: UILabel", "!/{m_Evolution,m_ScreenCoverObj}",
+		"/m_ConfirmBtn: UIButtonMessage functionName=OnClickConfirmBtn", "/m_ConfirmBtn/Label: UILabel", "!/{m_Evolution,m_ScreenCoverObj}",
 	}.Select(line => (line.StartsWith("!") ? "!" + CardsEvolution + line.Substring(1) : CardsEvolution + line))
 	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsEvolution + "/Materials/Material" + i)))
 	.Concat(CardsEvolutionEffect(CardsEvolution + "/m_Evolution")).Concat(CardsShowEffect(CardsEvolution + "/m_ShowEffect")).ToArray();
@@ -169,7 +169,8 @@ public static partial class UnityPlayer
 		"/m_EnchantTab/m_EnchantPopup/OwnMaterials/Material: UISprite>m_OwnDefMats", "/m_EnchantTab/m_EnchantPopup/OwnMaterials/Count: UILabel>m_OwnDefMatCnts",
 		"/m_EnchantTab/m_EnchantPopup/m_AutoEnchantStepPrefab: SSAutoEnchantStepUI", "/m_EnchantTab/m_EnchantPopup/m_AutoEnchantStepPrefab/m_SlotOn: TweenAlpha",
 		"!/m_EnchantTab/m_EnchantPopup/{m_DefPopupObj,m_DefPopupBg,m_DefPopupInfoPopupObj,m_OptRefreshPopupObj,m_OptSelectPopupObj,m_UniqueGetInfoPopupObj,m_EvolEffect}",
-		"/m_EnchantTab/m_EnchantPopup/m_EvolEffect: SSEvolEffect",
+		"/m_EnchantTab/m_EnchantPopup/m_EvolEffect: SSEvolEffect", "/m_EnchantTab/m_EnchantPopup/m_DefPopupObj/^m_DefEnchantBtn: UIButtonMessage functionName=OnClickDefEnchantBtn",
+		"/m_CombineTab/m_CombineBtn: UIButtonMessage functionName=OnClickCombineBtn", "/m_SellTab/m_SellBtn: UIButtonMessage functionName=OnClickSellBtn",
 	}.Select(line => (line.StartsWith("!") ? "!" + CardsStones + line.Substring(1) : CardsStones + line))
 	.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsStone(CardsStones + "/m_SpiritStoneListUI/m_ScrollPanel/Stone" + i + "/m_Stone")))
 	.Concat(Enumerable.Range(0, 5).SelectMany(i => CardsStone(CardsStones + "/m_CombineTab/Slots/Slot" + i)))

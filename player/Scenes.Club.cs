@@ -48,7 +48,7 @@ public static partial class UnityPlayer
 		Store + "/m_FunctionListItemsPrefab/NickName: FunctionListItem_ChangeName m_Type=NICKNAME +m_Items",
 		Store + "/m_FunctionListItemsPrefab/ClubName: FunctionListItem_ChangeName m_Type=CLUBNAME +m_Items",
 	}.Concat(new[] { "NickName", "ClubName" }.SelectMany(row => new[] { "m_NameObj/^m_NameLabel", "m_RemainTimeObj/{^m_RemainTimeProgressBar,^m_RemainTimeLabel}",
-		"m_BuyBtn: BoxCollider UIButtonMessage functionName=OnClickBuyBtn", "m_VirtualBuyBtnCol: BoxCollider UIButtonMessage functionName=OnClickVirtualBuyBtn" }.Select(line => Store + "/m_FunctionListItemsPrefab/" + row + "/" + line))).Concat(new[] {
+		"m_BuyBtn: UIButtonMessage functionName=OnClickBuyBtn", "m_VirtualBuyBtnCol: BoxCollider UIButtonMessage functionName=OnClickVirtualBuyBtn" }.Select(line => Store + "/m_FunctionListItemsPrefab/" + row + "/" + line))).Concat(new[] {
 		Rename + "Step#4: +m_StepObjs", Rename + "Step#3/{NoticeLabel0,NoticeLabel1}: UILabel", Rename + "m_Input: BoxCollider UIInput maxChars=8",
 		Rename + "m_NameObj/^m_NameLabel", Rename + "m_YBtnObj/^m_YBtnLabel", Rename + "m_NBtnObj/^m_NBtnLabel",
 	}).ToArray();

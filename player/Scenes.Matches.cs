@@ -52,6 +52,7 @@ public static partial class UnityPlayer
 		"MenuMain/gameList/NORMAL/DragPanel/ChapterItem/m_ParentStatus/NORMAL/{NORMAL,CHALLENGE,HELL}/FREE/MissionCntLabel: UILabel TweenAlpha",
 		"MenuMain/gameList/NORMAL/DragPanel/ChapterItem/m_ParentStatus/NORMAL/HELL/SprEFFEyeParent/SprEFFEye: UISprite UIPauseSpriteAnimation",
 		"MenuMain/gameList/NORMAL/m_ParentGroupMatch/NormalMatchInfo/{Free,Normal}/LabelDesc: UILabel",
+		"MenuMain/gameList/NORMAL/m_ParentGroupMatch/NormalMatchInfo/Normal/BtnRank: UIButtonMessage functionName=RankBtnClick",
 		"MenuMain/gameList/NORMAL/m_ParentGroupMatch/NormalMatchInfo/Normal/BtnRank/LabelRank: UILabel",
 		"MenuMain/gameList/NORMAL/m_ParentGroupMatch/NormalMatchInfo/Normal/WinReward/Type/Type{0,1,2,4,5,6,7,8}",
 		"MenuMain/gameList/NORMAL/m_ParentGroupMatch/NormalMatchInfo/Normal/WinReward/Type/Type3/Card: UISprite",
@@ -120,6 +121,8 @@ public static partial class UnityPlayer
 		"MenuMain/LeagueOpenEffectPrefab/m_GroupFragments/Fragment: UISprite TweenScale +m_TwScaleFragment",
 		// The friend list picking a match's helper: a tap on a slot.
 		"SubScene_Friend/m_FriendListPanel/m_ListPanel/Friend#4: UIButtonMessage functionName=FriendClick",
+		// Its way back (the friend screen's too, outside the battle).
+		"SubScene_Friend/m_FriendListPanel/m_PrevSceneBtn: UIButtonMessage functionName=AppBackButtonClick",
 		// The colosseum's list (GameListCOLOSSEUM): one object holds the colosseum's info (GameListColosseumInfo) and the
 		// trial colosseum's (ColosseumExtListPanel), a tab each.
 		"!MenuMain/gameList/COLOSSEUM: GameListCOLOSSEUM",

@@ -49,7 +49,7 @@ public static partial class UnityPlayer
 		// languages and the servers each a radio group of checkboxes whose clicks tell the popup; the
 		// chat's broken-link notice that a return to the login resets.
 		"MenuMain/m_OptionInfoPopup: OptionInfoPopup m_Parent=@m_OptionInfoPopup",
-		"MenuMain/m_OptionInfoPopup/m_TwPosPopup/LabelVersion: UILabel",
+		"MenuMain/m_OptionInfoPopup/m_TwPosPopup/LabelVersion: UILabel", "MenuMain/m_OptionInfoPopup/m_BtnLogout: UIButtonMessage functionName=LogoutBtnClick",
 		"MenuMain/m_OptionInfoPopup/Langs/^LangItemList#7/LangCheck: UICheckbox startsChecked=false radioButtonRoot=@m_OptionInfoPopup/Langs UIButtonMessage functionName=OnActivateLang",
 		"MenuMain/m_OptionInfoPopup/Langs/^LangItemList#7/LangCheck/Label: UILabel",
 		"MenuMain/m_OptionInfoPopup/Servers/^ServerList#6/ServerCheck: UICheckbox startsChecked=false radioButtonRoot=@m_OptionInfoPopup/Servers UIButtonMessage functionName=OnActivateServer",

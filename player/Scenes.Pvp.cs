@@ -116,7 +116,7 @@ public static partial class UnityPlayer
 		PvpRoomCards + "/m_ComeOut{PrimeFilterBtnRoot,FilterRadioBtnRoot}: TweenPosition BoxCollider", PvpRoomCards + "/m_OpenPrimeFilterBtn: TweenPosition",
 		PvpRoomCards + "/m_ScrollPanel: TweenPosition TweenAlpha",
 		"!" + PvpRoomForm + "/m_CardManagePopupUI: CardManagePopupUI m_CardListUI=@m_AllStarRoomPanel/m_Formation/m_CardListUI",
-		PvpRoomForm + "/m_CardManagePopupUI/m_BgObj: TweenAlpha", PvpRoomForm + "/m_CardManagePopupUI/m_BoxObj: TweenPosition",
+		PvpRoomForm + "/m_CardManagePopupUI/m_BgObj: TweenAlpha", PvpRoomForm + "/m_CardManagePopupUI/m_BoxObj: TweenPosition", PvpRoomForm + "/m_CardManagePopupUI/m_NoticeSpecializePointObj/Label: UILabel",
 		PvpRoomForm + "/m_PrevSceneBtn: UIButtonMessage functionName=BackBtnClick", PvpRoomForm + "/m_FriendContent: FormationFriendUIContent",
 	})
 	.Concat(PvpAllStarInfo.Select(line => Under("MenuMain/gameList/ALLSTAR/GameListInfoObject/ALLSTAR", line)))

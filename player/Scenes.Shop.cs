@@ -95,6 +95,7 @@ public static partial class UnityPlayer
 		return new[] { ": MsgBoxSkinList", "/Skin#10: SkinListContent +m_ContentList", "/Skin#10/m_FullSizeCard: FullSizeCard TweenTransform TweenPosition",
 			"/Skin#10/m_FullSizeCard/m_RarityStarObj: UIGrid", "/Skin#10/{m_UniqueStarEff0,m_UniqueStarEff1}: UISpriteAnimationInstant", "/Skin#10/m_TwSpecialTexts: TweenAlphaGroup",
 			"/Skin#10/m_TwDiscount: TweenAlphaGroupCustom", "/Skin#10/m_FinishedObj/Label: UILabel", "/Skin#10/m_PurchaseBtn: UIButton",
+			"/Skin#10/m_SelectObj/^m_SelectCheckbox: UIButtonMessage functionName=OnClickSelect",
 			"/m_MsgBoxBuy: MsgBoxYN_SkinStoreBuy", "/m_MsgBoxNotice: MsgBoxSkinStoreNotice", "!" + path + "/{m_MsgBoxBuy,m_MsgBoxNotice}" }
 			.Select(line => line[0] == '!' ? line : path + line);
 	}

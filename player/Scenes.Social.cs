@@ -21,7 +21,10 @@ public static partial class UnityPlayer
 		// The chat link's broken sign on the club screen and in the battle, as on the main page (SocialValues).
 		"SubScene_Club/m_ClubMainPanel/m_ChatBrokenState: TweenAlphaGroup", "PopupPanelManager/m_ChatServerBroken: TweenAlphaGroup",
 		// A new account's nickname and its recommender (the invites), as long as the login's name check allows.
-		"LoginManager/{m_NickNameInput,m_RecommendInput}: UIInput maxChars=8",
+		// They are in the name box, where its reopening after a refused name finds them by name.
+		"LoginManager/m_InputBox/NicknameInput: UIInput maxChars=8", "LoginManager/m_InputBox/Recommend/Input: UIInput maxChars=8",
+		"LoginManager/m_InputBox/NicknameInput/Label: UILabel", "LoginManager/m_InputBox/Recommend/Input/Label: UILabel",
+		"LoginManager: LoginManager m_NickNameInput=@m_InputBox/NicknameInput m_RecommendInput=@m_InputBox/Recommend/Input",
 		// The JA tabs are the ones the panel uses (its Awake may come after the first Open wires them).
 		"SubScene_Friend/m_FriendListPanel: TweenPosition SimpleComeOutBehaviour>m_ComeOutObjList FriendListPanel m_FriendListRadioBtn=@m_FriendListPanel/m_JAFriendListRadioBtn"
 			+ " m_FriendReqRadioBtn=@m_FriendListPanel/m_JAFriendReqRadioBtn m_FriendFindRadioBtn=@m_FriendListPanel/m_JAFriendFindRadioBtn",

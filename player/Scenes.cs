@@ -16,7 +16,7 @@
 //   single reference); @field makes it (or its component of the field's type) that field of the nearest
 //   script holding one (its own, else its parents', else all its children's). Lines apply in order,
 //   after the values, when their root is loaded. A UIButtonMessage calls the nearest script on its path
-//   that has its functionName.
+//   that has its functionName; an object with a UIButton gets its BoxCollider (no line needs one).
 // A sub-scene's root is the class SubSceneManager's table names for it. Prefab fields' objects are
 // moved under an inactive "Prefabs" object (assets, not live in the scene).
 using System.Collections.Generic;

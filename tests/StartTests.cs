@@ -30,14 +30,15 @@ public class StartTests
 			other.Send(name);
 			Assert.Equal(0, other.Receive<SC_SetNickName>().result);
 			TestPlayer.ToGuestLogin();
-			TestPlayer.Type("m_NickNameInput OnSelect true");
-			TestPlayer.Type("m_NickNameInput OnInput Alice\\n");
+			TestPlayer.Type("NicknameInput OnSelect true");
+			TestPlayer.Type("NicknameInput OnInput Alice\\n");
 			TestPlayer.Type("m_InputBox OnClickYesBtn");
 			TestPlayer.Until(() => LoginManager.Instance.m_ErrorBox.gameObject.activeSelf);
 			Assert.Equal("ui_nickname_error2", LoginManager.Instance.m_ErrorBox.m_DescLabel.text);
 			TestPlayer.Type("m_ErrorBox OnClickYesBtn");
 			TestPlayer.Until(() => LoginManager.Instance.m_InputBox.gameObject.activeSelf);
 			Assert.Single(servers.World.Users, u => u.NickName == "Alice");
+			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
 }
