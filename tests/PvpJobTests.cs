@@ -119,7 +119,7 @@ public class PvpJobTests
 			Tap("BtnRadioLeague OnClick");
 			TestPlayer.Until(() => Label("LabelName#2") == "Tester2");
 			Assert.Equal("Tester", Label("LabelName#1"));
-			Assert.Equal("Pvp league Rank 1", Label("LabelLeague#1"));
+			Assert.Equal("Bronze", Label("LabelLeague#1"));
 
 			// The ranking of every account, the league's rewards.
 			Tap("BtnRanking OnClick");
@@ -134,7 +134,7 @@ public class PvpJobTests
 			long crystals = user.Account.iStone;
 			Tap("BtnBattleStart OnClick");
 			Tap("BtnOk OnClick");
-			TestPlayer.Until(() => Label("m_DescLabel") == "Pvp battleball complete");
+			TestPlayer.Until(() => Label("m_DescLabel") == "Your battle balls were refilled.");
 			Assert.Equal(PlayerAssetManager.c_nMaxGlobe, SingletonBehaviour<PlayerAssetManager>.Instance.Globe);
 			Assert.Equal(crystals - PVPLeagueManager.c_nRechargeGlobeCrystal, user.Account.iStone);
 			Tap("MsgBoxNotice OnClickYesBtn");
@@ -147,7 +147,7 @@ public class PvpJobTests
 			TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
 			bool won = PlayMatch();
 			TestPlayer.Until(() => UnityPlayer.Find("RewardSelect") != null, 30f);
-			Assert.Equal(won ? "Pvp result victory" : "Round of 16", Label("LabelStage#1"));
+			Assert.Equal(won ? "Champion" : "Round of 16", Label("LabelStage#1"));
 			Assert.Equal(won ? Table().Pr_Base_Score : 0, user.Account.iPvpScore);
 			long gp = user.Account.iGP;
 			Tap("RewardSelect OnClickPVPRewardGpBtn");
@@ -160,7 +160,7 @@ public class PvpJobTests
 				Tap("BtnClose OnClick");
 			}
 			Assert.Null(UnityPlayer.Find("PrefabPromoteRewardPopup(Clone)"));
-			Assert.Equal(won ? "Pvp league Rank 2" : "Pvp league Rank 1", Label("LabelLeague#1"));
+			Assert.Equal(won ? "Silver" : "Bronze", Label("LabelLeague#1"));
 			Tap("BtnReset OnClick");
 			Tap("MsgBox2Btn OnClick1stBtn");
 			TestPlayer.Until(() => Label("LabelStage#1") == "Round of 16" && UnityPlayer.Find("BtnBattleStart") != null);
@@ -205,7 +205,7 @@ public class PvpJobTests
 			// The win streak and its bonus; a new list of targets, none tried.
 			Tap("BtnVictories OnClick");
 			TestPlayer.Until(() => Label("LabelVictoriesTxt") != "");
-			Assert.Equal(won ? "Pvp arena successive" : "Pvp arena successive zero", Label("LabelVictoriesTxt"));
+			Assert.Equal(won ? "Wins in a row (streak bonus on)" : "Wins in a row (no streak bonus yet)", Label("LabelVictoriesTxt"));
 			Tap("BtnClose OnClick");
 			Tap("BtnRefresh OnClick");
 			Tap("MsgBoxYN OnClickYesBtn");
