@@ -226,7 +226,7 @@ public class CardsJobTests
 			TestPlayer.Type("m_OpenSpecializePopupBtn OnClick");
 			TestPlayer.Type("Special1 OnClick");
 			Assert.Equal("1[A9A9A9] / 5[-]", Text("m_SkillInfoPopup", "Slot/m_LvLabel"));
-			Assert.Equal("Ch title passive", Text("m_SkillInfoPopup", "Slot/m_TypeLabel"));
+			Assert.Equal("Passive", Text("m_SkillInfoPopup", "Slot/m_TypeLabel"));
 			TestPlayer.Type("m_SkillInfoPopup OnClickCacelBtn");
 			TestPlayer.Type("m_SpecializePopup OnClickResetBtn");
 			TestPlayer.Type("m_MsgBoxYN OnClickYesBtn");
@@ -282,7 +282,7 @@ public class CardsJobTests
 			// shows the count and its button says so.
 			TestPlayer.Type("Card4 OnPress true");
 			TestPlayer.Type("m_EvolutionBtn OnClick");
-			Assert.Equal("Guide evol material fail", Text("m_EvolutionPopup", "m_ConfirmBtn/Label"));
+			Assert.Equal("Missing materials", Text("m_EvolutionPopup", "m_ConfirmBtn/Label"));
 			Assert.Equal("*3", Text("m_EvolutionPopup", "Materials/Material0/m_TextLabel"));
 			TestPlayer.Type("m_EvolutionPopup OnClickCancelBtn");
 			CloseInfo();
