@@ -108,7 +108,14 @@ public static partial class UnityPlayer
 	.Concat(new[] { "Skills/Skill", "m_SpecializePopup/Special" }.SelectMany(slots => Enumerable.Range(0, 4).SelectMany(i => new[] { "", "/m_SkillInfoPopup/Slot" }
 		.Select(slot => CardsInfo + "/" + slots + i + slot + "/LvPoints/Row/Point#5: Transform>m_LvPoints"))))
 	.Concat(Enumerable.Range(0, 5).SelectMany(i => CardsStone(CardsInfo + "/Stones/Slot" + i + "/m_Stone")))
-	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsInfo + "/m_EvolutionObjTrans/Material" + i))).ToArray();
+	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsInfo + "/m_EvolutionObjTrans/Material" + i)))
+	// Each tab's parts under its contents, a manager's under Manager (Open switches only those), after the lines making them.
+	.Concat(new[] { "m_StatsContentObj/{^Weather,^m_WeatherImmuneLabel,^m_PositionPointsObj,^m_TwAlphaLabelJobSkillDesc}", "m_StatsContentObj/^m_CharacterType{Icon,TitleLabel,DescLabel}",
+		"m_StatsContentObj/^m_{POW,TEC,PHY,SPD}Displayer", "m_StatsContentObj/^m_{Attack,Steal,Pass,ActionSpeed,CriticalChance,CriticalDamage,Defence,HitPoint,Reflexes,Recovery,CounterResist,CriticalResist,DecDamage,Penetration}Label",
+		"m_SkillContentObj/{^Skills,^CurSkArrows,^m_CurSkObj,^m_CurSkSpinEffObj,^m_CurSkScrollPanel,^m_OpenSpecializePopupBtn}", "m_SkillContentObj/^m_AceEff{NameLabel,DescLabel,NotExistLabel}",
+		"m_SpiritStoneContentObj/{^Stones,^m_SpiritOptBtns}", "Manager/{^m_ActiveSkillInfo,^m_PassiveSkillInfo,^m_ActiveSkillCoolTimeLabel,^m_EvolutionManagerTrans}",
+		"Manager/m_ManagerStoryScrollPanel/^m_ManagerStoryLabel" }
+		.Select(line => CardsInfo + "/Contents/" + line)).ToArray();
 	// The battle's box (PopupPanelManager.CardInfoPopupObject: a goal card won, after its show) is the same, without
 	// the main scene's spirit stone screens.
 	static readonly string[] BattleCardInfoLayout = CardsInfoLayout.Where(line => !line.Contains("SpiritStoneMain"))
@@ -169,7 +176,7 @@ public static partial class UnityPlayer
 		"/m_EnchantTab/m_EnchantPopup/OwnMaterials/Material: UISprite>m_OwnDefMats", "/m_EnchantTab/m_EnchantPopup/OwnMaterials/Count: UILabel>m_OwnDefMatCnts",
 		"/m_EnchantTab/m_EnchantPopup/m_AutoEnchantStepPrefab: SSAutoEnchantStepUI", "/m_EnchantTab/m_EnchantPopup/m_AutoEnchantStepPrefab/m_SlotOn: TweenAlpha",
 		"!/m_EnchantTab/m_EnchantPopup/{m_DefPopupObj,m_DefPopupBg,m_DefPopupInfoPopupObj,m_OptRefreshPopupObj,m_OptSelectPopupObj,m_UniqueGetInfoPopupObj,m_EvolEffect}",
-		"/m_EnchantTab/m_EnchantPopup/m_EvolEffect: SSEvolEffect",
+		"/m_EnchantTab/m_EnchantPopup/m_EvolEffect: SSEvolEffect", "/m_EnchantTab/m_EnchantPopup/m_FailCnt/^m_FailCntLabel",
 	}.Select(line => (line.StartsWith("!") ? "!" + CardsStones + line.Substring(1) : CardsStones + line))
 	.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsStone(CardsStones + "/m_SpiritStoneListUI/m_ScrollPanel/Stone" + i + "/m_Stone")))
 	.Concat(Enumerable.Range(0, 5).SelectMany(i => CardsStone(CardsStones + "/m_CombineTab/Slots/Slot" + i)))

@@ -103,7 +103,7 @@ public static partial class UnityPlayer
 		// The shop's sub menu: the categories' slide-in, the list items of the cash, gold and match pages.
 		// The top bar: the money and gauges, and its buttons to the stores, the market and recall.
 		"MenuMain/MainTopUserInfo: TopUserInfo", "MenuMain/MainTopUserInfo/{SliderST,SliderBP}/Foreground: UISprite",
-		"MenuMain/MainTopUserInfo: PlayerAssetUpdater m_GoldLabel= m_CashLabel= m_GpLabel= m_STLabel= m_BPLabel= m_DimensionStoneLabel= m_BuffObjectList= m_UpdateGlobe= m_UpdateClubGlobe=",
+		"MenuMain/MainTopUserInfo: PlayerAssetUpdater m_GoldLabel= m_CashLabel= m_GpLabel= m_STLabel= m_BPLabel= m_DimensionStoneLabel= m_BuffObjectList=@BuffItemListObject m_UpdateGlobe= m_UpdateClubGlobe=",
 		"MenuMain/MainTopUserInfo/LabelGold: @m_GoldLabel", "MenuMain/MainTopUserInfo/LabelCash: @m_CashLabel", "MenuMain/MainTopUserInfo/LabelGP: @m_GpLabel",
 		"MenuMain/MainTopUserInfo/LabelST: @m_STLabel", "MenuMain/MainTopUserInfo/LabelBP: @m_BPLabel", "MenuMain/MainTopUserInfo/LabelDimensionStone: @m_DimensionStoneLabel",
 		"MenuMain/MainTopUserInfo/RecallButton: UISprite UIButton tweenTarget=@MainTopUserInfo/RecallButton", "MenuMain/MainTopUserInfo/RecallButton/Label: UILabel",
@@ -132,10 +132,10 @@ public static partial class UnityPlayer
 		Collection + "/{m_FireRadioBtn,m_WindRadioBtn,m_ElectricRadioBtn,m_LightRadioBtn,m_DarknessRadioBtn,m_SpecialRadioBtn,m_SpiritStoneRadioBtn}: UICheckbox startsChecked=false radioButtonRoot=@m_CollectionPanel",
 		Collection + "/{m_ItemGridCommon,m_ItemGridRare,m_ItemGridUnique}/0: ItemCollectionSet", Collection + "/{m_ItemGridCommon,m_ItemGridRare,m_ItemGridUnique}/0/Stones: UIGrid",
 		Collection + "/{m_ItemGridCommon,m_ItemGridRare,m_ItemGridUnique}/0/Stones/Stone#4: ItemColInfo +m_ItemColInfos", "!" + Collection + "/{m_CollectionPopup,m_StoneCollectionPopup}",
-		"MsgBoxManager/CardInfoPopup/m_StoryContentObj/{^m_SexPropertyObj,^m_TeamPropertyObj,^m_SkinPropertyObj}/IconSprite: UISprite",
-		"MsgBoxManager/CardInfoPopup/m_StoryContentObj/{^m_SexPropertyObj,^m_TeamPropertyObj,^m_SkinPropertyObj}/TextLabel: UILabel",
-		"MsgBoxManager/CardInfoPopup/m_StoryContentObj/{^m_StoryScrollPanel,^m_AcquisitionRouteLabel}", "MsgBoxManager/CardInfoPopup/m_StoryContentObj/m_StoryScrollPanel/^m_StoryLabel",
-		"MsgBoxManager/CardInfoPopup/m_StoryContentObj/Chain#4: ChainItem +m_ChainItems m_CharChainPopup=@CardInfoPopup/m_CharChainPopup",
+		"MsgBoxManager/CardInfoPopup/Contents/m_StoryContentObj/{^m_SexPropertyObj,^m_TeamPropertyObj,^m_SkinPropertyObj}/IconSprite: UISprite",
+		"MsgBoxManager/CardInfoPopup/Contents/m_StoryContentObj/{^m_SexPropertyObj,^m_TeamPropertyObj,^m_SkinPropertyObj}/TextLabel: UILabel",
+		"MsgBoxManager/CardInfoPopup/Contents/m_StoryContentObj/{^m_StoryScrollPanel,^m_AcquisitionRouteLabel}", "MsgBoxManager/CardInfoPopup/Contents/m_StoryContentObj/m_StoryScrollPanel/^m_StoryLabel",
+		"MsgBoxManager/CardInfoPopup/Contents/m_StoryContentObj/Chain#4: ChainItem +m_ChainItems m_CharChainPopup=@CardInfoPopup/m_CharChainPopup",
 		// A chain mission's box: its effect, the main character and the partners (each lit when held), the start button.
 		ChainPopup + ": CharChainPopupBehaviour", ChainPopup + "/m_TopLabel: TweenAlpha", ChainPopup + "/m_TopEffectIcon: TweenScale",
 		ChainPopup + "/m_FriendsGrid/Friend#5: +m_FriendsObj",

@@ -43,12 +43,12 @@ public static class Util
 	#region Bytes and strings
 
 	/// <summary>
-	/// A protocol string: the UTF-8 text in bytes from offset, nLength bytes long (0: to the end),
-	/// cut at the first NUL.
+	/// A protocol string: the UTF-8 text in bytes from offset, nLength bytes long (0 from offset 0: the
+	/// whole field; 0 further in: none), cut at the first NUL.
 	/// </summary>
 	public static string GetStringTrimNull(byte[] bytes, int offset = 0, int nLength = 0)
 	{
-		if (nLength <= 0)
+		if (nLength <= 0 && offset == 0)
 			nLength = bytes.Length - offset;
 
 		int end = Array.IndexOf(bytes, (byte)0, offset, nLength);

@@ -368,6 +368,8 @@ public class CardsJobTests
 			// rune) in the second is refused (the game's notice); the unique wind stone goes there instead.
 			Open("FormationBtnClick");
 			TestPlayer.Type("Card9 OnPress true");
+			// (Its tabs start a frame after it opens, on the stats tab: a tap on another before that is undone.)
+			TestPlayer.Until(() => CardInfoPopup.Instance != null && CardInfoPopup.Instance.m_SpiritStoneRadioBtn.isStarted);
 			TestPlayer.Type("m_SpiritStoneRadioBtn OnClick");
 			TestPlayer.Type("Slot0 OnClick");
 			TestPlayer.Type("Stone2 OnClick");
