@@ -65,6 +65,8 @@ public static partial class UnityPlayer
 		.Concat(StoreTabs.SelectMany(tab => new[] { Store + "/m_" + tab + "RadioBtn/{Deco0,Deco1}: UISprite", Store + "/m_" + tab + "RadioBtn/Store" })).Concat(new[] {
 		Store + "/m_PackageListItemsPrefab: PackageListItems", Store + "/m_PackageListItemsPrefab/m_Grid/Bonus: PackageListItem_Bonus +m_Items",
 		Store + "/m_PackageListItemsPrefab/m_Grid/Daily: PackageListItem_Daily +m_Items", Store + "/m_PackageListItemsPrefab/m_Grid/ThirtyDays: PackageListItem_30Days +m_Items",
+		// (The 30-day pass's row counts no time left: PackageListItem_30Days never fills one.)
+		"!" + Store + "/m_PackageListItemsPrefab/m_Grid/ThirtyDays/{m_RemainTimeObj,m_RemainTimeProgressBar,m_RemainTimeLabel}",
 		Store + "/m_CashListItemsPrefab: CashListItems", Store + "/m_CashListItemsPrefab/Crystal#2: CashListItem +m_Items",
 		Store + "/m_CashListItemsPrefab/Crystal#2/m_BonusFlashEff: FlashColorEffect m_ColorList=white,gray",
 		Store + "/m_GoldListItemsPrefab: GoldListItems", Store + "/m_GoldListItemsPrefab/Gold#3: GoldListItem +m_Items",
@@ -95,6 +97,7 @@ public static partial class UnityPlayer
 		return new[] { ": MsgBoxSkinList", "/Skin#10: SkinListContent +m_ContentList", "/Skin#10/m_FullSizeCard: FullSizeCard TweenTransform TweenPosition",
 			"/Skin#10/m_FullSizeCard/m_RarityStarObj: UIGrid", "/Skin#10/{m_UniqueStarEff0,m_UniqueStarEff1}: UISpriteAnimationInstant", "/Skin#10/m_TwSpecialTexts: TweenAlphaGroup",
 			"/Skin#10/m_TwDiscount: TweenAlphaGroupCustom", "/Skin#10/m_FinishedObj/Label: UILabel", "/Skin#10/m_PurchaseBtn: UIButton",
+			"/Skin#10/m_LimitedObj/{^m_RemainTimeProgressBar,^m_RemainTimeLabel}",
 			"/m_MsgBoxBuy: MsgBoxYN_SkinStoreBuy", "/m_MsgBoxNotice: MsgBoxSkinStoreNotice", "!" + path + "/{m_MsgBoxBuy,m_MsgBoxNotice}" }
 			.Select(line => line[0] == '!' ? line : path + line);
 	}

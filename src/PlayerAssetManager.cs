@@ -515,12 +515,13 @@ public class PlayerAssetManager : SingletonBehaviour<PlayerAssetManager>
 
 	public void RemoveEventDateInfo(eSCHEDULE eSchedule = eSCHEDULE.NONE)
 	{
-		// NONE clears every entry. CHANGE_NAME_COOLTIME also removes CHANGE_NICK_180DAYS_COOLTIME.
+		// NONE clears every entry. CHANGE_NAME_COOLTIME also removes CHANGE_CLUBNAME_COOLTIME and
+		// CHANGE_NICK_180DAYS_COOLTIME.
 		if (eSchedule == eSCHEDULE.NONE)
 			EventDateList.Clear();
 		else if (eSchedule == eSCHEDULE.CHANGE_NAME_COOLTIME)
 		{
-			EventDateList.RemoveAll(data => data.EventDateInfo.list_num == (int)eSCHEDULE.CHANGE_NAME_COOLTIME || data.EventDateInfo.list_num == (int)eSCHEDULE.CHANGE_NICK_180DAYS_COOLTIME);
+			EventDateList.RemoveAll(data => data.EventDateInfo.list_num == (int)eSCHEDULE.CHANGE_NAME_COOLTIME || data.EventDateInfo.list_num == (int)eSCHEDULE.CHANGE_CLUBNAME_COOLTIME || data.EventDateInfo.list_num == (int)eSCHEDULE.CHANGE_NICK_180DAYS_COOLTIME);
 		}
 		else
 		{

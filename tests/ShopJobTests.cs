@@ -515,6 +515,21 @@ public class ShopJobTests
 	}
 
 	[Fact]
+	public void BeginnersPackageAskedAsTheTutorialsEndAsksItIsTheAccounts()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain())
+		{
+			// The account's beginner's package (the shipped Beginners row 1), asked as the tutorial's end asks it
+			// (the main page's package banner waiting): the reply gives the client the account's.
+			Account(servers).Account.begin_package = new Beginner_Package { index = 1, remain_second = 3600 };
+			MenuMain.instance.PackageNotice.StopAndReqInfo(true);
+			TestPlayer.Until(() => Singleton<CashPriceManager>.Instance.BeginnerPackageID == 1 && SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount() == 0);
+			Assert.InRange((Singleton<CashPriceManager>.Instance.BeginnerPackageEndTime - System.DateTime.Now).TotalSeconds, 3500, 3600);
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	[Fact]
 	public void SkinStoreSellsASkinForItsCrystalsWantsDimensionStonesForAnotherAndTheCardWearsIt()
 	{
 		using (LoopbackServers servers = TestPlayer.StartToMain())

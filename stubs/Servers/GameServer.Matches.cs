@@ -181,6 +181,9 @@ namespace Servers
 			user.Account.iHomeLv = (ushort)level;
 			user.Account.iHomeExp = (uint)have;
 			user.Account.iHomeMaxExp = (uint)rank.Pl_Req_Exp;
+			// The exp before SC_UserLevelUp: the client runs its level-up steps (the beginner's package asked ...) where
+			// SC_UpdateUserExp changes its level.
+			Send(link, MSG_COMMAND.SC_UPDATE_USER_EXP, new SC_UpdateUserExp { current_exp = (int)have, current_level = level, max_exp = rank.Pl_Req_Exp, earned_exp = exp });
 			if (levelUp)
 			{
 				user.Account.iMaxStamina = user.Account.iStamina = Math.Max(rank.Pl_Max_St, user.Account.iStamina);
@@ -193,7 +196,6 @@ namespace Servers
 				SendStaminaSpirit(link);
 				Send(link, MSG_COMMAND.SC_UPDATE_FRIEND_COUNT, new SC_UpdateFriendCount { fri = rank.Pl_Max_Friend });
 			}
-			Send(link, MSG_COMMAND.SC_UPDATE_USER_EXP, new SC_UpdateUserExp { current_exp = (int)have, current_level = level, max_exp = rank.Pl_Req_Exp, earned_exp = exp });
 		}
 
 		// ---- story and special matches ----
@@ -232,9 +234,10 @@ namespace Servers
 			return known != null && known.Value.MatchStatus != (byte)eMATCHSTATUS.IMPOSSIBLE;
 		}
 
+		// A card new to the account: only its first copy of the list is new.
 		static byte[] NewCardFlags(User user, int[] cards)
 		{
-			return cards.Select(id => (byte)(id != 0 && !user.Cards.Exists(c => c.iId == id) ? 1 : 0)).ToArray();
+			return cards.Select((id, i) => (byte)(id != 0 && !user.Cards.Exists(c => c.iId == id) && Array.IndexOf(cards, id) == i ? 1 : 0)).ToArray();
 		}
 
 		// The reported result of the match started: a win clears it and opens the chapter's next match (the

@@ -61,6 +61,13 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_DEFAULT_PACKAGE, reply);
 		}
 
+		// The beginner's package as the account has it (its Account's begin_package, as the login sent it).
+		[Answers(MSG_COMMAND.CS_BEGINNER_INFO)]
+		void BeginnerInfo(Link link, CS_Beginner_Info req)
+		{
+			Send(link, MSG_COMMAND.SC_BEGINNER_INFO, new SC_Beginner_Info { begin_package = link.User.Account.begin_package });
+		}
+
 		// ---- gift box ----
 
 		void SendGiftBox(Link link)
@@ -169,7 +176,8 @@ namespace Servers
 				{
 					skin_id = skin.skin_id, is_open = (byte)((skins.special_open & 1 << i) != 0 ? 2 : 1), is_equip = (byte)(skins.special_skin == i + 1 ? 1 : 0),
 					is_sale = (byte)(Util.GetDateTime(skin.package_start) <= DateTime.Now && DateTime.Now < end ? 1 : 0),
-					remain_time = (int)Math.Min(int.MaxValue, Math.Max(0, (end - DateTime.Now).TotalSeconds)),
+					// An end further than an int's seconds: -1, the client's "no end".
+					remain_time = (end - DateTime.Now).TotalSeconds > int.MaxValue ? -1 : (int)Math.Max(0, (end - DateTime.Now).TotalSeconds),
 				};
 			}
 			Send(link, MSG_COMMAND.SC_SKIN_INFO, reply);
@@ -206,7 +214,7 @@ namespace Servers
 		}
 
 		// A skin worn (equip_type 1) or taken off (2): a basic one of a form the account holds, a special one it
-		// owns. Error 1: not held.
+		// owns; one worn takes the other kind's off (the list marks one). Error 1: not held.
 		[Answers(MSG_COMMAND.CS_EQUIP_SKIN)]
 		void EquipSkin(Link link, CS_EquipSkin req)
 		{
@@ -218,6 +226,7 @@ namespace Servers
 			if (held)
 			{
 				if (special) skins.special_skin = worn; else skins.basic_skin = worn;
+				if (worn != 0) { if (special) skins.basic_skin = 0; else skins.special_skin = 0; }
 				user.Skins[req.card_base_id] = skins;
 			}
 			Send(link, MSG_COMMAND.SC_EQUIP_SKIN, new SC_EquipSkin { card_base_id = req.card_base_id, error_code = (byte)(held ? 0 : 1), skin_type = req.skin_type, equiped_skin_index = req.skin_index, equip_type = req.equip_type });

@@ -371,12 +371,12 @@ namespace Servers
 		// ---- in-app purchase ----
 
 		// The products sold for money: the shipped crystals rows but the unsold (crystal_type 0) and the gift
-		// box, each with the crystals the Propertys row crystal_stone_<id> gives; the packages on sale; then the
-		// gift boxes. Sent at login.
+		// box, each with the crystals the Propertys row crystal_stone_<id> gives (crystal_bonus_<id>: a day, the
+		// 30-day pass's); the packages on sale; then the gift boxes. Sent at login.
 		void ShopSendCashList(Link link)
 		{
 			List<BasicCash> cash = Table<crystal>("crystals").Where(c => c.crystal_type != 0 && !c.IsGiftBox)
-				.Select(c => new BasicCash { id = (ushort)c.crystal_id, stone = (uint)ShopProperty("crystal_stone_" + c.crystal_id, 0), card_id = new uint[10], card_cnt = new byte[10], card_box = new uint[3], card_box_count = new byte[3] }).ToList();
+				.Select(c => new BasicCash { id = (ushort)c.crystal_id, stone = (uint)ShopProperty("crystal_stone_" + c.crystal_id, 0), bonus = (uint)ShopProperty("crystal_bonus_" + c.crystal_id, 0), card_id = new uint[10], card_cnt = new byte[10], card_box = new uint[3], card_box_count = new byte[3] }).ToList();
 			SC_CashList list = new SC_CashList { package = new int[8], remain_time = new int[8], package_remain_buy_cnt = new int[8], bonus_package_first_buy = 1, count = cash.Count };
 			StoreFillPackages(list.package, list.remain_time, list.package_remain_buy_cnt);
 			Send(link, MSG_COMMAND.SC_CASH_LIST, list, cash.Cast<object>().ToArray());
