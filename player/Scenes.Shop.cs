@@ -52,7 +52,7 @@ public static partial class UnityPlayer
 		": CollectionListItem", "Characters/Char#14: CollectionListCharacter +m_Characters", "Characters/Char#14/Legend: UILocalizeSprite",
 		"Characters/Char#14/m_CharImgParentObj/^m_CharImg", "Characters/Char#14/Evolution/{^m_EvolutionSpot,^m_EvolutionLabel}",
 		"Characters/Char#14/m_AffectionParentObj/{^m_AffectionGauge,^m_TwAffectionGauge,^m_AffectionLabel}",
-		"m_PageObj/{^m_PrevPageBtn,^m_NextPageBtn}: UIButton BoxCollider", "m_PageObj/^m_PageLabel",
+		"m_PageObj/{^m_PrevPageBtn,^m_NextPageBtn}: UIButton", "m_PageObj/^m_PageLabel",
 		"m_RewardParentObj/{^m_RewardValueLabel,^m_RewardBodyTw,^m_RewardTxtTw,^m_RewardCompleteEffTw,^m_GetCheckObj}",
 	};
 
