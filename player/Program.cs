@@ -334,7 +334,7 @@ public static partial class UnityPlayer
 		if (words.Length < 2) { Console.WriteLine(Usage); return; }
 		// Typed text as typed, spaces too: all after the message and one space.
 		string typed = Regex.Match(line, @"^\s*\S+\s+\S+ (.+)$").Groups[1].Value;
-		if (typed.Length > 0) words = new[] { words[0], words[1], typed };
+		if (typed.Length > 0 || words[1] == "OnInput") words = new[] { words[0], words[1], typed };
 		GameObject target = Find(words[0]);
 		if (target == null) { Console.WriteLine("Player: no active object or component " + words[0]); return; }
 		// NGUI's camera touches only enabled colliders: a switched-off button takes no tap, nor does the

@@ -115,7 +115,11 @@ public static partial class UnityPlayer
 		"m_SkillContentObj/{^Skills,^CurSkArrows,^m_CurSkObj,^m_CurSkSpinEffObj,^m_CurSkScrollPanel,^m_OpenSpecializePopupBtn}", "m_SkillContentObj/^m_AceEff{NameLabel,DescLabel,NotExistLabel}",
 		"m_SpiritStoneContentObj/{^Stones,^m_SpiritOptBtns}", "Manager/{^m_ActiveSkillInfo,^m_PassiveSkillInfo,^m_ActiveSkillCoolTimeLabel,^m_EvolutionManagerTrans}",
 		"Manager/m_ManagerStoryScrollPanel/^m_ManagerStoryLabel" }
-		.Select(line => CardsInfo + "/Contents/" + line)).ToArray();
+		.Select(line => CardsInfo + "/Contents/" + line))
+	// The evolution's parts under the two objects RenderEvolution switches: the materials, cost and button; the completed label.
+	.Concat(new[] { "m_EvolutionObjTrans/^m_EvolutionableObj/{^Material0,^Material1,^Material2,^Material3,^m_EvolutionGoldObj,^m_EvolutionBtn}", "m_EvolutionObjTrans/m_EvolutionableObj/m_EvolutionGoldObj/^m_EvolutionGoldLabel",
+		"m_EvolutionObjTrans/m_EvolutionableObj/m_EvolutionBtn/^m_EvolutionableBtnLabel", "m_EvolutionObjTrans/^m_EvolutionCompletedObj/^m_EvolutionCompletedLabel" }
+		.Select(line => CardsInfo + "/" + line)).ToArray();
 	// The battle's box (PopupPanelManager.CardInfoPopupObject: a goal card won, after its show) is the same, without
 	// the main scene's spirit stone screens.
 	static readonly string[] BattleCardInfoLayout = CardsInfoLayout.Where(line => !line.Contains("SpiritStoneMain"))

@@ -33,6 +33,9 @@ public static partial class UnityPlayer
 		Forum + "m_ListItemPrefab/m_DelBtn: UIButtonMessage functionName=OnClickDelBtn",
 		Forum + "m_ListItemPrefab/m_ReccomendBtn: UIButtonMessage functionName=OnClickReccomendBtn",
 		Forum + "m_ListItemPrefab/m_NonReccomendBtn: UIButtonMessage functionName=OnClickNonReccomendBtn",
+		// A post's icons and buttons in its content, the end row's label in its own (RefreshInfo switches the two).
+		Forum + "m_ListItemPrefab/^m_ContentP/{^m_BestIconObj,^m_CharIcon,^m_DelBtnObj,^m_BlindedObj,^m_ReccomendBtn,^m_NonReccomendBtn}",
+		Forum + "m_ListItemPrefab/m_ContentP/m_DelBtnObj/^m_DelBtn", Forum + "m_ListItemPrefab/^m_EndContentP/^m_MoreLabel",
 		"!" + Forum + "m_NonRecPopup",
 	};
 

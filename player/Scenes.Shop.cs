@@ -98,6 +98,7 @@ public static partial class UnityPlayer
 			"/Skin#10/m_FullSizeCard/m_RarityStarObj: UIGrid", "/Skin#10/{m_UniqueStarEff0,m_UniqueStarEff1}: UISpriteAnimationInstant", "/Skin#10/m_TwSpecialTexts: TweenAlphaGroup",
 			"/Skin#10/m_TwDiscount: TweenAlphaGroupCustom", "/Skin#10/m_FinishedObj/Label: UILabel", "/Skin#10/m_PurchaseBtn: UIButton",
 			"/Skin#10/m_SelectObj/^m_SelectCheckbox: UIButtonMessage functionName=OnClickSelect",
+			"/Skin#10/m_SelectObj/m_SelectCheckbox/^m_SelectCheckboxActiveObj",
 			"/Skin#10/m_LimitedObj/{^m_RemainTimeProgressBar,^m_RemainTimeLabel}",
 			"/m_MsgBoxBuy: MsgBoxYN_SkinStoreBuy", "/m_MsgBoxNotice: MsgBoxSkinStoreNotice", "!" + path + "/{m_MsgBoxBuy,m_MsgBoxNotice}" }
 			.Select(line => line[0] == '!' ? line : path + line);

@@ -23,7 +23,7 @@ public static partial class UnityPlayer
 		// A new account's nickname and its recommender (the invites), as long as the login's name check allows.
 		// They are in the name box, where its reopening after a refused name finds them by name.
 		"LoginManager/m_InputBox/NicknameInput: UIInput maxChars=8", "LoginManager/m_InputBox/Recommend/Input: UIInput maxChars=8",
-		"LoginManager/m_InputBox/NicknameInput/Label: UILabel", "LoginManager/m_InputBox/Recommend/Input/Label: UILabel",
+		"LoginManager/m_InputBox/NicknameInput/Label: UILabel @label", "LoginManager/m_InputBox/Recommend/Input/Label: UILabel @label",
 		"LoginManager: LoginManager m_NickNameInput=@m_InputBox/NicknameInput m_RecommendInput=@m_InputBox/Recommend/Input",
 		// The JA tabs are the ones the panel uses (its Awake may come after the first Open wires them).
 		"SubScene_Friend/m_FriendListPanel: TweenPosition SimpleComeOutBehaviour>m_ComeOutObjList FriendListPanel m_FriendListRadioBtn=@m_FriendListPanel/m_JAFriendListRadioBtn"
