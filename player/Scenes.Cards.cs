@@ -110,7 +110,7 @@ public static partial class UnityPlayer
 	.Concat(Enumerable.Range(0, 5).SelectMany(i => CardsStone(CardsInfo + "/Stones/Slot" + i + "/m_Stone")))
 	.Concat(Enumerable.Range(0, 4).SelectMany(i => CardsSlot(CardsInfo + "/m_EvolutionObjTrans/Material" + i)))
 	// Each tab's parts under its contents, a manager's under Manager (Open switches only those), after the lines making them.
-	.Concat(new[] { "m_StatsContentObj/{^Weather,^m_WeatherImmuneLabel,^m_PositionPointsObj,^m_TwAlphaLabelJobSkillDesc}", "m_StatsContentObj/^m_CharacterType{Icon,TitleLabel,DescLabel}",
+	.Concat(new[] { "m_StatsContentObj/{^Weather,^m_WeatherImmuneLabel,^m_PositionPointsObj,^m_TwAlphaLabelJobSkillDesc,^m_EvolutionPlayerTrans}", "m_StatsContentObj/^m_CharacterType{Icon,TitleLabel,DescLabel}",
 		"m_StatsContentObj/^m_{POW,TEC,PHY,SPD}Displayer", "m_StatsContentObj/^m_{Attack,Steal,Pass,ActionSpeed,CriticalChance,CriticalDamage,Defence,HitPoint,Reflexes,Recovery,CounterResist,CriticalResist,DecDamage,Penetration}Label",
 		"m_SkillContentObj/{^Skills,^CurSkArrows,^m_CurSkObj,^m_CurSkSpinEffObj,^m_CurSkScrollPanel,^m_OpenSpecializePopupBtn}", "m_SkillContentObj/^m_AceEff{NameLabel,DescLabel,NotExistLabel}",
 		"m_SpiritStoneContentObj/{^Stones,^m_SpiritOptBtns}", "Manager/{^m_ActiveSkillInfo,^m_PassiveSkillInfo,^m_ActiveSkillCoolTimeLabel,^m_EvolutionManagerTrans}",
