@@ -226,6 +226,11 @@ public class ClubJobTests
 			Assert.Equal("GoldTeam", clubs.GetClubName());
 			Assert.Equal(cash - MsgBoxYN_ChangeName.ClubNameChangeCost, PlayerAssetManager.Instance.Cash);
 			TestPlayer.Until(() => RenamedRow("ClubName", "GoldTeam"));
+
+			// Started again on the device: the login names the account's club, so the row still shows it.
+			MissionsJobTests.Relaunch();
+			OpenFunctionPage();
+			TestPlayer.Until(() => RenamedRow("ClubName", "GoldTeam"));
 			NoException();
 		}
 	}

@@ -415,7 +415,7 @@ public class MissionsJobTests
 	}
 
 	// The player starts the game again on the same device: the patch scene, the login's guest button.
-	static void Relaunch()
+	internal static void Relaunch()
 	{
 		TestGame.Reset();
 		PlayerLoop.SceneLoader = UnityPlayer.LoadScene;

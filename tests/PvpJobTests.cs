@@ -142,13 +142,14 @@ public class PvpJobTests
 			// The match against the other account's team, played once (the battle's chance decides it): the
 			// league ends either way, a loss putting the player out at the quarterfinal, a win (the rest of the
 			// bracket empty) making the champion; its reward is chosen (the points won as GP), a win past the
-			// next league's score promotes, and a new league starts.
+			// next league's score promotes, and a new league starts. The stone box offered is the shipped one.
 			Tap("BtnBattleStart OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("SubScene_MatchInfo") != null);
 			bool won = PlayMatch();
 			TestPlayer.Until(() => UnityPlayer.Find("RewardSelect") != null, 30f);
 			Assert.Equal(won ? "Champion" : "Round of 16", Label("LabelStage#1"));
 			Assert.Equal(won ? Table().Pr_Base_Score : 0, user.Account.iPvpScore);
+			Assert.Equal("Stone box", Label("RewardSelect", "Rewards/Stone"));
 			long gp = user.Account.iGP;
 			Tap("RewardSelect OnClickPVPRewardGpBtn");
 			TestPlayer.Until(() => UnityPlayer.Find("LabelGPText") != null);

@@ -572,6 +572,12 @@ public class ShopJobTests
 			Tap("Skin4 OnClickSelect");
 			TestPlayer.Until(() => Singleton<CharSkinManager>.Instance.GetInfo(ch.Ch_Number)?.special_skin == 2);
 			Assert.Equal(2, user.Skins[ch.Ch_Number].special_skin);
+
+			// The basic worn again: the special one is off in the client's record, and the card shows the character.
+			Tap("Skin0 OnClickSelect");
+			TestPlayer.Until(() => Singleton<CharSkinManager>.Instance.GetInfo(ch.Ch_Number).special_skin == 0);
+			Assert.Equal(1, Singleton<CharSkinManager>.Instance.GetInfo(ch.Ch_Number).basic_skin);
+			Assert.DoesNotContain(db.GetText(cheap.skinName_id), UnityPlayer.Find("CardInfoPopup").transform.Find("m_FullSizeCard/m_NameLabel").GetComponent<UILabel>().text);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}

@@ -131,6 +131,7 @@ namespace Servers
 			m_World.Links.Add(link);
 
 			User user = link.User;
+			RefillClubBalls(user);
 			Send(link, MSG_COMMAND.SC_ALL_BASIC_DATA, new SC_AllBasicData { accountInfo = user.Account, card_count = user.Cards.Count }, user.Cards.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_ALL_TEAM_DATA, new SC_AllTeamData { main_team_index = (byte)user.MainTeam, TeamCount = (byte)user.Teams.Count }, user.Teams.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_ALL_NORMAL_MATCH, new SC_AllNormalMatch { match_count = user.Matches.Count }, user.Matches.Cast<object>().ToArray());

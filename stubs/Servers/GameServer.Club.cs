@@ -144,6 +144,8 @@ namespace Servers
 				asked.Requests.Remove(user);
 			club.Members.Add(user);
 			user.Club = club;
+			// The login's account record names the club (the client asks its info at login when it does).
+			user.Account.Club_Short_Info.iClub_sid = club.Sid;
 			user.ClubPointDay = user.ClubPointTotal = 0;
 			user.ClubIntroduce = "";
 			AddHistory(club, user, 11);
@@ -153,6 +155,7 @@ namespace Servers
 		{
 			club.Members.Remove(user);
 			user.Club = null;
+			user.Account.Club_Short_Info.iClub_sid = 0;
 			AddHistory(club, user, historyType);
 		}
 
@@ -503,6 +506,7 @@ namespace Servers
 		[Answers(MSG_COMMAND.CS_UPDATE_CLUBBALL)]
 		void ClubBalls(Link link, CS_Update_ClubBall req)
 		{
+			RefillClubBalls(link.User);
 			Send(link, MSG_COMMAND.SC_UPDATE_CLUBBALL, new SC_Update_ClubBall { remain = link.User.Account.Club_Short_Info.nClubBall, remain_second = link.User.Account.Club_Short_Info.remain_second });
 		}
 	}

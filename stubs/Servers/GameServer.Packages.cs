@@ -214,7 +214,8 @@ namespace Servers
 		}
 
 		// A skin worn (equip_type 1) or taken off (2): a basic one of a form the account holds, a special one it
-		// owns; one worn takes the other kind's off (the list marks one). Error 1: not held.
+		// owns; one worn takes the other kind's off (the list marks one; SC_OPEN_SKIN gives the client the
+		// character's record, as SC_EQUIP_SKIN sets only the kind named). Error 1: not held.
 		[Answers(MSG_COMMAND.CS_EQUIP_SKIN)]
 		void EquipSkin(Link link, CS_EquipSkin req)
 		{
@@ -228,6 +229,7 @@ namespace Servers
 				if (special) skins.special_skin = worn; else skins.basic_skin = worn;
 				if (worn != 0) { if (special) skins.basic_skin = 0; else skins.special_skin = 0; }
 				user.Skins[req.card_base_id] = skins;
+				Send(link, MSG_COMMAND.SC_OPEN_SKIN, new SC_OpenSkin { card_base_id = req.card_base_id, info = skins });
 			}
 			Send(link, MSG_COMMAND.SC_EQUIP_SKIN, new SC_EquipSkin { card_base_id = req.card_base_id, error_code = (byte)(held ? 0 : 1), skin_type = req.skin_type, equiped_skin_index = req.skin_index, equip_type = req.equip_type });
 		}

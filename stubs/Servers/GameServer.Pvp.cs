@@ -38,7 +38,7 @@ namespace Servers
 		public byte Stage = 16, Result;
 		public bool Playing;
 		public int EarnScore, EarnMatchScore;
-		/// <summary>The reward offered at the league's end, until one is chosen: gp, gold.</summary>
+		/// <summary>The reward offered at the league's end, until one is chosen: gp, gold, the stone box.</summary>
 		public int[] Reward;
 		public bool Ended { get { return Result != 0; } }
 	}
@@ -243,11 +243,11 @@ namespace Servers
 			}
 			if (league.Ended)
 			{
-				league.Reward = new[] { league.EarnScore, league.EarnMatchScore };
+				league.Reward = new[] { league.EarnScore, league.EarnMatchScore, Table<Boxitem>("Boxitems")[0].Box_id };
 				Send(link, MSG_COMMAND.SC_GALAXY_LEAGUE_COMPLETE, new SC_GalaxyLeagueComplete
 				{
 					final_league = league.Stage, pvp_score = user.Account.iPvpScore, earn_score = league.EarnScore,
-					earn_match_score = league.EarnMatchScore, gp = league.Reward[0], gold = league.Reward[1]
+					earn_match_score = league.EarnMatchScore, gp = league.Reward[0], gold = league.Reward[1], stone_box = league.Reward[2]
 				});
 			}
 		}
@@ -262,21 +262,32 @@ namespace Servers
 			return 0;
 		}
 
-		// The league's end reward, one of: 0 the GP (the score earned), 1 the gold (the match points).
+		// The league's end reward, one of: 0 the GP (the score earned), 1 the gold (the match points), 2 a spirit
+		// stone of the box (the shipped Boxitems row, its Dropitems' items; the amount names the stone's item).
 		[Answers(MSG_COMMAND.CS_GALAXY_EARN_MATCH_REWARD)]
 		void GalaxyEarnMatchReward(Link link, CS_GalaxyEarnMatchReward req)
 		{
 			User user = link.User;
 			int[] reward = user.League == null ? null : user.League.Reward;
-			if (reward == null || req.type > 1)
+			if (reward == null || req.type > 2)
 			{
 				Send(link, MSG_COMMAND.SC_GALAXY_EARN_MATCH_REWARD, new SC_GalaxyEarnMatchReward { type = req.type, error_code = 1 });
 				return;
 			}
 			user.League.Reward = null;
-			if (req.type == 0) user.Account.iGP += reward[0]; else user.Account.iGold += reward[1];
-			Send(link, MSG_COMMAND.SC_GALAXY_EARN_MATCH_REWARD, new SC_GalaxyEarnMatchReward { type = req.type, amount = reward[req.type] });
-			if (req.type == 0) Send(link, MSG_COMMAND.SC_UPDATE_GP, new SC_UpdateGP { GP = user.Account.iGP }); else SendGoldAndCrystals(link);
+			int amount = reward[req.type];
+			if (req.type == 2)
+			{
+				List<int> items = Table<Boxitem>("Boxitems").Find(b => b.Box_id == reward[2]).Box_Drops
+					.SelectMany(d => Table<Dropitem>("Dropitems").Where(r => r.Drop_id == d)).SelectMany(r => r.Drop_Items).Where(i => CardsItem(i) != null).ToList();
+				BasicItem stone = CardsNewStone(user, items[s_CardsRandom.Next(items.Count)]);
+				user.Stones.Add(stone);
+				Send(link, MSG_COMMAND.SC_ITEM_ADD, new SC_Item_Add { item = stone });
+				amount = stone.id;
+			}
+			else if (req.type == 0) user.Account.iGP += reward[0]; else user.Account.iGold += reward[1];
+			Send(link, MSG_COMMAND.SC_GALAXY_EARN_MATCH_REWARD, new SC_GalaxyEarnMatchReward { type = req.type, amount = amount });
+			if (req.type == 0) Send(link, MSG_COMMAND.SC_UPDATE_GP, new SC_UpdateGP { GP = user.Account.iGP }); else if (req.type == 1) SendGoldAndCrystals(link);
 		}
 
 		// A new league once this one is over (the reset waits for nothing: remain_reset_time 0, free).
