@@ -117,7 +117,7 @@ namespace Servers
 		}
 
 		// The cookie the Xigncode client made from the seed must carry that seed back (error 103 else); then
-		// the eight messages the login waits for, the chain missions after the basic data.
+		// the eight messages the login waits for, the chain missions after the basic data; the skins worn too.
 		[Answers(MSG_COMMAND.CS_XIGNCODE_LOGIN)]
 		void Login(Link link, CS_XignCodeLogin req)
 		{
@@ -136,6 +136,7 @@ namespace Servers
 			Send(link, MSG_COMMAND.SC_ALL_TEAM_DATA, new SC_AllTeamData { main_team_index = (byte)user.MainTeam, TeamCount = (byte)user.Teams.Count }, user.Teams.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_ALL_NORMAL_MATCH, new SC_AllNormalMatch { match_count = user.Matches.Count }, user.Matches.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_UPDATE_MANAGER, CardsManagers(user));
+			Send(link, MSG_COMMAND.SC_ALL_EQUIPED_SKIN, new SC_AllEquipedSkinData { count = user.Skins.Count }, user.Skins.Values.Cast<object>().ToArray());
 			ShopSendCashList(link);
 			SendRecallInfo(link);
 			SendChainMissions(link);
