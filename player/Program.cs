@@ -71,6 +71,12 @@ public static partial class UnityPlayer
 		// A button (UIButton) has its collider, as a prefab's has: the game switches it off (isEnabled).
 		foreach (UIButton button in roots.SelectMany(r => r.GetComponentsInChildren<UIButton>(true)))
 			if (button.collider == null) button.gameObject.AddComponent<BoxCollider>();
+		// A box's close button (MsgBoxYNBehaviour's, MsgBox2BtnBehaviour's m_CloseBtn) sends it OnClickCloseBtn, as their prefabs wire it.
+		foreach (MonoBehaviour box in roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>(true)).Where(b => b is MsgBoxYNBehaviour || b is MsgBox2BtnBehaviour))
+		{
+			UIButtonMessage close = box is MsgBoxYNBehaviour yn ? yn.m_CloseBtn : ((MsgBox2BtnBehaviour)box).m_CloseBtn;
+			if (close != null && string.IsNullOrEmpty(close.functionName)) { close.functionName = "OnClickCloseBtn"; close.target = box.gameObject; }
+		}
 		// Prefabs are assets, not live in the scene: their placeholders go under an inactive object.
 		GameObject assets = null;
 		foreach (Transform root in roots)
@@ -242,7 +248,14 @@ public static partial class UnityPlayer
 
 	static bool Receives(GameObject go, string method)
 	{
-		return go != null && go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod(method, Fields) != null);
+		return go != null && go.GetComponents<MonoBehaviour>().Any(c => Handlers(c).Any(m => m.Name == method));
+	}
+
+	// A component's methods a message reaches: its class's and its base classes' (private ones too), as SendMessage finds them.
+	static IEnumerable<MethodInfo> Handlers(Component c)
+	{
+		for (Type t = c.GetType(); t != null && t.Assembly != typeof(MonoBehaviour).Assembly; t = t.BaseType)
+			foreach (MethodInfo m in t.GetMethods(Fields | BindingFlags.DeclaredOnly)) yield return m;
 	}
 
 	// member=a|b|c on a list member: its elements, made with their class's constructor, named so (an atlas's sprites).
@@ -399,7 +412,7 @@ public static partial class UnityPlayer
 			UILabel label = t.GetComponent<UILabel>();
 			Component[] components = t.GetComponents<Component>().Where(c => !(c is Transform)).ToArray();
 			// The messages the buttons on this object would send it (its scripts' OnClick... methods).
-			string[] taps = components.SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			string[] taps = components.SelectMany(Handlers)
 				.Where(m => m.Name.StartsWith("OnClick") && m.GetParameters().Length <= 1).Select(m => m.Name).Distinct().ToArray();
 			Console.WriteLine(new string(' ', depth * 2) + go.name + (repeated.Contains(go.name) ? "#" + seen[go.name] : "")
 				+ (components.Length > 0 ? " [" + string.Join(", ", components.Select(c => c.GetType().Name)) + "]" : "")

@@ -34,6 +34,7 @@ public static partial class UnityPlayer
 		"!PopupPanelManager/{CardInfoPopupObject,MsgBoxAlreadyFriend,MsgBoxReqFriend,MsgBoxNotice,MsgBoxYN,MsgBoxShop,PresentSituationPopup}",
 		// The forum tag shown after a win; a tap opens the match's forum.
 		"!PopupPanelManager/m_MatchForumTag: TweenPosition UIButtonMessage functionName=MatchForumBtnClick",
+		"PopupPanelManager/m_ChatBtnObject: UIButtonMessage functionName=ChatBtnClick",
 		// The boxes asking for a helper's friendship after the match (or telling he is a friend already), with his card.
 		"PopupPanelManager/{MsgBoxReqFriend,MsgBoxAlreadyFriend}/m_CardContent/m_TextLabelFlicker: TweenAlpha>m_Tweener enabled=false",
 		"PopupPanelManager/{MsgBoxReqFriend,MsgBoxAlreadyFriend}/m_CardStatCtrls/{m_POWDisplayer,m_TECDisplayer,m_PHYDisplayer,m_SPDDisplayer}: BasicStatDisplayBehaviour",

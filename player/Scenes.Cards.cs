@@ -25,6 +25,22 @@ public static partial class UnityPlayer
 		return new[] { path + ": CardListUIContent>m_CardContentList UIButtonMessage functionName=OnClickContent UIButtonMessageForLongPress functionName=OnLongPressContent" }.Concat(CardsSlot(path));
 	}
 
+	// A card or stone list's buttons: its pages and its sort (the options named by the sort's categories, as the list reads them,
+	// each with its mark).
+	static IEnumerable<string> CardsListButtons(string path, string sorts)
+	{
+		return new[] { "/m_PrevBtn: UIButtonMessage functionName=OnClickPrevBtn", "/m_NextBtn: UIButtonMessage functionName=OnClickNextBtn",
+			"/m_SortCategoryBtn: UIButtonMessage functionName=OnClickSortCategoryBtn", "/m_SortTypeBtn: UIButtonMessage functionName=OnClickSortTypeBtn",
+			"/m_SortOptionListObj/ListBox/{" + sorts + "}: UIButtonMessage functionName=OnClickSortOptionBtn", "/m_SortOptionListObj/ListBox/{" + sorts + "}/OnCtrls",
+			"/m_SortOptionListObj/ListBox/CloseBtn: UIButtonMessage functionName=OnClickSortOptionCloseBtn" }.Select(line => path + line);
+	}
+	const string CardsSorts = "FAVORITE,GET,ELEMENT,LV,POW,TEC,PHY,SPD,COST,RARITY,ROLE,SPECIAL,CLOVER,SUIT";
+	// A card list's prime filter: its box's opener and buttons (named by ePrimeFilterCategory, as the list reads them).
+	static readonly string[] CardsPrimeFilter = { "/m_OpenPrimeFilterBtn: UIButtonMessage functionName=OnClickOpenPrimeFilterBtn",
+		"/m_ComeOutPrimeFilterBtnRoot/PLAYER: UIButtonMessage functionName=OnClickPrimeFilterBtn",
+		"/m_ComeOutPrimeFilterBtnRoot/^m_ManagerPrimeFilterBtn: BoxCollider UIButtonMessage functionName=OnClickPrimeFilterBtn name=MANAGER",
+		"/m_ComeOutPrimeFilterBtnRoot/^m_SpecialPrimeFilterBtn: BoxCollider UIButtonMessage functionName=OnClickPrimeFilterBtn name=SPECIAL" };
+
 	// A card list (CardListUI): its sort and filter boxes, twelve cards a page (under ScrollPanel/Grid, as the tutorial's
 	// steps find them).
 	static IEnumerable<string> CardsCardList(string path)
@@ -32,8 +48,8 @@ public static partial class UnityPlayer
 		return new[] { ": TweenPosition", "/m_SortOptionListObj/ListBox/TitleLabel: UILabel",
 			"/m_SortOptionListObj/ListBox/{FAVORITE,GET,ELEMENT,LV,POW,TEC,PHY,SPD,COST,RARITY,ROLE,SPECIAL,CLOVER,SUIT}/Label: UILabel",
 			"/m_SortCategoryBtn/Label: UILabel", "/m_SortCategoryBtn/Stars", "/m_ComeOut{PrimeFilterBtnRoot,FilterRadioBtnRoot}: TweenPosition BoxCollider",
-			"/m_OpenPrimeFilterBtn: TweenPosition", "/m_ScrollPanel: TweenPosition TweenAlpha UIDraggablePanel name=ScrollPanel", "/m_{All,Fire,Wind,Electric,Light,Darkness}FilterBtn: UIButton" }.Select(line => path + line)
-			.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsListCard(path + "/ScrollPanel/Grid/Card" + i)));
+			"/m_OpenPrimeFilterBtn: TweenPosition", "/m_ScrollPanel: TweenPosition TweenAlpha UIDraggablePanel name=ScrollPanel", "/m_{All,Fire,Wind,Electric,Light,Darkness}FilterBtn: UIButton" }.Concat(CardsPrimeFilter).Select(line => path + line)
+			.Concat(CardsListButtons(path, CardsSorts)).Concat(Enumerable.Range(0, 12).SelectMany(i => CardsListCard(path + "/ScrollPanel/Grid/Card" + i)));
 	}
 
 	// A team's slot on the formation tab: a tap goes to the tab.
@@ -48,7 +64,8 @@ public static partial class UnityPlayer
 	static IEnumerable<string> CardsPopup(string tab, string list = "@m_CardManageMain/m_CardListUI")
 	{
 		string path = tab + "/m_CardManagePopupUI";
-		return new[] { "!" + path + ": CardManagePopupUI m_CardListUI=" + list, path + "/m_CardContent: CardListUIContent", path + "/m_{POW,TEC,PHY,SPD}Displayer: BasicStatDisplayBehaviour", path + "/m_BgObj: TweenAlpha", path + "/m_BoxObj: TweenPosition", path + "/m_NoticeSpecializePointObj/Label: UILabel" }
+		return new[] { "!" + path + ": CardManagePopupUI m_CardListUI=" + list, path + "/m_CardContent: CardListUIContent", path + "/m_{POW,TEC,PHY,SPD}Displayer: BasicStatDisplayBehaviour", path + "/m_BgObj: TweenAlpha", path + "/m_BoxObj: TweenPosition", path + "/m_NoticeSpecializePointObj/Label: UILabel",
+			path + "/m_MainBtn: UIButtonMessage functionName=OnClickMainBtn" }
 			.Concat(CardsSlot(path + "/m_CardContent"));
 	}
 
@@ -100,6 +117,14 @@ public static partial class UnityPlayer
 		"/m_SpecializePopup: SpecializePopupBehaviour m_MsgBoxYN=@CardInfoPopup/m_MsgBoxYN m_MsgBoxNotice=@CardInfoPopup/m_MsgBoxNotice",
 		"/m_SpecializePopup/Special#4: SpecializeSlotBehaviour>m_Slots", "/m_SpecializePopup/Special{0,1,2,3}/Desc: UILabel>m_DescNameLabels",
 		"/m_SpecializePopup/Special{0,1,2,3}/Buttons/Plus: UIButton>m_PlusBtns UIButtonMessage functionName=OnClickPlusBtn target=@CardInfoPopup/m_SpecializePopup",
+		"/m_SpecializePopup/m_ConfirmBtn: UIButtonMessage functionName=OnClickConfirmBtn", "/m_SpecializePopup/m_ResetBtn: UIButtonMessage functionName=OnClickResetBtn",
+		// Its other buttons, and its small popups each closed by a tap.
+		"/m_StatsContentObj/CharForumBtn: UIButtonMessage functionName=OnClickCharForumBtn", "/m_PlayVoiceBtn: UIButtonMessage functionName=OnClickPlayVoiceBtn",
+		"/m_SpecialCharBtnObj: UIButtonMessage functionName=OnClickSpecialCharBtn", "/m_SpecialCharInfoPopupObj: UIButtonMessage functionName=OnClickSpecialCharInfoPopup",
+		"/m_CloverBtnObj: UIButtonMessage functionName=OnClickCloverBtn", "/m_CloverInfoPopupObj/CloseBtn: UIButtonMessage functionName=OnClickCloverInfoCloseBtn",
+		"/m_StatInfoPopupObj: UIButtonMessage functionName=OnClickStatInfoPopup", "/m_PrismSlotInfoPopupObj: UIButtonMessage functionName=OnClickPrismSlotPopup",
+		"/m_SpiritStoneInfoPopupObj: UIButtonMessage functionName=OnClickSpiritStoneInfoPopup", "/m_ClubWarSuitBtnObj: UIButtonMessage functionName=OnClickClubWarSuitBtn",
+		"/m_SpiritOptBtns/SellBtn: UIButtonMessage functionName=OnClickSellStone", "/m_SpiritOptBtns/CollectionBtn: UIButtonMessage functionName=OnClickCollectionStone",
 		"!/Skills/Skill{0,1,2,3}/m_SkillInfoPopup", "/Skills/Skill{0,1,2,3}/m_SkillInfoPopup/Slot: SpecializeSlotBehaviour>m_Slot",
 		"!/m_SpecializePopup/Special{0,1,2,3}/m_SkillInfoPopup", "/m_SpecializePopup/Special{0,1,2,3}/m_SkillInfoPopup/Slot: SpecializeSlotBehaviour>m_Slot",
 		"/Skills/Skill{0,1,2,3}/m_SkillInfoPopup/Box/SkillSpirits/Spirits/Spr#5: UISprite CSwitchOnOff2",
@@ -178,7 +203,27 @@ public static partial class UnityPlayer
 		"!/m_EnchantTab/m_EnchantPopup/{m_DefPopupObj,m_DefPopupBg,m_DefPopupInfoPopupObj,m_OptRefreshPopupObj,m_OptSelectPopupObj,m_UniqueGetInfoPopupObj,m_EvolEffect}",
 		"/m_EnchantTab/m_EnchantPopup/m_EvolEffect: SSEvolEffect", "/m_EnchantTab/m_EnchantPopup/m_FailCnt/^m_FailCntLabel", "/m_EnchantTab/m_EnchantPopup/m_DefPopupObj/^m_DefEnchantBtn: UIButtonMessage functionName=OnClickDefEnchantBtn",
 		"/m_CombineTab/m_CombineBtn: UIButtonMessage functionName=OnClickCombineBtn", "/m_SellTab/m_SellBtn: UIButtonMessage functionName=OnClickSellBtn",
+		// The enchant popup's buttons in their parts (the enchant's, the equip's, the definite and auto enchant's, the option re-roll's and pick's).
+		"/m_EnchantTab/m_EnchantPopup/m_Enchant/^m_EnchantBtn: UIButtonMessage functionName=OnClickEnchantBtn",
+		"/m_EnchantTab/m_EnchantPopup/m_Enchant/^m_DefEnchantPopupBtn: UIButtonMessage functionName=OnClickDefEnchantPopupBtn",
+		"/m_EnchantTab/m_EnchantPopup/m_Enchant/^m_OptRefreshBtn: UIButtonMessage functionName=OnClickOptRefreshBtn",
+		"/m_EnchantTab/m_EnchantPopup/m_Equip/^m_EquipBtn: UIButtonMessage functionName=OnClickEquipBtn", "/m_EnchantTab/m_EnchantPopup/m_Equip/^m_UnEquipBtn: UIButtonMessage functionName=OnClickReplaceBtn",
+		"/m_EnchantTab/m_EnchantPopup/m_DefPopupObj/^m_AutoEnchantBtn: UIButtonMessage functionName=OnClickAutoEnchantBtn",
+		"/m_EnchantTab/m_EnchantPopup/m_DefPopupObj/^m_AutoCloseBtn: UIButtonMessage functionName=OnClickDefCancelBtn",
+		"/m_EnchantTab/m_EnchantPopup/m_DefPopupObj/^m_AutoEnchantPlusBtn: UIButtonMessage functionName=OnClickPlusBtn",
+		"/m_EnchantTab/m_EnchantPopup/m_DefPopupObj/^m_AutoEnchantMinusBtn: UIButtonMessage functionName=OnClickMinusBtn",
+		"/m_EnchantTab/m_EnchantPopup/m_DefPopupObj/InfoBtn: UIButtonMessage functionName=OnClickDefInfoBtn",
+		"/m_EnchantTab/m_EnchantPopup/m_DefPopupInfoPopupObj: UIButtonMessage functionName=OnClickInfoCancleBtn",
+		"/m_EnchantTab/m_EnchantPopup/m_UniqueGetInfoPopupObj: UIButtonMessage functionName=OnClickUniqueInfoPopup",
+		"/m_EnchantTab/m_EnchantPopup/m_OptRefreshPopupObj/CloseBtn: UIButtonMessage functionName=OnClickOptRefreshClose",
+		"/m_EnchantTab/m_EnchantPopup/m_OptRefreshPopupObj/^m_OptRefreshFirstObj/RefreshBtn: UIButtonMessage functionName=OnClickOptRefreshFirst",
+		"/m_EnchantTab/m_EnchantPopup/m_OptRefreshPopupObj/^m_OptRefreshRefreshingObj/SelectBtn: UIButtonMessage functionName=OnClickOptRefreshing",
+		"/m_EnchantTab/m_EnchantPopup/m_OptSelectPopupObj/^m_OptSelectPopupOldObj: UIButtonMessage functionName=OnClickOptSelectOld",
+		"/m_EnchantTab/m_EnchantPopup/m_OptSelectPopupObj/^m_OptSelectPopupNewObj: UIButtonMessage functionName=OnClickOptSelectNew",
+		"/m_EnchantTab/m_EnchantPopup/m_OptSelectPopupObj/^m_OptSelectConfirmObj/OkBtn: UIButtonMessage functionName=OnClickOptSelectConfirm",
+		"/m_EnchantTab/m_EnchantPopup/m_OptSelectPopupObj/m_OptSelectConfirmObj/CancelBtn: UIButtonMessage functionName=OnClickOptSelectConfirmCancel",
 	}.Select(line => (line.StartsWith("!") ? "!" + CardsStones + line.Substring(1) : CardsStones + line))
+	.Concat(CardsListButtons(CardsStones + "/m_SpiritStoneListUI", "ELEMENT,LV,GRADE,VALUE,GET,ZODIAC"))
 	.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsStone(CardsStones + "/m_SpiritStoneListUI/m_ScrollPanel/Stone" + i + "/m_Stone")))
 	.Concat(Enumerable.Range(0, 5).SelectMany(i => CardsStone(CardsStones + "/m_CombineTab/Slots/Slot" + i)))
 	.Concat(new[] { "m_StoneContent", "m_RefreshTop", "m_SelectBef", "m_SelectAft", "m_NewUnique" }.SelectMany(stone => CardsStone(CardsStonePopup + "/" + stone)))
@@ -199,7 +244,8 @@ public static partial class UnityPlayer
 		"!" + CardsManage + "/{m_FormationTap,m_EnchantTap,m_UpgradeTap,m_SellTap}",
 	}.Concat(CardsCardList(CardsList)).Concat(new[] {
 		CardsFormation + ": FormationTap m_CardListUI=@m_CardManageMain/m_CardListUI UIPanel UIDraggablePanel",
-		CardsFormation + "/m_{LeftArrow,RightArrow}: UISprite TweenPosition", "!" + CardsFormation + "/{m_SelectMainTeamPopup,m_TeamRankInfoPopup,m_TeamCapacityPopup}",
+		CardsFormation + "/m_{LeftArrow,RightArrow}: UISprite TweenPosition", CardsFormation + "/m_LeftArrow: UIButtonMessage functionName=OnLeftArrowClick",
+		CardsFormation + "/m_RightArrow: UIButtonMessage functionName=OnRightArrowClick", "!" + CardsFormation + "/{m_SelectMainTeamPopup,m_TeamRankInfoPopup,m_TeamCapacityPopup}",
 		CardsFormation + "/Spots/Spot#5: UISprite>m_TeamIdxSpots",
 		CardsFormation + "/m_Grid/{1,2,3,4,5}: Transform>m_TeamObjList",
 	}).Concat(new[] { "Fire", "Electric", "Wind", "Light", "Darkness" }.Select(element => CardsFormation + "/m_TeamCapacityPopup/" + element + "Blocks/Block#10: Transform>m_" + element + "CntBlockList"))
@@ -225,11 +271,14 @@ public static partial class UnityPlayer
 		CardsEnchant + "/m_CardLvUpEffect/m_LightsObj: TweenAlphaGroup Tween360Rotation",
 		CardsEnchant + "/Materials/Material#5: CardListUIContentCopy>m_MatContentList TweenTransform EnchantMatPerfomBehaviour UIButtonMessage functionName=OnClickMatContent target=@m_CardManageMain/m_EnchantTap",
 		CardsEnchant + "/m_BaseContent: UIButtonMessage functionName=OnClickBaseContent target=@m_CardManageMain/m_EnchantTap",
+		CardsEnchant + "/m_EnchantBtn: UIButtonMessage functionName=OnClickEnchantBtn",
 	}).Concat(CardsPopup(CardsEnchant)).Concat(CardsShowEffect(CardsEnchant + "/m_ShowEffect")).Concat(CardsSlot(CardsEnchant + "/m_BaseContent")).Concat(Enumerable.Range(0, 5).SelectMany(i => CardsSlot(CardsEnchant + "/Materials/Material" + i)))
 	.Concat(new[] {
 		CardsManage + "/m_UpgradeTap: UpgradeTap m_CardListUI=@m_CardManageMain/m_CardListUI", CardsManage + "/m_UpgradeTap/Materials/Material#5: CardListUIContentCopy>m_MatContentList",
+		CardsManage + "/m_UpgradeTap/m_UpgradeBtn: UIButtonMessage functionName=OnClickUpgradeBtn",
 		CardsSell + ": SellTap m_CardListUI=@m_CardManageMain/m_CardListUI",
 		CardsSell + "/Sold/Sold#10: CardListUIContentCopy>m_ContentList UIButtonMessage functionName=OnClickMatContent target=@m_CardManageMain/m_SellTap",
+		CardsSell + "/m_SellBtn: UIButtonMessage functionName=OnClickSellBtn", CardsSell + "/m_ClearBtn: UIButtonMessage functionName=OnClickClearBtn",
 		"!" + CardsSell + "/{m_GetGoldGpDisplay,m_ScreenCoverBtnMsg}", CardsSell + "/m_GetGoldGpDisplay: TweenAlpha",
 		CardsSell + "/m_GetGoldGpDisplay/Bg: TweenScale>m_BgTw", CardsSell + "/m_GetGoldGpDisplay/m_GoldObj: TweenAlphaGroup",
 	}).Concat(Enumerable.Range(0, 10).SelectMany(i => CardsSlot(CardsSell + "/Sold/Sold" + i))).Concat(CardsSlot(CardsManage + "/m_UpgradeTap/m_BaseContent"))

@@ -28,6 +28,7 @@ public static partial class UnityPlayer
 	static readonly string[] ForumLayout = {
 		Forum + "Frame: SimpleComeOutBehaviour TweenPosition +m_ComeOutObjList",
 		Forum + "{m_SortNewRadioBtn,m_SortRecommendRadioBtn}: UICheckbox startsChecked=false radioButtonRoot=@CharForumPopup",
+		Forum + "m_NonRecPopup/YBtn: UIButtonMessage functionName=OnClickUnblind", Forum + "m_NonRecPopup/NBtn: UIButtonMessage functionName=OnClickCloseBlinded",
 		Forum + "List: UIPanel UIDraggablePanel", Forum + "List/^m_DragTable", Forum + "m_Write: UIInput maxChars=600",
 		Forum + "m_ListItemPrefab: ForumListItem BoxCollider UIButtonMessage functionName=OnClickBody",
 		Forum + "m_ListItemPrefab/m_DelBtn: UIButtonMessage functionName=OnClickDelBtn",
@@ -72,12 +73,20 @@ public static partial class UnityPlayer
 		Club + "{m_SprClubListBarGray,m_SprMyClubBarGray,m_SprClubMatch}: TweenAlpha", Club + "m_EmptyList/Notice: UIStaticLabel", Club + "m_JoiningCheck: UICheckbox startsChecked=false",
 		Club + "m_ClubListContentsObj/List/Club#5: ClubListItem ClubInfoBehaviour UIButtonMessage target=@m_ClubMainPanel +m_ClubListItems",
 	}.Concat(new[] { "m_ClubMainInfo/{m_MyClub,m_OthersClub}", "m_MyClubNotice", "m_ClubListContentsObj/List/Club#5", "m_ClubMemberHisPanel" }.SelectMany(ClubInfoLines)).Concat(new[] {
-		Club + "m_ClubBuildPanel/BuildItemList#5: ClubBuildItem", Club + "m_ClubBuildPanel/ClubBuildInfoPopupObject: ClubBuildInfoPopup m_ClubMainPanel=@m_ClubMainPanel",
+		Club + "m_ClubBuildPanel/BuildItemList#5: ClubBuildItem", Club + "m_ClubBuildPanel/BuildItemList#5/ColliderBuild: UIButtonMessage functionName=ItemClick",
+		Club + "m_ClubBuildPanel/ClubBuildInfoPopupObject: ClubBuildInfoPopup m_ClubMainPanel=@m_ClubMainPanel",
 		Club + "m_MyClubCntsObj/INCLUB/^m_MyInClubPanel: MyInClub m_ClubBuildPanel=@m_ClubMainPanel/m_ClubBuildPanel",
 		Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/ParentPointInfo/LabelPoint: UILabel",
 		Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/ImpossibleBtnAttendRewardObject/LabelRemainTime: UILabel",
 		Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/m_BtnBattleEmblem: EmblemBehaviour",
+		Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/BtnClubUsersObject: UIButtonMessage functionName=ClubUsersBtnClick",
+		Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/BtnClubBattleObject: UIButtonMessage functionName=ClubBattleBtnClick",
+		Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/PossibleBtnAttendRewardObject: UIButtonMessage functionName=AttendRewardBtnClick",
+		Club + "m_MyClubCntsObj/INCLUB/m_MyInClubPanel/BtnClubResetObject: UIButtonMessage functionName=ClubSkillResetBtnClick",
+		Club + "m_ClubBuildPanel/ClubBuildInfoPopupObject/{BtnOK,BtnCancel}: UIButtonMessage functionName=CloseBtnClick",
+		Club + "m_ClubBuildPanel/ClubBuildInfoPopupObject/BtnLevelUp: UIButtonMessage functionName=LevelupBtnClick",
 		Club + "m_ClubMsg/YBtn/^m_YBtnLabel", Club + "m_ClubMsg/NBtn/^m_NBtnLabel", Club + "m_ClubMsg/m_Emblem: EmblemBehaviour",
+		Club + "m_ClubMsg/YBtn: UIButtonMessage functionName=OnClickYesBtn", Club + "m_ClubMsg/NBtn: UIButtonMessage functionName=OnClickCloseBtn",
 		Club + "m_ClubCreate/Mark: ClubCreate_EmblemMark m_ClubCreate=@m_ClubMainPanel/m_ClubCreate SelectedObj +m_ClubCreateOrder",
 		Club + "m_ClubCreate/Mark/m_Grid/Mark#4: SelectableObj", Club + "m_ClubCreate/Mark/m_MarkAtlas: UIAtlas spriteList=Club_flag_emblem_01|Club_flag_emblem_02|Club_flag_emblem_03|Club_flag_emblem_04",
 		Club + "m_ClubCreate/Flag: ClubCreate_EmblemFlag m_ClubCreate=@m_ClubMainPanel/m_ClubCreate SelectedObj +m_ClubCreateOrder",
@@ -86,6 +95,10 @@ public static partial class UnityPlayer
 		Club + "m_ClubCreate/Name: ClubCreate_Name m_ClubCreate=@m_ClubMainPanel/m_ClubCreate +m_ClubCreateOrder",
 		Club + "m_ClubCreate/Name/m_JoinInvite: UICheckbox startsChecked=false", Club + "m_ClubCreate/Name/m_ClubName: UIInput maxChars=24",
 		Club + "m_ClubCreate/Complete: ClubCreate_Complete m_ClubCreate=@m_ClubMainPanel/m_ClubCreate +m_ClubCreateOrder", Club + "m_ClubCreate/Complete/JoinType#2: +m_JoinType",
+		// The steps' buttons: back, the flags' arrows, the name's confirmation box.
+		Club + "m_ClubCreate/m_PrevBtn: UIButtonMessage functionName=OnClickPrevBtn", Club + "m_ClubCreate/Flag/m_PrevBtn: UIButtonMessage functionName=OnLeftArrowClick",
+		Club + "m_ClubCreate/Flag/m_NextBtn: UIButtonMessage functionName=OnRightArrowClick", Club + "m_ClubCreate/Name/m_JoinTypeMsgBox/YBtn: UIButtonMessage functionName=OnClickYesBtn",
+		Club + "m_ClubCreate/Name/m_JoinTypeMsgBox/NBtn: UIButtonMessage functionName=OnClickCloseBtn",
 		// The members and history panel, its rows (prefabs) and the member's popup.
 		Club + "m_ClubMemberHisPanel/{m_JoinFree,m_JoinInvite}: UICheckbox startsChecked=false",
 		Club + "m_ClubMemberHisPanel/Frame: SimpleComeOutBehaviour TweenPosition +m_ComeOutObjList",
@@ -95,6 +108,7 @@ public static partial class UnityPlayer
 		Club + "m_ClubMemberHisPanel/m_HistoryItemPrefab: ClubHistoryListItem UIButtonMessage", Club + "m_ClubMemberHisPanel/m_LinePrefab: ChatNoticeLine",
 		Club + "m_ClubMemberHisPanel/JoinType#2: UICheckbox +m_JoinTypeMaster",
 		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup: ClubMemberInfoPopup",
+		Club + "m_ClubMemberHisPanel/m_JoinTypeMsgBox/YBtn: UIButtonMessage functionName=OnClickYesBtn", Club + "m_ClubMemberHisPanel/m_JoinTypeMsgBox/NBtn: UIButtonMessage functionName=OnClickNoBtn",
 		// The member popup's buttons, each to its handler.
 		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/m_MasterMandate: UIButtonMessage functionName=OnClickMandateBtn",
 		Club + "m_ClubMemberHisPanel/m_MemberInfoPopup/m_Intro: UIButtonMessage functionName=OnClickIntroWriteBtn",

@@ -197,6 +197,7 @@ public static partial class UnityPlayer
 		"SubScene_MatchInfo/m_MainMatchInfo/PanelDrag/Grid: UIGrid cellWidth=100",
 		"SubScene_MatchInfo/m_MainMatchInfo/PanelDrag/DropItem: MainMatchInfoDropItem +ItemPrefab",
 		"!SubScene_MatchInfo/m_MainMatchInfo/PopupStoryEvent",
+		"SubScene_MatchInfo/m_MainMatchInfo/PopupStoryEvent/StoryEventPopupItemList{0,1}/BtnCollider: UIButtonMessage functionName=StoryEventItemBtnClick",
 		"SubScene_MatchInfo/m_MainMatchInfo/MatchForumBtnObject: UIButtonMessage functionName=MatchForumButtonClick",
 		"SubScene_MatchInfo/m_MainMatchInfo/StoryBtnObject: UIButtonMessage functionName=StoryButtonClick",
 		"SubScene_MatchInfo/m_MainMatchInfo/HomeBtnObject: UIButtonMessage functionName=HomeButtonClick",

@@ -80,6 +80,8 @@ public static partial class UnityPlayer
 		// The popups' prefabs.
 		"SubScene_PVP/PrefabRankingPopup: CPVPRankingPopup", "SubScene_PVP/PrefabRankingPopup/BtnLeft: UIButtonMessage functionName=LeftPageBtnClick",
 		"SubScene_PVP/PrefabRankingPopup/BtnRight: UIButtonMessage functionName=RightPageBtnClick", "SubScene_PVP/PrefabRankingPopup/BtnClose: UIButtonMessage functionName=CloseBtnClick",
+		"SubScene_PVP/PrefabRankingPopup/GlobalTabBtns/HighRankBtn: UIButtonMessage functionName=HighRankBtnClick",
+		"SubScene_PVP/PrefabRankingPopup/GlobalTabBtns/GlobalRankBtn: UIButtonMessage functionName=GlobalRankBtnClick",
 		"SubScene_PVP/PrefabRewardInfoPopup: CPVPRewardInfoPopup", "!SubScene_PVP/PrefabRewardInfoPopup/{m_WinRadioBtn,m_PromoteRadioBtn,m_SeasonRadioBtn}",
 		"SubScene_PVP/PrefabRewardInfoPopup/Tabs/m_WinRadioBtn: UICheckbox +m_WinRadioBtn", "SubScene_PVP/PrefabRewardInfoPopup/Tabs/{m_PromoteRadioBtn,m_SeasonRadioBtn}: UICheckbox startsChecked=false",
 		"SubScene_PVP/PrefabRewardInfoPopup/Tabs/m_PromoteRadioBtn: +m_PromoteRadioBtn", "SubScene_PVP/PrefabRewardInfoPopup/Tabs/m_SeasonRadioBtn: +m_SeasonRadioBtn",
@@ -117,10 +119,12 @@ public static partial class UnityPlayer
 		PvpRoomCards + "/m_ScrollPanel: TweenPosition TweenAlpha",
 		"!" + PvpRoomForm + "/m_CardManagePopupUI: CardManagePopupUI m_CardListUI=@m_AllStarRoomPanel/m_Formation/m_CardListUI",
 		PvpRoomForm + "/m_CardManagePopupUI/m_BgObj: TweenAlpha", PvpRoomForm + "/m_CardManagePopupUI/m_BoxObj: TweenPosition", PvpRoomForm + "/m_CardManagePopupUI/m_NoticeSpecializePointObj/Label: UILabel",
+		PvpRoomForm + "/m_CardManagePopupUI/m_MainBtn: UIButtonMessage functionName=OnClickMainBtn",
 		PvpRoomForm + "/m_PrevSceneBtn: UIButtonMessage functionName=BackBtnClick", PvpRoomForm + "/m_FriendContent: FormationFriendUIContent",
 	})
 	.Concat(PvpAllStarInfo.Select(line => Under("MenuMain/gameList/ALLSTAR/GameListInfoObject/ALLSTAR", line)))
 	.Concat(new[] { "MenuMain/gameList/ALLSTAR/GameListInfoObject/ALLSTAR: MatchButtonInfoALLSTAR m_IsGameListInfo=true" })
+	.Concat(CardsPrimeFilter.Select(line => PvpRoomCards + line)).Concat(CardsListButtons(PvpRoomCards, CardsSorts))
 	.Concat(Enumerable.Range(0, 12).SelectMany(i => CardsListCard(PvpRoomCards + "/m_ScrollPanel/Card" + i)))
 	.Concat(CardsSlot(PvpRoomForm + "/m_CardManagePopupUI/m_CardContent")).Concat(CardsSlot(PvpRoomForm + "/m_FriendContent"))
 	.Concat(new[] { "FW0", "FW1", "FW2", "MF0", "MF1", "MF2", "DF0", "DF1", "DF2", "GK0" }.SelectMany(slot => new[] {
@@ -137,6 +141,7 @@ public static partial class UnityPlayer
 		War + ": ClubMatchContents @m_ClubMatch",
 		"!" + War + "/{m_ClubMatchMain,m_ClubMatchMemberSelect,m_ClubMatchVSInfo,m_ClubWarVSResult,m_WeatherSelect,m_ClubWarItemPopup,m_ClubScoutPanel}",
 		War + "/m_ClubMatchMain/m_ClubMemRanking: UICheckbox radioButtonRoot=@m_ClubMainPanel/m_ClubMatchContentsObj/m_ClubMatchMain",
+		War + "/m_ClubMatchMain/m_LeftPageBtn: UIButtonMessage functionName=OnClickLeftPageBtn", War + "/m_ClubMatchMain/m_RightPageBtn: UIButtonMessage functionName=OnClickRightPageBtn",
 		War + "/m_ClubMatchMain/m_ClubRanking: UICheckbox startsChecked=false radioButtonRoot=@m_ClubMainPanel/m_ClubMatchContentsObj/m_ClubMatchMain",
 		War + "/m_ClubMatchMain/Ranks/Rank#5: ClubRankItem +m_ClubRankItem", War + "/m_ClubMatchMain/Ranks/Rank#5/m_HighRank/Deco#3: +m_HighRankDeco", War + "/m_ClubMatchMain/Ranks/Rank#5/m_CountryParent/CountryIcon: UISprite",
 	}.Concat(new[] { "m_ClubMatchMain/m_MyMemberInfo", "m_ClubMatchMain/m_EnemyMemberInfo", "m_ClubMatchMemberSelect/m_MyInfo", "m_ClubMatchVSInfo/m_EnemyClub",
@@ -158,7 +163,7 @@ public static partial class UnityPlayer
 		// and its top panel.
 		War + "/m_ClubMatchVSInfo/MyOrders/Order#5: ClubMatchOrderItem +m_MyMemberOrder", War + "/m_ClubMatchVSInfo/EnemyOrders/Order#5: ClubMatchOrderItem +m_EnemyMemberOrder",
 		War + "/m_ClubMatchVSInfo/MyRevision/^m_MyRevision", War + "/m_ClubMatchVSInfo/EnemyRevision/^m_EnemyRevision",
-		War + "/m_ClubMatchVSInfo/CoolTimeBtn: BoxCollider", War + "/m_ClubMatchVSInfo/CoolTimeBtn/^m_ActiveCool",
+		War + "/m_ClubMatchVSInfo/CoolTimeBtn: BoxCollider UIButtonMessage functionName=OnClickUseCooltimeItem", War + "/m_ClubMatchVSInfo/CoolTimeBtn/^m_ActiveCool",
 		"!" + War + "/m_ClubMatchVSInfo/m_DeckView", War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentTopInfo: SimpleComeOutBehaviour TweenPosition",
 		War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentTopInfo/TeamCapacity/CapacityIcon: UISprite", War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentUserCards/POS_#4",
 		War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentCapacity/ValLabel: UILabel", War + "/m_ClubMatchVSInfo/m_DeckView/m_ParentBack/BG/{GroundUser,GroundRival}",

@@ -13,6 +13,7 @@ public static partial class UnityPlayer
 	// weekend box's carousel of seven banners with their page spots.
 	static readonly string[] GachaTab = {
 		": TweenScale @m_BtnsTw", "m_SingleBanner: GachaBanner", "m_Gacha1: RareGacha1Layout", "m_Gacha1/m_FreeIconObj: TweenAlphaGroup @m_FreeIconTw",
+		"m_CharForumBtnObj: UIButtonMessage functionName=OnClickCharForumBtn",
 		"m_Gacha1/m_FreeIconObj/{Top,Bottom}", "m_Gacha10: RareGacha10Layout",
 	};
 
@@ -37,6 +38,10 @@ public static partial class UnityPlayer
 		"m_EtcItemInfo/{^m_EtcDesc,^m_TypeParent,^m_EtcSubDesc}", "m_ClubItemInfo/{^m_ClubItemDesc,^m_ClubItemIcon,^m_ClubSuitItemIcon,^m_ClubSuitParent}",
 		"m_SkinInfoObj/{^m_SkinCardImgTexture,^m_SkinSprCardBg,^m_SkinNameLabel,^m_SkinStatNoticeLabel,^m_SkinCloverNoticeLabel}",
 		"m_AdditionalInfoObj/AVAILABLE/^m_BuyCostLabel: UILabel", "m_AdditionalInfoObj/EMPTY", "m_AdditionalInfoObj/LOCK/^m_OpenCostLabel: UILabel", "m_AdditionalInfoObj/LOCK/^m_OpenSlotBtn: UIButton",
+		// Each state's button.
+		"m_AdditionalInfoObj/AVAILABLE/BuyBtn: UIButtonMessage functionName=OnClickBuyBtn", "m_AdditionalInfoObj/LOCK/m_OpenSlotBtn: UIButtonMessage functionName=OnClickOpenSlotBtn",
+		"m_AdditionalInfoObj/AVAILABLE_EVENT/BuyBtn: UIButtonMessage functionName=OnClickEventBuyBtn", "m_AdditionalInfoObj/AVAILABLE_EVENT2/BuyBtn: UIButtonMessage functionName=OnClickEvent2BuyBtn",
+		"m_AdditionalInfoObj/AVAILABLE_CLUB/BuyBtn: UIButtonMessage functionName=OnClickClubBuyBtn",
 		"m_AdditionalInfoObj/AVAILABLE_EVENT/{^m_EventBuyCostLabel,^m_EventRemainCntLabel,^m_EventBossPointIcon}", "m_AdditionalInfoObj/EMPTY_EVENT",
 		"m_AdditionalInfoObj/AVAILABLE_EVENT2/{^m_EventMileageBuyCostLabel,^m_EventMileageRemainCntLabel,^m_EventMileageIcon}", "m_AdditionalInfoObj/EMPTY_EVENT2/^m_EventMileageEmptyRemainCntLabel",
 		"m_AdditionalInfoObj/AVAILABLE_CLUB/{^m_ClubBuyCostIcon,^m_ClubBuyCostLabel,^m_ClubRemainCntLabel}", "m_AdditionalInfoObj/EMPTY_CLUB/^m_ClubEmptyRemainCntLabel",
@@ -95,6 +100,7 @@ public static partial class UnityPlayer
 	static IEnumerable<string> SkinList(string path)
 	{
 		return new[] { ": MsgBoxSkinList", "/Skin#10: SkinListContent +m_ContentList", "/Skin#10/m_FullSizeCard: FullSizeCard TweenTransform TweenPosition",
+			"/Skin#10/m_PurchaseBtn: UIButtonMessage functionName=OnClickPurchase",
 			"/Skin#10/m_FullSizeCard/m_RarityStarObj: UIGrid", "/Skin#10/{m_UniqueStarEff0,m_UniqueStarEff1}: UISpriteAnimationInstant", "/Skin#10/m_TwSpecialTexts: TweenAlphaGroup",
 			"/Skin#10/m_TwDiscount: TweenAlphaGroupCustom", "/Skin#10/m_FinishedObj/Label: UILabel", "/Skin#10/m_PurchaseBtn: UIButton",
 			"/Skin#10/m_SelectObj/^m_SelectCheckbox: UIButtonMessage functionName=OnClickSelect",
@@ -111,6 +117,7 @@ public static partial class UnityPlayer
 		"MenuMain/MainTopUserInfo/LabelGold: @m_GoldLabel", "MenuMain/MainTopUserInfo/LabelCash: @m_CashLabel", "MenuMain/MainTopUserInfo/LabelGP: @m_GpLabel",
 		"MenuMain/MainTopUserInfo/LabelST: @m_STLabel", "MenuMain/MainTopUserInfo/LabelBP: @m_BPLabel", "MenuMain/MainTopUserInfo/LabelDimensionStone: @m_DimensionStoneLabel",
 		"MenuMain/MainTopUserInfo/RecallButton: UISprite UIButton tweenTarget=@MainTopUserInfo/RecallButton", "MenuMain/MainTopUserInfo/RecallButton/Label: UILabel",
+		"MenuMain/MainTopUserInfo/RecallButton: UIButtonMessage functionName=RecallBtnClick",
 		"MenuMain/m_ShopSubMenu/m_CategoryListObj: TweenScale +m_ContentTwList", "MenuMain/m_ShopSubMenu/m_GoldListItemPrefab: GoldListItem",
 		"MenuMain/m_ShopSubMenu/m_CashListItemPrefab: CashListItem", "MenuMain/m_ShopSubMenu/m_CashListItemPrefab/m_BonusFlashEff: FlashColorEffect m_ColorList=white,gray", "MenuMain/m_ShopSubMenu/m_MatchShopListItemPrefab: MatchShopListItem",
 		"SubScene_Gacha/m_GachaScenePanel: GachaScenePanel PlayerAssetUpdater m_BuffObjectList= m_UpdateGlobe= m_UpdateClubGlobe=", "SubScene_Gacha/m_GachaScenePanel/m_FriendTab: GachaSceneTab m_TabType=FRIEND m_SliderTime= m_SliderTimeLabel= m_BannerScorll=",
@@ -126,7 +133,7 @@ public static partial class UnityPlayer
 		"SubScene_TransferMarket/m_TransferMarketPanel: TweenPosition SimpleComeOutBehaviour>m_ComeOutObjList",
 		"SubScene_TransferMarket/m_TransferMarketPanel/{m_NormalScoutRadioBtn,m_EventScoutRadioBtn,m_Event2ScoutRadioBtn}: UICheckbox startsChecked=false radioButtonRoot=@m_TransferMarketPanel",
 		"SubScene_TransferMarket/m_TransferMarketPanel/m_TransferMarketRefresh/Icon#3: UISprite +m_CntIconObjList",
-		"SubScene_TransferMarket/m_TransferMarketPanel/m_TransferMarketRefresh/^m_RefreshBtn: BoxCollider", "SubScene_TransferMarket/m_TransferMarketPanel/m_TransferMarketRefresh/m_RefreshBtn/Label: UILabel",
+		"SubScene_TransferMarket/m_TransferMarketPanel/m_TransferMarketRefresh/^m_RefreshBtn: BoxCollider UIButtonMessage functionName=OnClickRefreshBtn", "SubScene_TransferMarket/m_TransferMarketPanel/m_TransferMarketRefresh/m_RefreshBtn/Label: UILabel",
 		"SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/Weekly#3: +m_TextObjs1", "SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/Manager#3: +m_TextObjs2",
 		"SubScene_TransferMarket/m_TransferMarketPanel/m_MsgBoxScoutInfo/{Weekly,Manager}#3/Label: UILabel",
 		"!SubScene_TransferMarket/m_TransferMarketPanel/{m_MsgBoxScoutInfo,m_StonePopup}",
@@ -143,7 +150,7 @@ public static partial class UnityPlayer
 		// A chain mission's box: its effect, the main character and the partners (each lit when held), the start button.
 		ChainPopup + ": CharChainPopupBehaviour", ChainPopup + "/m_TopLabel: TweenAlpha", ChainPopup + "/m_TopEffectIcon: TweenScale",
 		ChainPopup + "/m_FriendsGrid/Friend#5: +m_FriendsObj",
-		ChainPopup + "/m_StartBtnPanel: BoxCollider", "!" + ChainPopup + "/m_CharChainConfirmPopup: CharChainConfirmPopup",
+		ChainPopup + "/m_StartBtnPanel: BoxCollider UIButtonMessage functionName=OnClickStartBtn", "!" + ChainPopup + "/m_CharChainConfirmPopup: CharChainConfirmPopup",
 		// Recall: the start (the week's recalled characters, the one picked with its forms), the box for a
 		// recall refused, the preview (its forms before and after, a card count each) and its result; the
 		// rewards' select box, the buy box, the cards' details.
@@ -159,6 +166,16 @@ public static partial class UnityPlayer
 		Recall + "/m_RecallPreviewObj/m_RecallResultPartObj/^m_RecallResultNoticeLabel",
 		Recall + "/m_MsgBoxSelectItem: MsgBoxSelectItem", Recall + "/m_MsgBoxSelectItem/m_ItemPrefab: VipStoreSelectItem", Recall + "/m_MsgBoxDetailInfo/m_RecallCharContentPrefab: RecallCharContent",
 		"!" + Recall + "/{m_MsgBoxBuyObj,m_MsgBoxDetailInfo,m_MsgBoxRecallNoticeObj,m_MsgBoxSelectItem}",
+		// The recall's buttons in its states and boxes.
+		Recall + "/m_RecallStartObj/m_RecallStartPrevBtn: UIButtonMessage functionName=OnClickPrevBtn", Recall + "/m_RecallStartObj/m_RecallStartNextBtn: UIButtonMessage functionName=OnClickNextBtn",
+		Recall + "/m_RecallStartObj/SelectBtn: UIButtonMessage functionName=OnClickSelectBtn", Recall + "/m_NoticeObj/CloseBtn: UIButtonMessage functionName=OnClickNoticeCloseBtn",
+		Recall + "/m_RecallPreviewObj/m_RecallPreviewPartObj/m_RecallPreviewChangeBtn: UIButtonMessage functionName=OnClickChangeBtn",
+		Recall + "/m_RecallPreviewObj/m_RecallPreviewPartObj/SelectRewardBtn: UIButtonMessage functionName=OnClickSelectRewardBtn",
+		Recall + "/m_RecallPreviewObj/m_RecallPreviewPartObj/DetailInfoBtn: UIButtonMessage functionName=OnClickDetailInfoBtn",
+		Recall + "/m_RecallPreviewObj/m_RecallResultPartObj/ConfirmBtn: UIButtonMessage functionName=OnClickResultConfirmBtn",
+		Recall + "/m_MsgBoxBuyObj/YBtn: UIButtonMessage functionName=OnClickMsgBoxBuyYesBtn", Recall + "/m_MsgBoxBuyObj/NBtn: UIButtonMessage functionName=OnClickMsgBoxBuyCloseBtn",
+		Recall + "/m_MsgBoxRecallNoticeObj/CloseBtn: UIButtonMessage functionName=OnClickMsgBoxRecallNoticeCloseBtn", Recall + "/m_BackBtnObj: UIButtonMessage functionName=OnClickBackBtn",
+		Recall + "/m_TwSticker: UIButtonMessage functionName=OnClickSticker",
 	}.Concat(new[] { "/m_MainCharObj", "/m_FriendsGrid/Friend#5" }.SelectMany(slot => new[] { "/{Eff,NotGetLabel}", "/CharImg: UISprite", "/Cover: TweenAlpha" }.Select(part => ChainPopup + slot + part)))
 	.Concat(SkinList("SubScene_SkinStore/m_SkinStore/m_MsgBoxSkinList")).Concat(SkinList("MsgBoxManager/CardInfoPopup/m_PerfabMsgBoxSkinList"))
 	.Concat(CollectionRow.Select(line => Collection + "/m_CollectionListItemPrefab" + (line[0] == ':' ? line : "/" + line)))

@@ -15,6 +15,10 @@ public static partial class UnityPlayer
 	static readonly string[] FriendSlot = {
 		": MenuFriendListItem +m_FriendListItems", "m_RarityStarObj: UIGrid", "m_AceEffNameLabel: UILabel TweenAlpha",
 		"m_AdditionalInfoObj/MANAGEMENT/{ALREADY_FRIEND,REQUEST,FIND_TARGET,ALREADY_REQUEST}", "m_AdditionalInfoObj/SELECTION/Partner: PartnerInfoBehaviour", "m_AdditionalInfoObj/SELECTION/Partner/m_Label: TweenAlpha style=PingPong", "m_AdditionalInfoObj/WRITE_MAIL",
+		// Each state's buttons.
+		"m_AdditionalInfoObj/MANAGEMENT/ALREADY_FRIEND/DeleteBtn: UIButtonMessage functionName=OnClickDeleteBtn", "m_AdditionalInfoObj/MANAGEMENT/REQUEST/AcceptBtn: UIButtonMessage functionName=OnClickAcceptBtn",
+		"m_AdditionalInfoObj/MANAGEMENT/REQUEST/RejectBtn: UIButtonMessage functionName=OnClickRejectBtn", "m_AdditionalInfoObj/MANAGEMENT/FIND_TARGET/ReqBtn: UIButtonMessage functionName=OnClickReqFriendBtn",
+		"m_AdditionalInfoObj/WRITE_MAIL/SelectBtn: UIButtonMessage functionName=OnClickWriteMailSelectBtn",
 	};
 
 	static readonly string[] SocialLayout = new[] {
@@ -40,11 +44,16 @@ public static partial class UnityPlayer
 		"SubScene_Friend/m_FriendListPanel/m_InviteObj/m_KakaoRadioBtnBg: UISprite",
 		"SubScene_Friend/m_FriendListPanel/m_JAReqCounterObj/Label: UILabel",
 		"SubScene_Friend/m_FriendListPanel/m_JAFriendCounterObj/Label: UILabel",
+		"SubScene_Friend/m_FriendListPanel/m_PrevBtn: UIButtonMessage functionName=OnClickPrevBtn", "SubScene_Friend/m_FriendListPanel/m_NextBtn: UIButtonMessage functionName=OnClickNextBtn",
+		"SubScene_Friend/m_FriendListPanel/m_BattlePlayAgainExitBtn: UIButtonMessage functionName=PlayAgainExitBtnClick",
+		"SubScene_Friend/m_FriendListPanel/m_InviteObj/m_FacebookFriendPrevBtn: UIButtonMessage functionName=OnClickPrevBtn",
+		"SubScene_Friend/m_FriendListPanel/m_InviteObj/m_FacebookFriendNextBtn: UIButtonMessage functionName=OnClickNextBtn",
 		// The mail screen: its read and write tabs, the read tab's rows (a reward shown by its type's child).
 		"SubScene_Mail/m_MailPanel: TweenPosition SimpleComeOutBehaviour>m_ComeOutObjList",
 		"SubScene_Mail/m_MailPanel/{m_ReadMailRadioBtn,m_WriteMailRadioBtn}: UICheckbox startsChecked=false radioButtonRoot=@m_MailPanel",
 		"!SubScene_Mail/m_MailPanel/m_ReadMailTab: Mail_ReadTab", "!SubScene_Mail/m_MailPanel/m_WriteMailTab: Mail_WriteTab",
 		"SubScene_Mail/m_MailPanel/m_ReadMailTab/m_DragPanel/ItemPrefab: MailListItem",
+		"SubScene_Mail/m_MailPanel/m_ReadMailTab/m_DragPanel/ItemPrefab/m_ReceiveBtnObj: UIButtonMessage functionName=OnClickReceiveBtn",
 		"SubScene_Mail/m_MailPanel/m_ReadMailTab/m_DragPanel/ItemPrefab/m_RewardObj/{GOLD,CASH,FP}/Label: UILabel",
 		// The chat box: its world and club switches, the input, the lines (a line's underline links its writer).
 		"MsgBoxManager/ChatPopup: TweenPosition SimpleComeOutBehaviour>m_ComeOutObjList TweenAlpha",
@@ -72,5 +81,10 @@ public static partial class UnityPlayer
 		ClubItemBox + "/m_PrefabMsgBoxClubItemUse: MsgBoxClubItemUse", ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_ClubItemsRoot/{^m_SuitTr,^m_SuitUpgradeStoneTr,^m_ItemTr}",
 		ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_ClubItemsRoot/m_ItemTr/Icon: UISprite", ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_CntGrade/^m_CntGradeLabel",
 		ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_BtnsRoot/{^m_UpgradeBtnTr,^m_UnequipBtnTr,^m_EquipBtnTr,^m_OkBtnTr,^m_UseBtnTr}: UIButton",
+		ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_BtnsRoot/m_UpgradeBtnTr: UIButtonMessage functionName=OnClickUpgradeBtn",
+		ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_BtnsRoot/m_UnequipBtnTr: UIButtonMessage functionName=OnClickUnequipBtn",
+		ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_BtnsRoot/m_EquipBtnTr: UIButtonMessage functionName=OnClickEquipBtn",
+		ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_BtnsRoot/m_OkBtnTr: UIButtonMessage functionName=OnClickCloseBtn",
+		ClubItemBox + "/m_PrefabMsgBoxClubItemUse/m_BtnsRoot/m_UseBtnTr: UIButtonMessage functionName=OnClickUseBtn",
 	}.Concat(MarketSlot.Skip(1).Select(line => ClubScout + "/m_ListItemPrefab/" + line)).ToArray();
 }

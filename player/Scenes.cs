@@ -59,4 +59,7 @@ public static partial class UnityPlayer
 		{ "LoginManager.m_ScreenBtnObj", new With("UIButtonMessage") },
 		{ "LoginManager.m_InputBox m_ErrorBox m_2BtnBox m_hubBtnBox m_MovieNoticeObj", Inactive },
 	};
+
+	// The login's touch screen taps OnClickScreen, or OnClickGuest once the game routes it so (LoginManager.EnableLoginBtn).
+	static readonly string[] StartLayout = { "LoginManager/m_ScreenBtnObj: UIButtonMessage functionName=OnClickScreen" };
 }

@@ -318,13 +318,14 @@ public class ClubJobTests
 			TestPlayer.Until(() => Row("m_DescLabel", "Thanks for having me") == null && Row("m_DescLabel", "Welcome to the club") != null);
 			TestPlayer.Type("m_ClubBoardPanel AppBackButtonClick");
 
-			// Check-in once a day (the second try: the game's box); two check-ins give a building its next level.
+			// Check-in once a day (then the game hides the button: a second tap is refused); two check-ins give a building its next level.
 			other.Send(new CS_Club_Mem_CheckIn { club_sid = club.club_sid });
 			Assert.Equal(0, other.Receive<SC_Club_Mem_CheckIn>().result);
 			TestPlayer.Type("m_MyInClubPanel AttendRewardBtnClick");
 			NoticeIs("ui_club_attendance_content");
 			TestPlayer.Type("m_MyInClubPanel AttendRewardBtnClick");
-			NoticeIs("ui_club_attendance_fail_content");
+			Assert.NotNull(UnityPlayer.Find("ImpossibleBtnAttendRewardObject"));
+			Assert.Null(UnityPlayer.Find("MsgBoxNotice"));
 			TestPlayer.Until(() => clubs.MyClub.Club.invest_point == 2);
 			TestPlayer.Type("BuildItemList0 ItemClick");
 			TestPlayer.Type("ClubBuildInfoPopupObject LevelupBtnClick");

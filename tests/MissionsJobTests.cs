@@ -120,7 +120,7 @@ public class MissionsJobTests
 			// The guest bound to the sign-in account: the same account logs in with that account's uid.
 			Servers.User account = servers.World.Users.Single();
 			TestPlayer.Type("m_OptionInfoPopup OnClickShowHubDialog");
-			TestPlayer.Until(() => UnityPlayer.Find("LoginManager") != null);
+			TestPlayer.Until(() => Shown("m_ScreenBtnObj"));
 			TestPlayer.Type("LoginManager OnClickScreen");
 			TestPlayer.Until(() => MenuMain.instance != null);
 			Assert.Equal(DRATADEXHubManager.Instance.UID, account.Id);
