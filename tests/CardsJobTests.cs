@@ -203,6 +203,7 @@ public class CardsJobTests
 			TestPlayer.Type("Card9 OnPress true");
 			TestPlayer.Until(() => Text("m_CurLvLabel") == "Lv 2");
 			Assert.Equal("[FEF26D][Lv 2][-] Aaron Vale", Text("CardInfoPopup", "m_FullSizeCard/m_NameLabel"));
+			Assert.Equal("Team affection: attack +0", Text("ParentTeamAffection", "LabelEffect"));
 			TestPlayer.Type("m_FavoriteBtnObj OnClick");
 			TestPlayer.Until(() => Inventory.Instance.GetCard(1).Favorite == 1);
 			Assert.Equal(1, user.Cards.Single(c => c.iHandle == 1).iFavorite);

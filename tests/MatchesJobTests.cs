@@ -296,6 +296,9 @@ public class MatchesJobTests
 			TestPlayer.Type("ChapterItem(Clone) OnClick");
 			TestPlayer.Type("MatchListItem0 OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("FREE") != null && UnityPlayer.Find("MatchInfoBattleFREE") != null);
+			// The match's one mission; its two empty slots say so.
+			Assert.Equal("No mission", Text("arMission1/m_DescLabel"));
+			Assert.Equal("No reward", Text("arMission2/m_RewardLabel"));
 			long gold = servers.World.Users[0].Account.iGold;
 			TestPlayer.Type("BtnAllReceive OnClick");
 			TestPlayer.Until(() => servers.World.Users[0].Account.iGold > gold);
