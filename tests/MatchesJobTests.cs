@@ -181,6 +181,32 @@ public class MatchesJobTests
 		}
 	}
 
+	[Fact]
+	public void LevelUpMatchShowsTheNewLevelItsEffectAndReward()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", CardLevel = 30 }))
+		using (TestClient helper = new TestClient("matches-helper"))
+		{
+			// Level 1, 10 exp short of level 2 (the total 100): the win's 50 raise it.
+			servers.World.Users[0].Account.iHomeExp = 90;
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_0 OnClick");
+			TestPlayer.Type("ChapterItem(Clone) OnClick");
+			TestPlayer.Type("MatchListItem0 OnClick");
+			StartWithHelper();
+			TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
+			Assert.True(PlayByCommands(), "the match lost");
+			ThroughTheClearPopup();
+			// The clear popup's new level and the exp to the next (level 3 at 300), the level's new limits.
+			Assert.Equal("2", Text("ClearPopup/LabelRank"));
+			Assert.Equal("160", Text("ClearPopup/GroupExp/LabelDistanceExp"));
+			TestPlayer.Until(() => UnityPlayer.Find("RankUpRewardPopup") != null);
+			Assert.Equal(new[] { "31", "32" }, new[] { Text("RankUpRewardPopup/m_ParentStamina/LabelPrevValue"), Text("RankUpRewardPopup/m_ParentStamina/LabelNextValue") });
+			Assert.Equal((2, 140u), (servers.World.Users[0].Account.iHomeLv, servers.World.Users[0].Account.iHomeExp));
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		}
+	}
+
 	/// <summary>The special list's row of a chapter.</summary>
 	static GameObject SpecialChapter(int chapterId)
 	{

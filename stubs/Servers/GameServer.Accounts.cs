@@ -91,7 +91,7 @@ namespace Servers
 			return user;
 		}
 
-		// The limits of that level's row of the shipped Ranks table, stamina and spirit full.
+		// The limits of that level's row of the shipped Ranks table, stamina and spirit full; the exp the level starts at.
 		void SetLevel(User user, int level)
 		{
 			Rank rank = Table<Rank>("Ranks").Find(r => r.Pl_Level == level);
@@ -100,7 +100,8 @@ namespace Servers
 			user.Account.iMaxSpirit = user.Account.iSpirit = rank.Pl_Max_Sp;
 			user.Account.iCost = (ushort)rank.Pl_Max_Cost;
 			user.Account.iMaxFriend = (ushort)rank.Pl_Max_Friend;
-			user.Account.iHomeMaxExp = (uint)rank.Pl_Req_Exp;
+			user.Account.iHomeExp = (uint)TotalExp(level);
+			user.Account.iHomeMaxExp = (uint)TotalExp(level + 1);
 		}
 
 		static BasicMatch Match(int id, eMATCHSTATUS status)

@@ -28,9 +28,10 @@ namespace Servers
 		public int[] LeagueChapter = new int[3];
 		/// <summary>The rounds of each mode's league played so far (a bit a round).</summary>
 		public int[] LeagueRounds = new int[3];
-		/// <summary>The special matches played, the entries left in limited special chapters, the boss and event mileage.</summary>
+		/// <summary>The special matches played, the entries left in limited special chapters (on SpecialEntriesDay), the boss and event mileage.</summary>
 		public readonly List<BasicMatch> SpecialMatches = new List<BasicMatch>();
 		public readonly Dictionary<int, int> SpecialEntries = new Dictionary<int, int>();
+		public DateTime SpecialEntriesDay;
 		public int BossMileage, EventMileage;
 		/// <summary>The colosseum run: the match to play next (0: the run's first), the run's score, the best run
 		/// (matches won) and score of the season, the free resets left on ColoResetDay, the match started.</summary>
@@ -162,28 +163,30 @@ namespace Servers
 			return card;
 		}
 
-		/// <summary>Exp for the account: its level follows the shipped Ranks table (the level's Pl_Req_Exp to the next),
-		/// and a new level raises the maximum stamina and spirit to its row's and fills them.</summary>
+		/// <summary>The total exp a level starts at (the Ranks rows' Pl_Req_Exp below it, as DBManager.GetTotalReqExp counts it).</summary>
+		int TotalExp(int level)
+		{
+			return Table<Rank>("Ranks").Where(r => r.Pl_Level < level).Sum(r => r.Pl_Req_Exp);
+		}
+
+		/// <summary>Exp for the account, kept as its total (as the client reads it): its level follows the shipped Ranks
+		/// table (the level's Pl_Req_Exp to the next), and a new level raises the maximum stamina and spirit to its row's and fills them.</summary>
 		void AddExp(Link link, int exp)
 		{
 			User user = link.User;
 			int level = user.Account.iHomeLv;
 			long have = user.Account.iHomeExp + exp;
 			List<Rank> ranks = Table<Rank>("Ranks");
-			Rank rank;
-			while ((rank = ranks.Find(r => r.Pl_Level == level)) != null && have >= rank.Pl_Req_Exp && ranks.Exists(r => r.Pl_Level == level + 1))
-			{
-				have -= rank.Pl_Req_Exp;
+			while (ranks.Exists(r => r.Pl_Level == level + 1) && have >= TotalExp(level + 1))
 				level++;
-			}
-			rank = ranks.Find(r => r.Pl_Level == level);
+			Rank rank = ranks.Find(r => r.Pl_Level == level);
 			bool levelUp = level != user.Account.iHomeLv;
 			user.Account.iHomeLv = (ushort)level;
 			user.Account.iHomeExp = (uint)have;
-			user.Account.iHomeMaxExp = (uint)rank.Pl_Req_Exp;
+			user.Account.iHomeMaxExp = (uint)TotalExp(level + 1);
 			// The exp before SC_UserLevelUp: the client runs its level-up steps (the beginner's package asked ...) where
 			// SC_UpdateUserExp changes its level.
-			Send(link, MSG_COMMAND.SC_UPDATE_USER_EXP, new SC_UpdateUserExp { current_exp = (int)have, current_level = level, max_exp = rank.Pl_Req_Exp, earned_exp = exp });
+			Send(link, MSG_COMMAND.SC_UPDATE_USER_EXP, new SC_UpdateUserExp { current_exp = (int)have, current_level = level, max_exp = (int)user.Account.iHomeMaxExp, earned_exp = exp });
 			if (levelUp)
 			{
 				user.Account.iMaxStamina = user.Account.iStamina = Math.Max(rank.Pl_Max_St, user.Account.iStamina);
@@ -446,9 +449,14 @@ namespace Servers
 			return Table<SChapter>("SChapters").Where(c => c.IsValidDate(DateTime.Now)).ToList();
 		}
 
-		/// <summary>The account's entries left in a limited special chapter (its chapter_reset_count to start with).</summary>
+		/// <summary>The account's entries left in a limited special chapter (its chapter_reset_count to start with, and each new day).</summary>
 		static int EntriesLeft(User user, SChapter chapter)
 		{
+			if (user.SpecialEntriesDay != DateTime.Today)
+			{
+				user.SpecialEntriesDay = DateTime.Today;
+				user.SpecialEntries.Clear();
+			}
 			int left;
 			return user.SpecialEntries.TryGetValue(chapter.chapter_id, out left) ? left : chapter.chapter_reset_count;
 		}
@@ -899,6 +907,7 @@ namespace Servers
 			user.Account.iSpirit -= match.match_req_bp;
 			user.TrialPlaying = match.match_id;
 			SendStaminaSpirit(link);
+			HelperPoints(link, req.friend_sid);
 			Send(link, MSG_COMMAND.SC_HOPE_START, new SC_Hope_Start { match_id = match.match_id });
 		}
 
