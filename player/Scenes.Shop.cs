@@ -100,9 +100,8 @@ public static partial class UnityPlayer
 	static IEnumerable<string> SkinList(string path)
 	{
 		return new[] { ": MsgBoxSkinList", "/Skin#10: SkinListContent +m_ContentList", "/Skin#10/m_FullSizeCard: FullSizeCard TweenTransform TweenPosition",
-			"/Skin#10/m_PurchaseBtn: UIButtonMessage functionName=OnClickPurchase",
 			"/Skin#10/m_FullSizeCard/m_RarityStarObj: UIGrid", "/Skin#10/{m_UniqueStarEff0,m_UniqueStarEff1}: UISpriteAnimationInstant", "/Skin#10/m_TwSpecialTexts: TweenAlphaGroup",
-			"/Skin#10/m_TwDiscount: TweenAlphaGroupCustom", "/Skin#10/m_FinishedObj/Label: UILabel", "/Skin#10/m_PurchaseBtn: UIButton",
+			"/Skin#10/m_TwDiscount: TweenAlphaGroupCustom", "/Skin#10/m_FinishedObj/Label: UILabel", "/Skin#10/m_PurchaseBtn: UIButton UIButtonMessage functionName=OnClickPurchase",
 			"/Skin#10/m_SelectObj/^m_SelectCheckbox: UIButtonMessage functionName=OnClickSelect",
 			"/Skin#10/m_SelectObj/m_SelectCheckbox/^m_SelectCheckboxActiveObj",
 			"/Skin#10/m_LimitedObj/{^m_RemainTimeProgressBar,^m_RemainTimeLabel}",
@@ -117,8 +116,7 @@ public static partial class UnityPlayer
 		"MenuMain/MainTopUserInfo: PlayerAssetUpdater m_GoldLabel= m_CashLabel= m_GpLabel= m_STLabel= m_BPLabel= m_DimensionStoneLabel= m_BuffObjectList=@BuffItemListObject m_UpdateGlobe= m_UpdateClubGlobe=",
 		"MenuMain/MainTopUserInfo/LabelGold: @m_GoldLabel", "MenuMain/MainTopUserInfo/LabelCash: @m_CashLabel", "MenuMain/MainTopUserInfo/LabelGP: @m_GpLabel",
 		"MenuMain/MainTopUserInfo/LabelST: @m_STLabel", "MenuMain/MainTopUserInfo/LabelBP: @m_BPLabel", "MenuMain/MainTopUserInfo/LabelDimensionStone: @m_DimensionStoneLabel",
-		"MenuMain/MainTopUserInfo/RecallButton: UISprite UIButton tweenTarget=@MainTopUserInfo/RecallButton", "MenuMain/MainTopUserInfo/RecallButton/Label: UILabel",
-		"MenuMain/MainTopUserInfo/RecallButton: UIButtonMessage functionName=RecallBtnClick",
+		"MenuMain/MainTopUserInfo/RecallButton: UISprite UIButton tweenTarget=@MainTopUserInfo/RecallButton UIButtonMessage functionName=RecallBtnClick", "MenuMain/MainTopUserInfo/RecallButton/Label: UILabel",
 		"MenuMain/m_ShopSubMenu/m_CategoryListObj: TweenScale +m_ContentTwList", "MenuMain/m_ShopSubMenu/m_GoldListItemPrefab: GoldListItem",
 		"MenuMain/m_ShopSubMenu/m_CashListItemPrefab: CashListItem", "MenuMain/m_ShopSubMenu/m_CashListItemPrefab/m_BonusFlashEff: FlashColorEffect m_ColorList=white,gray", "MenuMain/m_ShopSubMenu/m_MatchShopListItemPrefab: MatchShopListItem",
 		"SubScene_Gacha/m_GachaScenePanel: GachaScenePanel PlayerAssetUpdater m_BuffObjectList= m_UpdateGlobe= m_UpdateClubGlobe=", "SubScene_Gacha/m_GachaScenePanel/m_FriendTab: GachaSceneTab m_TabType=FRIEND m_SliderTime= m_SliderTimeLabel= m_BannerScorll=",

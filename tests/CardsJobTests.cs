@@ -163,6 +163,12 @@ public class CardsJobTests
 			int held = user.Cards.Count;
 			Open("SellBtnClick");
 
+			// No card picked: the game has the sell button switched off, so its tap sends nothing.
+			TestPlayer.Type("m_SellTap OnClickSellBtn");
+			PlayerLoop.RunSeconds(1f, true);
+			Assert.False(UnityPlayer.Find("m_SellBtn").collider.enabled);
+			Assert.Equal(0, SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount());
+
 			// The keeper's twins (1010, second page), then a value 4 card (1005, first page): the game asks
 			// about it (its own box), it is taken out again, and the two are sold for their shipped price
 			// and GP.
@@ -185,33 +191,6 @@ public class CardsJobTests
 			Assert.Null(Inventory.Instance.GetCard(30));
 			Assert.Null(Inventory.Instance.GetCard(31));
 			Assert.Equal((held - 2) + "[BFB6AB]/100[-]", Text("m_CardCntLabel"));
-			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
-		}
-	}
-
-	[Fact]
-	public void SellWithNoCardPickedIsRefusedAndALaterSaleGoesThrough()
-	{
-		using (LoopbackServers servers = TestPlayer.StartToMain())
-		{
-			int exceptions = PlayerLoop.LoggedExceptions.Count;
-			Servers.User user = servers.World.Users.Single();
-			long gold = user.Account.iGold;
-			Open("SellBtnClick");
-
-			// No card picked: the game has the sell button switched off, so its tap sends nothing.
-			TestPlayer.Type("m_SellTap OnClickSellBtn");
-			PlayerLoop.RunSeconds(1f, true);
-			Assert.False(UnityPlayer.Find("m_SellBtn").collider.enabled);
-			Assert.Equal(0, SingletonBehaviour<NetworkManager>.Instance.GetWaitResponseMsgListCount());
-
-			// The keeper's twins (1010, second page) are then sold.
-			TestPlayer.Type("m_CardListUI OnClickNextBtn");
-			TestPlayer.Type("Card0 OnClick");
-			TestPlayer.Type("Card1 OnClick");
-			TestPlayer.Type("m_SellTap OnClickSellBtn");
-			TestPlayer.Until(() => Text("m_GoldLabel") == "+200 Gold");
-			Assert.Equal(gold + 200, user.Account.iGold);
 			Assert.Equal(exceptions, PlayerLoop.LoggedExceptions.Count);
 		}
 	}
