@@ -207,7 +207,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 			string content = null;
 			if (msg.result == (int)TransferReloadAck.COST_NOT_ENOUGH)
 			{
-				MsgBoxManager.Instance.MsgBoxNotice.OpenShortageGoldNotice(MsgBoxManager.Instance.MsgBoxYN, "ui_transfer_chronostone_shortage_reset_title", "ui_transfer_chronostone_shortage_reset");
+				MsgBoxManager.Instance.MsgBoxNotice.OpenShortageCashNotice(MsgBoxManager.Instance.MsgBoxYN, "ui_transfer_chronostone_shortage_reset_title", "ui_transfer_chronostone_shortage_reset");
 			}
 			else
 			{
