@@ -73,7 +73,7 @@ public static partial class UnityPlayer
 	static IEnumerable<string> CardsShowEffect(string path)
 	{
 		string show = path.Substring(path.IndexOf('/') + 1);
-		return new[] { ": ShowEffect UIButtonMessage target= BoxCollider", "/m_Elements: TweenScale TweenAlpha", "/m_{Zodiacs,MidLight,LegendIconParent,LegendTextParent}: TweenScale",
+		return new[] { ": ShowEffect UIButtonMessage target= BoxCollider enabled=false", "/m_Elements: TweenScale TweenAlpha", "/m_{Zodiacs,MidLight,LegendIconParent,LegendTextParent}: TweenScale",
 			"/m_SlotParent/{CardSlot,StoneSlot}: TweenAlpha TweenScale", "/m_BackLight: TweenScale", "/m_BackLight/BackLightBG: TweenScale",
 			"/m_Reward/Card: ShowEffectCard m_Effect=@" + show, "/m_Reward/Stone: ShowEffectStone m_Effect=@" + show, "/m_StarSpread: ParticleSystem",
 			"/m_RarityTextParent: TweenScale TweenPosition", "/m_Reward/Card/m_RarityStarObj/{0,1,2,3,4,5,6}: TweenScale",
@@ -98,7 +98,7 @@ public static partial class UnityPlayer
 		"!/m_SpecialCharInfoPopupObj: TweenPosition TweenAlpha BoxCollider", "/m_SpecialCharInfoPopupObj/Content/{CharType,Special}/Icon: UISprite",
 		"/m_SpecialCharInfoPopupObj/Content/{CharType,Special}/TitleLabel: UILabel", "/m_SpecialCharInfoPopupObj/Content/CharType/DescLabel: UILabel",
 		"/m_SpecialCharInfoPopupObj/Content/Special/DescLabel{0,1,2}: UILabel", "/m_SpecialCharBtnObj/Background: UISprite",
-		"/m_StatsContentObj/CharForumBtn: UIButton", "/m_EvolutionBtn/tweenTarget: TweenAlpha", "/m_FavoriteBtnObj/Icon: UISprite", "/TitleLabel: UILabel",
+		"/m_StatsContentObj/CharForumBtn: UIButton UIButtonMessage functionName=OnClickCharForumBtn", "/m_EvolutionBtn/tweenTarget: TweenAlpha", "/m_FavoriteBtnObj/Icon: UISprite", "/TitleLabel: UILabel",
 		"!/m_EvolutionBtn: UIButtonMessage functionName=OnClickEvolutionBtn", "/m_FavoriteBtnObj: UIButtonMessage functionName=OnClickFavoriteBtn",
 		"!/m_OpenSpecializePopupBtn: UIButtonMessage functionName=OnClickOpenSpecializePopupBtn", "/m_CloseBtn: UIButtonMessage functionName=OnClickCloseBtn",
 		"/ParentTeamAffection/LabelEffect: UILabel", "/ParentTeamAffection/Heart/Enable{0,1,2,3,4}: UISprite",
@@ -119,7 +119,7 @@ public static partial class UnityPlayer
 		"/m_SpecializePopup/Special{0,1,2,3}/Buttons/Plus: UIButton>m_PlusBtns UIButtonMessage functionName=OnClickPlusBtn target=@CardInfoPopup/m_SpecializePopup",
 		"/m_SpecializePopup/m_ConfirmBtn: UIButtonMessage functionName=OnClickConfirmBtn", "/m_SpecializePopup/m_ResetBtn: UIButtonMessage functionName=OnClickResetBtn",
 		// Its other buttons, and its small popups each closed by a tap.
-		"/m_StatsContentObj/CharForumBtn: UIButtonMessage functionName=OnClickCharForumBtn", "/m_PlayVoiceBtn: UIButtonMessage functionName=OnClickPlayVoiceBtn",
+		"/m_PlayVoiceBtn: UIButtonMessage functionName=OnClickPlayVoiceBtn",
 		"/m_SpecialCharBtnObj: UIButtonMessage functionName=OnClickSpecialCharBtn", "/m_SpecialCharInfoPopupObj: UIButtonMessage functionName=OnClickSpecialCharInfoPopup",
 		"/m_CloverBtnObj: UIButtonMessage functionName=OnClickCloverBtn", "/m_CloverInfoPopupObj/CloseBtn: UIButtonMessage functionName=OnClickCloverInfoCloseBtn",
 		"/m_StatInfoPopupObj: UIButtonMessage functionName=OnClickStatInfoPopup", "/m_PrismSlotInfoPopupObj: UIButtonMessage functionName=OnClickPrismSlotPopup",
@@ -204,7 +204,7 @@ public static partial class UnityPlayer
 		"/m_EnchantTab/m_EnchantPopup/DefCurrent/Current{0,1,2}/Count: UILabel>m_MatCntLabels", "/m_EnchantTab/m_EnchantPopup/DefFull/Step{0,1,2,3,4,5,6,7,8,9,10,11,12,13,14}/Count: UILabel>m_MatCntLabels",
 		"/m_EnchantTab/m_EnchantPopup/OwnMaterials/Material: UISprite>m_OwnDefMats", "/m_EnchantTab/m_EnchantPopup/OwnMaterials/Count: UILabel>m_OwnDefMatCnts",
 		"/m_EnchantTab/m_EnchantPopup/m_AutoEnchantStepPrefab: SSAutoEnchantStepUI", "/m_EnchantTab/m_EnchantPopup/m_AutoEnchantStepPrefab/m_SlotOn: TweenAlpha",
-		"!/m_EnchantTab/m_EnchantPopup/{m_DefPopupObj,m_DefPopupBg,m_DefPopupInfoPopupObj,m_OptRefreshPopupObj,m_OptSelectPopupObj,m_UniqueGetInfoPopupObj,m_EvolEffect}",
+		"!/m_EnchantTab/m_EnchantPopup/{m_DefPopupObj,m_DefPopupBg,m_DefPopupInfoPopupObj,m_OptRefreshPopupObj,m_OptSelectPopupObj,m_UniqueGetInfoPopupObj,m_EvolEffect,m_MsgBoxAuto}",
 		"/m_EnchantTab/m_EnchantPopup/m_EvolEffect: SSEvolEffect", "/m_EnchantTab/m_EnchantPopup/m_FailCnt/^m_FailCntLabel", "/m_EnchantTab/m_EnchantPopup/m_DefPopupObj/^m_DefEnchantBtn: UIButtonMessage functionName=OnClickDefEnchantBtn",
 		"/m_CombineTab/m_CombineBtn: UIButtonMessage functionName=OnClickCombineBtn", "/m_SellTab/m_SellBtn: UIButtonMessage functionName=OnClickSellBtn",
 		// The enchant popup's buttons in their parts (the enchant's, the equip's, the definite and auto enchant's, the option re-roll's and pick's).

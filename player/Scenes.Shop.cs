@@ -45,7 +45,8 @@ public static partial class UnityPlayer
 		"m_AdditionalInfoObj/AVAILABLE_EVENT/{^m_EventBuyCostLabel,^m_EventRemainCntLabel,^m_EventBossPointIcon}", "m_AdditionalInfoObj/EMPTY_EVENT",
 		"m_AdditionalInfoObj/AVAILABLE_EVENT2/{^m_EventMileageBuyCostLabel,^m_EventMileageRemainCntLabel,^m_EventMileageIcon}", "m_AdditionalInfoObj/EMPTY_EVENT2/^m_EventMileageEmptyRemainCntLabel",
 		"m_AdditionalInfoObj/AVAILABLE_CLUB/{^m_ClubBuyCostIcon,^m_ClubBuyCostLabel,^m_ClubRemainCntLabel}", "m_AdditionalInfoObj/EMPTY_CLUB/^m_ClubEmptyRemainCntLabel",
-		"m_HoldInfoObj/{HOLDABLE,EMPTY}", "m_HoldInfoObj/HOLDING/{^m_NormalSliderTimeLabel,^m_NormalSliderTime}",
+		"m_HoldInfoObj/HOLDABLE", "m_HoldInfoObj/EMPTY/HoldBtn: UIButtonMessage functionName=OnClickHoldBtn", "m_HoldInfoObj/HOLDING/{^m_NormalSliderTimeLabel,^m_NormalSliderTime}",
+		"m_HoldInfoObj/HOLDING/UnHoldBtn: UIButtonMessage functionName=OnClickUnHoldBtn",
 	};
 
 	// A collection row: its title and reward, its characters (each dimmed or lit, with its legend mark and
@@ -93,6 +94,7 @@ public static partial class UnityPlayer
 		"!SubScene_SkinStore/m_SkinStore/{m_MsgBoxSkinList,m_MsgBoxSkinPackage,m_ShowEffect}", "!MsgBoxManager/CardInfoPopup/m_PerfabMsgBoxSkinList",
 		"MsgBoxManager/CardInfoPopup/m_ClubWarSuitBtnObj: BoxCollider",
 		"SubScene_BonusPackage/m_MsgBoxBonusPackage/Item#2: PackageItem +m_PackageItemList", "SubScene_30DaysPackage/m_MsgBox30DaysPackage/m_Item: PackageItem",
+		"!SubScene_BonusPackage/m_MsgBoxBonusPackage/{m_MsgboxNotice,m_MsgBox2Btn_hub}",
 	}).Concat(ShowEffectParts.Select(line => Store + "/m_ShowEffect/" + line)).ToArray();
 
 	// A skin list box (the skin store's, or the card info popup's): three basic and seven special skins, each
@@ -102,6 +104,7 @@ public static partial class UnityPlayer
 		return new[] { ": MsgBoxSkinList", "/Skin#10: SkinListContent +m_ContentList", "/Skin#10/m_FullSizeCard: FullSizeCard TweenTransform TweenPosition",
 			"/Skin#10/m_FullSizeCard/m_RarityStarObj: UIGrid", "/Skin#10/{m_UniqueStarEff0,m_UniqueStarEff1}: UISpriteAnimationInstant", "/Skin#10/m_TwSpecialTexts: TweenAlphaGroup",
 			"/Skin#10/m_TwDiscount: TweenAlphaGroupCustom", "/Skin#10/m_FinishedObj/Label: UILabel", "/Skin#10/m_PurchaseBtn: UIButton UIButtonMessage functionName=OnClickPurchase",
+			"/Skin#10/m_PurchaseObj/{^m_PurchasePanel,^m_CrystalLabel,^m_DimensionStoneLabel,^m_PurchaseBtn}", "/Skin#10/m_PurchaseObj/m_PurchaseBtn/^m_PurchaseBtnLabel",
 			"/Skin#10/m_SelectObj/^m_SelectCheckbox: UIButtonMessage functionName=OnClickSelect",
 			"/Skin#10/m_SelectObj/m_SelectCheckbox/^m_SelectCheckboxActiveObj",
 			"/Skin#10/m_LimitedObj/{^m_RemainTimeProgressBar,^m_RemainTimeLabel}",
