@@ -16,6 +16,11 @@ public static partial class UnityPlayer
 		"SubScene_Sponsor/m_SponsorMissionUI/m_MissionPopup/Logo{Daily,Season,Challenge}: SponsorLogo +m_LogoList",
 		"SubScene_Sponsor/m_SponsorMissionUI/m_MissionPopup/m_ScrollParent: SMissionItemList CMissionItemList UIPanel UIDraggablePanel2>ItemListPanel",
 		"SubScene_Sponsor/m_SponsorMissionUI/m_MissionPopup/m_ScrollParent/ItemPrefab: CMissionListItem",
+		// Its buttons: all rewards, the sponsor list, close, the free crystals' offer wall.
+		"SubScene_Sponsor/m_SponsorMissionUI/m_MissionPopup/BtnAllReceive: UIButtonMessage functionName=AllReceiveBtnClick",
+		"SubScene_Sponsor/m_SponsorMissionUI/m_MissionPopup/BtnChange: UIButtonMessage functionName=ChangeBtnClick",
+		"SubScene_Sponsor/m_SponsorMissionUI/m_MissionPopup/BtnClose: UIButtonMessage functionName=CloseBtnClick",
+		"SubScene_Sponsor/m_SponsorMissionUI/m_MissionPopup/m_BtnFreeCry: UIButtonMessage functionName=FreeCrystalBtnClick",
 		"!SubScene_Sponsor/m_SponsorMissionUI/m_ChangePopup: SponsorChangePopup",
 		"SubScene_Sponsor/m_SponsorMissionUI/m_ChangePopup/Sponsor#3: SponsorListItem +m_SponsorItemList",
 		"SubScene_Sponsor/m_SponsorMissionUI/m_ChangePopup/Sponsor#3/{Normal,Select}/LabelName: UILabel",
@@ -57,5 +62,8 @@ public static partial class UnityPlayer
 		"MenuMain/ChatServerBroken: TweenAlphaGroup",
 		// The game guide: its menu's buttons (named after their categories), the pages' pieces are prefabs.
 		"MenuMain/m_GameGuidePopup/ParentMenu/{10001,10002}: UIButtonMessage functionName=MenuBtnClick",
+		// The page arrows, on the pages (the popup shows each only when there's a page that way).
+		"MenuMain/m_GameGuidePopup/ParentGuide/^ParentPrevBtn: UIButtonMessage functionName=PrevPageBtnClick",
+		"MenuMain/m_GameGuidePopup/ParentGuide/^ParentNextBtn: UIButtonMessage functionName=NextPageBtnClick",
 	};
 }
