@@ -63,7 +63,7 @@ public class DataTests : IDisposable
 		// Texts hold the places their code fills: a store's price, a club history row, the rename's time left.
 		Assert.Equal("1,000 crystals", string.Format(db.GetText("dailyevent_reward3"), UIUtil.ConvertToNumStrWithComma(1000)));
 		Assert.Equal("Player2 joined the club.", new ClubHistory(new Club_History { nickname = System.Text.Encoding.UTF8.GetBytes("Player2"), his_type = 11, create_date = new byte[20] }).Message);
-		Assert.Equal("6 days left", UIUtil.ConvertToRemainTime(DateTime.Now.AddDays(6.5), "ui_store_left_days", "ui_store_left_ours", "ui_store_left_mins"));
+		Assert.Equal("Days left: 6", UIUtil.ConvertToRemainTime(DateTime.Now.AddDays(6.5), "ui_store_left_days", "ui_store_left_ours", "ui_store_left_mins"));
 	}
 
 	[Fact]

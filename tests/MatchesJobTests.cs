@@ -380,11 +380,11 @@ public class MatchesJobTests
 			// The rankings: the friends' (the player's own run only), then the season's page from the servers (both
 			// runs, the longer first).
 			TestPlayer.Type("BtnFriendRank OnClick");
-			Assert.Equal("2 matches", Text("ColosseumRankItem/LabelBattle"));
+			Assert.Equal("Matches: 2", Text("ColosseumRankItem/LabelBattle"));
 			Assert.Null(UnityPlayer.Find("ColosseumRankItem#2"));
 			TestPlayer.Type("BtnHighRank OnClick");
 			TestPlayer.Until(() => UnityPlayer.Find("ColosseumRankItem#2") != null);
-			Assert.Equal(new[] { "2 matches", "1 matches" }, new[] { Text("ColosseumRankItem#1/LabelBattle"), Text("ColosseumRankItem#2/LabelBattle") });
+			Assert.Equal(new[] { "Matches: 2", "Matches: 1" }, new[] { Text("ColosseumRankItem#1/LabelBattle"), Text("ColosseumRankItem#2/LabelBattle") });
 			Assert.Equal("900 pts", Text("ColosseumRankItem#2/LabelPoint"));
 			// The reset (the day's free one): the run back to its first match.
 			TestPlayer.Type("BtnReset OnClick");

@@ -37,7 +37,7 @@ public class MissionsJobTests
 			TestPlayer.Type("MenuMain SponsorBtnClick");
 			TestPlayer.Until(() => Shown("ItemPrefab(Clone)#4"));
 			Assert.Equal("Daily sponsor Ardent", Logo(0));
-			Assert.Equal(new[] { "Earn 100 gold", "Earn 50 gold", "Score 1 goals", "Win 1 matches" }, Rows());
+			Assert.Equal(new[] { "Earn 100 gold", "Earn 50 gold", "Goals to score: 1", "Matches to win: 1" }, Rows());
 			Assert.Equal("100/100", Sponsors().m_MissionPopup.GetComponentInChildren<CMissionListItem>().m_ValueLabel.text);
 
 			// One reward, then the rest at once.
@@ -64,7 +64,7 @@ public class MissionsJobTests
 			TestPlayer.Until(() => !Shown("m_ChangePopup"));
 			Assert.Equal("Sponsor Borealis", Logo(1));
 			TestPlayer.Type("LogoSeason OnClick");
-			TestPlayer.Until(() => Rows().FirstOrDefault() == "Score 3 goals");
+			TestPlayer.Until(() => Rows().FirstOrDefault() == "Goals to score: 3");
 
 			// The chain missions: the cleared one's reward, and the one it opens.
 			TestPlayer.Type("LogoChallenge OnClick");
@@ -182,7 +182,7 @@ public class MissionsJobTests
 			Assert.Equal("100 gold", MenuMain.instance.m_DailyEventPopup.m_ParentList.Find("DailyEventItem0").GetComponent<DailyEventItem>().LabelValue.text);
 			MainBuffItem[] buffs = MenuMain.instance.BuffItemListObject.GetComponentsInChildren<MainBuffItem>();
 			Assert.StartsWith("23:59:", buffs[0].LabelDay.text);
-			Assert.Equal(new[] { "x2", "1 days" }, new[] { buffs[0].LabelDouble.text, buffs[1].LabelDay.text });
+			Assert.Equal(new[] { "x2", "Days: 1" }, new[] { buffs[0].LabelDouble.text, buffs[1].LabelDay.text });
 			TestPlayer.Until(() => MenuMain.instance.NoticeBubble.m_Label.text == "Welcome to the new season");
 			Assert.Equal(new[] { "Welcome to the new season", "Double gold all week" }, SingletonBehaviour<PlayerAssetManager>.Instance.EventBannerNoticeList);
 			TestPlayer.Type("m_DailyEventPopup CloseBtnClick");
@@ -191,7 +191,7 @@ public class MissionsJobTests
 			Assert.Equal("EXP boost", MenuMain.instance.m_NewuserRewardNoticePopup.m_NoticeItems[0].m_EtcSubDesc.text);
 			TestPlayer.Type("m_NewuserRewardNoticePopup CloseBtnClick");
 			TestPlayer.Type("arBuffItem0 BuffItemClick");
-			Assert.Equal(new[] { "EXP x2", "1 days" }, new[] { MsgBoxManager.Instance.MsgBoxBuffPopup.LabelDouble.text, MsgBoxManager.Instance.MsgBoxBuffPopup.LabelTopDay.text });
+			Assert.Equal(new[] { "EXP x2", "Days: 1" }, new[] { MsgBoxManager.Instance.MsgBoxBuffPopup.LabelDouble.text, MsgBoxManager.Instance.MsgBoxBuffPopup.LabelTopDay.text });
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 
 			// Back after two weeks away: the return event's first day (200 gold) instead of the calendar.
