@@ -123,11 +123,12 @@ public static partial class UnityPlayer
 		Club + "m_ClubMemberHisPanel/{m_ClubMemberRadioBtn,m_ClubHistoryRadioBtn}: UICheckbox startsChecked=false radioButtonRoot=@m_ClubMainPanel/m_ClubMemberHisPanel",
 		// The notice popup (over the own club's notice, whose data it refreshes), its lines (prefab).
 		Club + "m_MyClubNotice/^m_ClubNoticePopup: ClubNoticePopup", Club + "m_MyClubNotice/m_ClubNoticePopup/m_LinePrefab: ChatNoticeLine",
-		// The board: its rows (prefab) and their delete buttons.
+		// The board: its rows (prefab; a post's icon and delete in its content, the end row's label in its own) and their delete buttons.
 		Club + "m_ClubBoardPanel: ClubBoardPanel", Club + "m_ClubBoardPanel/Frame: SimpleComeOutBehaviour TweenPosition +m_ComeOutObjList",
 		Club + "m_ClubBoardPanel/List: UIPanel UIDraggablePanel", Club + "m_ClubBoardPanel/List/^m_DragTable",
 		Club + "m_ClubBoardPanel/m_ListItemPrefab: ClubBoardListItem BoxCollider UIButtonMessage functionName=OnClickBody",
-		Club + "m_ClubBoardPanel/m_ListItemPrefab/m_DelBtnObj: UIButtonMessage functionName=OnClickDelBtn",
+		Club + "m_ClubBoardPanel/m_ListItemPrefab/^m_ContentP/{^m_CharIcon,^m_DelBtnObj}", Club + "m_ClubBoardPanel/m_ListItemPrefab/m_ContentP/m_DelBtnObj/^m_DelBtn",
+		Club + "m_ClubBoardPanel/m_ListItemPrefab/m_ContentP/m_DelBtnObj: UIButtonMessage functionName=OnClickDelBtn", Club + "m_ClubBoardPanel/m_ListItemPrefab/^m_EndContentP/^m_MoreLabel",
 		Club + "m_ClubBoardPanel/m_Emblem: EmblemBehaviour",
 		// The rank-up and build effect: its parts' tweens in the order its Init takes them.
 		Club + "m_ClubRankUpEffect: ClubRankUpEffect", Club + "m_ClubRankUpEffect/m_BgObj: TweenScale>m_TwScaleBgIn TweenScale>m_TwScaleBgOut TweenAlpha",

@@ -146,7 +146,7 @@ public static partial class UnityPlayer
 		War + "/m_ClubMatchMain/Ranks/Rank#5: ClubRankItem +m_ClubRankItem", War + "/m_ClubMatchMain/Ranks/Rank#5/m_HighRank/Deco#3: +m_HighRankDeco", War + "/m_ClubMatchMain/Ranks/Rank#5/m_CountryParent/CountryIcon: UISprite",
 	}.Concat(new[] { "m_ClubMatchMain/m_MyMemberInfo", "m_ClubMatchMain/m_EnemyMemberInfo", "m_ClubMatchMemberSelect/m_MyInfo", "m_ClubMatchVSInfo/m_EnemyClub",
 		"m_ClubMatchVSInfo/m_MyClubMember", "m_ClubMatchVSInfo/m_EnemyClubMember", "m_ClubWarVSResult/m_MyClubMember", "m_ClubWarVSResult/m_EnemyClubMember" }
-		.SelectMany(info => new[] { War + "/" + info + ": ClubMatchVSMemberInfo", War + "/" + info + "/m_Emblem: EmblemBehaviour" }))
+		.SelectMany(info => new[] { War + "/" + info + ": ClubMatchVSMemberInfo", War + "/" + info + "/m_Emblem: EmblemBehaviour", "!" + War + "/" + info + "/m_Defeated" }))
 	.Concat(new[] { "m_ClubMatchMain/m_ClubInfo", "m_ClubMatchMain/m_MyClubNotice" }.SelectMany(info => ClubInfoLines("m_ClubMatchContentsObj/" + info)))
 	.Concat(new[] { "m_ClubMatchMain/m_ClubGateEffect", "m_ClubMatchMemberSelect/m_ClubGate", "m_ClubMatchVSInfo/m_ClubGateEffect" }.SelectMany(gate => ClubGate(War + "/" + gate)))
 	// The club balls' refill box (a prefab, made under its parent); the members to pick (rows made from its prefab in the list, a checkbox each), the four places they

@@ -34,7 +34,8 @@ public static partial class UnityPlayer
 			+ " m_FriendReqRadioBtn=@m_FriendListPanel/m_JAFriendReqRadioBtn m_FriendFindRadioBtn=@m_FriendListPanel/m_JAFriendFindRadioBtn",
 		"SubScene_Friend/m_FriendListPanel/m_ListPanel: UIDraggablePanel TweenPosition TweenAlphaGroup",
 		"SubScene_Friend/m_FriendListPanel/{m_JAFriendListRadioBtn,m_JAFriendReqRadioBtn,m_JAFriendFindRadioBtn,m_FriendInviteRadioBtn}: UICheckbox startsChecked=false radioButtonRoot=@m_FriendListPanel",
-		"SubScene_Friend/m_FriendListPanel/m_NoFriendObject/Label: UILabel", "SubScene_Friend/m_FriendListPanel/m_FindInput: UIInput maxChars=8",
+		"SubScene_Friend/m_FriendListPanel/m_NoFriendObject/Label: UILabel", "SubScene_Friend/m_FriendListPanel/^m_FindBoxObj/{^m_FindInput,^m_MyNameLabel}",
+		"SubScene_Friend/m_FriendListPanel/m_FindBoxObj/m_FindInput: UIInput maxChars=8",
 		"SubScene_Friend/m_FriendListPanel/m_InviteObj: InvitePageBehaviour",
 		"SubScene_Friend/m_FriendListPanel/m_InviteObj/Reward#2: +m_RewardContentList",
 		"SubScene_Friend/m_FriendListPanel/m_InviteObj/Reward#2/InviteLabel: UILabel", "SubScene_Friend/m_FriendListPanel/m_InviteObj/Reward#2/GetCheck",
@@ -55,12 +56,14 @@ public static partial class UnityPlayer
 		"SubScene_Mail/m_MailPanel/m_ReadMailTab/m_DragPanel/ItemPrefab: MailListItem",
 		"SubScene_Mail/m_MailPanel/m_ReadMailTab/m_DragPanel/ItemPrefab/m_ReceiveBtnObj: UIButtonMessage functionName=OnClickReceiveBtn",
 		"SubScene_Mail/m_MailPanel/m_ReadMailTab/m_DragPanel/ItemPrefab/m_RewardObj/{GOLD,CASH,FP}/Label: UILabel",
+		"!SubScene_Mail/m_MailPanel/m_ReadMailTab/m_ShowEffect",
 		// The chat box: its world and club switches, the input, the lines (a line's underline links its writer).
 		"MsgBoxManager/ChatPopup: TweenPosition SimpleComeOutBehaviour>m_ComeOutObjList TweenAlpha",
 		"MsgBoxManager/ChatPopup/m_DragPanel: TweenAlpha", "MsgBoxManager/ChatPopup/m_Write: UIInput maxChars=40",
 		"MsgBoxManager/ChatPopup/{m_ChatNormalJAChk,m_ChatClubChk}: UICheckbox startsChecked=false radioButtonRoot=",
 		"MsgBoxManager/ChatPopup/m_ListItemPrefab: ChatListItem", "MsgBoxManager/ChatPopup/m_ListItemPrefab/m_ChatMsg: UILabel TweenColor",
 		"MsgBoxManager/ChatPopup/m_ListItemPrefab/m_UnderlinePrefab/Line: UISprite UIButtonMessage UIButtonMessageForLongPress TweenColor",
+		"!MsgBoxManager/ChatPopup/{m_ChatNoticePopup,m_ChatUserInfoPopup,m_ChatCardInfoPopup,m_ChatStoneInfoPopup,m_PrConfirm}",
 	}.Concat(FriendSlot.Select(line => "SubScene_Friend/m_FriendListPanel/m_ListPanel/Friend#4" + (line[0] == ':' ? line : "/" + line))).ToArray();
 
 	const string ClubScout = "SubScene_Club/m_ClubMainPanel/m_ClubMatchContentsObj/m_ClubScoutPanel", ClubItemBox = "SubScene_Club/m_ClubMainPanel/m_ClubMatchContentsObj/m_ClubWarItemPopup";
