@@ -440,7 +440,7 @@ namespace UnityEngine
 		/// (AudioClip, Texture2D) gives that asset; else the first line names the components of a GameObject,
 		/// a line "field: components" puts components on the object in that serialized field ("path/field": a
 		/// field of the object at that path; for a list or array: its first element, and each further line of
-		/// that field the next; with no such field, on the child at that path), "member=value" after a component sets that field or property of it
+		/// that field the next; with no such field, on the child at that path; ^name in a path: the placeholder of that name of the nearest object above, moved there), "member=value" after a component sets that field or property of it
 		/// (enabled=false; "member=@path": the object at that path under the root), "Type>field" is a component of its own for that field of the object's scripts, "+field" makes the object that field's value (a list's or array's next element) of the
 		/// nearest script above it, and "inactive" on a line makes that object start inactive; a UIButtonMessage calls
 		/// the nearest script on its path that has its functionName. The GameObject, its other references blank placeholders,
@@ -595,7 +595,10 @@ namespace UnityEngine
 		{
 			foreach (string name in path.Split('/'))
 			{
-				Transform next = parent.Find(name);
+				Transform next = parent.Find(name.TrimStart('^'));
+				// ^name: the placeholder of that name of the nearest object above, moved here (as in the scene table).
+				for (Transform above = parent; next == null && name.StartsWith('^') && above != null; above = above.parent)
+					if ((next = above.Find(name.Substring(1))) != null) next.SetParent(parent, false);
 				if (next == null) (next = new GameObject(name).transform).SetParent(parent, false);
 				parent = next;
 			}
