@@ -65,5 +65,7 @@ public static partial class UnityPlayer
 		// The page arrows, on the pages (the popup shows each only when there's a page that way).
 		"MenuMain/m_GameGuidePopup/ParentGuide/^ParentPrevBtn: UIButtonMessage functionName=PrevPageBtnClick",
 		"MenuMain/m_GameGuidePopup/ParentGuide/^ParentNextBtn: UIButtonMessage functionName=NextPageBtnClick",
+		// A page's info (GG_INFO), shown over the page on demand, its pieces in it.
+		"MenuMain/m_GameGuidePopup/ParentGuideInfo/^ParentGuideInfoObjects", "!MenuMain/m_GameGuidePopup/ParentGuideInfo",
 	};
 }
