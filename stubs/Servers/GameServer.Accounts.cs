@@ -133,6 +133,9 @@ namespace Servers
 
 			User user = link.User;
 			RefillClubBalls(user);
+			int[] next = RefillStaminaSpirit(user);
+			user.Account.stamimna_remain_next_refill_time = next[0];
+			user.Account.spirit_remain_next_refill_time = next[1];
 			Send(link, MSG_COMMAND.SC_ALL_BASIC_DATA, new SC_AllBasicData { accountInfo = user.Account, card_count = user.Cards.Count }, user.Cards.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_ALL_TEAM_DATA, new SC_AllTeamData { main_team_index = (byte)user.MainTeam, TeamCount = (byte)user.Teams.Count }, user.Teams.Cast<object>().ToArray());
 			Send(link, MSG_COMMAND.SC_ALL_NORMAL_MATCH, new SC_AllNormalMatch { match_count = user.Matches.Count }, user.Matches.Cast<object>().ToArray());

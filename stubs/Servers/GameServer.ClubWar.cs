@@ -30,6 +30,8 @@ namespace Servers
 		public int Winner;
 		public int[] WinnerHp = new int[11], WinnerCool = new int[11];
 		public bool Playing;
+		/// <summary>The club points its side won in this war (its matches won's points).</summary>
+		public int Points;
 
 		/// <summary>The first place of a side still in (result 0 or 1), or null.</summary>
 		public ClubWarPlace Current(int side)
@@ -239,7 +241,8 @@ namespace Servers
 		}
 
 		// The client's result (point 1: its side won): the loser out, the winner's cards' state kept; the
-		// member's point and the club's. result 1: the war is over (one side has nobody left), 2: no such match.
+		// member's point and the club's points won in the war (none for a war lost). result 1: the war is over
+		// (one side has nobody left), 2: no such match.
 		[Answers(MSG_COMMAND.CS_CLUB_PVP_MATCH_COMPLETE)]
 		void ClubWarMatchComplete(Link link, CS_Club_Pvp_Match_Complete req)
 		{
@@ -264,11 +267,12 @@ namespace Servers
 			{
 				mine.User.ClubWarWon++;
 				mine.User.ClubWarPoint += req.point;
+				war.Points += req.point;
 			}
 			bool over = war.Current(0) == null || war.Current(1) == null;
 			Send(link, MSG_COMMAND.SC_CLUB_PVP_MATCH_COMPLETE, new SC_Club_Pvp_Match_Complete
 			{
-				result = (byte)(over ? 1 : 0), score = ClubWarScore(user.Club), point = won ? req.point : 0, m_point = mine.User.ClubWarPoint, win_account_sid = war.Winner,
+				result = (byte)(over ? 1 : 0), score = won ? war.Points : 0, point = won ? req.point : 0, m_point = mine.User.ClubWarPoint, win_account_sid = war.Winner,
 			});
 			if (over)
 				user.ClubWar = null;

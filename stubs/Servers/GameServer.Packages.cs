@@ -147,9 +147,26 @@ namespace Servers
 
 		// ---- skins ----
 
+		// With no record, the first form the account holds worn (none when it holds none).
 		BasicEquipedSkinInfo SkinsOf(User user, int number)
 		{
-			return user.Skins.TryGetValue(number, out BasicEquipedSkinInfo skins) ? skins : new BasicEquipedSkinInfo { card_base_id = number, basic_skin = 1 };
+			if (user.Skins.TryGetValue(number, out BasicEquipedSkinInfo skins))
+				return skins;
+			byte held = FormsHeld(user, number);
+			return new BasicEquipedSkinInfo { card_base_id = number, basic_skin = (byte)(Enumerable.Range(0, 3).FirstOrDefault(s => (held & 1 << s) != 0, -1) + 1) };
+		}
+
+		/// <summary>The forms of a character the account holds: bit n its n-th form (the base 0, then its evolutions).</summary>
+		byte FormsHeld(User user, int number)
+		{
+			byte held = 0;
+			for (int step = 0, id = number; step < 3 && id != 0; step++)
+			{
+				if (user.Cards.Any(c => c.iId == id)) held |= (byte)(1 << step);
+				int evolution = CardsCharacter(id)?.Ch_Evolution1 ?? 0;
+				id = evolution == 0 ? 0 : Table<Evolution>("Evolutions").Find(e => e.Key == evolution)?.Evol_Result ?? 0;
+			}
+			return held;
 		}
 
 		/// <summary>A character's skins as the account has them: the basic ones of the forms it holds (its base, its
@@ -160,13 +177,7 @@ namespace Servers
 			User user = link.User;
 			Character ch = CardsCharacter(req.card_base_id);
 			BasicEquipedSkinInfo skins = SkinsOf(user, req.card_base_id);
-			SC_SkinInfo reply = new SC_SkinInfo { card_base_id = req.card_base_id, basic_skin_equip = skins.basic_skin, special_skin_info = new BasicSkinDetailInfo[7] };
-			for (int step = 0, id = req.card_base_id; ch != null && step < 3 && id != 0; step++)
-			{
-				if (user.Cards.Any(c => c.iId == id)) reply.basic_skin_open |= (byte)(1 << step);
-				int evolution = CardsCharacter(id)?.Ch_Evolution1 ?? 0;
-				id = evolution == 0 ? 0 : Table<Evolution>("Evolutions").Find(e => e.Key == evolution)?.Evol_Result ?? 0;
-			}
+			SC_SkinInfo reply = new SC_SkinInfo { card_base_id = req.card_base_id, basic_skin_equip = skins.basic_skin, basic_skin_open = ch == null ? (byte)0 : FormsHeld(user, req.card_base_id), special_skin_info = new BasicSkinDetailInfo[7] };
 			for (int i = 0; ch != null && i < 7; i++)
 			{
 				CharacterSkin skin = Table<CharacterSkin>("CharacterSkins").Find(k => k.skin_id == ch.Ch_Skins[i]);

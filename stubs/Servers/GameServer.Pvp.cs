@@ -90,6 +90,7 @@ namespace Servers
 				info.slot[i].card_id = CardOf(u, team.iCardHandle[team.iAceIndex]).iId;
 				info.slot[i].nickname = u.Account.strNickName;
 				info.slot[i].country = Fixed(m_Settings.Country, 3);
+				info.slot[i].club_name = Fixed(u.Club != null ? u.Club.Name : "", 60);
 				info.slot[i].ability = u.TeamAbility[team.iTeamId];
 			}
 			Send(link, MSG_COMMAND.SC_GALAXY_INFO, info);
@@ -323,6 +324,7 @@ namespace Servers
 				reply.ranker[i].score = u.Account.iPvpScore;
 				reply.ranker[i].nickname = u.Account.strNickName;
 				reply.ranker[i].country = Fixed(m_Settings.Country, 3);
+				reply.ranker[i].club_name = Fixed(u.Club != null ? u.Club.Name : "", 60);
 				reply.ranker[i].ace_card = team == null ? 0 : CardOf(u, team.Value.iCardHandle[team.Value.iAceIndex]).iId;
 			}
 			Send(link, MSG_COMMAND.SC_GALAXY_RANK, reply);
@@ -414,7 +416,7 @@ namespace Servers
 				targets.Add(new BasicArenaPlayer
 				{
 					target_sid = t.Key.Handle, rank = ranked.IndexOf(t.Key) + 1, ace_card = CardOf(t.Key, team.iCardHandle[team.iAceIndex]).iId,
-					ability = t.Key.TeamAbility[team.iTeamId], nickname = t.Key.Account.strNickName, club_name = new byte[60],
+					ability = t.Key.TeamAbility[team.iTeamId], nickname = t.Key.Account.strNickName, club_name = Fixed(t.Key.Club != null ? t.Key.Club.Name : "", 60),
 					country = Fixed(m_Settings.Country, 3), pvp_score = t.Key.Account.iPvpScore, result = t.Value
 				});
 			}
