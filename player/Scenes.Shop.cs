@@ -86,7 +86,7 @@ public static partial class UnityPlayer
 		Store + "/m_MsgBoxSelectItem: MsgBoxSelectItem", Store + "/m_MsgBoxSelectItem/m_ItemPrefab: VipStoreSelectItem",
 		Store + "/m_MsgBoxVipStoreBuy: MsgBoxYN_VipStoreBuy m_MsgBoxSelectItem=@m_MsgBoxMainStore/m_MsgBoxSelectItem", Store + "/m_MsgBoxVipStoreNotice: MsgBoxVipStoreNotice",
 		Store + "/m_MsgBoxVipStoreBuy/m_Item: VipStoreSelectItem",
-		"!" + Store + "/{m_MsgBoxSelectItem,m_MsgBoxVipStoreBuy,m_MsgBoxVipStoreNotice}",
+		"!" + Store + "/{m_MsgBoxSelectItem,m_MsgBoxVipStoreBuy,m_MsgBoxVipStoreNotice,m_MsgBoxPurcEvent}",
 		// The bonus package's and the 30-day pass's boxes: their items (the crystals rows the package names),
 		// each bought with money.
 		// The skin store: the characters with skins (a select box), each one's skins.
