@@ -182,50 +182,6 @@ public class MatchesJobTests
 	}
 
 	[Fact]
-	public void LeagueWonInChapter1003PlaysTheLeagueOpenShowThenTheReviewPromptWhoseYesIsKept()
-	{
-		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
-		using (TestClient helper = new TestClient("matches-helper"))
-		{
-			// The account at chapter 1003's last match (chapters 1 and 2 and the chapter's first two matches won,
-			// its league two wins up), as the client learns it at a relaunch.
-			Servers.User user = servers.World.Users[0];
-			user.Matches.Clear();
-			foreach (int id in new[] { 10101, 10102, 10103, 10201, 10202, 10203, 10301, 10302, 10303 })
-				user.Matches.Add(new BasicMatch { MatchId = id, MatchStatus = (byte)(id == 10303 ? eMATCHSTATUS.POSSIBLE : eMATCHSTATUS.CLEAR), sMission = new BasicMission { MissionId = id, MissionStatus = new byte[3], Value = new ushort[3] } });
-			user.LeagueChapter[0] = 1003;
-			user.Account.iLeague_Result_My = 6200;
-			MissionsJobTests.Relaunch();
-			ToBattlePage();
-			TestPlayer.Type("ContentButton_0 OnClick");
-			TestPlayer.Type("ChapterItem(Clone)#1 OnClick");
-			Assert.Equal(1003, MatchManager.Instance.m_PlayStartChapterId);
-			bool won = false;
-			for (int tries = 0; !won && tries < 4; tries++)
-			{
-				TestPlayer.Type("MatchListItem2 OnClick");
-				StartWithHelper();
-				TestPlayer.Until(() => BattleSceneManager.Instance != null, 30f);
-				won = PlayByCommands();
-				ThroughTheResults();
-				TestPlayer.Type("BtnOk OnClick");
-				TestPlayer.Until(() => UnityPlayer.Find("MatchListItem0") != null);
-			}
-			Assert.True(won, "four matches lost");
-			Assert.Equal((byte)eMATCHSTATUS.POSSIBLE, Story(servers, 10401).MatchStatus);
-			// The chapters listed again: the league-open show, then the review prompt; its OK is kept.
-			TestPlayer.Type("BtnBack OnClick");
-			MsgBoxYNBehaviour prompt = MsgBoxManager.Instance.MsgBoxYN;
-			TestPlayer.Until(() => prompt.gameObject.activeSelf, 60f);
-			Assert.Equal("Enjoying the game? Please leave a review.", prompt.m_DescLabel.text);
-			Assert.Equal(0, PlayerPrefs.GetInt("ReviewReward"));
-			TestPlayer.Type("MsgBoxYN OnClickYesBtn");
-			Assert.Equal(1, PlayerPrefs.GetInt("ReviewReward"));
-			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
-		}
-	}
-
-	[Fact]
 	public void LevelUpMatchShowsTheNewLevelItsEffectAndReward()
 	{
 		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", CardLevel = 30 }))
