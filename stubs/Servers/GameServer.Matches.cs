@@ -56,11 +56,13 @@ namespace Servers
 				.Concat(Table<SMatch>("SMatchs")).FirstOrDefault(m => m.match_id == id);
 		}
 
-		/// <summary>The story chapters of a mode (normal, challenge, hell), in the game's order (Chapter.CompareSortOrder: by number, then id).</summary>
+		/// <summary>The story chapters of a mode (normal, challenge, hell), in the game's order (by number, then id).</summary>
 		List<Chapter> StoryChapters(int mode)
 		{
 			IEnumerable<Chapter> chapters = mode == 0 ? Table<Chapter>("Chapters") : mode == 1 ? Table<HChapter>("HChapters") : Table<H2Chapter>("H2Chapters");
-			return chapters.OrderBy(c => c.chapter_num).ThenBy(c => c.chapter_id).ToList();
+			List<Chapter> ordered = chapters.ToList();
+			ordered.Sort((a, b) => a.CompareSortOrder(b));
+			return ordered;
 		}
 
 		/// <summary>The story mode and chapter a match belongs to (chapter null for other matches).</summary>
