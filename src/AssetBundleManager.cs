@@ -165,15 +165,25 @@ public class AssetBundleManager : SingletonBehaviour<AssetBundleManager>
 
 		//없앨바은 없앤다.
 		foreach (var key in destroyAssetBundleKeys) {
-			assetBundles[key].Unload();
+			AssetBundleBase destroyBase = assetBundles[key];
+			List<string> copyNames = new List<string> ();
+			copyNames.Add (destroyBase.BundleName);
+			if(destroyBase.ThisAssetBundle != null && destroyBase.ThisAssetBundle.mainAsset != null)
+				copyNames.Add (destroyBase.ThisAssetBundle.mainAsset.name);
+			destroyBase.Unload();
 			assetBundles.Remove(key);
 
 			//copy material 도 제거
-			Material existCopyMat = GetCopyAlphaMaterial (key);
-			if(existCopyMat != null)
-			{
-				UnityEngine.Object.Destroy(existCopyMat);
-				CopyAlphaMaterials.Remove (key);
+			foreach (string copyName in copyNames) {
+				foreach (eASSETSHADER copyShader in Enum.GetValues(typeof(eASSETSHADER))) {
+					int copyKey = string.Concat(copyName, copyShader.ToString()).GetHashCode ();
+					Material existCopyMat = GetCopyAlphaMaterial (copyKey);
+					if(existCopyMat != null)
+					{
+						UnityEngine.Object.Destroy(existCopyMat);
+						CopyAlphaMaterials.Remove (copyKey);
+					}
+				}
 			}
 		}
 	}
