@@ -25,7 +25,7 @@ public class BETWEEN_WIN : COLOSSEUMEXT_BASE{
 
 	public override bool IsFail()
 	{
-		if(BattlePlayManager.Instance.Round >= condition_value2)
+		if(BattlePlayManager.Instance.Round > condition_value2)
 			return true;
 
 		return false;
@@ -33,7 +33,7 @@ public class BETWEEN_WIN : COLOSSEUMEXT_BASE{
 
 	public override bool IsNowFailCondition()
 	{
-		if(BattlePlayManager.Instance.Round >= condition_value2)
+		if(BattlePlayManager.Instance.Round > condition_value2)
 			return true;
 
 		return false;
@@ -51,9 +51,9 @@ public class BETWEEN_WIN : COLOSSEUMEXT_BASE{
 			return SingletonBehaviour<DBManager>.Instance.GetText("ui_trial_colosseum_ingame_progress");
 		}
 
-		// The possible text shows only below condition_value2. From that round on, the fail text
-		// shows.
-		if(BattlePlayManager.Instance.Round >= condition_value1 && BattlePlayManager.Instance.Round < condition_value2 )
+		// The possible text shows up to condition_value2, that round included. Past it, the fail
+		// text shows.
+		if(BattlePlayManager.Instance.Round >= condition_value1 && BattlePlayManager.Instance.Round <= condition_value2 )
 		{
 			return SingletonBehaviour<DBManager>.Instance.GetText("ui_trial_colosseum_ingame_possible");
 		}
