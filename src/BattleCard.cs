@@ -1036,17 +1036,24 @@ public class BattleCard : MonoBehaviour
 			BattleSkillManager.Instance.CreateTimingPassiveSkill(m_CardInfo, eSKCONDITION.SK_Con_AtAction);
 		}
 		BattleSkillManager.Instance.CreateTriggerActionSkill(m_CardInfo, eSKCONDITION.SK_Con_AtAction);
-		BattlePlayManager.Instance.PassReceiveCard = ReceiveCard;
-		BattlePlayManager.Instance.PassReceiveCard.m_CardInfo.IncATKBySkillPass = true;
-		CardPanelManager.Instance.SetBallMove(this, ReceiveCard, EndBallMoveCardToCardByPass, EndBallPass);
-		int num = m_CardInfo.PASS;
-		int num2 = (int)((float)m_CardInfo.PASS * ReceiveCard.m_CardInfo.IncATKByRateATKByPass);
-		int num3 = (int)((float)m_CardInfo.TEC * ReceiveCard.m_CardInfo.IncATKByRateTECByPass);
-		int num4 = (int)((float)num * ReceiveCard.m_CardInfo.RateByPassEffect);
-		num += num2;
-		num += num3;
-		num += num4;
-		ReceiveCard.m_CardInfo.IncATKByPass = num;
+		if (ReceiveCard != null)
+		{
+			BattlePlayManager.Instance.PassReceiveCard = ReceiveCard;
+			BattlePlayManager.Instance.PassReceiveCard.m_CardInfo.IncATKBySkillPass = true;
+			CardPanelManager.Instance.SetBallMove(this, ReceiveCard, EndBallMoveCardToCardByPass, EndBallPass);
+			int num = m_CardInfo.PASS;
+			int num2 = (int)((float)m_CardInfo.PASS * ReceiveCard.m_CardInfo.IncATKByRateATKByPass);
+			int num3 = (int)((float)m_CardInfo.TEC * ReceiveCard.m_CardInfo.IncATKByRateTECByPass);
+			int num4 = (int)((float)num * ReceiveCard.m_CardInfo.RateByPassEffect);
+			num += num2;
+			num += num3;
+			num += num4;
+			ReceiveCard.m_CardInfo.IncATKByPass = num;
+		}
+		else
+		{
+			BattleSceneManager.Instance.ReStartATB(null);
+		}
 		m_CardInfo.Point = BattlePlayManager.Instance.GetPassPoint(BattlePlayManager.Instance.GetIncATKByPass(m_CardInfo));
 		m_CardInfo.MustInitIncATKByPass = true;
 		m_CardInfo.IncATKBySkillPass = false;
@@ -3018,15 +3025,23 @@ public class BattleCard : MonoBehaviour
 		CardPanelManager.Instance.DestroyActiveSkillEffect(Singleton<BattleInfo>.Instance.UserPlayer);
 		CardPanelManager.Instance.DestroyActiveSkillEffect(Singleton<BattleInfo>.Instance.RivalPlayer);
 		// A line-push card does not get the extra action. The priority bump is undone, the ball
-		// passes to the teammate with the highest gauge, and that teammate becomes the action
-		// card.
+		// passes to the teammate with the highest gauge when there is one, and that teammate
+		// becomes the action card.
 		if (CardPanelManager.Instance.m_BattleActionCard.LinePush)
 		{
 			CardPanelManager.Instance.m_BattleActionCard.m_CardInfo.Priority--;
 			CardPanelManager.Instance.m_BattleActionCard.m_CardInfo.ActiveSkillOneMoreAction = false;
 			BattleCard highestATBCard = CardPanelManager.Instance.GetHighestATBCard(CardPanelManager.Instance.m_BattleActionCard.m_Owner, CardPanelManager.Instance.m_BattleActionCard);
-			CardPanelManager.Instance.SetBallMove(CardPanelManager.Instance.m_BattleActionCard, highestATBCard, EndBallMoveCardToCardByLinePushCard, EndBallPassByLinePush);
-			CardPanelManager.Instance.m_BattleActionCard = highestATBCard;
+			if (highestATBCard != null)
+			{
+				CardPanelManager.Instance.SetBallMove(CardPanelManager.Instance.m_BattleActionCard, highestATBCard, EndBallMoveCardToCardByLinePushCard, EndBallPassByLinePush);
+				CardPanelManager.Instance.m_BattleActionCard = highestATBCard;
+			}
+			else
+			{
+				CardPanelManager.Instance.SetStartAllCardATB();
+				BattlePlayManager.Instance.SetRoundTick(true);
+			}
 		}
 		else
 		{
