@@ -247,9 +247,19 @@ public class BattleCardInfoPopup : MonoBehaviour
 			
 
 
-			m_MatchWeather.SetWeather(Singleton<BattleInfo>.Instance.Weather, false, true, false);
-			SprWeatherImmunity.gameObject.SetActive(false);
-			m_MatchWeather.SetWeatherEffAlpha(Singleton<BattleInfo>.Instance.Weather);
+			bool bMainWeatherImmunity = Singleton<MatchManager>.Instance.IsWeatherImmunity(m_CharacterInfo, Singleton<BattleInfo>.Instance.Weather);
+			if ( bMainWeatherImmunity )
+			{
+				string strTooltip = SingletonBehaviour<DBManager>.Instance.GetText(string.Format("sk_na_110000{0}", m_CharacterInfo.Ch_Weather_immune1));
+				m_MatchWeather.SetWeatherImmunity(Singleton<BattleInfo>.Instance.Weather, strTooltip, false, false);
+				SprWeatherImmunity.gameObject.SetActive(true);
+			}
+			else
+			{
+				m_MatchWeather.SetWeather(Singleton<BattleInfo>.Instance.Weather, false, true, false);
+				SprWeatherImmunity.gameObject.SetActive(false);
+				m_MatchWeather.SetWeatherEffAlpha(Singleton<BattleInfo>.Instance.Weather);
+			}
 
 			bool bWeatherImmunity = Singleton<MatchManager>.Instance.IsWeatherImmunity(m_CharacterInfo, Singleton<BattleInfo>.Instance.WeatherExt);
 			if ( bWeatherImmunity )
