@@ -156,6 +156,7 @@ public class BattleState_TurnStart : BattleState
             CardPanelManager.Instance.SetStopAllCardATB();
             BattlePlayManager.Instance.SetRoundTick(false);
 
+            bool bLinePushOwnsBall = BattlePlayManager.Instance.BallOwnCard.m_Owner == LinePushCardInfo.m_Owner;
             BattlePlayManager.Instance.SetBallOwner(LinePushCardInfo);
 
             // Target status on both sides is reset before new enemy targets are chosen.
@@ -163,7 +164,7 @@ public class BattleState_TurnStart : BattleState
             CardPanelManager.Instance.InitTargetStatus(Singleton<BattleInfo>.Instance.RivalPlayer);
 
             //찬스때는 맨처음 한번만 슈팅가능하기 때문에 Owner == LinePush인 경우에만 적의 음바페까지 슈팅했을때 약함으로 나오게 해준다.
-            if (BattlePlayManager.Instance.BallOwnCard.m_Owner == LinePushCardInfo.m_Owner)
+            if (bLinePushOwnsBall)
                 CardPanelManager.Instance.SetTargetEnemyCardsBallOwner(LinePushCardInfo);
             else
                 CardPanelManager.Instance.SetTargetEnemyCardsNotBallOwner(LinePushCardInfo);
