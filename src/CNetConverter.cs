@@ -11,7 +11,7 @@ public static class CNetConverter
 	public static byte[] ObjectToByteArray(Object ShmStruct, int? size = null)
 	{
 		int nSize = (size == null ? Marshal.SizeOf(ShmStruct) : (int)size);
-		IntPtr pntObject = Marshal.AllocHGlobal(nSize);
+		IntPtr pntObject = Marshal.AllocHGlobal(Math.Max(nSize, Marshal.SizeOf(ShmStruct)));
 		Marshal.StructureToPtr(ShmStruct, pntObject, false);
 		byte[] Rawdatas = new byte[nSize];
 		Marshal.Copy(pntObject, Rawdatas, 0, nSize);
