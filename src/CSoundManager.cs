@@ -529,6 +529,7 @@ public class CSoundManager : MonoBehaviour
 			ProcBGMTime = 0.0f;
 			m_BGMSourcePrev.clip = m_BGMSourceCur.clip;
 			m_BGMSourcePrev.volume = BGMVolume;
+			m_BGMSourcePrev.Play();
 			// The new track resumes at the old track's playback time.
 			m_BGMSourcePrev.time = m_BGMSourceCur.time;
 				
