@@ -95,6 +95,11 @@ public class ClubCreate_EmblemFlag : MonoBehaviour
 	private void ResetBtnState()
 	{
 		GameObject centered = m_Grid.GetComponent<UICenterOnChild>().centeredObject;
+		int index = (centered != null) ? m_Childs.IndexOf(centered.transform) : -1;
+		if(index >= 0)
+		{
+			m_CenterIndex = index;
+		}
 		// Prev is off at index 0. Next is off at the last flag: with 8 flags, at index 7.
 		m_PrevBtn.SetEnableWithOtherWidgets(m_CenterIndex != 0);
 		m_NextBtn.SetEnableWithOtherWidgets(m_CenterIndex < m_LastIndex - 1);
