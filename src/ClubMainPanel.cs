@@ -233,6 +233,8 @@ public class ClubMainPanel : MonoBehaviour {
 		Instance = null;
 
         NetworkManager.Instance.DeregMsgReceiver(MSG_COMMAND.SC_CLUB_MEM_CLUBINFO, this);
+        NetworkManager.Instance.DeregMsgReceiver(MSG_COMMAND.SC_CLUB_PVP_BEFORE_RANK, this);
+        NetworkManager.Instance.DeregMsgReceiver(MSG_COMMAND.SC_CLUB_PVP_GETPOINT, this);
     }
 
     void OnRecv_SC_Club_Mem_ClubInfo(SC_Club_Mem_ClubInfo msg)
