@@ -135,7 +135,7 @@ public class ClubMatchMemberListItem : MonoBehaviour
 				UIWidget[] widgets = m_Nickname.transform.parent.GetComponentsInChildren<UIWidget>();
 				foreach (UIWidget w in widgets)
 				{
-					w.alpha = isCooltime ? 0.5f : 1f;
+					w.alpha = (isCooltime || (Target != null && gameObject.GetComponent<UICheckbox>().isChecked)) ? 0.5f : 1f;
 				}
 			}
 		}
