@@ -42,7 +42,8 @@ public class ClubWarDeckInfoView : MonoBehaviour
         m_PlayerType = player.camp_sort == 0 ? ePLAYER.PLAYER_USER : ePLAYER.PLAYER_RIVAL;
         m_TeamCards = new InvenCard[player.pos_sid.Length];
         Dictionary<int, InvenCard> dic = new Dictionary<int, InvenCard>();
-        // Stays 0 when no card matches ace_player_id, so slot 0 then becomes the ace.
+        // Stays 0 when no card matches ace_player_id, so slot 0, or else the first filled slot,
+        // then becomes the ace.
         int AceCardIndex = 0;
         for (int i = 0; i < deck.Count; i++)
         {
@@ -66,6 +67,8 @@ public class ClubWarDeckInfoView : MonoBehaviour
         // The ace's level and first element are read when filling empty slots, so this slot must
         // hold a card.
         m_AceCard = m_TeamCards[AceCardIndex];
+        for (int i = 0; m_AceCard == null && i < m_TeamCards.Length; i++)
+            m_AceCard = m_TeamCards[i];
 
         eChPosition position = eChPosition.NONE;
         int group = 0;
