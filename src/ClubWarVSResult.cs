@@ -163,6 +163,9 @@ public class ClubWarVSResult : MonoBehaviour
         m_MyPlayers = new List<Club_Pvp_Matching_Player>();
         m_EnemyPlayers = new List<Club_Pvp_Matching_Player>();
 
+        m_MyFirstPlayer = default(Club_Pvp_Matching_Player);
+        m_EnemyFirstPlayer = default(Club_Pvp_Matching_Player);
+
         for (int i = 0; i < m_MatchInfo.match_player.Length; i++)
         {
             if (winAccId == m_MatchInfo.match_player[i].account_sid)
