@@ -99,8 +99,6 @@ public class CollectionListCharacter : MonoBehaviour
                 m_LegendParentObj.GetComponentInChildren<UILocalizeSprite>().alpha = 1.0f;
         }
 
-        m_AffectionParentObj.SetActive(false);
-
         m_EvolutionSpot.spriteName = (state == 2) ? "limitBreak_point_sel" : "limitBreak_point_dis";
         m_EvolutionLabel.color = (state == 2) ? EvolutionColor : NormalColor;
     }
