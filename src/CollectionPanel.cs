@@ -89,10 +89,11 @@ public class CollectionPanel : MonoBehaviour
 
     void OnDisable()
     {
-        // On the stone page only the stone panels are reset to hidden; the panel stays registered
-        // with the back-button manager.
+        // On the stone page the stone panels are also reset to hidden; the panel is always
+        // removed from the back-button manager.
         if (m_CurPage == eColElement.spiritstone)
         {
+            AppBackButtonManager.Instance.RemoveObject(this);
             m_SpritStonePanel.alpha = 0f;
             m_SpritStonePanelTw.enabled = false;
 
