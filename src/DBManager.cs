@@ -14,6 +14,7 @@ public class DBManager : SingletonBehaviour<DBManager> {
     // Complete
     public System.Action m_EndLoadAction = null;
     public System.Action m_EndTextLoadAction = null;
+    bool m_bBinaryMergePending = false;
     public bool[] m_arLoadComplete = new bool[(int)eDB.MAX];
 
     public int[] arLastChapterId = new int[3];
@@ -1287,8 +1288,8 @@ public class DBManager : SingletonBehaviour<DBManager> {
         String value = GetProperty(id);
         float retValue;
         try {
-            // Single.Parse uses the current culture's decimal separator.
-            retValue = Single.Parse(value);
+            // Single.Parse uses the invariant culture, so the decimal separator is always a dot.
+            retValue = Single.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
         } catch {
             retValue = defaultValue;
         }
@@ -1405,11 +1406,19 @@ public class DBManager : SingletonBehaviour<DBManager> {
 
         // IsLoaded is set before any table is read. A second call during loading starts nothing,
         // but the assignment above still replaces the callback that is waiting.
-        if (IsLoaded == true) return;
+        if (IsLoaded == true) {
+            if (!m_bBinaryMergePending && m_EndLoadAction != null) {
+                System.Action endAction = m_EndLoadAction;
+                m_EndLoadAction = null;
+                endAction();
+            }
+            return;
+        }
 
         Debug.Log("LoadAllXml");
 
         IsLoaded = true;
+        m_bBinaryMergePending = true;
 
         StartCoroutine(LoadBinaryFile<Prohibit, String>("Prohibits", m_ProhibitList, eDB.PROHIBIT));
         StartCoroutine(LoadBinaryFile<Position, eChExpertPosition>("Positions", m_Positions, eDB.POSITION));
@@ -1907,9 +1916,10 @@ public class DBManager : SingletonBehaviour<DBManager> {
             }
         }
 
-        // This runs only when every flag is set and a completion callback is waiting. The callback
-        // is cleared at the end, so the merge and the nulling of the staging tables happen once.
-        if (result == true && m_EndLoadAction != null) {
+        // This runs only when every flag is set after LoadAllBinary. The pending flag is cleared
+        // here, so the merge and the nulling of the staging tables happen once.
+        if (result == true && m_bBinaryMergePending) {
+            m_bBinaryMergePending = false;
             // Character2 rows go into m_Characters with Add. Keys must not repeat across the two
             // tables, because Dictionary.Add throws on a duplicate key.
             foreach (Character2 item in m_Character2s.Values) {
@@ -2011,8 +2021,10 @@ public class DBManager : SingletonBehaviour<DBManager> {
             c2matchAs = null;
             c2matchBs = null;
 
-            m_EndLoadAction();
-            m_EndLoadAction = null;
+            if (m_EndLoadAction != null) {
+                m_EndLoadAction();
+                m_EndLoadAction = null;
+            }
         }
 
         // This path follows LoadTextBinary. m_Character2s was already emptied by the first full
@@ -2316,6 +2328,7 @@ public class DBManager : SingletonBehaviour<DBManager> {
     }
 
     private bool LoadBinary<T, K>(String filename, List<T> outList, eDB eDBType) where T : IData<K> {
+        int startCount = outList.Count;
 
         // Any exception in this block is handled like a hash mismatch: the file is downloaded
         // again and the load retried. This includes a missing file, a read error, or a duplicate
@@ -2353,6 +2366,7 @@ public class DBManager : SingletonBehaviour<DBManager> {
             ms = null;
         }
         catch (Exception) {
+            outList.RemoveRange(startCount, outList.Count - startCount);
             GameObject DownLoadObject = new GameObject(String.Format("DownLoadObject{0}", filename));
             ResourceDownLoadManager.Instance.AddResourceDownLoadComponent(DownLoadObject, filename, () =>
             {
@@ -2372,6 +2386,7 @@ public class DBManager : SingletonBehaviour<DBManager> {
     }
 
     private bool LoadBinary<T, K>(String filename, Dictionary<K, T> outDic, eDB eDBType) where T : IData<K> {
+        List<K> addedKeys = new List<K>();
 
         try {
             byte[] bytes = NGUITools.Load(filename);
@@ -2396,12 +2411,16 @@ public class DBManager : SingletonBehaviour<DBManager> {
                 while (binary.BaseStream.Position < binary.BaseStream.Length) {
                     T data = (T)methodInfo.Invoke(null, new object[] { binary });
                     outDic.Add(data.Key, data);
+                    addedKeys.Add(data.Key);
                 }
             }
             ms.Dispose();
             ms = null;
         }
         catch (Exception) {
+            foreach (K key in addedKeys) {
+                outDic.Remove(key);
+            }
             GameObject DownLoadObject = new GameObject(String.Format("DownLoadObject{0}", filename));
             ResourceDownLoadManager.Instance.AddResourceDownLoadComponent(DownLoadObject, filename, () =>
             {
