@@ -66,6 +66,7 @@ public class EvolutionEffect : MonoBehaviour
 
         m_befCha.SetActive(true);
         Singleton<ResourceManager>.Instance.SetCharThumbnailImgSpr(m_befCha.GetComponentInChildren<UISprite>(), bef);
+        Singleton<ResourceManager>.Instance.SetCharThumbnailImgSpr(m_aftCha.GetComponentsInChildren<UISprite>(true)[0], aft);
 
         for (int i = 0; i < m_mats.Count; i++)
         {
@@ -94,6 +95,7 @@ public class EvolutionEffect : MonoBehaviour
 
         m_befSS.SetActive(true);
         m_befSS.GetComponentInChildren<SpiritStoneBehaviour>().StoneInfo = bef;
+        m_aftSS.GetComponentsInChildren<SpiritStoneBehaviour>(true)[0].StoneInfo = aft;
 
         for (int i = 0; i < m_matSSs.Count; i++)
         {
