@@ -501,6 +501,10 @@ public class FormationTap : MonoBehaviour
         FormationUIContent[] fUIContents = m_CurFormationObj.GetComponentsInChildren<FormationUIContent>();
         foreach (FormationUIContent fuiContent in fUIContents)
         {
+            // A focus left from an earlier card is cleared before the cost check, since clearing
+            // it also hides the cost-over mark that CalcCost shows.
+            fuiContent.IsFocused = false;
+
             // PVP slots accept any card regardless of cost; other slots only if the card fits the
             // remaining cost.
             if (fuiContent.m_Position == eChPosition.PVP || fuiContent.CalcCost(remainCost, selectedCard.CharInfo.Ch_Cost))
