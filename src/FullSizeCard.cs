@@ -283,12 +283,16 @@ public class FullSizeCard : MonoBehaviour
 
     /// <summary>
     /// The low-resolution image is enabled at once, while the high-resolution cleanup waits one
-    /// frame. StartCoroutine needs this GameObject to be active.
+    /// frame. A download in flight is dropped by that cleanup, so its button is restored now.
+    /// StartCoroutine needs this GameObject to be active.
     /// </summary>
     public void HighImgTextureClear()
     {
         if (m_HighImgTexture == null)
             return;
+
+        if (IsDownloading)
+            FailDownload();
 
         m_ImgTexture.enabled = true;
 
