@@ -471,7 +471,8 @@ public class GameListSPECIAL : GameList
         float panelHeight = m_PanelOriginClipRange.w;
         // Index over scrollable rows, e.g. 10 rows, 400 height, 100 cells: 3 / (10 - 4) = 0.5. A
         // negative result is clamped to 0.
-        float amount = Mathf.Max(0f, (float)LastPlayFindIndex / ((float)DragPanel.DataObjectList.Count - panelHeight / DragPanel.CellHeight));
+        float scrollRows = (float)DragPanel.DataObjectList.Count - panelHeight / DragPanel.CellHeight;
+        float amount = scrollRows > 0f ? Mathf.Max(0f, (float)LastPlayFindIndex / scrollRows) : 0f;
 
         DragPanel.SetDragAmount(0, amount, false);
         DragPanel.SetDragAmount(0, amount, true);
