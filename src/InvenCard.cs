@@ -663,7 +663,11 @@ public class InvenCard : IData<long>
 								// A stone taken from another card leaves a null in that card's
 								// slot rather than being removed, so the other card's slot
 								// positions stay the same.
-								stone.CardInfo.m_SpiritStoneList[stone.CardInfo.m_SpiritStoneList.IndexOf(stone)] = null;
+								int prevIdx = stone.CardInfo.m_SpiritStoneList.IndexOf(stone);
+								if (prevIdx >= 0)
+								{
+									stone.CardInfo.m_SpiritStoneList[prevIdx] = null;
+								}
 							}
 							stone.CardInfo = this;
 						}
