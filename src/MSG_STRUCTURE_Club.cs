@@ -273,7 +273,7 @@ public class SC_Club_History_List	// SC_CLUB_HISTORY_LIST
         return new SC_Club_History_List()
         {
             msgBase             = (MsgBase)MsgBase.Parse(br),
-            count               = br.ReadByte(),
+            count               = br.ReadInt32(),
         };
     }
 };
@@ -308,7 +308,7 @@ public class SC_Club_BBS_List	// SC_CLUB_BBS_LIST
         return new SC_Club_BBS_List()
         {
             msgBase             = (MsgBase)MsgBase.Parse(br),
-            count               = br.ReadByte(),
+            count               = br.ReadInt32(),
         };
     }
 };

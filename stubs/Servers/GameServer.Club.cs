@@ -435,7 +435,7 @@ namespace Servers
 		{
 			Club club = m_World.All().FirstOrDefault(c => c.Sid == req.club_sid);
 			Club_History[] page = club == null ? new Club_History[0] : club.History.Where(h => req.sort_sid == 0 || h.club_history_sid < req.sort_sid).OrderByDescending(h => h.club_history_sid).Take(20).ToArray();
-			Send(link, MSG_COMMAND.SC_CLUB_HISTORY_LIST, new SC_Club_History_List { count = (byte)page.Length }, page.Cast<object>().ToArray());
+			Send(link, MSG_COMMAND.SC_CLUB_HISTORY_LIST, new SC_Club_History_List { count = page.Length }, page.Cast<object>().ToArray());
 		}
 
 		[Answers(MSG_COMMAND.CS_CLUB_BBS_LIST)]
@@ -443,7 +443,7 @@ namespace Servers
 		{
 			Club club = m_World.All().FirstOrDefault(c => c.Sid == req.club_sid);
 			Club_BBS_List[] page = club == null ? new Club_BBS_List[0] : club.Board.Where(p => req.sort_sid == 0 || p.club_bbs_sid < req.sort_sid).OrderByDescending(p => p.club_bbs_sid).Take(20).ToArray();
-			Send(link, MSG_COMMAND.SC_CLUB_BBS_LIST, new SC_Club_BBS_List { count = (byte)page.Length }, page.Cast<object>().ToArray());
+			Send(link, MSG_COMMAND.SC_CLUB_BBS_LIST, new SC_Club_BBS_List { count = page.Length }, page.Cast<object>().ToArray());
 		}
 
 		// Members write on their club's board.
