@@ -91,12 +91,8 @@ public class MainDirectShowPopupManager : SingletonBehaviour<MainDirectShowPopup
 		{
 			return;
 		}
-		// Only the entry at index 0 is dropped when its object is gone. Other entries are used as
-		// they are.
-		if (ObjectList[0] == null || ObjectList[0].PopupObject == null)
-		{
-			ObjectList.RemoveAt(0);
-		}
+		// Every entry whose object is gone is dropped.
+		ObjectList.RemoveAll(item => item == null || item.PopupObject == null);
 		// List.Sort is not stable, so popups with equal Priority have no fixed order.
 		ObjectList.Sort(SortByPriority);
 		for (int i = 0; i < ObjectList.Count; i++)
