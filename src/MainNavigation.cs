@@ -85,6 +85,7 @@ public class MainNavigation : MonoBehaviour
         // Only x changes, and y and z are kept. The shown x values sit inside the hidden ones
         // (Back -432 vs -522, Home 436 vs 546), so hiding pushes each element outward past the
         // screen edge.
+        StopCoroutine("hide_buttons");
         BackButton.transform.localPosition = new Vector3(-432, BackButton.transform.localPosition.y, BackButton.transform.localPosition.z);
         HomeButton.transform.localPosition = new Vector3(436, HomeButton.transform.localPosition.y, HomeButton.transform.localPosition.z);
 
@@ -101,7 +102,7 @@ public class MainNavigation : MonoBehaviour
     public void setHideButtons()
     {
        // Started by name, so StopCoroutine("hide_buttons") can cancel it. If setShowButtons runs
-       // within the 0.1 s delay, the pending hide still moves the buttons out afterwards.
+       // within the 0.1 s delay, it cancels the pending hide.
        StartCoroutine("hide_buttons");
     }
     IEnumerator hide_buttons()
