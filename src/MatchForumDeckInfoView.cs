@@ -135,7 +135,7 @@ public class MatchForumDeckInfoView : MonoBehaviour {
 			{
 				if( m_TeamCards[idx] == null )
 				{
-					m_TeamCards[idx] = GetDummyInvenCard(m_CardInfo[i], (eChPosition)(i+1));
+					m_TeamCards[idx] = GetDummyInvenCard(m_CardInfo[idx], (eChPosition)(i+1));
 				}
 				m_UserPosInvenCardList[i].Add( m_TeamCards[idx++] );	
 			}
