@@ -55,14 +55,11 @@ public class MatchInfoBattleCOLOSSEUMEXT : MatchInfoBattle
 		LabelCond[1].text = Singleton<ColosseumExtManager>.Instance.GetConditionText((eC2MATCHTYPE)matchInfo.match_condition2, matchInfo.match_condition2_value1, matchInfo.match_condition2_value2);
 		LabelCond[2].text = Singleton<ColosseumExtManager>.Instance.GetConditionText((eC2MATCHTYPE)matchInfo.match_condition3, matchInfo.match_condition3_value1, matchInfo.match_condition3_value2);
 
-		// A condition whose text is null or empty hides the label's parent row. Nothing here turns
-		// a hidden row back on.
+		// A condition whose text is null or empty hides the label's parent row. A row with text
+		// is shown again.
 		foreach (UILabel item in LabelCond)
 		{
-			if (string.IsNullOrEmpty(item.text))
-			{
-				item.transform.parent.gameObject.SetActive(false);
-			}
+			item.transform.parent.gameObject.SetActive(!string.IsNullOrEmpty(item.text));
 		}
 	}
 	
