@@ -781,6 +781,9 @@ public class MatchManager : Singleton<MatchManager>
 
         List<int> RetugnList = FilterAndSortMatchList(Singleton<MatchManager>.Instance.CurrentMode);
 
+        if (RetugnList.Count == 0)
+            return false;
+
         int nMaxStoryChapterId = 0;
 
         List<Chapter> ChapterData
