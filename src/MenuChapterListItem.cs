@@ -93,6 +93,7 @@ public class MenuChapterListItem : UIScrollListItemBase {
         m_LabelRemainTime.gameObject.SetActive(endTime != null);
 
         bool bTimeEventOpened = false;
+        IsQuest = false;
         if (m_ChapterTypeInfo == eCHAPTER.SPECIAL) {
 
             SChapter sChapterInfo = m_ChapterInfo as SChapter;
