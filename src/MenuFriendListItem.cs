@@ -529,7 +529,7 @@ public class MenuFriendListItem : MonoBehaviour
 					CharacterSkin skinInfo = SingletonBehaviour<DBManager>.Instance.GetCharacterSkin(itemInfo.Value);
 					if (Singleton<CharSkinManager>.Instance.HasSkin(skinInfo.skin_id))   // 이미 보유중인 경우
 					{
-						state = eTransferMarketSlotState.EMPTY_EVENT2;
+						state = eTransferMarketSlotState.EMPTY_CLUB;
 						// canBuy is only ever set here. For all other items the EMPTY_CLUB count
 						// row stays hidden.
 						canBuy = itemInfo.RemainCount > 0;
@@ -914,7 +914,7 @@ public class MenuFriendListItem : MonoBehaviour
 			else
 			{
 				// 그냥 정보 팝업에서의 친구 선택. (정보만 보여준다.)
-				panel.FriendItemClick(null);
+				PopupPanelManager.Instance.CardInfoPopupObject.Open(this.FriendInfo.CardInfo, false, true);
 			}
 		}
 		else
