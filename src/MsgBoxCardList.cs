@@ -18,6 +18,8 @@ public class MsgBoxCardList : MonoBehaviour
 	public UIDragPanelContents m_Contents;
 	public GameObject m_LegendTxtPrefab;
 
+	private readonly List<GameObject> m_LegendTxtList = new List<GameObject>();
+
 	/// <summary>
 	/// The 3-star share is the remainder, e.g. 5 and 15 leave 80.
 	/// </summary>
@@ -111,12 +113,22 @@ public class MsgBoxCardList : MonoBehaviour
 
 		UIUtil.ResizeTextBoxBg(contentTr.Find("Bg").GetComponent<UISprite>(), listLabel, GapTopSpace);
 
+		for (int j = m_LegendTxtList.Count - 1; j >= 0; j--)
+		{
+			if (m_LegendTxtList[j] != null && m_LegendTxtList[j].transform.parent != contentTr)
+				continue;
+			if (m_LegendTxtList[j] != null)
+				Destroy(m_LegendTxtList[j]);
+			m_LegendTxtList.RemoveAt(j);
+		}
+
 		foreach (int idx in legendTxtArrayIdx)
 		{
 			// One legend marker is created per legend card, placed at its line end, with z -0.2 so
 			// it sits in front of the text.
 			Vector2 resultLineEndPos = listLabel.CalculateLineEndPos(idx);
 			GameObject legendTxt = Instantiate(m_LegendTxtPrefab) as GameObject;
+			m_LegendTxtList.Add(legendTxt);
 			legendTxt.transform.parent = contentTr;
 			legendTxt.transform.localPosition = new Vector3(resultLineEndPos.x, resultLineEndPos.y, -0.2f);
 			legendTxt.transform.localScale = Vector3.one;
