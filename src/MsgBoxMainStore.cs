@@ -68,6 +68,11 @@ public class MsgBoxMainStore : MonoBehaviour
 		AppBackButtonManager.Instance.RemoveObject(this);
 	}
 
+	void OnDestroy()
+	{
+		SingletonBehaviour<NetworkManager>.Instance.DeregMsgReceiver(MSG_COMMAND.SC_SHOP_MATCH_LIST, this);
+	}
+
 	void AppBackButtonClick() { OnClickCloseBtn(); }
 	
 	//get RadioBtn
@@ -206,6 +211,7 @@ public class MsgBoxMainStore : MonoBehaviour
 		CloseMatchShopNoticeBar();
 		// Also ends the previous tab's countdown, so it cannot refresh the new tab.
 		StopAllCoroutines();
+		SingletonBehaviour<NetworkManager>.Instance.DeregMsgReceiver(MSG_COMMAND.SC_SHOP_MATCH_LIST, this);
 	}
 	
 	//◆ 레비젤리 업데이트
