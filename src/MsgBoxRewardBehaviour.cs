@@ -274,6 +274,7 @@ public class MsgBoxRewardBehaviour : MonoBehaviour {
 
 		if (rewardList.Count == 0) {
 			gameObject.SetActive(false); // 이때는 보상이 하나도 없음 
+			return;
 		}
 
 		this.Open(rewardList, onCloseFunc);
