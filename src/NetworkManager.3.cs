@@ -67,8 +67,15 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 	private void CreateTcpClientCallback(IAsyncResult asyncResult)
 	{
 		TcpClient tempTcpClient = asyncResult.AsyncState as TcpClient;
-		if (null != tempTcpClient.Client)
-			tempTcpClient.EndConnect(asyncResult);
+		try
+		{
+			if (null != tempTcpClient.Client)
+				tempTcpClient.EndConnect(asyncResult);
+		}
+		catch (Exception e)
+		{
+			Debug.Log("CreateTcpClientCallback Exception " + e.Message);
+		}
 	}
 	#endregion
 
@@ -487,7 +494,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 			{
 				if (null != hashSet)
 				{
-					foreach (int id in hashSet)
+					foreach (int id in hashSet.ToList())
 					{
 						UnityEngine.Object tempObject = null;
 						if (m_ObjDic.TryGetValue(id, out tempObject))
@@ -502,7 +509,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 			{
 				if (null != hashSet)
 				{
-					foreach (int id in hashSet)
+					foreach (int id in hashSet.ToList())
 					{
 						UnityEngine.Object tempObject = null;
 						if (m_ObjDic.TryGetValue(id, out tempObject))
