@@ -246,7 +246,13 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 	{
 		m_jsonBind = new JSONObject(strJSON);
 		if( !m_jsonBind.IsErrorCodeSuccess())
+		{
+			MsgBoxManager.Instance.MsgBoxNotice.OpenByFullStrDesc(null, "G_ui_ios_hub_error_title_1",
+				string.Format(SingletonBehaviour<DBManager>.Instance.GetText("login_galrarex_hive_error"), m_jsonBind.GetField("error_code")), null, null, false);
 			m_jsonBind = null;
+			TurnOnWaitUI(false, eWaitID.NONE);
+			return;
+		}
 		
 		GuestBindDone();
 	}
