@@ -18,6 +18,13 @@ public class OneYearPackageNoticeBehaviour : MonoBehaviour
     public void Refresh()
     {
         gameObject.SetActive(true);
+        StopAllCoroutines();
+        m_Tw1YearPack.onFinished = null;
+        m_Tw1YearPack.enabled = false;
+        m_Tw1YearPack.gameObject.SetActive(false);
+        m_TwDailyPack.onFinished = null;
+        m_TwDailyPack.enabled = false;
+        m_TwDailyPack.gameObject.SetActive(false);
         m_CurPack = null;
         m_NextPack = null;
 
