@@ -808,8 +808,8 @@ public class SSEnchantPopupUI : MonoBehaviour {
 		msg.item_sid = m_StoneInfo.Handle;
 		SingletonBehaviour<NetworkManager>.Instance.ReqSendMsg(msg, false);
 
-		// Back-button handling stays blocked until EffectEnd clears it, which happens after the
-		// result effect finishes.
+		// Back-button handling stays blocked until the reply: EffectEnd clears it after the result
+		// effect, and a refused manual enchant clears it when it shows its box.
 		AppBackButtonManager.Instance.Waiting = true;
 	}
 
@@ -1096,9 +1096,11 @@ public class SSEnchantPopupUI : MonoBehaviour {
 			} else {
 				if (msg.result == 4) {
 					MsgBoxManager.Instance.MsgBoxYN.OpenGotoShopForBuyGold("ui_item_select_bt_enchant", "ui_ch_upg_run_fail_buy");
+					AppBackButtonManager.Instance.Waiting = false;
 					return;
 				} else if (msg.result == 1001) {		//강화에 사용할 카드 재료가 부족함.
 					MsgBoxManager.Instance.MsgBoxNotice.Open(null, "ui_item_justenc_notenough", "ui_item_justenc_notenough_info", null, null, false);
+					AppBackButtonManager.Instance.Waiting = false;
 					return;
 				}
 			}
