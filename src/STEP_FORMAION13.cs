@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class STEP_FORMAION13 : TutorialState
 {
-	void Awake()
+	void FixedUpdate()
 	{
 		Transform rootTrans = SingletonBehaviour<TutorialManager>.Instance.transform.parent;
 		Transform subSceneCardmanage = rootTrans.Find("SubScene_CardManage");
-		// Does nothing until the card manage sub-scene is open. After that, the whole panel path
-		// below must exist.
+		// Runs every physics step while the card manage sub-scene is open, so the lock also takes
+		// hold when it opens after the step began. The whole panel path below must exist.
 		if(subSceneCardmanage == null) return;
 
 
