@@ -37,7 +37,10 @@ public class SelectableObj : MonoBehaviour
             m_FocusObj.transform.localPosition = transform.localPosition;
         }
 
-        // Needs a SelectedObj given through SetData.
-        m_SelectedObj.SelectedName = SelectedName;
+        // Records the selection only when a SelectedObj was given through SetData.
+        if (m_SelectedObj != null)
+        {
+            m_SelectedObj.SelectedName = SelectedName;
+        }
     }
 }
