@@ -84,6 +84,7 @@ public class ShowEffect : MonoBehaviour
         m_CardF = false;
         m_Rarity = itemInfo.It_Value;
         m_SpiritStone = new SpiritStone(0, itemInfo.Key);
+        m_InvenCard = null;
         m_EndAction = endAction;
         m_Slot = m_SlotParent.transform.Find(m_CardF ? "CardSlot" : "StoneSlot").gameObject;
         RarityStarEnd = false;
