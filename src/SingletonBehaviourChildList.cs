@@ -13,6 +13,7 @@ public static class SingletonBehaviourChildList {
 
     public static void DetachParent() {
         foreach (var behaviour in m_List)
-            behaviour.SendMessage("DetachParent");
+            if (behaviour != null)
+                behaviour.SendMessage("DetachParent");
     }
 }
