@@ -408,8 +408,12 @@ public class StoryEventManager : SingletonBehaviour<StoryEventManager>
             }
         }
 
-        if( bFirstScene == false)
+        // A scene without captions leaves the last line on screen. The click that led here has
+        // already counted a new line, so the index steps back to the one still shown.
+        if( bFirstScene == false && m_SceneCaptionList.Count >= 2)
             ShowNextCaption();
+        else if( bFirstScene == false)
+            CaptionIndex--;
 
         // 씬 카드 적용
         if (SceneData.SceneCard != null)
