@@ -376,12 +376,13 @@ public class TP_CharacterSelect : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// Sends m_nCurIndex as the choice: 1 for the left team, 2 for the right. The same value is
-    /// stored as DefaultCard before TutorialManager and the server are told.
+    /// Sends m_nCurIndex as the choice: 1 for the left team, 2 for the right; with no team picked
+    /// (0) nothing is sent. The same value is stored as DefaultCard before TutorialManager and the
+    /// server are told.
     /// </summary>
     void RightSelectBtnClick()
     {
-        if(m_bSendDefaultCardMsg)
+        if(m_bSendDefaultCardMsg || 0 == m_nCurIndex)
         {
             return;
         }
@@ -403,7 +404,7 @@ public class TP_CharacterSelect : UnityEngine.MonoBehaviour
     /// </summary>
     void LeftSelectBtnClick()
     {
-        if (m_bSendDefaultCardMsg)
+        if (m_bSendDefaultCardMsg || 0 == m_nCurIndex)
         {
             return;
         }
