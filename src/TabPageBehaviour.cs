@@ -69,8 +69,9 @@ public class TabPageBehaviour : MonoBehaviour
 	{
 		if(flag == false) // 끄는 쪽일때
 		{
-			// Turning off a page that is already hidden does nothing.
+			// Turning off a page that is already hidden only drops its pending activation.
 			if(gameObject.activeSelf == false) {
+				CancelInvoke("Activate");
 				return;
 			}
 
