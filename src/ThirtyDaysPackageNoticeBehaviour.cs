@@ -139,7 +139,7 @@ public class ThirtyDaysPackageNoticeBehaviour : MonoBehaviour
         SetTitleLabelActive( state == e30DaysPackageState.BUYABLE );
         m_SpinEffObj.SetActive( state == e30DaysPackageState.GETTABLE );
         // BUYABLE shows the total over 30 days. The other states show one day's bonus.
-        m_CrystalCntLabel.text = (state == e30DaysPackageState.BUYABLE ? m_TotalCrystalCnt : m_PriceInfo.bonus).ToString();
+        m_CrystalCntLabel.text = (state == e30DaysPackageState.BUYABLE ? m_TotalCrystalCnt : (m_PriceInfo == null ? 0 : m_PriceInfo.bonus)).ToString();
         m_RemainTimeObj.SetActive( state == e30DaysPackageState.WAITING );
         m_DayObj.SetActive( state != e30DaysPackageState.BUYABLE );
         m_GetObj.SetActive( state == e30DaysPackageState.GETTABLE );
