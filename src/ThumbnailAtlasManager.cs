@@ -10,6 +10,7 @@ public class ThumbnailAtlasManager : SingletonBehaviour<ThumbnailAtlasManager> {
 
 	private List<UIAtlas> m_ThumbnailAtlasList = new List<UIAtlas>();
 	private List<AssetBundle> m_ThumbnailAtlasAssetBundles = new List<AssetBundle>();
+	private Dictionary<string, UIAtlas> m_ThumbnailAtlasByFile = new Dictionary<string, UIAtlas>();
 
 	public bool IsLoaded { get; private set; }
 	public bool IsReloaded { get; private set; }
@@ -79,6 +80,7 @@ public class ThumbnailAtlasManager : SingletonBehaviour<ThumbnailAtlasManager> {
 	private IEnumerator LoadAllThumbnailRoutine()
 	{
 		m_ThumbnailAtlasList.Clear();
+		m_ThumbnailAtlasByFile.Clear();
 		int idx = 1;
 		while (true)
 		{
@@ -133,6 +135,7 @@ public class ThumbnailAtlasManager : SingletonBehaviour<ThumbnailAtlasManager> {
 		UIAtlas atlas = ((GameObject)obj).GetComponent<UIAtlas>();
 		atlas.spriteMaterial.shader = Shader.Find("Custom/Combine RGB and Alpha");
 		m_ThumbnailAtlasList.Add(atlas);
+		m_ThumbnailAtlasByFile[filename] = atlas;
 		// Downloads finish in any order, so the list is re-sorted by name after every add to keep
 		// the order independent of when each atlas arrived.
 		m_ThumbnailAtlasList.Sort(SortByName);
@@ -271,9 +274,10 @@ public class ThumbnailAtlasManager : SingletonBehaviour<ThumbnailAtlasManager> {
 
 	public UIAtlas GetThumbnailAtlas(int season)
 	{
-		// season is 1-based: season 3 reads index 2, and null is returned while fewer than 3
-		// atlases are loaded.
-		return m_ThumbnailAtlasList.Count >= season ? m_ThumbnailAtlasList[season - 1] : null;
+		// season is 1-based and matches the file number: season 3 reads jp_ThumbnailSeason3, and
+		// null is returned while that atlas is not loaded.
+		UIAtlas atlas;
+		return m_ThumbnailAtlasByFile.TryGetValue(string.Format("jp_ThumbnailSeason{0}", season), out atlas) ? atlas : null;
 	}
 
 	UIAtlas m_BattleAtlas = null;
@@ -324,6 +328,7 @@ public class ThumbnailAtlasManager : SingletonBehaviour<ThumbnailAtlasManager> {
 		
 		m_ThumbnailAtlasAssetBundles.Clear();
 		m_ThumbnailAtlasList.Clear();
+		m_ThumbnailAtlasByFile.Clear();
 	}
 
 	public void ReloadThumbnailAtlas()
