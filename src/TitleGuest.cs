@@ -106,13 +106,14 @@ public class TitleGuest : FrizzleMonoBehaviour
 		IDictionary dic = (Json.Deserialize(strJSON) as IDictionary);
 
 		// type names the request being answered. Only guest/create returns a guest_uid to save.
-		// Other types leave loggedin unchanged.
-		string type = 	dic["type"].ToString();
-		if (type.CompareTo("guest/create") == 0) {
+		// Failed replies (which may carry no type) and other types leave loggedin unchanged.
+		string type = 	(dic["type"] ?? string.Empty).ToString();
+		bool ok = dic["error_code"] == null || int.Parse(dic["error_code"].ToString()) == 0;
+		if (ok && type.CompareTo("guest/create") == 0) {
 			hubManager.SaveGuestuid(dic["guest_uid"].ToString());
 			hubManager.loggedin = true;
 
-		} else if (type.CompareTo("guest/auth") == 0) {
+		} else if (ok && type.CompareTo("guest/auth") == 0) {
 			hubManager.loggedin = true;
 		}
 
