@@ -154,7 +154,7 @@ public class TopUserInfo : MonoBehaviour
 
 	public void ShowEventMileage( bool flag )
 	{
-		EventMileageParent.SetActive( false );
+		EventMileageParent.SetActive( flag );
 	}
 	
 	#region Custum Function
