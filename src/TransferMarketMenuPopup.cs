@@ -183,6 +183,11 @@ public class TransferMarketMenuPopup : MonoBehaviour {
             UIUtil.SetRemainTime(m_EVSlider, this.m_EndTimeForEvent.Value, SeasonTermSecForEvent, false);
             this.m_RemainEVTime.text = UIUtil.ConvertToRemainTimeForReset(this.m_EndTimeForEvent.Value);
         }
+
+        if (this.m_EndTimeForEvent2 != null && SingletonBehaviour<PlayerAssetManager>.Instance.IsEventMileageOpen) {
+            UIUtil.SetRemainTime(m_EV2Slider, this.m_EndTimeForEvent2.Value, EventMileageTermSec, false);
+            this.m_RemainEV2Time.text = UIUtil.ConvertToRemainTimeForReset(this.m_EndTimeForEvent2.Value);
+        }
     }
 
     private void FixedUpdate() {
