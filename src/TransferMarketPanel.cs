@@ -219,6 +219,8 @@ public class TransferMarketPanel : MonoBehaviour
 				}
 				else if (marketType == eTransferMarketType.EVENTMILEAGE)
 				{
+					m_InitWaited.Add(eTransferMarketType.EVENTMILEAGE);
+
 					NetworkManager.Instance.RegMsgReceiver(MSG_COMMAND.SC_EVENT_SCOUT_INFO, this);
 					CS_EventScoutInfo cs_event = new CS_EventScoutInfo();
 					NetworkManager.Instance.ReqSendMsg(cs_event);
@@ -276,6 +278,7 @@ public class TransferMarketPanel : MonoBehaviour
 		{
 			NetworkManager.Instance.DeregMsgReceiver(MSG_COMMAND.SC_TRANSFER_UPDATE, this);
 			NetworkManager.Instance.DeregMsgReceiver(MSG_COMMAND.SC_EVENT_SCOUT_INFO, this);
+			NetworkManager.Instance.DeregMsgReceiver(MSG_COMMAND.SC_EVENT_SCOUT2_INFO, this);
 
 			foreach (SimpleComeOutBehaviour comeOutBehaviour in m_ComeOutObjList)
 				comeOutBehaviour.setClose();
@@ -642,6 +645,12 @@ public class TransferMarketPanel : MonoBehaviour
 		{
 			UIUtil.SetRemainTime(m_EventSliderTime, m_EndTimeForEvent.Value, SeasonTermSecForEvent, false);
 			m_EventSliderTimeLabel.text = UIUtil.ConvertToRemainTimeForReset(m_EndTimeForEvent.Value);
+		}
+
+		if (m_EndTimeForEvent2 != null)
+		{
+			UIUtil.SetRemainTime(m_Event2SliderTime, m_EndTimeForEvent2.Value, EventMileageSeasonTermSec, false);
+			m_Event2SliderTimeLabel.text = UIUtil.ConvertToRemainTimeForReset(m_EndTimeForEvent2.Value);
 		}
 	}
 
