@@ -25,7 +25,7 @@ public class TutorialTriggerMANAGER : TutorialTriggerBase
         }
 
         // Fires only on the manage page; every other page waits.
-        if (MenuMain.instance.CurPage == eMAINPAGE.MANAGE)
+        if (MenuMain.instance != null && MenuMain.instance.CurPage == eMAINPAGE.MANAGE)
         {
             return true;
         }
