@@ -102,7 +102,7 @@ public class UpdatePatchManager : MonoBehaviour {
 		get { 
 			var res = LocalSavePatchVersion.ToString();
 			int index = res.LastIndexOf(".");
-			return res.Substring(0, index+1+ 3);
+			return index < 0 ? res : res.Substring(0, Math.Min(res.Length, index+1+ 3));
 		}
 	}
 
@@ -556,7 +556,13 @@ public class UpdatePatchManager : MonoBehaviour {
 		}
 
 		if (CreateAsset.assetBundle == null)
+		{
+			if (m_AppInfoLoaded)
+				DoAfterServerAppInfo();
+			else
+				StartServerAppInfoCheck();
 			yield break;
+		}
 
 		Font newFont = CreateAsset.assetBundle.mainAsset as Font;
 
@@ -899,7 +905,7 @@ public class UpdatePatchManager : MonoBehaviour {
 			m_bCompleteUnZipFile = true;
 			m_SliderTotal.sliderValue = 1.0f;
 			m_SliderOneFile.sliderValue = 1.0f;
-			PlayerPrefs.SetFloat(c_strSavePatchVersion, c_fZipFileVersion);
+			PlayerPrefs.SetFloat(c_strSavePatchVersion, ZipFileVersion);
 		}
 		yield return null;
 	}
@@ -939,7 +945,7 @@ public class UpdatePatchManager : MonoBehaviour {
 					if (!namedData.ContainsKey(pathName))
 					{
 						// 자기 버젼보다 이후 버젼은 제외.
-						if (string.IsNullOrEmpty(data.BundleVersion) || Util.GetAppVersion().CompareTo(data.BundleVersion) >= 0)
+						if (string.IsNullOrEmpty(data.BundleVersion) || CompareVersion(Util.GetAppVersion(), data.BundleVersion) >= 0)
 							namedData.Add(pathName, data);
 					}
 					else
@@ -947,7 +953,7 @@ public class UpdatePatchManager : MonoBehaviour {
 						PatchFile cData = namedData[pathName];
 						// 이후 버젼은 정정 패치사도 불가능. 버젼 적어서 올안리자
 						if (!string.IsNullOrEmpty(data.BundleVersion)
-							&& Util.GetAppVersion().CompareTo(data.BundleVersion) >= 0)
+							&& CompareVersion(Util.GetAppVersion(), data.BundleVersion) >= 0)
 						{
 							if (string.IsNullOrEmpty(cData.BundleVersion)
 							    || data.BundleVersion.CompareTo(cData.BundleVersion) >= 0)
@@ -1055,6 +1061,10 @@ public class UpdatePatchManager : MonoBehaviour {
 				, SingletonBehaviour<DBManager>.Instance.GetText("ui_wifi_yes"));
 				yield return null;
 			}
+			else
+			{
+				m_bWaitVideo = true;
+			}
 
 			PlayerPrefs.SetInt(c_saveVideo, 1);
 		} else {
@@ -1116,6 +1126,20 @@ public class UpdatePatchManager : MonoBehaviour {
 		}
 	}
 
+
+	private static int CompareVersion(string a, string b)
+	{
+		string[] pa = a.Split('.');
+		string[] pb = b.Split('.');
+		for (int i = 0; i < Math.Max(pa.Length, pb.Length); ++i)
+		{
+			int na = i < pa.Length ? int.Parse(pa[i]) : 0;
+			int nb = i < pb.Length ? int.Parse(pb[i]) : 0;
+			if (na != nb)
+				return na.CompareTo(nb);
+		}
+		return 0;
+	}
 
 	private static void TimeMethod(Action methodToTime)
 	{
