@@ -466,6 +466,24 @@ public class MatchesJobTests
 		}
 	}
 
+	[Fact]
+	public void TrialWinBetweenRoundsCountsInItsLastRound()
+	{
+		TestGame.Reset();
+		SingletonBehaviour<DBManager>.Instance.AllLoadResourceXml();
+		BattlePlayManager play = PlayerLoop.CreateSceneObject<BattlePlayManager>("BattlePlayManager");
+		// A win in round 4 of a "win between rounds 2 and 4" condition (5 ticks a round).
+		play.IncRoundTick = 5;
+		play.m_nRoundTick = 4 * 5;
+		play.StageResult = eSTAGERESULT.WIN;
+		BETWEEN_WIN between = new BETWEEN_WIN { condition_value1 = 2, condition_value2 = 4 };
+
+		Assert.True(between.IsSuccess());
+		Assert.False(between.IsNowFailCondition());
+		Assert.False(between.IsFail());
+		Assert.Equal(SingletonBehaviour<DBManager>.Instance.GetText("ui_trial_colosseum_ingame_possible"), between.GetState());
+	}
+
 	/// <summary>A post on a match's board by another account (as its client sends it): its words and, with a
 	/// team, the team's eleven cards (its ace first).</summary>
 	static void Post(TestClient writer, int matchId, string words, bool team)
