@@ -82,4 +82,27 @@ public class BattleTests
 		Assert.True(effect.gameObject.activeSelf);
 		Assert.True(finished);
 	}
+
+	[Fact]
+	public void SkillPassWithNoTeammateToReceiveItResumesTheBattle()
+	{
+		using (BattleScene.StartSpecialMatch())
+		{
+			PlayerLoop.Run(2);
+			Transform cards = CardPanelManager.Instance.GetPlayerCardsParent(Singleton<BattleInfo>.Instance.UserPlayer);
+			BattleCard passer = cards.GetChild(0).GetComponent<BattleCard>();
+			// Every teammate blacked out: the skill pass finds no receiver.
+			for (int i = 1; i < cards.childCount; i++)
+				if (cards.GetChild(i).gameObject.activeSelf)
+					cards.GetChild(i).GetComponent<BattleCard>().m_CardInfo.BlackOutTick = 1;
+			CardPanelManager.Instance.SetStopAllCardATB();
+
+			passer.AutoPlayPassBtnClick(null);
+			PlayerLoop.RunSeconds(0.5f);
+
+			Assert.False(CardPanelManager.Instance.StopATB);
+			Assert.True(BattlePlayManager.Instance.m_bEnableRoundTick);
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+		}
+	}
 }
