@@ -610,7 +610,7 @@ public class UpdatePatchManager : MonoBehaviour {
 						data = item;
 						break;
 					} else {
-						if (data == null || (data.AppVersion.CompareTo(item.AppVersion) < 0))
+						if (data == null || (CompareVersion(data.AppVersion, item.AppVersion) < 0))
 							data = item;
 					}
 				}
@@ -956,7 +956,7 @@ public class UpdatePatchManager : MonoBehaviour {
 							&& CompareVersion(Util.GetAppVersion(), data.BundleVersion) >= 0)
 						{
 							if (string.IsNullOrEmpty(cData.BundleVersion)
-							    || data.BundleVersion.CompareTo(cData.BundleVersion) >= 0)
+							    || CompareVersion(data.BundleVersion, cData.BundleVersion) >= 0)
 							{
 								namedData.Remove(pathName);
 								namedData.Add(pathName, data);
