@@ -969,7 +969,7 @@ public class UpdatePatchManager : MonoBehaviour {
 				foreach (PatchFile data in mergedDataList)
 				{
 					Singleton<ResourceDownLoadManager>.Instance.AddPatchFileInfo(data);
-					float fDataVersion = float.Parse(data.Version);
+					float fDataVersion = float.Parse(data.Version, CultureInfo.InvariantCulture);
 					if (LocalVer < fDataVersion)
 					{
 						m_DicNewUpdateServerInfo.Add(data.FileName, data);
@@ -1021,7 +1021,7 @@ public class UpdatePatchManager : MonoBehaviour {
 	{
 		foreach (PatchFile PatchFile in m_DicNewUpdateServerInfo.Values)
 		{
-			float fPatchVersion = float.Parse(PatchFile.Version);
+			float fPatchVersion = float.Parse(PatchFile.Version, CultureInfo.InvariantCulture);
 			string strDirPath = string.Format("ver{0}/{1}/",fPatchVersion, PatchFile.Path);
 			string strFilePath = UpdateURL + DeviceURL + ServicePath + "/" + strDirPath + PatchFile.FileName + ".scab";
 
