@@ -68,7 +68,7 @@ public class ResourceDownLoadManager : Singleton<ResourceDownLoadManager>
 		// {ConnectUpdateURL}/Android/Censor/{FileName}.scab.
 		if ( string.IsNullOrEmpty( PatchFileInfo.Version ) && string.IsNullOrEmpty( PatchFileInfo.Path  ) ) return string.Format( "{0}{1}{2}/{3}.scab", UpdatePatchManager.ConnectUpdateURL, "/Android" , "/Censor", PatchFileInfo.FileName );
 		// Version goes through float, so trailing zeros drop. For example, "2.50" becomes ver2.5.
-		float fVersion = float.Parse( PatchFileInfo.Version );
+		float fVersion = float.Parse( PatchFileInfo.Version, System.Globalization.CultureInfo.InvariantCulture );
         string DownLoadURL = string.Format( "{0}{1}{2}/ver{3}/{4}/{5}.scab", UpdatePatchManager.ConnectUpdateURL, "/Android", "/JP", fVersion, PatchFileInfo.Path, PatchFileInfo.FileName );
         return DownLoadURL;
 	}
