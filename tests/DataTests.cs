@@ -111,4 +111,30 @@ public class DataTests : IDisposable
 		Assert.Equal(shipped, NGUITools.Load("jp_Skills"));
 		Assert.NotNull(db.GetSkill(301));
 	}
+
+	// A table cut off inside its second row, with no hash in the patch list: the row read before the cut
+	// doesn't stay, so the table fetched again loads (else its first key repeats and it's fetched forever).
+	[Fact]
+	public void TableCutOffWithNoHashIsFetchedAgainThenLoaded()
+	{
+		DBManager db = PlaceTables();
+		byte[] shipped = NGUITools.Load("jp_Skills");
+		MemoryStream firstRow = new MemoryStream(shipped);
+		Skill.Read(new BinaryReader(firstRow));
+		NGUITools.Save("jp_Skills", shipped.AsSpan(0, (int)firstRow.Position + 1).ToArray());
+		Singleton<ResourceDownLoadManager>.Instance.dicPatchFileList["jp_Skills"].HashValue = "";
+
+		PatchServer server = new PatchServer(new Settings { HttpPort = 0, DataDir = Patch });
+		server.Start();
+		try
+		{
+			Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "patch-cdn.example=127.0.0.1:" + server.Port);
+			bool done = false;
+			db.LoadAllBinary(() => done = true);
+			Assert.True(PlayerLoop.RunUntil(() => done, 300, true));
+		}
+		finally { server.Stop(); }
+
+		Assert.NotNull(db.GetSkill(301));
+	}
 }
