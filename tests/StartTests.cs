@@ -1,5 +1,6 @@
 // The README's start (issue 13): from the first scene through the login to the main page, which opens
 // with no logged exception; a new account's name, refused when another account has it (issue 24).
+using System.IO;
 using System.Linq;
 using Servers;
 using UnityEngine;
@@ -12,6 +13,23 @@ public class StartTests
 	{
 		using (TestPlayer.StartToMain())
 		{
+			Assert.Empty(PlayerLoop.LoggedExceptions);
+		}
+	}
+
+	// The movie already in the data folder while the patch scene hasn't recorded it (SaveVideo 0): no movie box,
+	// and the scene goes on to the login.
+	[Fact]
+	public void AMovieAlreadyStoredGoesOnToTheLogin()
+	{
+		TestGame.Reset();
+		using (LoopbackServers servers = LoopbackServers.Start(new Settings { DataDir = TestPlayer.Data }))
+		{
+			TestPlayer.NewDevice();
+			File.WriteAllBytes(Application.persistentDataPath + "/SC_Trailer_JP_90.mp4", new byte[0]);
+			PlayerLoop.SceneLoader = UnityPlayer.LoadScene;
+			Application.LoadLevel("patch");
+			TestPlayer.Until(() => UnityPlayer.Find("LoginManager") != null, 60f);
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
