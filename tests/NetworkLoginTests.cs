@@ -3,6 +3,9 @@
 // replies. Needs the host names on 127.0.0.1 (stubs/Servers/hosts.sh) and the ports free.
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Servers;
 using UnityEngine;
 using Xunit;
@@ -40,5 +43,21 @@ public class NetworkLoginTests
 			Assert.Equal("Tester", SingletonBehaviour<PlayerAssetManager>.Instance.NickName);
 			net.Disconnect(false);
 		}
+	}
+
+	[Fact]
+	public void RefusedConnectGivesNull()
+	{
+		TestGame.Reset();
+		TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+		closed.Start();
+		int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+		closed.Stop();
+
+		// The connect's callback runs on a pool thread, at times before the refused client is closed: an
+		// exception there would end the process.
+		for (int i = 0; i < 50; i++)
+			Assert.Null(SingletonBehaviour<NetworkManager>.Instance.CreateTcpClient("127.0.0.1", port, 0));
+		Thread.Sleep(500);
 	}
 }
