@@ -334,6 +334,9 @@ public class ClubManager : Singleton<ClubManager> {
 
         Debug.Log((string.Format("MatchTargetInfo Ace Index : {0}", TargetAceIndex)));
         InvenCard aceChar = GetTargetAceInfo();
+        for (int i = 0; aceChar == null && i < TargetTeam.Length; ++i) {
+            aceChar = TargetTeam[i];
+        }
         eChPosition eCurChPos = eChPosition.NONE;
         int nIdx = 0;
         for (int i = 0; i < 11; ++i) {
@@ -372,6 +375,9 @@ public class ClubManager : Singleton<ClubManager> {
             AllyTeam[i] = null;
         }
         InvenCard supportChar = GetAllyAceInfo();
+        for (int i = 0; supportChar == null && i < AllyTeam.Length; ++i) {
+            supportChar = AllyTeam[i];
+        }
         eCurChPos = eChPosition.NONE;
         nIdx = 0;
         for (int i = 0; i < 11; ++i) {
