@@ -272,6 +272,9 @@ public class CardsJobTests
 		TestPlayer.Until(() => UnityPlayer.Find("m_EvolutionPopup") == null);
 		Assert.Equal(id, user.Cards.Single(c => c.iHandle == handle).iId);
 		Assert.Equal(max, Text("m_MaxLvLabel"));
+		// The show's card after is the evolved one.
+		UISprite after = CardInfoPopup.Instance.m_EvolutionPopup.m_Evolution.m_aftCha.transform.Find("Thumbnail").GetComponent<UISprite>();
+		Assert.Equal(Singleton<ResourceManager>.Instance.GetCharThumbnailImgSprName(Inventory.Instance.GetCard(handle).CharInfo.Ch_Image_ID), after.spriteName);
 	}
 
 	[Fact]
