@@ -381,9 +381,10 @@ public class GameListNORMAL : GameList {
 	protected override void UpdatePanelLastPlayPosition()
 	{
 		float PanelHeight = m_PanelOriginClipRange.w;
-		// Example: clip height 400, cell 100, 10 chapters, index 3 gives 3 / (10 - 4) = 0.5. Max
-		// keeps the result from going negative when the list is shorter than the panel.
-		float fSetDragAmountY = Mathf.Max(0, (float)LastPlayFindIndex / (DragPanel.DataObjectList.Count - PanelHeight / DragPanel.CellHeight));
+		// Example: clip height 400, cell 100, 10 chapters, index 3 gives 3 / (10 - 4) = 0.5. A list
+		// no longer than the panel has no rows to scroll and stays at 0.
+		float fScrollRows = DragPanel.DataObjectList.Count - PanelHeight / DragPanel.CellHeight;
+		float fSetDragAmountY = fScrollRows > 0 ? (float)LastPlayFindIndex / fScrollRows : 0;
 
         DragPanel.SetDragAmount(0, fSetDragAmountY, false);
         DragPanel.SetDragAmount(0, fSetDragAmountY, true);
