@@ -30,7 +30,7 @@ public class TutorialTriggerSCOUT : TutorialTriggerBase
         }
 
         // Fires only on the main page.
-        if (MenuMain.instance.CurPage == eMAINPAGE.MAIN)
+        if (MenuMain.instance != null && MenuMain.instance.CurPage == eMAINPAGE.MAIN)
         {
             return true;
         }
