@@ -31,7 +31,7 @@ public class TutorialTriggerSTONE : TutorialTriggerBase
         }
 
         // Needs at least one spirit stone and the main page together.
-        if (Singleton<SpiritStoneInventory>.Instance.CurSpiritStoneCnt > 0 && MenuMain.instance.CurPage == eMAINPAGE.MAIN)
+        if (Singleton<SpiritStoneInventory>.Instance.CurSpiritStoneCnt > 0 && MenuMain.instance != null && MenuMain.instance.CurPage == eMAINPAGE.MAIN)
         {
             return true;
         }
