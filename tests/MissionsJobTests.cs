@@ -239,6 +239,23 @@ public class MissionsJobTests
 	}
 
 	[Fact]
+	public void TeamChoiceStartWithNoTeamPickedSendsNothing()
+	{
+		using (Servers.LoopbackServers servers = TestPlayer.StartToMain(new Servers.Settings { DataDir = TestPlayer.Data, NickName = "Tester", TutorialStep = 1 }))
+		{
+			Servers.User account = servers.World.Users.Single();
+
+			// A start tapped before a team is picked: no team is sent and the tutorial stays; then a team and its start.
+			TestPlayer.Type("STEP_CHARACTER_SEL(Clone) LeftSelectBtnClick");
+			PlayerLoop.RunSeconds(2f, true);
+			Assert.True(SingletonBehaviour<TutorialManager>.Instance.IsProgressTutorial(eTutorialType.NORMAL));
+			TestPlayer.Type("STEP_CHARACTER_SEL(Clone) MainLeftBtnClick");
+			TestPlayer.Type("STEP_CHARACTER_SEL(Clone) LeftSelectBtnClick");
+			TestPlayer.Until(() => account.Account.iDefaultCard == (byte)eDEFAULTCARD.MAN && account.Account.iTutorial == 1);
+		}
+	}
+
+	[Fact]
 	public void BeginnerTutorialFromTheCharacterChoiceToItsEnd()
 	{
 		using (Servers.LoopbackServers servers = TestPlayer.StartToMain(new Servers.Settings { DataDir = TestPlayer.Data, NickName = "Tester", TutorialStep = 1 }))
