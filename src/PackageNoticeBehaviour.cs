@@ -54,8 +54,7 @@ public class PackageNoticeBehaviour : MonoBehaviour
 		// beginner, monthly, daily, bonus.
 		IsWaitingPackageInfo = false;
 
-		m_CurPack = null;
-		m_NextPack = null;
+		Stop();
 
 		m_Packs.Clear();
 		m_OnClickPackFuncs.Clear();
