@@ -437,6 +437,15 @@ public class ShopJobTests
 			Buy("MatchShopListItem0 OnClickBuyBtn", "MsgBoxYN_Shop");
 			Assert.Equal("Match entry|The match entry was bought.", Notice());
 			Assert.Equal(gold - price, user.Account.iGold);
+
+			// The match tab left before its list comes: the list isn't added to the tab shown next.
+			Tap("MsgBoxNotice OnClickYesBtn");
+			Tap("m_GoldRadioBtn OnClick");
+			TestPlayer.Type("m_MatchRadioBtn OnClick");
+			Tap("m_PackageRadioBtn OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("ThirtyDays") != null);
+			PlayerLoop.RunSeconds(1f, true);
+			Assert.Null(UnityPlayer.Find("MatchShopListItem0"));
 			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
