@@ -8,7 +8,7 @@ public class MainDirectShowPopupManager : SingletonBehaviour<MainDirectShowPopup
 {
 	/// <summary>
 	/// Priorities beside the literal ones of the callers: packages 0, FP 2, match reward 6 (as
-	/// NetworkManager.7 passes it), new-user reward 10.
+	/// NetworkManager.ShopProfileAndColosseum passes it), new-user reward 10.
 	/// </summary>
 	public enum ePopupIndex
 	{

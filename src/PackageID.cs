@@ -1,5 +1,6 @@
 /// <summary>
-/// Package ids of SC_PackageList (NetworkManager.6/.8 keep them in variables named after the id).
+/// Package ids of SC_PackageList (NetworkManager.FriendsMarketAndPurchases and
+/// NetworkManager.ArenaServerTimeAndSkins keep them in variables named after the id).
 /// </summary>
 public enum PackageID
 {
