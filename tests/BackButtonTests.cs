@@ -1,4 +1,4 @@
-// The device back key (issue 8): AppBackButtonManager and the popups that register with it.
+// The device back key: AppBackButtonManager and the popups that register with it.
 using UnityEngine;
 using Xunit;
 

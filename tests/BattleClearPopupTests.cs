@@ -1,4 +1,4 @@
-// The clear popup after a match (issue 9): its buff marks come from the result of the mode played.
+// The clear popup after a match: its buff marks come from the result of the mode played.
 using UnityEngine;
 using Xunit;
 

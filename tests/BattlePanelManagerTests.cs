@@ -1,4 +1,4 @@
-// The battle's effect panel (issue 9): the ball of a shot flies at the defending side and shrinks or
+// The battle's effect panel: the ball of a shot flies at the defending side and shrinks or
 // grows with it, as the panel sets it up for each shot.
 using UnityEngine;
 using Xunit;

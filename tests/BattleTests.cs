@@ -1,4 +1,4 @@
-// The battle (issue 9): a match played by the game's own state machine (BattleSceneManager), play
+// The battle: a match played by the game's own state machine (BattleSceneManager), play
 // manager and AI on the shipped tables, from the kick-off to the result it reports; and rules the
 // match rests on: the skill gauge per tick, the skill effect values, the goal rewards, the instant effects that chain its steps.
 using System.Collections;

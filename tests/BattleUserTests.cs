@@ -1,4 +1,4 @@
-// A side of a match (issue 8: User, Player, Enemy) in a rule the battle computes through it.
+// A side of a match (User, Player, Enemy) in a rule the battle computes through it.
 using System.Collections;
 using UnityEngine;
 using Xunit;

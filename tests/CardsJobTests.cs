@@ -1,4 +1,4 @@
-// The card jobs (issue 16) from the README's start, through the login, the main page's card management
+// The card jobs from the README's start, through the login, the main page's card management
 // menu and the player's scenes: each request goes to the servers' stand-in, which answers from the
 // account it holds, and the reply's handler shows the result.
 using System.Linq;

@@ -1,4 +1,4 @@
-// The jobs of the forum, the profile and the club (issues 13 and 18), from the README's start: the lines
+// The jobs of the forum, the profile and the club, from the README's start: the lines
 // README "Jobs" gives under "Forum, profile, club", with a second account (TestClient) on the same
 // servers' stand-in where a job meets another player.
 using System.Linq;

@@ -1,4 +1,4 @@
-// The game data (issue 6): DBManager.LoadAllBinary on the shipped tables (data/patch/Android/JP, made by
+// The game data: DBManager.LoadAllBinary on the shipped tables (data/patch/Android/JP, made by
 // tools/MakeTables) in the engine stand-in's loop, a record through its Write and Read, and a table that
 // fails its patch-list hash fetched again from the patch server's stand-in. Each test has its own
 // persistentDataPath (UNITY_PERSISTENT_DATA_PATH), put back afterwards.

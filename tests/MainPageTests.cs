@@ -1,4 +1,4 @@
-// The main page (issue 8): MenuMain opening a screen as a sub-scene through SubSceneManager, and
+// The main page: MenuMain opening a screen as a sub-scene through SubSceneManager, and
 // the home page's heroine picked with UIUtil.
 using System.Collections.Generic;
 using UnityEngine;

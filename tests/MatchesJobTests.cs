@@ -1,4 +1,4 @@
-// The match jobs (issue 14) from the README's start, through the player's lines and scenes: the story
+// The match jobs from the README's start, through the player's lines and scenes: the story
 // league played to its result and back to the main page, special, free, colosseum, trial colosseum and the
 // match forum; then the rules the battle rests on.
 using System;

@@ -1,4 +1,4 @@
-// The sponsor and mission managers (issue 8): SponsorManager filled by the server's message and read
+// The sponsor and mission managers: SponsorManager filled by the server's message and read
 // back by the main menu.
 using System.Linq;
 using UnityEngine;

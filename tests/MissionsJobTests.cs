@@ -1,4 +1,4 @@
-// Missions, rewards, events, tutorials, options and the game guide (issue 19): each job from the main
+// Missions, rewards, events, tutorials, options and the game guide: each job from the main
 // page as README "Jobs" types it, the servers' stand-in answering from the account.
 using System.Linq;
 using UnityEngine;

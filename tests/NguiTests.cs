@@ -1,4 +1,4 @@
-// NGUI's stand-in (issue 3): a game component driven through a tween and through a button message.
+// NGUI's stand-in: a game component driven through a tween and through a button message.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// In-app billing (issue 4): a purchase through C2SInAppPurchaseManager, with the billing stand-in.
+// In-app billing: a purchase through C2SInAppPurchaseManager, with the billing stand-in.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;

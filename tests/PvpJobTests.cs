@@ -1,4 +1,4 @@
-// The PvP jobs (issue 15) from the README's start, through the login and the player's scenes: the PvP
+// The PvP jobs from the README's start, through the login and the player's scenes: the PvP
 // button of the BATTLE page (level 10), the PvP screen's arena and league against the other accounts
 // logged in to the servers' stand-in (a second account, over TCP), each request answered from the
 // accounts it holds and each reply shown by the game's own handlers.

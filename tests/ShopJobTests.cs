@@ -1,4 +1,4 @@
-// Getting cards and the shop (issue 17): each job from the README's start, through the login and the
+// Getting cards and the shop: each job from the README's start, through the login and the
 // player's scenes, with the servers' stand-in keeping the account.
 using System.Collections.Generic;
 using System.Linq;

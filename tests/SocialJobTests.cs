@@ -1,4 +1,4 @@
-// Friends, mail and chat (issue 18, jobs 1-3) from the README's start, with other accounts logged in to
+// Friends, mail and chat from the README's start, with other accounts logged in to
 // the same servers' stand-in as test clients: the player's typed lines open each screen through the game's
 // own classes, the stand-in answers from the accounts it holds, and the replies' handlers show the result.
 using System;

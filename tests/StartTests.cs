@@ -1,5 +1,5 @@
-// The README's start (issue 13): from the first scene through the login to the main page, which opens
-// with no logged exception; a new account's name, refused when another account has it (issue 24).
+// The README's start: from the first scene through the login to the main page, which opens
+// with no logged exception; a new account's name, refused when another account has it.
 using System.IO;
 using System.Linq;
 using Servers;

@@ -1,4 +1,4 @@
-// The game's UI behaviours (issue 8): CListTween playing its tweens in turn, as a weather effect uses it.
+// The game's UI behaviours: CListTween playing its tweens in turn, as a weather effect uses it.
 using UnityEngine;
 using Xunit;
 
