@@ -467,9 +467,9 @@ public class BattleCard : MonoBehaviour
 			cElementIcon.bEnable = false;
 			ElementList.Add(cElementIcon);
 		}
-		bool flag = IsGK();
-		m_GroupGK.gameObject.SetActive(flag);
-		if (flag)
+		bool isGK = IsGK();
+		m_GroupGK.gameObject.SetActive(isGK);
+		if (isGK)
 		{
 			SetGKElement();
 		}
@@ -548,8 +548,8 @@ public class BattleCard : MonoBehaviour
 		// the opponent: up for the user, down for the rival.
 		if (LinePush && !m_bCardUp)
 		{
-			float num = ((m_Owner == Singleton<BattleInfo>.Instance.UserPlayer) ? 25f : (-25f));
-			Vector3 to = m_transform.localPosition + Vector3.up * num;
+			float raiseOffset = ((m_Owner == Singleton<BattleInfo>.Instance.UserPlayer) ? 25f : (-25f));
+			Vector3 to = m_transform.localPosition + Vector3.up * raiseOffset;
 			TweenPosition tweenPosition = TweenPosition.Begin(base.gameObject, 0.15f, to);
 			tweenPosition.delay = 0f;
 		}
@@ -643,12 +643,12 @@ public class BattleCard : MonoBehaviour
 		}
 		// The active skill info is offered only when there are targets or this side holds the
 		// ball.
-		bool flag = true;
+		bool offerSkillInfo = true;
 		if (CardPanelManager.Instance.m_TargetObjectList.Count == 0 && m_Owner != BattlePlayManager.Instance.BallOwnCard.m_Owner)
 		{
-			flag = false;
+			offerSkillInfo = false;
 		}
-		if (IsValidActiveSkill(true) && m_CardInfo.data.ActiveSkill != null && flag)
+		if (IsValidActiveSkill(true) && m_CardInfo.data.ActiveSkill != null && offerSkillInfo)
 		{
 			BattlePanelManager.Instance.ShowActiveSkillInfo(true, m_CardInfo);
 		}
@@ -774,9 +774,9 @@ public class BattleCard : MonoBehaviour
 		BattleCard targetListLeaderCard = CardPanelManager.Instance.GetTargetListLeaderCard();
 		CreateAtAttackedPassiveSkillTarget(ACTIONSTATUS.ATTACK, targetListLeaderCard.m_CardInfo);
 		SetCreateCriticalBeforeCounter(targetListLeaderCard.m_CardInfo);
-		bool flag = false;
+		bool succeeded = false;
 		// The counter check uses the leader only. On a counter nothing in the else block runs,
-		// flag stays false and line push ends below.
+		// succeeded stays false and line push ends below.
 		BattlePlayManager.Instance.SetCounter(this, targetListLeaderCard, false);
 		if (BattlePlayManager.Instance.CounterAttack)
 		{
@@ -788,8 +788,8 @@ public class BattleCard : MonoBehaviour
 			SetCreateCriticalAfterCounter(targetListLeaderCard.m_CardInfo);
 			bool isElementBonusLog = false;
 			bool isElementBonusLog2 = false;
-			int num = 0;
-			int num2 = 0;
+			int damageDealt = 0;
+			int runningDamageSum = 0;
 			BattleCard targetCard = null;
 			m_CardInfo.InflictDamage = 0;
 			for (int i = 0; i < CardPanelManager.Instance.m_TargetObjectList.Count; i++)
@@ -814,8 +814,8 @@ public class BattleCard : MonoBehaviour
 				// card's Damage. Index i selects the critical entry from this card's
 				// AttackedCriticalList.
 				SetDamageBySteal(this, component, 1, i);
-				num += component.Damage;
-				num2 += Damage;
+				damageDealt += component.Damage;
+				runningDamageSum += Damage;
 				// Each target's InflictDamage becomes this card's running Damage, which by now
 				// also includes return damage from earlier targets.
 				component.m_CardInfo.InflictDamage = 0;
@@ -824,58 +824,59 @@ public class BattleCard : MonoBehaviour
 			}
 			// Extra gauge for hitting several cards, truncated to int. Example: 3 targets with
 			// Over2IncRateATB 150.5 give 451.
-			int num3 = (int)((float)CardPanelManager.Instance.m_TargetObjectList.Count * m_CardInfo.Over2IncRateATB);
-			m_CardInfo.ATB += num3;
-			bool flag2 = false;
-			bool flag3 = false;
-			float num4 = Damage;
-			float num5 = 0f;
-			BattleCard battleCard = null;
-			float num6 = -1f;
-			BattleCard battleCard2 = null;
-			// battleCard2 ends as the last target, in list order, that would die. battleCard
-			// changes only when a target's InflictDamage is at most num6, which starts at -1.
+			int extraATB = (int)((float)CardPanelManager.Instance.m_TargetObjectList.Count * m_CardInfo.Over2IncRateATB);
+			m_CardInfo.ATB += extraATB;
+			bool mutualKnockout = false;
+			bool dealtAtLeastTaken = false;
+			float damageTaken = Damage;
+			float damageToTargets = 0f;
+			BattleCard minInflictTarget = null;
+			float minInflictDamage = -1f;
+			BattleCard lastDyingTarget = null;
+			// lastDyingTarget ends as the last target, in list order, that would die.
+			// minInflictTarget changes only when a target's InflictDamage is at most
+			// minInflictDamage, which starts at -1.
 			for (int j = 0; j < CardPanelManager.Instance.m_TargetObjectList.Count; j++)
 			{
 				BattleCard component2 = CardPanelManager.Instance.m_TargetObjectList[j].GetComponent<BattleCard>();
-				num5 += component2.Damage;
-				if (num6 >= component2.m_CardInfo.InflictDamage)
+				damageToTargets += component2.Damage;
+				if (minInflictDamage >= component2.m_CardInfo.InflictDamage)
 				{
-					battleCard = component2;
-					num6 = component2.m_CardInfo.InflictDamage;
+					minInflictTarget = component2;
+					minInflictDamage = component2.m_CardInfo.InflictDamage;
 				}
 				if (component2.IsWillDie())
 				{
-					battleCard2 = component2;
+					lastDyingTarget = component2;
 				}
 			}
-			// flag3 means the targets together take at least as much damage as this card takes
-			// back.
-			flag3 = num5 >= num4;
+			// dealtAtLeastTaken means the targets together take at least as much damage as this
+			// card takes back.
+			dealtAtLeastTaken = damageToTargets >= damageTaken;
 			for (int k = 0; k < CardPanelManager.Instance.m_TargetObjectList.Count; k++)
 			{
 				BattleCard component3 = CardPanelManager.Instance.m_TargetObjectList[k].GetComponent<BattleCard>();
-				// Mutual knockout. Only the first such target decides, guarded by flag2. If this
-				// card dealt at least as much, it survives on minimum HP and the attack succeeds.
+				// Mutual knockout. Only the first such target decides, guarded by mutualKnockout. If
+				// this card dealt at least as much, it survives on minimum HP and the attack succeeds.
 				// Otherwise a counter is raised and a target is kept alive instead.
 				if (IsWillDie() && component3.IsWillDie())
 				{
-					if (flag3 && !flag2)
+					if (dealtAtLeastTaken && !mutualKnockout)
 					{
-						flag2 = true;
-						flag = true;
+						mutualKnockout = true;
+						succeeded = true;
 						BattlePlayManager.Instance.CounterByAttackSteal = false;
 						targetCard = component3;
 						SetMinimumHPFromGreat();
 					}
-					else if (!flag3 && !flag2)
+					else if (!dealtAtLeastTaken && !mutualKnockout)
 					{
-						flag2 = true;
-						flag = false;
+						mutualKnockout = true;
+						succeeded = false;
 						BattlePlayManager.Instance.CounterByAttackSteal = true;
-						if (battleCard != null)
+						if (minInflictTarget != null)
 						{
-							battleCard.SetMinimumHPFromGreat();
+							minInflictTarget.SetMinimumHPFromGreat();
 						}
 						else
 						{
@@ -883,22 +884,22 @@ public class BattleCard : MonoBehaviour
 						}
 					}
 				}
-				else if (!flag2 && battleCard2 == component3)
+				else if (!mutualKnockout && lastDyingTarget == component3)
 				{
-					flag = true;
+					succeeded = true;
 					targetCard = component3;
 				}
-				else if (!flag2 && battleCard2 == null && IsWillDie())
+				else if (!mutualKnockout && lastDyingTarget == null && IsWillDie())
 				{
 					BattlePlayManager.Instance.CounterByAttackSteal = true;
 				}
 			}
-			SWFPanelManager.Instance.m_bGreat = flag2;
+			SWFPanelManager.Instance.m_bGreat = mutualKnockout;
 			if (BattlePlayManager.Instance.CounterByAttackSteal)
 			{
 				BattlePanelManager.Instance.ShowSpeicalCounterByAttackSteal();
 			}
-			else if (flag)
+			else if (succeeded)
 			{
 				// A leader that will die takes priority over targetCard for the success display.
 				if (targetListLeaderCard != null && targetListLeaderCard.IsWillDie())
@@ -915,14 +916,14 @@ public class BattleCard : MonoBehaviour
 				BackBarPanelManager.Instance.DisableAllCommandBG();
 			}
 			// Points come from the total damage dealt to all targets, not from damage received.
-			m_CardInfo.Point = BattlePlayManager.Instance.GetAttackPoint(num);
+			m_CardInfo.Point = BattlePlayManager.Instance.GetAttackPoint(damageDealt);
 		}
 		m_CardInfo.MustInitIncATKByPass = true;
 		m_CardInfo.IncATKBySkillPass = false;
 		CardPanelManager.Instance.InitAttackCardCriticalATK();
 		// A successful attack keeps LinePush so the card can act again on the next line; a failed
 		// one clears it.
-		InitLinePushCard(flag, m_Owner.m_CurrentPosition);
+		InitLinePushCard(succeeded, m_Owner.m_CurrentPosition);
 		m_CardInfo.ActionStatus = ACTIONSTATUS.NONE;
 		UpdateATB();
 		BaseCommandClickEnd();
@@ -962,16 +963,16 @@ public class BattleCard : MonoBehaviour
 			CardPanelManager.Instance.SetBallMove(this, highestATBCard, EndBallMoveCardToCardByPass, EndBallPass);
 			BattleCard sender = this;
 			BattleCard receiver = BattlePlayManager.Instance.PassReceiveCard;
-			int num = sender.m_CardInfo.PASS;
+			int passAtk = sender.m_CardInfo.PASS;
 			// The receiver's pass bonus is PASS plus scaled PASS, TEC and pass-effect parts, each
 			// truncated. Example: PASS 100, TEC 80 and receiver rates 0.2, 0.5 and 0.1 give 100 +
 			// 20 + 40 + 10 = 170.
-			int num2 = (int)((float)sender.m_CardInfo.PASS * receiver.m_CardInfo.IncATKByRateATKByPass);
-			int num3 = (int)((float)sender.m_CardInfo.TEC * receiver.m_CardInfo.IncATKByRateTECByPass);
-			int num4 = (int)((float)num * receiver.m_CardInfo.RateByPassEffect);
-			num += num2;
-			num += num3;
-			num += num4;
+			int atkBonus = (int)((float)sender.m_CardInfo.PASS * receiver.m_CardInfo.IncATKByRateATKByPass);
+			int tecBonus = (int)((float)sender.m_CardInfo.TEC * receiver.m_CardInfo.IncATKByRateTECByPass);
+			int passEffectBonus = (int)((float)passAtk * receiver.m_CardInfo.RateByPassEffect);
+			passAtk += atkBonus;
+			passAtk += tecBonus;
+			passAtk += passEffectBonus;
 			// A receiver already carrying an active-skill pass bonus keeps it.
 			// IgnoreNormalPassEffect then stops EndBallPass from showing the normal pass popup.
 			if (receiver.m_CardInfo.IsHaveActiveSkillPassTypeSkillEffects() && receiver.m_CardInfo.IncATKByPass != 0)
@@ -980,7 +981,7 @@ public class BattleCard : MonoBehaviour
 			}
 			else
 			{
-				receiver.m_CardInfo.IncATKByPass = num;
+				receiver.m_CardInfo.IncATKByPass = passAtk;
 			}
 		}
 		SetActionOrderEnd();
@@ -1041,14 +1042,14 @@ public class BattleCard : MonoBehaviour
 			BattlePlayManager.Instance.PassReceiveCard = ReceiveCard;
 			BattlePlayManager.Instance.PassReceiveCard.m_CardInfo.IncATKBySkillPass = true;
 			CardPanelManager.Instance.SetBallMove(this, ReceiveCard, EndBallMoveCardToCardByPass, EndBallPass);
-			int num = m_CardInfo.PASS;
-			int num2 = (int)((float)m_CardInfo.PASS * ReceiveCard.m_CardInfo.IncATKByRateATKByPass);
-			int num3 = (int)((float)m_CardInfo.TEC * ReceiveCard.m_CardInfo.IncATKByRateTECByPass);
-			int num4 = (int)((float)num * ReceiveCard.m_CardInfo.RateByPassEffect);
-			num += num2;
-			num += num3;
-			num += num4;
-			ReceiveCard.m_CardInfo.IncATKByPass = num;
+			int passAtk = m_CardInfo.PASS;
+			int atkBonus = (int)((float)m_CardInfo.PASS * ReceiveCard.m_CardInfo.IncATKByRateATKByPass);
+			int tecBonus = (int)((float)m_CardInfo.TEC * ReceiveCard.m_CardInfo.IncATKByRateTECByPass);
+			int passEffectBonus = (int)((float)passAtk * ReceiveCard.m_CardInfo.RateByPassEffect);
+			passAtk += atkBonus;
+			passAtk += tecBonus;
+			passAtk += passEffectBonus;
+			ReceiveCard.m_CardInfo.IncATKByPass = passAtk;
 		}
 		else
 		{
@@ -1128,9 +1129,9 @@ public class BattleCard : MonoBehaviour
 			SetCreateCriticalAfterCounter(targetListLeaderCard.m_CardInfo);
 			bool isElementBonusLog = false;
 			bool isElementBonusLog2 = false;
-			int num = 0;
-			int num2 = 0;
-			bool flag = false;
+			int damageDealt = 0;
+			int runningDamageSum = 0;
+			bool succeeded = false;
 			BattleCard targetCard = null;
 			m_CardInfo.InflictDamage = 0;
 			for (int i = 0; i < CardPanelManager.Instance.m_TargetObjectList.Count; i++)
@@ -1152,55 +1153,55 @@ public class BattleCard : MonoBehaviour
 				// Return damage uses the target's ATK against this card, with index i picking the
 				// critical entry.
 				SetDamageByAttack(this, component, 1, i);
-				num += component.Damage;
-				num2 += Damage;
+				damageDealt += component.Damage;
+				runningDamageSum += Damage;
 				component.m_CardInfo.InflictDamage = 0;
 				m_CardInfo.InflictDamage += component.Damage;
 				component.m_CardInfo.InflictDamage += Damage;
 			}
-			bool flag2 = false;
-			bool flag3 = false;
-			float num3 = Damage;
-			float num4 = 0f;
-			BattleCard battleCard = null;
-			float num5 = -1f;
-			BattleCard battleCard2 = null;
+			bool mutualKnockout = false;
+			bool dealtAtLeastTaken = false;
+			float damageTaken = Damage;
+			float damageToTargets = 0f;
+			BattleCard minInflictTarget = null;
+			float minInflictDamage = -1f;
+			BattleCard lastDyingTarget = null;
 			for (int j = 0; j < CardPanelManager.Instance.m_TargetObjectList.Count; j++)
 			{
 				BattleCard component2 = CardPanelManager.Instance.m_TargetObjectList[j].GetComponent<BattleCard>();
-				num4 += component2.Damage;
-				if (num5 >= component2.m_CardInfo.InflictDamage)
+				damageToTargets += component2.Damage;
+				if (minInflictDamage >= component2.m_CardInfo.InflictDamage)
 				{
-					battleCard = component2;
-					num5 = component2.m_CardInfo.InflictDamage;
+					minInflictTarget = component2;
+					minInflictDamage = component2.m_CardInfo.InflictDamage;
 				}
 				if (component2.IsWillDie())
 				{
-					battleCard2 = component2;
+					lastDyingTarget = component2;
 				}
 			}
-			flag3 = num4 >= num3;
+			dealtAtLeastTaken = damageToTargets >= damageTaken;
 			for (int k = 0; k < CardPanelManager.Instance.m_TargetObjectList.Count; k++)
 			{
 				BattleCard component3 = CardPanelManager.Instance.m_TargetObjectList[k].GetComponent<BattleCard>();
 				if (IsWillDie() && component3.IsWillDie())
 				{
-					if (flag3 && !flag2)
+					if (dealtAtLeastTaken && !mutualKnockout)
 					{
-						flag2 = true;
-						flag = true;
+						mutualKnockout = true;
+						succeeded = true;
 						BattlePlayManager.Instance.CounterByAttackSteal = false;
 						targetCard = component3;
 						SetMinimumHPFromGreat();
 					}
-					else if (!flag3 && !flag2)
+					else if (!dealtAtLeastTaken && !mutualKnockout)
 					{
-						flag2 = true;
-						flag = false;
+						mutualKnockout = true;
+						succeeded = false;
 						BattlePlayManager.Instance.CounterByAttackSteal = true;
-						if (battleCard != null)
+						if (minInflictTarget != null)
 						{
-							battleCard.SetMinimumHPFromGreat();
+							minInflictTarget.SetMinimumHPFromGreat();
 						}
 						else
 						{
@@ -1208,22 +1209,22 @@ public class BattleCard : MonoBehaviour
 						}
 					}
 				}
-				else if (!flag2 && battleCard2 == component3)
+				else if (!mutualKnockout && lastDyingTarget == component3)
 				{
-					flag = true;
+					succeeded = true;
 					targetCard = component3;
 				}
-				else if (!flag2 && battleCard2 == null && IsWillDie())
+				else if (!mutualKnockout && lastDyingTarget == null && IsWillDie())
 				{
 					BattlePlayManager.Instance.CounterByAttackSteal = true;
 				}
 			}
-			SWFPanelManager.Instance.m_bGreat = flag2;
+			SWFPanelManager.Instance.m_bGreat = mutualKnockout;
 			if (BattlePlayManager.Instance.CounterByAttackSteal)
 			{
 				BattlePanelManager.Instance.ShowSpeicalCounterByAttackSteal();
 			}
-			else if (flag)
+			else if (succeeded)
 			{
 				BattlePlayManager.Instance.DefenseSuccess = true;
 				BattlePanelManager.Instance.ShowSpecialAttackDefense(targetCard);
@@ -1238,7 +1239,7 @@ public class BattleCard : MonoBehaviour
 				BattlePanelManager.Instance.ShowNormalAttack();
 				BackBarPanelManager.Instance.DisableAllCommandBG();
 			}
-			m_CardInfo.Point = BattlePlayManager.Instance.GetStealPoint(num);
+			m_CardInfo.Point = BattlePlayManager.Instance.GetStealPoint(damageDealt);
 		}
 		m_CardInfo.MustInitIncATKByPass = true;
 		m_CardInfo.IncATKBySkillPass = false;
@@ -1272,21 +1273,21 @@ public class BattleCard : MonoBehaviour
 	{
 		if (BattleSkillManager.Instance.IsValidAtAttackPassiveSkill(m_CardInfo))
 		{
-			List<Card> list = new List<Card>();
+			List<Card> targets = new List<Card>();
 			if (BattleSkillManager.Instance.IsHavePassiveSkill(m_CardInfo, eSKCONDITION.SK_Con_AtAttackToMe))
 			{
-				list.Clear();
-				list.Add(m_CardInfo);
-				BattleSkillManager.Instance.CreateTimingPassiveSkill(m_CardInfo, list, eSKCONDITION.SK_Con_AtAttackToMe, true);
+				targets.Clear();
+				targets.Add(m_CardInfo);
+				BattleSkillManager.Instance.CreateTimingPassiveSkill(m_CardInfo, targets, eSKCONDITION.SK_Con_AtAttackToMe, true);
 			}
 			if (BattleSkillManager.Instance.IsHavePassiveSkill(m_CardInfo, eSKCONDITION.SK_Con_AtAttackToYou))
 			{
-				list.Clear();
+				targets.Clear();
 				for (int i = 0; i < CardPanelManager.Instance.m_TargetObjectList.Count; i++)
 				{
-					list.Add(CardPanelManager.Instance.m_TargetObjectList[i].GetComponent<BattleCard>().m_CardInfo);
+					targets.Add(CardPanelManager.Instance.m_TargetObjectList[i].GetComponent<BattleCard>().m_CardInfo);
 				}
-				BattleSkillManager.Instance.CreateTimingPassiveSkill(m_CardInfo, list, eSKCONDITION.SK_Con_AtAttackToYou, true);
+				BattleSkillManager.Instance.CreateTimingPassiveSkill(m_CardInfo, targets, eSKCONDITION.SK_Con_AtAttackToYou, true);
 			}
 		}
 		if (BattleSkillManager.Instance.IsHavePassiveSkill(m_CardInfo, eSKCONDITION.SK_Con_AtAttack))
@@ -1318,42 +1319,42 @@ public class BattleCard : MonoBehaviour
 			{
 				if (BattleSkillManager.Instance.IsValidAtAttackedPassiveSkill(card))
 				{
-					List<Card> list = new List<Card>();
+					List<Card> targets = new List<Card>();
 					if (BattleSkillManager.Instance.IsHavePassiveSkill(card, eSKCONDITION.SK_Con_AtAttackedToMe))
 					{
-						list.Clear();
-						list.Add(card);
-						BattleSkillManager.Instance.CreateTimingPassiveSkill(card, list, eSKCONDITION.SK_Con_AtAttackedToMe);
+						targets.Clear();
+						targets.Add(card);
+						BattleSkillManager.Instance.CreateTimingPassiveSkill(card, targets, eSKCONDITION.SK_Con_AtAttackedToMe);
 					}
 					if (BattleSkillManager.Instance.IsHavePassiveSkill(card, eSKCONDITION.SK_Con_AtAttackedToYou))
 					{
-						list.Clear();
-						list.Add(m_CardInfo);
-						BattleSkillManager.Instance.CreateTimingPassiveSkill(card, list, eSKCONDITION.SK_Con_AtAttackedToYou);
+						targets.Clear();
+						targets.Add(m_CardInfo);
+						BattleSkillManager.Instance.CreateTimingPassiveSkill(card, targets, eSKCONDITION.SK_Con_AtAttackedToYou);
 					}
 					if (eActionStatus == ACTIONSTATUS.ATTACK)
 					{
 						if (BattleSkillManager.Instance.IsHavePassiveSkill(card, eSKCONDITION.SK_Con_AtAttackAttackedToYou))
 						{
-							list.Clear();
-							list.Add(m_CardInfo);
-							BattleSkillManager.Instance.CreateTimingPassiveSkill(card, list, eSKCONDITION.SK_Con_AtAttackAttackedToYou);
+							targets.Clear();
+							targets.Add(m_CardInfo);
+							BattleSkillManager.Instance.CreateTimingPassiveSkill(card, targets, eSKCONDITION.SK_Con_AtAttackAttackedToYou);
 						}
 					}
 					else if (eActionStatus == ACTIONSTATUS.STEAL)
 					{
 						if (BattleSkillManager.Instance.IsHavePassiveSkill(card, eSKCONDITION.SK_Con_AtStealAttackedToYou))
 						{
-							list.Clear();
-							list.Add(m_CardInfo);
-							BattleSkillManager.Instance.CreateTimingPassiveSkill(card, list, eSKCONDITION.SK_Con_AtStealAttackedToYou);
+							targets.Clear();
+							targets.Add(m_CardInfo);
+							BattleSkillManager.Instance.CreateTimingPassiveSkill(card, targets, eSKCONDITION.SK_Con_AtStealAttackedToYou);
 						}
 					}
 					else if (eActionStatus == ACTIONSTATUS.SHOOT && BattleSkillManager.Instance.IsHavePassiveSkill(card, eSKCONDITION.SK_Con_AtShootAttackedToYou))
 					{
-						list.Clear();
-						list.Add(m_CardInfo);
-						BattleSkillManager.Instance.CreateTimingPassiveSkill(card, list, eSKCONDITION.SK_Con_AtShootAttackedToYou);
+						targets.Clear();
+						targets.Add(m_CardInfo);
+						BattleSkillManager.Instance.CreateTimingPassiveSkill(card, targets, eSKCONDITION.SK_Con_AtShootAttackedToYou);
 					}
 				}
 				if (BattleSkillManager.Instance.IsHavePassiveSkill(card, eSKCONDITION.SK_Con_AtAttacked))
@@ -1412,42 +1413,42 @@ public class BattleCard : MonoBehaviour
 			}
 			if (BattleSkillManager.Instance.IsValidAtAttackedPassiveSkill(card))
 			{
-				List<Card> list = new List<Card>();
+				List<Card> targets = new List<Card>();
 				if (BattleSkillManager.Instance.IsHavePassiveSkill(card, eSKCONDITION.SK_Con_AtAttackedToMe))
 				{
-					list.Clear();
-					list.Add(card);
-					BattleSkillManager.Instance.CreateTimingPassiveSkill(card, list, eSKCONDITION.SK_Con_AtAttackedToMe);
+					targets.Clear();
+					targets.Add(card);
+					BattleSkillManager.Instance.CreateTimingPassiveSkill(card, targets, eSKCONDITION.SK_Con_AtAttackedToMe);
 				}
 				if (BattleSkillManager.Instance.IsHavePassiveSkill(card, eSKCONDITION.SK_Con_AtAttackedToYou))
 				{
-					list.Clear();
-					list.Add(m_CardInfo);
-					BattleSkillManager.Instance.CreateTimingPassiveSkill(card, list, eSKCONDITION.SK_Con_AtAttackedToYou);
+					targets.Clear();
+					targets.Add(m_CardInfo);
+					BattleSkillManager.Instance.CreateTimingPassiveSkill(card, targets, eSKCONDITION.SK_Con_AtAttackedToYou);
 				}
 				if (eActionStatus == ACTIONSTATUS.ATTACK)
 				{
 					if (BattleSkillManager.Instance.IsHavePassiveSkill(card, eSKCONDITION.SK_Con_AtAttackAttackedToYou))
 					{
-						list.Clear();
-						list.Add(m_CardInfo);
-						BattleSkillManager.Instance.CreateTimingPassiveSkill(card, list, eSKCONDITION.SK_Con_AtAttackAttackedToYou);
+						targets.Clear();
+						targets.Add(m_CardInfo);
+						BattleSkillManager.Instance.CreateTimingPassiveSkill(card, targets, eSKCONDITION.SK_Con_AtAttackAttackedToYou);
 					}
 				}
 				else if (eActionStatus == ACTIONSTATUS.STEAL)
 				{
 					if (BattleSkillManager.Instance.IsHavePassiveSkill(card, eSKCONDITION.SK_Con_AtStealAttackedToYou))
 					{
-						list.Clear();
-						list.Add(m_CardInfo);
-						BattleSkillManager.Instance.CreateTimingPassiveSkill(card, list, eSKCONDITION.SK_Con_AtStealAttackedToYou);
+						targets.Clear();
+						targets.Add(m_CardInfo);
+						BattleSkillManager.Instance.CreateTimingPassiveSkill(card, targets, eSKCONDITION.SK_Con_AtStealAttackedToYou);
 					}
 				}
 				else if (eActionStatus == ACTIONSTATUS.SHOOT && BattleSkillManager.Instance.IsHavePassiveSkill(card, eSKCONDITION.SK_Con_AtShootAttackedToYou))
 				{
-					list.Clear();
-					list.Add(m_CardInfo);
-					BattleSkillManager.Instance.CreateTimingPassiveSkill(card, list, eSKCONDITION.SK_Con_AtShootAttackedToYou);
+					targets.Clear();
+					targets.Add(m_CardInfo);
+					BattleSkillManager.Instance.CreateTimingPassiveSkill(card, targets, eSKCONDITION.SK_Con_AtShootAttackedToYou);
 				}
 			}
 			if (BattleSkillManager.Instance.IsHavePassiveSkill(card, eSKCONDITION.SK_Con_AtAttacked))
@@ -1604,8 +1605,8 @@ public class BattleCard : MonoBehaviour
 		{
 			User enemyUser = BattlePlayManager.Instance.GetEnemyUser(m_Owner);
 			BattleCard gKBattleCard = CardPanelManager.Instance.GetGKBattleCard(enemyUser);
-			bool flag = SetEnemyGKActiveGuard(enemyUser);
-			if (flag)
+			bool guards = SetEnemyGKActiveGuard(enemyUser);
+			if (guards)
 			{
 				gKBattleCard.GoalKeeperGuard = true;
 				SkillPanelManager.Instance.SetShowGoalKeeperGuardSkillEffectBar(gKBattleCard, gKBattleCard.m_CardInfo.data.ActiveSkill, delegate
@@ -1682,25 +1683,25 @@ public class BattleCard : MonoBehaviour
 		CreateAtAttackedPassiveSkillException(ACTIONSTATUS.SHOOT, null);
 		// Only this card rolls criticals here; targets do not roll back.
 		SetCreateCriticalBeforeCounter(null, false);
-		bool flag = false;
-		int num = 0;
-		bool flag2 = false;
+		bool isElementBonusLog = false;
+		int damageDealt = 0;
+		bool isGoal = false;
 		m_CardInfo.InflictDamage = 0;
 		for (int i = 0; i < CardPanelManager.Instance.m_TargetObjectList.Count; i++)
 		{
 			BattleCard component = CardPanelManager.Instance.m_TargetObjectList[i].GetComponent<BattleCard>();
 			component.SetShootDamage(this, component, CardPanelManager.Instance.m_TargetObjectList.Count);
 			eRESULT_ELEMENT resultElement = BattlePlayManager.Instance.GetResultElement(m_CardInfo.data.CharInfo.Ch_Element, component.m_CardInfo.data.CharInfo.Ch_Element);
-			if (resultElement == eRESULT_ELEMENT.WIN && !flag)
+			if (resultElement == eRESULT_ELEMENT.WIN && !isElementBonusLog)
 			{
-				flag = true;
+				isElementBonusLog = true;
 				BattleLogManager.Instance.CreateLog(null, m_Owner, eBATTLELOG.LOG_ElementBonus);
 			}
-			num += component.Damage;
+			damageDealt += component.Damage;
 			m_CardInfo.InflictDamage += component.Damage;
 			if (component.IsGK() && component.IsWillDie())
 			{
-				flag2 = true;
+				isGoal = true;
 			}
 		}
 		Card formationCard = TargetLeaderCard.m_Owner.GetFormationCard(eBATTLEPLAY_POSITION.POS_GK);
@@ -1708,16 +1709,16 @@ public class BattleCard : MonoBehaviour
 		// goal.
 		if (formationCard.IsDie() || formationCard.IsBlackOut() || CardPanelManager.Instance.m_TargetObjectList.Count == 0)
 		{
-			flag2 = true;
+			isGoal = true;
 		}
-		BattlePlayManager.Instance.AttackSuccess = flag2;
+		BattlePlayManager.Instance.AttackSuccess = isGoal;
 		BattlePanelManager.Instance.SetAttackCardByShoot();
 		BackBarPanelManager.Instance.DisableAllCommandBG();
-		m_CardInfo.Point = BattlePlayManager.Instance.GetShootPoint(num);
-		if (flag2)
+		m_CardInfo.Point = BattlePlayManager.Instance.GetShootPoint(damageDealt);
+		if (isGoal)
 		{
 			// A goal replaces the shoot points with goal points from the same damage total.
-			m_CardInfo.Point = BattlePlayManager.Instance.GetGoalPoint(num);
+			m_CardInfo.Point = BattlePlayManager.Instance.GetGoalPoint(damageDealt);
 		}
 		CardPanelManager.Instance.InitAttackCardCriticalATK();
 		if (m_CardInfo.IsUserPlayerCard())
@@ -1786,39 +1787,39 @@ public class BattleCard : MonoBehaviour
 		CreateAtAttackPassiveSkill(ACTIONSTATUS.SHOOT);
 		CreateAtAttackedPassiveSkillException(ACTIONSTATUS.SHOOT, null);
 		SetCreateCriticalBeforeCounter(null, false);
-		bool flag = false;
-		int num = 0;
-		bool flag2 = false;
+		bool isElementBonusLog = false;
+		int damageDealt = 0;
+		bool isGoal = false;
 		m_CardInfo.InflictDamage = 0;
 		for (int i = 0; i < CardPanelManager.Instance.m_TargetObjectList.Count; i++)
 		{
 			BattleCard component = CardPanelManager.Instance.m_TargetObjectList[i].GetComponent<BattleCard>();
 			component.SetMiddleShootDamage(this, component, CardPanelManager.Instance.m_TargetObjectList.Count);
 			eRESULT_ELEMENT resultElement = BattlePlayManager.Instance.GetResultElement(m_CardInfo.data.CharInfo.Ch_Element, component.m_CardInfo.data.CharInfo.Ch_Element);
-			if (resultElement == eRESULT_ELEMENT.WIN && !flag)
+			if (resultElement == eRESULT_ELEMENT.WIN && !isElementBonusLog)
 			{
-				flag = true;
+				isElementBonusLog = true;
 				BattleLogManager.Instance.CreateLog(null, m_Owner, eBATTLELOG.LOG_ElementBonus);
 			}
-			num += component.Damage;
+			damageDealt += component.Damage;
 			m_CardInfo.InflictDamage += component.Damage;
 			if (component.IsGK() && component.IsWillDie())
 			{
-				flag2 = true;
+				isGoal = true;
 			}
 		}
 		Card formationCard = enemyUser.GetFormationCard(eBATTLEPLAY_POSITION.POS_GK);
 		if (formationCard.IsDie() || formationCard.IsBlackOut() || CardPanelManager.Instance.m_TargetObjectList.Count == 0)
 		{
-			flag2 = true;
+			isGoal = true;
 		}
-		BattlePlayManager.Instance.AttackSuccess = flag2;
+		BattlePlayManager.Instance.AttackSuccess = isGoal;
 		BattlePanelManager.Instance.SetAttackCardByShoot();
 		BackBarPanelManager.Instance.DisableAllCommandBG();
-		m_CardInfo.Point = BattlePlayManager.Instance.GetShootPoint(num);
-		if (flag2)
+		m_CardInfo.Point = BattlePlayManager.Instance.GetShootPoint(damageDealt);
+		if (isGoal)
 		{
-			m_CardInfo.Point = BattlePlayManager.Instance.GetGoalPoint(num);
+			m_CardInfo.Point = BattlePlayManager.Instance.GetGoalPoint(damageDealt);
 		}
 		CardPanelManager.Instance.InitAttackCardCriticalATK();
 		if (m_CardInfo.IsUserPlayerCard())
@@ -1981,8 +1982,8 @@ public class BattleCard : MonoBehaviour
 		// scale.
 		if (LinePush)
 		{
-			float num = ((m_Owner == Singleton<BattleInfo>.Instance.UserPlayer) ? (-800f) : 800f);
-			Vector3 to = base.transform.localPosition + Vector3.up * num;
+			float pushOffset = ((m_Owner == Singleton<BattleInfo>.Instance.UserPlayer) ? (-800f) : 800f);
+			Vector3 to = base.transform.localPosition + Vector3.up * pushOffset;
 			TweenPosition tweenPosition = TweenPosition.Begin(base.gameObject, 0.15f, to);
 			tweenPosition.method = UITweener.Method.EaseInOut;
 		}
@@ -2023,8 +2024,8 @@ public class BattleCard : MonoBehaviour
 
 	public void BackToOriginLinePush()
 	{
-		float num = ((m_Owner == Singleton<BattleInfo>.Instance.UserPlayer) ? (-800f) : 800f);
-		Vector3 to = base.transform.localPosition + Vector3.up * num;
+		float pushOffset = ((m_Owner == Singleton<BattleInfo>.Instance.UserPlayer) ? (-800f) : 800f);
+		Vector3 to = base.transform.localPosition + Vector3.up * pushOffset;
 		TweenPosition tweenPosition = TweenPosition.Begin(base.gameObject, 0.15f, to);
 		tweenPosition.method = UITweener.Method.EaseInOut;
 	}
@@ -2231,8 +2232,8 @@ public class BattleCard : MonoBehaviour
 		{
 			return true;
 		}
-		int num = Mathf.Abs((int)ActionCard.m_DetailPos - (int)m_DetailPos);
-		if (num > 1)
+		int posDistance = Mathf.Abs((int)ActionCard.m_DetailPos - (int)m_DetailPos);
+		if (posDistance > 1)
 		{
 			return false;
 		}
@@ -2373,9 +2374,9 @@ public class BattleCard : MonoBehaviour
 	{
 		BattleCard battleActionCard = CardPanelManager.Instance.m_BattleActionCard;
 		Skill skill = SingletonBehaviour<DBManager>.Instance.GetSkill(battleActionCard.m_CardInfo.data.CharInfo.Skill_Main_ID);
-		List<Card> list = new List<Card>();
-		list.Add(m_CardInfo);
-		BattleSkillManager.Instance.CreateBattleActiveSkillTarget(battleActionCard, skill, battleActionCard.m_Owner, list);
+		List<Card> targets = new List<Card>();
+		targets.Add(m_CardInfo);
+		BattleSkillManager.Instance.CreateBattleActiveSkillTarget(battleActionCard, skill, battleActionCard.m_Owner, targets);
 		SkillPanelManager.Instance.StartSkillEffect();
 		CardPanelManager.Instance.SetDisableTargetEffect(Singleton<BattleInfo>.Instance.UserPlayer);
 		CardPanelManager.Instance.SetDisableTargetEffect(Singleton<BattleInfo>.Instance.RivalPlayer);
@@ -2524,14 +2525,14 @@ public class BattleCard : MonoBehaviour
 	/// </summary>
 	private void SetLabelDamageScale(UILabel labeldamage0, UILabel labeldamage1 = null)
 	{
-		float num = 200f;
-		float num2 = 18f;
-		float num3 = 22f;
-		for (float num4 = num2; num4 <= num3; num4 += 1f)
+		float maxWidth = 200f;
+		float minScale = 18f;
+		float maxScale = 22f;
+		for (float scale = minScale; scale <= maxScale; scale += 1f)
 		{
-			labeldamage0.transform.localScale = Vector3.right * num4 + Vector3.up * num4 + Vector3.forward;
-			float num5 = labeldamage0.relativeSize.x * labeldamage0.transform.localScale.x;
-			if (num5 > num)
+			labeldamage0.transform.localScale = Vector3.right * scale + Vector3.up * scale + Vector3.forward;
+			float width = labeldamage0.relativeSize.x * labeldamage0.transform.localScale.x;
+			if (width > maxWidth)
 			{
 				break;
 			}
@@ -2593,17 +2594,17 @@ public class BattleCard : MonoBehaviour
 	public void UpdateIncHP()
 	{
 		float sliderValue = m_SliderHP.sliderValue;
-		float num = Mathf.Min(1f, UIUtil.GetSlicedProgressBarValue(m_SliderHP.transform, m_fFullGageSize, m_CardInfo.HP, m_CardInfo.MaxHP));
+		float newValue = Mathf.Min(1f, UIUtil.GetSlicedProgressBarValue(m_SliderHP.transform, m_fFullGageSize, m_CardInfo.HP, m_CardInfo.MaxHP));
 		CSmoothIncreaseUISlider cSmoothIncreaseUISlider;
 		if (m_SliderHP.gameObject.activeSelf)
 		{
 			cSmoothIncreaseUISlider = (CSmoothIncreaseUISlider)m_SliderHP.gameObject.AddComponent("CSmoothIncreaseUISlider");
-			cSmoothIncreaseUISlider.SetParam(sliderValue, num, 0.2f);
+			cSmoothIncreaseUISlider.SetParam(sliderValue, newValue, 0.2f);
 		}
 		if (m_SliderHPRed.gameObject.activeSelf)
 		{
 			cSmoothIncreaseUISlider = (CSmoothIncreaseUISlider)m_SliderHPRed.gameObject.AddComponent("CSmoothIncreaseUISlider");
-			cSmoothIncreaseUISlider.SetParam(sliderValue, num, 0.2f);
+			cSmoothIncreaseUISlider.SetParam(sliderValue, newValue, 0.2f);
 		}
 	}
 
@@ -2654,10 +2655,10 @@ public class BattleCard : MonoBehaviour
 		{
 			m_CardInfo.m_Status |= CARDSTATUS.DIE;
 		}
-		bool flag = m_CardInfo.IsDie();
-		m_transform.Find("BattleCard").Find("StatusDie").gameObject.SetActive(flag);
-		bool flag2 = m_CardInfo.IsBlackOut();
-		m_transform.Find("BattleCard").Find("StatusBlackOut").gameObject.SetActive(flag2);
+		bool isDead = m_CardInfo.IsDie();
+		m_transform.Find("BattleCard").Find("StatusDie").gameObject.SetActive(isDead);
+		bool isBlackOut = m_CardInfo.IsBlackOut();
+		m_transform.Find("BattleCard").Find("StatusBlackOut").gameObject.SetActive(isBlackOut);
 	}
 
 	public void InitUpdateStatus()
@@ -2670,10 +2671,10 @@ public class BattleCard : MonoBehaviour
 		{
 			m_CardInfo.m_Status |= CARDSTATUS.DIE;
 		}
-		bool flag = m_CardInfo.IsDie();
-		m_transform.Find("BattleCard").Find("StatusDie").gameObject.SetActive(flag);
-		bool flag2 = m_CardInfo.IsBlackOut();
-		m_transform.Find("BattleCard").Find("StatusBlackOut").gameObject.SetActive(flag2);
+		bool isDead = m_CardInfo.IsDie();
+		m_transform.Find("BattleCard").Find("StatusDie").gameObject.SetActive(isDead);
+		bool isBlackOut = m_CardInfo.IsBlackOut();
+		m_transform.Find("BattleCard").Find("StatusBlackOut").gameObject.SetActive(isBlackOut);
 		m_LabelHP.text = ((int)Mathf.Ceil(m_CardInfo.HP)).ToString();
 		m_SliderHP.sliderValue = UIUtil.GetSlicedProgressBarValue(m_SliderHP.transform, m_fFullGageSize, m_CardInfo.HP, m_CardInfo.MaxHP);
 		m_SliderHPRed.sliderValue = m_SliderHP.sliderValue;
@@ -2681,7 +2682,7 @@ public class BattleCard : MonoBehaviour
 		{
 			SetHPRedFlash();
 		}
-		SetBounce(!flag);
+		SetBounce(!isDead);
 	}
 
 	/// <summary>
@@ -2698,11 +2699,11 @@ public class BattleCard : MonoBehaviour
 		if (IsGK() && (m_CardInfo.IsDie() || m_CardInfo.IsBlackOut()))
 		{
 			m_ParentStatusGK.gameObject.SetActive(true);
-			bool flag = ((m_Owner == Singleton<BattleInfo>.Instance.UserPlayer) ? true : false);
-			m_ParentStatusGK.Find("warning").gameObject.SetActive(flag);
-			m_ParentStatusGK.Find("chance").gameObject.SetActive(!flag);
+			bool isUserSide = ((m_Owner == Singleton<BattleInfo>.Instance.UserPlayer) ? true : false);
+			m_ParentStatusGK.Find("warning").gameObject.SetActive(isUserSide);
+			m_ParentStatusGK.Find("chance").gameObject.SetActive(!isUserSide);
 			TweenAlpha tweenAlpha = null;
-			tweenAlpha = ((!flag) ? m_ParentStatusGK.Find("chance").GetComponent<TweenAlpha>() : m_ParentStatusGK.Find("warning").GetComponent<TweenAlpha>());
+			tweenAlpha = ((!isUserSide) ? m_ParentStatusGK.Find("chance").GetComponent<TweenAlpha>() : m_ParentStatusGK.Find("warning").GetComponent<TweenAlpha>());
 			tweenAlpha.Reset();
 			tweenAlpha.enabled = true;
 			tweenAlpha.Play(true);
@@ -3098,19 +3099,19 @@ public class BattleCard : MonoBehaviour
 		{
 			elementWinRateDamage = BattlePlayManager.Instance.GetElementWinRateDamage(AttackCard.m_CardInfo);
 		}
-		float num = 0f;
-		num = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(AttackCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
+		float damageRate = 0f;
+		damageRate = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(AttackCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
 		if (TargetCard.IsGK())
 		{
-			num += AttackCard.m_CardInfo.AddIncRateDamageToGK;
+			damageRate += AttackCard.m_CardInfo.AddIncRateDamageToGK;
 		}
 		AttackCard.m_CardInfo.TargetCount = TargetCount;
-		int num2 = AttackCard.m_CardInfo.ATK;
-		num2 += (int)((float)AttackCard.m_CardInfo.data.Attack * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
-		int num3 = (int)((float)num2 * num);
+		int baseAtk = AttackCard.m_CardInfo.ATK;
+		baseAtk += (int)((float)AttackCard.m_CardInfo.data.Attack * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
+		int rateBonus = (int)((float)baseAtk * damageRate);
 		// TargetCount must be at least 1 or the division throws.
-		int num4 = (num2 + num3) / TargetCount;
-		int cardAttackDamage = BattlePlayManager.Instance.GetCardAttackDamage(AttackCard.m_CardInfo, num4, m_CardInfo);
+		int damage = (baseAtk + rateBonus) / TargetCount;
+		int cardAttackDamage = BattlePlayManager.Instance.GetCardAttackDamage(AttackCard.m_CardInfo, damage, m_CardInfo);
 		if (TargetCard.IsGK())
 		{
 			// Hits on a keeper lose 30%, truncated. Example: 648 becomes 648 - 194 = 454.
@@ -3130,18 +3131,18 @@ public class BattleCard : MonoBehaviour
 		{
 			elementWinRateDamage = BattlePlayManager.Instance.GetElementWinRateDamage(StealCard.m_CardInfo);
 		}
-		float num = 0f;
-		num = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(StealCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
+		float damageRate = 0f;
+		damageRate = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(StealCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
 		if (TargetCard.IsGK())
 		{
-			num += StealCard.m_CardInfo.AddIncRateDamageToGK;
+			damageRate += StealCard.m_CardInfo.AddIncRateDamageToGK;
 		}
 		StealCard.m_CardInfo.TargetCount = TargetCount;
-		int num2 = StealCard.m_CardInfo.STEAL;
-		num2 += (int)((float)StealCard.m_CardInfo.data.Steal * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
-		int num3 = (int)((float)num2 * num);
-		int num4 = (num2 + num3) / TargetCount;
-		int cardStealDamage = BattlePlayManager.Instance.GetCardStealDamage(StealCard.m_CardInfo, num4, m_CardInfo);
+		int baseSteal = StealCard.m_CardInfo.STEAL;
+		baseSteal += (int)((float)StealCard.m_CardInfo.data.Steal * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
+		int rateBonus = (int)((float)baseSteal * damageRate);
+		int damage = (baseSteal + rateBonus) / TargetCount;
+		int cardStealDamage = BattlePlayManager.Instance.GetCardStealDamage(StealCard.m_CardInfo, damage, m_CardInfo);
 		if (TargetCard.IsGK())
 		{
 			cardStealDamage -= (int)((float)cardStealDamage * 0.3f);
@@ -3161,18 +3162,18 @@ public class BattleCard : MonoBehaviour
 		{
 			elementWinRateDamage = BattlePlayManager.Instance.GetElementWinRateDamage(AttackCard.m_CardInfo);
 		}
-		float num = 0f;
-		num = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(AttackCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
+		float damageRate = 0f;
+		damageRate = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(AttackCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
 		if (TargetCard.IsGK())
 		{
-			num += AttackCard.m_CardInfo.AddIncRateDamageToGK;
+			damageRate += AttackCard.m_CardInfo.AddIncRateDamageToGK;
 		}
 		AttackCard.m_CardInfo.TargetCount = TargetCount;
-		int num2 = AttackCard.m_CardInfo.ATK;
-		num2 += (int)((float)AttackCard.m_CardInfo.data.Attack * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
-		int num3 = (int)((float)num2 * num);
-		int num4 = (num2 + num3) / TargetCount;
-		int cardAttackDamage = BattlePlayManager.Instance.GetCardAttackDamage(AttackCard.m_CardInfo, num4, m_CardInfo);
+		int baseAtk = AttackCard.m_CardInfo.ATK;
+		baseAtk += (int)((float)AttackCard.m_CardInfo.data.Attack * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
+		int rateBonus = (int)((float)baseAtk * damageRate);
+		int damage = (baseAtk + rateBonus) / TargetCount;
+		int cardAttackDamage = BattlePlayManager.Instance.GetCardAttackDamage(AttackCard.m_CardInfo, damage, m_CardInfo);
 		if (TargetCard.IsGK())
 		{
 			cardAttackDamage += (int)((float)cardAttackDamage * 0.5f);
@@ -3188,20 +3189,20 @@ public class BattleCard : MonoBehaviour
 		{
 			elementWinRateDamage = BattlePlayManager.Instance.GetElementWinRateDamage(AttackCard.m_CardInfo);
 		}
-		float num = 0f;
-		num = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(AttackCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
+		float damageRate = 0f;
+		damageRate = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(AttackCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
 		if (TargetCard.IsGK())
 		{
-			num += AttackCard.m_CardInfo.AddIncRateDamageToGK;
+			damageRate += AttackCard.m_CardInfo.AddIncRateDamageToGK;
 		}
 		AttackCard.m_CardInfo.TargetCount = TargetCount;
-		int num2 = AttackCard.m_CardInfo.ATK;
-		num2 += (int)((float)AttackCard.m_CardInfo.data.Attack * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
-		int num3 = (int)((float)num2 * num);
+		int baseAtk = AttackCard.m_CardInfo.ATK;
+		baseAtk += (int)((float)AttackCard.m_CardInfo.data.Attack * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
+		int rateBonus = (int)((float)baseAtk * damageRate);
 		// AttackCard.TargetCount was set to TargetCount just above, so this divisor equals the
 		// list count.
-		int num4 = (num2 + num3) / AttackCard.m_CardInfo.TargetCount;
-		int cardAttackDamage = BattlePlayManager.Instance.GetCardAttackDamage(AttackCard.m_CardInfo, num4, m_CardInfo);
+		int damage = (baseAtk + rateBonus) / AttackCard.m_CardInfo.TargetCount;
+		int cardAttackDamage = BattlePlayManager.Instance.GetCardAttackDamage(AttackCard.m_CardInfo, damage, m_CardInfo);
 		if (TargetCard.IsGK())
 		{
 			cardAttackDamage += (int)((float)cardAttackDamage * 0.5f);
@@ -3222,18 +3223,18 @@ public class BattleCard : MonoBehaviour
 		{
 			elementWinRateDamage = BattlePlayManager.Instance.GetElementWinRateDamage(TargetCard.m_CardInfo);
 		}
-		float num = 0f;
-		num = ((!AttackCard.IsCriticaled(TargetIndex)) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(TargetCard.m_CardInfo, AttackCard.m_CardInfo, 0.5f)));
+		float damageRate = 0f;
+		damageRate = ((!AttackCard.IsCriticaled(TargetIndex)) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(TargetCard.m_CardInfo, AttackCard.m_CardInfo, 0.5f)));
 		if (AttackCard.IsGK())
 		{
-			num += TargetCard.m_CardInfo.AddIncRateDamageToGK;
+			damageRate += TargetCard.m_CardInfo.AddIncRateDamageToGK;
 		}
 		TargetCard.m_CardInfo.TargetCount = TargetCount;
-		int num2 = TargetCard.m_CardInfo.ATK;
-		num2 += (int)((float)TargetCard.m_CardInfo.data.Attack * AttackCard.m_CardInfo.DecRateInflictedRateAtkSteal);
-		int num3 = (int)((float)num2 * num);
-		int num4 = num2 + num3;
-		int damageByAttack = BattlePlayManager.Instance.GetDamageByAttack(TargetCard.m_CardInfo, num4, m_CardInfo);
+		int baseAtk = TargetCard.m_CardInfo.ATK;
+		baseAtk += (int)((float)TargetCard.m_CardInfo.data.Attack * AttackCard.m_CardInfo.DecRateInflictedRateAtkSteal);
+		int rateBonus = (int)((float)baseAtk * damageRate);
+		int damage = baseAtk + rateBonus;
+		int damageByAttack = BattlePlayManager.Instance.GetDamageByAttack(TargetCard.m_CardInfo, damage, m_CardInfo);
 		int damageBySkill = AttackCard.m_CardInfo.GetDamageBySkill(TargetCard.m_CardInfo, AttackCard.m_CardInfo, damageByAttack);
 		AttackCard.Damage += damageBySkill;
 	}
@@ -3248,18 +3249,18 @@ public class BattleCard : MonoBehaviour
 		{
 			elementWinRateDamage = BattlePlayManager.Instance.GetElementWinRateDamage(TargetCard.m_CardInfo);
 		}
-		float num = 0f;
-		num = ((!StealCard.IsCriticaled(TargetIndex)) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(TargetCard.m_CardInfo, StealCard.m_CardInfo, 0.5f)));
+		float damageRate = 0f;
+		damageRate = ((!StealCard.IsCriticaled(TargetIndex)) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(TargetCard.m_CardInfo, StealCard.m_CardInfo, 0.5f)));
 		if (StealCard.IsGK())
 		{
-			num += TargetCard.m_CardInfo.AddIncRateDamageToGK;
+			damageRate += TargetCard.m_CardInfo.AddIncRateDamageToGK;
 		}
 		TargetCard.m_CardInfo.TargetCount = TargetCount;
-		int num2 = TargetCard.m_CardInfo.STEAL;
-		num2 += (int)((float)TargetCard.m_CardInfo.data.Steal * StealCard.m_CardInfo.DecRateInflictedRateAtkSteal);
-		int num3 = (int)((float)num2 * num);
-		int num4 = num2 + num3;
-		int damageBySteal = BattlePlayManager.Instance.GetDamageBySteal(TargetCard.m_CardInfo, num4, m_CardInfo);
+		int baseSteal = TargetCard.m_CardInfo.STEAL;
+		baseSteal += (int)((float)TargetCard.m_CardInfo.data.Steal * StealCard.m_CardInfo.DecRateInflictedRateAtkSteal);
+		int rateBonus = (int)((float)baseSteal * damageRate);
+		int damage = baseSteal + rateBonus;
+		int damageBySteal = BattlePlayManager.Instance.GetDamageBySteal(TargetCard.m_CardInfo, damage, m_CardInfo);
 		int damageBySkill = StealCard.m_CardInfo.GetDamageBySkill(TargetCard.m_CardInfo, StealCard.m_CardInfo, damageBySteal);
 		StealCard.Damage += damageBySkill;
 	}
@@ -3270,12 +3271,12 @@ public class BattleCard : MonoBehaviour
 	/// </summary>
 	private float GetRateCriticalDamage(Card AttackCardInfo, Card TargetCardInfo, float fDefaultRateCriticalDamage)
 	{
-		float num = AttackCardInfo.RateCriticalDamage + TargetCardInfo.DecRateInflictedCriticalDamage + fDefaultRateCriticalDamage;
-		if (num < 0f)
+		float rate = AttackCardInfo.RateCriticalDamage + TargetCardInfo.DecRateInflictedCriticalDamage + fDefaultRateCriticalDamage;
+		if (rate < 0f)
 		{
-			num = 0f;
+			rate = 0f;
 		}
-		return num;
+		return rate;
 	}
 
 	/// <summary>
@@ -3295,20 +3296,20 @@ public class BattleCard : MonoBehaviour
 	/// </summary>
 	private void EndActionDecrease()
 	{
-		float num = m_CardInfo.RecoverHPByDamage * (float)m_CardInfo.InflictDamage;
-		if (num > m_CardInfo.MaxHP * 0.5f)
+		float recoverHP = m_CardInfo.RecoverHPByDamage * (float)m_CardInfo.InflictDamage;
+		if (recoverHP > m_CardInfo.MaxHP * 0.5f)
 		{
-			num = m_CardInfo.MaxHP * 0.5f;
+			recoverHP = m_CardInfo.MaxHP * 0.5f;
 		}
-		m_CardInfo.HP += num;
+		m_CardInfo.HP += recoverHP;
 		m_LabelHP.text = ((int)Mathf.Ceil(m_CardInfo.HP)).ToString();
 		// The skill-only recovery is registered as a shown effect; this method does not add it to
 		// HP.
-		float num2 = m_CardInfo.RecoverHPByDamageOnlySkill * (float)m_CardInfo.InflictDamage;
-		if (num2 > 0f)
+		float skillRecoverHP = m_CardInfo.RecoverHPByDamageOnlySkill * (float)m_CardInfo.InflictDamage;
+		if (skillRecoverHP > 0f)
 		{
-			ShowRecoverHPSkillEffectAtCreate((int)num2);
-			CardSkillEffect item = new CardSkillEffect(eSKEFFECT.SK_Eff_IncHP, num2);
+			ShowRecoverHPSkillEffectAtCreate((int)skillRecoverHP);
+			CardSkillEffect item = new CardSkillEffect(eSKEFFECT.SK_Eff_IncHP, skillRecoverHP);
 			m_CardInfo.AddShowCardSkillEffect(item);
 		}
 		UpdateIncHP();
@@ -3387,15 +3388,15 @@ public class BattleCard : MonoBehaviour
 	/// </summary>
 	public void BallPassMove(UITweener.OnFinished EndBallPassMove, BattleCard ReceiveCard)
 	{
-		float num = ((!(ReceiveCard.transform.localPosition.x > m_transform.localPosition.x)) ? 20f : (-20f));
-		TweenPosition tweenPosition = TweenPosition.Begin(base.gameObject, 0.1f, m_transform.localPosition + Vector3.right * num);
+		float nudgeX = ((!(ReceiveCard.transform.localPosition.x > m_transform.localPosition.x)) ? 20f : (-20f));
+		TweenPosition tweenPosition = TweenPosition.Begin(base.gameObject, 0.1f, m_transform.localPosition + Vector3.right * nudgeX);
 		tweenPosition.onFinished = EndBallPassMove;
 	}
 
 	public void SetReceiveBall(BattleCard PassCard, UITweener.OnFinished EndReceiveCardBounce)
 	{
-		float num = ((!(PassCard.transform.localPosition.x > m_transform.localPosition.x)) ? 20f : (-20f));
-		TweenPosition tweenPosition = TweenPosition.Begin(base.gameObject, 0.1f, m_transform.localPosition + Vector3.right * num);
+		float nudgeX = ((!(PassCard.transform.localPosition.x > m_transform.localPosition.x)) ? 20f : (-20f));
+		TweenPosition tweenPosition = TweenPosition.Begin(base.gameObject, 0.1f, m_transform.localPosition + Vector3.right * nudgeX);
 		tweenPosition.onFinished = EndReceiveCardBounce;
 	}
 
@@ -3439,18 +3440,18 @@ public class BattleCard : MonoBehaviour
 	{
 		// Row 0 for Player owners, row 1 for everyone else; SetBackBeforeLongPass must use the
 		// same row to undo the move.
-		int num = ((m_Owner is Player) ? 0 : 1);
-		Vector3 to = new Vector3(m_transform.localPosition.x + ar_LongPassPos[num, 0], m_transform.localPosition.y + ar_LongPassPos[num, 1], m_transform.localPosition.z);
+		int row = ((m_Owner is Player) ? 0 : 1);
+		Vector3 to = new Vector3(m_transform.localPosition.x + ar_LongPassPos[row, 0], m_transform.localPosition.y + ar_LongPassPos[row, 1], m_transform.localPosition.z);
 		TweenPosition tweenPosition = TweenPosition.Begin(base.gameObject, 0.5f, to);
 		tweenPosition.delay = 0f;
 		tweenPosition.method = UITweener.Method.EaseInOut;
 		tweenPosition.onFinished = EndLongPassMove;
-		float num2 = ar_LongPassScale[num];
-		Vector3 to2 = new Vector3(num2, num2, 1f);
+		float scale = ar_LongPassScale[row];
+		Vector3 to2 = new Vector3(scale, scale, 1f);
 		TweenScale tweenScale = TweenScale.Begin(base.gameObject, 0.5f, to2);
 		tweenScale.delay = 0f;
 		tweenScale.method = UITweener.Method.EaseInOut;
-		float z = ar_LongPassRot[num];
+		float z = ar_LongPassRot[row];
 		Quaternion to3 = Quaternion.Euler(0f, 0f, z);
 		TweenRotation tweenRotation = TweenRotation.Begin(base.gameObject, 0.5f, to3);
 		tweenRotation.delay = 0f;
@@ -3483,8 +3484,8 @@ public class BattleCard : MonoBehaviour
 	public void SetBackBeforeLongPass()
 	{
 		EnableBallOwnAnim(false);
-		int num = ((m_Owner is Player) ? 0 : 1);
-		Vector3 to = new Vector3(m_transform.localPosition.x - ar_LongPassPos[num, 0], m_transform.localPosition.y - ar_LongPassPos[num, 1], m_transform.localPosition.z);
+		int row = ((m_Owner is Player) ? 0 : 1);
+		Vector3 to = new Vector3(m_transform.localPosition.x - ar_LongPassPos[row, 0], m_transform.localPosition.y - ar_LongPassPos[row, 1], m_transform.localPosition.z);
 		TweenPosition tweenPosition = TweenPosition.Begin(base.gameObject, 0.05f, to);
 		tweenPosition.delay = 0f;
 		tweenPosition.method = UITweener.Method.EaseInOut;
@@ -3618,13 +3619,13 @@ public class BattleCard : MonoBehaviour
 		if (m_ParentCardSkillEffectIcon.childCount != 0)
 		{
 			CardSkillEffectIcon cardSkillEffectIcon = null;
-			int num = -1;
+			int lastIndex = -1;
 			foreach (Transform item in m_ParentCardSkillEffectIcon)
 			{
 				CardSkillEffectIcon component = item.GetComponent<CardSkillEffectIcon>();
-				if (component.Index > num && component.Tween.enabled)
+				if (component.Index > lastIndex && component.Tween.enabled)
 				{
-					num = component.Index;
+					lastIndex = component.Index;
 					cardSkillEffectIcon = component;
 				}
 			}
@@ -3634,18 +3635,18 @@ public class BattleCard : MonoBehaviour
 				return;
 			}
 		}
-		int num2 = 0;
+		int unshownCount = 0;
 		for (int i = 0; i < m_CardInfo.ShowCardSkillEffectList.Count; i++)
 		{
 			CardSkillEffect cardSkillEffect = m_CardInfo.ShowCardSkillEffectList[i];
 			if (!cardSkillEffect.m_bShowed)
 			{
-				num2++;
+				unshownCount++;
 			}
 		}
-		int num3 = ((num2 < 3) ? num2 : 3);
-		float num4 = UIUtil.GetFirstPositionByCenterAlign(0f, -50f, num3);
-		int num5 = 0;
+		int batchCount = ((unshownCount < 3) ? unshownCount : 3);
+		float firstPosX = UIUtil.GetFirstPositionByCenterAlign(0f, -50f, batchCount);
+		int shownCount = 0;
 		CardSkillEffectIcon cardSkillEffectIcon2 = null;
 		for (int j = 0; j < m_CardInfo.ShowCardSkillEffectList.Count; j++)
 		{
@@ -3655,21 +3656,21 @@ public class BattleCard : MonoBehaviour
 				continue;
 			}
 			// Effects past the third stay unshown for the next batch.
-			if (num5 >= 3)
+			if (shownCount >= 3)
 			{
 				continue;
 			}
 			cardSkillEffect2.m_bShowed = true;
-			cardSkillEffectIcon2 = CreateSkillEffectIcon(cardSkillEffect2, m_ParentCardSkillEffectIcon.gameObject, num5, num4, -50f);
+			cardSkillEffectIcon2 = CreateSkillEffectIcon(cardSkillEffect2, m_ParentCardSkillEffectIcon.gameObject, shownCount, firstPosX, -50f);
 			if (BattleSkillManager.Instance.IsEffectHP(cardSkillEffect2.m_eEffect))
 			{
 				SetShowReceiveSkillEffect();
 			}
-			if (num2 > 3 && num5 == 2)
+			if (unshownCount > 3 && shownCount == 2)
 			{
 				cardSkillEffectIcon2.SetLastIndexAction(ShowCardSkillEffect);
 			}
-			num5++;
+			shownCount++;
 		}
 	}
 
@@ -3679,7 +3680,7 @@ public class BattleCard : MonoBehaviour
 		m_ParentCardSkillEffects.gameObject.SetActive(bActive);
 		// The background colour follows the last unshown effect in the list. With no unshown
 		// effect, both objects are hidden again.
-		bool flag = false;
+		bool hasUnshown = false;
 		if (bActive)
 		{
 			for (int i = 0; i < m_CardInfo.ShowCardSkillEffectList.Count; i++)
@@ -3687,21 +3688,21 @@ public class BattleCard : MonoBehaviour
 				CardSkillEffect cardSkillEffect = m_CardInfo.ShowCardSkillEffectList[i];
 				if (!cardSkillEffect.m_bShowed)
 				{
-					bool flag2 = BattleSkillManager.Instance.IsSkillEffectBuff(cardSkillEffect.m_eEffect);
-					m_SprCardSkillEffectIconBG.spriteName = ((!flag2) ? "ef_skill_back_org" : "ef_skill_back_blue");
-					string namePrefix = ((!flag2) ? "ef_redball_ani_" : "ef_blueball_ani_");
+					bool isBuff = BattleSkillManager.Instance.IsSkillEffectBuff(cardSkillEffect.m_eEffect);
+					m_SprCardSkillEffectIconBG.spriteName = ((!isBuff) ? "ef_skill_back_org" : "ef_skill_back_blue");
+					string namePrefix = ((!isBuff) ? "ef_redball_ani_" : "ef_blueball_ani_");
 					foreach (Transform item in m_ParentCardSkillEffects)
 					{
 						item.GetComponentInChildren<UISpriteAnimation>().namePrefix = namePrefix;
 					}
-					flag = true;
+					hasUnshown = true;
 				}
 			}
 		}
 		if (bActive)
 		{
-			m_SprCardSkillEffectIconBG.gameObject.SetActive(flag);
-			m_ParentCardSkillEffects.gameObject.SetActive(flag);
+			m_SprCardSkillEffectIconBG.gameObject.SetActive(hasUnshown);
+			m_ParentCardSkillEffects.gameObject.SetActive(hasUnshown);
 		}
 	}
 
@@ -3756,7 +3757,7 @@ public class BattleCard : MonoBehaviour
 	public void UpdateSkillEffectIcon()
 	{
 		float tweenFactor = m_ParentSkillBuffEffectIcon.Find("SprIcon0").GetComponent<TweenAlpha>().tweenFactor;
-		List<int> list = new List<int>();
+		List<int> shownSkillIds = new List<int>();
 		foreach (SKCardEffect item in from prop in m_CardInfo.ListSKEffect
 			where prop.IsValidConditionList()
 			select prop)
@@ -3770,7 +3771,7 @@ public class BattleCard : MonoBehaviour
 			{
 				continue;
 			}
-			if (list.Count >= 4)
+			if (shownSkillIds.Count >= 4)
 			{
 				continue;
 			}
@@ -3778,17 +3779,17 @@ public class BattleCard : MonoBehaviour
 			{
 				continue;
 			}
-			bool flag = false;
-			foreach (int item2 in list)
+			bool alreadyShown = false;
+			foreach (int shownId in shownSkillIds)
 			{
-				if (item2 == skill.Sk_ID)
+				if (shownId == skill.Sk_ID)
 				{
-					flag = true;
+					alreadyShown = true;
 				}
 			}
-			if (!flag)
+			if (!alreadyShown)
 			{
-				GameObject gameObject = m_ParentSkillBuffEffectIcon.Find(string.Format("SprIcon{0}", list.Count)).gameObject;
+				GameObject gameObject = m_ParentSkillBuffEffectIcon.Find(string.Format("SprIcon{0}", shownSkillIds.Count)).gameObject;
 				gameObject.SetActive(true);
 				gameObject.GetComponent<UISprite>().spriteName = Singleton<ResourceManager>.Instance.GetBuffIconName(item.eSkillEffect);
 				gameObject.GetComponent<TweenAlpha>().Play(true);
@@ -3799,12 +3800,12 @@ public class BattleCard : MonoBehaviour
 					m_ParentPassType.GetComponent<TweenAlphaGroup>().Play(true);
 					m_ParentPassType.GetComponent<TweenAlphaGroup>().tweenFactor = CardPanelManager.Instance.m_MessengerAlpha.tweenFactor;
 				}
-				list.Add(skill.Sk_ID);
+				shownSkillIds.Add(skill.Sk_ID);
 			}
 		}
-		for (int num = list.Count; num < 4; num++)
+		for (int slot = shownSkillIds.Count; slot < 4; slot++)
 		{
-			m_ParentSkillBuffEffectIcon.Find(string.Format("SprIcon{0}", num)).gameObject.SetActive(false);
+			m_ParentSkillBuffEffectIcon.Find(string.Format("SprIcon{0}", slot)).gameObject.SetActive(false);
 		}
 	}
 
@@ -3883,8 +3884,8 @@ public class BattleCard : MonoBehaviour
 			}
 			return false;
 		}
-		float num = m_CardInfo.CriticalChance + (0f - TargetCard.m_CardInfo.RateCriticalResist);
-		if (num > 0f && Util.IsSuccessProbability(100, (int)(Mathf.Max(0f, num) * 100f)))
+		float critChance = m_CardInfo.CriticalChance + (0f - TargetCard.m_CardInfo.RateCriticalResist);
+		if (critChance > 0f && Util.IsSuccessProbability(100, (int)(Mathf.Max(0f, critChance) * 100f)))
 		{
 			m_CardInfo.Critical = true;
 			TargetCard.m_CardInfo.AttackedCritical = true;
@@ -3918,7 +3919,7 @@ public class BattleCard : MonoBehaviour
 	private void SetCreateCriticalBeforeCounter(Card CounterCard, bool CreateTargetCardCritical = true)
 	{
 		m_CardInfo.AttackedCriticalList.Clear();
-		int num = 0;
+		int criticalCount = 0;
 		for (int i = 0; i < CardPanelManager.Instance.m_TargetObjectList.Count; i++)
 		{
 			BattleCard component = CardPanelManager.Instance.m_TargetObjectList[i].GetComponent<BattleCard>();
@@ -3927,14 +3928,14 @@ public class BattleCard : MonoBehaviour
 				continue;
 			}
 			component.m_CardInfo.AttackedCriticalList.Clear();
-			bool flag = SetCritical(component);
-			num += (flag ? 1 : 0);
+			bool isCritical = SetCritical(component);
+			criticalCount += (isCritical ? 1 : 0);
 			if (CreateTargetCardCritical)
 			{
 				component.SetCritical(this, true);
 			}
 		}
-		if (num > 0)
+		if (criticalCount > 0)
 		{
 			if (BattleSkillManager.Instance.IsHavePassiveSkill(m_CardInfo, eSKCONDITION.SK_Con_CriticalAttack))
 			{
@@ -3954,7 +3955,7 @@ public class BattleCard : MonoBehaviour
 	private void SetCreateCriticalAfterCounter(Card CounterCard, bool CreateTargetCardCritical = true)
 	{
 		bool critical = m_CardInfo.Critical;
-		int num = 0;
+		int criticalCount = 0;
 		for (int i = 0; i < CardPanelManager.Instance.m_TargetObjectList.Count; i++)
 		{
 			BattleCard component = CardPanelManager.Instance.m_TargetObjectList[i].GetComponent<BattleCard>();
@@ -3963,8 +3964,8 @@ public class BattleCard : MonoBehaviour
 				continue;
 			}
 			component.m_CardInfo.AttackedCriticalList.Clear();
-			bool flag = SetCritical(component);
-			num += (flag ? 1 : 0);
+			bool isCritical = SetCritical(component);
+			criticalCount += (isCritical ? 1 : 0);
 			if (CreateTargetCardCritical)
 			{
 				component.SetCritical(this, true);
@@ -3972,7 +3973,7 @@ public class BattleCard : MonoBehaviour
 		}
 		// Critical passives fire here only if this card had not already critted before the counter
 		// check, so they run at most once per action.
-		if (!critical && num > 0)
+		if (!critical && criticalCount > 0)
 		{
 			if (BattleSkillManager.Instance.IsHavePassiveSkill(m_CardInfo, eSKCONDITION.SK_Con_CriticalAttack))
 			{
@@ -4092,9 +4093,9 @@ public class BattleCard : MonoBehaviour
 			{
 				return;
 			}
-			int num = ((!m_CardInfo.IsUserPlayerCard()) ? 1 : 0);
+			int sideIndex = ((!m_CardInfo.IsUserPlayerCard()) ? 1 : 0);
 			TwPosBounce.from = Vector3.zero;
-			TwPosBounce.to = Vector3.up * ar_fBouncePosY[num];
+			TwPosBounce.to = Vector3.up * ar_fBouncePosY[sideIndex];
 			TwPosBounce.enabled = true;
 		}
 		else
