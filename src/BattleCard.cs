@@ -824,7 +824,7 @@ public class BattleCard : MonoBehaviour
 			}
 			// Extra gauge for hitting several cards, truncated to int. Example: 3 targets with
 			// Over2IncRateATB 150.5 give 451.
-			int extraATB = (int)((float)CardPanelManager.Instance.m_TargetObjectList.Count * m_CardInfo.Over2IncRateATB);
+			int extraATB = (int)(CardPanelManager.Instance.m_TargetObjectList.Count * m_CardInfo.Over2IncRateATB);
 			m_CardInfo.ATB += extraATB;
 			bool mutualKnockout = false;
 			bool dealtAtLeastTaken = false;
@@ -967,9 +967,9 @@ public class BattleCard : MonoBehaviour
 			// The receiver's pass bonus is PASS plus scaled PASS, TEC and pass-effect parts, each
 			// truncated. Example: PASS 100, TEC 80 and receiver rates 0.2, 0.5 and 0.1 give 100 +
 			// 20 + 40 + 10 = 170.
-			int atkBonus = (int)((float)sender.m_CardInfo.PASS * receiver.m_CardInfo.IncATKByRateATKByPass);
-			int tecBonus = (int)((float)sender.m_CardInfo.TEC * receiver.m_CardInfo.IncATKByRateTECByPass);
-			int passEffectBonus = (int)((float)passAtk * receiver.m_CardInfo.RateByPassEffect);
+			int atkBonus = (int)(sender.m_CardInfo.PASS * receiver.m_CardInfo.IncATKByRateATKByPass);
+			int tecBonus = (int)(sender.m_CardInfo.TEC * receiver.m_CardInfo.IncATKByRateTECByPass);
+			int passEffectBonus = (int)(passAtk * receiver.m_CardInfo.RateByPassEffect);
 			passAtk += atkBonus;
 			passAtk += tecBonus;
 			passAtk += passEffectBonus;
@@ -1043,9 +1043,9 @@ public class BattleCard : MonoBehaviour
 			BattlePlayManager.Instance.PassReceiveCard.m_CardInfo.IncATKBySkillPass = true;
 			CardPanelManager.Instance.SetBallMove(this, ReceiveCard, EndBallMoveCardToCardByPass, EndBallPass);
 			int passAtk = m_CardInfo.PASS;
-			int atkBonus = (int)((float)m_CardInfo.PASS * ReceiveCard.m_CardInfo.IncATKByRateATKByPass);
-			int tecBonus = (int)((float)m_CardInfo.TEC * ReceiveCard.m_CardInfo.IncATKByRateTECByPass);
-			int passEffectBonus = (int)((float)passAtk * ReceiveCard.m_CardInfo.RateByPassEffect);
+			int atkBonus = (int)(m_CardInfo.PASS * ReceiveCard.m_CardInfo.IncATKByRateATKByPass);
+			int tecBonus = (int)(m_CardInfo.TEC * ReceiveCard.m_CardInfo.IncATKByRateTECByPass);
+			int passEffectBonus = (int)(passAtk * ReceiveCard.m_CardInfo.RateByPassEffect);
 			passAtk += atkBonus;
 			passAtk += tecBonus;
 			passAtk += passEffectBonus;
@@ -2122,7 +2122,7 @@ public class BattleCard : MonoBehaviour
 			// Otherwise AI and auto mode guard only when the sampled shot would take all remaining
 			// HP. Example: a sample of 120 against HP 120 guards, but against HP 121 it does not.
 			int sampleShootDamage = BattleAIManager.Instance.GetSampleShootDamage(ballOwnCard.m_CardInfo, m_CardInfo);
-			if ((float)sampleShootDamage >= m_CardInfo.HP && (BattleAutoAIManager.Instance.m_EnableAuto || m_Owner == Singleton<BattleInfo>.Instance.RivalPlayer))
+			if (sampleShootDamage >= m_CardInfo.HP && (BattleAutoAIManager.Instance.m_EnableAuto || m_Owner == Singleton<BattleInfo>.Instance.RivalPlayer))
 			{
 				GoalKeeperGuard = true;
 				m_ActiveGoalKeeperGuard.SetAutoGuardEffect();
@@ -2691,7 +2691,7 @@ public class BattleCard : MonoBehaviour
 	/// </summary>
 	public bool IsWillDie()
 	{
-		return m_CardInfo.HP - (float)Damage <= 0f;
+		return m_CardInfo.HP - Damage <= 0f;
 	}
 
 	public void SetStatusGK()
@@ -3099,23 +3099,22 @@ public class BattleCard : MonoBehaviour
 		{
 			elementWinRateDamage = BattlePlayManager.Instance.GetElementWinRateDamage(AttackCard.m_CardInfo);
 		}
-		float damageRate = 0f;
-		damageRate = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(AttackCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
+		float damageRate = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(AttackCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
 		if (TargetCard.IsGK())
 		{
 			damageRate += AttackCard.m_CardInfo.AddIncRateDamageToGK;
 		}
 		AttackCard.m_CardInfo.TargetCount = TargetCount;
 		int baseAtk = AttackCard.m_CardInfo.ATK;
-		baseAtk += (int)((float)AttackCard.m_CardInfo.data.Attack * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
-		int rateBonus = (int)((float)baseAtk * damageRate);
+		baseAtk += (int)(AttackCard.m_CardInfo.data.Attack * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
+		int rateBonus = (int)(baseAtk * damageRate);
 		// TargetCount must be at least 1 or the division throws.
 		int damage = (baseAtk + rateBonus) / TargetCount;
 		int cardAttackDamage = BattlePlayManager.Instance.GetCardAttackDamage(AttackCard.m_CardInfo, damage, m_CardInfo);
 		if (TargetCard.IsGK())
 		{
 			// Hits on a keeper lose 30%, truncated. Example: 648 becomes 648 - 194 = 454.
-			cardAttackDamage -= (int)((float)cardAttackDamage * 0.3f);
+			cardAttackDamage -= (int)(cardAttackDamage * 0.3f);
 		}
 		int damageBySkill = m_CardInfo.GetDamageBySkill(AttackCard.m_CardInfo, TargetCard.m_CardInfo, cardAttackDamage);
 		Damage += damageBySkill;
@@ -3131,21 +3130,20 @@ public class BattleCard : MonoBehaviour
 		{
 			elementWinRateDamage = BattlePlayManager.Instance.GetElementWinRateDamage(StealCard.m_CardInfo);
 		}
-		float damageRate = 0f;
-		damageRate = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(StealCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
+		float damageRate = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(StealCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
 		if (TargetCard.IsGK())
 		{
 			damageRate += StealCard.m_CardInfo.AddIncRateDamageToGK;
 		}
 		StealCard.m_CardInfo.TargetCount = TargetCount;
 		int baseSteal = StealCard.m_CardInfo.STEAL;
-		baseSteal += (int)((float)StealCard.m_CardInfo.data.Steal * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
-		int rateBonus = (int)((float)baseSteal * damageRate);
+		baseSteal += (int)(StealCard.m_CardInfo.data.Steal * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
+		int rateBonus = (int)(baseSteal * damageRate);
 		int damage = (baseSteal + rateBonus) / TargetCount;
 		int cardStealDamage = BattlePlayManager.Instance.GetCardStealDamage(StealCard.m_CardInfo, damage, m_CardInfo);
 		if (TargetCard.IsGK())
 		{
-			cardStealDamage -= (int)((float)cardStealDamage * 0.3f);
+			cardStealDamage -= (int)(cardStealDamage * 0.3f);
 		}
 		int damageBySkill = m_CardInfo.GetDamageBySkill(StealCard.m_CardInfo, TargetCard.m_CardInfo, cardStealDamage);
 		Damage += damageBySkill;
@@ -3162,21 +3160,20 @@ public class BattleCard : MonoBehaviour
 		{
 			elementWinRateDamage = BattlePlayManager.Instance.GetElementWinRateDamage(AttackCard.m_CardInfo);
 		}
-		float damageRate = 0f;
-		damageRate = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(AttackCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
+		float damageRate = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(AttackCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
 		if (TargetCard.IsGK())
 		{
 			damageRate += AttackCard.m_CardInfo.AddIncRateDamageToGK;
 		}
 		AttackCard.m_CardInfo.TargetCount = TargetCount;
 		int baseAtk = AttackCard.m_CardInfo.ATK;
-		baseAtk += (int)((float)AttackCard.m_CardInfo.data.Attack * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
-		int rateBonus = (int)((float)baseAtk * damageRate);
+		baseAtk += (int)(AttackCard.m_CardInfo.data.Attack * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
+		int rateBonus = (int)(baseAtk * damageRate);
 		int damage = (baseAtk + rateBonus) / TargetCount;
 		int cardAttackDamage = BattlePlayManager.Instance.GetCardAttackDamage(AttackCard.m_CardInfo, damage, m_CardInfo);
 		if (TargetCard.IsGK())
 		{
-			cardAttackDamage += (int)((float)cardAttackDamage * 0.5f);
+			cardAttackDamage += (int)(cardAttackDamage * 0.5f);
 		}
 		int damageBySkill = m_CardInfo.GetDamageBySkill(AttackCard.m_CardInfo, TargetCard.m_CardInfo, cardAttackDamage);
 		Damage += damageBySkill;
@@ -3189,23 +3186,22 @@ public class BattleCard : MonoBehaviour
 		{
 			elementWinRateDamage = BattlePlayManager.Instance.GetElementWinRateDamage(AttackCard.m_CardInfo);
 		}
-		float damageRate = 0f;
-		damageRate = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(AttackCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
+		float damageRate = ((!TargetCard.m_CardInfo.AttackedCritical) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(AttackCard.m_CardInfo, TargetCard.m_CardInfo, 0.5f)));
 		if (TargetCard.IsGK())
 		{
 			damageRate += AttackCard.m_CardInfo.AddIncRateDamageToGK;
 		}
 		AttackCard.m_CardInfo.TargetCount = TargetCount;
 		int baseAtk = AttackCard.m_CardInfo.ATK;
-		baseAtk += (int)((float)AttackCard.m_CardInfo.data.Attack * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
-		int rateBonus = (int)((float)baseAtk * damageRate);
+		baseAtk += (int)(AttackCard.m_CardInfo.data.Attack * TargetCard.m_CardInfo.DecRateInflictedRateAtkSteal);
+		int rateBonus = (int)(baseAtk * damageRate);
 		// AttackCard.TargetCount was set to TargetCount just above, so this divisor equals the
 		// list count.
 		int damage = (baseAtk + rateBonus) / AttackCard.m_CardInfo.TargetCount;
 		int cardAttackDamage = BattlePlayManager.Instance.GetCardAttackDamage(AttackCard.m_CardInfo, damage, m_CardInfo);
 		if (TargetCard.IsGK())
 		{
-			cardAttackDamage += (int)((float)cardAttackDamage * 0.5f);
+			cardAttackDamage += (int)(cardAttackDamage * 0.5f);
 		}
 		int damageBySkill = m_CardInfo.GetDamageBySkill(AttackCard.m_CardInfo, TargetCard.m_CardInfo, cardAttackDamage);
 		Damage += damageBySkill;
@@ -3223,16 +3219,15 @@ public class BattleCard : MonoBehaviour
 		{
 			elementWinRateDamage = BattlePlayManager.Instance.GetElementWinRateDamage(TargetCard.m_CardInfo);
 		}
-		float damageRate = 0f;
-		damageRate = ((!AttackCard.IsCriticaled(TargetIndex)) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(TargetCard.m_CardInfo, AttackCard.m_CardInfo, 0.5f)));
+		float damageRate = ((!AttackCard.IsCriticaled(TargetIndex)) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(TargetCard.m_CardInfo, AttackCard.m_CardInfo, 0.5f)));
 		if (AttackCard.IsGK())
 		{
 			damageRate += TargetCard.m_CardInfo.AddIncRateDamageToGK;
 		}
 		TargetCard.m_CardInfo.TargetCount = TargetCount;
 		int baseAtk = TargetCard.m_CardInfo.ATK;
-		baseAtk += (int)((float)TargetCard.m_CardInfo.data.Attack * AttackCard.m_CardInfo.DecRateInflictedRateAtkSteal);
-		int rateBonus = (int)((float)baseAtk * damageRate);
+		baseAtk += (int)(TargetCard.m_CardInfo.data.Attack * AttackCard.m_CardInfo.DecRateInflictedRateAtkSteal);
+		int rateBonus = (int)(baseAtk * damageRate);
 		int damage = baseAtk + rateBonus;
 		int damageByAttack = BattlePlayManager.Instance.GetDamageByAttack(TargetCard.m_CardInfo, damage, m_CardInfo);
 		int damageBySkill = AttackCard.m_CardInfo.GetDamageBySkill(TargetCard.m_CardInfo, AttackCard.m_CardInfo, damageByAttack);
@@ -3249,16 +3244,15 @@ public class BattleCard : MonoBehaviour
 		{
 			elementWinRateDamage = BattlePlayManager.Instance.GetElementWinRateDamage(TargetCard.m_CardInfo);
 		}
-		float damageRate = 0f;
-		damageRate = ((!StealCard.IsCriticaled(TargetIndex)) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(TargetCard.m_CardInfo, StealCard.m_CardInfo, 0.5f)));
+		float damageRate = ((!StealCard.IsCriticaled(TargetIndex)) ? elementWinRateDamage : (elementWinRateDamage + GetRateCriticalDamage(TargetCard.m_CardInfo, StealCard.m_CardInfo, 0.5f)));
 		if (StealCard.IsGK())
 		{
 			damageRate += TargetCard.m_CardInfo.AddIncRateDamageToGK;
 		}
 		TargetCard.m_CardInfo.TargetCount = TargetCount;
 		int baseSteal = TargetCard.m_CardInfo.STEAL;
-		baseSteal += (int)((float)TargetCard.m_CardInfo.data.Steal * StealCard.m_CardInfo.DecRateInflictedRateAtkSteal);
-		int rateBonus = (int)((float)baseSteal * damageRate);
+		baseSteal += (int)(TargetCard.m_CardInfo.data.Steal * StealCard.m_CardInfo.DecRateInflictedRateAtkSteal);
+		int rateBonus = (int)(baseSteal * damageRate);
 		int damage = baseSteal + rateBonus;
 		int damageBySteal = BattlePlayManager.Instance.GetDamageBySteal(TargetCard.m_CardInfo, damage, m_CardInfo);
 		int damageBySkill = StealCard.m_CardInfo.GetDamageBySkill(TargetCard.m_CardInfo, StealCard.m_CardInfo, damageBySteal);
@@ -3296,7 +3290,7 @@ public class BattleCard : MonoBehaviour
 	/// </summary>
 	private void EndActionDecrease()
 	{
-		float recoverHP = m_CardInfo.RecoverHPByDamage * (float)m_CardInfo.InflictDamage;
+		float recoverHP = m_CardInfo.RecoverHPByDamage * m_CardInfo.InflictDamage;
 		if (recoverHP > m_CardInfo.MaxHP * 0.5f)
 		{
 			recoverHP = m_CardInfo.MaxHP * 0.5f;
@@ -3305,7 +3299,7 @@ public class BattleCard : MonoBehaviour
 		m_LabelHP.text = ((int)Mathf.Ceil(m_CardInfo.HP)).ToString();
 		// The skill-only recovery is registered as a shown effect; this method does not add it to
 		// HP.
-		float skillRecoverHP = m_CardInfo.RecoverHPByDamageOnlySkill * (float)m_CardInfo.InflictDamage;
+		float skillRecoverHP = m_CardInfo.RecoverHPByDamageOnlySkill * m_CardInfo.InflictDamage;
 		if (skillRecoverHP > 0f)
 		{
 			ShowRecoverHPSkillEffectAtCreate((int)skillRecoverHP);
@@ -4029,16 +4023,16 @@ public class BattleCard : MonoBehaviour
 	public void SetMinimumHPFromGreat()
 	{
 		Damage = (int)m_CardInfo.HP;
-		if (m_CardInfo.HP - (float)Damage <= 0.0001f && (float)m_CardInfo.MaxHP - m_CardInfo.HP < 1f)
+		if (m_CardInfo.HP - Damage <= 0.0001f && m_CardInfo.MaxHP - m_CardInfo.HP < 1f)
 		{
 			if ((float)m_CardInfo.MaxHP - (float)Damage <= 0.0001f)
 			{
 				Damage = (int)m_CardInfo.HP - 1;
 			}
 		}
-		else if (m_CardInfo.HP - (float)Damage <= 0.0001f)
+		else if (m_CardInfo.HP - Damage <= 0.0001f)
 		{
-			m_CardInfo.HP = (float)Damage + 0.001f;
+			m_CardInfo.HP = Damage + 0.001f;
 		}
 	}
 
