@@ -25,29 +25,29 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 
   private void OnRecv_SC_ShopST(SC_ShopST msg)
   {
-    string str1 = "ui_cashshop_st_title";
-    string str2 = (string) null;
-    bool flag = false;
+    string titleKey = "ui_cashshop_st_title";
+    string messageKey = null;
+    bool shortage = false;
     switch (msg.result)
     {
       case 0:
-        str2 = "ui_cashshop_st_complete";
+        messageKey = "ui_cashshop_st_complete";
         CSoundManager.Instance.PlaySound("snd_cashshop_st", true);
         break;
       case 1:
-        str2 = "ui_cashshop_st_fail";
+        messageKey = "ui_cashshop_st_fail";
         break;
       case 2:
-        str2 = "ui_cashshop_chrono_shortage";
-        flag = true;
+        messageKey = "ui_cashshop_chrono_shortage";
+        shortage = true;
         break;
     }
-    if (flag)
+    if (shortage)
     {
       if ((UnityEngine.Object) MsgBoxManager.Instance != (UnityEngine.Object) null)
       {
         // The yes/no box opens the cash purchase page when confirmed.
-        MsgBoxManager.Instance.MsgBoxYN.Open((Action) (() => MenuMain.instance.OpenBuyCashPage()), str1, str2, (string) null, (string) null, false);
+        MsgBoxManager.Instance.MsgBoxYN.Open((Action) (() => MenuMain.instance.OpenBuyCashPage()), titleKey, messageKey, (string) null, (string) null, false);
       }
       else
       {
@@ -67,11 +67,11 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
         BattleState_PlayAgain component = BattleSceneManager.Instance.GetComponent<BattleState_PlayAgain>();
         if ((UnityEngine.Object) component != (UnityEngine.Object) null)
         {
-          PopupPanelManager.Instance.MsgBoxNotice.Open(new Action(component.SendMatchStartMsg), str1, str2, (string) null, (string) null, false);
+          PopupPanelManager.Instance.MsgBoxNotice.Open(new Action(component.SendMatchStartMsg), titleKey, messageKey, (string) null, (string) null, false);
         }
         else
         {
-          PopupPanelManager.Instance.MsgBoxNotice.Open((Action) null, str1, str2, (string) null, (string) null, false);
+          PopupPanelManager.Instance.MsgBoxNotice.Open((Action) null, titleKey, messageKey, (string) null, (string) null, false);
           PopupPanelManager.Instance.TransformClear.GetComponent<BattleClearPopup>().SetSTBP();
         }
       }
@@ -79,35 +79,35 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
       {
         if (!((UnityEngine.Object) MsgBoxManager.Instance != (UnityEngine.Object) null))
           return;
-        MsgBoxManager.Instance.MsgBoxNotice.Open((Action) null, str1, str2, (string) null, (string) null, false);
+        MsgBoxManager.Instance.MsgBoxNotice.Open((Action) null, titleKey, messageKey, (string) null, (string) null, false);
       }
     }
   }
 
   private void OnRecv_SC_ShopLP(SC_ShopLP msg)
   {
-    string str1 = "ui_cashshop_lp_title";
-    string str2 = (string) null;
-    bool flag = false;
+    string titleKey = "ui_cashshop_lp_title";
+    string messageKey = null;
+    bool shortage = false;
     switch (msg.result)
     {
       case 0:
-        str2 = "ui_cashshop_lp_complete";
+        messageKey = "ui_cashshop_lp_complete";
         CSoundManager.Instance.PlaySound("snd_cashshop_st", true);
         break;
       case 1:
-        str2 = "ui_cashshop_lp_fail";
+        messageKey = "ui_cashshop_lp_fail";
         break;
       case 2:
-        str2 = "ui_cashshop_chrono_shortage";
-        flag = true;
+        messageKey = "ui_cashshop_chrono_shortage";
+        shortage = true;
         break;
     }
-    if (flag)
+    if (shortage)
     {
       if ((UnityEngine.Object) MsgBoxManager.Instance != (UnityEngine.Object) null)
       {
-        MsgBoxManager.Instance.MsgBoxYN.Open((Action) (() => MenuMain.instance.OpenBuyCashPage()), str1, str2, (string) null, (string) null, false);
+        MsgBoxManager.Instance.MsgBoxYN.Open((Action) (() => MenuMain.instance.OpenBuyCashPage()), titleKey, messageKey, (string) null, (string) null, false);
       }
       else
       {
@@ -127,11 +127,11 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
         BattleState_PlayAgain component = BattleSceneManager.Instance.GetComponent<BattleState_PlayAgain>();
         if ((UnityEngine.Object) component != (UnityEngine.Object) null)
         {
-          PopupPanelManager.Instance.MsgBoxNotice.Open(new Action(component.SendMatchStartMsg), str1, str2, (string) null, (string) null, false);
+          PopupPanelManager.Instance.MsgBoxNotice.Open(new Action(component.SendMatchStartMsg), titleKey, messageKey, (string) null, (string) null, false);
         }
         else
         {
-          PopupPanelManager.Instance.MsgBoxNotice.Open((Action) null, str1, str2, (string) null, (string) null, false);
+          PopupPanelManager.Instance.MsgBoxNotice.Open((Action) null, titleKey, messageKey, (string) null, (string) null, false);
           PopupPanelManager.Instance.TransformClear.GetComponent<BattleClearPopup>().SetSTBP();
         }
       }
@@ -139,31 +139,31 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
       {
         if (!((UnityEngine.Object) MsgBoxManager.Instance != (UnityEngine.Object) null))
           return;
-        MsgBoxManager.Instance.MsgBoxNotice.Open((Action) null, str1, str2, (string) null, (string) null, false);
+        MsgBoxManager.Instance.MsgBoxNotice.Open((Action) null, titleKey, messageKey, (string) null, (string) null, false);
       }
     }
   }
 
   private void OnRecv_SC_ShopExtendInven(SC_ShopExtendInven msg)
   {
-    string str1 = "ui_cashshop_inn_title";
-    string str2 = (string) null;
-    bool flag = false;
-    int num1 = 0;
+    string titleKey = "ui_cashshop_inn_title";
+    string message = null;
+    bool shortage = false;
+    int oldMaxInven = 0;
     switch (msg.result)
     {
       case 0:
         // The old capacity has to be read before MaxInven is overwritten, because both the
         // increase and the popup's starting value depend on it.
-        num1 = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxInven;
+        oldMaxInven = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxInven;
         SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxInven = (ushort) msg.limit;
         // The increase is the new server limit minus the capacity held before the update. For
-        // example, an old MaxInven of 50 and a limit of 60 give num2 = 10, which is added to
+        // example, an old MaxInven of 50 and a limit of 60 give increase = 10, which is added to
         // ExtendInven and shown in the message.
-        int num2 = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxInven - num1;
-        SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.ExtendInven += (ushort) num2;
+        int increase = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxInven - oldMaxInven;
+        SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.ExtendInven += (ushort) increase;
         SingletonBehaviour<PlayerAssetManager>.Instance.Cash = msg.remain_cost;
-        str2 = string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_cashshop_inn_complete"), (object) num2);
+        message = string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_cashshop_inn_complete"), increase);
         // When the lodge limit box is open, it is reopened to show the new capacity. Otherwise the
         // store list is refreshed.
         if ((UnityEngine.Object) MsgBoxLodgeLimitOver.Instance != (UnityEngine.Object) null && MsgBoxLodgeLimitOver.Instance.gameObject.activeSelf)
@@ -174,34 +174,35 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
         break;
       case 1:
         // A failure returns early, so the increase popup is never shown.
-        MsgBoxManager.Instance.MsgBoxNotice.Open((Action) null, str1, "ui_cashshop_inn_fail", (string) null, (string) null, false);
+        MsgBoxManager.Instance.MsgBoxNotice.Open((Action) null, titleKey, "ui_cashshop_inn_fail", (string) null, (string) null, false);
         return;
       case 2:
-        flag = true;
+        shortage = true;
         break;
     }
-    // A result other than 0, 1 or 2 reaches the result popup with num1 at 0 and no message text.
-    if (flag)
-      MsgBoxManager.Instance.MsgBoxYN.OpenGotoShopForBuyCash(str1, "ui_cashshop_chrono_shortage");
+    // A result other than 0, 1 or 2 reaches the result popup with oldMaxInven at 0 and no message
+    // text.
+    if (shortage)
+      MsgBoxManager.Instance.MsgBoxYN.OpenGotoShopForBuyCash(titleKey, "ui_cashshop_chrono_shortage");
     else
-      MsgBoxManager.Instance.MsgBoxIncResult.Open((Action) null, "subMenu_shop_04", SingletonBehaviour<DBManager>.Instance.GetText(str1), str2, num1, (int) SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxInven, string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_cashshop_inn_max"), (object) Singleton<Inventory>.Instance.AbsoluteMaxCardCnt));
+      MsgBoxManager.Instance.MsgBoxIncResult.Open((Action) null, "subMenu_shop_04", SingletonBehaviour<DBManager>.Instance.GetText(titleKey), message, oldMaxInven, SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxInven, string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_cashshop_inn_max"), (object) Singleton<Inventory>.Instance.AbsoluteMaxCardCnt));
   }
 
   private void OnRecv_SC_ShopExtendItemInven(SC_ShopExtendItemInven msg)
   {
-    string s1 = "ui_item_inven_title";
-    string s2 = (string) null;
-    bool flag = false;
-    int num = 0;
+    string titleKey = "ui_item_inven_title";
+    string message = null;
+    bool shortage = false;
+    int oldMaxItemInven = 0;
     switch (msg.result)
     {
       case 0:
-        num = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxItemInven;
+        oldMaxItemInven = SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxItemInven;
         SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxItemInven = (ushort) msg.limit;
         SingletonBehaviour<PlayerAssetManager>.Instance.Cash = msg.remain_cost;
-        // The increase is taken after MaxItemInven is overwritten, so it relies on num holding the
-        // old value. For example, 100 before and a limit of 120 show 20.
-        s2 = string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_item_inven_success"), (object) ((int) SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxItemInven - num));
+        // The increase is taken after MaxItemInven is overwritten, so it relies on oldMaxItemInven
+        // holding the old value. For example, 100 before and a limit of 120 show 20.
+        message = string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_item_inven_success"), SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxItemInven - oldMaxItemInven);
         // When the spirit stone limit box is open, it is reopened. Otherwise the store list is
         // refreshed.
         if ((UnityEngine.Object) MsgBoxSpiritStoneLimitOver.Instance != (UnityEngine.Object) null && MsgBoxSpiritStoneLimitOver.Instance.gameObject.activeSelf)
@@ -211,16 +212,16 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
         CSoundManager.Instance.PlaySound("snd_cashshop_st", true);
         break;
       case 1:
-        MsgBoxManager.Instance.MsgBoxNotice.Open((Action) null, s1, "ui_item_inven_over", (string) null, (string) null, false);
+        MsgBoxManager.Instance.MsgBoxNotice.Open((Action) null, titleKey, "ui_item_inven_over", (string) null, (string) null, false);
         return;
       case 2:
-        flag = true;
+        shortage = true;
         break;
     }
-    if (flag)
-      MsgBoxManager.Instance.MsgBoxYN.OpenGotoShopForBuyCash(s1, "ui_cashshop_chrono_shortage");
+    if (shortage)
+      MsgBoxManager.Instance.MsgBoxYN.OpenGotoShopForBuyCash(titleKey, "ui_cashshop_chrono_shortage");
     else
-      MsgBoxManager.Instance.MsgBoxIncResult.Open((Action) null, "stoneBox_extension", SingletonBehaviour<DBManager>.Instance.GetText(s1), s2, num, (int) SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxItemInven, string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_item_inven_max"), (object) Singleton<SpiritStoneInventory>.Instance.AbsoluteMaxSpiritStoneCnt));
+      MsgBoxManager.Instance.MsgBoxIncResult.Open((Action) null, "stoneBox_extension", SingletonBehaviour<DBManager>.Instance.GetText(titleKey), message, oldMaxItemInven, SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxItemInven, string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_item_inven_max"), (object) Singleton<SpiritStoneInventory>.Instance.AbsoluteMaxSpiritStoneCnt));
   }
 
   private void OnRecv_SC_WallJungEk(SC_WallJungEk msg)
@@ -583,8 +584,8 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
     }
     if (!((UnityEngine.Object) subScene != (UnityEngine.Object) null))
       return;
-    SponsorMissionPopup component1 = subScene.m_SponsorMissionUI.m_MissionPopup.GetComponent<SponsorMissionPopup>();
-    component1.UpdateScrollMissionItem();
+    SponsorMissionPopup missionPopup = subScene.m_SponsorMissionUI.m_MissionPopup.GetComponent<SponsorMissionPopup>();
+    missionPopup.UpdateScrollMissionItem();
     if (!((UnityEngine.Object) MenuMain.instance != (UnityEngine.Object) null))
       return;
     Singleton<MissionRewardManager>.Instance.ShowMissionRewardPopup();
