@@ -214,8 +214,8 @@ public class Mail_ReadTab : MonoBehaviour
 		{
 			// The 999 cap is tested before MaxStamina. For example, 990 + 10 = 1000 shows the cap
 			// prompt even if MaxStamina is lower.
-			int num = item.Mail.RewardCount + SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Stamina;
-			if (num >= 999)
+			int newStamina = item.Mail.RewardCount + SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.Stamina;
+			if (newStamina >= 999)
 			{
 				MsgBoxManager.Instance.MsgBoxYN.Open(delegate
 				{
@@ -223,7 +223,7 @@ public class Mail_ReadTab : MonoBehaviour
 				}, "ui_mail_item_max_over_title", "ui_mail_item_max_over_st", null, null, false);
 				return;
 			}
-			if (num >= SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxStamina)
+			if (newStamina >= SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxStamina)
 			{
 				MsgBoxManager.Instance.MsgBoxYN.Open(delegate
 				{
@@ -231,7 +231,7 @@ public class Mail_ReadTab : MonoBehaviour
 				}, "ui_mail_item_over_title", "ui_mail_item_over_st", null, null, false);
 				return;
 			}
-			if (num < SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxStamina)
+			if (newStamina < SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.MaxStamina)
 			{
 				MsgBoxManager.Instance.MsgBoxYN.Open(delegate
 				{
@@ -368,15 +368,16 @@ public class Mail_ReadTab : MonoBehaviour
 		MenuMain.instance.onGotoBack();
 	}
 	/// <summary>
-	/// Projects the result of claiming every NOT_READ or READ mail. num is the card total, num2 the
-	/// stone total, num3 the count of other claimable rewards, and num4 the count of all rewards.
+	/// Projects the result of claiming every NOT_READ or READ mail. cardTotal is the card total,
+	/// stoneTotal the stone total, otherRewards the count of other claimable rewards, and allRewards
+	/// the count of all rewards.
 	/// </summary>
 	private void OnClickReceiveAllBtn()
 	{
-		int num = Singleton<Inventory>.Instance.CurCardCnt;
-		int num2 = Singleton<SpiritStoneInventory>.Instance.CurSpiritStoneCnt;
-		int num3 = 0;
-		int num4 = 0;
+		int cardTotal = Singleton<Inventory>.Instance.CurCardCnt;
+		int stoneTotal = Singleton<SpiritStoneInventory>.Instance.CurSpiritStoneCnt;
+		int otherRewards = 0;
+		int allRewards = 0;
 		for (int i = 0; i < Singleton<MailManager>.Instance.MailList.Count; i++)
 		{
 			MailData mailData = Singleton<MailManager>.Instance.MailList[i];
@@ -384,45 +385,45 @@ public class Mail_ReadTab : MonoBehaviour
 			{
 				if (mailData.RewardType == eRewardType.CARD || mailData.RewardType == eRewardType.CARDBOX)
 				{
-					num += mailData.RewardCount;
+					cardTotal += mailData.RewardCount;
 				}
 				else if (mailData.RewardType == eRewardType.ITEM || mailData.RewardType == eRewardType.ITEMBOX)
 				{
-					num2 += mailData.RewardCount;
+					stoneTotal += mailData.RewardCount;
 				}
 				else if (this.ValidReceiveAllItem(mailData))
 				{
-					num3 += mailData.RewardCount;
+					otherRewards += mailData.RewardCount;
 				}
 				if (mailData.RewardType != eRewardType.NONE)
 				{
-					num4 += mailData.RewardCount;
+					allRewards += mailData.RewardCount;
 				}
 			}
 		}
 		// No claimable reward: no request is sent.
-		if (num4 == 0)
+		if (allRewards == 0)
 		{
 			MsgBoxManager.Instance.MsgBoxNotice.Open(null, "ui_mail_inventory_acquisition_title", "ui_mail_inventory_receive_fail", null, null, false);
 			return;
 		}
 		// A flag is set only when that type overflows, at least one reward of that type exists,
 		// and nothing else is claimable. For example, 98 cards with max 100 and mails giving 5
-		// cards only gives 103 > 100, so the claim is blocked. A single gold mail sets num3 and
-		// lets the request through.
-		bool flag = num > Singleton<Inventory>.Instance.MaxCardCnt && num3 == 0 && num != Singleton<Inventory>.Instance.CurCardCnt;
-		bool flag2 = num2 > Singleton<SpiritStoneInventory>.Instance.MaxSpiritStoneCnt && num3 == 0 && num2 != Singleton<SpiritStoneInventory>.Instance.CurSpiritStoneCnt;
-		if (flag && flag2)
+		// cards only gives 103 > 100, so the claim is blocked. A single gold mail sets otherRewards
+		// and lets the request through.
+		bool cardsOverflow = cardTotal > Singleton<Inventory>.Instance.MaxCardCnt && otherRewards == 0 && cardTotal != Singleton<Inventory>.Instance.CurCardCnt;
+		bool stonesOverflow = stoneTotal > Singleton<SpiritStoneInventory>.Instance.MaxSpiritStoneCnt && otherRewards == 0 && stoneTotal != Singleton<SpiritStoneInventory>.Instance.CurSpiritStoneCnt;
+		if (cardsOverflow && stonesOverflow)
 		{
 			MsgBoxManager.Instance.MsgBoxNotice.Open(null, "ui_mail_inventory_acquisition_title", "ui_mail_inventory_impossible_acquisition", null, null, false);
 			return;
 		}
-		if (flag && num3 == 0 && num2 == Singleton<SpiritStoneInventory>.Instance.CurSpiritStoneCnt)
+		if (cardsOverflow && otherRewards == 0 && stoneTotal == Singleton<SpiritStoneInventory>.Instance.CurSpiritStoneCnt)
 		{
 			MsgBoxManager.Instance.MsgBoxNotice.Open(null, "ui_mail_inventory_acquisition_title", "ui_mail_inventory_impossible_acquisition", null, null, false);
 			return;
 		}
-		if (flag2 && num3 == 0 && num == Singleton<Inventory>.Instance.CurCardCnt)
+		if (stonesOverflow && otherRewards == 0 && cardTotal == Singleton<Inventory>.Instance.CurCardCnt)
 		{
 			MsgBoxManager.Instance.MsgBoxNotice.Open(null, "ui_mail_inventory_acquisition_title", "ui_mail_inventory_impossible_acquisition", null, null, false);
 			return;
@@ -432,7 +433,7 @@ public class Mail_ReadTab : MonoBehaviour
 	}
 	/// <summary>
 	/// In OnClickReceiveAllBtn, CARD and ITEM are already caught by earlier branches, so only the
-	/// other listed types reach num3.
+	/// other listed types reach otherRewards.
 	/// </summary>
 	private bool ValidReceiveAllItem(MailData data)
 	{
