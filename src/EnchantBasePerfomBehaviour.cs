@@ -9,18 +9,15 @@ public class EnchantBasePerfomBehaviour : MonoBehaviour
 { 
     private void Start()
     {
-        bool flag = !this.m_IsStarted;
-        if (flag)
+        if (!this.m_IsStarted)
         {
-            bool flag2 = this.m_1stTweeners.Count > 0;
-            if (flag2)
+            if (this.m_1stTweeners.Count > 0)
             {
                 // Only the first entry in each list moves the chain on; the rest play on their own
                 // timing.
                 this.m_1stTweeners[0].onFinished = new UITweener.OnFinished(this.On1stFinished);
             }
-            bool flag3 = this.m_2ndEffects.Count > 0;
-            if (flag3)
+            if (this.m_2ndEffects.Count > 0)
             {
                 this.m_2ndEffects[0].OnFinished = new System.Action(this.On2ndFinished);
             }
@@ -30,8 +27,7 @@ public class EnchantBasePerfomBehaviour : MonoBehaviour
 
     public void Play(int pingPongCnt = 0)
     {
-        bool flag = !this.m_IsStarted;
-        if (flag)
+        if (!this.m_IsStarted)
         {
             this.Start();
         }
@@ -51,8 +47,7 @@ public class EnchantBasePerfomBehaviour : MonoBehaviour
         {
             // Alpha tweeners are hidden when stage one ends; the other tweeners stay as they
             // stopped.
-            bool flag = uitweener is TweenAlpha;
-            if (flag)
+            if (uitweener is TweenAlpha)
             {
                 uitweener.gameObject.SetActive(false);
             }
@@ -65,8 +60,7 @@ public class EnchantBasePerfomBehaviour : MonoBehaviour
 
     private void On2ndFinished()
     {
-        bool flag = this.OnFinished != null;
-        if (flag)
+        if (this.OnFinished != null)
         {
             this.OnFinished();
         }
@@ -75,17 +69,16 @@ public class EnchantBasePerfomBehaviour : MonoBehaviour
     public void PlayLimitBreakEffect(List<int> idxs)
     {
         // A null or empty list does nothing. Indexes past the end of the effect list are skipped.
-        bool flag = idxs == null || idxs.Count < 1;
-        if (!flag)
+        bool noIndexes = idxs == null || idxs.Count < 1;
+        if (!noIndexes)
         {
             this.m_TwAlphaLimitBreakEffects.alpha = 1f;
             this.m_TwAlphaLimitBreakEffects.enabled = false;
-            foreach (int num in idxs)
+            foreach (int idx in idxs)
             {
-                bool flag2 = num < this.m_LimitBreakEffects.Count;
-                if (flag2)
+                if (idx < this.m_LimitBreakEffects.Count)
                 {
-                    this.m_LimitBreakEffects[num].Reset();
+                    this.m_LimitBreakEffects[idx].Reset();
                 }
             }
         }
@@ -96,14 +89,12 @@ public class EnchantBasePerfomBehaviour : MonoBehaviour
         int i;
         // With no indexes, the flicker stops: effects that are visible but have finished are
         // hidden, and the group alpha is held at 1.
-        bool flag = idxs == null || idxs.Count < 1;
-        if (flag)
+        if (idxs == null || idxs.Count < 1)
         {
             for (i = 0; i < this.m_LimitBreakEffects.Count; i++)
             {
                 UISpriteAnimationInstant uispriteAnimationInstant = this.m_LimitBreakEffects[i];
-                bool flag2 = uispriteAnimationInstant.gameObject.activeSelf && !this.m_LimitBreakEffects[i].enabled;
-                if (flag2)
+                if (uispriteAnimationInstant.gameObject.activeSelf && !this.m_LimitBreakEffects[i].enabled)
                 {
                     uispriteAnimationInstant.gameObject.SetActive(false);
                 }
@@ -121,12 +112,11 @@ public class EnchantBasePerfomBehaviour : MonoBehaviour
                 uispriteAnimationInstant2.enabled = false;
                 uispriteAnimationInstant2.gameObject.SetActive(false);
             }
-            foreach (int num in idxs)
+            foreach (int idx in idxs)
             {
-                bool flag3 = num < this.m_LimitBreakEffects.Count;
-                if (flag3)
+                if (idx < this.m_LimitBreakEffects.Count)
                 {
-                    UISpriteAnimationInstant uispriteAnimationInstant3 = this.m_LimitBreakEffects[num];
+                    UISpriteAnimationInstant uispriteAnimationInstant3 = this.m_LimitBreakEffects[idx];
                     uispriteAnimationInstant3.gameObject.SetActive(true);
                     uispriteAnimationInstant3.SetFrame(0);
                 }
@@ -139,21 +129,18 @@ public class EnchantBasePerfomBehaviour : MonoBehaviour
     public void Stop()
     {
         // Does nothing before Start. OnFinished is not called.
-        bool flag = !this.m_IsStarted;
-        if (!flag)
+        if (this.m_IsStarted)
         {
             foreach (UITweener uitweener in this.m_1stTweeners)
             {
-                bool flag2 = uitweener is TweenAlpha;
-                if (flag2)
+                if (uitweener is TweenAlpha)
                 {
                     uitweener.gameObject.SetActive(false);
                 }
                 else
                 {
                     TweenScale tweenScale = uitweener as TweenScale;
-                    bool flag3 = tweenScale != null;
-                    if (flag3)
+                    if (tweenScale != null)
                     {
                         tweenScale.scale = Vector3.one;
                         tweenScale.enabled = false;
