@@ -9,8 +9,7 @@ public class EnchantMatPerfomBehaviour : MonoBehaviour
 {
     private void Start()
     {
-        bool flag = !this.m_IsStarted;
-        if (flag)
+        if (!this.m_IsStarted)
         {
             // The original transform is captured only once. Play calls Start first, so the capture
             // comes before any movement.
@@ -23,8 +22,7 @@ public class EnchantMatPerfomBehaviour : MonoBehaviour
 
     public void Play(float delay = 0f)
     {
-        bool flag = !this.m_IsStarted;
-        if (flag)
+        if (!this.m_IsStarted)
         {
             this.Start();
         }
@@ -76,8 +74,7 @@ public class EnchantMatPerfomBehaviour : MonoBehaviour
 
     public void Stop()
     {
-        bool flag = !this.m_IsStarted;
-        if (!flag)
+        if (this.m_IsStarted)
         {
             // The handler is dropped so a stopped run never calls back; it has to be set again
             // before the next Play.
