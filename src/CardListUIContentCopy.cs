@@ -13,8 +13,7 @@ public class CardListUIContentCopy : CardListUIContent
     public void Copy(InvenCard target, bool bCopySelectNum = false)
     {
         this.CardInfo = target;
-        bool flag = bCopySelectNum;
-        if (flag)
+        if (bCopySelectNum)
         {
             this.SelectNum = target.CardListRenderData.SelectNum;
         }
@@ -44,8 +43,7 @@ public class CardListUIContentCopy : CardListUIContent
      /// </summary>
      public void RenderDummyCard(InvenCard dummyCard)
      {
-         bool flag = dummyCard != null;
-         if (flag)
+         if (dummyCard != null)
          {
              Singleton<ResourceManager>.Instance.SetCharThumbnailImgSpr(this.m_ImgSpr, dummyCard, true, null);
              this.PrintPlusCnt(dummyCard.TotalPlusCnt);
@@ -56,8 +54,7 @@ public class CardListUIContentCopy : CardListUIContent
      {
          // Text printed before Start (through CardInfo or PrintText) is kept; the empty print only
          // runs if nothing has been printed yet.
-         bool flag = !this.IsTextPrinted;
-         if (flag)
+         if (!this.IsTextPrinted)
          {
             this.PrintText(string.Empty);
          }
@@ -83,12 +80,10 @@ public class CardListUIContentCopy : CardListUIContent
         {
             // Setting the current value again does nothing, so the badge and the card's render
             // data are only touched on a real change.
-            bool flag = this.m_SelectNum != value;
-            if (flag)
+            if (this.m_SelectNum != value)
             {
                 this.m_SelectNum = value;
-                bool flag2 = this.m_SelectNumObj != null;
-                if (flag2)
+                if (this.m_SelectNumObj != null)
                 {
                     // A count of zero hides the badge. The number goes on the child object named
                     // "Label".
@@ -99,8 +94,7 @@ public class CardListUIContentCopy : CardListUIContent
                         this.m_SelectNumObj.transform.Find("Label").GetComponent<UILabel>().text = value.ToString();
                     }
                 }
-                bool flag3 = this.CardInfo != null;
-                if (flag3)
+                if (this.CardInfo != null)
                 {
                     // This keeps the source card's SelectNum in step with this slot.
                     this.CardInfo.CardListRenderData.SelectNum = value;
@@ -117,8 +111,7 @@ public class CardListUIContentCopy : CardListUIContent
         }
         set
         {
-            bool flag = this.m_IsFictional != value;
-            if (flag)
+            if (this.m_IsFictional != value)
             {
                 this.m_IsFictional = value;
                 // Fictional cards are drawn at 30% alpha.
@@ -136,11 +129,9 @@ public class CardListUIContentCopy : CardListUIContent
         set
         {
             this.m_PlusBonusRate = value;
-            bool flag = this.m_PlusBonusRateEff != null;
-            if (flag)
+            if (this.m_PlusBonusRateEff != null)
             {
-                bool flag2 = value > 0;
-                if (flag2)
+                if (value > 0)
                 {
                     this.m_PlusBonusRateEff.gameObject.SetActive(true);
                     // Only the label is capped. A stored rate of 150 shows "100%", while
@@ -164,8 +155,7 @@ public class CardListUIContentCopy : CardListUIContent
     {
         // Read CardInfo before it is nulled below. Pass false to leave the source card's IsUsed
         // flag alone.
-        bool flag = this.CardInfo != null && bUnselectOrigin;
-        if (flag)
+        if (this.CardInfo != null && bUnselectOrigin)
         {
             this.CardInfo.CardListRenderData.IsUsed = false;
         }
@@ -187,8 +177,7 @@ public class CardListUIContentCopy : CardListUIContent
         this.IsTextPrinted = true;
         base.PrintText(txt);
         // The exp sprite is hidden only on empty text; non-empty text leaves it as it was.
-        bool flag = this.m_ExpSprObj != null && txt.Length == 0;
-        if (flag)
+        if (this.m_ExpSprObj != null && txt.Length == 0)
         {
             this.m_ExpSprObj.SetActive(false);
         }
@@ -204,8 +193,7 @@ public class CardListUIContentCopy : CardListUIContent
          }
          set
          {
-             bool flag = this.m_LimitBreakObj != null;
-             if (flag)
+             if (this.m_LimitBreakObj != null)
              {
                 this.m_LimitBreakObj.SetActive(value);
              }
@@ -223,8 +211,7 @@ public class CardListUIContentCopy : CardListUIContent
             // The flag is stored even when neither animation exists, so the getter and the restart
             // methods still see it.
             this.m_IsDisassembleOn = value;
-            bool flag = this.m_TradeAni != null;
-            if (flag)
+            if (this.m_TradeAni != null)
             {
                 this.m_TradeAni.gameObject.SetActive(value);
                 bool isDisassembleOn = this.m_IsDisassembleOn;
@@ -232,8 +219,7 @@ public class CardListUIContentCopy : CardListUIContent
                 {
                     // The finish handler is installed once, so turning this on repeatedly does not
                     // stack handlers. Each run restarts itself one second after it ends.
-                    bool flag2 = this.m_TradeAni.OnFinished == null;
-                    if (flag2)
+                    if (this.m_TradeAni.OnFinished == null)
                     {
                         this.m_TradeAni.OnFinished = delegate ()
                         {
@@ -247,15 +233,13 @@ public class CardListUIContentCopy : CardListUIContent
                     this.m_TradeAni.enabled = false;
                 }
             }
-            bool flag3 = this.m_DisassembleAniTxt != null;
-            if (flag3)
+            if (this.m_DisassembleAniTxt != null)
             {
                 this.m_DisassembleAniTxt.gameObject.SetActive(value);
                 bool isDisassembleOn2 = this.m_IsDisassembleOn;
                 if (isDisassembleOn2)
                 {
-                    bool flag4 = this.m_DisassembleAniTxt.OnFinished == null;
-                    if (flag4)
+                    if (this.m_DisassembleAniTxt.OnFinished == null)
                     {
                         this.m_DisassembleAniTxt.OnFinished = delegate ()
                         {
@@ -278,8 +262,7 @@ public class CardListUIContentCopy : CardListUIContent
     /// </summary>
     private void StartTradeEffAni()
     {
-        bool flag = this.m_IsDisassembleOn && this.m_TradeAni != null;
-        if (flag)
+        if (this.m_IsDisassembleOn && this.m_TradeAni != null)
         {
             this.m_TradeAni.Reset();
         }
@@ -287,8 +270,7 @@ public class CardListUIContentCopy : CardListUIContent
 
     private void StartDisassembleEffAniTxt()
     {
-        bool flag = this.m_IsDisassembleOn && this.m_DisassembleAniTxt != null;
-        if (flag)
+        if (this.m_IsDisassembleOn && this.m_DisassembleAniTxt != null)
         {
             this.m_DisassembleAniTxt.Reset();
         }
