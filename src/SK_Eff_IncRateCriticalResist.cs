@@ -29,22 +29,22 @@ public class SK_Eff_IncRateCriticalResist : SK_Eff_Base
 	private void ExeEffIncRateCriticalResist(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
 	{
 		Skill skillByID = SingletonBehaviour<DBManager>.Instance.GetSkill(_CardSkill.SkillId);
-		float num = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
+		float rate = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
 		// Percent to fraction: 12 becomes 0.12, the scale AddIncCardSkillEffect receives.
-		num /= 100f;
+		rate /= 100f;
 		eSKEFFECT eSKEFFECT = eSKEFFECT.SK_Eff_IncRateCriticalResist;
-		for (int num2 = 0; num2 < TargetList.Count; num2++)
+		for (int i = 0; i < TargetList.Count; i++)
 		{
-			Card target = TargetList[num2];
+			Card target = TargetList[i];
 			// Starts from the shared base for each target, so passive adjustments stay with one
 			// card.
-			float effectValue = num;
+			float effectValue = rate;
 			effectValue = GetEffectValueByPassiveTypeSkill(target, skillByID.ePassiveType, effectValue);
-			bool flag = true;
+			bool isApplied = true;
             SKCardEffect sKCardEffect = null;
-            sKCardEffect = AddIncCardSkillEffect(ref flag, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
+            sKCardEffect = AddIncCardSkillEffect(ref isApplied, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
 			// A cleared flag means this target gets no recorded effect.
-			if (!flag)
+			if (!isApplied)
 			{
 				continue;
 			}

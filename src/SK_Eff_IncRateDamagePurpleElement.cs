@@ -30,21 +30,21 @@ public class SK_Eff_IncRateDamagePurpleElement : SK_Eff_Base
 	private void ExeEffIncRateDamagePurpleElement(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
 	{
 		Skill skillByID = SingletonBehaviour<DBManager>.Instance.GetSkill(_CardSkill.SkillId);
-		float num = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
+		float rate = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
 		// Percent to fraction, so 20 in the data becomes 0.2.
-		num /= 100f;
+		rate /= 100f;
 		eSKEFFECT eSKEFFECT = eSKEFFECT.SK_Eff_IncRateDamagePurpleElement;
-		for (int num2 = 0; num2 < TargetList.Count; num2++)
+		for (int i = 0; i < TargetList.Count; i++)
 		{
-			Card target = TargetList[num2];
-			float effectValue = num;
+			Card target = TargetList[i];
+			float effectValue = rate;
 			// The passive-type adjustment works on a fresh copy of the base value for each target.
 			effectValue = GetEffectValueByPassiveTypeSkill(target, skillByID.ePassiveType, effectValue);
-			bool flag = true;
+			bool isApplied = true;
             SKCardEffect sKCardEffect = null;
-            sKCardEffect = AddIncCardSkillEffect(ref flag, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
+            sKCardEffect = AddIncCardSkillEffect(ref isApplied, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
 			// Skip recording when AddIncCardSkillEffect reports false.
-			if (!flag)
+			if (!isApplied)
 			{
 				continue;
 			}

@@ -29,9 +29,9 @@ public class SK_Eff_IncRateHP : SK_Eff_Base
 	private void ExeEffIncreaseRateHP(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
 	{
 		Skill skillByID = SingletonBehaviour<DBManager>.Instance.GetSkill(_CardSkill.SkillId);
-		float num = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
+		float healRate = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
 		// After this, 10 in the data means 10% of MaxHP.
-		num /= 100f;
+		healRate /= 100f;
 
         // The caster's side supplies the active-skill reduction rate used below.
         User user;
@@ -43,44 +43,43 @@ public class SK_Eff_IncRateHP : SK_Eff_Base
         {
             user = Singleton<BattleInfo>.Instance.RivalPlayer;
         }
-        User user2 = user;
 
 		if (BattleSkillManager.Instance.IsActiveIncHPSkill(skillByID))
 		{
 			// Active heals shrink by that rate, rounded to three decimals: 0.2 with rate 0.25
 			// gives 0.15.
-			num = (float)System.Math.Round((double)(num - num * user2.GetActiveSkillCountDecRate()), 3);
+			healRate = (float)System.Math.Round((double)(healRate - healRate * user.GetActiveSkillCountDecRate()), 3);
 		}
 		eSKEFFECT eSKEFFECT = eSKEFFECT.SK_Eff_IncRateHP;
-		for (int num2 = 0; num2 < TargetList.Count; num2++)
+		for (int i = 0; i < TargetList.Count; i++)
 		{
-			Card target = TargetList[num2];
-			float effectValue = num;
+			Card target = TargetList[i];
+			float effectValue = healRate;
 			// The receive-heal bonus scales the amount: 0.1 with RateReceiveHP 0.2 becomes 0.12.
 			effectValue += effectValue * target.RateReceiveHP;
 			effectValue = GetEffectValueByPassiveTypeSkill(target, skillByID.ePassiveType, effectValue);
-			bool flag = true;
+			bool isApplied = true;
 			SKCardEffect sKCardEffect = null;
-			sKCardEffect = AddIncCardSkillEffect(ref flag, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
-			if (!flag)
+			sKCardEffect = AddIncCardSkillEffect(ref isApplied, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
+			if (!isApplied)
 			{
 				continue;
 			}
 			// Truncated to whole HP: MaxHP 1234 at 0.1 heals 123.
-			int num3 = (int)(target.MaxHP * effectValue);
-			target.HP += num3;
+			int incHP = (int)(target.MaxHP * effectValue);
+			target.HP += incHP;
 
             // The board finds cards by their owning side, which can differ from the caster's.
-            User user3;
+            User targetUser;
             if (target.IsUserPlayerCard())
             {
-                user3 = Singleton<BattleInfo>.Instance.UserPlayer;
+                targetUser = Singleton<BattleInfo>.Instance.UserPlayer;
             }
             else
             {
-                user3 = Singleton<BattleInfo>.Instance.RivalPlayer;
+                targetUser = Singleton<BattleInfo>.Instance.RivalPlayer;
             }
-            User player = user3;
+            User player = targetUser;
 
 			// Without a panel manager only the HP value changes.
 			if (CardPanelManager.Instance != null)

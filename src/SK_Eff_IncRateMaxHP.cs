@@ -29,14 +29,14 @@ public class SK_Eff_IncRateMaxHP : SK_Eff_Base
 	private void ExeEffIncreaseRateMaxHP(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
 	{
 		Skill skillByID = SingletonBehaviour<DBManager>.Instance.GetSkill(_CardSkill.SkillId);
-		float num = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
-		num /= 100f;
-		float num2 = 0f;
+		float rate = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
+		rate /= 100f;
+		float hpRate = 0f;
 		eSKEFFECT eSKEFFECT = eSKEFFECT.SK_Eff_IncRateMaxHP;
-		for (int num3 = 0; num3 < TargetList.Count; num3++)
+		for (int i = 0; i < TargetList.Count; i++)
 		{
-			Card target = TargetList[num3];
-			float effectValue = num;
+			Card target = TargetList[i];
+			float effectValue = rate;
 			// Weather-influenced skills use the full receive-HP rate; others use the rate without
 			// weather.
 			if (IsWeatherSkillInfluenceMaxHP(skillByID, eSKEFFECT))
@@ -50,16 +50,16 @@ public class SK_Eff_IncRateMaxHP : SK_Eff_Base
 			effectValue = GetEffectValueByPassiveTypeSkill(target, skillByID.ePassiveType, effectValue);
 			// Read before the effect is added, so HP follows the earlier ratio: 0.5 with MaxHP
 			// 2400 gives 1200.
-			num2 = target.HPRate;
-			bool flag = true;
+			hpRate = target.HPRate;
+			bool isApplied = true;
 			SKCardEffect sKCardEffect = null;
-			sKCardEffect = AddIncCardSkillEffect(ref flag, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
-			if (!flag)
+			sKCardEffect = AddIncCardSkillEffect(ref isApplied, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
+			if (!isApplied)
 			{
 				continue;
 			}
 			// HP never drops below 1 here, even when the stored ratio is 0.
-			target.HP = Mathf.Max(1f, target.MaxHP * num2);
+			target.HP = Mathf.Max(1f, target.MaxHP * hpRate);
 
             User user;
             if (target.IsUserPlayerCard())

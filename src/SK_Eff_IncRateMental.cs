@@ -29,21 +29,21 @@ public class SK_Eff_IncRateMental : SK_Eff_Base
 	private void ExeEffIncreaseRateMental(CardSkill _CardSkill, List<Card> TargetList, int index, int SkillLv)
 	{
 		Skill skillByID = SingletonBehaviour<DBManager>.Instance.GetSkill(_CardSkill.SkillId);
-		float num = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
+		float rate = NumValCalculator.CalcSkillEffectValue(skillByID, index, _CardSkill.CardLevel, SkillLv);
 		// Percent to fraction, so 25 in the data becomes 0.25.
-		num /= 100f;
+		rate /= 100f;
 		eSKEFFECT eSKEFFECT = eSKEFFECT.SK_Eff_IncRateMental;
-		for (int num2 = 0; num2 < TargetList.Count; num2++)
+		for (int i = 0; i < TargetList.Count; i++)
 		{
-			Card target = TargetList[num2];
+			Card target = TargetList[i];
 			// Reset for each target so passive adjustments never accumulate across the list.
-			float effectValue = num;
+			float effectValue = rate;
 			effectValue = GetEffectValueByPassiveTypeSkill(target, skillByID.ePassiveType, effectValue);
-			bool flag = true;
+			bool isApplied = true;
             SKCardEffect sKCardEffect = null;
-            sKCardEffect = AddIncCardSkillEffect(ref flag, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
+            sKCardEffect = AddIncCardSkillEffect(ref isApplied, _CardSkill, target, skillByID, eSKEFFECT, effectValue, SkillLv);
 			// When AddIncCardSkillEffect clears the flag, nothing is recorded for this target.
-			if (!flag)
+			if (!isApplied)
 			{
 				continue;
 			}
