@@ -201,18 +201,18 @@ public class TeamFormation : IData<sbyte>
 
     public int CalcTeamAttack()
     {
-        int num = 0;
+        int total = 0;
         foreach (InvenCard[] line in this.m_LineList.Values)
         {
             foreach (InvenCard item in line)
             {
                 if (item != null)
                 {
-                    num += item.Attack;
+                    total += item.Attack;
                 }
             }
         }
-        return num;
+        return total;
     }
 
     public int CalcTeamCapacity()
@@ -257,34 +257,34 @@ public class TeamFormation : IData<sbyte>
 
     public int CalcTeamDefence()
     {
-        int num = 0;
+        int total = 0;
         foreach (InvenCard[] line in this.m_LineList.Values)
         {
             foreach (InvenCard item in line)
             {
                 if (item != null)
                 {
-                    num += item.Defence;
+                    total += item.Defence;
                 }
             }
         }
-        return num;
+        return total;
     }
 
     public int CalcTeamHitPoint()
     {
-        int num = 0;
+        int total = 0;
         foreach (InvenCard[] line in this.m_LineList.Values)
         {
             foreach (InvenCard item in line)
             {
                 if (item != null)
                 {
-                    num += item.HitPoint;
+                    total += item.HitPoint;
                 }
             }
         }
-        return num;
+        return total;
     }
 
     public float CalcTeamCardValue()
@@ -312,34 +312,34 @@ public class TeamFormation : IData<sbyte>
 
     public int GetCardCntWithElement(eChElement element)
     {
-        int num = 0;
+        int count = 0;
         foreach (InvenCard[] line in this.m_LineList.Values)
         {
             foreach (InvenCard item in line)
             {
                 if ((item != null) && (item.CharInfo.Ch_Element == element))
                 {
-                    num++;
+                    count++;
                 }
             }
         }
-        return num;
+        return count;
     }
 
     public int GetValidCardsCount()
     {
-        int num = 0;
+        int count = 0;
         foreach (InvenCard[] line in this.m_LineList.Values)
         {
             foreach (InvenCard item in line)
             {
                 if (item != null)
                 {
-                    num++;
+                    count++;
                 }
             }
         }
-        return num;
+        return count;
     }
 
     public InvenCard GetExceptionAceCard()
@@ -660,16 +660,16 @@ public class TeamFormation : IData<sbyte>
 
         // Builds a card from the slot info alone. Its slot comes from the server index in
         // joined_pos.
-        InvenCard card2 = new InvenCard(0L, info.card_id, info.card_lv, 0, (ushort)0, genlevel, catchlevel, info.iPHYplusCnt, info.iSPDplusCnt, (byte)0, info.passive_lv, (long[])null, (byte)0, (byte)0, (ushort)0, 0, 0L, false);
-        card2.UserHandle = info.user_handle;
+        InvenCard card = new InvenCard(0L, info.card_id, info.card_lv, 0, (ushort)0, genlevel, catchlevel, info.iPHYplusCnt, info.iSPDplusCnt, (byte)0, info.passive_lv, (long[])null, (byte)0, (byte)0, (ushort)0, 0, 0L, false);
+        card.UserHandle = info.user_handle;
 
         eChPosition pos = eChPosition.NONE;
         int idx = -1;
         ToFormationPosIdxFromServerIdx(info.joined_pos, out pos, out idx);
-        this.SetCard(card2, pos, idx);
+        this.SetCard(card, pos, idx);
         if (info.is_owner_card == 1)
         {
-            this.Ace = card2;
+            this.Ace = card;
         }
     }
 
