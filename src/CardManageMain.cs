@@ -52,14 +52,12 @@ public class CardManageMain : MonoBehaviour
 
     public void Start()
     {
-        bool flag = !this.IsAwaked;
-        if (flag)
+        if (!this.IsAwaked)
         {
             this.Awake();
         }
         // The first time, the card list is started; after that it is reloaded from the inventory.
-        bool flag2 = !this.m_CardListUI.IsStarted;
-        if (flag2)
+        if (!this.m_CardListUI.IsStarted)
         {
             this.m_CardListUI.Start();
         }
@@ -115,13 +113,11 @@ public class CardManageMain : MonoBehaviour
     public void OnClickPrevSceneBtn()
     {
         // Each tutorial step is checked separately, so leaving on either step advances it.
-        bool flag = SingletonBehaviour<TutorialManager>.Instance.IsNormalState(eTutorialStep.STEP_FORMAION15);
-        if (flag)
+        if (SingletonBehaviour<TutorialManager>.Instance.IsNormalState(eTutorialStep.STEP_FORMAION15))
         {
             SingletonBehaviour<TutorialManager>.Instance.SetNextStep();
         }
-        bool flag2 = SingletonBehaviour<TutorialManager>.Instance.IsNormalState(eTutorialStep.STEP_ENCHANT14);
-        if (flag2)
+        if (SingletonBehaviour<TutorialManager>.Instance.IsNormalState(eTutorialStep.STEP_ENCHANT14))
         {
             SingletonBehaviour<TutorialManager>.Instance.SetNextStep();
         }
@@ -190,8 +186,7 @@ public class CardManageMain : MonoBehaviour
                 }
             }
         }
-        bool flag = gameObject != null;
-        if (flag)
+        if (gameObject != null)
         {
             // The tab is deactivated around the reload so that its OnDisable and OnEnable run and
             // it rebuilds from the reloaded list. If no tab is active, nothing reloads.
