@@ -69,8 +69,8 @@ public class MainBackground : MonoBehaviour
 		});
 		// Content object names must parse as integers, because the page number is read from the
 		// name.
-		bool flag = this.OnAfterChangePage(int.Parse(curTarget.name), null);
-		if (!flag)
+		bool pageChanged = this.OnAfterChangePage(int.Parse(curTarget.name), null);
+		if (!pageChanged)
 		{
 			this.isLock = false;
 		}
