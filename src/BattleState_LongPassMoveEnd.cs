@@ -17,21 +17,21 @@ public class BattleState_LongPassMoveEnd : BattleState
 	private void EndLongPassPutGround ()
 	{
 		BattleCard passReceiveCard = BattlePlayManager.Instance.PassReceiveCard;
-		int num = BattlePlayManager.Instance.LongPassCard.PASS;
+		int passAtk = BattlePlayManager.Instance.LongPassCard.PASS;
 		int incAGByPass = BattlePlayManager.Instance.GetIncAGByPass ();
 		// Each bonus is truncated to an int before summing. Example: PASS 120 and rate 0.25 give
 		// 30; TEC 80 and rate 0.1 give 8; pass effect rate 0.5 gives 60; the total is 120 + 30 + 8
 		// + 60 = 218.
-		float num2 = (float)((int)((float)BattlePlayManager.Instance.LongPassCard.PASS * passReceiveCard.m_CardInfo.IncATKByRateATKByPass));
-		float num3 = (float)((int)((float)BattlePlayManager.Instance.LongPassCard.TEC * passReceiveCard.m_CardInfo.IncATKByRateTECByPass));
-		float num4 = (float)((int)((float)num * passReceiveCard.m_CardInfo.RateByPassEffect));
-		float num5 = (float)num;
-		num5 += num2;
-		num5 += num3;
-		num5 += num4;
+		float atkBonus = (int)(BattlePlayManager.Instance.LongPassCard.PASS * passReceiveCard.m_CardInfo.IncATKByRateATKByPass);
+		float tecBonus = (int)(BattlePlayManager.Instance.LongPassCard.TEC * passReceiveCard.m_CardInfo.IncATKByRateTECByPass);
+		float passEffectBonus = (int)(passAtk * passReceiveCard.m_CardInfo.RateByPassEffect);
+		float totalPassAtk = passAtk;
+		totalPassAtk += atkBonus;
+		totalPassAtk += tecBonus;
+		totalPassAtk += passEffectBonus;
 		// The receiver's ATB gains the speed bonus from GetIncAGByPass.
 		passReceiveCard.m_CardInfo.ATB += incAGByPass;
-		passReceiveCard.m_CardInfo.IncATKByPass = (int)num5;
+		passReceiveCard.m_CardInfo.IncATKByPass = (int)totalPassAtk;
 		passReceiveCard.ShowPassEffect (incAGByPass, passReceiveCard.m_CardInfo.IncATKByPass);
 		passReceiveCard.ShowPassTypeEffect ();
 		passReceiveCard.UpdateATB ();
