@@ -1126,10 +1126,10 @@ public class ChatNetworkManager : SingletonBehaviour<ChatNetworkManager>
 			if (cm.ChatType == eChatType.SYSTEM && cm.ChatSystemType == eChatSystemType.GET && cm.IsMine == true)
 				return;
 
-			var text = NGUITools.FindActive<UIAnchor>();
-			if (text.Length > 0)
+			var anchors = NGUITools.FindActive<UIAnchor>();
+			if (anchors.Length > 0)
 			{
-				var oldm = text[0].transform.GetComponentInChildren<ChatElement>();
+				var oldm = anchors[0].transform.GetComponentInChildren<ChatElement>();
 				if (oldm != null)
 				{
 					if (oldm.SetChatMessage(cm) == true)
@@ -1141,7 +1141,7 @@ public class ChatNetworkManager : SingletonBehaviour<ChatNetworkManager>
 				GameObject objMessage = Instantiate(Resources.Load("Prefab/Main/MiniChatItem")) as GameObject;
 				GameObject.DontDestroyOnLoad(objMessage);
 
-				objMessage.transform.parent = text[0].transform;
+				objMessage.transform.parent = anchors[0].transform;
 				objMessage.transform.localPosition = Vector3.up * 400 + Vector3.back * 220;
 				objMessage.transform.localScale = Vector3.one;
 
