@@ -863,10 +863,10 @@ public class MenuFriendListItem : MonoBehaviour
 
 			// Star children must be named with integers from 0. A name that is not a number makes
 			// int.Parse throw.
-			int num = int.Parse(tChild.name);
+			int starIndex = int.Parse(tChild.name);
 
 			// 진단계보다 적으면 활성화하자.
-			bool IsActive = (num < cnt);
+			bool IsActive = (starIndex < cnt);
 			tChild.gameObject.SetActive(IsActive);
 			if (IsActive)
 			{
