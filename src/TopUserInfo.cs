@@ -105,12 +105,12 @@ public class TopUserInfo : MonoBehaviour
 		}
 
 		RecallButton.gameObject.SetActive( true );
-		bool flag = !Singleton<RecallManager>.Instance.IsAllRecalled;
+		bool canRecall = !Singleton<RecallManager>.Instance.IsAllRecalled;
 
 		var sprite = RecallButton.tweenTarget.GetComponent< UISprite >();
 		var label = RecallButton.transform.Find( "Label" ).GetComponent< UILabel >();
 		
-		if( flag )
+		if( canRecall )
 		{
 			sprite.color = Color.white;
 			label.alpha = 1.0f;
