@@ -19,13 +19,13 @@ public class ProfileClub : MonoBehaviour
         // An empty name means no club. The label then shows the "none" text, the link is hidden,
         // and m_SearchClub stays empty.
         string name = Util.GetStringTrimNull(accountinfo.club_name);
-        bool flag = !string.IsNullOrEmpty(name);
-        this.LabelClubName.text = !flag ? SingletonBehaviour<DBManager>.Instance.GetText("ui_club_profile_none") : name;
+        bool hasClub = !string.IsNullOrEmpty(name);
+        this.LabelClubName.text = !hasClub ? SingletonBehaviour<DBManager>.Instance.GetText("ui_club_profile_none") : name;
         // The emblem is set whether or not there is a club.
         this.Emblem.SetData(accountinfo.emblem);
-        this.LinkObj.SetActive(flag);
+        this.LinkObj.SetActive(hasClub);
         this.m_SearchClub.Clear();
-        if (flag)
+        if (hasClub)
         {
             // The order is fixed: club_sid first, then the name.
             this.m_SearchClub.Add(accountinfo.club_sid);
