@@ -104,7 +104,7 @@ public class MsgBoxYN_ShopBehaviour : MsgBoxYNBehaviour
 		string titleId = null;
 		string textNId = null;
 		string descFullStr = null;
-		bool flag = false;
+		bool hasFullDesc = false;
 		string spriteName = null;
 		// Any category not listed leaves the action, title, text and sprite null.
 		switch (category)
@@ -122,7 +122,7 @@ public class MsgBoxYN_ShopBehaviour : MsgBoxYNBehaviour
 			spriteName = "subMenu_shop_03";
 			break;
 		case eShopCategory.INVENTORY:
-			flag = true;
+			hasFullDesc = true;
 			// The count is kept for the Yes handler, which reads it after this method returns.
 			m_Count = count;
 			onClickYesBtnFunc = OnBuyInventory;
@@ -133,7 +133,7 @@ public class MsgBoxYN_ShopBehaviour : MsgBoxYNBehaviour
 			spriteName = "subMenu_shop_04";
 			break;
 		case eShopCategory.ITEM_INVENTORY:
-			flag = true;
+			hasFullDesc = true;
 			m_Count = count;
 			onClickYesBtnFunc = OnBuyItemInventory;
 			titleId = "ui_item_inven_title";
@@ -143,7 +143,7 @@ public class MsgBoxYN_ShopBehaviour : MsgBoxYNBehaviour
 		}
 		// Reset runs after the switch and does not touch m_Count.
 		Reset();
-		if (flag)
+		if (hasFullDesc)
 		{
 			OpenByFullStrDesc(onClickYesBtnFunc, titleId, descFullStr);
 		}
