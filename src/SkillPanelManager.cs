@@ -190,9 +190,8 @@ public class SkillPanelManager : MonoBehaviour
     /// </summary>
     public bool IsDoingActiveGuardSkillEffect()
     {
-        bool flag = true;
         if (ParentSkillCards.gameObject.activeSelf == true &&
-            ParentRightBattleSkillCard.gameObject.activeSelf == flag)
+            ParentRightBattleSkillCard.gameObject.activeSelf == true)
         {
             return true;
         }
