@@ -482,7 +482,7 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 				continue;
 			}
 
-			object obj = CNetConverter.ByteArrayToObject(arRecvBuf, type, iPos);
+			object msg = CNetConverter.ByteArrayToObject(arRecvBuf, type, iPos);
 
 
 			HashSet<int> hashSet = null;
@@ -499,11 +499,11 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 						UnityEngine.Object tempObject = null;
 						if (m_ObjDic.TryGetValue(id, out tempObject))
 						{
-							ProcMsgAttachedInfo(obj, iPos, tempObject);
+							ProcMsgAttachedInfo(msg, iPos, tempObject);
 						}
 					}
 				}
-				ProcMsgAttachedInfo(obj, iPos, this);
+				ProcMsgAttachedInfo(msg, iPos, this);
 			}
 			else
 			{
@@ -514,11 +514,11 @@ public partial class NetworkManager : SingletonBehaviour<NetworkManager>
 						UnityEngine.Object tempObject = null;
 						if (m_ObjDic.TryGetValue(id, out tempObject))
 						{
-							ProcMsg(obj, tempObject);
+							ProcMsg(msg, tempObject);
 						}
 					}
 				}
-				ProcMsg(obj, this);
+				ProcMsg(msg, this);
 			}
 
 			UpdateWaitResponseMsgList(tempMsgBase.msg);
