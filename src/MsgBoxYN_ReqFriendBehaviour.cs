@@ -63,8 +63,8 @@ public class MsgBoxYN_ReqFriendBehaviour : MsgBoxYNBehaviour
 		m_CardStatCtrls.Print(m_ReqTarget.CardInfo);
 		// The gain shown is 10 when already friends and 5 otherwise. The current FP line always
 		// passes 10000 as its second argument.
-		int num = (m_IsAlreadyFriend ? 10 : 5);
-		m_GetFpLabel.text = string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_friend_friendship_gain"), num);
+		int fpGain = (m_IsAlreadyFriend ? 10 : 5);
+		m_GetFpLabel.text = string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_friend_friendship_gain"), fpGain);
 		m_CurFpLabel.text = string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_friend_friendship_now"), SingletonBehaviour<PlayerAssetManager>.Instance.AssetInfo.FP, 10000);
 	}
 
