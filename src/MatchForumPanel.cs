@@ -314,8 +314,8 @@ public class MatchForumPanel : ForumPanel
         {
             m_ContectItems[listCnt] = CreateNewItem(listCnt);
         }
-        GameObject item2 = m_ContectItems[listCnt];
-        item2.GetComponent<MatchForumListItem>().BBSData = m_more;
+        GameObject moreItem = m_ContectItems[listCnt];
+        moreItem.GetComponent<MatchForumListItem>().BBSData = m_more;
 
         m_DragTable.Reposition();
     }
