@@ -129,24 +129,24 @@ public class MainMatchRewardPopup : MonoBehaviour
 		GainGold = 0;
 		if (MatchResult == eSTAGERESULT.WIN)
 		{
-			int num = 0;
+			int matchReward = 0;
 			// When isChamp is 0, the reward comes from this match, which must be a CMatch.
 			// Otherwise isChamp is the id of an RMatch whose reward is used.
 			if (msg.isChamp == 0)
 			{
 				CMatch cMatch = gameMatch as CMatch;
-				num = cMatch.match_reward;
+				matchReward = cMatch.match_reward;
 			}
 			else
 			{
-				RMatch obj = SingletonBehaviour<DBManager>.Instance.GetGameMatch(msg.isChamp) as RMatch;
-				num = obj.match_reward;
+				RMatch rMatch = SingletonBehaviour<DBManager>.Instance.GetGameMatch(msg.isChamp) as RMatch;
+				matchReward = rMatch.match_reward;
 			}
-			if (num > 0)
+			if (matchReward > 0)
 			{
 				MainMatchRewardItemData mainMatchRewardItemData = new MainMatchRewardItemData();
 				mainMatchRewardItemData.Type = eMAINMATCH_REWARD.GP;
-				mainMatchRewardItemData.Value[0] = num;
+				mainMatchRewardItemData.Value[0] = matchReward;
 				m_RewardItemDataList.Add(mainMatchRewardItemData);
 			}
 		}
@@ -320,9 +320,9 @@ public class MainMatchRewardPopup : MonoBehaviour
 		if (eChapter == eCHAPTER.NORMAL)
 		{
 			Transform transform = ParentMatchType.Find(eChapter.ToString());
-			foreach (Transform item2 in transform)
+			foreach (Transform child in transform)
 			{
-				item2.gameObject.SetActive(value: false);
+				child.gameObject.SetActive(value: false);
 			}
 			Match gameMatch = SingletonBehaviour<DBManager>.Instance.GetGameMatch(MatchId);
 			if (gameMatch != null)
