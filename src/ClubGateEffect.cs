@@ -44,9 +44,9 @@ public class ClubGateEffect : MonoBehaviour
         // Replaces any array set in the inspector. A child named "Sparks" must exist, and every
         // child under it needs a SparkEffect.
         Transform parent = transform.Find("Sparks");
-        int num = parent.childCount;
-        m_Sparks = new SparkEffect[num];
-        for (int i = 0; i < num; i++)
+        int sparkCount = parent.childCount;
+        m_Sparks = new SparkEffect[sparkCount];
+        for (int i = 0; i < sparkCount; i++)
         {
             SparkEffect spark = parent.GetChild(i).GetComponent<SparkEffect>();
             // Finish callback of Play 해제
