@@ -118,23 +118,23 @@ public class ClubMatchMemberSelect : MonoBehaviour
 
 	public void OnCheckMember(ClubMatchMemberListItem listItem, bool state)
 	{
-		int num = m_SelectedMembers.Count;
+		int selectedCount = m_SelectedMembers.Count;
 		
 		if (state)
 		{
 			// When all slots are full the box is unchecked again, so picks never outnumber
 			// m_Selected.
-			if (num == m_Selected.Length)
+			if (selectedCount == m_Selected.Length)
 			{
 				listItem.GetComponent<UICheckbox>().isChecked = false;
 				return;
 			}
 			m_SelectedMembers.Add(listItem.MemberData);
 			// Pick numbers are 1-based: the first pick shows 1.
-			listItem.SetSelectIndex(num+1);
+			listItem.SetSelectIndex(selectedCount+1);
 			
-			m_Selected[num].MemberData = listItem.MemberData;
-			m_Selected[num].GetComponent<UICheckbox>().isChecked = true;
+			m_Selected[selectedCount].MemberData = listItem.MemberData;
+			m_Selected[selectedCount].GetComponent<UICheckbox>().isChecked = true;
 			return;
 		}
 		
