@@ -561,8 +561,8 @@ public class CSoundManager : MonoBehaviour
 			var asset = SingletonBehaviour<AssetBundleManager>.Instance.GetAssetBundle(fileName);
 			if (asset != null)
 			{
-				var obj = asset.ThisAssetBundle.mainAsset as AudioClip;
-				PlayAssetLoadBGM(fileName, obj);
+				var bundleClip = asset.ThisAssetBundle.mainAsset as AudioClip;
+				PlayAssetLoadBGM(fileName, bundleClip);
 			}
 			else
 			{
