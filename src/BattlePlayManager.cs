@@ -319,8 +319,8 @@ public class BattlePlayManager : MonoBehaviour
 			GameObject gameObject = playerCardsParent.GetChild(i).gameObject;
 			if (gameObject.activeSelf)
 			{
-				BattleCard component2 = gameObject.GetComponent<BattleCard>();
-				if (component2.m_CardInfo.HP > 0f)
+				BattleCard battleCard = gameObject.GetComponent<BattleCard>();
+				if (battleCard.m_CardInfo.HP > 0f)
 				{
 					bLineMove2 = false;
 				}
@@ -421,13 +421,13 @@ public class BattlePlayManager : MonoBehaviour
 		// 0.1 = 0.7, capped to 0.65, and with resist 0.2 it becomes 0.52, a 52-in-100 roll.
 		if (_TargetCard.m_CardInfo.CounterChance - _AttackCard.m_CardInfo.CounterChance > 0f)
 		{
-			float num = _TargetCard.m_CardInfo.CounterChance - _AttackCard.m_CardInfo.CounterChance;
-			if (num > c_fMaxCounterRate)
+			float counterRate = _TargetCard.m_CardInfo.CounterChance - _AttackCard.m_CardInfo.CounterChance;
+			if (counterRate > c_fMaxCounterRate)
 			{
-				num = c_fMaxCounterRate;
+				counterRate = c_fMaxCounterRate;
 			}
-			num *= 1f - _AttackCard.m_CardInfo.RateCounterResist;
-			if (Util.IsSuccessProbability(100, (int)(Mathf.Max(0f, num) * 100f)))
+			counterRate *= 1f - _AttackCard.m_CardInfo.RateCounterResist;
+			if (Util.IsSuccessProbability(100, (int)(Mathf.Max(0f, counterRate) * 100f)))
 			{
 				this.CounterAttack = true;
 			}
@@ -786,15 +786,15 @@ public class BattlePlayManager : MonoBehaviour
 		// therefore hold at least two cards.
 		if (retLongPassCardInfo == null)
 		{
-			Card card2 = BallOwnUser.GetCard(nFormationTotalCount + 1);
-			if (card2.HP <= 0f)
+			Card slotOneCard = BallOwnUser.GetCard(nFormationTotalCount + 1);
+			if (slotOneCard.HP <= 0f)
 			{
-				card2.HP = BattlePlayManager.Instance.GetRespawnHP(card2);
+				slotOneCard.HP = BattlePlayManager.Instance.GetRespawnHP(slotOneCard);
 			}
-			card2.InitRespawnStatus();
-			card2.ATB = 1;
-			retLongPassCardInfo = card2;
-			HighATB = card2.ATB;
+			slotOneCard.InitRespawnStatus();
+			slotOneCard.ATB = 1;
+			retLongPassCardInfo = slotOneCard;
+			HighATB = slotOneCard.ATB;
 			this.LongPassFindIndex = 1;
 			this.eLongPassDetailPos = CardPanelManager.Instance.GetDetailPos(this.LongPassFindIndex, nFormationCardCont);
 		}
