@@ -14,25 +14,25 @@ public class MsgBoxYN_ClubMsgBehaviour : MsgBoxYNBehaviour
 		// A null desc2 clears the sub label, so text from an earlier opening of this reused window
 		// does not linger.
 		m_SubDesc.text = ((desc2 != null) ? desc2 : string.Empty);
-		GameObject gameObject = m_YBtnLabel.transform.parent.gameObject;
-		GameObject gameObject2 = m_NBtnLabel.transform.parent.gameObject;
+		GameObject yesButton = m_YBtnLabel.transform.parent.gameObject;
+		GameObject noButton = m_NBtnLabel.transform.parent.gameObject;
 		// With a No button the Yes button moves right to x = 100 to sit beside it. Without one, No
 		// is hidden and Yes is centred at x = 0.
 		if (btn_n)
 		{
 			m_IsCallFuncWhenClose = false;
-			gameObject2.SetActive(value: true);
-			Vector3 localPosition = gameObject.transform.localPosition;
+			noButton.SetActive(value: true);
+			Vector3 localPosition = yesButton.transform.localPosition;
 			localPosition.x = 100f;
-			gameObject.transform.localPosition = localPosition;
+			yesButton.transform.localPosition = localPosition;
 		}
 		else
 		{
 			m_IsCallFuncWhenClose = true;
-			gameObject2.SetActive(value: false);
-			Vector3 localPosition2 = gameObject.transform.localPosition;
-			localPosition2.x = 0f;
-			gameObject.transform.localPosition = localPosition2;
+			noButton.SetActive(value: false);
+			Vector3 localPosition = yesButton.transform.localPosition;
+			localPosition.x = 0f;
+			yesButton.transform.localPosition = localPosition;
 		}
 	}
 }
