@@ -17,13 +17,13 @@ public class MsgBoxYN_TransferHoldBehaviour : MsgBoxYNBehaviour
 			OnTransferHold(index);
 		}, isOn ? "ui_transfer_hold_title" : "ui_transfer_holdcancel_title");
 		m_DescLabel.text = string.Format(SingletonBehaviour<DBManager>.Instance.GetText("ui_transfer_hold_info1"), price);
-		foreach (GameObject item in m_HoldOn)
+		foreach (GameObject holdOnObj in m_HoldOn)
 		{
-			item.SetActive(isOn);
+			holdOnObj.SetActive(isOn);
 		}
-		foreach (GameObject item2 in m_HoldOff)
+		foreach (GameObject holdOffObj in m_HoldOff)
 		{
-			item2.SetActive(!isOn);
+			holdOffObj.SetActive(!isOn);
 		}
 	}
 
