@@ -280,13 +280,13 @@ public class ShopSubMenu : MonoBehaviour
         }
     }
 
-    void OpenBuyCashPage(bool flag)
+    void OpenBuyCashPage(bool open)
     {
         // The main page is hidden while a shop page is showing and shown again when the page
         // closes.
-        MenuMain.instance.ShowCurPage(flag ? false : true);
+        MenuMain.instance.ShowCurPage(open ? false : true);
 
-        if(flag)
+        if(open)
         {
             m_BuyCashPageObj.SetActive(true);
             m_RemainTimeObj.SetActive(false);
