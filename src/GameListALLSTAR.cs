@@ -59,14 +59,14 @@ public class GameListALLSTAR : GameList
 		AppBackButtonManager.Instance.Waiting = false;
 	}
 
-	void ShowRoom(bool flag)
+	void ShowRoom(bool show)
     {
 		AppBackButtonManager.Instance.Waiting = false;
 		DeleteItemList();
-		GameListInfoObject.GetComponent<TweenPosition>().Play(!flag);
+		GameListInfoObject.GetComponent<TweenPosition>().Play(!show);
 
 		EventBanner eventBanner = MenuMain.instance.eventBanner.GetComponent<EventBanner>();
-		if (flag)
+		if (show)
 		{
 			eventBanner.setClose();
 			AllStarRoomPanelExt.OpenForJoinRoomSafe(MenuMain.instance.AllStarRoomPanel, RoomInfo.Value);
@@ -77,9 +77,9 @@ public class GameListALLSTAR : GameList
 			MenuMain.instance.AllStarRoomPanel.Close();
 		}
 
-		MenuMain.instance.MainTopUserInfo.GetComponent<TweenPosition>().Play(!flag);
+		MenuMain.instance.MainTopUserInfo.GetComponent<TweenPosition>().Play(!show);
 
-		gameObject.SetActive(!flag);
+		gameObject.SetActive(!show);
     }
 
     protected override void ShowBattleMatch(UITweener Tween, string _Background)
