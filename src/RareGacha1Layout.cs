@@ -94,9 +94,9 @@ public class RareGacha1Layout : MonoBehaviour
 		}
     }
 
-	void FriendOnOff(bool flag)
+	void FriendOnOff(bool on)
 	{
-		if(true == flag) {
+		if(true == on) {
 			m_FriendIconObj.SetActive(true);
 			m_NormalTitleObj.SetActive(true);
 			m_ValueLabel.text = 200.ToString();
@@ -107,9 +107,9 @@ public class RareGacha1Layout : MonoBehaviour
 			m_NormalTitleObj.SetActive(false);
 		}
 	}
-    void NormalCashOnOff(bool flag)
+    void NormalCashOnOff(bool on)
     {
-        if (flag == true) {
+        if (on == true) {
             m_CashIconObj.SetActive(true);
             m_NormalTitleObj.SetActive(true);
             // 무/유료 다이아 차감을 위해 가챠용 다이아 티켓 수량을 갱신하지 않도록 처리
@@ -126,9 +126,9 @@ public class RareGacha1Layout : MonoBehaviour
             m_NormalTitleObj.SetActive(false);
         }
     }
-    void TicketOnOff(bool flag)
+    void TicketOnOff(bool on)
     {
-		if (flag == true) {
+		if (on == true) {
 			m_TicketIconObj.SetActive(true);
 			m_TicketTitleObj.SetActive(true);
 			PlayerAssetUpdater comp = GachaScenePanel.Instance.GetComponent<PlayerAssetUpdater>();
@@ -143,9 +143,9 @@ public class RareGacha1Layout : MonoBehaviour
 			m_TicketTitleObj.SetActive(false);
 		}
     }
-    void MileageOnOff(bool flag)
+    void MileageOnOff(bool on)
     {
-        if (flag == true) {
+        if (on == true) {
             m_MileageIconObj.SetActive(true);
             m_MileageTitleObj.SetActive(true);
             // 마일리지일 경우 마일리지 값을 그대로 사용
