@@ -419,14 +419,14 @@ public class AllStarFormation : MonoBehaviour
 			m_TeamFormationInfo.SetCard(card, pos, idx);
 	}
 
-	private void SetAce(eChPosition pos, int idx, bool flag, bool isByPlayer = false)
+	private void SetAce(eChPosition pos, int idx, bool isAce, bool isByPlayer = false)
 	{
 		// NONE or -1 means no ace is set.
 		if (pos == eChPosition.NONE || idx == -1)
 			return;
 
 		FormationUIContent formContent = m_FormationParentObj.transform.FindChild(pos.ToString() + idx.ToString()).GetComponent<FormationUIContent>();
-		formContent.IsAce = flag;
+		formContent.IsAce = isAce;
 
 		// The ace is the card already in the slot, so SetCardInFormation must come first.
 		if (isByPlayer)
