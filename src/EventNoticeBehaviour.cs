@@ -79,9 +79,9 @@ public class EventNoticeBehaviour : MonoBehaviour
         Play(false);
     }
 
-    void Play(bool flag)
+    void Play(bool forward)
     {
-        m_Tween.Play(flag);
+        m_Tween.Play(forward);
         m_Tween.Reset();
     }
 
