@@ -29,11 +29,11 @@ public class GridExpansion : MonoBehaviour {
     /// <summary>
     /// Each item needs a TweenPosition. True plays it forward, false plays it in reverse.
     /// </summary>
-    private void opens(bool flag){
+    private void opens(bool forward){
         UIDragPanelContents[] items = this.gameObject.GetComponentsInChildren<UIDragPanelContents>();
         foreach( UIDragPanelContents item in items){
             TweenPosition tween = item.GetComponent<TweenPosition>();
-	        tween.Play(flag);
+	        tween.Play(forward);
 	        tween.Reset();
         }
 	    
