@@ -131,22 +131,19 @@ public class CardManageMain : MonoBehaviour
     /// </summary>
     public void OnRefreshFavorite()
     {
-        bool activeSelf = this.m_EnchantTap.gameObject.activeSelf;
-        if (activeSelf)
+        if (this.m_EnchantTap.gameObject.activeSelf)
         {
             this.m_EnchantTap.GetComponent<EnchantTap>().OnRefreshFavorite();
         }
         else
         {
-            bool activeSelf2 = this.m_SellTap.gameObject.activeSelf;
-            if (activeSelf2)
+            if (this.m_SellTap.gameObject.activeSelf)
             {
                 this.m_SellTap.GetComponent<SellTap>().OnRefreshFavorite();
             }
             else
             {
-                bool activeSelf3 = this.m_UpgradeTap.gameObject.activeSelf;
-                if (activeSelf3)
+                if (this.m_UpgradeTap.gameObject.activeSelf)
                 {
                     this.m_UpgradeTap.GetComponent<UpgradeTap>().OnRefreshFavorite();
                 }
@@ -156,43 +153,39 @@ public class CardManageMain : MonoBehaviour
 
     public void OnEvolutionFinished()
     {
-        GameObject gameObject = null;
-        bool activeSelf = this.m_FormationTap.gameObject.activeSelf;
-        if (activeSelf)
+        GameObject activeTab = null;
+        if (this.m_FormationTap.gameObject.activeSelf)
         {
-            gameObject = this.m_FormationTap.gameObject;
+            activeTab = this.m_FormationTap.gameObject;
         }
         else
         {
-            bool activeSelf2 = this.m_EnchantTap.gameObject.activeSelf;
-            if (activeSelf2)
+            if (this.m_EnchantTap.gameObject.activeSelf)
             {
-                gameObject = this.m_EnchantTap.gameObject;
+                activeTab = this.m_EnchantTap.gameObject;
             }
             else
             {
-                bool activeSelf3 = this.m_UpgradeTap.gameObject.activeSelf;
-                if (activeSelf3)
+                if (this.m_UpgradeTap.gameObject.activeSelf)
                 {
-                    gameObject = this.m_UpgradeTap.gameObject;
+                    activeTab = this.m_UpgradeTap.gameObject;
                 }
                 else
                 {
-                    bool activeSelf4 = this.m_SellTap.gameObject.activeSelf;
-                    if (activeSelf4)
+                    if (this.m_SellTap.gameObject.activeSelf)
                     {
-                        gameObject = this.m_SellTap.gameObject;
+                        activeTab = this.m_SellTap.gameObject;
                     }
                 }
             }
         }
-        if (gameObject != null)
+        if (activeTab != null)
         {
             // The tab is deactivated around the reload so that its OnDisable and OnEnable run and
             // it rebuilds from the reloaded list. If no tab is active, nothing reloads.
-            gameObject.SetActive(false);
+            activeTab.SetActive(false);
             this.m_CardListUI.LoadFromInven(true);
-            gameObject.SetActive(true);
+            activeTab.SetActive(true);
         }
     }
 
