@@ -214,8 +214,7 @@ public class CardListUIContentCopy : CardListUIContent
             if (this.m_TradeAni != null)
             {
                 this.m_TradeAni.gameObject.SetActive(value);
-                bool isDisassembleOn = this.m_IsDisassembleOn;
-                if (isDisassembleOn)
+                if (this.m_IsDisassembleOn)
                 {
                     // The finish handler is installed once, so turning this on repeatedly does not
                     // stack handlers. Each run restarts itself one second after it ends.
@@ -236,8 +235,7 @@ public class CardListUIContentCopy : CardListUIContent
             if (this.m_DisassembleAniTxt != null)
             {
                 this.m_DisassembleAniTxt.gameObject.SetActive(value);
-                bool isDisassembleOn2 = this.m_IsDisassembleOn;
-                if (isDisassembleOn2)
+                if (this.m_IsDisassembleOn)
                 {
                     if (this.m_DisassembleAniTxt.OnFinished == null)
                     {
