@@ -671,8 +671,8 @@ public class BattleCard : MonoBehaviour
 		m_ParentPassType.gameObject.SetActive(active);
 		if (active)
 		{
-			bool active2 = m_CardInfo.IsHaveActiveSkillPassTypeSkillEffects();
-			m_ParentPassType.Find("Active").gameObject.SetActive(active2);
+			bool hasActiveSkillPass = m_CardInfo.IsHaveActiveSkillPassTypeSkillEffects();
+			m_ParentPassType.Find("Active").gameObject.SetActive(hasActiveSkillPass);
 			TweenAlphaGroup component = m_ParentPassType.GetComponent<TweenAlphaGroup>();
 			if (CardPanelManager.Instance.m_MessengerAlpha.direction == AnimationOrTween.Direction.Forward)
 			{
@@ -787,7 +787,7 @@ public class BattleCard : MonoBehaviour
 			CreateAtAttackedPassiveSkillException(ACTIONSTATUS.ATTACK, targetListLeaderCard.m_CardInfo);
 			SetCreateCriticalAfterCounter(targetListLeaderCard.m_CardInfo);
 			bool isElementBonusLog = false;
-			bool isElementBonusLog2 = false;
+			bool isTargetElementBonusLog = false;
 			int damageDealt = 0;
 			int runningDamageSum = 0;
 			BattleCard targetCard = null;
@@ -805,9 +805,9 @@ public class BattleCard : MonoBehaviour
 					BattleLogManager.Instance.CreateLog(null, m_Owner, eBATTLELOG.LOG_ElementBonus);
 				}
 				resultElement = BattlePlayManager.Instance.GetResultElement(component.m_CardInfo.data.CharInfo.Ch_Element, m_CardInfo.data.CharInfo.Ch_Element);
-				if (resultElement == eRESULT_ELEMENT.WIN && !isElementBonusLog2)
+				if (resultElement == eRESULT_ELEMENT.WIN && !isTargetElementBonusLog)
 				{
-					isElementBonusLog2 = true;
+					isTargetElementBonusLog = true;
 					BattleLogManager.Instance.CreateLog(null, component.m_Owner, eBATTLELOG.LOG_ElementBonus);
 				}
 				// Return damage: the target's STEAL answers this attack and is added to this
@@ -1128,7 +1128,7 @@ public class BattleCard : MonoBehaviour
 			CreateAtAttackedPassiveSkillException(ACTIONSTATUS.STEAL, targetListLeaderCard.m_CardInfo);
 			SetCreateCriticalAfterCounter(targetListLeaderCard.m_CardInfo);
 			bool isElementBonusLog = false;
-			bool isElementBonusLog2 = false;
+			bool isTargetElementBonusLog = false;
 			int damageDealt = 0;
 			int runningDamageSum = 0;
 			bool succeeded = false;
@@ -1145,9 +1145,9 @@ public class BattleCard : MonoBehaviour
 					BattleLogManager.Instance.CreateLog(null, m_Owner, eBATTLELOG.LOG_ElementBonus);
 				}
 				resultElement = BattlePlayManager.Instance.GetResultElement(component.m_CardInfo.data.CharInfo.Ch_Element, m_CardInfo.data.CharInfo.Ch_Element);
-				if (resultElement == eRESULT_ELEMENT.WIN && !isElementBonusLog2)
+				if (resultElement == eRESULT_ELEMENT.WIN && !isTargetElementBonusLog)
 				{
-					isElementBonusLog2 = true;
+					isTargetElementBonusLog = true;
 					BattleLogManager.Instance.CreateLog(null, component.m_Owner, eBATTLELOG.LOG_ElementBonus);
 				}
 				// Return damage uses the target's ATK against this card, with index i picking the
