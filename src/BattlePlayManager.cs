@@ -312,7 +312,7 @@ public class BattlePlayManager : MonoBehaviour
 		// Without a knocked-out target, the line moves only when every active card on the target
 		// side has HP at or below 0. Inactive cards are ignored, and an empty parent counts as a
 		// move.
-		bool bLineMove2 = true;
+		bool bLineMove = true;
 		Transform playerCardsParent = CardPanelManager.Instance.GetPlayerCardsParent(TargetCard.m_Owner);
 		for (int i = 0; i < playerCardsParent.childCount; i++)
 		{
@@ -322,11 +322,11 @@ public class BattlePlayManager : MonoBehaviour
 				BattleCard battleCard = gameObject.GetComponent<BattleCard>();
 				if (battleCard.m_CardInfo.HP > 0f)
 				{
-					bLineMove2 = false;
+					bLineMove = false;
 				}
 			}
 		}
-		return bLineMove2;
+		return bLineMove;
 	}
 
 	public User GetLongPassEnemy(User LongPassUser)
