@@ -220,20 +220,6 @@ public class BattleCardInfoPopup : MonoBehaviour
 			// Reset both positions, because an earlier two-weather layout may have moved them.
 			m_MatchWeather.transform.localPosition = Vector3.zero;
 			m_MatchWeatherExt.transform.localPosition = Vector3.zero;
-
-			bool bWeatherImmunity = Singleton<MatchManager>.Instance.IsWeatherImmunity(m_CharacterInfo, Singleton<BattleInfo>.Instance.Weather);
-			if ( bWeatherImmunity )
-			{
-				string strTooltip = SingletonBehaviour<DBManager>.Instance.GetText(string.Format("sk_na_110000{0}", m_CharacterInfo.Ch_Weather_immune1));
-				m_MatchWeather.SetWeatherImmunity(Singleton<BattleInfo>.Instance.Weather, strTooltip, false, false);
-				SprWeatherImmunity.gameObject.SetActive(true);
-			}
-			else
-			{
-				m_MatchWeather.SetWeather(Singleton<BattleInfo>.Instance.Weather, false, true, false);
-				SprWeatherImmunity.gameObject.SetActive(false);
-				m_MatchWeather.SetWeatherEffAlpha(Singleton<BattleInfo>.Instance.Weather);
-			}
 		}
 		else
 		{
@@ -245,21 +231,6 @@ public class BattleCardInfoPopup : MonoBehaviour
 			// The second weather icon sits exactly one icon width (80) to the right of the first.
 			m_MatchWeatherExt.transform.localPosition = m_MatchWeather.transform.localPosition + Vector3.right * c_fMatchWeatherWidth;
 			
-
-
-			bool bMainWeatherImmunity = Singleton<MatchManager>.Instance.IsWeatherImmunity(m_CharacterInfo, Singleton<BattleInfo>.Instance.Weather);
-			if ( bMainWeatherImmunity )
-			{
-				string strTooltip = SingletonBehaviour<DBManager>.Instance.GetText(string.Format("sk_na_110000{0}", m_CharacterInfo.Ch_Weather_immune1));
-				m_MatchWeather.SetWeatherImmunity(Singleton<BattleInfo>.Instance.Weather, strTooltip, false, false);
-				SprWeatherImmunity.gameObject.SetActive(true);
-			}
-			else
-			{
-				m_MatchWeather.SetWeather(Singleton<BattleInfo>.Instance.Weather, false, true, false);
-				SprWeatherImmunity.gameObject.SetActive(false);
-				m_MatchWeather.SetWeatherEffAlpha(Singleton<BattleInfo>.Instance.Weather);
-			}
 
 			bool bWeatherImmunity = Singleton<MatchManager>.Instance.IsWeatherImmunity(m_CharacterInfo, Singleton<BattleInfo>.Instance.WeatherExt);
 			if ( bWeatherImmunity )
@@ -274,6 +245,21 @@ public class BattleCardInfoPopup : MonoBehaviour
 				SprWeatherExtImmunity.gameObject.SetActive(false);
 				m_MatchWeatherExt.SetWeatherEffAlpha(Singleton<BattleInfo>.Instance.WeatherExt);
 			}
+		}
+
+		// The first weather is set alike with one weather or two.
+		bool bMainWeatherImmunity = Singleton<MatchManager>.Instance.IsWeatherImmunity(m_CharacterInfo, Singleton<BattleInfo>.Instance.Weather);
+		if ( bMainWeatherImmunity )
+		{
+			string strMainTooltip = SingletonBehaviour<DBManager>.Instance.GetText(string.Format("sk_na_110000{0}", m_CharacterInfo.Ch_Weather_immune1));
+			m_MatchWeather.SetWeatherImmunity(Singleton<BattleInfo>.Instance.Weather, strMainTooltip, false, false);
+			SprWeatherImmunity.gameObject.SetActive(true);
+		}
+		else
+		{
+			m_MatchWeather.SetWeather(Singleton<BattleInfo>.Instance.Weather, false, true, false);
+			SprWeatherImmunity.gameObject.SetActive(false);
+			m_MatchWeather.SetWeatherEffAlpha(Singleton<BattleInfo>.Instance.Weather);
 		}
 	}
 	
