@@ -68,11 +68,6 @@ public class MsgBoxMainStore : MonoBehaviour
 		AppBackButtonManager.Instance.RemoveObject(this);
 	}
 
-	void OnDestroy()
-	{
-		SingletonBehaviour<NetworkManager>.Instance.DeregMsgReceiver(MSG_COMMAND.SC_SHOP_MATCH_LIST, this);
-	}
-
 	void AppBackButtonClick() { OnClickCloseBtn(); }
 	
 	//get RadioBtn
