@@ -92,21 +92,9 @@ public class DataTests : IDisposable
 	{
 		DBManager db = PlaceTables();
 		// A stale Skills table that reads fine: its first row only.
-		byte[] shipped = NGUITools.Load("jp_Skills");
-		MemoryStream firstRow = new MemoryStream(shipped);
-		Skill.Read(new BinaryReader(firstRow));
-		NGUITools.Save("jp_Skills", shipped.AsSpan(0, (int)firstRow.Position).ToArray());
+		byte[] shipped = CutSkillsAfterFirstRow(0);
 
-		PatchServer server = new PatchServer(new Settings { HttpPort = 0, DataDir = Patch });
-		server.Start();
-		try
-		{
-			Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "patch-cdn.example=127.0.0.1:" + server.Port);
-			bool done = false;
-			db.LoadAllBinary(() => done = true);
-			Assert.True(PlayerLoop.RunUntil(() => done, 300, true));
-		}
-		finally { server.Stop(); }
+		LoadAllFromPatchServer(db);
 
 		Assert.Equal(shipped, NGUITools.Load("jp_Skills"));
 		Assert.NotNull(db.GetSkill(301));
@@ -118,12 +106,27 @@ public class DataTests : IDisposable
 	public void TableCutOffWithNoHashIsFetchedAgainThenLoaded()
 	{
 		DBManager db = PlaceTables();
+		CutSkillsAfterFirstRow(1);
+		Singleton<ResourceDownLoadManager>.Instance.dicPatchFileList["jp_Skills"].HashValue = "";
+
+		LoadAllFromPatchServer(db);
+
+		Assert.NotNull(db.GetSkill(301));
+	}
+
+	/// <summary>Saves the shipped Skills table cut <paramref name="extra"/> bytes past its first row; returns it whole.</summary>
+	static byte[] CutSkillsAfterFirstRow(int extra)
+	{
 		byte[] shipped = NGUITools.Load("jp_Skills");
 		MemoryStream firstRow = new MemoryStream(shipped);
 		Skill.Read(new BinaryReader(firstRow));
-		NGUITools.Save("jp_Skills", shipped.AsSpan(0, (int)firstRow.Position + 1).ToArray());
-		Singleton<ResourceDownLoadManager>.Instance.dicPatchFileList["jp_Skills"].HashValue = "";
+		NGUITools.Save("jp_Skills", shipped.AsSpan(0, (int)firstRow.Position + extra).ToArray());
+		return shipped;
+	}
 
+	/// <summary>LoadAllBinary with the patch server's stand-in serving the tables it fetches again.</summary>
+	static void LoadAllFromPatchServer(DBManager db)
+	{
 		PatchServer server = new PatchServer(new Settings { HttpPort = 0, DataDir = Patch });
 		server.Start();
 		try
@@ -134,7 +137,5 @@ public class DataTests : IDisposable
 			Assert.True(PlayerLoop.RunUntil(() => done, 300, true));
 		}
 		finally { server.Stop(); }
-
-		Assert.NotNull(db.GetSkill(301));
 	}
 }
