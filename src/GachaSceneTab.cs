@@ -301,8 +301,11 @@ public class GachaSceneTab : MonoBehaviour
     {
         if (m_SliderTime != null && m_SliderTimeLabel != null && !m_IsNeedUpdate)
         {
-            // The RARE tab has no countdown and never requests a page refresh from here.
-            if (m_TabType == eTabType.RARE) { return; }
+            if (m_TabType == eTabType.RARE)
+            {
+                UIUtil.SetRemainTime(m_SliderTime, GachaScenePanel.EventEndTime, GachaScenePanel.EventTermSec);
+                m_SliderTimeLabel.text = UIUtil.ConvertToRemainTimeForReset(GachaScenePanel.EventEndTime);
+            }
 
             if (m_TabType == eTabType.COLOR)
             {

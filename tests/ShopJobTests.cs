@@ -75,6 +75,12 @@ public class ShopJobTests
 			TestPlayer.Until(() => GachaScenePanel.Instance != null);
 			HashSet<int> shipped = new HashSet<int>(SingletonBehaviour<DBManager>.Instance.GetGachaTable(GachaScenePanel.DrawListInfo, GachaScenePanel.EventDrawListBoxIndex, 3, true).Select(c => c.Ch_ID));
 
+			// The rare tab counts down to its event box's end; a box ended asks for the page again.
+			GachaScenePanel.EventEndTime = System.DateTime.Now;
+			TestPlayer.Until(() => GachaScenePanel.EventEndTime > System.DateTime.Now.AddSeconds(1));
+			PlayerLoop.RunSeconds(0.5f, true);
+			Assert.Contains(GachaScenePanel.Instance.m_RareTab.m_SliderTimeLabel.text, new[] { 0, 1 }.Select(s => UIUtil.ConvertToRemainTimeForReset(GachaScenePanel.EventEndTime.AddSeconds(s))));
+
 			// The free draw, then a paid one (confirmed), then one from the day's colour box.
 			Tap("m_RareTab OnClickGo1Btn");
 			Reveal(user, 1);
