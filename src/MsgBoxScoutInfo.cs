@@ -52,9 +52,8 @@ public class MsgBoxScoutInfo : MsgBoxYNBehaviour {
 		for (int i=0; i<textObjs.Count; ++i) {
 			if (textIDs.Count > i) {
 				string text = SingletonBehaviour<DBManager>.Instance.GetText(textIDs[i]);
-				// Slot 0 always stays hidden, even when it has text. Slots with empty text or
-				// beyond textIDs are also hidden.
-				if (string.IsNullOrEmpty(text) == false && i > 0) {
+				// Slots with empty text or beyond textIDs are hidden.
+				if (string.IsNullOrEmpty(text) == false) {
 					GameObject textObj = textObjs[i];
 					textObj.SetActive(true);
 					textObj.GetComponentInChildren<UILabel>().text = text;
