@@ -124,13 +124,14 @@ public class SpecialScheduleItem : MonoBehaviour {
     }
 
     /// <summary>
-    /// Fills the lead slot and expects MatchId to name an existing match and ace character. Both
-    /// remain labels get the same text. LabelRemain_E shows while the chapter is running and
-    /// LabelRemain_D while it is waiting, so m_bIngChapter is set before the labels.
+    /// Fills the lead slot. A MatchId without match data (0 when the caller finds none) loads no
+    /// ace; the rest needs no match. Both remain labels get the same text. LabelRemain_E shows
+    /// while the chapter is running and LabelRemain_D while it is waiting, so m_bIngChapter is set
+    /// before the labels.
     /// </summary>
     void SetDday(DateTime CheckTime, SpecialScheduleData scheduleData, int nDay, int MatchId, bool bRealTime, EventDate EventDateInfo) {
         Match matchData = DBManager.Instance.GetGameMatch(MatchId);
-        Character CharacterData = DBManager.Instance.GetCharacter(matchData.match_player_ace);
+        Character CharacterData = matchData != null ? DBManager.Instance.GetCharacter(matchData.match_player_ace) : null;
 
         // Stored first so DayClick0 opens this match.
         this.arMatchs[nDay] = MatchId;
@@ -149,8 +150,10 @@ public class SpecialScheduleItem : MonoBehaviour {
         this.LabelRemain_D.gameObject.SetActive(!this.m_bIngChapter);
 
         // 에이스
-        string resPath = Singleton<ResourceManager>.Instance.GetCardImageCOName(CharacterData, 0, 0);
-        AssetBundleManager.Instance.ExecutePlayTextureAssetLoad(this.TexCard.gameObject, resPath, typeof(UITexture), eASSETSHADER.NONE);
+        if(CharacterData != null) {
+            string resPath = Singleton<ResourceManager>.Instance.GetCardImageCOName(CharacterData, 0, 0);
+            AssetBundleManager.Instance.ExecutePlayTextureAssetLoad(this.TexCard.gameObject, resPath, typeof(UITexture), eASSETSHADER.NONE);
+        }
 
         // 이벤트 데이트
         bool bEventDate = false;

@@ -296,6 +296,28 @@ public class MatchesJobTests
 	}
 
 	[Fact]
+	public void ScheduleFillsEveryRowWhenADailyChaptersOnlyDayThisWeekHasPassed()
+	{
+		using (LoopbackServers servers = TestPlayer.StartToMain(Level10()))
+		{
+			PlayerLoop.LoggedExceptions.Clear();
+			ToBattlePage();
+			TestPlayer.Type("ContentButton_1 OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("SpecialChapterItem(Clone)") != null);
+			// The first chapter runs yesterday's weekday only, in a week from three days ago: no match today nor later in it.
+			SChapter chapter = (SChapter)SingletonBehaviour<DBManager>.Instance.GetGameChapter(301, eCONTENT.SPECIAL);
+			DateTime today = DateTime.Now.Date;
+			chapter.chapter_day = (int)Util.GetDayOfWeek(today.AddDays(-1).DayOfWeek);
+			chapter.chapter_start_day = int.Parse(today.AddDays(-3).ToString("yyyyMMdd"));
+			chapter.chapter_end_day = int.Parse(today.AddDays(3).ToString("yyyyMMdd"));
+			TestPlayer.Type("BtnSchedule OnClick");
+			TestPlayer.Until(() => UnityPlayer.Find("ScheduleItem(Clone)#3") != null || PlayerLoop.LoggedExceptions.Count > 0);
+			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
+			Assert.Equal("Festival", Text("ScheduleItem(Clone)#3/LabelType"));
+		}
+	}
+
+	[Fact]
 	public void FreeMatchMissionsShowAndTheirRewardIsReceived()
 	{
 		using (LoopbackServers servers = TestPlayer.StartToMain(new Settings { DataDir = TestPlayer.Data, NickName = "Tester", CardLevel = 30 }))
