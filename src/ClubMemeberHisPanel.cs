@@ -547,7 +547,8 @@ public class ClubMemeberHisPanel : MonoBehaviour
 			contents[i].MemberGrade = Singleton<ClubManager>.Instance.GetMemberGrade(contents[i].PointTotal);
 		}
 		
-		contents[contents.Count-1].IsLast = true;
+		if(contents.Count>0)
+			contents[contents.Count-1].IsLast = true;
 		
 		m_ClubMemberContents.Clear();
 		m_ClubMemberContents.AddRange(contents);

@@ -1,5 +1,6 @@
 // The club history (ClubMemeberHisPanel): entries come a page at a time, newest first; the panel keeps
-// the newest ten and asks for the next page after the last entry it shows.
+// the newest ten and asks for the next page after the last entry it shows. The members' list takes a
+// reply with no members.
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -35,6 +36,25 @@ public class ClubMemeberHisPanelTests
 		panel.gameObject.SetActive(false);	// closed while the network manager is still up
 
 		Assert.Equal(3, after);
+	}
+
+	[Fact]
+	public void MemberListReplyWithNoMembers()
+	{
+		TestGame.Reset();
+		NetworkManager net = TestNet.Offline();
+		ClubMemeberHisPanel panel = PlayerLoop.CreateSceneObject<ClubMemeberHisPanel>("ClubMemeberHisPanel");
+		panel.m_ClubMemberRadioBtn.isChecked = true;	// the members' tab is the one shown
+		net.RegMsgReceiver(MSG_COMMAND.SC_CLUB_MEM_LIST, panel);
+		PlayerLoop.LoggedExceptions.Clear();	// what the offline start logged
+
+		// The members asked for; the club is gone, so the server sends none.
+		panel.SendMessage("ReqMemberItem");
+		TestNet.Receive(net, new SC_Club_Mem_List { count = 0 });
+		PlayerLoop.Run(2);
+		panel.gameObject.SetActive(false);
+
+		Assert.Empty(PlayerLoop.LoggedExceptions);
 	}
 
 	static GameObject Row(ClubMemeberHisPanel panel, string name)
