@@ -599,7 +599,7 @@ public class ClubMemeberHisPanel : MonoBehaviour
 	public static int SortByTP(ClubMember a, ClubMember b)
 	{
 		if (a.PointDay == b.PointDay)
-			return (a.Level > b.Level) ? -1 : 1;
+			return (a.Level == b.Level) ? 0 : ((a.Level > b.Level) ? -1 : 1);
 		
 		return (a.PointDay > b.PointDay) ? -1 : 1;
 	}

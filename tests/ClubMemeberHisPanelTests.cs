@@ -1,6 +1,6 @@
 // The club history (ClubMemeberHisPanel): entries come a page at a time, newest first; the panel keeps
 // the newest ten and asks for the next page after the last entry it shows. The members' list takes a
-// reply with no members.
+// reply with no members, and two members equal in points and level rank as equal.
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -55,6 +55,21 @@ public class ClubMemeberHisPanelTests
 		panel.gameObject.SetActive(false);
 
 		Assert.Empty(PlayerLoop.LoggedExceptions);
+	}
+
+	[Fact]
+	public void MembersEqualInPointsAndLevelCompareEqual()
+	{
+		ClubMember a = Member(), b = Member();
+
+		Assert.Equal(0, ClubMemeberHisPanel.SortByPoint(a, b));
+		Assert.Equal(0, ClubMemeberHisPanel.SortByPoint(a, a));
+	}
+
+	static ClubMember Member()
+	{
+		return new ClubMember(new BasicClub(), new BasicClubMember { nickname = new byte[40], country = new byte[2], introduce = new byte[600],
+			last_login_date = new byte[20], home_lv = 12, point_day = 3, point_total = 40 });
 	}
 
 	static GameObject Row(ClubMemeberHisPanel panel, string name)
