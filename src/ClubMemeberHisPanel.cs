@@ -547,7 +547,8 @@ public class ClubMemeberHisPanel : MonoBehaviour
 			contents[i].MemberGrade = Singleton<ClubManager>.Instance.GetMemberGrade(contents[i].PointTotal);
 		}
 		
-		contents[contents.Count-1].IsLast = true;
+		if(contents.Count>0)
+			contents[contents.Count-1].IsLast = true;
 		
 		m_ClubMemberContents.Clear();
 		m_ClubMemberContents.AddRange(contents);
@@ -598,7 +599,7 @@ public class ClubMemeberHisPanel : MonoBehaviour
 	public static int SortByTP(ClubMember a, ClubMember b)
 	{
 		if (a.PointDay == b.PointDay)
-			return (a.Level > b.Level) ? -1 : 1;
+			return (a.Level == b.Level) ? 0 : ((a.Level > b.Level) ? -1 : 1);
 		
 		return (a.PointDay > b.PointDay) ? -1 : 1;
 	}

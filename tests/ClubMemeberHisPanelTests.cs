@@ -1,5 +1,6 @@
 // The club history (ClubMemeberHisPanel): entries come a page at a time, newest first; the panel keeps
-// the newest ten and asks for the next page after the last entry it shows.
+// the newest ten and asks for the next page after the last entry it shows. The members' list takes a
+// reply with no members, and two members equal in points and level rank as equal.
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -35,6 +36,40 @@ public class ClubMemeberHisPanelTests
 		panel.gameObject.SetActive(false);	// closed while the network manager is still up
 
 		Assert.Equal(3, after);
+	}
+
+	[Fact]
+	public void MemberListReplyWithNoMembers()
+	{
+		TestGame.Reset();
+		NetworkManager net = TestNet.Offline();
+		ClubMemeberHisPanel panel = PlayerLoop.CreateSceneObject<ClubMemeberHisPanel>("ClubMemeberHisPanel");
+		panel.m_ClubMemberRadioBtn.isChecked = true;	// the members' tab is the one shown
+		net.RegMsgReceiver(MSG_COMMAND.SC_CLUB_MEM_LIST, panel);
+		PlayerLoop.LoggedExceptions.Clear();	// what the offline start logged
+
+		// The members asked for; the club is gone, so the server sends none.
+		panel.SendMessage("ReqMemberItem");
+		TestNet.Receive(net, new SC_Club_Mem_List { count = 0 });
+		PlayerLoop.Run(2);
+		panel.gameObject.SetActive(false);
+
+		Assert.Empty(PlayerLoop.LoggedExceptions);
+	}
+
+	[Fact]
+	public void MembersEqualInPointsAndLevelCompareEqual()
+	{
+		ClubMember a = Member(), b = Member();
+
+		Assert.Equal(0, ClubMemeberHisPanel.SortByPoint(a, b));
+		Assert.Equal(0, ClubMemeberHisPanel.SortByPoint(a, a));
+	}
+
+	static ClubMember Member()
+	{
+		return new ClubMember(new BasicClub(), new BasicClubMember { nickname = new byte[40], country = new byte[2], introduce = new byte[600],
+			last_login_date = new byte[20], home_lv = 12, point_day = 3, point_total = 40 });
 	}
 
 	static GameObject Row(ClubMemeberHisPanel panel, string name)
