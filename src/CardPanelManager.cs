@@ -766,8 +766,8 @@ public class CardPanelManager : MonoBehaviour {
 
 	// ElementResult
 	public eRESULT_ELEMENT GetElementResult(User Sourcer, User Targeter) {
-		BattleCard SourcerBattleCard = null;
-		BattleCard TargeterBattleCard = null;
+		BattleCard SourcerBattleCard = GetLinePushCard(Sourcer);
+		BattleCard TargeterBattleCard = GetLinePushCard(Targeter);
 		
 		eChElement SourcerElement = SourcerBattleCard.m_CardInfo.data.CharInfo.Ch_Element;
 		eChElement TargeterElement = TargeterBattleCard.m_CardInfo.data.CharInfo.Ch_Element;

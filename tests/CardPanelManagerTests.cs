@@ -1,4 +1,5 @@
-// The battle's card panel (CardPanelManager): the order in which cards with a full gauge act.
+// The battle's card panel (CardPanelManager): the order in which cards with a full gauge act, and the
+// element result of the two sides' cards on the line.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -22,5 +23,23 @@ public class CardPanelManagerTests
 		order.Sort(cards.SortActionOrderList);
 
 		Assert.Same(fast, order[0]);
+	}
+
+	[Fact]
+	public void ElementResultComparesTheTwoSidesLinePushCards()
+	{
+		using (BattleScene.StartSpecialMatch())
+		{
+			PlayerLoop.Run(2);
+			CardPanelManager cards = CardPanelManager.Instance;
+			User user = Singleton<BattleInfo>.Instance.UserPlayer, rival = Singleton<BattleInfo>.Instance.RivalPlayer;
+			BattleCard mine = cards.GetPlayerCardsParent(user).GetChild(0).GetComponent<BattleCard>();
+			BattleCard theirs = cards.GetPlayerCardsParent(rival).GetChild(0).GetComponent<BattleCard>();
+			cards.SetLinePushCard(mine);
+			cards.SetLinePushCard(theirs);
+
+			eRESULT_ELEMENT expected = BattlePlayManager.Instance.GetResultElement(mine.m_CardInfo.data.CharInfo.Ch_Element, theirs.m_CardInfo.data.CharInfo.Ch_Element);
+			Assert.Equal(expected, cards.GetElementResult(user, rival));
+		}
 	}
 }
