@@ -793,9 +793,11 @@ public class BattleSkillManager : MonoBehaviour
 		}
 		
 		SK_Con_Base SkillCondition = null;
+		bool bValid = true;
 		for(int i=0; i<SkillData.SkSkConditionInfoList.Length; i++)
 		{
-			// Mode 0 returns true as soon as one non-zero condition passes.
+			// Mode 0 returns true as soon as one non-zero condition passes, and false when all of them
+			// fail; a skill with no condition passes.
 			if(SkillData.Sk_condition_check == (int)0) // 일부 통과
 			{
 				SkConditionInfo stConditionInfo                 = SkillData.SkSkConditionInfoList[i];
@@ -809,6 +811,7 @@ public class BattleSkillManager : MonoBehaviour
 						return true;
 					}
 					SkillCondition                              = null; 
+					bValid                                      = false;
 				}
 			}
 			else if(SkillData.Sk_condition_check == (int)1) // 모두 통과
@@ -826,7 +829,7 @@ public class BattleSkillManager : MonoBehaviour
 				}
 			}
 		}
-        return true;
+        return bValid;
     }
 
     // null 이 아니면 회복을 해준다.

@@ -105,4 +105,19 @@ public class BattleTests
 			Assert.True(PlayerLoop.LoggedExceptions.Count == 0, string.Join("\n", PlayerLoop.LoggedExceptions));
 		}
 	}
+
+	[Fact]
+	public void PassiveSkillIsNotCreatedWhenNoneOfItsConditionsHolds()
+	{
+		TestGame.Reset();
+		SingletonBehaviour<DBManager>.Instance.AllLoadResourceXml();
+		BattleSkillManager skills = PlayerLoop.CreateSceneObject<BattleSkillManager>("BattleSkillManager");
+		// Any one condition holding is enough (mode 0); its only one asks for 80% HP of a card at half.
+		Skill skill = new Skill { Sk_condition_check = 0, Sk_condition1 = (int)eSKCONDITION.SK_Con_Ace_OverHP, Sk_condition_value1 = 80 };
+		Card card = new Card { data = new InvenCard(0, 1001, 1), ListSKEffect = new System.Collections.Generic.List<SKCardEffect>() };
+		card.HP = card.MaxHP / 2f;
+
+		Assert.False(skills.IsValidCreatePassiveConditionValue(skill, card));
+		Assert.True(skills.IsValidCreatePassiveConditionValue(new Skill(), card));
+	}
 }
