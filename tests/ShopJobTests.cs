@@ -271,8 +271,8 @@ public class ShopJobTests
 
 			// The week's info; the event scout: its ten cards, each bought with boss points the account hasn't.
 			Tap("m_TransferMarketPanel OnClickInfoBtn");
-			Assert.Equal(UnityPlayer.Find("m_MsgBoxScoutInfo").GetComponent<MsgBoxScoutInfo>().Info.ST_banner1, UnityPlayer.Find("m_CardContent1").GetComponent<CardListUIContent>().CardInfo.CharInfo.Ch_ID);
 			MsgBoxScoutInfo info = UnityPlayer.Find("m_MsgBoxScoutInfo").GetComponent<MsgBoxScoutInfo>();
+			Assert.Equal(info.Info.ST_banner1, UnityPlayer.Find("m_CardContent1").GetComponent<CardListUIContent>().CardInfo.CharInfo.Ch_ID);
 			Assert.Equal(db.GetText(info.Info.ST_texts1[0]), info.m_TextObjs1[0].activeSelf ? info.m_TextObjs1[0].GetComponentInChildren<UILabel>().text : "");
 			PlayerLoop.RunSeconds(4);
 			Tap("m_MsgBoxScoutInfo OnClickCloseBtn");
